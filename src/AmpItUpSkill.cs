@@ -1,0 +1,7 @@
+/// <summary>
+/// Skill with no behaviour beyond SkillBase.
+/// </summary>
+public class AmpItUpSkill : SkillBase
+{
+
+}

@@ -1,0 +1,22 @@
+using FootStone.Misc;
+using FootStone.DB;
+using UnityEngine;
+using FootStone;
+using FootStone.Base;
+using FootStone.Life;
+using game.main;
+using MyUtilLibCSharp;
+
+public class CampUtil
+{
+    public static bool IsMyCamp(int heroId)
+    {
+        var hero = B.I.hero_mgr.GetHeroById(heroId);
+        if (hero == null)
+        {
+            Logger.Error("错误：CampUtil, IsMyCamp, 获取不到 hero 对象");
+        }
+        // An unknown heroId logs an error and counts as not in my camp.
+        return hero != null && !hero.isEnemy;
+    }
+}

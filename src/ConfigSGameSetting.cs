@@ -1,0 +1,7 @@
+/// <summary>
+/// Rows are not keyed by any column, since the base is given an empty key name.
+/// </summary>
+public class ConfigSGameSetting : ConfigBase<ConfigSGameSettingLine>
+{
+    private ConfigSGameSetting() : base("") { }
+}

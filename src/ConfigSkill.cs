@@ -1,0 +1,7 @@
+/// <summary>
+/// Rows are keyed by skill ID.
+/// </summary>
+public class ConfigSkill : ConfigBase<TDSKillInfo>
+{
+    public ConfigSkill() : base("ID") { }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Rows are keyed by StageId.
+/// </summary>
+public class ConfigStage : ConfigBase<ConfigStageLine>
+{
+	private ConfigStage():base("StageId")
+	{
+	}
+}

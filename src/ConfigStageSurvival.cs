@@ -1,0 +1,9 @@
+/// <summary>
+/// Rows are keyed by StageId.
+/// </summary>
+public class ConfigStageSurvival : ConfigBase<ConfigStageSurvivalLine>
+{
+	private ConfigStageSurvival():base("StageId")
+	{
+	}
+}

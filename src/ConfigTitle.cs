@@ -1,0 +1,6 @@
+using System;
+
+public class ConfigTitle : ConfigBase<ConfigTitleLine>
+{
+    public ConfigTitle() : base("Type") { }
+}

@@ -1,0 +1,9 @@
+using System.Xml.Serialization;
+using UnityEngine;
+using Cross;
+class ConfigWeaponStrengthenTrain : ConfigBase<ConfigWeaponStrengthenTrainLine>
+{
+	public ConfigWeaponStrengthenTrain() : base("ID")
+	{
+	}
+}

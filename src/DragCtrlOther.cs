@@ -1,0 +1,6 @@
+/// <summary>
+/// Uses the DragCtrlMain behaviour without changes.
+/// </summary>
+public class DragCtrlOther : DragCtrlMain
+{
+}

@@ -1,0 +1,81 @@
+using UnityEngine;
+using UnityEngine.Assertions;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using DG.Tweening;
+using ExitGames.Client.Photon.StructWrapping;
+using static CorpsBattleCtrl;
+using static CorpsBattleManager;
+using static KillTogetherManager;
+using static RandomEventMapManager;
+
+//英雄穿墙
+public class HeadCrossWallEnemy : CrossWallUIBase
+{
+
+    private Image m_killerIcon;
+    private bool m_visible = true;
+
+
+    public static HeadCrossWallEnemy CreateCossWallUI(Transform target, Vector3 offset)
+    {
+        GameObject go = ResourceManager.LoadUI("UI/Head/headCrossWallEnemy");
+        HeadCrossWallEnemy com = go.AddMissingComponent<HeadCrossWallEnemy>();
+        com.Init(target, offset);
+        return com;
+    }
+
+    protected override void Init()
+    {
+        m_killerIcon = m_tran.Find("root/Image").GetComponent<Image>();
+        m_lastHitTime = Time.timeSinceLevelLoad;
+    }
+
+    protected override void Update()
+    {
+        if (GMPanel.singleton != null && !GMPanel.singleton.EnableScriptCrossWallUpdate)
+        {
+            return;
+        }
+        if (m_target == null || m_killerIcon == null || WorldCamera.singleton == null)
+        {
+            return;
+        }
+
+
+        Vector3 screen = WorldCamera.singleton.WorldToScreenPoint(m_target.position + m_offset);
+        int screenH = Screen.height;
+        int screenW = Screen.width;
+        if (m_visible && screen.x >= 0 && screen.x <= screenW && screen.y >= 0 && screen.y <= screenH && screen.z >= 0 && m_hero != null && m_hero.heroData.alive)
+        {
+            // This projects the same point again, so the overlay is placed at the projected target
+            // without any death offset.
+            Vector3 screen2 = WorldCamera.singleton.WorldToScreenPoint(m_target.position + m_offset);
+            screen2.z = 0;
+            m_tran.position = UIManager.m_uiCamera.ScreenToWorldPoint(screen2);
+            m_killerIcon.gameObject.TrySetActive(true);
+        }
+        else
+        {
+            m_killerIcon.gameObject.TrySetActive(false);
+        }
+    }
+
+    public bool Visible
+    {
+        get
+        {
+            return m_visible;
+        }
+        // Setting false hides the icon right away. Setting true waits for the next Update to show
+        // it again, and only if the other conditions hold.
+        set
+        {
+            m_visible = value;
+            if (!m_visible && m_killerIcon != null)
+            {
+                m_killerIcon.gameObject.TrySetActive(false);
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+public class HeroDataMain : HeroData
+{
+    /// <summary>
+    /// 复活
+    /// </summary>
+    public override void ReviveData()
+    {
+        base.ReviveData();
+    }
+}

@@ -1,0 +1,91 @@
+class HeroOtherZenyatta : HeroOther
+{
+    /// <summary>
+    /// Handle of the pending camera-reset timer, -1 when none; every camera switch cancels it first
+    /// so an old reset cannot run later.
+    /// </summary>
+    private int m__addFVID = -1;
+    private CardArraySkill m_CardArraySkill;
+    private CardArraySkill cardArraySkill
+    {
+        get
+        {
+            return m_CardArraySkill ?? (m_CardArraySkill = skillMgr.GetSkill<CardArraySkill>());
+        }
+    }
+
+    public bool isHoldNow;
+
+    public override void ShowModelUnitTV()
+    {
+        if (modelTV.IsNullOrEmpty())
+        {
+            return;
+        }
+
+        unitMgr.ShowModelUnit<HeroModelUnitOtherTVZenyatta>(modelTV);
+    }
+
+    public override void SwitchFV()
+    {
+        if (m__addFVID != -1)
+        {
+            TimerManager.RemoveTimeOut(m__addFVID);
+            m__addFVID = -1;
+        }
+
+        base.SwitchFV();
+    }
+
+    public void MPCameraCardManual()
+    {
+        if (m__addFVID != -1)
+        {
+            TimerManager.RemoveTimeOut(m__addFVID);
+            m__addFVID = -1;
+        }
+
+        // Manual card mode needs third-person view, so first-person is left before the camera mode
+        // changes.
+        if (isFV)
+        {
+            SwitchTV();
+        }
+
+        CameraController.singleton.cameraCtrl.SwitchMode<CameraModeCardManual>();
+        (modelUnit as HeroModelUnitOtherTVZenyatta).SetCameraOtherPos();
+    }
+
+    public void MPCancelCardManual()
+    {
+        if (m__addFVID != -1)
+        {
+            TimerManager.RemoveTimeOut(m__addFVID);
+            m__addFVID = -1;
+        }
+
+        if (CameraController.singleton.cameraCtrl.curMode is CameraModeCardManual)
+        {
+            CameraModeCardManual cameraModeCardManual = CameraController.singleton.cameraCtrl.curMode as CameraModeCardManual;
+            cameraModeCardManual.ClearManualTarget();
+            // Resetting waits 0.15 s after the manual target is cleared.
+            m__addFVID = TimerManager.SetTimeOut(0.15f, ResetCameara);
+        }
+    }
+
+    private void ResetCameara()
+    {
+        // Resets only if the camera is still in manual mode when the timer fires.
+        if (CameraController.singleton.cameraCtrl.curMode is CameraModeCardManual)
+        {
+            var mode = CameraController.singleton.cameraCtrl.curMode;
+            if (mode != null)
+                mode.AddCameraTarget(null);
+            // The base version is called so that this class's SwitchFV does not cancel the timer
+            // currently running.
+            base.SwitchFV();
+            CameraController.singleton.cameraCtrl.SwitchMode<CameraModeTVBaseZarya>();
+            modelUnit.AttachSceneCamera();
+        }
+    }
+}

@@ -1,0 +1,76 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class HuiXueSkillUI : SkillUIBase
+{
+	private Image m_progressBar;
+
+	private float m_energyTo = 1f;
+
+	private float m_speedProgressUp = 0.125f;
+
+	private float m_speedProgressDown = 1f;
+
+	public void SetEnergy(float from, float to)
+	{
+		if (m_progressBar != null)
+		{
+			m_progressBar.fillAmount = from;
+		}
+		m_energyTo = to;
+	}
+
+	public void SetEnergy(float to)
+	{
+		m_energyTo = to;
+	}
+
+	public override void Update()
+	{
+		base.Update();
+		// Nothing changes until the bar has loaded and differs from the target.
+		if (!(m_progressBar != null) || !(m_progressBar.fillAmount != m_energyTo))
+		{
+			return;
+		}
+		float num;
+		if (m_progressBar.fillAmount < m_energyTo)
+		{
+			// Fills at 0.125 per second (eight seconds from empty) and drains at 1 per second,
+			// never passing the target.
+			num = m_progressBar.fillAmount + m_speedProgressUp * Time.deltaTime;
+			if (num > m_energyTo)
+			{
+				num = m_energyTo;
+			}
+		}
+		else
+		{
+			num = m_progressBar.fillAmount - m_speedProgressDown * Time.deltaTime;
+			if (num < m_energyTo)
+			{
+				num = m_energyTo;
+			}
+		}
+		m_progressBar.fillAmount = num;
+		// A full bar hides itself.
+		if (num >= 1f)
+		{
+			Show(v: false);
+		}
+	}
+
+	protected override void OnLoadedUIPrefab(GameObject uiGo)
+	{
+		base.OnLoadedUIPrefab(uiGo);
+		if (!m_released)
+		{
+			// Setup is skipped if the UI was released before the prefab finished loading.
+			Transform transform = m_uiGO.transform.Find("Privot/Progress");
+			m_progressBar = transform.GetComponent<Image>();
+			m_progressBar.fillAmount = 1f;
+			m_uiGO.transform.SetParent(m_basePanel.transform, worldPositionStays: false);
+			ExtendFuncHelper.ResetLocal(m_uiGO.transform);
+		}
+	}
+}

@@ -1,0 +1,9 @@
+    /// <summary>
+    /// Exposes one long value through GetLong.
+    /// </summary>
+    public interface IEpt
+    {
+
+          long GetLong();
+
+    }

@@ -1,0 +1,7 @@
+/// <summary>
+/// ResetData returns an object to its starting values.
+/// </summary>
+public interface IResetData
+{
+    void ResetData();
+}

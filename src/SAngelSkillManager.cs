@@ -1,0 +1,6 @@
+/// <summary>
+/// Uses the base manager behaviour unchanged.
+/// </summary>
+public class SAngelSkillManager : SSkillManager
+{ 
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Line bullet; the dragon motion comes from the motion ID in SBulletLine.
+/// </summary>
+public class SBulletDragon : SBulletLine
+{
+}

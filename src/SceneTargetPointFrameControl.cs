@@ -1,0 +1,81 @@
+using UnityEngine;
+
+/// <summary>
+///     更新场景中的每一帧中的目的点外框的显示
+/// </summary>
+public class SceneTargetPointFrameControl : MonoBehaviour
+{
+    public GameObject OrangeFlagGo;
+    public GameObject BlueFlagGo;
+    public GameObject RedFlagGo;
+
+    OwPlayModel m_owPlayModel;
+    
+    private void Awake()
+    {
+        m_owPlayModel = BattleKernel.curPlayingModel as OwPlayModel;
+    }
+
+    private void Update()
+    {
+        // Only the ow, ow_teach and attack game types show flags.
+        if (!BattleKernel.curPlayingModel.GameType.Equals("ow") 
+            && !BattleKernel.curPlayingModel.GameType.Equals("ow_teach")
+            && !BattleKernel.curPlayingModel.GameType.Equals("attack"))
+        {
+            ActivehField(OrangeFlagGo, false);
+            ActivehField(RedFlagGo, false);
+            ActivehField(BlueFlagGo, false);
+            return;
+        }
+        // 游戏结束时显示对应的队旗
+        if (BattleDataCenter.singleton != null && BattleDataCenter.singleton.gameState >= GameState.Finished &&
+            m_owPlayModel != null && m_owPlayModel.unlockCD <= 0 && m_owPlayModel.curRuleModel != RuleModel.AD)
+        {
+            if (m_owPlayModel.winnerCamp == null)
+            {
+                ActivehField(OrangeFlagGo, false);
+                ActivehField(RedFlagGo, true);
+                ActivehField(BlueFlagGo, false);
+                return;
+            }
+
+            if (m_owPlayModel.winnerCamp.campType == BattleDataCenter.singleton.heroMainCamp)
+            {
+                ActivehField(OrangeFlagGo, false);
+                ActivehField(RedFlagGo, false);
+                ActivehField(BlueFlagGo, true);
+                return;
+            }
+
+            ActivehField(OrangeFlagGo, false);
+            ActivehField(RedFlagGo, true);
+            ActivehField(BlueFlagGo, false);
+            return;
+        }
+        // In AD rules the flag follows which side attacks: red when my team attacks.
+        if (m_owPlayModel != null && m_owPlayModel.curRuleModel == RuleModel.AD)
+        {
+            ActivehField(OrangeFlagGo, false);
+            ActivehField(RedFlagGo, m_owPlayModel.IsMyTeamAttack);
+            ActivehField(BlueFlagGo, !m_owPlayModel.IsMyTeamAttack);
+            return;
+        }
+        // Default while the match runs: orange only.
+        ActivehField(OrangeFlagGo, true);
+        ActivehField(RedFlagGo, false);
+        ActivehField(BlueFlagGo, false);
+    }
+
+    /// <summary>
+    /// Skips flags left unassigned in the inspector.
+    /// </summary>
+    private void ActivehField(GameObject go, bool isTrue)
+    {
+        if (go != null)
+        {
+            ExtendFuncHelper.TrySetActive(go, isTrue);
+            
+        }
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// An empty placeholder type with no state or behaviour.
+/// </summary>
+public class ServantModelUnit
+{
+  public ServantModelUnit()
+  {
+  }
+}

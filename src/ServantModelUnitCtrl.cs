@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// An empty placeholder type with no state or behaviour.
+/// </summary>
+public class ServantModelUnitCtrl
+{
+  public ServantModelUnitCtrl()
+  {
+  }
+}

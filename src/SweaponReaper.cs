@@ -1,0 +1,7 @@
+/// <summary>
+/// Reaper gun; uses SWeaponGun behaviour unchanged.
+/// </summary>
+public class SweaponReaper : SWeaponGun
+{
+    
+}

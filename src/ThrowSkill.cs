@@ -1,0 +1,6 @@
+/// <summary>
+/// Adds nothing; uses SkillBase behaviour as it is.
+/// </summary>
+public class ThrowSkill : SkillBase
+{
+}

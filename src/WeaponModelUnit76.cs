@@ -1,0 +1,37 @@
+using System.Runtime.CompilerServices;
+using UnityEngine;
+
+public class WeaponModelUnit76 : WeaponModelUnit
+{
+	protected override void 졶(ConfigBulletLine a)
+	{
+		if (a.GunFireEffect.Length <= 0)
+		{
+			return;
+		}
+		int num = 0;
+		string effectName = SEffectManager.GetEffectName(a.GunFireEffect[num], 젮().hero.isEnemy);
+		SEffect sEffect = null;
+		string text = (a.GunFireSlot.Length <= 0) ? "" : a.GunFireSlot[num];
+		// Effects are cached per effect and slot pair, so each pair gets a single reused instance.
+		string text2 = effectName + "#" + text;
+		if (!this.졵젯.TryGetValue(text2, out sEffect))
+		{
+			sEffect = SEffectManager.singleton.GetEffect<SEffect>(effectName);
+			this.졵젯.Add(text2, sEffect);
+		}
+		Transform transform;
+		if ((젮() as SWeaponGun76).UsingUltimateSkill)
+		{
+			// During the ultimate the slot name ends with 1 or 2, which switches between two
+			// muzzle points.
+			transform = this.졶(text + (젮() as SWeaponGun76).m_fireMechineIndex);
+		}
+		else
+		{
+			transform = this.졶(text);
+		}
+		sEffect.Init(transform, Vector3.zero, Space.Self, this.졉());
+		sEffect.Play();
+	}
+}

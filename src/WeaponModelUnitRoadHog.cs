@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Model unit type with no behaviour beyond its base.
+/// </summary>
+public class WeaponModelUnitRoadHog : WeaponModelUnit
+{
+}

@@ -1,0 +1,67 @@
+using UnityEngine;
+
+/// <summary>
+/// 狙击枪weaponUnit
+/// </summary>
+class WeaponUnitForceSniper : WeaponUnitGun
+{
+	public override void ShowMuzzle()
+	{
+		if (wCfg() == null)
+			return;
+		if (!wCfg().Model.IsNullOrEmpty())
+		{
+			string muzzleName = SEffectManager.GetEffectName(wCfg().Model, ownerHero().isEnemy);
+			SEffectTimeout muzzle = SEffectManager.singleton.GetEffect<SEffectTimeout>(muzzleName);
+			muzzle.Init(global::졶.젻.ZoomController.GetFpRoot(), hero.position, Space.World, global::졶.GameConst.EFFECT_LIFETIME, 1f, "");
+			muzzle.Stop(false);
+			SEffectManager.singleton.Reclaim(muzzle);
+		}
+
+	}
+
+	/// <summary>
+	/// Left-button hits do nothing for this unit.
+	/// </summary>
+	protected override void LeftMouseButtonHit()
+	{
+	}
+
+	/// <summary>
+	///枪从fv射向3p
+	/// </summary>
+	/// <param name="hitPos"></param>
+	protected override void ShowBulletEffect(Vector3 hitPos, EUnitViewMode unitViewMode)
+	{
+		if (ExtendFuncHelper.IsNullOrEmpty(wCfg().Model))
+			return;
+		BulletEffectIndex++;
+		// With a frequency N above 0, a tracer shows only on every Nth shot. Example: N = 3 draws
+		// on shots 3, 6 and 9.
+		if (wCfg().BulletEffectFrequency > 0 && BulletEffectIndex < wCfg().BulletEffectFrequency )
+			return;
+		BulletEffectIndex = 0;
+
+		Vector3 startPos = GetBulletEffectStartPos(unitViewMode);
+		Vector3 offset = hitPos - startPos ;
+
+		string Effect;
+		if (unitViewMode == EUnitViewMode.FV)
+		{
+			Effect = wCfg().Model;
+		}
+		else
+		{
+			Effect = wCfg().Model2;
+			// Tracers seen from third view get a random jitter of up to 0.3 on each axis.
+			offset += new Vector3(Random.Range(-0.3f, 0.3f), Random.Range(-0.3f, 0.3f), Random.Range(-0.3f, 0.3f));
+		}
+		float d = Vector3.Distance(startPos, hitPos);
+
+		string effectName = SEffectManager.GetEffectName(Effect, ownerHero().isEnemy);
+		SEffectTimeout trail = SEffectManager.singleton.GetEffect<SEffectTimeout>(effectName);
+		// The trail is stretched along z by the distance to the hit point.
+		trail.Init(null, startPos, offset, new Vector3(1f, 1f, d), Space.World, global::졶.GameConst.EFFECT_LIFETIME, 1f);
+		trail.Play();
+	}
+}

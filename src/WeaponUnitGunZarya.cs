@@ -1,0 +1,482 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+/// <summary>
+/// Zarya左键射击效果
+/// </summary>
+public class WeaponUnitGunZarya : WeaponUnitGun
+{
+    /// <summary>
+    /// Energy is divided by this to scale the beam width, so it must stay non-zero; the width
+    /// reaches m_Line_Width when energy equals it.
+    /// </summary>
+    public static int Max_Energy = 100;
+    public static int EXIT_PLAYER = 1004;
+    public static float s_Line_Duration = 0.3f;
+
+    /// <summary>
+    /// Read once when the class is first used; a missing or non-numeric config value makes
+    /// float.Parse throw at that point.
+    /// </summary>
+    private static float m_Line_Width = float.Parse(ConfigMisc.GetValue("zarya_line_width"));     //光柱的宽度
+
+    private SEffectLine m_pLine;
+    private bool m_bLineLoading;
+    private string m_sLineEffStr;
+    private SEffect m_pEffect;
+    private string m_sHitEffStr;
+    private SEffect m_pHitEffect;
+
+    public override void MPSwitchOn(int matId, bool isMainHero)
+    {
+        base.MPSwitchOn(matId, isMainHero);
+    }
+
+    /// <summary>
+    /// The beam draws its fire effect only in line mode; the missile unit keeps the opposite
+    /// condition, so exactly one of the two plays.
+    /// </summary>
+    protected override void FV_GunFireEff()
+    {
+        //不再做视角区分，以英雄控制结果为准
+        if (PanelZarya.IsLine)
+        {
+            base.FV_GunFireEff();
+        }
+    }
+
+    /// <summary>
+    /// Keeps one looping hit effect on the surface the beam touches, reusing it while the effect
+    /// name is unchanged instead of spawning one per shot.
+    /// </summary>
+    protected override void LoadRecoverHitEffect(Vector3 from, Vector3 to, int matId, int bodyID, string effStr, float oldEffTime = 0f)
+    {
+        if (!guiLoadEnable || (!owner.isFV && !QualityManager.enableOPDanHeng))
+            return;
+        ConfigBulletHitMaterialEffLine material = ConfigManager.GetConfig<ConfigBulletHitMaterialEff>().GetLine(matId);
+        if (material == null)
+            return;
+
+        //击中目标太近 不播放持续击中特效  
+        if (owner.isHeroMain)
+        {
+            // The main hero's start point equal to the fixed 16-unit camera point means nothing
+            // closer was hit, so both hit effects are stopped.
+            if (from == CheckHitEffPos())
+            {
+                if (m_pEffect != null)
+                    m_pEffect.Stop(false);
+                if (m_pHitEffect != null)
+                    m_pHitEffect.Stop(false);
+                return;
+            }
+        }
+        else
+        {
+            // Other heroes compare the distance from the backup muzzle; 15 units or more of the
+            // 16-unit range counts as hitting nothing.
+            var dis = from - GetBackupShootFrom(owner.isFV ? EUnitViewMode.FV : EUnitViewMode.OP);
+            if (dis.magnitude >= CheckHitEffDistance() - 1f)
+            {
+                if (m_pEffect != null)
+                    m_pEffect.Stop(false);
+                if (m_pHitEffect != null)
+                    m_pHitEffect.Stop(false);
+                return;
+            }
+        }
+
+        string effName = "";
+        switch (effStr)
+        {
+            case "mat_effect_gun":
+                {
+                    // Body IDs are 1-based while the effect tables are 0-based; an out-of-range
+                    // index leaves the name empty and the effect stops.
+                    int idx = bodyID - 1;
+                    if (owner.isFV && idx >= 0 && idx < material.HitEffect.Length)
+                    {
+                        effName = material.HitEffect[idx];
+                    }
+                    else if (!owner.isFV && idx >= 0 && idx < material.HitEffectOP.Length)
+                    {
+                        effName = material.HitEffectOP[idx];
+                    }
+                }
+                break;
+        }
+
+        if (string.IsNullOrEmpty(effName))
+        {
+            if (m_pEffect != null)
+                m_pEffect.Stop(false);
+            return;
+        }
+
+        //已经有这个特效了
+        if (m_sLineEffStr == effName && m_pEffect != null)
+        {
+            // Only restart the cached effect when the beam is in use or the effect object went
+            // inactive; otherwise it is already playing at the right place.
+            if (m_pLine != null && !m_pLine.IsUsedInPool() || m_pEffect.transform != null && !m_pEffect.transform.gameObject.activeInHierarchy)
+            {
+                m_pEffect.Play();
+            }
+            return;
+        }
+
+        var effect = SEffectManager.singleton.GetEffect<SEffectTimeAndScale>(StringEx.ExGetCampEffect(effName, owner));
+        m_pEffect = effect;
+
+        m_sLineEffStr = effName;
+
+        if (m_pEffect != null)
+        {
+            m_pEffect.Init(ResourceManager.SceneRoot, from, to, Space.World);
+            m_pEffect.Play();
+            // A bodyID below 1 falls back to row 1 so the config lookup always gets a valid key.
+            var config = ConfigManager.GetConfig<ConfigMaterial>().GetLine(bodyID < 1 ? 1 : bodyID);
+            m_pEffect.SetCallBack((o) =>
+            {
+                // Distance-based rescaling applies only for first-person views without a model
+                // unit and a range that is neither 0 nor 1.
+                if(owner != null && !owner.released && owner.modelUnit == null && owner.isFV && config != null && config.HitEffectRange != 0 && config.HitEffectRange != 1)
+                    effect.transform.localScale = SEffectManager.getHitScale(Vector3.Distance(owner.centerPos, effect.transform.position), config.HitEffectMin,config.HitEffectMax,config.HitEffectRange);
+            });
+        }
+    }
+
+    /// <summary>
+    /// Hero hits replace the surface effect, so the surface one is stopped first even when no hero
+    /// is given.
+    /// </summary>
+    protected override void LoadRecoverHitEffect(HeroBase hero, Vector3 from, Vector3 to, int matId, int bodyID, string effStr)
+    {
+        if (m_pEffect != null)
+        {
+            m_pEffect.Stop(false);
+        }
+
+        if (hero == null)
+            return;
+        if (owner.isFV)
+        {
+            var dis = Vector3.Distance(owner.position, from);
+            GameUtil.ShowHitTipsAndSound(owner, bodyID, matId, dis, 0.0f);
+        }
+
+        string strEffect = SEffectManager.GetHitEffect(matId, HeroBase.GetMaterialBodyPartId(bodyID), owner.isFV);//从弹道表查询
+        if (ExtendFuncHelper.IsNullOrEmpty(strEffect))
+        {
+            if(m_pHitEffect != null)
+                m_pHitEffect.Stop(false);
+            return;
+        }
+
+        //已经有这个特效了
+        if (m_sHitEffStr == strEffect && m_pHitEffect != null)
+        {
+            if (m_pLine != null && !m_pLine.IsUsedInPool() || !m_pHitEffect.transform.gameObject.activeInHierarchy)
+            {
+                m_pHitEffect.Play();
+            }
+            return;
+        }
+        // A different effect name means the old hero hit effect is released here, not just
+        // stopped, before a new one is fetched.
+        if (m_pHitEffect != null)
+        {
+            m_pHitEffect.Stop(false);
+            m_pHitEffect.Release();
+        }
+        m_sHitEffStr = strEffect;
+        var effect = SEffectManager.singleton.GetEffect<SEffectTimeAndScale>(StringEx.ExGetCampEffect(m_sHitEffStr, owner));
+        m_pHitEffect = effect;
+
+        if (m_pHitEffect != null)
+        {
+            var config = ConfigManager.GetConfig<ConfigMaterial>().GetLine(bodyID);
+            // Attached under the hit hero's model so the effect moves with that hero.
+            m_pHitEffect.Init(hero.modelUnit.transform, from, to, Space.World);
+            m_pHitEffect.Play();
+            m_pHitEffect.SetCallBack((o) =>
+            {
+                if(owner != null && !owner.released && owner.modelUnit == null && owner.isFV  && config != null && config.HitEffectRange != 0 && config.HitEffectRange != 1)
+                    effect.transform.localScale = SEffectManager.getHitScale(Vector3.Distance(owner.centerPos, effect.transform.position), config.HitEffectMin, config.HitEffectMax, config.HitEffectRange);
+            });
+        }
+    }
+
+    private void UpdateEffectAndTargetPos(Vector3 targetPos, bool targetStateAlive)
+    {
+        // Called by the beam each update; a dead or missed target stops both effects rather than
+        // leaving them at the old point.
+        if (targetStateAlive)   //射线击中了模型
+        {
+            if (m_pEffect != null && m_pEffect.transform != null && m_pEffect.transform.gameObject.activeInHierarchy)
+                m_pEffect.transform.position = targetPos;
+            if (m_pHitEffect != null && m_pHitEffect.transform != null && m_pHitEffect.transform.gameObject.activeInHierarchy)
+                m_pHitEffect.transform.position = targetPos;
+        }
+        else         //没有击中模型 停止特效
+        {
+            if (m_pEffect != null)
+                m_pEffect.Stop(false);
+            if (m_pHitEffect != null)
+                m_pHitEffect.Stop(false);
+        }
+    }
+
+    protected override void FV_GunFireEffUpdate(Vector3 pos, EUnitViewMode mode)
+    {
+        owner.modelUnit.aniCtrl.SetAni("fireon", true);
+        if (ExtendFuncHelper.IsNullOrEmpty(m_Config.Model))
+            return;
+        //发射子弹时
+        m_iBulletEffectCount++;
+        if (m_Config.BulletEffectFrequency > 0 && m_iBulletEffectCount < m_Config.BulletEffectFrequency)//间歇性发射子弹
+        {
+            return;
+        }
+        //特效不存在 准备加载
+        if (m_pLine == null && !m_bLineLoading)
+        {
+            m_bLineLoading = true;
+            LoadFireEffect(mode);
+        }
+        if (m_pLine != null)
+        {
+            m_pLine.UpdatePoint(pos);
+            // Width goes linearly from 1 at zero energy to m_Line_Width at Max_Energy, e.g. width
+            // 3 at energy 50 gives 1 + 2 * 50 / 100 = 2; integer energy is promoted to float here.
+            m_pLine.UpdateWidth(1 + (m_Line_Width - 1) * owner.heroData.Energy / Max_Energy);
+        }
+    }
+
+    private void LoadFireEffect(EUnitViewMode mode)
+    {
+        string sourceName;
+        if (mode == EUnitViewMode.FV)
+        {
+            sourceName = m_Config.Model;
+        }
+        else
+        {
+            sourceName = m_Config.Model2;
+        }
+        //创建光柱特效
+        string effstr = SEffectManager.GetEffectName(sourceName, owner.isEnemy);
+        string preStr = PathHelper.GetEffectPrefabPath(effstr);
+        ResourceManager.LoadBattlePrefab(preStr, LoadEffectLine1, EResType.Battle, false, false);
+    }
+
+    private void LoadEffectLine1(GameObject asset, uint _)
+    {
+        LoadEffectLine1(asset);
+    }
+
+    private void LoadEffectLine1(GameObject asset)
+    {
+        string slotName = string.Empty;
+        // A stale index past the slot list wraps to 0; with no slots at all the slot name stays
+        // empty.
+        if (m_iBulletFxIdx < m_Config.GunFireSlot.Length)
+            slotName = m_Config.GunFireSlot[m_iBulletFxIdx];
+        else if (m_Config.GunFireSlot.Length > 0)
+        {
+            //index超过了 修正子弹索引
+            m_iBulletFxIdx = 0;
+            slotName = m_Config.GunFireSlot[m_iBulletFxIdx];
+        }
+
+        Transform slot = owner.unitMgr.modelUnitMgr.GetSlot(slotName);
+        Transform node = asset.transform;
+        node.SetParent(slot);
+        node.localPosition = Vector3.zero;
+        node.localEulerAngles = Vector3.zero;
+        node.localScale = Vector3.one;
+        m_pLine = ExtendFuncHelper.AddMissingComponent<SEffectLine>(asset);
+        m_pLine.followTarget = slot;
+        m_pLine.weapon = this;
+        m_pLine.GetRay = GetRay;
+        m_pLine.PositionUpdate = UpdateEffectAndTargetPos;
+        m_pLine.StopCallBack = LineStopCallBack;
+    }
+
+    //获取最保险的攻击方式
+    protected override Ray GetRay()
+    {
+        Ray ray;
+        //判断是否可以锁定
+        if (CanAutoAim(out ray))
+        {
+            return ray;
+        }
+        return base.GetRay();
+    }
+
+    //获取自动锁定数据
+    private bool CanAutoAim(out Ray outray)
+    {
+        HeroBase enemyTarget = null;
+        Vector3 enemyPos = Vector3.zero;
+        float lastDis = float.MaxValue;
+
+        Dictionary<int, HeroBase> heroes = OrchestraManager.OrchestraMgr.GetHeros();
+        var farthestDistance = CheckHitEffDistance();
+        //遍历所有英雄，找最靠近屏幕中心的敌人
+        foreach (var hero in heroes)
+        {
+            HeroBase enemy;
+            enemy = hero.Value;
+            if (enemy.heroData != null && enemy.heroData.heroSelected && !enemy.released && enemy.heroData.alive && enemy.isEnemy && enemy.isVisible)
+            {
+                Vector3 p = Vector3.zero;
+                p = enemy.centerPos;
+                   
+                var ray = base.GetRay();
+                // The same center ray is cast for every enemy; when it hits, the aim point takes
+                // that hit height instead of the enemy's center.
+                if (Physics.Raycast(ray, out var hit, farthestDistance, LayerMask.enemy | LayerMask.enemyBullet))
+                {
+                    p.y = hit.point.y;
+                }
+
+                //判断屏幕中该敌人是否在自动锁定的范围
+                Vector2 viewpos = ViewportPos(p);
+                float x = Mathf.Abs(viewpos.x);
+                float y = Mathf.Abs(viewpos.y);
+                float range = 0.078125f;
+                var w = x * x + y * y;
+                //超出锁定范围
+                if (w > range * range)
+                {
+                    continue;
+                }
+                //不比已选目标更靠近中心
+                if (w >= lastDis)
+                {
+                    continue;
+                }
+                //射线打不到该敌人
+                if (!CheckTargetVisable(enemy, p))
+                {
+                    continue;
+                }
+                lastDis = w;
+                enemyTarget = enemy;
+                enemyPos = p;
+            }
+        }
+        if (enemyTarget == null)
+        {
+            outray = new Ray();
+            return false;
+        }
+        outray = CameraController.singleton.GetRay(enemyPos);
+        return true;
+    }
+
+    //判断射线是否打到对应
+    private bool CheckTargetVisable(HeroBase target, Vector3 del)
+    {
+        Vector3 pos = CameraController.singleton.positionSlot;
+        Vector3 dir = del - pos;
+        RaycastHit raycastHit;
+        int layMask = LayerMask.camerablehero | LayerMask.enemy;
+        // A thin ray is tried first and a 0.5-radius sphere cast second, so near misses on thin
+        // parts still register.
+        if (!Physics.Raycast(pos, dir, out raycastHit, CheckHitEffDistance(), layMask) && !Physics.SphereCast(pos, 0.5f, dir, out raycastHit, CheckHitEffDistance(), layMask))
+            return false;
+        Transform transform = raycastHit.collider.gameObject.transform;
+        while (transform != null)
+        {
+            if (transform == target.modelUnit.transform)
+                break;
+            transform = transform.parent;
+        }
+        if (transform == null)
+            return false;
+        return true;
+    }
+
+    private Vector2 ViewportPos(Vector3 enemyPos)
+    {
+        //世界坐标向屏幕坐标转换
+        var pos = Camera.main.WorldToScreenPoint(enemyPos);
+
+        Vector2 ret;
+        // Both axes are divided by screen height, so the aim circle stays round whatever the
+        // aspect ratio.
+        ret.x = (pos.x - Screen.width / 2) / Screen.height;
+        ret.y = (pos.y - Screen.height / 2) / Screen.height;
+        return ret;
+    }
+
+    protected override float CheckHitEffDistance()
+    {
+        return 16f;
+    }
+
+    protected override Vector3 CheckHitEffPos()
+    {
+        return CameraController.singleton.GetPoint(16f);
+    }
+
+    protected override int GetHitBodyID(string strBodyPart)
+    {
+        var id = base.GetHitBodyID(strBodyPart);
+
+        // Body ID 1 is always reported as 2, so whatever part maps to 1 gets the damage and
+        // effects of 2.
+        if (id == 1)
+        {
+            id = 2;
+        }
+
+        return id;
+    }
+
+    /// <summary>
+    /// Only the references are cleared; a prefab still loading will assign m_pLine again when it
+    /// arrives.
+    /// </summary>
+    public override void SwitchOff()
+    {
+        base.SwitchOff();
+        m_pLine = null;
+        m_bLineLoading = false;
+    }
+
+    public override void Release()
+    {
+        base.Release();
+        if (m_pLine != null)
+        {
+            m_pLine.gameObject.TrySetActive(false);
+        }
+        m_sLineEffStr = "";
+        if (m_pEffect != null)
+        {
+            m_pEffect.Release();
+        }
+        m_sHitEffStr = "";
+        if (m_pHitEffect != null)
+        {
+            m_pHitEffect.Release();
+        }
+    }
+
+    private void LineStopCallBack()
+    {
+        if (owner.unitMgr != null && owner.unitMgr.modelUnitMgr != null)
+        {
+            Transform transform = owner.unitMgr.modelUnitMgr.GetSlot(m_Config.BulletFxSlot.ToLower());
+            if (transform != null)
+            {
+                SoundManager.Instance.StopSoundFx(transform.gameObject);
+            }
+        }
+        owner.modelUnit.aniCtrl.SetAni("fireon", false);
+    }
+}

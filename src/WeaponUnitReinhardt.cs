@@ -1,0 +1,92 @@
+using UnityEngine;
+
+/// <summary>
+/// Hammer swing unit that works out how the swing interacts with the shield and charge skills
+/// before firing.
+/// </summary>
+public class WeaponUnitReinhardt : WeaponUnitFight
+{
+    private FireStrikeSkill m_FireStrikeSkill;
+    private BarrierFiledSkill m_barrierFiledSkill;
+
+    /// <summary>
+    /// Looked up lazily because the skill may not exist yet when the unit is built. A null result
+    /// is retried on the next access.
+    /// </summary>
+    private FireStrikeSkill fireStrikeSkill
+    {
+        get { return m_FireStrikeSkill ?? (m_FireStrikeSkill = hero.skillMgr.GetSkill<FireStrikeSkill>()); }
+    }
+
+    private BarrierFiledSkill barrierFiledSkill
+    {
+        get
+        {
+            return m_barrierFiledSkill ??
+                   (m_barrierFiledSkill = hero.skillMgr.GetSkill<BarrierFiledSkill>());
+        }
+    }
+
+    public override void Fire()
+    {
+        if(!weaponMgr.heroMain.heroData.alive)
+        {
+            return;
+        }
+        if (fireStrikeSkill == null)
+        {
+            Logger.Error("fireStrikeSkill has not finish create!");
+            return;
+        }
+        if (barrierFiledSkill == null)
+        {
+            Logger.Error("BarrierFiledSkill has not finish create!");
+            return;
+        }
+        // While the shield is being force-closed, fire input is ignored until the close finishes.
+        if (barrierFiledSkill.isForceCast)
+        {
+            return;
+        }
+        // Firing with the shield up first forces the shield closed and passes Fire as the
+        // callback, so the swing resumes after the close.
+        if (barrierFiledSkill.isBarrierFiledOpen)
+        {
+            barrierFiledSkill.CastSkillForce(Fire);
+            barrierFiledSkill.BreakCast(1f);
+            return;
+        }
+        // The charge skill takes priority. If it casts, the gate time is reset and no swing
+        // happens.
+        if (fireStrikeSkill.TryToCast())
+        {
+            curGateTime = Time.timeSinceLevelLoad;
+            return;
+        }
+
+        // A normal swing interrupts the shield cast, with the break time scaled by move speed.
+        barrierFiledSkill.BreakCast(moveSpeed*0.15f);
+
+        EWeaponCheck error = CheckFire();
+        if (error == EWeaponCheck.CanFire)
+        {
+            if (fireStrikeSkill != null)
+            {
+                fireStrikeSkill.RefreshCD();
+            }
+            base.Fire();
+        }
+        else
+        {
+            if (error != EWeaponCheck.NoFire)
+            {
+                OnFireFailed();
+            }
+
+            if (error == EWeaponCheck.NoAmmo)
+            {
+                OnBulletEmpty();
+            }
+        }
+    }
+}

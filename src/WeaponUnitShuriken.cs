@@ -1,0 +1,76 @@
+using UnityEngine;
+
+/// <summary>
+/// Fan launcher: each burst shot is turned sideways by the angle for its place in the burst.
+/// </summary>
+class WeaponUnitShuriken : WeaponUnitMissile
+{
+    /// <summary>
+    /// Yaw in degrees for burst shots 0, 1 and 2; a burst longer than three would index past the
+    /// end.
+    /// </summary>
+    float[] AngleOffSet = { -6.0f, 0.0f, 6.0f };
+
+    protected override void OneMissleFire(int index)
+    {
+        BaseGunFire();
+        int theIndex = SBulletBase.GetMissleIndex();
+        Vector3 castPos = GetBulletPos(EUnitViewMode.FV);
+        // Turns the aim by the offset for this shot, so three shots spread -6, 0 and 6 degrees.
+        FireDirParam dirParam = CalcRayCastDir(AngleOffSet[currRepeatCount]);
+        proto.Send(new tos_fight_atk { firePose = index, fireDir = dirParam.hitPos, index = theIndex, bullet_id = GetBulletCfg().ID, action = GetActionCode(), time = Time.realtimeSinceStartup - battleService.timeStarted, seq = currRepeatCount });
+        BulletParam param = new BulletParam()
+        {
+            tran_btn_from = castPos,
+            tran_btn_count = dirParam.hitPos - castPos,
+            isHit = dirParam.rayHit,
+            hitPos = dirParam.hitPos,
+            missleIndex = theIndex,
+            isEnemyfire = hero.isEnemy,
+            c_right_local = SGameRootMgr.singleton.rightCamera
+        };
+        SBulletBase bullet = GetBulletMgr().GetBullet(GetBulletCfg());
+        bullet.Fire(param);
+    }
+
+    internal override void OnFire(toc_fight_atk msg)
+    {
+        base.OnFire(msg);
+        Vector3 castPos = GetBulletPos(isTeamPet ? EUnitViewMode.FV : EUnitViewMode.TV);
+        Vector3 fireDir = msg.fireDir - castPos;
+        BulletParam param = new BulletParam()
+        {
+            tran_btn_from = castPos,
+            tran_btn_count = fireDir
+        };
+        SBulletBase bullet = GetBulletMgr().GetBullet(GetBulletCfg());
+        bullet.Fire(param);
+    }
+
+    protected FireDirParam CalcRayCastDir(float offset)
+    {
+        //stores return result
+        FireDirParam result = new FireDirParam();
+        Vector3 up = hero.modelUnit.sceneCameraTarget.up;
+        RaycastHit rayHit;
+        Ray ray = GetCenterRay();
+        // Rotates about the camera target's up axis so the fan stays level with the view.
+        ray.direction = Quaternion.AngleAxis(offset, up) * ray.direction;
+        if (Physics.Raycast(ray, out rayHit, 1000, x5.GameLayerMask.Layer_BlockRay | x5.GameLayerMask.Layer_Terran))
+        {
+            //击中
+            result.rayHit = true;
+            result.hitPos = rayHit.point;
+            result.fireDir = ray.direction;
+        }
+        else
+        {
+            result.rayHit = false;
+            //没击中
+            result.hitPos = SGameRootMgr.singleton.positionSlot + (Quaternion.AngleAxis(offset, up) * SGameRootMgr.singleton.forwardCamera).normalized * 50;
+            result.fireDir = ray.direction;
+        }
+        return result;
+    }
+
+}

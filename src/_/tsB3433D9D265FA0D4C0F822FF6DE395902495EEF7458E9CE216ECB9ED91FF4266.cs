@@ -1,0 +1,1274 @@
+namespace 졶 {
+    internal static partial class 점 {
+        private static void CountProto(string name, long size) {
+            if (젲젢.ContainsKey(name)) {
+                ai c = 젲젢[name];
+                c.졺졧++;
+                c.졺젔 += size;
+                젲젢[name] = c;
+                return;
+            }
+            ai entry = new ai();
+            entry.졺졧 = 1;
+            entry.졺젔 = size;
+            젲젢[name] = entry;
+        }
+
+        public static void 졶() {
+            젲젢.Clear();
+        }
+
+        public static void 졟() {
+            System.Text.StringBuilder builder = new System.Text.StringBuilder();
+            builder.AppendLine("name\tcount\tsize");
+            foreach (string key in 젲젢.Keys) {
+                ai val = 젲젢[key];
+                builder.AppendFormat("{0}\t{1}\t{2}\r\n", key, val.졺졧, val.졺젔);
+            }
+            try {
+                System.IO.File.WriteAllText(UnityEngine.Application.persistentDataPath + "/ProtoCount.txt", builder.ToString());
+            }
+            catch (System.IO.IOException){}
+        }
+
+        private static float GetTimestamp() {
+            return (float)System.Math.Round((System.DateTime.Now - System.TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1, 0, 0, 0, 0))).TotalMilliseconds, System.MidpointRounding.AwayFromZero);
+        }
+
+        private static bool Init() {
+            for (int i = 0; i < 젲졬.Length; i++)
+            {
+                젲졬[i] = new byte[1024];
+            }
+            return true;
+        }
+
+        private static CDict ReadConnectResponse() {
+            int num;
+            if (!젲종.졶(out num))
+            {
+                Log("Haven't received response package!", new object[]{});
+                젲젱 = ConnectErrorType.졺젞;
+                return null;
+            }
+            string @string = System.Text.Encoding.UTF8.GetString(젲종.졟(), 0, num);
+            Log("Response package: {0} bytes", new object[]{num});
+            CDict cDict = CJsonHelper.Load(@string) as CDict;
+            if (!cDict.Bool("ok", false))
+            {
+                Log("Response package error: {0}", new object[]{cDict.Str("msg", "")});
+                젲젱 = ConnectErrorType.졺젙;
+            }
+            return cDict;
+        }
+
+        private static bool SendConnectPack(CDict pack) {
+            string text = CJsonHelper.Save(pack);
+            Log("SendConnectPack:\t{0} chars", new object[]{text.Length});
+            byte[] array = System.Text.Encoding.UTF8.GetBytes(text);
+            return 젲종.Send(array);
+        }
+
+        private static System.Net.Sockets.Socket CreateSocket(string host, int port, bool tcp) {
+            if (젲좈)
+            {
+                string text = GlobalConfig.addressMapping.Str(host + ":" + port, "");
+                if (text != null)
+                {
+                    string[] array = text.Split(':');
+                    host = array[0];
+                    if (array.Length > 1)
+                    {
+                        port = System.Int32.Parse(array[1]);
+                    }
+                }
+                Driver.SendLogServerUnique(1201, "[{0}]启用BGP转发[{1}:{2}]", new object[]
+                {
+                    (!tcp) ? "udp" : "tcp",
+                    host,
+                    port
+                });
+            }
+            System.Net.IPAddress iPAddress;
+            if (!System.Net.IPAddress.TryParse(host, out iPAddress))
+            {
+                try
+                {
+                    iPAddress = System.Net.Dns.GetHostEntry(host).AddressList[0];
+                }
+                catch (System.Exception ex)
+                {
+                    if (젲좈)
+                    {
+                        Driver.SendLogServer(1202, "BGP域名解析失败：{0}  error:{1}", new object[]
+                        {
+                            host,
+                            ex.Message
+                        });
+                    }
+                    return null;
+                }
+            }
+            System.Net.Sockets.Socket socket;
+            if (tcp)
+            {
+                socket = new System.Net.Sockets.Socket(iPAddress.AddressFamily, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Tcp);
+            }
+            else
+            {
+                socket = new System.Net.Sockets.Socket(iPAddress.AddressFamily, System.Net.Sockets.SocketType.Dgram, System.Net.Sockets.ProtocolType.Udp);
+            }
+            try
+            {
+                socket.Connect(iPAddress, port);
+                return socket;
+            }
+            catch (System.Exception ex2)
+            {
+                if (젲좈)
+                {
+                    Driver.SendLogServer(1203, "BGP连接失败：{0}:{1}  error:{2}", new object[]
+                    {
+                        iPAddress,
+                        port,
+                        ex2.Message
+                    });
+                }
+            }
+            socket.Close();
+            return null;
+        }
+
+        private static bool ConnectTcp() {
+            Close();
+            float realtimeSinceStartup = UnityEngine.Time.realtimeSinceStartup;
+            aj connector = new aj();
+            connector.졺졤 = null;
+            System.Threading.Thread thread = new System.Threading.Thread(connector.졶);
+            thread.Start();
+            if (!thread.Join(3000))
+            {
+                Log("Connection overtime 1:  {0}", new object[]{젲젳});
+                젲젱 = ConnectErrorType.졺졷;
+                return false;
+            }
+            if (connector.졺졤 == null)
+            {
+                Log("Failed to create socket: {0}", new object[]{젲젳});
+                젲젱 = ConnectErrorType.졺젉;
+                return false;
+            }
+            while (!connector.졺졤.Connected)
+            {
+                if (UnityEngine.Time.realtimeSinceStartup > realtimeSinceStartup + 3f)
+                {
+                    try
+                    {
+                        Log("Connection overtime 2:  {0}", new object[]{connector.졺졤.RemoteEndPoint});
+                    }
+                    catch (System.Exception){}
+                    connector.졺졤.Close();
+                    젲젱 = ConnectErrorType.졺졷;
+                    Driver.SendLogServer(1302, "超时2 {0}", new object[]{connector.졺졤.RemoteEndPoint});
+                    return false;
+                }
+                System.Threading.Thread.Sleep(1);
+            }
+            connector.졺졤.NoDelay = true;
+            젲종 = new 젛(connector.졺졤);
+            Log("tcp conneted:{0}", new object[]{connector.졺졤.Connected});
+            try
+            {
+                Log("Successfully created socket: {0}", new object[]{connector.졺졤.RemoteEndPoint});
+            }
+            catch (System.Exception){}
+            젲젺 = UnityEngine.Time.realtimeSinceStartup;
+            젲젪 = 0f;
+            젲젍 = false;
+            젲젱 = ConnectErrorType.졺젴;
+            return true;
+        }
+
+        public static int 졶(string host, int port) {
+            젲접 = 0;
+            젲젾 = 0;
+            젲졹 = 0;
+            좂();
+            젲젳 = host;
+            젲젫 = port;
+            if (!ConnectTcp())
+            {
+                return 2;
+            }
+            SendConnectPack(new CDict());
+            if (!젲종.졶(3000))
+            {
+                Log("Response package overtime!", new object[0]);
+                젲젱 = ConnectErrorType.졺졆;
+                return 2;
+            }
+            CDict cDict = ReadConnectResponse();
+            if (cDict == null)
+            {
+                return 1;
+            }
+            if (젲젱 == ConnectErrorType.졺젙)
+            {
+                return 5;
+            }
+            젲제 = cDict.Int("id", 0);
+            젲젯 = cDict.Str("token", "");
+            return 0;
+        }
+
+        public static bool Reconnect() {
+            if (!졭())
+            {
+                Log("The connection has been discarded. Can't reconnect.", new object[0]);
+                return false;
+            }
+            if (!ConnectTcp())
+            {
+                Log("Can't connect to the target network. Retrying...", new object[0]);
+                if (젲젱 == ConnectErrorType.졺젉)
+                {
+                    Driver.SendLogServer(1301, "创建Socket失败 Host:{0} Port:{1}", new object[]
+                    {
+                        젲젳,
+                        젲젫
+                    });
+                }
+                else if (젲젱 == ConnectErrorType.졺졷)
+                {
+                    Driver.SendLogServer(1301, "连接Socket超时 Host:{0} Port:{1}", new object[]
+                    {
+                        젲젳,
+                        젲젫
+                    });
+                }
+                return false;
+            }
+            byte[][] array = 젲젗.ToArray();
+            int start = 젲접 - array.Length;
+            CDict cDict = new CDict();
+            cDict["sid"] = start;
+            cDict["rid"] = 젲젾;
+            cDict["id"] = 젲제;
+            cDict["token"] = 젲젯;
+            SendConnectPack(cDict);
+            if (!젲종.졶(3000))
+            {
+                Log("Response package overtime!", new object[0]);
+                젲젱 = ConnectErrorType.졺졆;
+                return false;
+            }
+            cDict = ReadConnectResponse();
+            if (cDict == null)
+            {
+                Log("Can't get data. Retrying...", new object[0]);
+                Close();
+                Driver.SendLogServer(1302, "响应包超时或未收到 Host:{0} Port:{1}", new object[]
+                {
+                    젲젳,
+                    젲젫
+                });
+                return false;
+            }
+            if (!cDict.Bool("ok", false))
+            {
+                젲제 = -1;
+                Close();
+                Log("The connection has been discarded. Log in again.", new object[0]);
+                젲젱 = ConnectErrorType.졺젙;
+                Driver.SendLogServer(1302, "响应包被拒绝 Host:{0} Port:{1} Msg:{2}", new object[]
+                {
+                    젲젳,
+                    젲젫,
+                    cDict.Str("msg", "")
+                });
+                return false;
+            }
+            for (int i = cDict.Int("rid", 0) - start; i < array.Length; i++)
+            {
+                if (!젲종.Send(array[i]))
+                {
+                    Log("Failed to reissue {0}/{1}", new object[]
+                    {
+                        i,
+                        array.Length
+                    });
+                    Close();
+                    젲젱 = ConnectErrorType.졺졡;
+                    Driver.SendLogServer(1302, string.Format("协议补发失败 Host:{0} Port:{1} Length:{2}/{3}", new object[]
+                    {
+                        젲젳,
+                        젲젫,
+                        i,
+                        array.Length
+                    }), new object[0]);
+                    return false;
+                }
+            }
+            젲젪 = 0f;
+            젲젍 = false;
+            if (global::졶.젗.졒졆.조())
+            {
+                졃();
+            }
+            Log("Successfully reconnected", new object[0]);
+            GameNetManager.beginReconect = false;
+            GameNetManager.singleton.Init();
+            젲젱 = ConnectErrorType.졺젴;
+            return true;
+        }
+
+        public static void 졃() {
+            if (젲좇 != null)
+            {
+                졟(젲좇, 젲졯);
+                global::졶.젗.졶(new tos_fight_spectate
+                {
+                    player_id = global::졶.젟.젮졥
+                });
+            }
+        }
+
+        public static void Close() {
+            if (젲종 != null)
+            {
+                젲종.Close();
+                젲종 = null;
+            }
+        }
+
+        public static void 졑() {
+            if (젲젨 != null)
+            {
+                System.Net.Sockets.Socket socket = 젲젨;
+                젲젨 = null;
+                socket.Close();
+            }
+            젲좇 = null;
+            젲졯 = 0;
+        }
+
+        public static void 좂() {
+            젲제 = -1;
+            젲젯 = null;
+            젲젗.Clear();
+        }
+
+        public static void 졟(string host, int port) {
+            if (string.IsNullOrEmpty(host))
+            {
+                host = 젲졏;
+            }
+            if (port == 0)
+            {
+                port = 젲젷;
+            }
+            졑();
+            젲좇 = host;
+            젲졯 = port;
+            System.Net.Sockets.Socket socket = CreateSocket(host, port, false);
+            if (socket == null)
+            {
+                return;
+            }
+            젲젨 = socket;
+            젲졣 = (젲젒 = 0);
+            젲졥 = 0;
+            new System.Threading.Thread(new System.Threading.ParameterizedThreadStart(UdpReceiveLoop)) {IsBackground = true}.Start(socket);
+        }
+
+        private static bool TryReceive(out int length) {
+            bool flag = !졀();
+            if (flag)
+            {
+                젲졣 = 젲젒;
+                젲졥 = 0;
+                length = 0;
+                return false;
+            }
+            bool flag2 = 젲졣 != 젲젒;
+            if (flag2)
+            {
+                byte[] array = 젲졬[젲졣];
+                bool flag3 = 젲졥 <= 0;
+                if (flag3)
+                {
+                    젲좀 = (int)(array[0] + (array[1] << 8) + 2);
+                    젲졥 = 2;
+                }
+                if (젲졥 + 6 > 젲좀)
+                {
+                    Logger.Error(string.Format("udp part error len: {0} + {1} > {2}", 젲졥, 6, 젲좀), null);
+                    젲졥 = 젲좀;
+                    length = 0;
+                    return false;
+                }
+                length = (int)(array[젲졥] + (array[젲졥 + 1] << 8)) - 4;
+                bool flag4 = length < 4 || 젲졥 + 6 + length > 젲좀;
+                if (flag4)
+                {
+                    Logger.Error(string.Format("udp part error len: {0} + {1} > {2}", 젲졥, length, 젲좀), null);
+                    젲졥 = 젲좀;
+                    length = 0;
+                }
+                else
+                {
+                    uint seed = (uint)((int)array[젲졥 + 2] + ((int)array[젲졥 + 3] << 8) + ((int)array[젲졥 + 4] << 16) + ((int)array[젲졥 + 5] << 24));
+                    젲졥 += 6;
+                    XorCipher(array, 젲져, seed, length, 젲졥, 0);
+                    젲졥 += length;
+                }
+                bool flag5 = 젲졥 >= 젲좀;
+                if (flag5)
+                {
+                    int num = 젲졣 + 1;
+                    bool flag6 = num >= 젲졬.Length;
+                    if (flag6)
+                    {
+                        num = 0;
+                    }
+                    젲졣 = num;
+                    젲졥 = 0;
+                }
+                if (flag4)
+                {
+                    return false;
+                }
+            }
+            else
+            {
+                bool flag7 = 젲종 == null;
+                if (!flag7 && 젲종.졶(out length))
+                {
+                    XorCipher(젲종.졟(), 젲져, (uint)(젲젾 += 1), length, 0, 0);
+                }
+                else
+                {
+                    length = 0;
+                    return false;
+                }
+            }
+            uint num2 = (uint)((int)젲져[0] + ((int)젲져[1] << 8) + ((int)젲져[2] << 16) + ((int)젲져[3] << 24));
+            uint num3 = Checksum(젲져, 4, length);
+            bool flag8 = num2 == num3;
+            bool result;
+            if (flag8)
+            {
+                result = true;
+            }
+            else
+            {
+                Logger.Warning(string.Format("recv crc error: {0:x}!={1:x}", num2, num3), null);
+                result = false;
+            }
+            return result;
+        }
+
+        private static void UdpReceiveLoop(object state)
+        {
+            System.Net.Sockets.Socket socket = state as System.Net.Sockets.Socket;
+            System.DateTime minValue = System.DateTime.MinValue;
+            while (젲젨 == socket)
+            {
+                int num = 젲젒 + 1;
+                bool flag = num >= 젲졬.Length;
+                if (flag)
+                {
+                    num = 0;
+                }
+                bool flag2 = num == 젲졣;
+                if (flag2)
+                {
+                    System.DateTime now = System.DateTime.Now;
+                    bool flag3 = now > minValue;
+                    if (flag3)
+                    {
+                        Logger.Warning("udp overflow!", null);
+                        minValue = now.AddSeconds(10.0);
+                    }
+                    System.Threading.Thread.Sleep(1);
+                }
+                else
+                {
+                    byte[] array = 젲졬[젲젒];
+                    int num2;
+                    try
+                    {
+                        num2 = socket.Receive(array, 2, array.Length - 2, System.Net.Sockets.SocketFlags.None);
+                    }
+                    catch (System.Exception ex)
+                    {
+                        bool flag4 = 젲젨 != socket;
+                        if (flag4)
+                        {
+                            break;
+                        }
+                        Logger.Error(ex.Message, null);
+                        bool flag5 = !젲젨.Connected && global::졶.젗.졒졆.조();
+                        if (flag5)
+                        {
+                            졃();
+                            break;
+                        }
+                        continue;
+                    }
+                    bool flag6 = num2 < 12 || num2 > array.Length - 2;
+                    if (flag6)
+                    {
+                        Logger.Error("udp recv len error: " + num2, null);
+                    }
+                    else
+                    {
+                        array[0] = (byte)num2;
+                        array[1] = (byte)(num2 >> 8);
+                        젲젒 = num;
+                    }
+                }
+            }
+        }
+
+        public static bool Update() {
+            int num;
+            while (TryReceive(out num))
+            {
+                string text = string.Empty;
+                object obj = null;
+                bool flag = 졶(젲져, num, out text, out obj);
+                if (flag)
+                {
+                    CountProto(text, (long)num);
+                    bool flag2 = obj != null;
+                    if (flag2)
+                    {
+                        if (BattleRecordManager.singleton.isRecording)
+                        {
+                            if (BattleRecordManager.singleton.recordWriter.isSkipProto)
+                            {
+                                BattleRecordManager.singleton.recordWriter.DealSkipProto(젲져, num, text, obj);
+                            }
+                            else
+                            {
+                                BattleRecordManager.singleton.recordWriter.AddProto(젲져, num, obj);
+                                졶(text, obj, false);
+                            }
+                        }
+                        else
+                        {
+                            졶(text, obj, false);
+                        }
+                    }
+                }
+            }
+            float num2 = UnityEngine.Time.realtimeSinceStartup;
+            bool flag3 = num2 < 0f || num2 > 2.592E+06f;
+            if (flag3)
+            {
+                Logger.Error("time error! " + num2, null);
+                Close();
+                좂();
+                젲젱 = ConnectErrorType.졺졂;
+                Driver.SendLogServer(1308, "time error! " + num2, new object[0]);
+                return false;
+            }
+            bool flag4 = 젲종 != null;
+            if (flag4)
+            {
+                bool flag5 = 젲종.졶();
+                if (flag5)
+                {
+                    bool flag6 = !젲젍;
+                    if (flag6)
+                    {
+                        bool flag7 = num2 >= 젲젺 + 2f;
+                        if (flag7)
+                        {
+                            CDict cDict = new CDict();
+                            cDict["fps"] = (float)((float)(Driver.TotalFrame - 젲젧) / (num2 - 젲젺));
+                            cDict["delay"] = Driver.MaxDelayTime;
+                            cDict["tcp_ping"] = 젮();
+                            cDict["server_ping"] = 졉();
+                            cDict["out_ping"] = 졅();
+                            bool flag8 = UIManager.IsBattle();
+                            cDict["fight"] = flag8;
+                            if (flag8)
+                            {
+                                bool flag9 = Singleton<UDPping>.Instance != null;
+                                if (flag9)
+                                {
+                                    cDict["udp_ping"] = Singleton<UDPping>.Instance.ping * 1000f;
+                                }
+                                BattleDataCenter battleDataCenter = BattleDataCenter.singleton;
+                                if (battleDataCenter != null)
+                                {
+                                    bool flag10 = battleDataCenter.playerDic != null;
+                                    if (flag10)
+                                    {
+                                        cDict["fight_actor"] = battleDataCenter.playerDic.Count;
+                                    }
+                                    cDict["fight_time"] = UnityEngine.Time.time - battleDataCenter.StartClientTime;
+                                    cDict["fight_hero"] = battleDataCenter.heroMainCfgID;
+                                }
+                            }
+                            cDict["mem"] = UnityEngine.Profiler.GetTotalAllocatedMemory();
+                            Send(new tos_login_ping
+                            {
+                                client_time = num2,
+                                info = cDict
+                            });
+                            Driver.MaxDelayTime = 0f;
+                            젲젧 = Driver.TotalFrame;
+                            젲졲 = num2;
+                            젲젍 = true;
+                            젲좄 = new UnityEngine.Ping("180.76.76.76");
+                            젲젵 = new UnityEngine.Ping(젲젳);
+                        }
+                        return true;
+                    }
+                    bool flag11 = num2 < 젲젺 + 젲좆;
+                    if (flag11)
+                    {
+                        return true;
+                    }
+                    Log("ping overtime", new object[0]);
+                    젲젱 = ConnectErrorType.졺젹;
+                    Driver.SendLogServer(1310, 젲좆 + "s", new object[0]);
+                }
+                else
+                {
+                    Log("Disconnected", new object[0]);
+                    젲젱 = ConnectErrorType.졺젡;
+                    Driver.SendLogServer(1311, "", new object[0]);
+                }
+                젲종.Close();
+                젲종 = null;
+            }
+            return false;
+        }
+
+        public static bool 졶(byte[] data, int length, out string name, out object proto) {
+            name = string.Empty;
+            proto = null;
+            bool flag = data[4] == 123 && data[5] == 34;
+            if (flag)
+            {
+                string @string = System.Text.Encoding.UTF8.GetString(data, 4, length - 4);
+                object obj = CJsonHelper.Load(@string);
+                proto = obj;
+                CDict cDict = obj as CDict;
+                name = string.Format("{0}{1}{2}{3}", new object[]
+                {
+                    "toc_",
+                    cDict.Str("typ", ""),
+                    "_",
+                    cDict.Str("key", "")
+                });
+                bool flag2 = 젲졠;
+                if (flag2)
+                {
+                    bool flag3 = 점.졶(name);
+                    if (flag3)
+                    {
+                        Log("\tRecv[{0}_{1}]:\t{2}\n", new object[]
+                        {
+                            cDict.Str("typ", ""),
+                            cDict.Str("key", ""),
+                            @string
+                        });
+                    }
+                }
+            }
+            else
+            {
+                System.IO.BinaryReader binaryReader = new System.IO.BinaryReader(new System.IO.MemoryStream(data));
+                try
+                {
+                    binaryReader.BaseStream.Position = 4L;
+                    int key = binaryReader.ReadInt32();
+                    toc_base toc_base = 젲좃[key]();
+                    name = toc_base.Name;
+                    proto = toc_base;
+                    bool flag4 = UnityEngine.Application.isEditor;
+                    if (flag4)
+                    {
+                        MsgFlowPanel.instance.AppendMsg(toc_base);
+                    }
+                    bool flag5 = 젲졠;
+                    if (flag5)
+                    {
+                        bool flag6 = 점.졶(name);
+                        if (flag6)
+                        {
+                            Log("\tRecv[{0}] len:{1}...\n", new object[]{name, length});
+                        }
+                    }
+                    try
+                    {
+                        toc_base.Load(binaryReader);
+                        bool flag7 = 젲졞;
+                        if (flag7)
+                        {
+                            bool flag8 = 점.졶(name);
+                            if (flag8)
+                            {
+                                Log(Util.InfoVO(2, proto), new object[0]);
+                            }
+                        }
+                    }
+                    catch (System.Exception ex)
+                    {
+                        Logger.Error("Proto Error, " + name + " : " + ex.Message, null);
+                        return false;
+                    }
+                    bool flag9 = global::졶.졏.졶(HookType.Net_TcpRecv, 0, new object[]{toc_base});
+                    if (flag9)
+                    {
+                        proto = null;
+                    }
+                }
+                finally
+                {
+                    if (binaryReader != null)
+                    {
+                        ((System.IDisposable)binaryReader).Dispose();
+                    }
+                }
+            }
+            return true;
+        }
+
+        public static void 졟(CDict pack) {
+            pack["sid"] = (젲젶 += 1);
+            string value = CJsonHelper.Save(pack);
+            string name = "toc_" + pack.Str("typ", "") + "_" + pack.Str("key", "");
+            SendRaw(name, value);
+        }
+
+        public static void 졶(string typ, string key, object val = null) {
+            CDict cDict = new CDict();
+            cDict["typ"] = typ;
+            cDict["key"] = key;
+            bool flag = val != null;
+            if (flag)
+            {
+                cDict["val"] = val;
+            }
+            졟(cDict);
+        }
+
+        public static void Send(tos_base proto) {
+            proto.sid = (젲졚 += 1u);
+            SendRaw(proto.Name, proto);
+        }
+
+        public static void Send(tos_base proto, System.Action<toc_player_err_msg> uniqueCallBack) {
+            proto.sid = (젲졚 += 1u);
+            SendRaw(proto.Name, proto);
+            bool flag = uniqueCallBack != null;
+            if (flag)
+            {
+                string name = proto.Name;
+                bool flag2 = false;
+                for (int i = 0; i < 젲젤.Count; i++)
+                {
+                    bool flag3 = 젲젤[i].졺젼 == name;
+                    if (flag3)
+                    {
+                        젲젤[i].졺졿 = proto.sid;
+                        젲젤[i].졺좁 = uniqueCallBack;
+                        flag2 = true;
+                        break;
+                    }
+                }
+                bool flag4 = !flag2;
+                if (flag4)
+                {
+                    젲젤.Add(new ah
+                    {
+                        졺젼 = proto.Name,
+                        졺졿 = proto.sid,
+                        졺좁 = uniqueCallBack
+                    });
+                }
+            }
+        }
+
+        public static void 졶(toc_player_err_msg msg) {
+            for (int i = 0; i < 젲젤.Count; i++)
+            {
+                bool flag = 젲젤[i].졺졿 == msg.sid;
+                if (flag)
+                {
+                    System.Action<toc_player_err_msg> result_function = 젲젤[i].졺좁;
+                    젲젤[i].졺좁 = null;
+                    bool flag2 = result_function != null;
+                    if (flag2)
+                    {
+                        result_function(msg);
+                    }
+                }
+            }
+        }
+
+        private static void XorCipher(byte[] source, byte[] target, uint seed, int count, int sourceOffset = 0, int targetOffset = 0) {
+            uint num = seed * 2882356121u ^ 305419896u;
+            for (int i = 0; i < count; i++)
+            {
+                target[i + targetOffset] = (byte)(source[i + sourceOffset] ^ (byte)(num >> 8 * (i & 3)));
+            }
+        }
+
+        private static uint Checksum(byte[] data, int start = 0, int end = -1) {
+            uint num = 1u;
+            uint num2 = 0u;
+            bool flag = end < 0;
+            if (flag)
+            {
+                end = data.Length;
+            }
+            for (int i = start; i < end; i++)
+            {
+                num = (num + data[i]) % 65521u;
+                num2 = (num2 + num) % 65521u;
+            }
+            return (num2 << 16) + num;
+        }
+
+        private static void SendRaw(string name, object payload) {
+            bool flag = global::졶.졏.졶(HookType.Net_TcpSend, 0, new object[]{payload});
+            if (!flag)
+            {
+                bool flag2 = 젲졠;
+                if (flag2)
+                {
+                    bool flag3 = 점.졶(name);
+                    if (flag3)
+                    {
+                        Log("Send[{0}]:\t{1}\n", new object[]{name, Util.InfoVO(1, payload)});
+                    }
+                }
+                byte[] array;
+                using (System.IO.MemoryStream memoryStream = new System.IO.MemoryStream())
+                {
+                    using (System.IO.BinaryWriter binaryWriter = new System.IO.BinaryWriter(memoryStream))
+                    {
+                        binaryWriter.BaseStream.Position += 4L;
+                        bool flag4 = payload is tos_base;
+                        if (flag4)
+                        {
+                            tos_base tos_base = payload as tos_base;
+                            binaryWriter.Write(tos_base.Id);
+                            tos_base.Save(binaryWriter);
+                            bool flag5 = UnityEngine.Application.isEditor;
+                            if (flag5)
+                            {
+                                MsgFlowPanel.instance.AppendMsg(tos_base);
+                            }
+                        }
+                        else
+                        {
+                            binaryWriter.Write(System.Text.Encoding.UTF8.GetBytes(payload as string));
+                        }
+                        binaryWriter.Flush();
+                        uint val = Checksum(memoryStream.GetBuffer(), 4, (int)memoryStream.Length);
+                        memoryStream.Position = 0L;
+                        binaryWriter.Write(val);
+                        binaryWriter.Flush();
+                        CountProto(name, (long)memoryStream.Length);
+                        array = memoryStream.ToArray();
+                    }
+                }
+                XorCipher(array, array, (uint)(젲접 += 1), array.Length, 0, 0);
+                젲젗.Enqueue(array);
+                while (젲젗.Count > 젲젥)
+                {
+                    젲젗.Dequeue();
+                }
+                bool flag6 = !졀();
+                if (flag6)
+                {
+                    bool flag7 = 젲졹 <= 0;
+                    if (flag7)
+                    {
+                        젲졹 = 젲접;
+                    }
+                    bool flag8 = 젲접 >= 젲졹 + 젲젥;
+                    if (flag8)
+                    {
+                        좂();
+                        Log("The connection has been discarded. Log in again.", new object[0]);
+                        젲젱 = ConnectErrorType.졺졼;
+                        Driver.SendLogServer(1309, "sendId:{0} errorId:{1}", new object[]
+                        {
+                            젲접,
+                            젲졹
+                        });
+                    }
+                    else
+                    {
+                        Log("Connection abnormality. Try to connect again.", new object[0]);
+                    }
+                }
+                else
+                {
+                    bool flag9 = !젲종.Send(array);
+                    if (flag9)
+                    {
+                        젲졹 = 젲접;
+                        Close();
+                        젲젱 = ConnectErrorType.졺졌;
+                        Driver.SendLogServer(1312, "", new object[0]);
+                    }
+                }
+            }
+        }
+
+        public static bool 졶(uint first, uint second, tos_base proto) {
+            bool flag = 젲졠;
+            if (flag)
+            {
+                bool flag2 = 점.졶(proto.Name);
+                if (flag2)
+                {
+                    UnityEngine.Debug.LogWarning("## send udp " + proto);
+                }
+            }
+            bool flag3 = 젲젨 == null;
+            bool result;
+            if (flag3)
+            {
+                Logger.Error("SendUdp err, udp already closed.", null);
+                result = false;
+            }
+            else
+            {
+                bool flag4 = !졀();
+                if (flag4)
+                {
+                    result = false;
+                }
+                else
+                {
+                    proto.sid = (젲졚 += 1u);
+                    using (System.IO.MemoryStream memoryStream = new System.IO.MemoryStream())
+                    {
+                        using (System.IO.BinaryWriter binaryWriter = new System.IO.BinaryWriter(memoryStream))
+                        {
+                            binaryWriter.Write(proto.sid);
+                            binaryWriter.BaseStream.Position += 4L;
+                            binaryWriter.Write(first);
+                            binaryWriter.Write(second);
+                            binaryWriter.Write(proto.Id);
+                            proto.Save(binaryWriter);
+                            binaryWriter.Flush();
+                            int num = (int)memoryStream.Length;
+                            byte[] buffer = memoryStream.GetBuffer();
+                            uint val = Checksum(buffer, 8, num);
+                            memoryStream.Position = 4L;
+                            binaryWriter.Write(val);
+                            binaryWriter.Flush();
+                            CountProto(proto.Name, (long)num);
+                            XorCipher(buffer, buffer, proto.sid ^ (uint)num, num - 4, 4, 4);
+                            result = (젲젨.Send(buffer, num, System.Net.Sockets.SocketFlags.None) == num);
+                        }
+                    }
+                }
+            }
+            return result;
+        }
+
+        public static bool 졶(string name, object proto, bool unused = false) {
+            System.Collections.Generic.List<ag> list;
+            bool flag = !젲졖.TryGetValue(name, out list);
+            bool result;
+            if (flag)
+            {
+                result = false;
+            }
+            else
+            {
+                for (int i = 0; i < list.Count; i++)
+                {
+                    System.Reflection.MethodInfo methodInfo = list[i].졺졄;
+                    try
+                    {
+                        methodInfo.Invoke(list[i].졺졓, new object[]
+                        {
+                            proto
+                        });
+                    }
+                    catch (System.Reflection.TargetInvocationException ex)
+                    {
+                        throw ex.InnerException;
+                    }
+                }
+                result = true;
+            }
+            return result;
+        }
+
+        public static void 젲() {
+            System.Type[] types = System.Reflection.Assembly.GetCallingAssembly().GetTypes();
+            foreach (System.Type type in types)
+            {
+                RegisterStaticHandlers(type);
+            }
+        }
+
+        private static void RegisterStaticHandlers(System.Type type) {
+            RegisterHandlers(type.GetMethods(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic), null);
+        }
+
+        public static void 졟(object target) {
+            RegisterHandlers(target.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic), target);
+        }
+
+        private static void RegisterHandlers(System.Reflection.MethodInfo[] methods, object target) {
+            for (int i = 0; i < methods.Length; i++)
+            {
+                System.Reflection.MethodInfo methodInfo = methods[i];
+                bool flag = methodInfo.Name.StartsWith("Toc_");
+                if (flag)
+                {
+                    bool flag2 = false;
+                    object[] customAttributes = methodInfo.GetCustomAttributes(typeof(System.ObsoleteAttribute), false);
+                    for (int num = 0; num < customAttributes.Length; num++)
+                    {
+                        System.Attribute attribute = (System.Attribute)customAttributes[num];
+                        bool flag3 = attribute is System.ObsoleteAttribute;
+                        if (flag3)
+                        {
+                            flag2 = true;
+                            break;
+                        }
+                    }
+                    bool flag4 = !flag2;
+                    if (flag4)
+                    {
+                        string text = methodInfo.Name.ToLower();
+                        bool flag5 = !젲졖.ContainsKey(text);
+                        if (flag5)
+                        {
+                            젲졖[text] = new System.Collections.Generic.List<ag>();
+                        }
+                        System.Collections.Generic.List<ag> list = 젲졖[text];
+                        bool flag6 = false;
+                        for (int num2 = 0; num2 < list.Count; num2++)
+                        {
+                            bool flag7 = list[num2].졺졓 == target && list[num2].졺졄 == methodInfo;
+                            if (flag7)
+                            {
+                                flag6 = true;
+                                break;
+                            }
+                        }
+                        bool flag8 = !flag6;
+                        if (flag8)
+                        {
+                            젲졖[text].Add(new ag
+                            {
+                                졺졓 = target,
+                                졺졄 = methodInfo
+                            });
+                        }
+                    }
+                }
+            }
+        }
+
+        public static void 정(object target) {
+            System.Reflection.MethodInfo[] methods = target.GetType().GetMethods(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            foreach (System.Reflection.MethodInfo methodInfo in methods)
+            {
+                string key = methodInfo.Name.ToLower();
+                bool flag = 젲졖.ContainsKey(key);
+                if (flag)
+                {
+                    for (int j = 젲졖[key].Count - 1; j >= 0; j--)
+                    {
+                        bool flag2 = 젲졖[key][j].졺졓 == target;
+                        if (flag2)
+                        {
+                            젲졖[key].RemoveAt(j);
+                        }
+                    }
+                }
+            }
+        }
+
+        private static void Log(string message, params object[] args)
+        {
+            if (args.Length > 0)
+            {
+                message = string.Format(message, args);
+            }
+            if (message.IndexOf("login_ping") != -1 || message.IndexOf("fight_move") != -1 || message.IndexOf("fight_bunker") != -1 || message.IndexOf("fight_fire") != -1)
+            {
+                return;
+            }
+            UnityEngine.Debug.LogWarning("[net]" + message);
+        }
+
+        private static void Toc_login_ping(toc_login_ping proto)
+        {
+            float realtimeSinceStartup = UnityEngine.Time.realtimeSinceStartup;
+            bool flag = 젲젪 != 0f && proto.server_time != 0f;
+            if (flag)
+            {
+                float num = realtimeSinceStartup - proto.client_time + 젲졽;
+                float num2 = realtimeSinceStartup - 젲젺 - (proto.server_time - 젲젪);
+                bool flag2 = num2 > num + 0.1f || num2 < -0.1f;
+                if (flag2)
+                {
+                    Logger.Error("ping time error! " + num2, null);
+                    Close();
+                    좂();
+                    젲젱 = ConnectErrorType.졺졢;
+                    Driver.SendLogServer(1307, "ping time error! " + num2, new object[0]);
+                }
+            }
+            젲젍 = false;
+            젲졽 = realtimeSinceStartup - proto.client_time;
+            젲젺 = proto.client_time;
+            젲젪 = proto.server_time;
+        }
+
+        private static int GetPingTime(UnityEngine.Ping ping, ref int last) {
+            bool flag = ping == null;
+            int result;
+            if (flag)
+            {
+                result = last;
+            }
+            else
+            {
+                bool isDone = ping.isDone;
+                if (isDone)
+                {
+                    result = (last = ping.time);
+                }
+                else
+                {
+                    result = (last = System.Math.Max(last, (int)((UnityEngine.Time.realtimeSinceStartup - 젲졲) * 1000f)));
+                }
+            }
+            return result;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public static bool 졀() {
+            return 젲종 != null && 젲종.졶();
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public static bool 젎() {
+            return 젲젨 != null;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public static bool 졭() {
+            return 젲제 >= 0;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public static uint 졛() {
+            return 젲졚;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public static int 젮() {
+            bool flag = 젲종 != null && 젲종.졶();
+            int result;
+            if (flag)
+            {
+                bool flag2 = !젲젍;
+                if (flag2)
+                {
+                    result = (int)(젲졽 * 1000f);
+                }
+                else
+                {
+                    bool flag3 = (int)(UnityEngine.Mathf.Max(젲졽, UnityEngine.Time.realtimeSinceStartup - 젲졲) * 1000f) > 480;
+                    if (flag3)
+                    {
+                        result = 480;
+                    }
+                    else
+                    {
+                        result = (int)(UnityEngine.Mathf.Max(젲졽, UnityEngine.Time.realtimeSinceStartup - 젲졲) * 1000f);
+                    }
+                }
+            }
+            else
+            {
+                result = 480;
+            }
+            return result;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public static int 졫() {
+            bool flag = 젲종 != null && 젲종.졶();
+            int result;
+            if (flag)
+            {
+                bool flag2 = !젲젍;
+                if (flag2)
+                {
+                    result = (int)(젲졽 * 1000f);
+                }
+                else
+                {
+                    result = (int)(UnityEngine.Mathf.Max(젲졽, UnityEngine.Time.realtimeSinceStartup - 젲졲) * 1000f);
+                }
+            }
+            else
+            {
+                result = 1000;
+            }
+            return result;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public static int 졅() {
+            return GetPingTime(젲좄, ref 젲졩);
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public static int 졉() {
+            return GetPingTime(젲젵, ref 젲졎);
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public static void 졶(float timeout) {
+            젲좆 = timeout;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public static void 졶(bool enabled) {
+            bool flag = string.IsNullOrEmpty("http://apm.example/api/apm/APP_ID_PLACEHOLDER");
+            if (!flag)
+            {
+                젲좈 = enabled;
+            }
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public static bool 졍() {
+            return 젲좈;
+        }
+
+        [System.Runtime.CompilerServices.SpecialName]
+        public static ConnectErrorType 졨() {
+            return 젲젱;
+        }
+
+        public static bool 졶(string name) {
+            bool result = true;
+            return result;
+        }
+    }
+}

@@ -3,9 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
-using 졁졌졖졌;
-using 졁졃졐졅.졒졆;
-using 졅졍졉졌;
 
 /// <summary>
 /// Payload progress bar: fill and car marker track the car's share of the total route, with

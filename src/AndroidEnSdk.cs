@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using ProtoBuf;
 using UnityEngine;
 /// <summary>
 /// SDK bridge for the English edition: forwards login, payment, logging and social calls to the
@@ -209,7 +208,7 @@ class AndroidEnSdk : AndroidSdkBase
     /// </summary>
     public void AndroidBindTmpAccountComplete(string userName)
     {
-        G.Sync.Send(new tos_player_bind_account() { account = userName });
+        NetClient.Send(new tos_player_bind_account() { account = userName });
     }
     public void PaySuccess(string msg)
     {
@@ -217,8 +216,8 @@ class AndroidEnSdk : AndroidSdkBase
         SdkLogger("AndroidSdkPaySuccess", msg);
         G.DataModule.FindRewardCoinLm();
         UIManager.HideMask();
-        G.Sync.Send(new tos_player_first_recharge_data());
-        G.Sync.Send(new tos_player_recharge_welfare_list());
+        NetClient.Send(new tos_player_first_recharge_data());
+        NetClient.Send(new tos_player_recharge_welfare_list());
         int rechargeId = 0;
         // The first '|'-separated field is the recharge id. A non-numeric, zero or unknown id
         // skips the reward notices but leaves the refresh requests above in place.
@@ -293,7 +292,7 @@ class AndroidEnSdk : AndroidSdkBase
                 m_sdkFriendDataDic.Add(data[1], dataType);
             }
         }
-        G.Sync.Send(new tos_player_social_friends_info() { plat_uids = m_sdkFriendDataDic.Keys.ToArray() });
+        NetClient.Send(new tos_player_social_friends_info() { plat_uids = m_sdkFriendDataDic.Keys.ToArray() });
     }
     
     public override void ShareVkOrFacebookBattle(string url, string title, string image, string desc)
@@ -312,7 +311,7 @@ class AndroidEnSdk : AndroidSdkBase
         // Share rewards and the toast are skipped while a battle is in progress.
         if(!UIManager.IsBattle())
         {
-            G.Sync.Send(new tos_player_social_action() { action = 2 });
+            NetClient.Send(new tos_player_social_action() { action = 2 });
             ToastManager.Instance().ShowToast("Shared");
         }
         
@@ -336,7 +335,7 @@ class AndroidEnSdk : AndroidSdkBase
             ToastManager.Instance().ShowToast("Successfully invited");
             if(PanelInviteSDKFriend.m_friendName.Length > 0)
             {
-                G.Sync.Send(new tos_player_social_invite_friends() { platform = "fb", ids = PanelInviteSDKFriend.m_friendName });
+                NetClient.Send(new tos_player_social_invite_friends() { platform = "fb", ids = PanelInviteSDKFriend.m_friendName });
             }
         }
         else

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using ProtoBuf;
 using UnityEngine;
 /// <summary>
 /// SDK bridge for the Hong Kong edition; it also signs out of Google on logout and logs more
@@ -153,7 +152,7 @@ class AndroidHkSdk : AndroidSdkBase
     }
     public void AndroidBindTmpAccountComplete(string userName)
     {
-        G.Sync.Send(new tos_player_bind_account() { account = userName });
+        NetClient.Send(new tos_player_bind_account() { account = userName });
     }
     public void HkPaySuccess(string msg)
     {
@@ -161,8 +160,8 @@ class AndroidHkSdk : AndroidSdkBase
         SdkLogger("AndroidSdkPaySuccess", msg);
         G.DataModule.FindRewardCoinLm();
         UIManager.HideMask();
-        G.Sync.Send(new tos_player_first_recharge_data());
-        G.Sync.Send(new tos_player_recharge_welfare_list());
+        NetClient.Send(new tos_player_first_recharge_data());
+        NetClient.Send(new tos_player_recharge_welfare_list());
         int rechargeId = 0;
         var idString = msg.Split('|');
         // The first '|'-separated field is the recharge id. A non-numeric, zero or unknown id
@@ -285,7 +284,7 @@ class AndroidHkSdk : AndroidSdkBase
 
     private void shareSuccess()
     {
-        G.Sync.Send(new tos_player_social_action() { action = 2 });
+        NetClient.Send(new tos_player_social_action() { action = 2 });
         ToastManager.Instance().ShowToast("Shared");
     }
     public override void ShareVkOrFacebookBattle(string url, string title, string image, string desc)
@@ -301,7 +300,7 @@ class AndroidHkSdk : AndroidSdkBase
     {
         if (!UIManager.IsBattle())
         {
-            G.Sync.Send(new tos_player_social_action() { action = 2 });
+            NetClient.Send(new tos_player_social_action() { action = 2 });
             ToastManager.Instance().ShowToast("Shared");
         }
 
@@ -324,7 +323,7 @@ class AndroidHkSdk : AndroidSdkBase
             ToastManager.Instance().ShowToast("Successfully invited");
             if(PanelInviteSDKFriend.m_friendName.Length > 0)
             {
-                G.Sync.Send(new tos_player_social_invite_friends() { platform = "fb", ids = PanelInviteSDKFriend.m_friendName });
+                NetClient.Send(new tos_player_social_invite_friends() { platform = "fb", ids = PanelInviteSDKFriend.m_friendName });
             }
         }
         else

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using ProtoBuf;
 using UnityEngine;
 /// <summary>
 /// SDK bridge for the Russian edition: VK replaces Facebook, and there is no per-level dedup or
@@ -58,8 +57,8 @@ class AndroidRusSdk : AndroidSdkBase
         G.DataModule.FindRewardCoinLm();
         UIManager.HideMask();
         
-        G.Sync.Send(new tos_player_first_recharge_data());
-        G.Sync.Send(new tos_player_recharge_welfare_list());
+        NetClient.Send(new tos_player_first_recharge_data());
+        NetClient.Send(new tos_player_recharge_welfare_list());
         int rechargeId = 0;
         // The first '|'-separated field is the recharge id; a non-numeric, zero or unknown id
         // skips only the reward notices.

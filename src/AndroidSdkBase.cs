@@ -174,7 +174,7 @@ public class AndroidSdkBase : SdkBase
 			shareType,
 			chooseType
 		}));
-		DataManager.Send(new tos_player_log_misc
+		NetClient.Send(new tos_player_log_misc
 		{
 			log_typ = fromType,
 			log_n1 = shareBtn,
@@ -802,8 +802,8 @@ public class AndroidSdkBase : SdkBase
 		this.SdkLogger("AndroidSdkPaySuccess", msg);
 		MainLogic.ProxyLoadRechargeList();
 		UIManager.HideMask();
-		DataManager.Send(new tos_player_first_recharge_data());
-		DataManager.Send(new tos_player_recharge_welfare_list());
+		NetClient.Send(new tos_player_first_recharge_data());
+		NetClient.Send(new tos_player_recharge_welfare_list());
 		int num = 0;
 		string[] array = msg.Split(new char[]
 		{
@@ -883,7 +883,7 @@ public class AndroidSdkBase : SdkBase
 
 	private void AndroidShareLinkSuccess(string msg)
 	{
-		DataManager.Send(new tos_player_notify_share_link());
+		NetClient.Send(new tos_player_notify_share_link());
 		TipPanelManager.GetInstance().ShowInfoRot("Shared");
 	}
 
@@ -952,7 +952,7 @@ public class AndroidSdkBase : SdkBase
 			Singleton<ShareProxy>.Instance.internetURL = array[1];
 			Singleton<ShareProxy>.Instance.orCodeURL = array[2];
 			GameDispatcher.Dispatch("proxy_event_share_data_updated");
-			DataManager.Send(new tos_player_share_success());
+			NetClient.Send(new tos_player_share_success());
 		}
 		else
 		{

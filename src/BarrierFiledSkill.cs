@@ -1,8 +1,5 @@
 using UnityEngine;
-using MeleeWeaponTrail = FxCtrl.MeleeWeaponTrailCS;
 using DG.Tweening;
-using NetLogicGame;
-using NetProto;
 
 /// <summary>
 /// 大盾技能
@@ -253,7 +250,7 @@ public class BarrierFiledSkill : SkillBase
         if (servant.servantData != null && servant.servantData.CurLife > 0)
         {
             tos_fight_reinhardt_barrier_switch msg = new tos_fight_reinhardt_barrier_switch();
-            NetLayer.Send(msg);
+            NetClient.Send(msg);
             return;
         }
         //调用基类的CastSkill进行切换

@@ -1,5 +1,3 @@
-using ProtoBuf;
-
 /// <summary>
 /// Plain data records; the fields are public and have no range checks.
 /// </summary>

@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using 졶;
-using Messager;
-using ProtoBuf;
 
 public class SBattleSpectator
 {

@@ -1,4 +1,3 @@
-using cmd;
 using System;
 using System.Collections.Generic;
 using 战报播放;

@@ -1,4 +1,3 @@
-using cmd;
 
 /// <summary>
 /// 录像录制

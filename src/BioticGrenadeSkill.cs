@@ -1,5 +1,4 @@
 using UnityEngine;
-using ASGame;
 
 public class BioticGrenadeSkill : SkillBase
 {
@@ -137,7 +136,7 @@ public class BioticGrenadeSkill : SkillBase
     {
         FireDirParam param = new FireDirParam();
         RaycastHit raycastHit;
-        var ray = CameraController.singleton.ray;
+        var ray = CameraManager.singleton.ray;
         if (Physics.Raycast(ray, out raycastHit, 1000,
           SLayer.LayerMask_Wall | SLayer.LayerMask_Terrain))
         {
@@ -148,7 +147,7 @@ public class BioticGrenadeSkill : SkillBase
         else
         {
             param.rayHit = false;
-            param.hitPos = CameraController.singleton.positionSlot + CameraController.singleton.forwardCamera * 50.0f;
+            param.hitPos = CameraManager.singleton.positionSlot + CameraManager.singleton.forwardCamera * 50.0f;
             param.fireDir = ray.direction;
         }
 
@@ -179,7 +178,7 @@ public class BioticGrenadeSkill : SkillBase
         else
         {
             param.rayHit = false;
-            param.hitPos = CameraController.singleton.positionSlot + CameraController.singleton.forwardCamera * 50.0f;
+            param.hitPos = CameraManager.singleton.positionSlot + CameraManager.singleton.forwardCamera * 50.0f;
             param.fireDir = dir;
         }
 
@@ -208,7 +207,7 @@ public class BioticGrenadeSkill : SkillBase
         if (viewModel == EUnitViewMode.FV)
         {
             Vector3 pos2 = m_hero.fvCamera.WorldToScreenPoint(result);
-            result = CameraController.singleton.ScreenToWorldPoint(pos2);
+            result = CameraManager.singleton.ScreenToWorldPoint(pos2);
         }
         return result;
     }

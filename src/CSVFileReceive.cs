@@ -1,4 +1,3 @@
-using cmd;
 using UnityEngine;
 
 /// <summary>

@@ -1,11 +1,4 @@
-using FootStone.Misc;
-using FootStone.DB;
 using UnityEngine;
-using FootStone;
-using FootStone.Base;
-using FootStone.Life;
-using game.main;
-using MyUtilLibCSharp;
 
 public class CampUtil
 {

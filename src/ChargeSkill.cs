@@ -1,7 +1,4 @@
 using UnityEngine;
-using MeleeWeaponTrail = FxCtrl.MeleeWeaponTrailCS;
-using NetLogicGame;
-using NetProto;
 
 
 /// <summary>
@@ -277,7 +274,7 @@ public class ChargeSkill : SkillBase
                 time = Time.realtimeSinceStartup - GameLogic.Hold.BattleStatisticsMgr.GetStartTime(),
                 type = (int)GameCommon.EAttackType.Disposable
             };
-            NetLayer.Send(msg);
+            NetClient.Send(msg);
         }
 
         SBulletBase bullet = m_bulletMgr.GetBullet(m_bulletLineCfg);

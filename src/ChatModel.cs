@@ -409,7 +409,7 @@ public class ChatModel
                     break;
             }
             // An unknown type sends null after the error is logged.
-            NetClient.singleton.Send(chat);
+            NetClient.Send(chat);
         }
         else
         {

@@ -4,6 +4,9 @@ class ClimbSkill {
     protected HeroMain hero;
     protected float topY;
     protected float forbidJumpY;
+    // Wall top and climb-over trigger heights used by GenjiClimbSkill.
+    protected float climbLimitY;
+    protected float smallClimbTriggerY;
 
     public ClimbSkill(HeroMain hero)
     {

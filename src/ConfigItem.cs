@@ -5,6 +5,16 @@ using UnityEngine;
 #region item
 public class ConfigItemLine
 {    
+    public const string TYPE_GIFT = "GIFTBAG";
+    public const string TYPE_MATERIAL = "MATERIAL";
+    public const string SUBTYPE_PARTS = "PARTS";
+    public const string SUBTYPE_RENAME = "RENAMECARD";
+    public const string SUBTYPE_EXPERIENCE_CARD = "EXPERIENCECARD";
+    public const string SUBTYPE_EXCLUSIVE_CARD = "EXCLUSIVECARD";
+    public const string SUBTYPE_MATERIAL_STUFF = "STUFF";
+    public const string SUBTYPE_WEAPON1 = "WEAPON1";
+    public const string SUBTYPE_WEAPON2 = "WEAPON2";
+
     public int ID;
     public string Type;
     public string DispName;

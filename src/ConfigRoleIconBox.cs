@@ -43,7 +43,7 @@ public class ConfigRoleIconBox : ConfigBase<ConfigRoleIconBoxLine>
                 // For "item", owning any one of the listed depot items is enough.
                 for (int i = 0; i < line.SourceParam.Length; i++)
                 {
-                    JsonMessage.p_item pp = ItemDataManager.GetDepotItem(line.SourceParam[i]);
+                    p_item pp = ItemDataManager.GetDepotItem(line.SourceParam[i]);
                     if (pp != null)
                     {
                         return true;
@@ -63,7 +63,7 @@ public class ConfigRoleIconBox : ConfigBase<ConfigRoleIconBoxLine>
                         // relation 3 needing grade 5 or more.
                         if (closeFriendDataList[i].info.relation_id == paramList[j] / 10)
                         {
-                            var closeFriendCfg = ConfigManager.GetConfig<ConfigCloseFriend>().GetLineByRelationIdAndValue(
+                            var closeFriendCfg = ConfigManager.GetConfig<ConfigCloseFriend>().GetCurrentLine(
                                 closeFriendDataList[i].info.relation_id, closeFriendDataList[i].info.value);
 
                             // The grade is the last digit of the matched close-friend row ID,

@@ -336,7 +336,7 @@ public class CorpsDataManager
 			ShowPanelCorps();
 			return;
 		}
-		Client.Instance.Send(new tos_corps_team_member_list(){ corps_id = 0
+		NetClient.Send(new tos_corps_team_member_list(){ corps_id = 0
 				, page = data.page + 1 });
 	}
 	private static void Toc_corps_team_apply_list(toc_corps_team_apply_list data)
@@ -347,7 +347,7 @@ public class CorpsDataManager
 			PlayerSystemInteractive.UpdatePlayerData<int> ("CorpsApply", IsCorpsLeaderOrVice () ? m_applyList.Count : 0);
 			return;
 		}
-		Client.Instance.Send(new tos_corps_team_apply_list(){ corps_id = 0
+		NetClient.Send(new tos_corps_team_apply_list(){ corps_id = 0
 				, page = data.page + 1 });
 	}
 
@@ -441,7 +441,7 @@ public class CorpsDataManager
 		}
 		else
 		{
-			Client.Instance.Send(new tos_corps_team_member_list(){ corps_id = 0, page = 2 });
+			NetClient.Send(new tos_corps_team_member_list(){ corps_id = 0, page = 2 });
 		}
 
 		m_applyList.Clear();
@@ -454,7 +454,7 @@ public class CorpsDataManager
 		}
 		else
 		{
-			Client.Instance.Send(new tos_corps_team_apply_list(){ corps_id = 0, page = 2 });
+			NetClient.Send(new tos_corps_team_apply_list(){ corps_id = 0, page = 2 });
 		}
 
 		m_logList.Clear();
@@ -699,7 +699,7 @@ public class CorpsDataManager
 			if(UIManager.IsOpen<PanelCorpsMatch>())
 			{
 				GetCorpsListNum -= lt.Count;
-				Client.Instance.Send(new tos_corps_get_list(){ page = m_iCurCorpsPage+1, type = m_iCurCorpsListType });
+				NetClient.Send(new tos_corps_get_list(){ page = m_iCurCorpsPage+1, type = m_iCurCorpsListType });
 			}else{
 				GetCorpsListNum = 0;
 			}
@@ -739,7 +739,7 @@ public class CorpsDataManager
 				Singleton<CorpsFBCtrl>.Instance.RefreshCorpsFBInfo();
 			}
 
-			Client.Instance.Send(new tos_corps_donate_info());
+			NetClient.Send(new tos_corps_donate_info());
 		}
 		initTime();
 
@@ -1246,7 +1246,7 @@ public class CorpsDataManager
     public static void ReLoadCorpsList()
     {
         m_dicCorps.Clear();
-        Client.Instance.Send(new tos_corps_get_list() { page = 1, type = m_iCurCorpsListType });
+        NetClient.Send(new tos_corps_get_list() { page = 1, type = m_iCurCorpsListType });
     }
     //重新载入军团数据
     public static void ReLoadCorpsPrepareList()
@@ -1254,7 +1254,7 @@ public class CorpsDataManager
         m_dicCorps.Clear();
         // The cache is cleared before page 1 is requested, so no pages from an earlier list type
         // or search survive.
-        Client.Instance.Send(new tos_corps_get_prepare_list() { page = 1 });
+        NetClient.Send(new tos_corps_get_prepare_list() { page = 1 });
     }
     
 	//是否是领袖或副领袖

@@ -1,4 +1,3 @@
-using com.galvabex.protev3;
 using UnityEngine;
 using UnityEngine.UI;
 

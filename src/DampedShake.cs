@@ -1,6 +1,5 @@
 using UnityEngine;
 using Assets.Scripts.Game;
-using Assets.Scripts.Game.Logic;
 
 /// <summary>
 /// Drives the camera offset as A·e^(-k·t)·sin(2π·t/T) along one direction, separately for position

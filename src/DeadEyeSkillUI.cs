@@ -25,7 +25,7 @@ internal class DeadEyeSkillUI : SkillUIBase
             {
                 m_targetTipsTrans[i].gameObject.TrySetActive(needShow);
                 if (needShow)
-                    m_targetTipsTrans[i].position = UIManager.m_uiCamera.ScreenToWorldPoint(ProxyCamera.singleton.WorldToScreenPoint(targets[i].centerPos));
+                    m_targetTipsTrans[i].position = UIManager.m_uiCamera.ScreenToWorldPoint(CameraManager.singleton.WorldToScreenPoint(targets[i].centerPos));
             }
         }
     }

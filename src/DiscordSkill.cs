@@ -1,4 +1,3 @@
-using ASGame;
 using UnityEngine;
 
 class DiscordSkill : SkillBase

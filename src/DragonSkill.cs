@@ -261,9 +261,9 @@ class DragonSkill : SkillBase
 	protected FireDirParam CalcRayCastDir(Vector3 castPos)
 	{
         FireDirParam result = new FireDirParam();
-        Ray ray = SGameRootMgr.singleton.ray;
+        Ray ray = CameraManager.singleton.ray;
         result.rayHit = false;
-        result.hitPos = SGameRootMgr.singleton.positionSlot + SGameRootMgr.singleton.forwardCamera * 50;
+        result.hitPos = CameraManager.singleton.positionSlot + CameraManager.singleton.forwardCamera * 50;
         result.fireDir = ray.direction;
         return result;
     }
@@ -287,7 +287,7 @@ class DragonSkill : SkillBase
         {
             result.rayHit = false;
             //没击中
-            result.hitPos = SGameRootMgr.singleton.positionSlot + SGameRootMgr.singleton.forwardCamera * 50;
+            result.hitPos = CameraManager.singleton.positionSlot + CameraManager.singleton.forwardCamera * 50;
             result.fireDir = centerdir;
         }
         return result;

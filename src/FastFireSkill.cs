@@ -8,7 +8,7 @@ public class FastFireSkill : SkillBase
     public override ESkillCheck CheckSkill()
     {
         // With an empty magazine the skill reports NeedPower instead of casting.
-        if (m_hero.weaponMgr.curWeapon.data.CurrentAmmoNum == 0)
+        if (m_hero.weaponMgr.curWeapon.data.ammo == 0)
         {
             return ESkillCheck.NeedPower;
         }

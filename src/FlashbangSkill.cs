@@ -119,7 +119,7 @@ public class FlashbangSkill : SkillBase
     {
         FireDirParam fireDirParam = new FireDirParam();
         RaycastHit hit;
-        Ray ray = ProxyCamera.singleton.ray;
+        Ray ray = CameraManager.singleton.ray;
         if (Physics.Raycast(ray, out hit, 1000, SceneLayerMgr.AllPassable_Building_Ladder_TranslucentFloor))
         {
             fireDirParam.rayHit = true;
@@ -130,7 +130,7 @@ public class FlashbangSkill : SkillBase
         {
             fireDirParam.rayHit = false;
             // With no hit, the aim point is 50 units along the camera's forward.
-            fireDirParam.hitPos = ProxyCamera.singleton.positionSlot + ProxyCamera.singleton.forwardCamera * 50f;
+            fireDirParam.hitPos = CameraManager.singleton.positionSlot + CameraManager.singleton.forwardCamera * 50f;
             fireDirParam.fireDir = ray.direction;
         }
         // An assist-selected enemy overrides the direction but not the reported hit point.
@@ -155,7 +155,7 @@ public class FlashbangSkill : SkillBase
         {
             fireDirParam.rayHit = false;
             // The miss point comes from the local camera even for remote shots.
-            fireDirParam.hitPos = ProxyCamera.singleton.positionSlot + ProxyCamera.singleton.forwardCamera * 50f;
+            fireDirParam.hitPos = CameraManager.singleton.positionSlot + CameraManager.singleton.forwardCamera * 50f;
             fireDirParam.fireDir = dir;
         }
         return fireDirParam;
@@ -184,7 +184,7 @@ public class FlashbangSkill : SkillBase
             // In first view the muzzle is drawn by the first-view camera, so it is reprojected
             // through its screen point into the main camera's space.
             Vector3 worldToScreenPoint = m_hero.fvCamera.WorldToScreenPoint(pos);
-            pos = ProxyCamera.singleton.ScreenToWorldPoint(worldToScreenPoint);
+            pos = CameraManager.singleton.ScreenToWorldPoint(worldToScreenPoint);
         }
         return pos;
     }

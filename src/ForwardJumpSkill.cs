@@ -289,7 +289,7 @@ public class ForwardJumpSkill : SkillBase
                 time = Time.realtimeSinceStartup - HeroMoveCommand.AttackLeaveTime,
                 type = 1
             };
-            SocketManager.Send(Send);
+            NetClient.Send(Send);
         }
         {
             SBulletBase bullet = this.bulletMgr.GetBullet(this.jumpBullet);

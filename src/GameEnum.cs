@@ -109,23 +109,6 @@ public enum ItemType
 }
 
 /// <summary>
-/// Members take values from 0 upward, so reordering them changes every numeric layer index.
-/// </summary>
-public enum LayerType
-{
-    Root=0,
-    Content,
-    TV,
-    POP,
-    Chat,
-    Laba,
-    Tip,
-    Loading,
-    AnitAddiction,
-    Guide,
-}
-
-/// <summary>
 /// Numbering starts at 1, so a default 0 matches no member.
 /// </summary>
 public enum MasterType

@@ -1,10 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using FootStone.Air;
-using FootStone.Base;
-using FootStone.Life;
-using game.main;
-using FootStone;
 
 public class GameInputReceiver : MonoBehaviour
 {

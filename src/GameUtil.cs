@@ -2,14 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using FootStone;
-using FootStone.Base;
-using FootStone.Misc;
-using FootStone.Air;
-using FootStone.Life;
-using game.main;
-using MyUtilLibCSharp;
-using FootStone.DB;
 
 public class GameUtil
 {

@@ -86,7 +86,7 @@ internal class GenjiClimbSkill : ClimbSkill
         if (hero.position.y >= climbLimitY)
         {
             // At the top, the hero is pushed forward onto the ledge.
-            hero.modelUnit.Move(hero.modelUnit.face);
+            hero.modelUnit.Move(hero.modelUnit.face, false);
         }
     }
 

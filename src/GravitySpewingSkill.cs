@@ -1,4 +1,3 @@
-using vellator;
 using UnityEngine;
 
 public class GravitySpewingSkill : SkillBase
@@ -126,7 +125,7 @@ public class GravitySpewingSkill : SkillBase
     {
         FireDirParam pm = new FireDirParam();
         RaycastHit hit;
-        Ray ray = HeroCameraController.singleton.ray;
+        Ray ray = CameraManager.singleton.ray;
         // Aim at what the camera ray hits within 1000 units; a miss fires along the ray and
         // reports a point 50 units ahead of the camera.
         if (Physics.Raycast(ray, out hit, 1000, LayerEnum.LayerMask_AllCanHit))
@@ -138,7 +137,7 @@ public class GravitySpewingSkill : SkillBase
         else
         {
             pm.rayHit = false;
-            pm.hitPos = HeroCameraController.singleton.positionSlot + HeroCameraController.singleton.forwardCamera * 50;
+            pm.hitPos = CameraManager.singleton.positionSlot + CameraManager.singleton.forwardCamera * 50;
             pm.fireDir = ray.direction;
         }
         return pm;
@@ -154,7 +153,7 @@ public class GravitySpewingSkill : SkillBase
         if (viewModel == EUnitViewMode.FV)
         {
             Vector3 mfp = m_hero.fvCamera.WorldToScreenPoint(pos);
-            pos = HeroCameraController.singleton.ScreenToWorldPoint(mfp);
+            pos = CameraManager.singleton.ScreenToWorldPoint(mfp);
         }
         return pos;
     }
@@ -173,7 +172,7 @@ public class GravitySpewingSkill : SkillBase
         else
         {
             pm.rayHit = false;
-            pm.hitPos = HeroCameraController.singleton.positionSlot + HeroCameraController.singleton.forwardCamera * 50;
+            pm.hitPos = CameraManager.singleton.positionSlot + CameraManager.singleton.forwardCamera * 50;
             pm.fireDir = dir;
         }
         return pm;

@@ -1,17 +1,9 @@
-using BestHTTP.Forms;
 using Client;
-using Config;
 using DG.Tweening;
-using ExitGames.Client.Photon.StructWrapping;
 using UnityEngine;
 using UnityEngine.Assertions;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using static CorpsBattleCtrl;
-using static CorpsBattleManager;
-using static ExcelData.Run;
-using static KillTogetherManager;
-using static RandomEventMapManager;
 
 /// <summary>
 /// Overlay above an ally: a pointer icon that turns yellow for two seconds after a hit, a revive

@@ -4,11 +4,6 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Client;
 using DG.Tweening;
-using ExitGames.Client.Photon.StructWrapping;
-using static CorpsBattleCtrl;
-using static CorpsBattleManager;
-using static KillTogetherManager;
-using static RandomEventMapManager;
 
 //英雄穿墙
 public class HeadCrossWallDying : CrossWallUIBase

@@ -3,11 +3,6 @@ using UnityEngine.Assertions;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using DG.Tweening;
-using ExitGames.Client.Photon.StructWrapping;
-using static CorpsBattleCtrl;
-using static CorpsBattleManager;
-using static KillTogetherManager;
-using static RandomEventMapManager;
 
 //英雄穿墙
 public class HeadCrossWallEnemy : CrossWallUIBase

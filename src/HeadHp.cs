@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using static CorpsBattleManager;
-using static Wallet.MiStore;
 
 /// <summary>
 /// Health bar with name and buff icon. Lost health appears as chunk effects that fall off one

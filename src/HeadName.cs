@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using static CorpsBattleManager;
 
 /// <summary>
 /// Name label over a hero. Its visibility comes entirely from HeadBase's HideGoByTime.

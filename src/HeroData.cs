@@ -461,6 +461,7 @@ public class HeroData
     {
         get { return m_roleData; }
     }
+    internal p_fight_role 졟() { return m_roleData; }
     public List<LifeInfo> lifeInfo
     {
         get { return m_LifeInfo; }

@@ -1,4 +1,3 @@
-using C;
 using UnityEngine;
 
 /// <summary>

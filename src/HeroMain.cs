@@ -16,11 +16,11 @@ public class HeroMain : HeroBase
 
     public bool m_speedModify = false;      // 是否使用 buff 加速了
 
-    public GunScope m_gunScope = null;
+    public global::졶.GunScope m_gunScope = null;
 
     bool m_ai_inBornArea = false;
 
-    private TerranLauncher.CoolingTimeManager m_coolingTimeMgr;
+    private UnOnlineCheck m_coolingTimeMgr;
 
     internal LineRenderer m_assistLine;
     internal AssistSelect m_assistSelectEnemy;
@@ -95,7 +95,7 @@ public class HeroMain : HeroBase
         m_weaponMgr = new SWeaponManagerHeroMain();
         m_im.Register(m_weaponMgr);
 
-        m_coolingTimeMgr = new TerranLauncher.CoolingTimeManager();
+        m_coolingTimeMgr = new UnOnlineCheck();
         m_coolingTimeMgr.Init(HeroMgr.singleton.roomSetting.KickOutTime);
         m_im.Register(m_coolingTimeMgr);
     }
@@ -260,7 +260,7 @@ public class HeroMain : HeroBase
 
     public void LookAt(Vector3 targetVec)
     {
-        Vector3 rot = Quaternion.LookRotation((targetVec - SceneCamera.singleton.positionSlot).normalized).eulerAngles;
+        Vector3 rot = Quaternion.LookRotation((targetVec - CameraManager.singleton.positionSlot).normalized).eulerAngles;
 
         Vector3 euler = this.eulerAngles;
         Transform lookTran = this.modelUnit.sceneCameraTarget;
@@ -277,7 +277,7 @@ public class HeroMain : HeroBase
 
     public void LookAtSmooth(Vector3 target)
     {
-        Vector3 targetVector = target - SceneCamera.singleton.positionSlot;
+        Vector3 targetVector = target - CameraManager.singleton.positionSlot;
         Quaternion q = Quaternion.LookRotation(targetVector.normalized);
         Vector3 rot = q.eulerAngles;
 
@@ -302,7 +302,7 @@ public class HeroMain : HeroBase
     {
         // The pitch sent to the server is relative to the camera's default pitch, so looking
         // straight ahead gives 0.
-        return SceneCamera.singleton.localAngleSlot.x - SGameSetting.HEROMAIN_SCENECAMERA_ROT_X;
+        return CameraManager.singleton.localAngleSlot.x - SGameSetting.HEROMAIN_SCENECAMERA_ROT_X;
     }
 
     // 第一视角显示模型
@@ -457,7 +457,7 @@ public class HeroMain : HeroBase
 
         m_kBM.RemoveAllBuff();
 
-        SceneCameraMode_HeroMainDie viewMode = SceneCamera.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainDie>();
+        SceneCameraMode_HeroMainDie viewMode = CameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainDie>();
 
         // With no killer the death animation is picked as if the killer stood at the world origin.
         Vector3 killerVec = (param.killer != null) ? param.killer.position : Vector3.zero;
@@ -465,7 +465,7 @@ public class HeroMain : HeroBase
         // Weapon switching stays locked from death until Proto_Revive unlocks it.
         HeroMgr.SetSwitchForbidden(true);
 
-        DeadInfo deadInfo = new DeadInfo()
+        BattleCore.DeadPlayerData deadInfo = new BattleCore.DeadPlayerData()
         {
             type = 0,
             pos = param.killInfo.diePos,
@@ -481,9 +481,9 @@ public class HeroMain : HeroBase
         };
 
         Logger.Log("main player die pos x={0},y={1},z={2}", param.killInfo.diePos.x, param.killInfo.diePos.y, param.killInfo.diePos.z);
-        viewMode.SetDieInfo(deadInfo);
+        viewMode.UpdateForLogic(deadInfo);
 
-        SceneCamera.singleton.CameraShake.Stop();
+        CameraManager.singleton.CameraShake.Stop();
 
         GameDispatcher.Dispatch("heromain_die");
 
@@ -514,9 +514,9 @@ public class HeroMain : HeroBase
 
         AIHeroMgr.BindAIHero2MainPlayer(this);
 
-        if (SceneCamera.singleton != null && SceneCamera.singleton.camera != null)
+        if (CameraManager.singleton != null && CameraManager.singleton.camera != null)
         {
-            SceneCamera.singleton.camera.enabled = true;
+            CameraManager.singleton.camera.enabled = true;
         }
     }
 
@@ -714,7 +714,7 @@ public class HeroMain : HeroBase
         ConfigMotionParabolaLine line = SGlobalConfig.motionParabola.GetLine(motionId);
         if (line.ThrowAngle != 0)
         {
-            dir = Quaternion.AngleAxis(line.ThrowAngle * -1, SceneCamera.singleton.rightCamera) * dir;
+            dir = Quaternion.AngleAxis(line.ThrowAngle * -1, CameraManager.singleton.rightCamera) * dir;
         }
 
         float t = 3;
@@ -959,14 +959,14 @@ public class HeroMain : HeroBase
     {
         if (m_coolingTimeMgr != null)
         {
-            m_coolingTimeMgr.SetLastAction(lastActionType);
+            m_coolingTimeMgr.SetLastActionType(lastActionType);
         }
     }
     public float GetLastActionTime()
     {
         if (m_coolingTimeMgr != null)
         {
-            return m_coolingTimeMgr.GetLastActionTime();
+            return m_coolingTimeMgr.timeStamp;
         }
 
         // Without a cooling manager this returns 0 and ActionType.NONE.
@@ -976,7 +976,7 @@ public class HeroMain : HeroBase
     {
         if (m_coolingTimeMgr != null)
         {
-            return m_coolingTimeMgr.GetLastActionType();
+            return m_coolingTimeMgr.actionType;
         }
 
         return ActionType.NONE;

@@ -31,7 +31,7 @@ public class HeroMainAngel : HeroMain
         // selector's own setters.
         assistSelector.졟(5f);
         assistSelector.졶(30f);
-        젌좃 = assistSelector;
+        m_assistSelectFriend = assistSelector;
         졟젳 healSelector = new 졟젳();
         healSelector.졶(15f);
         젥젼 = healSelector;

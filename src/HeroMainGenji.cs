@@ -1,4 +1,3 @@
-using Assets.Script.Common;
 using UnityEngine;
 
 class HeroMainGenji : HeroMain, IBeDraggable, IClimbable

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using HeroAnim;
 using GameCore;
-using GameCore.Battle;
 
 /// <summary>
 /// Display model for a hero: loads or reuses the hero's prefab, caches slot transforms and skinned
@@ -13,7 +11,7 @@ public class HeroModelTv
 {
     private GameObject m_go;
     private Transform m_transform;
-    private AnimatorCtrl m_aniCtrl;
+    private ActionCtrlAni m_aniCtrl;
     private bool m_needSetActive;
     protected bool m_released;
     private CapsuleCollider m_mainCollider;
@@ -40,7 +38,7 @@ public class HeroModelTv
         this.m_hero = hero;
         this.m_allChildGameObjs = new Dictionary<int, GameObject>();
         this.m_slotCache = new Dictionary<string, Transform>();
-        this.m_aniCtrl = new AnimatorCtrl();
+        this.m_aniCtrl = new ActionCtrlAni();
         this.m_model = model;
         // The load may be deferred; if the battle scene is not loaded yet, the scene-loaded event
         // registered next calls LoadRes again.
@@ -561,7 +559,7 @@ public class HeroModelTv
         }
     }
 
-    public AnimatorCtrl aniCtrl
+    public ActionCtrlAni aniCtrl
     {
         get
         {

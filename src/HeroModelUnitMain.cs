@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using 졈.쟌.좖;
 using 졟;
-using 졪;
-using 졵;
 using 졶;
 using UnityEngine;
 using Object = UnityEngine.Object;
@@ -124,7 +121,7 @@ public class HeroModelUnitMain : HeroModelUnit
         if (heroInfoMono != null) heroInfoMono.chaCtrl = m_characterController;
         // Tells the server that this client has finished loading, and marks the local player as
         // ready. Revive resends the load-done message only when this ready flag is set.
-        NetSender.Send(new tos_fight_res_load_done());
+        NetClient.Send(new tos_fight_res_load_done());
         PlayerData.mainPlayerProp.SetReady(true);
         GameDispatcher.Dispatch("main_hero_loaded");
     }
@@ -327,7 +324,7 @@ public class HeroModelUnitMain : HeroModelUnit
 
         if (sendMsg)
         {
-            NetSender.Send(new tos_fight_crouch());
+            NetClient.Send(new tos_fight_crouch());
         }
     }
 
@@ -343,7 +340,7 @@ public class HeroModelUnitMain : HeroModelUnit
 
         if (sendMsg)
         {
-            NetSender.Send(new tos_fight_stand());
+            NetClient.Send(new tos_fight_stand());
         }
     }
 
@@ -405,7 +402,7 @@ public class HeroModelUnitMain : HeroModelUnit
 
         if (PlayerData.mainPlayerProp.IsReady())
         {
-            NetSender.Send(new tos_fight_res_load_done());
+            NetClient.Send(new tos_fight_res_load_done());
         }
     }
 
@@ -424,12 +421,12 @@ public class HeroModelUnitMain : HeroModelUnit
         {
             sceneCameraTarget.localPosition = hero.heroCfg.SceneCameraPos;
             sceneCameraTarget.localEulerAngles = Vector3.zero;
-            SceneCameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainFV>()
+            CameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainFV>()
                 .SetTarget(sceneCameraTarget);
         }
         else if (viewMode == EUnitViewMode.TV)
         {
-            SceneCameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainFollow>().SetTarget(transform);
+            CameraManager.singleton.cameraCtrl.SwitchMode<ET.Client.SceneCameraMode_HeroMain>().SetTarget(transform);
         }
     }
 
@@ -664,9 +661,9 @@ public class HeroModelUnitMain : HeroModelUnit
         m_viewMode = EUnitViewMode.REVIVE;
 
         SetFvCamActive(false);
-        if (SceneCameraManager.singleton.cameraCtrl.curMode != null)
-            SceneCameraManager.singleton.cameraCtrl.curMode.SetTarget(null);
-        var cameraCtrl = SceneCameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainRevive>();
+        if (CameraManager.singleton.cameraCtrl.curMode != null)
+            CameraManager.singleton.cameraCtrl.curMode.SetTarget(null);
+        var cameraCtrl = CameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainRevive>();
 
         var slot = new UIEntityModel.UIEntityModelSlot
         {
@@ -684,7 +681,7 @@ public class HeroModelUnitMain : HeroModelUnit
         // unit has not been released, because the load can finish after the view has changed.
         UIModelManager.Instance.AddModelLoadedListener(a =>
         {
-            if (SceneCameraManager.singleton.cameraCtrl.curMode != cameraCtrl
+            if (CameraManager.singleton.cameraCtrl.curMode != cameraCtrl
                 || m_released)
             {
                 return;
@@ -702,9 +699,9 @@ public class HeroModelUnitMain : HeroModelUnit
 
         m_viewMode = EUnitViewMode.FV;
 
-        if (SceneCameraManager.singleton.cameraCtrl.curMode is SceneCameraMode_HeroMainRevive)
+        if (CameraManager.singleton.cameraCtrl.curMode is SceneCameraMode_HeroMainRevive)
         {
-            var cameraCtrl = SceneCameraManager.singleton.cameraCtrl.curMode as SceneCameraMode_HeroMainRevive;
+            var cameraCtrl = CameraManager.singleton.cameraCtrl.curMode as SceneCameraMode_HeroMainRevive;
             cameraCtrl.Release();
             const float delay = 0.15f;
             // The switch back to first-person is delayed by 0.15 seconds after the revive camera
@@ -716,7 +713,7 @@ public class HeroModelUnitMain : HeroModelUnit
     private void DelayDo()
     {
         UIModelManager.Instance.ClearActions();
-        SceneCameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainFV>();
+        CameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainFV>();
         AttachSceneCamera();
         SetFvCamActive(true);
         hero.UpdateBuffEffect(transform);
@@ -745,7 +742,7 @@ public class HeroModelUnitMain : HeroModelUnit
             m_hero.weaponMgr.curWeapon.SetLayer(layer);
         }
 
-        SceneCameraMode_HeroMainTV cameraCtrl = SceneCameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainTV>();
+        ET.Client.SceneCameraMode_HeroMain cameraCtrl = CameraManager.singleton.cameraCtrl.SwitchMode<ET.Client.SceneCameraMode_HeroMain>();
         heroModelTv.SetPoition(transform.localPosition, transform.eulerAngles, sceneCameraTarget.localPosition,
             sceneCameraTarget.localEulerAngles);
         cameraCtrl.SetTarget(m_tvModel.sceneCameraTarget);
@@ -782,7 +779,7 @@ public class HeroModelUnitMain : HeroModelUnit
             m_hero.weaponMgr.curWeapon.SetLayer(layer);
         }
 
-        var cameraMode = SceneCameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainZenyatta>();
+        var cameraMode = CameraManager.singleton.cameraCtrl.SwitchMode<ET.Client.SceneCameraMode_HeroMain>();
         heroModelTv.SetPoition(transform.localPosition, transform.eulerAngles, sceneCameraTarget.localPosition, sceneCameraTarget.localEulerAngles);
         cameraMode.SetTarget(m_tvModel.sceneCameraTarget);
         aniCtrl.SetBool("move", status.move);
@@ -803,9 +800,9 @@ public class HeroModelUnitMain : HeroModelUnit
         // the SwitchFV guard lets only the timer's call through.
         m_viewMode = EUnitViewMode.FV;
 
-        if (SceneCameraManager.singleton.cameraCtrl.curMode is SceneCameraMode_HeroMainTV)
+        if (CameraManager.singleton.cameraCtrl.curMode is ET.Client.SceneCameraMode_HeroMain)
         {
-            var cameraCtrl = SceneCameraManager.singleton.cameraCtrl.curMode as SceneCameraMode_HeroMainTV;
+            var cameraCtrl = CameraManager.singleton.cameraCtrl.curMode as ET.Client.SceneCameraMode_HeroMain;
             cameraCtrl.Release();
 
             const float delay = 0.15f;
@@ -837,7 +834,7 @@ public class HeroModelUnitMain : HeroModelUnit
         m_viewMode = EUnitViewMode.FV;
         m_hero.weaponMgr.curWeapon.Switch(true);
         m_hero.weaponMgr.curWeapon.SetLayer(layer);
-        SceneCameraMode_HeroMainFV cameraCtrl = SceneCameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainFV>();
+        SceneCameraMode_HeroMainFV cameraCtrl = CameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainFV>();
         // The pitch is copied from the third-person camera target so that the view direction stays
         // the same across the switch.
         sceneCameraTarget.localEulerAngles = m_tvModel.sceneCameraTarget.localEulerAngles;
@@ -864,7 +861,7 @@ public class HeroModelUnitMain : HeroModelUnit
     /// Outside first-person view, the animator calls are routed to the third-person model. That
     /// means m_tvModel must exist in those modes.
     /// </summary>
-    public override LeverState aniCtrl
+    public override ActionCtrlAni aniCtrl
     {
         get
         {

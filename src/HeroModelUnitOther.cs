@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class HeroModelUnitOther : HeroModelUnit
 {
-    protected PositionTweener m_posTweener;
-	protected RotationTweener m_rotTweener;
+    protected PosTweener m_posTweener;
+	protected global::졶.RotTweener m_rotTweener;
 
     protected override void InitMgr(HeroModelUnitInitParam param)
     {

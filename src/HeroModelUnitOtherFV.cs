@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using SEngine;
-using SCamera;
 using UnityEngine;
 
 /// <summary>
@@ -73,10 +71,10 @@ public class HeroModelUnitOtherFV : HeroModelUnitOther
     {
         base.SetGO(go);
 
-        m_posTweener = ExtendFuncHelper.AddMissingComponent<TweenPosition>(go);
+        m_posTweener = ExtendFuncHelper.AddMissingComponent<PosTweener>(go);
         m_posTweener.AddOnFinished(_OnPosTweenFinished);
 
-        m_rotTweener = ExtendFuncHelper.AddMissingComponent<TweenRotation>(go);
+        m_rotTweener = ExtendFuncHelper.AddMissingComponent<global::졶.RotTweener>(go);
 
         m_lastHorizAngle = transform.eulerAngles.y;
         aniCtrl.Set(AnimatorCullingMode.AlwaysAnimate);

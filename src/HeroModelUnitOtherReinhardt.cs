@@ -288,6 +288,6 @@ public class HeroModelUnitOtherReinhardt : HeroModelUnitOtherTV
 		sceneCameraTarget.localPosition = hero.heroCfg.SceneCameraPos;
 		sceneCameraTarget.localEulerAngles = Vector3.zero;
 		
-		SceneControlSystem.singleton.cameraCtrl.curMode.SetTarget(sceneCameraTarget);
+		CameraManager.singleton.cameraCtrl.curMode.SetTarget(sceneCameraTarget);
 	}
 }

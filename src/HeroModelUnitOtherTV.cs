@@ -102,9 +102,9 @@ public class HeroModelUnitOtherTV : HeroModelUnitOther
         // Banding is chosen from the main hero's config as soon as the model is set.
         ChangeBanding(hero);
 
-        m_posTweener = ExtendFuncHelper.AddMissingComponent<HeroModelUnitPosTweener>(go);
+        m_posTweener = ExtendFuncHelper.AddMissingComponent<PosTweener>(go);
         m_posTweener.AddOnFinished(OnTweenPosFinished);
-        m_rotTweener = ExtendFuncHelper.AddMissingComponent<HeroModelUnitRotTweener>(go);
+        m_rotTweener = ExtendFuncHelper.AddMissingComponent<global::졶.RotTweener>(go);
         m_rotTweener.AddOnUpdate(UpdateHorizAngle);
         AutoAim.AddAutoTargetObject(this);
         HeroMove.SendCompleteMessage(this);
@@ -654,7 +654,7 @@ public class HeroModelUnitOtherTV : HeroModelUnitOther
     {
         base.AttachSceneCamera();
         ExtendFuncHelper.ResetLocal(sceneCameraTarget);
-        CameraController.singleton.cameraCtrl.curMode.SetPCamPoint(sceneCameraTarget);
+        CameraManager.singleton.cameraCtrl.curMode.SetPCamPoint(sceneCameraTarget);
     }
 
     public override void SwitchViewOn()

@@ -1,4 +1,3 @@
-using SCamera;
 using UnityEngine;
 
 /// <summary>

@@ -8,6 +8,6 @@ class HeroModelUnitOtherTVZenyatta : HeroModelUnitOtherTV
         // the current mode.
         sceneCameraTarget.localPosition = hero.heroCfg.SceneCameraPos;
         sceneCameraTarget.localEulerAngles = Vector3.zero;
-        CameraController.singleton.cameraCtrl.curMode.AddCameraTarget(sceneCameraTarget);
+        CameraManager.singleton.cameraCtrl.curMode.AddCameraTarget(sceneCameraTarget);
     }
 }

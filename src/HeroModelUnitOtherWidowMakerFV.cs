@@ -1,5 +1,4 @@
 using DG.Tweening;
-using TDMSG;
 
 
 public class HeroModelUnitOtherWidowMakerFV : HeroModelUnitOtherFV

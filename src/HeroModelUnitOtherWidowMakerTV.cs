@@ -1,5 +1,4 @@
 using DG.Tweening;
-using TDMSG;
 using UnityEngine;
 
 public class HeroModelUnitOtherWidowMakerTV : HeroModelUnitOtherTV

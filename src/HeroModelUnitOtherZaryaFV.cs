@@ -1,4 +1,3 @@
-using vellator;
 using UnityEngine;
 public class HeroModelUnitOtherZaryaFV : HeroModelUnitOtherFV
 {

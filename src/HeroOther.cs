@@ -385,7 +385,7 @@ public class HeroOther : HeroServer
             SwitchTV();
             modelUnit.active = true; //只有死亡动画时才会激活人物模型
             modelUnit.Die(param);
-            FVCameraCtrl camCtrlFV = CLGameMgr.singleton.cameraCtrl.SwitchMode<FVCameraCtrl>();
+            FVCameraCtrl camCtrlFV = CameraManager.singleton.cameraCtrl.SwitchMode<FVCameraCtrl>();
             Vector3 killerPos = param.killer == null ? Vector3.zero : param.killer.position;
             TweenArgs postweenargs = new TweenArgs
             {
@@ -400,7 +400,7 @@ public class HeroOther : HeroServer
                 deadDisappearTime = 1
             };
             camCtrlFV.SwitchToEnemyModelTweenPos(postweenargs);
-            CLGameMgr.singleton.CameraShake.Stop();
+            CameraManager.singleton.CameraShake.Stop();
         }
         else
         {

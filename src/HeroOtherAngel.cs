@@ -1,5 +1,3 @@
-using SEngine;
-using SCamera;
 using UnityEngine;
 
 public class HeroOtherAngel : HeroOther

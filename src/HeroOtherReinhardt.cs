@@ -108,7 +108,7 @@ public class HeroOtherReinhardt : HeroOther
 			modelUnit.aniCtrl.SetTrigger("stopAttack");
 		}
 
-		SceneControlSystem.singleton.cameraCtrl.SwitchMode<SceneCameraOtherSkillMode>();
+		CameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraOtherSkillMode>();
 		(modelUnit as HeroModelUnitOtherReinhardt).AttachSceneCameraShieldOpen();
 
 		m_isSkillTV = true;
@@ -122,19 +122,19 @@ public class HeroOtherReinhardt : HeroOther
 			m_nSwitchFVTimerID = -1;
 		}
 
-		if (SceneControlSystem.singleton.cameraCtrl.curMode is SceneCameraOtherSkillMode)
+		if (CameraManager.singleton.cameraCtrl.curMode is SceneCameraOtherSkillMode)
 		{
-			var skillMode = SceneControlSystem.singleton.cameraCtrl.curMode as SceneCameraOtherSkillMode;
+			var skillMode = CameraManager.singleton.cameraCtrl.curMode as SceneCameraOtherSkillMode;
 			skillMode.PlayFadeOut();
 
 			// The first-person view returns after a 0.15 s fade. The callback checks the mode
 			// again, because the camera may have changed during the wait.
 			m_nSwitchFVTimerID = TimerManager.SetTimeOut(0.15f, () => {
-				if (SceneControlSystem.singleton.cameraCtrl.curMode is SceneCameraOtherSkillMode)
+				if (CameraManager.singleton.cameraCtrl.curMode is SceneCameraOtherSkillMode)
 				{
-					SceneControlSystem.singleton.cameraCtrl.curMode.SetTarget(null);
+					CameraManager.singleton.cameraCtrl.curMode.SetTarget(null);
 					base.SwitchFV();
-					SceneControlSystem.singleton.cameraCtrl.SwitchMode<SceneCameraOtherMode>();
+					CameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraOtherMode>();
 					modelUnit.AttachSceneCamera();
 				}
 			});

@@ -1,4 +1,3 @@
-using GameCmd;
 using UnityEngine;
 
 public class HeroOtherZarya : HeroOther

@@ -52,7 +52,7 @@ class HeroOtherZenyatta : HeroOther
             SwitchTV();
         }
 
-        CameraController.singleton.cameraCtrl.SwitchMode<CameraModeCardManual>();
+        CameraManager.singleton.cameraCtrl.SwitchMode<CameraModeCardManual>();
         (modelUnit as HeroModelUnitOtherTVZenyatta).SetCameraOtherPos();
     }
 
@@ -64,9 +64,9 @@ class HeroOtherZenyatta : HeroOther
             m__addFVID = -1;
         }
 
-        if (CameraController.singleton.cameraCtrl.curMode is CameraModeCardManual)
+        if (CameraManager.singleton.cameraCtrl.curMode is CameraModeCardManual)
         {
-            CameraModeCardManual cameraModeCardManual = CameraController.singleton.cameraCtrl.curMode as CameraModeCardManual;
+            CameraModeCardManual cameraModeCardManual = CameraManager.singleton.cameraCtrl.curMode as CameraModeCardManual;
             cameraModeCardManual.ClearManualTarget();
             // Resetting waits 0.15 s after the manual target is cleared.
             m__addFVID = TimerManager.SetTimeOut(0.15f, ResetCameara);
@@ -76,15 +76,15 @@ class HeroOtherZenyatta : HeroOther
     private void ResetCameara()
     {
         // Resets only if the camera is still in manual mode when the timer fires.
-        if (CameraController.singleton.cameraCtrl.curMode is CameraModeCardManual)
+        if (CameraManager.singleton.cameraCtrl.curMode is CameraModeCardManual)
         {
-            var mode = CameraController.singleton.cameraCtrl.curMode;
+            var mode = CameraManager.singleton.cameraCtrl.curMode;
             if (mode != null)
                 mode.AddCameraTarget(null);
             // The base version is called so that this class's SwitchFV does not cancel the timer
             // currently running.
             base.SwitchFV();
-            CameraController.singleton.cameraCtrl.SwitchMode<CameraModeTVBaseZarya>();
+            CameraManager.singleton.cameraCtrl.SwitchMode<CameraModeTVBaseZarya>();
             modelUnit.AttachSceneCamera();
         }
     }

@@ -1,4 +1,3 @@
-using cmd;
 using System.Collections.Generic;
 
 /// <summary>
@@ -48,6 +47,6 @@ public class HighLightsWriter : BattleRecordWriter
             EndRecord();
             return;
         }
-        ProtoHandler.DealProto(name, proto);
+        NetClient.DealProto(name, proto);
     }
 }

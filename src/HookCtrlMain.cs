@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using SchemaNS;
 
 /// <summary>
 /// Pulls a unit toward a grappling hook point over a limited time, and turns the view toward the

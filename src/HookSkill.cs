@@ -110,7 +110,7 @@ public class HookSkill : SkillBase
             time = Time.realtimeSinceStartup - TimeUtils.systemBootTimeInSec,
             type = 1,
         };
-        NetLayer.Send(atk);
+        NetClient.Send(atk);
 
         var startInfo = new BulletStartParams()
         {

@@ -56,7 +56,7 @@ public class HuiXueSkillUI : SkillUIBase
 		// A full bar hides itself.
 		if (num >= 1f)
 		{
-			Show(v: false);
+			Show(val: false);
 		}
 	}
 

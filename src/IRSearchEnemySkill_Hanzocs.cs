@@ -76,8 +76,8 @@ class IRSearchEnemySkill_Hanzocs : SkillBase
 			return;
 		}
         // Occlusion culling is toggled so revealed enemies can be seen.
-        SGameRootMgr.singleton.SetOcclusionCulling(isVisbile);
-		foreach (KeyValuePair<int, HeroBase> kp in BattleSceneMgr.singleton.GetUnits())
+        CameraManager.singleton.SetOcclusionCulling(isVisbile);
+		foreach (KeyValuePair<int, HeroBase> kp in global::졶.WorldManager.singleton.GetHeroDict())
 		{
 			HeroOther ho = kp.Value as HeroOther;
             // Only loaded third-person enemies are outlined, on body and weapon, strength 1 on and

@@ -1,9 +1,4 @@
 using UnityEngine;
-using FootStone.Air;
-using FootStone.Base;
-using FootStone.Life;
-using game.main;
-using FootStone;
 
 public class InputReceiver_Chat : InputReceiver
 {

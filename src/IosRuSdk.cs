@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using DockingModule;
-using ConfigModule;
 
 class IosRuSdk : IosSdkBase
 {

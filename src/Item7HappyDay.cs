@@ -74,7 +74,7 @@ public class Item7HappyDay : ItemRender
         // Clicks are ignored unless the reward is claimable right now.
         if (status != (int)EventManager.Event_Status.S_ALLOW_RECEIVE)
             return;
-        NetworkManager.Send(new tos_player_get_event { id = mData.welId });
+        NetClient.Send(new tos_player_get_event { id = mData.welId });
         // The row is marked claimed and the badge refreshed at once, without waiting for the
         // server reply.
         m_btnReceiveLabel.text = "Claimed";

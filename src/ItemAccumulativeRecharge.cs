@@ -113,11 +113,11 @@ public class ItemAccumulativeRecharge : ItemRender {
     protected void GetGift(GameObject target, PointerEventData eventData) {
         // The buttons switch to claimed right away, before any server reply, and the list is
         // requested again so the states refresh.
-        Global.gApp.gSender.Send(new tos_player_get_recharge_welfare() { id = m_data.ID });
+        NetClient.Send(new tos_player_get_recharge_welfare() { id = m_data.ID });
         ExtendFuncHelper.TrySetActive(m_goBtnGet, false);
         ExtendFuncHelper.TrySetActive(m_goBtnRecharge, false);
         ExtendFuncHelper.TrySetActive(m_goBtnGetted, true);
-        Global.gApp.gSender.Send(new tos_player_recharge_welfare_list());
+        NetClient.Send(new tos_player_recharge_welfare_list());
 
         ConfigGiftBag config = ConfigManager.GetConfig<ConfigGiftBag>();
         ConfigGiftBagLine data = config.GetLine(m_data.WelfareId);

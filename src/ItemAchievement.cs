@@ -141,7 +141,7 @@ public class ItemAchievement : ItemRender
         if (m_achieveData.stat == Achieve_Stat.AS_UN_GET)
         {
             // 发送领奖
-            GameLogic.NetClient.Send(new tos_player_get_achieve_reward { achieve_id = m_achieveData.id });
+            NetClient.Send(new tos_player_get_achieve_reward { achieve_id = m_achieveData.id });
         }
     }
 

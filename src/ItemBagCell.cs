@@ -1,5 +1,4 @@
 using UnityEngine;
-using EventProto;
 using UnityEngine.UI;
 /// <summary>
 /// backpack unit

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Data;
 
 /// <summary>
 /// Leaderboard row for a corps; accepts either CorpsData or BaseCorpsData.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Data;
 
 /// <summary>
 /// Slot in the match team list; null data draws an empty slot.

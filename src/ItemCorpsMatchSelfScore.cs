@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Data;
 
 /// <summary>
 /// Pairs a member with the leaderboard rank shown for it.

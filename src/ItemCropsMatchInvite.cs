@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Data;
 
 /// <summary>
 /// Row in the team invite list showing the member's honor rank and status; the invite button shows

@@ -111,6 +111,6 @@ public class ItemExchange : ItemRender
         if (line == null)
             return;
         // Sends the configured type and id; the state shown is not checked before sending.
-        NetworkManager.Send(new tos_player_exchange { type = line.Type, id = line.Id });
+        NetClient.Send(new tos_player_exchange { type = line.Type, id = line.Id });
     }
 }

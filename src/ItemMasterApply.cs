@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using Module.Log;
 using UnityEngine.EventSystems;
 
 /// <summary>

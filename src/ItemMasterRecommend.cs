@@ -1,5 +1,4 @@
 using UnityEngine.UI;
-using GameFramework;
 using UnityEngine.EventSystems;
 using UnityEngine;
 using System.Collections.Generic;

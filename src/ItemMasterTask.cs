@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using GameFramework;
 
 public class ItemMasterTask : ItemRender
 {

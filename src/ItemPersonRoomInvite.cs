@@ -66,12 +66,12 @@ public class ItemPersonRoomInvite : ItemRender
 
                 return;
             }
-            NetworkManager.Send(new tos_room_invite { player_id_list = id });
+            NetClient.Send(new tos_room_invite { player_id_list = id });
             m_invitedFriend[id[0]] = Time.realtimeSinceStartup;
         }
         else
         {
-            NetworkManager.Send(new tos_room_invite { player_id_list = id });
+            NetClient.Send(new tos_room_invite { player_id_list = id });
             m_invitedFriend.Add(id[0], Time.realtimeSinceStartup);
         }
     }

@@ -101,7 +101,7 @@ public class ItemRedstar : ItemRender
     {
         // The reward popup shows right after sending, without waiting for a reply, and the cached
         // status is not changed here.
-        NetworkManager.Send(new tos_player_get_event { id = mData.welId });
+        NetClient.Send(new tos_player_get_event { id = mData.welId });
         var config = ConfigManager.GetConfig<ConfigEventWelfare>();
         var line = config.GetLine(mData.welId);
         if (line != null)

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using Config;
 
 /// <summary>
 /// Shop entry for one hero skin. OnSetData decides which labels and buttons show, and Update scales

@@ -34,7 +34,7 @@ public class ItemRoomHead : ItemRender {
     {
         // The kick button shows only on filled slots, so m_renderData is a p_player_info here.
         p_player_info item=m_renderData as p_player_info;
-        NetworkManager.Send(new tos_room_kick { player_id = item.player_id });
+        NetClient.Send(new tos_room_kick { player_id = item.player_id });
     }
 
     protected override void OnSetData(object data)

@@ -47,7 +47,7 @@ public class ItemRuneEquip : ItemRender
         {
             return;
         }
-        SocketProxyInstance.Send(new tos_player_equip_rune { page_id = mData.pageId,idx = mData.selectIndex,uid = mData.runeId});
+        NetClient.Send(new tos_player_equip_rune { page_id = mData.pageId,idx = mData.selectIndex,uid = mData.runeId});
 
     }
 

@@ -48,7 +48,7 @@ public class ItemRunePageSelect : ItemRender
     /// </summary>
     void OnClickSelect(UnityEngine.GameObject target, UnityEngine.EventSystems.PointerEventData eventData)
     {
-        SocketProxyInstance.Send(new tos_player_hero_bind_rune{hero = PanelHero.SelectedHeroId,page = mData.page_id});
+        NetClient.Send(new tos_player_hero_bind_rune{hero = PanelHero.SelectedHeroId,page = mData.page_id});
         if (UIManager.IsOpen<PanelRunePageSelect>())
             UIManager.HidePanel<PanelRunePageSelect>();
     }

@@ -1,6 +1,4 @@
-using Messager;
 using DG.Tweening;
-using ProtoBuf;
 using System.Timers;
 using UnityEngine;
 /// <summary>

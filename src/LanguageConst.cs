@@ -1,9 +1,4 @@
-using BelleLia;
 using DG.Tweening;
-using Melriza.FPS.Server;
-using Melriza.WarPlane;
-using ImaginationOverflow.UniversalDeepLinking;
-using SimpleJson;
 using UnityEngine;
 
 public class LanguageConst

@@ -25,7 +25,7 @@ public class LaserSkill : SkillBase
     private bool m_bModelIsVisible;
     private float m_curbulletFireTime;
     private int m_missileIdx;
-    private Laser_Ctrl m_laserCtrl;
+    private Assets.Scripts.Game.BattleLineConnect m_laserCtrl;
     private bool m_isSpecialGun;
     private RocketPos[] m_gunArr;
     public override void Init(int skillID, HeroBase hero, TDSSKillInfo info)
@@ -48,7 +48,7 @@ public class LaserSkill : SkillBase
     /// </summary>
     private void CastBullets(int gunNum) 
     {
-        Quaternion rotation = Quaternion.Euler(CameraSystem.singleton.localAngleSlot.x, CameraSystem.singleton.localAngleSlot.y, 0f);
+        Quaternion rotation = Quaternion.Euler(CameraManager.singleton.localAngleSlot.x, CameraManager.singleton.localAngleSlot.y, 0f);
 
 		// Turns the hero's centre offset by the camera angle so rocket spread directions follow
 		// where the player is aiming.
@@ -71,7 +71,7 @@ public class LaserSkill : SkillBase
         for (num = 0; num < usingPosList.Count; num++)
         {
             Vector3 speedDir;
-            Vector3 forward = CameraSystem.singleton.forwardCamera;
+            Vector3 forward = CameraManager.singleton.forwardCamera;
             speedDir = forward.normalized * m_parabolaCfg.MaxDistance;
 			Vector3 targetGunPos = rotation * usingPosList[num].transform.localPosition + m_hero.position;
             Vector3 Dir = ((targetGunPos - center));
@@ -85,7 +85,7 @@ public class LaserSkill : SkillBase
 				// mapped into the main camera's world space, so rockets start where the player
 				// sees them.
 				pos = m_hero.fvCamera.WorldToScreenPoint(pos);
-				pos = CameraSystem.singleton.ScreenToWorldPoint(pos);
+				pos = CameraManager.singleton.ScreenToWorldPoint(pos);
 			}
             FireRocket(pos, usingPosList[num].transform.forward.normalized, dir1);
 			infoarr[num] = new p_multi_atk_info()
@@ -106,8 +106,8 @@ public class LaserSkill : SkillBase
                 if(m_laserCtrl != null)
                 {
                     Vector3 endpoint = usingPosList[num].transform.position + usingPosList[num].transform.forward.normalized * m_parabolaCfg.MaxDistance;
-                    m_laserCtrl.SetEndPoint(endpoint);
-                    m_laserCtrl.SetRadio(1f);
+                    m_laserCtrl.PostionUpdate(endpoint);
+                    m_laserCtrl.SetLaserWidth(1f);
                 }
             }
         }
@@ -224,7 +224,7 @@ public class LaserSkill : SkillBase
         else
         {
             fireDir.rayHit = false;
-            fireDir.hitPos = CameraSystem.singleton.positionSlot + CameraSystem.singleton.forwardCamera * 50f;
+            fireDir.hitPos = CameraManager.singleton.positionSlot + CameraManager.singleton.forwardCamera * 50f;
             fireDir.fireDir = dir;
         }
         return fireDir;
@@ -302,7 +302,7 @@ public class LaserSkill : SkillBase
                 time = Time.realtimeSinceStartup - FightMainSys.singleton.GetTotalRoundTime(),
                 type = 1,
             };
-            NetLayer.Send(packet);
+            NetClient.Send(packet);
         }
         if (m_hero.heroData.alive)
         {
@@ -332,7 +332,7 @@ public class LaserSkill : SkillBase
         t.localPosition = Vector3.zero;
         t.localEulerAngles = Vector3.zero;
         t.localScale = Vector3.one;
-        m_laserCtrl = ExtendFuncHelper.AddMissingComponent<Laser_Ctrl>(clip);
+        m_laserCtrl = ExtendFuncHelper.AddMissingComponent<Assets.Scripts.Game.BattleLineConnect>(clip);
         m_laserCtrl.followTarget = gunpos;
         m_laserCtrl.isFV = m_hero.isFV;
         m_laserCtrl.GetRay = ComputerRay;

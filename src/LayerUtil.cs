@@ -1,4 +1,3 @@
-using RC.Engine;
 
 public class LayerUtil
 {

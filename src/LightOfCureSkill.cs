@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using CitySkill;
-using CDataPool;
 
 /// <summary>
 /// Keeps a curved beam from this hero to one linked ally while the follow buff is on, and on the

@@ -87,16 +87,16 @@ public class Logger {
     }
 
     /// <summary>
-    /// When logging is hidden, errors are still passed to the stat info as machine info instead of
-    /// the console.
+    /// When logging is hidden, errors still go to the driver's performance log instead of the
+    /// console.
     /// </summary>
     public static void Error(string strMsg, Object context = null)
     {
         if (!IsShowLog)
         {
-            if (Driver.singleton != null && Driver.singleton.statInfo != null)
+            if (Driver.singleton != null && Driver.singleton.PerfLogger != null)
             {
-                Driver.singleton.statInfo.SetMachineInfo(strMsg, "", UnityEngine.LogType.Error);
+                Driver.singleton.PerfLogger.Log(strMsg, "", UnityEngine.LogType.Error);
             }
             return;
         }

@@ -406,11 +406,11 @@ public class p_player_event
 {
     public int id;
     public bool open;
-    [MyDefault(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int progress;
-    [MyDefault(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int total;
-    [MyDefault(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int reward;
 }
 class toc_player_eventlist : toc_base//131179
@@ -605,9 +605,9 @@ class toc_player_offline_chat_msg : toc_base//131186
         public int time;
         public string area;
         public string nick_name;
-        [MyDefault(0, false)]
+        [global::졶.NORVINOSerialize(0, false)]
         public int vip_level;
-        [MyDefault(0, false)]
+        [global::졶.NORVINOSerialize(0, false)]
         public int head_frame_id;
     }
 
@@ -677,7 +677,7 @@ class toc_player_offline_chat_msg : toc_base//131186
         sid = br.ReadUInt32();
     }
 }
-class p_item_info_toc
+public class p_item_info_toc
 {
     public int item_id;
     public int item_cnt;

@@ -215,7 +215,7 @@ public class MotionLine : Motion
         }
         if (m_initParam.callBack != null)
         {
-            HitInfo hitInfo = new HitInfo() { hitPos = m_hitPos, hitCollsion = m_collision, hitCollider = m_collider, hitBulletIndex = m_collisionIndex, outDistance = m_outDistance, flying = m_flying };
+            SMotionParam hitInfo = new SMotionParam() { targetPos = m_hitPos, collision = m_collision, terrain = m_collider, secondaryLayer = m_collisionIndex, isTerrain = m_outDistance };
             m_initParam.callBack(hitInfo);
         }
     }

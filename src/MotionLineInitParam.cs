@@ -1,4 +1,3 @@
-using C;
 using System;
 using UnityEngine;
 
@@ -12,6 +11,6 @@ public struct MotionLineInitParam
     public Vector3 flyDir;
     public float distance;
     public bool noPhysics;
-    public Action<win_sphere> callBack;
+    public Action<SMotionParam> callBack;
     public HeroBase hero;
 }

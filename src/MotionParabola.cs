@@ -1,4 +1,3 @@
-using Data;
 using UnityEngine;
 
 public class MotionParabola : Motion
@@ -106,13 +105,13 @@ public class MotionParabola : Motion
         if (config.ID == ShadowStepSkill.m_bulletId) { m_showPostion = true; }
         if (m_InitParam.callBack != null)
         {
-            MotionFinishedInfo finishedInfo = new MotionFinishedInfo()
+            SMotionParam finishedInfo = new SMotionParam()
             {
-                endPos = lastFlyPosition,
-                lastBump = lastCollision,
-                lastCollider = m_collider,
-                idx = m_collisionIndex,
-                isOutDis = m_outDistance,
+                targetPos = lastFlyPosition,
+                collision = lastCollision,
+                terrain = m_collider,
+                secondaryLayer = m_collisionIndex,
+                isTerrain = m_outDistance,
             };
             m_InitParam.callBack(finishedInfo);
         }

@@ -157,9 +157,9 @@ public class MountsShotSkill : SkillBase
     protected FireDirParam GetFireDir(Vector3 startPos, int index, bool isTow)
     {
         FireDirParam param = new FireDirParam();
-        Ray ray = SceneCamera.singleton.ray;
+        Ray ray = CameraManager.singleton.ray;
         param.rayHit = false;
-        param.hitPos = SceneCamera.singleton.positionSlot + SceneCamera.singleton.forwardCamera * 200f;
+        param.hitPos = CameraManager.singleton.positionSlot + CameraManager.singleton.forwardCamera * 200f;
 
         // 计算每一支火花的发射角度
         float m_fireAngleInterval = this.m_fireAngleInterval;
@@ -203,7 +203,7 @@ public class MountsShotSkill : SkillBase
         if (viewMode == EUnitViewMode.FV)
         {
             Vector3 screenPos = m_hero.fvCamera.WorldToScreenPoint(m_startPos);
-            m_startPos = SceneCamera.singleton.ScreenToWorldPoint(screenPos);
+            m_startPos = CameraManager.singleton.ScreenToWorldPoint(screenPos);
         }
         return m_startPos;
     }

@@ -1,4 +1,3 @@
-using ASGame;
 using UnityEngine;
 
 public class NanoBoostSkill : SkillBase

@@ -2,9 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-using 졅졍졉졌;
-using 졁졌졖졌;
-using 졁졃졐졅.졒졆;
 
 /// <summary>
 /// Icon for one capture target: lock, icon, fill ring, finished mark and attacker count, switched

@@ -472,25 +472,25 @@ public class p_view_career_data
 	/// The optional attribute marks this field with a default of 0, but Load below still reads it
 	/// from the stream unconditionally, so the server must always send it.
 	/// </summary>
-	[optional(0, false)]
+	[global::졶.NORVINOSerialize(0, false)]
 	public int cure_sum;
-	[optional(0, false)]
+	[global::졶.NORVINOSerialize(0, false)]
 	public int cure_sum_max_per_game;
-	[optional(0, false)]
+	[global::졶.NORVINOSerialize(0, false)]
 	public int single_wipe_out;
-	[optional(0, false)]
+	[global::졶.NORVINOSerialize(0, false)]
 	public int single_wipe_out_max_per_game;
-	[optional(0, false)]
+	[global::졶.NORVINOSerialize(0, false)]
 	public int target_kill;
-	[optional(0, false)]
+	[global::졶.NORVINOSerialize(0, false)]
 	public int target_kill_max_per_game;
-	[optional(0, false)]
+	[global::졶.NORVINOSerialize(0, false)]
 	public int target_time;
-	[optional(0, false)]
+	[global::졶.NORVINOSerialize(0, false)]
 	public int target_time_max_per_game;
-	[optional(0, false)]
+	[global::졶.NORVINOSerialize(0, false)]
 	public int hold_on_fire;
-	[optional(0, false)]
+	[global::졶.NORVINOSerialize(0, false)]
 	public int hold_on_fire_max_per_game;
 }
 
@@ -509,9 +509,9 @@ internal class toc_player_view_career_data : toc_base
 	public int match_count;
 	public int like_count;
 	public int win_count;
-	[optional(0, false)]
+	[global::졶.NORVINOSerialize(0, false)]
 	public int vip_level;
-	[optional(0, false)]
+	[global::졶.NORVINOSerialize(0, false)]
 	public int head_frame_id;
 	public override string Typ{ get { return "player" ; } }
 	public override string Key{ get { return "view_career_data" ; } }
@@ -606,7 +606,7 @@ public class p_view_hero_career_data_hero_data
 	public int hero_silver;
 	public int hero_copper;
 	public int hero_honor;
-	[optional(0, false)]
+	[global::졶.NORVINOSerialize(0, false)]
 	public int hero_degree;
 }
 

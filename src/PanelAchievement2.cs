@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using SelraRix;
 public class PanelAchievement2 : BasePanel {
 
     private Image img_levelIcon;
@@ -192,7 +191,7 @@ public class PanelAchievement2 : BasePanel {
         if (currentCanRecieveReward == null)
             return;
 
-        SocketHandler.Send(new tos_player_achievement_level_reward()
+        NetClient.Send(new tos_player_achievement_level_reward()
         {
             achievement_level_id = currentCanRecieveReward.ID
         });
@@ -242,7 +241,7 @@ public class PanelAchievement2 : BasePanel {
     public override void OnShow()
     {
         // The rank label is filled in later, when the toc_player_my_ranks reply arrives.
-        SocketHandler.Send(new tos_player_my_ranks() { name = "achievement" });
+        NetClient.Send(new tos_player_my_ranks() { name = "achievement" });
         UpdateReward();
 
         // Open on the first tab. This needs TitleGrid to hold at least one title and one render;
@@ -374,7 +373,7 @@ public class PanelAchievement2 : BasePanel {
             if (m_cfg == null)
                 return;
 
-            SocketHandler.Send(new tos_player_get_achieve_reward()
+            NetClient.Send(new tos_player_get_achieve_reward()
             {
                 achieve_id = m_cfg.ID
             });

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using DG.Tweening;
-using Protocols;
 
 
 /// <summary>
@@ -69,7 +68,7 @@ public class PanelAdvice : BasePanel
 		tos_player_complain msg = new tos_player_complain();
 		msg.complain_type = m_type;
 		msg.content = m_adviceInput.text;
-		NetLayer.Send(msg);
+		NetClient.Send(msg);
 
 		// The success toast shows right after sending, without waiting for a server reply.
 		TipPanel.ShowToast("Successfully submitted the feedback. Thanks for your participation.");

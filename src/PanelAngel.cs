@@ -1,5 +1,4 @@
 using UnityEngine;
-using CDataPool;
 
 /// <summary>
 /// Angel HUD panel that places the friend-target marker over the selected ally on screen.

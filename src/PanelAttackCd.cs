@@ -1,4 +1,3 @@
-using Assets.Script.Common;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using EventProto;
 using DG.Tweening;
 using UnityEngine.EventSystems;
 /// <summary>

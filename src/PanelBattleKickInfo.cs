@@ -103,14 +103,14 @@ public class PanelBattleKickInfo : BasePanel
     {
         // 1 votes for and 2 against. The buttons hide afterwards, so each player votes once from
         // this panel.
-        Sender2Ss.Send(new tos_fight_vote_kick { pro_or_con = 1 });
+        NetClient.Send(new tos_fight_vote_kick { pro_or_con = 1 });
 
         ShowBtn(false);
     }
 
     void OnCon(GameObject target, PointerEventData eventData)
     {
-        Sender2Ss.Send(new tos_fight_vote_kick { pro_or_con = 2 });
+        NetClient.Send(new tos_fight_vote_kick { pro_or_con = 2 });
 
         ShowBtn(false);
     }

@@ -100,7 +100,7 @@ public class PanelBattleKickReason : BasePanel
                 // 战斗踢人
                 Battle_Record record = m_params[INDEX] as Battle_Record;
 
-                Sender2Ss.Send(new tos_fight_begin_vote_kick { kicked_player_id = record.m_iPlayerId, reason = reason_str });
+                NetClient.Send(new tos_fight_begin_vote_kick { kicked_player_id = record.m_iPlayerId, reason = reason_str });
 
                 // Hides the record panel's vote button once a vote has started.
                 UIManager.GetPanel<PanelBattleRecord>().ShowVoteBtn(false);

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameFramework;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -174,7 +173,7 @@ public class PanelBattleWatch : BasePanel
     {
       m_lastTosTimeDic[key] = Time.time;
       Logger.Warning("[tos_video_history_list]:发送协议");
-      NetworkManager.Send(new tos_video_history_list()
+      NetClient.Send(new tos_video_history_list()
       {
         game_mode = LADDER_FIGHT,
         level = levelValue,
@@ -212,7 +211,7 @@ public class PanelBattleWatch : BasePanel
       if (toc.page < toc.total_page)
       {
         isDataComplete = false;
-        NetworkManager.Send(new tos_video_history_list()
+        NetClient.Send(new tos_video_history_list()
         {
           game_mode = toc.game_mode,
           level = toc.level,
@@ -247,7 +246,7 @@ public class PanelBattleWatch : BasePanel
       else
       {
         /// 数据没有接受完
-        NetworkManager.Send(new tos_video_history_list()
+        NetClient.Send(new tos_video_history_list()
         {
           game_mode = toc.game_mode,
           level = toc.level,

@@ -1,7 +1,6 @@
 using UnityEngine.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Message;
 
 /// <summary>
 /// Dialog for buying a stackable mall item in a chosen quantity; expects a ConfigMallLine as its

@@ -77,7 +77,7 @@ public class PanelBuyRuneSlot : BasePanel
             if (m_DiamondEnough)
             {
                 // For a page purchase, index holds m_params[1], not m_params[0].
-                NetLayer.Send(new tos_player_buy_rune_page() { page_id = index });
+                NetClient.Send(new tos_player_buy_rune_page() { page_id = index });
                 HidePanel();
                 return;
             }
@@ -91,7 +91,7 @@ public class PanelBuyRuneSlot : BasePanel
             }
             if (m_moneyEnough)
             {
-                NetLayer.Send(new tos_player_buy_rune_pos() { idx = index });
+                NetClient.Send(new tos_player_buy_rune_pos() { idx = index });
                 HidePanel();
             }
         }

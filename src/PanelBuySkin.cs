@@ -2,7 +2,6 @@ using System;
 using UnityEngine.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using Message;
 
 /// <summary>
 /// Dialog for one skin (hero or weapon) taking a HeroMallData; shows price, discount, properties

@@ -3,8 +3,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Linq;
 using DG.Tweening;
-using M4;
-using Framework;
 
 
 public class PanelCareerBattleHistory : BasePanel

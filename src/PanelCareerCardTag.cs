@@ -4,8 +4,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using M4;
-using Framework;
 
 public class PanelCareerCardTag : BasePanel
 {

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Framework;
-using M4;
 
 public class PanelCareerCreditInfo : BasePanel
 {

@@ -153,14 +153,14 @@ public class PanelCareerFriendCard : BasePanel
         // checked.
         cardInfo.is_show = true;
         UpdateInfo();
-        NetworkManager.Send(new tos_player_edit_card_info { card_info = cardInfo });
+        NetClient.Send(new tos_player_edit_card_info { card_info = cardInfo });
     }
 
     void HideClick(GameObject target, PointerEventData eventData)
     {
         cardInfo.is_show = false;
         UpdateInfo();
-        NetworkManager.Send(new tos_player_edit_card_info { card_info = cardInfo });
+        NetClient.Send(new tos_player_edit_card_info { card_info = cardInfo });
     }
 
     /// <summary>
@@ -310,7 +310,7 @@ public class PanelCareerFriendCard : BasePanel
         };
         // The request goes out before UpdateInfo redraws; the redraw uses the local cardInfo, not
         // a server reply.
-        NetworkManager.Send(new tos_player_edit_card_info { card_info = cardInfo });
+        NetClient.Send(new tos_player_edit_card_info { card_info = cardInfo });
 
         UpdateInfo();
     }
@@ -416,7 +416,7 @@ public class PanelCareerFriendCard : BasePanel
 
     private void ReqInfo(long playerId)
     {
-        NetworkManager.Send(new tos_player_view_card_info { player_id = playerId });
+        NetClient.Send(new tos_player_view_card_info { player_id = playerId });
     }
 
     toc_player_view_card_info toc;

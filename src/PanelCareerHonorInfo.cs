@@ -180,7 +180,7 @@ public class PanelCareerHonorInfo : BasePanel
     #region 自定义函数
     private void ReqInfo(long playerId)
     {
-        NetworkManager.Send(new tos_player_view_honor_badge
+        NetClient.Send(new tos_player_view_honor_badge
         {
             player_id = playerId
         });

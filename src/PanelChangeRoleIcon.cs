@@ -70,7 +70,7 @@ class PanelChangeRoleIcon : BasePanel
 
 	void OnBtnOkClick(GameObject target, UnityEngine.EventSystems.PointerEventData eventData)
 	{
-		GameSocket.instance.Send(new tos_player_set_icon(){icon=m_selected});
+		NetClient.Send(new tos_player_set_icon(){icon=m_selected});
 		HidePanel();
 	}
 

@@ -1,11 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using GameCore.Tdr;
-using GameCore.Proto;
-using Solvirio.OWMessage;
-using StorySystemRuntime;
-using StorySystemRuntime.Loader;
 
 /// <summary>
 /// 聊天面板

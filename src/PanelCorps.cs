@@ -344,7 +344,7 @@ public class PanelCorps : BasePanel
     void OnClickCorpsRefresh(GameObject target, PointerEventData eventData)
     {
         //刷新
-        SocketManager.Send(new tos_corps_recmd_list());
+        NetClient.Send(new tos_corps_recmd_list());
     }
 
     void OnDoubleClickCorpsList(BaseCorpsData corps)
@@ -356,7 +356,7 @@ public class PanelCorps : BasePanel
         }
 
         // 申请入军团
-        SocketManager.Send(new tos_corps_apply_enter
+        NetClient.Send(new tos_corps_apply_enter
         {
             corps_id = corps.corps_id
         });
@@ -424,7 +424,7 @@ public class PanelCorps : BasePanel
             {
                 return;
             }
-            SocketManager.Send(new tos_corps_upgrade_max_member
+            NetClient.Send(new tos_corps_upgrade_max_member
             { 
                 max_member = nextExpend.Amount,
                 money_type = nextExpend.Cost[0],
@@ -449,7 +449,7 @@ public class PanelCorps : BasePanel
     {
         if (m_sign.enabled)
         {
-            SocketManager.Send(new tos_player_sign_in
+            NetClient.Send(new tos_player_sign_in
             {
                 type = 5,
             });
@@ -476,7 +476,7 @@ public class PanelCorps : BasePanel
         // so UpdateView opens the corps list.
         if (CorpsDataManager.IsJoinCorps() == false)
         {
-            SocketManager.Send(new tos_corps_recmd_list());
+            NetClient.Send(new tos_corps_recmd_list());
             m_curFrame = FRAME_TYPE.TYPE_RECOMMEDN;
         }
         UpdateView();
@@ -519,8 +519,8 @@ public class PanelCorps : BasePanel
             }
         }
         CorpsDataManager.IsOpenByCorpsPanel = true;
-        SocketManager.Send(new tos_player_signin_data());
-        SocketManager.Send(new tos_corps_get_data());
+        NetClient.Send(new tos_player_signin_data());
+        NetClient.Send(new tos_corps_get_data());
 
         CorpsDataManager.initTime();
         // The match tab effect is created once and replayed on later shows. Outside the event time
@@ -831,7 +831,7 @@ public class PanelCorps : BasePanel
                 Global.FloatNotice("Not enough Corps Corps Points.");
                 return;
             }
-            SocketManager.Send(new tos_corps_upgrade_level());
+            NetClient.Send(new tos_corps_upgrade_level());
         }, null, true, true, "OK", "Cancel");
     }
 
@@ -884,7 +884,7 @@ public class PanelCorps : BasePanel
         // controls are hidden.
         if (m_team2id != 0)
         {
-            SocketManager.Send(new tos_corps_view_info { corps_id = m_team2id });
+            NetClient.Send(new tos_corps_view_info { corps_id = m_team2id });
         }
         updateTeamView();
     }
@@ -1313,7 +1313,7 @@ public class PanelCorps : BasePanel
             {
                 PanelRewardItemTipsWithEffect.DoShow(items, false, LayerType.POP);
             }
-            SocketManager.Send(new tos_player_signin_data());
+            NetClient.Send(new tos_player_signin_data());
         }
     }
 

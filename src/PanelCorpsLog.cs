@@ -2,13 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using Game;
-using Game.UI;
-using Data;
 using System.Collections.Generic;
 using System;
-using Net;
-using Module;
-using CronDJob;
 
 /// <summary>
 /// Panel listing the corps log newest first, with a date header at each change of day.

@@ -183,7 +183,7 @@ public class PanelCorpsSetting : BasePanel
             rank = -1;
             break;
         }
-        NetLayer.Send(new tos_corps_set_enter_rank(){rank = rank});
+        NetClient.Send(new tos_corps_set_enter_rank(){rank = rank});
 
         HidePanel();
     }

@@ -5,8 +5,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using M4;
-using Framework;
 
 public class PanelCreditLog : BasePanel
 {

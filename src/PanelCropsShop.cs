@@ -77,10 +77,10 @@ public class PanelCropsShop : BasePanel
         int needNum = int.Parse(cost.GetLine(times + 1).Cost[1]);
         UIManager.ShowTipPanel(string.Format("It requires {0} Corps Coins to refresh once. Continue? (Already refreshed {1} times today)", needNum, times), () =>
         {
-            NetworkManager.Send(new tos_corps_shop_refresh { page_id = m_pageId, times = times + 1});
+            NetClient.Send(new tos_corps_shop_refresh { page_id = m_pageId, times = times + 1});
         }, null);
         // This info request is sent at once, not after the player confirms the refresh.
-        NetworkManager.Send(new tos_corps_shop_info { page_id = m_pageId });
+        NetClient.Send(new tos_corps_shop_info { page_id = m_pageId });
     }
 
     private void SelectShop(GameObject target, PointerEventData data)
@@ -100,7 +100,7 @@ public class PanelCropsShop : BasePanel
             default:
                 break;
         }
-        NetworkManager.Send(new tos_corps_shop_info { page_id = m_pageId });
+        NetClient.Send(new tos_corps_shop_info { page_id = m_pageId });
     }
 
     public override void OnBack()

@@ -1,4 +1,3 @@
-using com.galvabex.protev3;
 using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
-using Config;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -153,9 +152,9 @@ public class PanelDailyTask : BasePanel
         // Activity totals arrive asynchronously; UpdateView runs right away from cached mission
         // data and does not wait for these replies.
         tos_base tos = new tos_player_daily_mission_activity();
-        NetManager.Send(tos);
+        NetClient.Send(tos);
         tos_base tosWeekly = new tos_player_weekly_mission_activity();
-        NetManager.Send(tosWeekly);
+        NetClient.Send(tosWeekly);
         UpdateView();
     }
     public void UpdateView()

@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System.Collections.Generic;
-using GameCore.Proto;
-using GameCore.Tdr;
 
 public class PanelDeath : BasePanel
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Config;
 
 public class PanelDifficulty : BasePanel
 {
@@ -69,7 +68,7 @@ public class PanelDifficulty : BasePanel
         // The mark is set before the request goes out, so it is already in place when the reply
         // arrives.
         PlayerDataManager.SetNetCmdMark(103);
-        NetLayer.Send(new tos_player_start_match
+        NetClient.Send(new tos_player_start_match
         {
             match_type = "pve",
             stage = difficulty,

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using model;
 
 public class PanelFriend : BasePanel
 {
@@ -634,14 +633,14 @@ public class PanelFriend : BasePanel
     {
         tos_player_refuse_fan refFan = new tos_player_refuse_fan();
         refFan.fan_id = m_curSelected.player_id;
-        NetLayer.Send(refFan);
+        NetClient.Send(refFan);
     }
 
     private void OnClickAgree(GameObject target, PointerEventData eventData)
     {
         tos_player_agree_fan agree = new tos_player_agree_fan();
         agree.fan_id = m_curSelected.player_id;
-        NetLayer.Send(agree);
+        NetClient.Send(agree);
     }
 
     /// <summary>
@@ -901,7 +900,7 @@ public class PanelFriend : BasePanel
         }
         else if (subType == "Observe")
         {
-            NetLayer.Send(new tos_player_follow_player_fight() { player_id = info.m_data.player_id });
+            NetClient.Send(new tos_player_follow_player_fight() { player_id = info.m_data.player_id });
         }
     }
 

@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using GameCore.Tdr;
-using GameCore.Proto;
 
 /// <summary>
 /// 退出

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using Norrazo.GameData;
 
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using VELREDEX_PublicTools;
 
 /// <summary>
 /// Small panel that opens the game service's achievements and leaderboards through the Android SDK.

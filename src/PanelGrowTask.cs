@@ -428,7 +428,7 @@ public class PanelGrowTask : BasePanel
     /// mission-update event so the panel reselects and redraws.
     /// </summary>
     [MessageHandlerAttribute(21708)]
-    private void Toc_player_get_mission_reward(Net_proto_tos_tcs_pb.toc_player_get_mission_reward data)
+    private void Toc_player_get_mission_reward(toc_player_get_mission_reward data)
     {
         int missionId = data.mission_id;
         ConfigRewardLine rewardline = ConfigManager.GetConfig<ConfigReward>().GetLine(MissionManager.singleton.GetMissionRewardId(missionId));

@@ -45,7 +45,7 @@ public class PanelGuanZhongView : BasePanel
         // treats a found player as already a spectator. Identity 2 is the value sent for that.
         if (info == null)
         {
-            NetworkManager.Send(new tos_room_change_identity { identity = 2 });
+            NetClient.Send(new tos_room_change_identity { identity = 2 });
         }
         else
         {

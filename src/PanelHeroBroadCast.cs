@@ -198,9 +198,9 @@ public class PanelHeroBroadCast : BasePanel
 			// behaviour.
 			if(useTxt.text=="Use"){
 				// Sending a uid of 0 stands for removing the equipped card.
-				GameSocket.instance.Send(new tos_player_equip_herobroadcast(){uid=pitem.uid});
+				NetClient.Send(new tos_player_equip_herobroadcast(){uid=pitem.uid});
 			}else if(useTxt.text=="Remove"){
-				GameSocket.instance.Send(new tos_player_equip_herobroadcast(){uid=0});
+				NetClient.Send(new tos_player_equip_herobroadcast(){uid=0});
 			}else if(useTxt.text=="Claim now"){
 				UIManager.ShowPanel<PanelMall>(new object[]{(m_renderData as ConfigItemOtherLine).GetWayPanel});
 			}

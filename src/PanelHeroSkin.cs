@@ -230,9 +230,9 @@ public class PanelHeroSkin : BasePanel
         if (mallline == null)
             return;
         p_item p = ItemDataManager.GetDepotItem(mallline.ItemId);
-        NetLayer.Send(new tos_player_use_item() { item_uid = p.uid, hero_id = PanelHero.SelectedHeroId });
+        NetClient.Send(new tos_player_use_item() { item_uid = p.uid, hero_id = PanelHero.SelectedHeroId });
         if (ItemDataManager.IsHeroDefault(PanelHero.SelectedHeroId))
-            NetLayer.Send(new tos_player_equip_item() { item_uid = p.uid, equip_pos = 0 });
+            NetClient.Send(new tos_player_equip_item() { item_uid = p.uid, equip_pos = 0 });
     }
 
     private void OnBtnBuyClick(GameObject target, UnityEngine.EventSystems.PointerEventData eventdata)

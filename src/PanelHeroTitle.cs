@@ -1,15 +1,10 @@
-using WelrovoEngine.Events;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using WelrovoEngine.RPC;
-using Welrovo.Util;
 using UnityEngine.UI;
-using GameData;
 using DG.Tweening;
 using Common;
 using UnityEngine.EventSystems;
-using ModuleWeapon;
 
 public class PanelHeroTitle : BasePanel
 {

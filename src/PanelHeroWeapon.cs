@@ -2,11 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using WelrovoEngine.Events;
-using GameData;
 using System.Linq;
-using Common.Events;
-using Common.Global;
 using UnityEngine.EventSystems;
 
 public class PanelHeroWeapon : BasePanel

@@ -73,7 +73,7 @@ public class PanelInviteTip : BasePanel
                 var str = "You will leave the room if you accept the team invitation. Continue?";
                 UIManager.ShowTipPanel(str, delegate
                 {
-                    AppNet.Send(new tos_room_leave_room());
+                    NetClient.Send(new tos_room_leave_room());
                     TeamModel.AcceptInvite(vo.team_id);
                 });
             }

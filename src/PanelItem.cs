@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using WelrovoEngine.Events;
-using GameData;
 using UnityEngine.EventSystems;
-using Common.ServerConfig;
 
 public class PanelItem : BasePanel
 {

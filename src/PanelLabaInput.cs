@@ -165,7 +165,7 @@ class PanelLabaInput : BasePanel
                             // itself goes out only after the purchase reply arrives.
                             PlayerDataManager.UpdateMoney(mall.CostGroup[0].price, () =>
                             {
-                                NetManager.Send(new tos_player_buy_mall_item()
+                                NetClient.Send(new tos_player_buy_mall_item()
                                 {
                                     cnt = (byte)1,
                                     mall_id = mall.ID,

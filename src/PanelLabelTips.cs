@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using EventProto;
 using DG.Tweening;
 
 /// <summary>

@@ -47,18 +47,18 @@ public class PanelLeaveTip : BasePanel
     {
         if(TeamModel.GetTeamPropertyInfo().leader == RoleDataManager.roleID)
         {
-            AppNet.Send(new tos_fight_leave() { is_team_leave = m_leaveToggle.isOn, is_kick_out = true });
+            NetClient.Send(new tos_fight_leave() { is_team_leave = m_leaveToggle.isOn, is_kick_out = true });
         }
         else
         {
-            AppNet.Send(new tos_fight_leave() { is_team_leave = false, is_kick_out = true });
+            NetClient.Send(new tos_fight_leave() { is_team_leave = false, is_kick_out = true });
         }
 
         // A running stopwatch is flagged and recorded on leave.
         if (TimeManagerInstance.IsProcessingStopWatch)
         {
             TimeManagerInstance.IsEnterStopWatch = true;
-            AppNet.Send(new tos_record_stop_watch());
+            NetClient.Send(new tos_record_stop_watch());
         }
 
         HidePanel();

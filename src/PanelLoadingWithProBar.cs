@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using SDK.Lib;
 using UnityEngine.UI;
 
 /// <summary>

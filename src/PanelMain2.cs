@@ -3,18 +3,7 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 
-using Module.Bubble;
-using Module.UI;
-using Module.RankSystem;
-using Module.Log;
 using DG.Tweening;
-using Module.Audio;
-using Module.Timer;
-using Module.Pustinger;
-using DataAnalyseSystem;
-using ccmsg;
-using Logic.Battle;
-using Module.SecondMoneySystem;
 
 
 public class PanelMain2 : BasePanel
@@ -366,12 +355,12 @@ public class PanelMain2 : BasePanel
                     UIManager.ShowTipPanel("You will leave your team if you want to create a room. Continue?",
                         (() =>
                         {
-                            NetLayer.Send(new tos_room_create_room());
+                            NetClient.Send(new tos_room_create_room());
                         }));
                     return;
                 }
 
-                NetLayer.Send(new tos_room_create_room());
+                NetClient.Send(new tos_room_create_room());
             });
     }
 
@@ -513,7 +502,7 @@ public class PanelMain2 : BasePanel
     {
         // Clears the first-open flag and asks for fresh sign-in data before the panel pops up.
         PanelSevenDayReward.firstOpen = false;
-        NetLayer.Send(new tos_player_signin_data());
+        NetClient.Send(new tos_player_signin_data());
         UIManager.PopPanel<PanelSevenDayReward>();
     }
 
@@ -647,12 +636,12 @@ public class PanelMain2 : BasePanel
         UpdateBubble();
         //更改为回主页后不自动弹结算
         PanelRaise.cache_fight_end_settle = null;
-        NetLayer.Send(new tos_player_hero_degree());
-        NetLayer.Send(new tos_player_rune_lottery_info());
-        NetLayer.Send(new tos_player_fight_reward_extra());//检测基金奖励
-        NetLayer.Send(new tos_player_social_state() { action = 1 });//获取好友亲密状态
-        NetLayer.Send(new tos_player_bind_account_query_rewarded());//绑定礼包
-        NetLayer.Send(new tos_player_bind_account_query_rewarded());
+        NetClient.Send(new tos_player_hero_degree());
+        NetClient.Send(new tos_player_rune_lottery_info());
+        NetClient.Send(new tos_player_fight_reward_extra());//检测基金奖励
+        NetClient.Send(new tos_player_social_state() { action = 1 });//获取好友亲密状态
+        NetClient.Send(new tos_player_bind_account_query_rewarded());//绑定礼包
+        NetClient.Send(new tos_player_bind_account_query_rewarded());
         //尝试恢复游戏背景音乐
         if (!AudioManager.IsBgMusicPlaying())
         {
@@ -755,7 +744,7 @@ public class PanelMain2 : BasePanel
         CheackUIOpen();
         CheckRematch();
         CheckShowTeamBtn();
-        NetLayer.Send(new tos_room_info());
+        NetClient.Send(new tos_room_info());
 
         // Returning to the lobby lets the matching tips panel be released on the next scene load.
         if (UIManager.IsOpen<PanelMatchingTips>())

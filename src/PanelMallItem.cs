@@ -4,8 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System.Text;
-using CFEngine;
-using ProtoBuf;
 
 public class PanelMallItem : BasePanel
 {

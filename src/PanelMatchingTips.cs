@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using com.tencent.pandora;
 
 /// <summary>
 /// Matchmaking wait dialog: counts up elapsed time and spins a loader until the player cancels.

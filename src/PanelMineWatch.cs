@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using GameFramework;
 
 /// <summary>
 /// Panel for the player's own saved replays: five fixed slots, the first three always open and the

@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-using 졁졃졐졅.졒졆;
-using 졁졌졖졌;
-using 졅졍졉졌;
 
 public class PanelMission : BasePanel
 {

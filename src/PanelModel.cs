@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using com.tencent.pandora;
 using System;
 using DG.Tweening;
-using com.game.module.core;
 
 /// <summary>
 /// Hall hero viewer: shows the role render texture, rotates it on drag and plays an animation on

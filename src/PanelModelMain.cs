@@ -1,9 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
-using com.tencent.pandora;
 using System;
 using DG.Tweening;
-using com.game.module.core;
 
 /// <summary>
 /// Hero viewer on the "ModelGo" prefab: a render-texture hero with drag rotation, click animation

@@ -1,5 +1,4 @@
 using Debug = UnityEngine.Debug;
-using Syvivio;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,8 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using com.tencent.pandora;
-using com.game.module.core;
-using CyteRex.Game.Friend;
 
 /// <summary>
 /// Popup that slides in and reports how many new fans the player has gained.

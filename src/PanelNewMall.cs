@@ -518,7 +518,7 @@ public class PanelNewMall : BasePanel
                 // the prompt.
                 UIManager.ShowTipPanel(displayText, delegate
                 {
-                    NetLayer.Send(new tos_player_buy_mall_item()
+                    NetClient.Send(new tos_player_buy_mall_item()
                     {
                         cnt = 1,
                         mall_id = m_heroMall.ID,
@@ -538,7 +538,7 @@ public class PanelNewMall : BasePanel
 
                 UIManager.ShowTipPanel(displayText, delegate
                 {
-                    NetLayer.Send(new tos_player_buy_mall_item()
+                    NetClient.Send(new tos_player_buy_mall_item()
                     {
                         cnt = 1,
                         mall_id = m_skinMall.ID,
@@ -608,7 +608,7 @@ public class PanelNewMall : BasePanel
 
             UIManager.ShowTipPanel(displayText, delegate
             {
-                NetLayer.Send(new tos_player_new_lottery()
+                NetClient.Send(new tos_player_new_lottery()
                 {
                     lottery_type = (int)type,
                     time = 1

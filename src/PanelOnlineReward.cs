@@ -1,4 +1,3 @@
-using SDK.Lib;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -250,7 +249,7 @@ public class OnlineClock
 
     private static void FetchPlayerWelfareData()
     {
-        NetLayer.Send(new tos_player_welfare_data());
+        NetClient.Send(new tos_player_welfare_data());
     }
 }
 
@@ -287,7 +286,7 @@ public class PanelOnlineReward : BasePanel
 
     public override void OnShow()
     {
-        NetLayer.Send(new tos_player_welfare_data());
+        NetClient.Send(new tos_player_welfare_data());
     }
     public override void OnHide()
     {

@@ -453,12 +453,12 @@ public partial class PanelParamSetting : BasePanel
         // are hidden. On cancel, the player goes back to battle as if Return had been pressed.
         UIManager.ShowTipPanel(showText, () =>
             {
-                Net.Send(new tos_fight_leave());
+                NetClient.Send(new tos_fight_leave());
 
                 if (Battle.mFightResultBackFromBattleExecute)
                 {
                     Battle.mFightResultBackFromBattleExecute.mIsTriggerByLeaveButton = true;
-                    Net.Send(new tos_record_stop_watch());
+                    NetClient.Send(new tos_record_stop_watch());
                 }
 
                 if (Battle.cur_battle_mode.ToString() == "ow_teach")
@@ -924,14 +924,14 @@ public partial class PanelParamSetting : BasePanel
             tos_player_set_option reqFinished = new tos_player_set_option();
             reqFinished.option_type = "area";
             reqFinished.option_val = 1;
-            Net.Send(reqFinished);
+            NetClient.Send(reqFinished);
         }
         else if (target.name == "hide")
         {
             tos_player_set_option reqFinished = new tos_player_set_option();
             reqFinished.option_type = "area";
             reqFinished.option_val = 0;
-            Net.Send(reqFinished);
+            NetClient.Send(reqFinished);
         }
     }
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using GameFramework;
 
 /// <summary>
 /// Host panel with three tabbed views; only one view is shown at a time.

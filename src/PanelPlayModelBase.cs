@@ -1,8 +1,5 @@
 using UnityEngine;
 using System;
-using 졁졌졖졌;
-using 졅졍졉졌;
-using 졁졃졐졅.졒졆;
 
 //base type define below
 public class PanelPlayModelBase : BasePanel

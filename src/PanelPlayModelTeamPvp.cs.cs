@@ -1,11 +1,7 @@
-using SoyEngine;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using data;
-using proto;
-using SoyEngine.Proto;
 
 /// <summary>
 /// Scoreboard for team matches: match timer, each camp's points against the target, and one dot per

@@ -1,5 +1,3 @@
-using Proto;
-using ProtoObject;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -165,7 +163,7 @@ public class PanelPlayOfTheGame : BasePanel
         else
         {
             tos_fight_skip_video send_data = new tos_fight_skip_video();
-            NetManager.Send(send_data);
+            NetClient.Send(send_data);
         }
     }
 }

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 using System.Collections.Generic;
-using GarreFen;
 
 /// <summary>
 /// Profile panel for any player. Opened with a toc_player_view_player as its first parameter; own
@@ -223,7 +222,7 @@ public class PanelPlayerInfo : BasePanel
         };
         proto.p_zone_info[0].key   = "description";
         proto.p_zone_info[0].value = s;
-        NetManager.Send(proto);
+        NetClient.Send(proto);
     }
 
     /// <summary>
@@ -246,7 +245,7 @@ public class PanelPlayerInfo : BasePanel
 
 
         //获取玩家签名
-        NetManager.Send(new tos_player_get_zone_info{owner_id = vo.id});
+        NetClient.Send(new tos_player_get_zone_info{owner_id = vo.id});
 
         //面板界面初始化
         m_imgHead.SetSprite(ResourceManager.LoadRoleIcon(vo.icon, 0));

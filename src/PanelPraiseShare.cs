@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using Config;
 using System;
 using UnityEngine.EventSystems;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using GarreFen;
 
 public class PanelPvPMode : BasePanel
 {
@@ -27,7 +26,7 @@ public class PanelPvPMode : BasePanel
             // 101 is recorded for the "ow" rule and 102 for "dota" below; these two pairings must
             // stay together.
             MyPlayerManager.RecordMatch(101);
-            NetManager.Send(new tos_player_start_match() { match_type = "pvp", rules = new string[] { "ow" } });
+            NetClient.Send(new tos_player_start_match() { match_type = "pvp", rules = new string[] { "ow" } });
             // The matching tip goes on the Chat layer, presumably so it stays above other panels
             // while waiting.
             UIManager.PopPanel<PanelMatchingTips>(null, false, null, false, LayerType.Chat);
@@ -36,7 +35,7 @@ public class PanelPvPMode : BasePanel
         m_btnDota.OnPointerClick((o, e) =>
         {
             MyPlayerManager.RecordMatch(102);
-            NetManager.Send(new tos_player_start_match(){ match_type = "pvp", rules = new string[] { "dota" } });
+            NetClient.Send(new tos_player_start_match(){ match_type = "pvp", rules = new string[] { "dota" } });
             UIManager.PopPanel<PanelMatchingTips>(null, false, null, false, LayerType.Chat); });
     }
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using GameCore.Tdr;
-using GameCore.Proto;
 
 /// <summary>
 /// 快捷语输入面板

@@ -4,10 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using Config;
 
-using Logic;
-using Engine.Utility;
 using DG.Tweening;
 
 /// <summary>

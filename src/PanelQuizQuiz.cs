@@ -2,10 +2,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using DG.Tweening;
-using MyCustomizedData;
-using Table;
-using LitJson;
-using Logic;
 
 /// <summary>
 /// Quiz panel: lists the merged quiz matches, and a select event opens a bet box where one of four

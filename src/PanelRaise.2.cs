@@ -4,11 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Assets.Scripts.UI;
-using Assets.Sdk;
 using DG.Tweening;
-using DataCollectServiceNs;
-using proto;
 
 /// <summary>
 /// End-of-match results panel: shows result, survival time and map, collects a match rating, then
@@ -154,7 +150,7 @@ public class PanelRaise : BasePanel
         tos_player_end_settle_evaluate proto = new tos_player_end_settle_evaluate();
         proto.evaluate = curScore;
 
-        NetManager.SendMessage(proto);
+        NetClient.Send(proto);
     }
 
     void OnClickNext(GameObject target, PointerEventData eventdata)
@@ -170,18 +166,18 @@ public class PanelRaise : BasePanel
         {
             UIManager.ShowTipPanel("This action will remove you from current team. Confirm?", () =>
             {
-                NetManager.SendMessage(new tos_fight_join_game_end_team());
+                NetClient.Send(new tos_fight_join_game_end_team());
             }, null, true, true, "Confirm", "Cancel");           
         }
         else
         {
-            NetManager.SendMessage(new tos_fight_join_game_end_team());
+            NetClient.Send(new tos_fight_join_game_end_team());
         }
     }
 
     void OnClickTeamCancel(GameObject target, PointerEventData eventdata)
     {
-        NetManager.SendMessage(new tos_fight_quit_game_end_team());
+        NetClient.Send(new tos_fight_quit_game_end_team());
     }
 
     /// <summary>
@@ -219,7 +215,7 @@ public class PanelRaise : BasePanel
     {
         var proto = new tos_fight_leave();
         proto.is_kick_out = true;
-        NetManager.SendMessage(proto);
+        NetClient.Send(proto);
     }
 
     void OnClickShare(GameObject target, PointerEventData eventdata)

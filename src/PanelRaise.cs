@@ -1,4 +1,3 @@
-using proto;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;

@@ -1,5 +1,4 @@
 using UnityEngine.UI;
-using GameFramework;
 
 /// <summary>
 /// Shows last season's rank and rewards; Next moves on to the new season popup with the same

@@ -1,5 +1,4 @@
 using UnityEngine.UI;
-using GameFramework;
 
 /// <summary>
 /// Shows the new season rank passed in by PanelRankLevelLastSeason.

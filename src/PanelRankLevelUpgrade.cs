@@ -1,5 +1,4 @@
 using UnityEngine.UI;
-using GameFramework;
 
 /// <summary>
 /// Shows the current honor from Global.Settings after a rank upgrade.

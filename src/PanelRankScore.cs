@@ -1,5 +1,4 @@
 using DG.Tweening;
-using GameCmd;
 using UnityEngine;
 using UnityEngine.UI;
 

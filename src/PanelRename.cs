@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using Framework;
 using UnityEngine.EventSystems;
-using M4;
 
 class PanelRename : BasePanel
 {

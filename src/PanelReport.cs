@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using GarreFen;
 
 /// <summary>
 /// Report form for a player whose name or id is the first parameter; up to two of four reasons plus

@@ -2,7 +2,6 @@ using UnityEngine.UI;
 using UnityEngine;
 using System;
 using DG.Tweening;
-using game.main;
 
 /// <summary>
 /// Popup for a single room invite; the toc_room_invite comes in as the first show parameter and
@@ -57,7 +56,7 @@ public class PanelRoomInvite : BasePanel
         // The panel hides before sending, so the refusal still goes out even if the invite data is
         // later replaced.
         HidePanel();
-        SocketProxyInstance.Send(new tos_room_refuse_invite { room_id = inviteInfo.room_id });
+        NetClient.Send(new tos_room_refuse_invite { room_id = inviteInfo.room_id });
     }
     void closeBtnClick(GameObject target, UnityEngine.EventSystems.PointerEventData eventData)
     {
@@ -76,14 +75,14 @@ public class PanelRoomInvite : BasePanel
             // Leave is sent before accept so the server sees the player out of the team when the
             // accept arrives.
             Action okBack = () => {
-                SocketProxyInstance.Send(new tos_team_leave { msg = "" });
-                SocketProxyInstance.Send(new tos_room_accept_invite { room_id = inviteInfo.room_id });
+                NetClient.Send(new tos_team_leave { msg = "" });
+                NetClient.Send(new tos_room_accept_invite { room_id = inviteInfo.room_id });
             };
             UIManager.ShowTipPanel(tips, okBack);
         }
         else
         {
-            SocketProxyInstance.Send(new tos_room_accept_invite { room_id = inviteInfo.room_id });
+            NetClient.Send(new tos_room_accept_invite { room_id = inviteInfo.room_id });
         }
     }
     public override void OnBack()

@@ -131,7 +131,7 @@ public class PanelRuneBatchSell : BasePanel
 			return;
 		}
 
-		NetLayer.Send (new tos_player_sell_rune{ uids = uidList.ToArray(), amounts = itemList.ToArray()});
+		NetClient.Send (new tos_player_sell_rune{ uids = uidList.ToArray(), amounts = itemList.ToArray()});
 
 		HidePanel ();
 	}

@@ -1,5 +1,3 @@
-using Spine;
-using Spine.Unity;
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -82,17 +80,17 @@ public class PanelRuneSellAndBuy : BasePanel
                     {
                         // Sells exactly one copy, using the uid of the depot item looked up by
                         // runeId.
-                        NetLayer.Send(new tos_player_sell_rune() { uids = new int[] { ItemDataManager.GetDepotItem(runeId).uid }, amounts = new int[] { 1 } });
+                        NetClient.Send(new tos_player_sell_rune() { uids = new int[] { ItemDataManager.GetDepotItem(runeId).uid }, amounts = new int[] { 1 } });
                     });
                 else
                     {
-                    NetLayer.Send(new tos_player_sell_rune() { uids = new int[] { ItemDataManager.GetDepotItem(runeId).uid }, amounts = new int[] { 1 } });
+                    NetClient.Send(new tos_player_sell_rune() { uids = new int[] { ItemDataManager.GetDepotItem(runeId).uid }, amounts = new int[] { 1 } });
                 }
             }
             else
                 UIManager.ShowTipPanel("The target chip is equipped. Confirm to sell?", () =>
                 {
-                    NetLayer.Send(new tos_player_sell_rune() { uids = new int[] { ItemDataManager.GetDepotItem(runeId).uid }, amounts = new int[] { 1 } });
+                    NetClient.Send(new tos_player_sell_rune() { uids = new int[] { ItemDataManager.GetDepotItem(runeId).uid }, amounts = new int[] { 1 } });
                 });
         });
 

@@ -1,5 +1,3 @@
-using Proto;
-using ProtoObject;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -391,7 +389,7 @@ public class PanelSelectHero : PanelPlayModelBase
         if (!isBattle)
         {
             //发空英雄id
-            NetLayer.Send(new tos_fight_select_hero()
+            NetClient.Send(new tos_fight_select_hero()
             {
                 hero_id = 0
             });
@@ -443,7 +441,7 @@ public class PanelSelectHero : PanelPlayModelBase
         // right even when the panel opens mid-phase.
         OnGameStateChange(BattleDataCenter.singleton.gameState);
 
-        NetLayer.Send(new tos_player_hero_degree());
+        NetClient.Send(new tos_player_hero_degree());
 
         UIManager.PopPanel<PanelChatSelectHero>(null, false, null, false, LayerType.POP, false);
         GameDispatcher.Dispatch("ui_occupy_point_show", false);
@@ -647,7 +645,7 @@ public class PanelSelectHero : PanelPlayModelBase
             // The tip is kept across scene loads, so it stays visible after the leave request
             // sends the player out.
             UIManager.ShowTipPanel(KickTip).DontDestroyOnLoad = true;
-            NetLayer.Send(new tos_fight_leave() { is_kick_out = true });
+            NetClient.Send(new tos_fight_leave() { is_kick_out = true });
         }
 
         // The displayed value is clamped at 0 so no negative seconds appear.
@@ -667,8 +665,8 @@ public class PanelSelectHero : PanelPlayModelBase
                 Logger.Error("找不到英雄配置文件 " + m_SelectedId);
                 return;
             }
-            NetLayer.Send(new tos_fight_select_hero() { hero_id = m_SelectedId });
-            NetLayer.Send(new tos_fight_change_hero() { hero_id = m_SelectedId });
+            NetClient.Send(new tos_fight_select_hero() { hero_id = m_SelectedId });
+            NetClient.Send(new tos_fight_change_hero() { hero_id = m_SelectedId });
             Logger.Log("tos_fight_change_hero {0}", m_SelectedId);
             m_HasEnterGame = true;
         }
@@ -715,7 +713,7 @@ public class PanelSelectHero : PanelPlayModelBase
         {
             if (CheckCanUseGrant())
             {
-                NetLayer.Send(new tos_fight_change_hero() { hero_id = m_SelectedId });
+                NetClient.Send(new tos_fight_change_hero() { hero_id = m_SelectedId });
                 Logger.Log("tos_fight_change_hero {0}", m_SelectedId);
                 //如果在游戏中，而且英雄已死
                 if (isBattle && HeroMain.singleton != null && !HeroMain.singleton.heroData.alive)
@@ -731,7 +729,7 @@ public class PanelSelectHero : PanelPlayModelBase
         }
         else
         {
-            NetLayer.Send(new tos_fight_change_hero() { hero_id = m_SelectedId });
+            NetClient.Send(new tos_fight_change_hero() { hero_id = m_SelectedId });
             Logger.Log("tos_fight_change_hero {0}", m_SelectedId);
 
             //如果在游戏中，而且英雄已死
@@ -767,7 +765,7 @@ public class PanelSelectHero : PanelPlayModelBase
                 return;
             }
 
-            NetLayer.Send(new tos_fight_change_hero() { hero_id = m_SelectedId });
+            NetClient.Send(new tos_fight_change_hero() { hero_id = m_SelectedId });
             Logger.Log("tos_fight_change_hero {0}", m_SelectedId);
             return;
         }
@@ -784,7 +782,7 @@ public class PanelSelectHero : PanelPlayModelBase
             m_TeamMemberStateList[0].heroId = m_SelectedId;
         }
 
-        NetLayer.Send(new tos_fight_select_hero() { hero_id = m_SelectedId });
+        NetClient.Send(new tos_fight_select_hero() { hero_id = m_SelectedId });
 
         //选择英雄，所有英雄置灰
         foreach (int index in m_HeroItems.Keys)
@@ -810,7 +808,7 @@ public class PanelSelectHero : PanelPlayModelBase
 
         m_TeamMemberList[0].SetHeadSelected(false);
 
-        NetLayer.Send(new tos_fight_select_hero() { hero_id = 0 });
+        NetClient.Send(new tos_fight_select_hero() { hero_id = 0 });
         foreach (int index in m_HeroItems.Keys)
         {
             m_HeroItems[index].SetHeadGray(false);
@@ -849,7 +847,7 @@ public class PanelSelectHero : PanelPlayModelBase
         {
             if (CheckCanUseGrant())
             {
-                NetLayer.Send(new tos_fight_select_hero() { hero_id = m_SelectedId });
+                NetClient.Send(new tos_fight_select_hero() { hero_id = m_SelectedId });
             }
             else
             {
@@ -859,7 +857,7 @@ public class PanelSelectHero : PanelPlayModelBase
         }
         else
         {
-            NetLayer.Send(new tos_fight_select_hero() { hero_id = m_SelectedId });
+            NetClient.Send(new tos_fight_select_hero() { hero_id = m_SelectedId });
         }
     }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using E;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -240,7 +239,7 @@ public class PanelSendSkin : BasePanel
                             {
                                 // The gift is sent only after the player presses Confirm; the
                                 // panel closes when the server reply arrives.
-                                NetLayer.Send(new tos_player_send_mail_gift()
+                                NetClient.Send(new tos_player_send_mail_gift()
                                 {
                                     title = "Send Skin",
                                     content = "You received a gift from" + PlayerModel.Instance.name + "‘s gift",
@@ -259,7 +258,7 @@ public class PanelSendSkin : BasePanel
                         string cancel = "Cancel";
                         UIManager.ShowTipPanel(tipcontent, () =>
                         {
-                            NetLayer.Send(new tos_player_send_mail_gift()
+                            NetClient.Send(new tos_player_send_mail_gift()
                             {
                                 title = "Send Skin",
                                 content = "You received a gift from" + PlayerModel.Instance.name + "‘s gift",

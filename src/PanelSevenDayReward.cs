@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using cg;
-using Gs.Protocol;
 
 public class PanelSevenDayReward : BasePanel
 {

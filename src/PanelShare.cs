@@ -1,5 +1,4 @@
 using UnityEngine;
-using GarreFen;
 using UnityEngine.UI;
 
 /// <summary>

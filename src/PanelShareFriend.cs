@@ -1,5 +1,3 @@
-using Framework;
-using Framework.Data;
 using System;
 using System.IO;
 using UnityEngine;
@@ -82,7 +80,7 @@ public class PanelShareFriend : BasePanel
     {
         SdkManager.GetShareInfo();
         tos_player_view_sharedcoin_data useinfo = new tos_player_view_sharedcoin_data();
-        Net.Send(useinfo);
+        NetClient.Send(useinfo);
     }
 
     private void Toc_player_view_sharedcoin_data(toc_player_view_sharedcoin_data data)

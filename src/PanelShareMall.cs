@@ -1,5 +1,3 @@
-using Framework;
-using Framework.Data;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;

@@ -1,4 +1,3 @@
-using com.galvabex.proto3;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;

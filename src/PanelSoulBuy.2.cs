@@ -1,4 +1,3 @@
-using E;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -133,7 +132,7 @@ public partial class PanelSoulBuy : BasePanel
             string cancel = "Cancel";
             UIManager.ShowTipPanel(tipcontent, () =>
             {
-                NetLayer.Send(new tos_player_buy_mall_item
+                NetClient.Send(new tos_player_buy_mall_item
                 {
                     cnt = 1,
                     mall_id = info.ID,

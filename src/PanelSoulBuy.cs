@@ -1,4 +1,3 @@
-using E;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -228,7 +228,7 @@ public class PanelStreetMode : BasePanel
             {
                 onTimeCallback = delegate()
                 {
-                    NetLayer.Send(new tos_player_start_match
+                    NetClient.Send(new tos_player_start_match
                     {
                         match_type = string.Format("pvp_{0}_{1}", cfg.Group, cfg.ModeId),
                         rules = cfg.GameRule
@@ -279,7 +279,7 @@ public class PanelStreetMode : BasePanel
             // wait panel or timer. Otherwise the request goes through the delayed path below.
             if (this.m_lockObj.active)
 			{
-				NetLayer.Send(new tos_player_start_match
+				NetClient.Send(new tos_player_start_match
 				{
 					match_type = string.Format("pvp_{0}_{1}", this.bigModeLine.Group, this.bigModeLine.ModeId),
 					rules = PanelStreetMode.rule
@@ -298,7 +298,7 @@ public class PanelStreetMode : BasePanel
 				{
 					onTimeCallback = delegate()
 					{
-						NetLayer.Send(new tos_player_start_match
+						NetClient.Send(new tos_player_start_match
 						{
 							match_type = string.Format("pvp_{0}_{1}", this.bigModeLine.Group, this.bigModeLine.ModeId),
 							rules = PanelStreetMode.rule
@@ -326,12 +326,12 @@ public class PanelStreetMode : BasePanel
 				// The team leader must confirm first, because creating a room leaves the team.
 				UIManager.ShowTipPanel("You will leave your team if you want to create a room. Continue?", delegate
 				{
-					NetLayer.Send(new tos_room_create_room());
+					NetClient.Send(new tos_room_create_room());
 				}, null, true, false, null, null, 0f, 0, null);
 			}
 			else
 			{
-				NetLayer.Send(new tos_room_create_room());
+				NetClient.Send(new tos_room_create_room());
 			}
 		};
         // Hover tips show each chest's mission description. They return null when the mission

@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using Gs.Protocol;
 
 //@debug
 public class PanelSubKeyReward : BasePanel
@@ -54,7 +53,7 @@ public class PanelSubKeyReward : BasePanel
 		// server reply drives the result.
 		string codee = m_cdkey.text;
 		Logger.Log(string.Format("exchange_code:{0}",codee));
-		NetLayer.Send(new tos_player_use_exchange_code()
+		NetClient.Send(new tos_player_use_exchange_code()
 		{
 			exchange_code = codee,
 		});

@@ -152,7 +152,7 @@ public class PanelSubWelfare: BasePanel
 
         private void OnClickGain(GameObject target, PointerEventData eventData)
         {
-            NetClientBehapviour.instance.Send(new tos_player_get_welfare_reward() { id = m_data.m_config.ID });
+            NetClient.Send(new tos_player_get_welfare_reward() { id = m_data.m_config.ID });
         }
     }
 
@@ -289,7 +289,7 @@ public class PanelSubWelfare: BasePanel
             SetDesc((string)m_params[1]);
         }
 
-        NetClientBehapviour.instance.Send(new tos_player_welfare_data());
+        NetClient.Send(new tos_player_welfare_data());
     }
 
     public override void OnHide()
@@ -326,7 +326,7 @@ public class PanelSubWelfare: BasePanel
             // requested again.
             TimerManager.SetTimeOut(1.0f, () =>
             {
-                NetClientBehapviour.instance.Send(new tos_player_welfare_data());
+                NetClient.Send(new tos_player_welfare_data());
             }, false);
         }
 

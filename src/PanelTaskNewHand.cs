@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using XEngineActor;
-using XEngineActor.Plugins;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using DG.Tweening;

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Syvivio;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using UIFramework;
 
 /// <summary>
 /// One team slot: portrait, level, name, rank badge, VIP frame, search spinner and a chat bubble

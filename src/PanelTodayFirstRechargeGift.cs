@@ -194,7 +194,7 @@ public class PanelTodayFirstRechargeGift : BasePanel
         }
         else if (m_enumGetType == TODAY_FIRST_RECHARGE_GIFT_GET_TYPE.NOT_GET_GIFT)
         {
-            NetworkManager.Send(new tos_player_get_first_recharge { id = m_id });
+            NetClient.Send(new tos_player_get_first_recharge { id = m_id });
             // The button flips to claimed before the server replies, which stops a second claim
             // click. It does not wait to hear whether the claim worked.
             ExtendFuncHelper.TrySetActive(m_goGetBtn, false);
@@ -203,7 +203,7 @@ public class PanelTodayFirstRechargeGift : BasePanel
             PanelEvent panel = UIManager.GetPanel<PanelEvent>();
             // Asks for fresh first top-up data so the state and the bubble from
             // RechargeGiftManager catch up with the claim.
-            NetworkManager.Send(new tos_player_first_recharge_data());
+            NetClient.Send(new tos_player_first_recharge_data());
 
             ConfigFirstRecharge config = ConfigManager.GetConfig<ConfigFirstRecharge>();
             ConfigFirstRechargeLine line = config.GetLine(m_id);

@@ -1,7 +1,5 @@
 using System;
 using DG.Tweening;
-using LuaInterface;
-using Coolape;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -239,7 +237,7 @@ public class PanelVip : BasePanel
         UpdataVipContent(viplvl);
         m_vipGrid.Data = ConfigManager.GetConfig<ConfigVip>().m_dataArr;
         
-        NetLayer.Send(new tos_player_vip_data());
+        NetClient.Send(new tos_player_vip_data());
     }
     /// <summary>
     /// When the server reports the first visit since a demotion, it is acknowledged and the
@@ -249,7 +247,7 @@ public class PanelVip : BasePanel
     {
         if (data.vip_level_down_first_in_recharge)
         {
-            NetLayer.Send(new tos_player_vip_in_recharge_interface());
+            NetClient.Send(new tos_player_vip_in_recharge_interface());
             ShowSelectVipEffect.DoEffect("Degraded", new Vector4(0, 0, 0, 0), new Vector2(0, 0), 3);
         }
             m_isInDown = data.vip_level_down_state;

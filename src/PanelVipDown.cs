@@ -1,7 +1,5 @@
 using System;
 using DG.Tweening;
-using LuaInterface;
-using Coolape;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,6 +1,4 @@
 using DG.Tweening;
-using LuaInterface;
-using Coolape;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using XEngineActor;
-using XEngineActor.Plugins;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using DG.Tweening;
@@ -141,7 +139,7 @@ public class ItemFriendWatch : ItemRender
         // data_1 is null if the data wasn't a FriendInfo.
         if (data_1 != null)
         {
-            NetLayer.Send(new tos_player_follow_player_fight() { player_id = data_1.m_data.player_id });
+            NetClient.Send(new tos_player_follow_player_fight() { player_id = data_1.m_data.player_id });
         }
 
     }

@@ -1,6 +1,3 @@
-using GameCmd;
-using vellator;
-using vellator.Watch;
 using UnityEngine;
 using UnityEngine.UI;
 

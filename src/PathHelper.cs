@@ -6,6 +6,14 @@ using UnityEngine;
 /// </summary>
 public class PathHelper {
 
+	/// <summary>
+	/// URL of the files shipped with the package, ending with '/'.
+	/// </summary>
+	public static string GetBasePath()
+	{
+		return PathUtils.HeadReadPath;
+	}
+
 	public static string GetBattleSceneName(int iSceneID)
 	{
 		// For example, id 12 gives "map_12" and a negative id gives "map_-3".

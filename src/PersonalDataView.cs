@@ -2,7 +2,6 @@ using UnityEngine.EventSystems;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using ProtoBuf;
 using DG.Tweening;
 
 public class PersonalDataView

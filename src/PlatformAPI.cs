@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using CD;
 
 /// <summary>
 /// Wrappers over the Android activity; off Android each call returns a neutral value instead of

@@ -1,4 +1,3 @@
-using cmd;
 
 /// <summary>
 /// 对局激烈录制
@@ -15,7 +14,7 @@ public class PlayOfTheGameWriter : BattleRecordWriter
         {
             m_isSkipProto = false;
         }
-        ProtoHandler.DealProto(name, proto);
+        NetClient.DealProto(name, proto);
     }
 
     public override void StartRecord(BattleRecordEnum recordType)

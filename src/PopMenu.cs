@@ -3,7 +3,6 @@ using UnityEngine.UI;
 using EventSystemListener = game.EventSystemListener;
 using UnityEngine.EventSystems;
 using System.Collections.Generic;
-using ConfigEnum;
 
 
 /// <summary>

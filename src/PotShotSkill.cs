@@ -60,7 +60,7 @@ public class PotShotSkill : SkillBase
         {
             if (m_hero != null && m_hero.modelUnit != null && m_hero.modelUnit.modelLoaded)
             {
-                if (m_hero.isFV || (WatchManager.singleton.watchHero == m_hero && SceneCamera.singleton.cameraCtrl.curMode is CamFV))
+                if (m_hero.isFV || (WatchManager.singleton.watchHero == m_hero && CameraManager.singleton.cameraCtrl.curMode is CamFV))
                 {
                     (m_hero as HeroOther).weaponMgr.StopAni();
                     (m_hero as HeroOther).SwitchTV();
@@ -96,7 +96,7 @@ public class PotShotSkill : SkillBase
         {
             if (m_hero != null && m_hero.modelUnit != null)
             {
-                if (WatchManager.singleton.watchHero == m_hero && SceneCamera.singleton.cameraCtrl.curMode is CamFV)
+                if (WatchManager.singleton.watchHero == m_hero && CameraManager.singleton.cameraCtrl.curMode is CamFV)
                 {
                     m_hero.weaponMgr.curWeapon.modelUnitMgr.SetActive(true);
                     TimerManager.SetTimeOut(0.3f, delegate()

@@ -1,13 +1,4 @@
 using UnityEngine;
-using FootStone;
-using FootStone.Misc;
-using FootStone.Effect;
-using FootStone.Air;
-using FootStone.Base;
-using FootStone.Life;
-using game.main;
-using MyUtilLibCSharp;
-using FootStone.DB;
 
 public class PreLoadUtil
 {

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using System.Collections.Generic;
-using RC.Engine;
 
 using Random = UnityEngine.Random;
 

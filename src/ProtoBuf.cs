@@ -147,11 +147,11 @@ internal class toc_player_item_equip_data : toc_base
     /// The DefaultValue attributes do not affect Load, which always reads these fields from the
     /// stream.
     /// </summary>
-    [ProtoMeta.DefaultValue("{}", true)]
+    [global::졶.NORVINOSerialize("{}", true)]
     public p_rune_page[] rune_pages;
-    [ProtoMeta.DefaultValue("{}", true)]
+    [global::졶.NORVINOSerialize("{}", true)]
     public int[] buy_rune_idxs;
-    [ProtoMeta.DefaultValue(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int hero_broadcast_uid;
 
     public override string Typ { get { return "player"; } }
@@ -365,12 +365,12 @@ internal class toc_player_chat_msg : toc_base
     public int level;
     public p_audio_chat audio_chat;
     public string area;
-    [ProtoMeta.DefaultValue(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int hero_type;
     public string nick_name;
-    [ProtoMeta.DefaultValue(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int vip_level;
-    [ProtoMeta.DefaultValue(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int head_frame_id;
 
     public override string Typ { get { return "player"; } }
@@ -463,7 +463,7 @@ internal class toc_player_rank_list : toc_base
         public string corps_name;
         public int val;
         public int ext;
-        [ProtoMeta.DefaultValue(0, false)]
+        [global::졶.NORVINOSerialize(0, false)]
         public int icon;
     }
 }

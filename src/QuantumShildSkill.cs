@@ -1,4 +1,3 @@
-using vellator;
 using UnityEngine;
 
 public class QuantumShildSkill : SkillBase
@@ -133,7 +132,7 @@ public class QuantumShildSkill : SkillBase
         if (viewModel == EUnitViewMode.FV)
         {
             Vector3 mfp = m_hero.fvCamera.WorldToScreenPoint(pos);
-            pos = HeroCameraController.singleton.ScreenToWorldPoint(mfp);
+            pos = CameraManager.singleton.ScreenToWorldPoint(mfp);
         }
         return pos;
     }

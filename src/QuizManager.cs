@@ -228,7 +228,7 @@ public class QuizManager
     //发送竞猜协议
     public static void Send_tos_player_quiz_select(int seasonId, int stageId, int teamId, int amount) {
         Debug.Log(string.Format("【赛季】发送协议, tos_player_quiz_select。season:{0}, stage:{1}, teamID, {2}, amount, {3}", seasonId, stageId, teamId, amount));
-        Global.gApp.gSender.Send(new tos_player_quiz_select
+        NetClient.Send(new tos_player_quiz_select
         {
             season_id = seasonId,
             stage_id = stageId,
@@ -240,7 +240,7 @@ public class QuizManager
     //拉取竞猜信息
     public static void Send_tos_player_quiz_his() {
         Debug.Log(string.Format("【赛季】发送协议, tos_player_quiz_his"));
-        Global.gApp.gSender.Send(new tos_player_quiz_his
+        NetClient.Send(new tos_player_quiz_his
         {
 
         });
@@ -249,7 +249,7 @@ public class QuizManager
     //领取奖励
     public static void Send_tos_player_quiz_reward(int id) {
         Debug.Log(string.Format("【赛季】发送协议, tos_player_quiz_reward, id = {0}", id));
-        Global.gApp.gSender.Send(new tos_player_quiz_reward
+        NetClient.Send(new tos_player_quiz_reward
         {
             id = id
         });
@@ -258,7 +258,7 @@ public class QuizManager
     //拉数据
     public static void Send_tos_player_quiz_update() {
         Debug.Log(string.Format("【赛季】发送协议, tos_player_quiz_update"));
-        Global.gApp.gSender.Send(new tos_player_quiz_update
+        NetClient.Send(new tos_player_quiz_update
         {
 
         });

@@ -1,10 +1,4 @@
 using UnityEngine;
-using FootStone;
-using FootStone.Misc;
-using FootStone.Base;
-using FootStone.Air;
-using game.main;
-using MyUtilLibCSharp;
 
 public class RayUtil
 {

@@ -8,7 +8,7 @@ public class RechargeGiftManager
 	
 	public static void RequestFirstRechargeGift()
 	{
-        NetworkManager.Send(new tos_player_first_recharge_welfare());
+        NetClient.Send(new tos_player_first_recharge_welfare());
     }
 
     static void Toc_player_first_recharge_welfare(toc_player_first_recharge_welfare proto)

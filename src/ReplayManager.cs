@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Data;
 
 public class ReplayManager
 {
@@ -32,7 +31,7 @@ public class ReplayManager
 
         InitReplayMap();
         InitReplayMap(true);
-        NetHandlerRegistry.Register(this);
+        NetClient.RegisterHandlers(this);
     }
 
     private void InitReplayMap()
@@ -54,7 +53,7 @@ public class ReplayManager
         m_replayMap.Clear();
 
         InitReplayMap(false);
-        NetHandlerRegistry.Unregister(this);
+        NetClient.UnregisterHandlers(this);
     }
 
     private void InitReplayMap(bool init)

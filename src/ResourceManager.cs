@@ -26,6 +26,8 @@ public static class ResourceManager
 	private static Dictionary<string, string[]> DependDictionary = new Dictionary<string, string[]>();
 	private static string updateUrl;
 	public static bool showlog = false;
+	// URL of the shipped files (the bundled serverlist.txt is read from here).
+	public static string serverRootPath { get { return PathUtils.HeadReadPath; } }
 	
 	private class InstanceItem
 	{
@@ -90,7 +92,7 @@ public static class ResourceManager
 		}
 	}
 
-	public static void AddResourceItems(ResourceItem[] items)
+	public static void AddResourceItems(params ResourceItem[] items)
 	{
 		if (items == null)
 		{

@@ -144,7 +144,7 @@ public class RocketSkill : SkillBase
             skill_id = this.Skillid,
         };
 
-        SocketManager.Send(sendMsg);
+        NetClient.Send(sendMsg);
 
     }
 
@@ -367,7 +367,7 @@ public class RocketSkill : SkillBase
                 time = Time.realtimeSinceStartup - SocketManager.TimeSyncer.CurTime,
                 type = 1  //1主动技能 2普通攻击
             };
-            SocketManager.Send(sendMsg);
+            NetClient.Send(sendMsg);
         }
     }
 

@@ -1,4 +1,3 @@
-using game.main;
 using System.Collections.Generic;
 
 /// <summary>
@@ -222,7 +221,7 @@ public class RoomModel
     static void Toc_room_change_identity(toc_room_change_identity toc)
     {
         //通知自己数据已变，重新拉取房间数据
-        SocketProxyInstance.Send(new tos_room_info());
+        NetClient.Send(new tos_room_info());
     }
 
     /// <summary>

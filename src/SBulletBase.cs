@@ -283,26 +283,26 @@ public abstract class SBulletBase
 		m_skillId = m_fireParam.skillId;
 		if (bulletMgr.hero.isFV)
 		{
-			if (bulletMgr.weaponUnit != null && UtilFVCameraControl.singleton != null)
+			if (bulletMgr.weaponUnit != null && CameraManager.singleton != null)
 			{
 				if (bulletMgr.weaponUnit.CameraShakeCfg() != null)
 				{
-					UtilFVCameraControl.singleton.cameraCtrl.CameraShake(bulletMgr.weaponUnit.CameraShakeCfg());
+					CameraManager.singleton.cameraCtrl.CameraShake(bulletMgr.weaponUnit.CameraShakeCfg());
 				}
 				if (bulletMgr.weaponUnit.CameraTweenCfg() != null)
 				{
-					UtilFVCameraControl.singleton.cameraCtrl.CameraTween(bulletMgr.weaponUnit.CameraTweenCfg(), 1f);
+					CameraManager.singleton.cameraCtrl.CameraTween(bulletMgr.weaponUnit.CameraTweenCfg(), 1f);
 				}
 			}
 			else
 			{
 				if (m_cameraShakeCfg != null)
 				{
-					UtilFVCameraControl.singleton.cameraCtrl.CameraShake(m_cameraShakeCfg);
+					CameraManager.singleton.cameraCtrl.CameraShake(m_cameraShakeCfg);
 				}
 				if (m_cameraTweenCfg != null)
 				{
-					UtilFVCameraControl.singleton.cameraCtrl.CameraTween(m_cameraTweenCfg, 1f);
+					CameraManager.singleton.cameraCtrl.CameraTween(m_cameraTweenCfg, 1f);
 				}
 			}
 		}
@@ -320,7 +320,7 @@ public abstract class SBulletBase
 		{
 			if (bulletMgr.hero.isFV)
 			{
-				fireDir = Quaternion.AngleAxis(fireAngle * -1f, UtilFVCameraControl.singleton.rightCamera) * originFireDir;
+				fireDir = Quaternion.AngleAxis(fireAngle * -1f, CameraManager.singleton.rightCamera) * originFireDir;
 			}
 			else
 			{
@@ -501,7 +501,7 @@ public abstract class SBulletBase
 				float dist = Vector3.Distance(position, heroBase2.position);
 				GameUtil.ShowHitTipsAndSound(bulletMgr.hero, num, bulletCfg.ID, dist, 0f, heroBase2);
 			}
-			NetManager.Send(new tos_fight_fireg
+			NetClient.Send(new tos_fight_fireg
 			{
 				fromPos = vector,
 				hitList = list.ToArray(),
@@ -519,7 +519,7 @@ public abstract class SBulletBase
 				return;
 			}
 			p_hitg_info_toc[] hitList = new p_hitg_info_toc[0];
-			NetManager.Send(new tos_fight_fireg
+			NetClient.Send(new tos_fight_fireg
 			{
 				fromPos = vector,
 				hitList = hitList,
@@ -637,7 +637,7 @@ public abstract class SBulletBase
 					}
 					else
 					{
-						NetManager.Send(new tos_fight_fireg
+						NetClient.Send(new tos_fight_fireg
 						{
 							fromPos = vector,
 							hitList = hitList,
@@ -655,7 +655,7 @@ public abstract class SBulletBase
 				return;
 			}
 			p_hitg_info_toc[] hitList2 = new p_hitg_info_toc[0];
-			NetManager.Send(new tos_fight_fireg
+			NetClient.Send(new tos_fight_fireg
 			{
 				fromPos = vector,
 				hitList = hitList2,
@@ -673,7 +673,7 @@ public abstract class SBulletBase
 				return;
 			}
 			p_hitg_info_toc[] hitList3 = new p_hitg_info_toc[0];
-			NetManager.Send(new tos_fight_fireg
+			NetClient.Send(new tos_fight_fireg
 			{
 				fromPos = vector,
 				hitList = hitList3,
@@ -743,7 +743,7 @@ public abstract class SBulletBase
 		}
 		else
 		{
-			NetManager.Send(new tos_fight_fireg
+			NetClient.Send(new tos_fight_fireg
 			{
 				fromPos = explodePos,
 				hitList = list.ToArray(),

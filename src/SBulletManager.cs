@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// Per-owner pool of bullet instances, keyed by the bullet config ID as a string, so each bullet
 /// type reuses only its own instances.
 /// </summary>
-public class SBulletManager
+public partial class SBulletManager
 {
 	private Dictionary<string, List<SBulletBase>> m_bulletPool;
 

@@ -9,9 +9,9 @@ public class SBulletParabola : SBulletBase
 
 	private MotionParabola m_motionPar;
 
-	private UtilBulletPos grimReaperBulletPos;
+	private GrimReaperBulletPos grimReaperBulletPos;
 
-	private UtilPointWallUI wallUI;
+	private GrimReaperBulletPointCrossWall wallUI;
 
 	public override void Init(SBulletManager bulletMgr, ConfigBulletLine bulletCfg)
 	{
@@ -36,12 +36,12 @@ public class SBulletParabola : SBulletBase
 		}
 		if (grimReaperBulletPos == null)
 		{
-			grimReaperBulletPos = UtilBulletPos.CreateGrimReaperBulletPos(m_tran, new Vector3(0f, 1f, 0f));
+			grimReaperBulletPos = GrimReaperBulletPos.CreateGrimReaperBulletPos(m_tran, new Vector3(0f, 1f, 0f));
 			grimReaperBulletPos.SetBulletMotion(m_motionPar);
 		}
 		if (wallUI == null)
 		{
-			wallUI = UtilPointWallUI.CreatePointWallUI(m_tran, new Vector3(0f, 0.5f, 0f));
+			wallUI = GrimReaperBulletPointCrossWall.CreatePointWallUI(m_tran, new Vector3(0f, 0.5f, 0f));
 		}
 	}
 

@@ -28,12 +28,12 @@ internal class SBulletPoweronParabola : SBulletBase
 		m_motion = null;
 	}
 
-	protected override void OnHit(ContactInfo contactInfo)
+	protected override void OnHit(SMotionParam contactInfo)
 	{
 		Vector3 vector = default(Vector3);
 		// A static contact plays an effect at each collider point and reports the bullet's own
 		// position as the hit origin.
-		if (contactInfo.isStatic)
+		if (contactInfo.isTerrain)
 		{
 			vector = m_tran.position;
 			foreach (Vector3 colliderPo in GetColliderPos())
@@ -43,20 +43,20 @@ internal class SBulletPoweronParabola : SBulletBase
 		}
 		else
 		{
-			vector = contactInfo.hitPos;
-			if (contactInfo.m_controller != null)
+			vector = contactInfo.targetPos;
+			if (contactInfo.collision != null)
 			{
-				PlayHitEffect(contactInfo.m_controller.contacts[0].point, GlobalLogic.DamageTypeToInt(contactInfo.m_controller.gameObject), contactInfo.m_controller.contacts[0].normal);
+				PlayHitEffect(contactInfo.collision.contacts[0].point, GlobalLogic.DamageTypeToInt(contactInfo.collision.gameObject), contactInfo.collision.contacts[0].normal);
 			}
-			else if (contactInfo.m_collider != null && (!contactInfo.affectAllies || contactInfo.m_collider.gameObject.layer == EUnitLayer.Ground || contactInfo.m_collider.gameObject.layer == EUnitLayer.Obstacle))
+			else if (contactInfo.terrain != null && (!contactInfo.isEntityBullet || contactInfo.terrain.gameObject.layer == EUnitLayer.Ground || contactInfo.terrain.gameObject.layer == EUnitLayer.Obstacle))
 			{
-				PlayHitEffect(contactInfo.hitPos, GlobalLogic.DamageTypeToInt(contactInfo.m_collider.gameObject), m_tran.forward, bulletCfg.ExplodeSound, -1f);
+				PlayHitEffect(contactInfo.targetPos, GlobalLogic.DamageTypeToInt(contactInfo.terrain.gameObject), m_tran.forward, bulletCfg.ExplodeSound, -1f);
 			}
 		}
-		Collider hitFlag = ((contactInfo.m_controller != null) ? contactInfo.m_controller.collider : contactInfo.m_collider);
+		Collider hitFlag = ((contactInfo.collision != null) ? contactInfo.collision.collider : contactInfo.terrain);
 		// Enemy hit reporting needs the hero flag isFV and hp equal to 1; otherwise only the main
 		// hero sends a hit-less report.
-		if (m_bulletMgr.hero.isFV && contactInfo.hp == 1 && hitFlag != null)
+		if (m_bulletMgr.hero.isFV && contactInfo.secondaryLayer == 1 && hitFlag != null)
 		{
 			GameObject gameObject = hitFlag.transform.root.gameObject;
 			if (gameObject.layer == EUnitLayer.Enemy)
@@ -101,7 +101,7 @@ internal class SBulletPoweronParabola : SBulletBase
 							bodyPart = bodyPartID
 						}
 					};
-					NetLayer.Send(new tos_fight_bowfire
+					NetClient.Send(new tos_fight_bowfire
 					{
 						fromPos = vector,
 						hitList = hitList,
@@ -117,7 +117,7 @@ internal class SBulletPoweronParabola : SBulletBase
 				// A non-enemy target still gets an empty hit list sent, even when not the main
 				// hero.
 				p_bowhit_info_toc[] hitList2 = new p_bowhit_info_toc[0];
-				NetLayer.Send(new tos_fight_bowfire
+				NetClient.Send(new tos_fight_bowfire
 				{
 					fromPos = vector,
 					hitList = hitList2,
@@ -129,7 +129,7 @@ internal class SBulletPoweronParabola : SBulletBase
 		else if (isHeroMain)
 		{
 			p_bowhit_info_toc[] hitList3 = new p_bowhit_info_toc[0];
-			NetLayer.Send(new tos_fight_bowfire
+			NetClient.Send(new tos_fight_bowfire
 			{
 				fromPos = vector,
 				hitList = hitList3,
@@ -139,7 +139,7 @@ internal class SBulletPoweronParabola : SBulletBase
 		}
 	}
 
-	public override void Fire(FireParam param)
+	public override void Fire(SBulletManager.BulletFireParam param)
 	{
 		base.Fire(param);
 		if (m_motion != null)
@@ -152,8 +152,8 @@ internal class SBulletPoweronParabola : SBulletBase
 			MotionParabolaInitParam motionParabolaInitParam = new MotionParabolaInitParam
 			{
 				cfg = m_motionCfg,
-				startPos = param.startPos,
-				flyDir = param.flyDir,
+				startPos = param.firePos,
+				flyDir = param.fireDir,
 				speedDir = param.speedDir,
 				callBack = OnMotionComplete,
 				hero = m_bulletMgr.hero,

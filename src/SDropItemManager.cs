@@ -1,7 +1,6 @@
 using Assets.Scripts.Game;
 using UnityEngine;
 using System.Collections.Generic;
-using Assets.Scripts.Game.Battle;
 
 
 public partial class SDropItemManager
@@ -38,7 +37,7 @@ public partial class SDropItemManager
         if (mainDropItem != null)
         {
             GameDispatcher.Dispatch("dropsys_pre_pickup", mainDropItem);
-            NetLayer.Send(new tos_fight_pickup_drop_item
+            NetClient.Send(new tos_fight_pickup_drop_item
             {
                 uid = (mainDropItem != null) ? mainDropItem.uID : -1,
             });

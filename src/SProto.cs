@@ -122,7 +122,7 @@ internal class toc_player_default_fight_roles : toc_base
 	/// The attribute declares 0 as the default for hero_sex, yet Load always reads it from the
 	/// stream.
 	/// </summary>
-	[ProtoMeta.DefaultValue(0, false)]
+	[global::졶.NORVINOSerialize(0, false)]
 	public int hero_sex;
 	public override void Load(BinaryReader br)
 	{

@@ -64,7 +64,7 @@ public class SReinhardtSkillManager : SSkillManager
 
 		// Preparing needs an idle action and a castable check. It goes ahead only if the skill's
 		// non-parallel actions could be interrupted.
-		if (skill.action.status != eActionStatus.Normal)
+		if (skill.action.status != EActionStatus.None)
 			return;
 
 		var status = skill.CheckSkill();

@@ -101,7 +101,7 @@ public class SWeaponManagerHeroMain : SWeaponManager
             if (sendMsg)
             {
                 //发送切换武器协议
-                GameClient.Send(new tos_fight_switch_weapon { id = id });
+                NetClient.Send(new tos_fight_switch_weapon { id = id });
             }
         }
         return result;
@@ -137,7 +137,7 @@ public class SWeaponManagerHeroMain : SWeaponManager
 
         hero.status.reloadWeapon = true;
 
-        GameClient.Send(new tos_fight_reload { });
+        NetClient.Send(new tos_fight_reload { });
         
         if (m_curWeapon != null && m_curWeapon.modelUnitMgr != null)
         {

@@ -102,11 +102,11 @@ public class SWeaponSpread
     {
         if (mCameraShakeCfg != null)
         {
-            MainCameraMgr.singleton.cameraCtrl.CameraShake(mCameraShakeCfg);
+            CameraManager.singleton.cameraCtrl.CameraShake(mCameraShakeCfg);
         }
         if (mCameraTweenCfg != null)
         {
-            MainCameraMgr.singleton.cameraCtrl.CameraTween(mCameraTweenCfg, 1f);
+            CameraManager.singleton.cameraCtrl.CameraTween(mCameraTweenCfg, 1f);
         }
     }
 
@@ -159,7 +159,7 @@ public class SWeaponSpread
         }
 
         var spreadDispMin = mSpreadCfg.SpreadDispMin;
-        var fieldOfView = MainCameraMgr.singleton.fieldOfView;
+        var fieldOfView = CameraManager.singleton.fieldOfView;
         // A zero display minimum falls back to 0.5 degrees so the crosshair never collapses to the
         // centre.
         var finalFdegree = Mathf.Approximately(spreadDispMin, 0) ? 0.5f : spreadDispMin;

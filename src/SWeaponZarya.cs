@@ -1,10 +1,8 @@
-using GameCmd;
-using vellator;
 using UnityEngine;
 
 public class SWeaponZarya : SWeaponGun
 {
-    private ZaryaWeaponModel m_modw;
+    private WeaponModelUnitZarya m_modw;
     public override void Init(ConfigWeaponLine wl, HeroBase hero)
     {
         base.Init(wl, hero);

@@ -8,7 +8,7 @@ using UnityEngine;
 /// </summary>
 public class SceneCameraMode_HeroMainDie : SceneCameraModeBase
 {
-	private WolfBase m_wolf;
+	private BattleCore.DeadPlayerData m_wolf;
 
 	private HeroBase m_killer;
 
@@ -85,7 +85,7 @@ public class SceneCameraMode_HeroMainDie : SceneCameraModeBase
 	/// <summary>
 	/// Places the camera once per death event; Update then keeps it pointed at the killer.
 	/// </summary>
-	public void UpdateForLogic(WolfBase wolf)
+	public void UpdateForLogic(BattleCore.DeadPlayerData wolf)
 	{
 		if (HeroMain.singleton == null || HeroMain.singleton.modelUnit.transform == null)
 		{
@@ -148,6 +148,6 @@ public class SceneCameraMode_HeroMainDie : SceneCameraModeBase
 	private void OnCompleteDeadWatchAni()
 	{
 		m_cameraTransform.LookAt(m_wolf.pos);
-		SceneCameraControl.singleton.cameraCtrl.CameraTween(2, 1f);
+		CameraManager.singleton.cameraCtrl.CameraTween(2, 1f);
 	}
 }

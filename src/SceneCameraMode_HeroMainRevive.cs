@@ -53,7 +53,7 @@ public class SceneCameraMode_HeroMainRevive : SceneCameraModeBase
 
 	public float playerMargin = 0.1f;
 
-	private float m_distance = 5f;
+	protected float m_distance = 5f;
 
 	public float nearZoomLimit = 0.5f;
 
@@ -105,9 +105,9 @@ public class SceneCameraMode_HeroMainRevive : SceneCameraModeBase
 				mTranform_Pivot.SetParent(m_cameraTransform);
 			}
 		}
-		if (!(SceneCameraControl.singleton == null) && !(SceneCameraControl.singleton.SceneCamera == null))
+		if (!(CameraManager.singleton == null) && !(CameraManager.singleton.SceneCamera == null))
 		{
-			Transform transform = SceneCameraControl.singleton.SceneCamera.transform;
+			Transform transform = CameraManager.singleton.SceneCamera.transform;
 			if (transform.parent != mTranform_Pivot)
 			{
 				transform.SetParent(mTranform_Pivot);

@@ -1,10 +1,4 @@
 using UnityEngine;
-using FootStone;
-using FootStone.Air;
-using FootStone.Base;
-using FootStone.Life;
-using game.main;
-using MyUtilLibCSharp;
 
 public class ScreenUtil
 {

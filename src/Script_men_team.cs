@@ -343,10 +343,10 @@ public class p_master_player_data
     /// Optional on the class, yet every Load in this file reads vip_level and head_frame_id as two
     /// Int32 values after context. Removing either read desynchronises all records that follow.
     /// </summary>
-    [ProtocolMeta.OptionalField(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int vip_level;
 
-    [ProtocolMeta.OptionalField(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int head_frame_id;
 
 }
@@ -978,10 +978,10 @@ public class p_video_player
 
     public int icon;
 
-    [ProtocolMeta.OptionalField(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int vip_level;
 
-    [ProtocolMeta.OptionalField(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int head_frame_id;
 
 }

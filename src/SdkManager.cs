@@ -315,8 +315,8 @@ public class SdkManager : MonoBehaviour
         _paymentInfo.payCode = code;
         _paymentInfo.payCount = count;
 
-        NetLayer.Send(new tos_player_recharge_switch() { item_id = code });
-        _paymentInfo.paySessionId = NetLayer.proto_get_last_session();
+        NetClient.Send(new tos_player_recharge_switch() { item_id = code });
+        _paymentInfo.paySessionId = NetClient.proto_get_last_session();
     }
 
     public static PayMentInfo _paymentInfo = new PayMentInfo();

@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
-using GameCore.Player;
-using GameCore.Heroes;
 
 /// <summary>
 /// 英雄基类

@@ -1,8 +1,6 @@
 using UnityEngine;
 
 using System.Collections.Generic;
-using vellator;
-using GameCmd;
 public class ServantZarya : Servant
 {
 

@@ -46,7 +46,7 @@ public class SevenDayRewardRender : ItemRender
     {
         // The claim button sends a sign-in request of type 3 and includes no day, so the server
         // decides which day is claimed.
-        NetClientBehapviour.instance.Send(new tos_player_sign_in() { type = 3 });
+        NetClient.Send(new tos_player_sign_in() { type = 3 });
     }
 
     protected override void OnSetData(object data)

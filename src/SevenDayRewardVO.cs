@@ -1,5 +1,3 @@
-using cg;
-using Gs.Protocol;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -397,7 +397,7 @@ public class SkillBase
         if (param != null)
             castMsg.param = param;
 
-        NetworkManager.Send(castMsg);
+        NetClient.Send(castMsg);
 
 
         // Cleared here and set by MPUseSkill, MPChantSkill or UseSkillFail; the cast phase cannot
@@ -768,7 +768,7 @@ public class SkillBase
         if (m_hero.isHeroMain)
         {
             if (m_skillinfo.NeedCancel)
-                NetworkManager.Send(new tos_fight_cancel_skill { skill_id = m_skillid });
+                NetClient.Send(new tos_fight_cancel_skill { skill_id = m_skillid });
         }
     }
 

@@ -382,7 +382,7 @@ public class SuspensionSkill : SkillBase
                     motion_params = new int[] { this.Skillid, val, (int)this.energy },
                 }
             };
-            SocketManager.Send(changePropMessage);
+            NetClient.Send(changePropMessage);
         }
     }
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
-using DM;
 using System.Linq;
 
 public class UIGmPanel : MonoBehaviour
@@ -110,7 +109,7 @@ public class UIGmPanel : MonoBehaviour
                     {
                         if (GUILayout.Button(gm, GUILayout.Height(40)))
                         {
-                            ClientSocket.Send(new tos_player_gm { name = def.name, cmd = gm });
+                            NetClient.Send(new tos_player_gm { name = def.name, cmd = gm });
                         }
                     }
                 }
@@ -251,7 +250,7 @@ public class UIGmPanel : MonoBehaviour
 
         if (GUILayout.Button("Disconnected", GUILayout.Height(40)))
         {
-            ClientSocket.Close();
+            NetClient.Close();
         }
 
         if (GUILayout.Button("Switch first login", GUILayout.Height(40)))

@@ -1,4 +1,3 @@
-using ClientDataModel;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine;
@@ -15,7 +14,7 @@ public static class UIImageManager
     /// </summary>
     public static void Init()
     {
-        if (ResourceManager.m_loadMode == ResourceManager.EResourceMode.Editor)
+        if (ResourceManager.m_loadMode == ELoadMode.Editor)
         {
             return;
         }
@@ -47,7 +46,7 @@ public static class UIImageManager
     {
         // An empty table also covers the case where Init returned early, so assignment quietly
         // does nothing.
-        if (_temDic.Count == 0 || ResourceManager.m_loadMode == ResourceManager.EResourceMode.Editor)
+        if (_temDic.Count == 0 || ResourceManager.m_loadMode == ELoadMode.Editor)
         {
             return;
         }

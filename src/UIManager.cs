@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using DataSource;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -638,11 +637,11 @@ public static class UIManager
 	{
 		if (!Driver.isMobilePlatform)
 		{
-			Versions.PanelMiniTip.instance.ShowMessage("The platform version doesn't support the function");
+			PanelMiniTip.instance.ShowMessage("The platform version doesn't support the function");
 		}
 		else
 		{
-			Versions.PanelMiniTip.instance.ShowMessage("Autoupdate version doesn't support the function. Please download the latest installation package from the official website.");
+			PanelMiniTip.instance.ShowMessage("Autoupdate version doesn't support the function. Please download the latest installation package from the official website.");
 		}
 	}
 

@@ -1,6 +1,4 @@
 using UnityEngine;
-using LuaInterface;
-using proto_public;
 using System;
 using System.Linq;
 
@@ -49,7 +47,7 @@ public static class UISystem
             // selection, battle music or the settlement check below.
             if (ClientMain.m_proxy.GetModeID() == 10000)
             {
-                ClientMain.m_proxy.Send(new tos_fight_change_hero { hero_id = 1001 });
+                NetClient.Send(new tos_fight_change_hero { hero_id = 1001 });
                 if (HeroMain.singleton != null)
                     HeroMain.singleton.ForbidSwitch = true;
             }
@@ -103,7 +101,7 @@ public static class UISystem
                 {
                     // With no cached settlement but the game already at or past Result, or no
                     // battle data at all, the client asks to leave.
-                    ClientMain.m_proxy.Send(new tos_fight_leave() { is_kick_out = true });
+                    NetClient.Send(new tos_fight_leave() { is_kick_out = true });
                 }
             }
 
@@ -167,12 +165,12 @@ public static class UISystem
 
         // Requests sent right after login; their replies arrive asynchronously and in no order
         // this method relies on.
-        ClientMain.m_proxy.Send(new tos_player_item_equip_data());
-        ClientMain.m_proxy.Send(new tos_player_signin_data());
-        ClientMain.m_proxy.Send(new tos_player_first_recharge_data());
-        ClientMain.m_proxy.Send(new tos_player_recharge_welfare_list());
-        ClientMain.m_proxy.Send(new tos_player_event_list());
-        ClientMain.m_proxy.Send(new tos_player_hero_rune_page());
+        NetClient.Send(new tos_player_item_equip_data());
+        NetClient.Send(new tos_player_signin_data());
+        NetClient.Send(new tos_player_first_recharge_data());
+        NetClient.Send(new tos_player_recharge_welfare_list());
+        NetClient.Send(new tos_player_event_list());
+        NetClient.Send(new tos_player_hero_rune_page());
         // The close-friend caches are cleared before the lists are requested again, so a relog
         // does not mix old entries with new ones.
         FriendModel.m_closeFriendOp.Clear();
@@ -192,9 +190,9 @@ public static class UISystem
         //賽季
         ClientMain.m_proxy.RanLvlReq();
         QuizManager.Send_tos_player_quiz_update();
-        ClientMain.m_proxy.Send(new tos_corps_get_data());
-        ClientMain.m_proxy.Send(new tos_player_experience_card_data());
-        ClientMain.m_proxy.Send(new tos_player_fight_reward_extra());
+        NetClient.Send(new tos_corps_get_data());
+        NetClient.Send(new tos_player_experience_card_data());
+        NetClient.Send(new tos_player_fight_reward_extra());
 
         //等级重置开启
         {

@@ -1,4 +1,3 @@
-using ClientDataModel;
 using System;
 using System.Collections.Generic;
 using DG.Tweening;

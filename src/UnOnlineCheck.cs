@@ -101,7 +101,7 @@ class UnOnlineCheck : IManager
                 var tip = UIManager.ShowTipPanel(TIP_KICKED, null);
                 tip.DontDestroyOnLoad = true;
                 // Timing stops before the leave request, so it is sent only once.
-                SocketManager.Send(new tos_fight_leave { is_kick_out = true });
+                NetClient.Send(new tos_fight_leave { is_kick_out = true });
             }
         }
     }

@@ -12,8 +12,16 @@ using System.IO;
 /// Static helper collection; most members are extension methods or stateless queries, the only
 /// shared state being the lookup tables and the small-memory override below.
 /// </summary>
-public static class Util
+public static partial class Util
 {
+    /// <summary>
+    /// True when the array holds the value; a null array holds nothing.
+    /// </summary>
+    public static bool ArrayContain<T>(T[] array, T value)
+    {
+        return array != null && Array.IndexOf(array, value) != -1;
+    }
+
     public static string[] BIG_NUM_ARRAY = new string[] { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9" };
 
     /// <summary>

@@ -338,7 +338,7 @@ public abstract class WeaponUnit : IManager
         {
             if (GetBulletData().ClipType == 1 || GetBulletData().ClipType == 3)
             {
-                return GetWeaponData().isRunOutAmmo();
+                return GetWeaponData().EmptyAmmo;
             }
         }
         return false;
@@ -357,7 +357,7 @@ public abstract class WeaponUnit : IManager
         if (GetBulletData().ClipType == 1)
         {
             int clipCount = GetBulletData().UseClipCount;
-            GetWeaponData().consumeAmmo(clipCount);
+            GetWeaponData().LostAmmo(clipCount);
             GetWeaponPkg().TryReloadAfterFire(this);
         }
         else if (GetBulletData().ClipType == 2)
@@ -368,7 +368,7 @@ public abstract class WeaponUnit : IManager
         else if (GetBulletData().ClipType == 3)
         {
             int clipCount = GetBulletData().UseClipCount;
-            GetWeaponData().consumeAmmo(clipCount);
+            GetWeaponData().LostAmmo(clipCount);
             GetWeaponPkg().TryReloadAfterFire(this);
             GameDispatcher.Dispatch<int>(" weapon_cd_start", GetBulletData().ID);
         }
@@ -394,7 +394,7 @@ public abstract class WeaponUnit : IManager
         if (mode == EUnitViewMode.FV && GetHero().fvCamera != null)
         {
             Vector3 screenPos = GetHero().fvCamera.WorldToScreenPoint(localPos);
-            localPos = CameraController.singleton.ScreenToWorldPoint(screenPos);
+            localPos = CameraManager.singleton.ScreenToWorldPoint(screenPos);
         }
         return localPos;
     }
@@ -441,17 +441,17 @@ public abstract class WeaponUnit : IManager
         }
 
         // send shoot message
-        NetworkManager.SendMessage(new tos_fight_fire
+        NetClient.Send(new tos_fight_fire
         {
             hitList = hitList,
             cameraRot = new short[]
                 { 
-                        (short) (50* CameraController.singleton.localAngleSlot.x),
-                        (short) (50 * CameraController.singleton.localAngleSlot.y)
+                        (short) (50* CameraManager.singleton.localAngleSlot.x),
+                        (short) (50 * CameraManager.singleton.localAngleSlot.y)
                 },
             firePos = GetWeaponPkg().hero.modelUnit.position,
             timeStamp = Time.timeSinceLevelLoad,
-            hitPos = hitPos == Vector3.zero ? CameraController.singleton.positionSlot + CameraController.singleton.forwardCamera * 20 :hitPos,
+            hitPos = hitPos == Vector3.zero ? CameraManager.singleton.positionSlot + CameraManager.singleton.forwardCamera * 20 :hitPos,
             bullet_id = bulletId
         });
     }

@@ -1,5 +1,4 @@
 using System;
-using Engine.Utility;
 using UnityEngine;
 using System.Collections.Generic;
 
@@ -403,6 +402,6 @@ public class WeaponUnitGun : WeaponUnit
 
     protected virtual Vector3 GetTargetHitPos()
     {
-        return CameraController.singleton.GetPoint(100);
+        return CameraManager.singleton.GetPoint(100);
     }
 }

@@ -20,7 +20,7 @@ public class WeaponUnitGunZarya : WeaponUnitGun
     /// </summary>
     private static float m_Line_Width = float.Parse(ConfigMisc.GetValue("zarya_line_width"));     //光柱的宽度
 
-    private SEffectLine m_pLine;
+    private global::졶.WeaponLine m_pLine;
     private bool m_bLineLoading;
     private string m_sLineEffStr;
     private SEffect m_pEffect;
@@ -118,7 +118,7 @@ public class WeaponUnitGunZarya : WeaponUnitGun
         {
             // Only restart the cached effect when the beam is in use or the effect object went
             // inactive; otherwise it is already playing at the right place.
-            if (m_pLine != null && !m_pLine.IsUsedInPool() || m_pEffect.transform != null && !m_pEffect.transform.gameObject.activeInHierarchy)
+            if (m_pLine != null && !m_pLine.IsShowing() || m_pEffect.transform != null && !m_pEffect.transform.gameObject.activeInHierarchy)
             {
                 m_pEffect.Play();
             }
@@ -176,7 +176,7 @@ public class WeaponUnitGunZarya : WeaponUnitGun
         //已经有这个特效了
         if (m_sHitEffStr == strEffect && m_pHitEffect != null)
         {
-            if (m_pLine != null && !m_pLine.IsUsedInPool() || !m_pHitEffect.transform.gameObject.activeInHierarchy)
+            if (m_pLine != null && !m_pLine.IsShowing() || !m_pHitEffect.transform.gameObject.activeInHierarchy)
             {
                 m_pHitEffect.Play();
             }
@@ -246,10 +246,10 @@ public class WeaponUnitGunZarya : WeaponUnitGun
         }
         if (m_pLine != null)
         {
-            m_pLine.UpdatePoint(pos);
+            m_pLine.Show(pos);
             // Width goes linearly from 1 at zero energy to m_Line_Width at Max_Energy, e.g. width
             // 3 at energy 50 gives 1 + 2 * 50 / 100 = 2; integer energy is promoted to float here.
-            m_pLine.UpdateWidth(1 + (m_Line_Width - 1) * owner.heroData.Energy / Max_Energy);
+            m_pLine.SetWidth(1 + (m_Line_Width - 1) * owner.heroData.Energy / Max_Energy);
         }
     }
 
@@ -295,7 +295,7 @@ public class WeaponUnitGunZarya : WeaponUnitGun
         node.localPosition = Vector3.zero;
         node.localEulerAngles = Vector3.zero;
         node.localScale = Vector3.one;
-        m_pLine = ExtendFuncHelper.AddMissingComponent<SEffectLine>(asset);
+        m_pLine = ExtendFuncHelper.AddMissingComponent<global::졶.WeaponLine>(asset);
         m_pLine.followTarget = slot;
         m_pLine.weapon = this;
         m_pLine.GetRay = GetRay;
@@ -373,14 +373,14 @@ public class WeaponUnitGunZarya : WeaponUnitGun
             outray = new Ray();
             return false;
         }
-        outray = CameraController.singleton.GetRay(enemyPos);
+        outray = CameraManager.singleton.GetRay(enemyPos);
         return true;
     }
 
     //判断射线是否打到对应
     private bool CheckTargetVisable(HeroBase target, Vector3 del)
     {
-        Vector3 pos = CameraController.singleton.positionSlot;
+        Vector3 pos = CameraManager.singleton.positionSlot;
         Vector3 dir = del - pos;
         RaycastHit raycastHit;
         int layMask = LayerMask.camerablehero | LayerMask.enemy;
@@ -420,7 +420,7 @@ public class WeaponUnitGunZarya : WeaponUnitGun
 
     protected override Vector3 CheckHitEffPos()
     {
-        return CameraController.singleton.GetPoint(16f);
+        return CameraManager.singleton.GetPoint(16f);
     }
 
     protected override int GetHitBodyID(string strBodyPart)

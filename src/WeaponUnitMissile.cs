@@ -108,7 +108,7 @@ public class WeaponUnitMissile : WeaponUnit
             hitPos = dirParam.hitPos,
             missleIndex = theIndex,
             isEnemyfire = hero.isEnemy,
-            c_right_local = SGameRootMgr.singleton.rightCamera
+            c_right_local = CameraManager.singleton.rightCamera
         };
         SBulletBase bullet = GetBulletMgr().GetBullet(GetBulletCfg());
 		bullet.Fire(param);
@@ -149,7 +149,7 @@ public class WeaponUnitMissile : WeaponUnit
 		{
 			result.rayHit = false;
 			//没击中
-			result.hitPos = SGameRootMgr.singleton.positionSlot + SGameRootMgr.singleton.forwardCamera * 50;
+			result.hitPos = CameraManager.singleton.positionSlot + CameraManager.singleton.forwardCamera * 50;
 			result.fireDir = ray.direction;
 		}
 		return result;

@@ -27,7 +27,7 @@ public class WeaponUnitReinhardt : WeaponUnitFight
         }
     }
 
-    public override void Fire()
+    protected override void Fire()
     {
         if(!weaponMgr.heroMain.heroData.alive)
         {

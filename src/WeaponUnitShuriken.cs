@@ -27,7 +27,7 @@ class WeaponUnitShuriken : WeaponUnitMissile
             hitPos = dirParam.hitPos,
             missleIndex = theIndex,
             isEnemyfire = hero.isEnemy,
-            c_right_local = SGameRootMgr.singleton.rightCamera
+            c_right_local = CameraManager.singleton.rightCamera
         };
         SBulletBase bullet = GetBulletMgr().GetBullet(GetBulletCfg());
         bullet.Fire(param);
@@ -67,7 +67,7 @@ class WeaponUnitShuriken : WeaponUnitMissile
         {
             result.rayHit = false;
             //没击中
-            result.hitPos = SGameRootMgr.singleton.positionSlot + (Quaternion.AngleAxis(offset, up) * SGameRootMgr.singleton.forwardCamera).normalized * 50;
+            result.hitPos = CameraManager.singleton.positionSlot + (Quaternion.AngleAxis(offset, up) * CameraManager.singleton.forwardCamera).normalized * 50;
             result.fireDir = ray.direction;
         }
         return result;

@@ -40,7 +40,7 @@ internal class WeaponUnitSleepDart : WeaponUnitMissile
             dir = dirParam.hitPos - firePos,
             index = index,
             isEnemy = GetHero().isEnemy,
-            camera = MainCamera.singleton.rightCamera
+            camera = CameraManager.singleton.rightCamera
         };
         SBulletBase bullet = GetBulletMgr().GetBullet(GetConfig());
         bullet.Fire(fireParam);
@@ -54,7 +54,7 @@ internal class WeaponUnitSleepDart : WeaponUnitMissile
     {
         if (m_owner.isHeroMain && (m_owner as HeroMain).AssistSelectEnemy != null)
         {
-            return MainCamera.singleton.GetRay((m_owner as HeroMain).AssistSelectEnemy.centerPos);
+            return CameraManager.singleton.GetRay((m_owner as HeroMain).AssistSelectEnemy.centerPos);
         }
         return GetWeapon().GetFireRay(this);
     }

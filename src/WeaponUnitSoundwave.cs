@@ -17,7 +17,7 @@ public class WeaponUnitSoundwave : WeaponUnit
         // The same index is sent with the attack and with the later hit report so the server can
         // pair them.
         clientSoundwaveIndex = SBulletBase.GetMissleIndex();
-        NetworkManager.Send(new tos_fight_atk
+        NetClient.Send(new tos_fight_atk
             {
                 fireDir = Vector3.zero,
                 
@@ -177,7 +177,7 @@ public class WeaponUnitSoundwave : WeaponUnit
         {
            
             var bulletConfig = ConfigManager.GetConfig<ConfigBullet>().GetLine(GetBulletID());
-            NetworkManager.Send(new tos_fight_fireg
+            NetClient.Send(new tos_fight_fireg
                 {
                     fromPos = startPos,
                     hitList = hitList.ToArray(),

@@ -31,7 +31,7 @@ public class WeaponUnitZenyatta : WeaponUnitMissile
         if (viewMode == EUnitViewMode.FV)
         {
             Vector3 screenPos = GetHero().fvCamera.WorldToScreenPoint(pos);
-            pos = MainCamera.singleton.ScreenToWorldPoint(screenPos);
+            pos = CameraManager.singleton.ScreenToWorldPoint(screenPos);
         }
         return pos;
     }

@@ -112,7 +112,7 @@ public class WelfareDataManger
             InvestmentDatas[i].state = UpdateItemBuyState(InvestmentDatas[i].data, InvestmentDatas[i].state);
         }
 
-        NetClientBehapviour.instance.Send(new tos_player_foundation_data());
+        NetClient.Send(new tos_player_foundation_data());
     }
 
     static void Toc_item_new(toc_item_new data)

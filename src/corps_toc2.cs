@@ -69,9 +69,9 @@ public class member_info
 	public Int64 id;
 	public string name;
 	public Int32 icon;
-	[Default(0, false)]
+	[global::졶.NORVINOSerialize(0, false)]
 	public Int32 vip_level;
-	[Default(0, false)]
+	[global::졶.NORVINOSerialize(0, false)]
 	public Int32 head_frame_id;
 
 }

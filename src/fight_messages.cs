@@ -11,7 +11,7 @@ class toc_fight_end_settle : toc_base
     public int level;
     public float next_match_time;
     public ProtoDefs.SettleInfo[] info;
-    [ProtoDefs.FieldDefault("{}",true)]
+    [global::졶.NORVINOSerialize("{}",true)]
     public p_end_board_info[] board_list;
     public int rand_seed;
     public string scene_type;
@@ -868,9 +868,9 @@ class toc_fight_scene_close : toc_base
 /// </summary>
 class toc_fight_follow_info : toc_base
 {
-    [ProtoDefs.FieldDefault(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int actor;
-    [ProtoDefs.FieldDefault(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int camp;
 
     public override string Typ { get { return "fight"; } }

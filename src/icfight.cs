@@ -160,9 +160,9 @@ public class p_result_player
     public int icon;
     public int kill;
     public int hero_type;
-    [PDefault(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int vip_level;
-    [PDefault(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int head_frame_id;
 }
 

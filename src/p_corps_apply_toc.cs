@@ -13,8 +13,8 @@ public class p_corps_apply_toc{
     /// <summary>
     /// Marked optional with a default of 0, yet the shown decoders always read it from the stream.
     /// </summary>
-    [ProtoField.Optional(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int vip_level;
-    [ProtoField.Optional(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int head_frame_id;
 }

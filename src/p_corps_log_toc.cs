@@ -3,7 +3,7 @@
 /// even though it is declared optional.
 /// </summary>
 public class p_corps_log_toc{
-    [ProtoField.Optional(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int icon;
     public string log_type;
     public string opr_name;
@@ -14,8 +14,8 @@ public class p_corps_log_toc{
     /// <summary>
     /// Optional with default 0, but every shown decoder reads it unconditionally after param.
     /// </summary>
-    [ProtoField.Optional(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int vip_level;
-    [ProtoField.Optional(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int head_frame_id;
 }

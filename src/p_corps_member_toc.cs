@@ -15,7 +15,7 @@ public class p_corps_member_toc
     public int member_type; //成员类型
     public int fighting;
 
-    [ProtoMeta.DefaultValue(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int week_fighting;
 
     public int handle; //成员相框
@@ -29,9 +29,9 @@ public class p_corps_member_toc
     public int corps_team_id; //战队id 没参加战队，值为0
     public bool fight; //战中、非战中
 
-    [ProtoMeta.DefaultValue(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int vip_level;
 
-    [ProtoMeta.DefaultValue(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int head_frame_id;
 }

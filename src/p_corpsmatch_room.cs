@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Concurrent;
-using Message;
 
 /// <summary>
 /// Room row with two team names and two icons. No reader is shown in this file.

@@ -1,5 +1,4 @@
 using System;
-using proto;
 
 public class degree_list
 {
@@ -37,7 +36,7 @@ class p_fight_role {
 	/// Attributed fields carry a default for when the value is absent; motions defaults to an empty
 	/// JSON object.
 	/// </summary>
-	[CField("{}", true)]
+	[global::졶.NORVINOSerialize("{}", true)]
 	public p_motion_info[] motions;
 	public System.Int32 icon;
 	public System.Int32 level;
@@ -50,11 +49,11 @@ class p_fight_role {
 	/// <summary>
 	/// vip_level, head_frame_id and herobroad_cast_id default to 0 when not supplied.
 	/// </summary>
-	[CField(0, false)]
+	[global::졶.NORVINOSerialize(0, false)]
 	public System.Int32 vip_level;
-	[CField(0, false)]
+	[global::졶.NORVINOSerialize(0, false)]
 	public System.Int32 head_frame_id;
-	[CField(0, false)]
+	[global::졶.NORVINOSerialize(0, false)]
 	public System.Int32 herobroad_cast_id;
 	public p_fight_skill_cd[] skill_cd_list;
 	public System.Single power;	// 战力

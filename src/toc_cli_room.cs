@@ -15,16 +15,16 @@ public class p_player_info
     /// <summary>
     /// room_pos is -1 when the player has no position, so 0 is a real slot and not an empty one.
     /// </summary>
-    [ProtoMeta.DefaultValue(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int room_pos; //-1表示没有位置
 
-    [ProtoMeta.DefaultValue(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int vip_level;
 
     /// <summary>
     /// head_frame_id of 0 means no frame is shown.
     /// </summary>
-    [ProtoMeta.DefaultValue(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int head_frame_id; //头像外围的头像框id 为0表示没有头像框
 }
 

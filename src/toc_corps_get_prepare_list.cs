@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Concurrent;
 using System.IO;
-using Message;
 
 /// <summary>
 /// Reply with one page of guild entries plus the paging values page, pages and start.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Concurrent;
 using System.IO;
-using Message;
 
 /// <summary>
 /// Its fields are private, so nothing outside this class can set or read them.

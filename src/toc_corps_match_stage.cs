@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Concurrent;
 using System.IO;
-using Message;
 
 /// <summary>
 /// Stage reply. stage is one unsigned byte (0 to 255), followed by a one-byte bool.

@@ -6,7 +6,7 @@ using System.IO;
 class toc_corps_notify_mission : toc_base
 {
 	public p_corps_mission mission;
-	[Default(0, false)]
+	[global::졶.NORVINOSerialize(0, false)]
 	public Int32 activeness;
 	public override string Typ { get { return "corps"; } }
 	public override string Key { get { return "notify_mission"; } }

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Concurrent;
 using System.IO;
-using Message;
 
 /// <summary>
 /// Buy reply. It has no body, so the only field in the stream is sid.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Concurrent;
 using System.IO;
-using Message;
 
 public class p_corps_shop_item {
     public int mall_id ; 

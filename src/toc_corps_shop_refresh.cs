@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Concurrent;
 using System.IO;
-using Message;
 
 /// <summary>
 /// Refresh reply. It carries no body, only the trailing sid.

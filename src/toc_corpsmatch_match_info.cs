@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Concurrent;
 using System.IO;
-using Message;
 
 /// <summary>
 /// Match pairing reply. my_id and other_id are 8-byte longs, followed by a UInt16-prefixed int

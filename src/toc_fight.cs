@@ -81,7 +81,7 @@ class p_hitg_info_toc
 {
     public int id;
     public Vector3 pos;
-    [tos_opts.def(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int bodyPart;
     public float timeStamp;
 }
@@ -212,9 +212,9 @@ class p_fight_spectator
     public string name;
     public int icon;
     public int level;
-    [tos_opts.def(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int vip_level;
-    [tos_opts.def(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int head_frame_id;
 }
 class toc_fight_game_info : toc_base

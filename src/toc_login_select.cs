@@ -55,6 +55,24 @@ public class RoleData
     public int pay_money;
     [NORVINOSerialize(0)]
     public int sharedcoin;
+
+    /// <summary>
+    /// The role's id, taken from toc_login_select.id; not part of the wire data.
+    /// </summary>
+    public long m_uid { get; set; }
+
+    /// <summary>
+    /// The name to show: the role name, or the nick name while the role name is empty.
+    /// </summary>
+    public string GetShowName()
+    {
+        return string.IsNullOrEmpty(name) ? nick_name : name;
+    }
+
+    public void UpdatePlayerNickName(string showName)
+    {
+        name = showName;
+    }
 }
 
 /// <summary>
@@ -128,6 +146,7 @@ class toc_login_select : toc_base
         // data is assigned only after every RoleData field has been read, so an exception partway
         // through leaves data unchanged.
         data = roleData;
+        data.m_uid = this.id;
         times = br.ReadInt32();
         reserve = br.ReadInt32();
         sid = br.ReadUInt32();

@@ -10,7 +10,7 @@ class toc_player_frame_head_update : toc_base
 	/// <summary>
 	/// Marked Optional, yet Load always reads it, so the 4 bytes must be present on the wire.
 	/// </summary>
-	[Optional(0, false)] public int get_time;
+	[global::졶.NORVINOSerialize(0, false)] public int get_time;
 
 	public override string Typ { get { return "player"; } }
 	public override string Key { get { return "frame_head_update"; } }

@@ -26,9 +26,9 @@
         public string corps_name;
         public int range;
         public int range_max;
-        [NetMsg.DefaultValue(0,false)]
+        [global::졶.NORVINOSerialize(0,false)]
         public int vip_level;
-        [NetMsg.DefaultValue(0,false)]
+        [global::졶.NORVINOSerialize(0,false)]
         public int head_frame_id;
         public p_view_card_info card_info;
         /// <summary>

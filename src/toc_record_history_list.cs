@@ -2,7 +2,7 @@ using System.IO;
 /// <summary>
 /// Role entry nested inside a team of a history record.
 /// </summary>
-internal class p_team_role {
+public class p_team_role {
     public long player_id;
     public int icon;
     public int level;
@@ -14,9 +14,9 @@ internal class p_team_role {
     /// The attribute marks a default for this field, but Load below still always reads it from the
     /// stream.
     /// </summary>
-    [Proto.DefaultValue(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int vip_level;
-    [Proto.DefaultValue(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int head_frame_id;
 }
 /// <summary>

@@ -15,9 +15,9 @@ public class p_team_player_info {
     public string nick_name;
     public int credit;
     public int total_credit;
-    [Proto.DefaultValue(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int vip_level;
-    [Proto.DefaultValue(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int head_frame_id;
 }
 /// <summary>

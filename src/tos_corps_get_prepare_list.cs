@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Concurrent;
 using System.IO;
-using Message;
 
 /// <summary>
 /// Requests one page of the prepare list. It shares Id 458805 with toc_corps_get_prepare_list.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Concurrent;
 using System.IO;
-using Message;
 
 /// <summary>
 /// Buy request for one shop slot. It shares Id 458803 with toc_corps_shop_buy.

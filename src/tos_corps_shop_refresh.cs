@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Concurrent;
 using System.IO;
-using Message;
 
 /// <summary>
 /// Shop refresh request for one page. It shares Id 458804 with toc_corps_shop_refresh.

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Concurrent;
 using System.IO;
-using Message;
 
 /// <summary>
 /// Applicant list request with the same layout as tos_corps_team_member_list: corps_id, page, sid.

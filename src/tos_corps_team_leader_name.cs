@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Concurrent;
 using System.IO;
-using Message;
 
 /// <summary>
 /// Asks for a leader's name by player_id, which is sent as an 8-byte long. It shares Id 458806 with

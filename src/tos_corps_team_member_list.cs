@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Concurrent;
 using System.IO;
-using Message;
 
 /// <summary>
 /// Member list request for one guild page. corps_id is 8 bytes and page is 4 bytes.

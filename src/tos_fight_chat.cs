@@ -7,7 +7,7 @@ using System.IO;
 class tos_fight_chat : tos_base
 {
 	public System.Int32 type;
-	[CField(0, false)]
+	[global::졶.NORVINOSerialize(0, false)]
 	public System.Int64 pid;
 	public System.String msg;
 	public System.Int32 command_id;

@@ -34,20 +34,20 @@
     /// </summary>
     public class p_view_card_info {
         public bool is_show;
-        [NetMsg.DefaultValue("", false)]
+        [global::졶.NORVINOSerialize("", false)]
         public string province;
-        [NetMsg.DefaultValue("", false)]
+        [global::졶.NORVINOSerialize("", false)]
         public string city;
-        [NetMsg.DefaultValue("{}", true)]
+        [global::졶.NORVINOSerialize("{}", true)]
         public string[] tag;
-        [NetMsg.DefaultValue("{}", true)]
+        [global::졶.NORVINOSerialize("{}", true)]
         public string[] need_mate;
-        [NetMsg.DefaultValue("{}", true)]
+        [global::졶.NORVINOSerialize("{}", true)]
         public string[] hero_of_expertise;
-        [NetMsg.DefaultValue("{}", true)]
+        [global::졶.NORVINOSerialize("{}", true)]
         public string[] online_day;
-        [NetMsg.DefaultValue("{}", true)]
+        [global::졶.NORVINOSerialize("{}", true)]
         public string[] online_time;
-        [NetMsg.DefaultValue("{}", true)]
+        [global::졶.NORVINOSerialize("{}", true)]
         public string[] signature;
     }

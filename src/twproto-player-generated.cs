@@ -536,10 +536,10 @@ public class p_friend_data
     /// The fields marked p_optional are still always read by every Load in this file; the attribute
     /// does not make them skippable when parsing this stream.
     /// </summary>
-    [p_optional(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int vip_level;
 
-    [p_optional(0, false)]
+    [global::졶.NORVINOSerialize(0, false)]
     public int head_frame_id;
 }
 

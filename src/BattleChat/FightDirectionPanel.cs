@@ -1,4 +1,3 @@
-using Protocol;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
@@ -226,7 +225,7 @@ public partial class FightDirectionPanel : MonoBehaviour
         string fightMsg = content.text;
         // command_id comes from the label's object name, so each content label must be named with
         // an integer, or int.Parse throws.
-        NetLayer.Send(new tos_fight_chat  
+        NetClient.Send(new tos_fight_chat  
         {
             type = 1,
             msg = fightMsg.filterchat(),

@@ -1,5 +1,3 @@
-using DataCenter;
-using EventSys;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;

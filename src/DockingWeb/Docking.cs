@@ -9,7 +9,7 @@ namespace DockingWeb
 		/// Always returns a zero handle; Request always returns false and DestroyDocking does
 		/// nothing.
 		/// </summary>
-		public static IntPtr CreateDocking(ResponseFunc callback, string szInfo)
+		public static IntPtr CreateDocking(DockingModule.DockingPlugin.ResponseFunc callback, string szInfo)
 		{
 			return new System.IntPtr(0);
 		}

@@ -407,7 +407,7 @@ class p_data_contribute
 	/// The NotNull attribute marks msg as required; Save passes it straight to SaveString with no
 	/// null check of its own.
 	/// </summary>
-	[FightProto.NotNullAttribute("", false)]public string msg;         // 描述
+	[global::졶.NORVINOSerialize("", false)]public string msg;         // 描述
 }
 class tos_fight_contribute : tos_base
 {

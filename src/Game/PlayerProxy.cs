@@ -204,7 +204,7 @@ namespace Game
 			// The filtered text is both sent and cached, so the local nick always matches what the
 			// server received.
 			name = TextFilter.Filter(name);
-			NetLayer.Send(new tos_player_change_nickname
+			NetClient.Send(new tos_player_change_nickname
 			{
 				nick = name
 			});
@@ -474,21 +474,21 @@ namespace Game
 		/// </summary>
 		public static void RequestRechargeInfo()
 		{
-			NetLayer.Send(new tos_player_recharge_info());
+			NetClient.Send(new tos_player_recharge_info());
 		}
 		/// <summary>
 		/// Req查询vip BUFF 信息
 		/// </summary>
 		public static void RequestBuffList()
 		{
-			NetLayer.Send(new tos_player_buff_list());
+			NetClient.Send(new tos_player_buff_list());
 		}
 		/// <summary>
 		/// Room默认角色_需求查询
 		/// </summary>
 		public static void RequestDefaultFightRoles()
 		{
-			NetLayer.Send(new tos_player_default_fight_roles());
+			NetClient.Send(new tos_player_default_fight_roles());
 		}
 
 
@@ -497,7 +497,7 @@ namespace Game
 		/// </summary>
 		public static void SetDefaultRole(int uid, int camp = 0)
 		{
-			NetLayer.Send(new tos_player_set_default_role
+			NetClient.Send(new tos_player_set_default_role
 			{
 				role_uid = uid,
 				camp = camp
@@ -510,7 +510,7 @@ namespace Game
 		/// </summary>
 		public static void EquipItem(int group, int uid)
 		{
-			NetLayer.Send(new tos_player_equip_item
+			NetClient.Send(new tos_player_equip_item
 			{
 				group = group,
 				uid = uid
@@ -523,7 +523,7 @@ namespace Game
 		/// </summary>
 		public static void Rename(string name)
 		{
-			NetLayer.Send(new tos_player_rename
+			NetClient.Send(new tos_player_rename
 			{
 				name = name
 			});
@@ -534,7 +534,7 @@ namespace Game
 		/// </summary>
 		public static void ChangeCorpsName(string name)
 		{
-			NetLayer.Send(new tos_corps_change_name
+			NetClient.Send(new tos_corps_change_name
 			{
 				corps_name = name
 			});
@@ -545,7 +545,7 @@ namespace Game
 		/// </summary>
 		public static void SetHeroSex(int id)
 		{
-			NetLayer.Send(new tos_player_set_hero_sex
+			NetClient.Send(new tos_player_set_hero_sex
 			{
 				sex = id
 			});
@@ -561,7 +561,7 @@ namespace Game
 		/// <param name="id">Event id.</param>
 		public static void LogEvent(int id)
 		{
-			NetLayer.Send(new tos_player_log_event
+			NetClient.Send(new tos_player_log_event
 			{
 				event_id = id
 			});
@@ -903,7 +903,7 @@ namespace Game
 				float time = lineMatchingQucik.ValueInt;
 				matchTimerId = TimerManager.SetTimeOut(time, delegate
 				{
-					NetLayer.Send(new tos_player_start_match(){
+					NetClient.Send(new tos_player_start_match(){
 						match_type = "pvp",
 	rules=new string[] {
 								"ow",
@@ -940,7 +940,7 @@ namespace Game
 						// Same delayed send as quick match, but with match type "pvp_4".
 						matchTimerId = TimerManager.SetTimeOut(time, delegate
 						{
-							NetLayer.Send(new tos_player_start_match
+							NetClient.Send(new tos_player_start_match
 							{
 								match_type = "pvp_4",
 								rules = new string[] {
@@ -1136,7 +1136,7 @@ namespace Game
 			{
 				cd["val"] = val;
 			}
-			NetLayer.SendData(cd);
+			NetClient.SendData(cd);
 		}
 
 		private static void Toc_player_tag_list(toc_player_tag_list data)

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Melriza.WarPlane;
-using BelleLia;
 
 namespace GameDefine
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Net.Sockets;
 using System.Collections.Generic;
-using ProtoBuf;
 using Lanratix;
 namespace Lanratix
 {

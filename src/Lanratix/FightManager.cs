@@ -3,7 +3,6 @@ using System;
 using System.Linq;
 using Lanratix;
 using DG.Tweening;
-using DataTable;
 using UnityEngine.SceneManagement;
 namespace Lanratix
 {
@@ -404,7 +403,7 @@ namespace Lanratix
         {
             var data = new tos_fight_select_zombie();
             data.index = idx;
-            NetLayer.Send(data);
+            NetClient.Send(data);
         }
 
         public void TosUseSkill(int code)
@@ -419,7 +418,7 @@ namespace Lanratix
         public void TosDoubleGameReward()
         {
             var data = new tos_player_double_game_reward();
-            NetLayer.Send(data);
+            NetClient.Send(data);
         }
 
         internal void NewPlayer(p_fight_role data)

@@ -1,7 +1,7 @@
 using System;
 using Lanratix;
-using DataTable;
 using UnityEngine;
+using CAMP_DEFINE = 졶.WorldManager.CAMP_DEFINE;
 namespace Lanratix
 {
     internal static class FightRolePreview

@@ -1,5 +1,4 @@
 using System;
-using Syvivio;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using Syvivio;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using M4;
 
 namespace UILib
 {

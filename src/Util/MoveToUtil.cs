@@ -1,6 +1,6 @@
 using UnityEngine;
 
-namespace Util
+public static partial class Util
 {
     public class MoveToUtil : MonoBehaviour
     {

@@ -1,4 +1,3 @@
-using ProtoBuf.ot;
 using UnityEngine;
 using UnityEngine.Events;
 

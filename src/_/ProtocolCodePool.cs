@@ -1,5 +1,3 @@
-using 녕;
-using 재;
 namespace 졶
 {
     internal static partial class ProtocolCodePool

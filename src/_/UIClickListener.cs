@@ -1,4 +1,3 @@
-using Assets.AB.Scripts.Common;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

@@ -1,5 +1,3 @@
-using esCommon;
-using gprotocol;
 using UnityEngine;
 
 namespace esCameraThirdPersonCpuAction

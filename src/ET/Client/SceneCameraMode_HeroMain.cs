@@ -104,9 +104,9 @@ namespace ET.Client
 				}
 			}
 
-			if (!(SceneCameraControl.singleton == null) && !(SceneCameraControl.singleton.SceneCamera == null))
+			if (!(CameraManager.singleton == null) && !(CameraManager.singleton.SceneCamera == null))
 			{
-				Transform transform = SceneCameraControl.singleton.SceneCamera.transform;
+				Transform transform = CameraManager.singleton.SceneCamera.transform;
 				if (transform.parent != mTranform_Pivot)
 				{
 					transform.SetParent(mTranform_Pivot);
@@ -137,9 +137,9 @@ namespace ET.Client
 		public override void Leave()
 		{
 			base.Leave();
-			if (!(SceneCameraControl.singleton == null) && !(SceneCameraControl.singleton.SceneCamera == null))
+			if (!(CameraManager.singleton == null) && !(CameraManager.singleton.SceneCamera == null))
 			{
-				Transform transform = SceneCameraControl.singleton.SceneCamera.transform;
+				Transform transform = CameraManager.singleton.SceneCamera.transform;
 				// Give the scene camera back to its original parent with a zero local pose, so
 				// other modes start from the root.
 				if (transform.parent != m_reviveCameraTransform)

@@ -1,6 +1,6 @@
 namespace ET.Client
 {
-	public class SceneCameraMode_HeroMainRevive1 : SceneReviveCameraMode
+	public class SceneCameraMode_HeroMainRevive1 : SceneCameraMode_HeroMainRevive
 	{
 		public override void Reset()
 		{

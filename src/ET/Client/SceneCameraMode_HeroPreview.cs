@@ -5,7 +5,7 @@ namespace ET.Client
 {
 	public class SceneCameraMode_HeroPreview : SceneCameraModeBase
 	{
-		private WolfBase m_wolf;
+		private BattleCore.DeadPlayerData m_wolf;
 
 		private HeroBase m_killer;
 
@@ -74,7 +74,7 @@ namespace ET.Client
 			m_cameraTransform.LookAt(m_killer.modelUnit.position);
 		}
 
-		public void UpdateForLogic(WolfBase wolf)
+		public void UpdateForLogic(BattleCore.DeadPlayerData wolf)
 		{
 			if (BattleControl.singleton == null || BattleControl.singleton.heroMain == null || BattleControl.singleton.heroMain.modelUnit.transform == null)
 			{
@@ -129,7 +129,7 @@ namespace ET.Client
 		private void OnCompleteDeadWatchAni()
 		{
 			m_cameraTransform.LookAt(m_wolf.pos);
-			SceneCameraControl.singleton.cameraCtrl.CameraTween(2, 1f);
+			CameraManager.singleton.cameraCtrl.CameraTween(2, 1f);
 		}
 	}
 }

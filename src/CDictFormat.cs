@@ -1,0 +1,8 @@
+/// <summary>
+/// Layout a CDict was made with (CDict.Format).
+/// </summary>
+public enum CDictFormat
+{
+    Horizontal,
+    Vertical
+}

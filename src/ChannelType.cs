@@ -1,0 +1,11 @@
+/// <summary>
+/// Chat message lists as bit flags (ChatModel keeps one list per flag 1, 2 and 4).
+/// </summary>
+[System.Flags]
+public enum ChannelType
+{
+    World = 1,
+    Team = 2,
+    Private = 4,
+    Fight = 8,
+}

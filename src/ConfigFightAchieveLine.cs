@@ -1,0 +1,10 @@
+using System;
+
+[Serializable]
+public class ConfigFightAchieveLine
+{
+    public string Type;
+    public string Sound;
+    public int SoundPriority;
+    public int EffectPriority;
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class ConfigFlopRewardLine
+{
+    public int ID;
+}

@@ -1,0 +1,11 @@
+using System;
+
+[Serializable]
+public class ConfigGameShopLine
+{
+    public int ShopId;
+    public string GameType;
+    public int Type;
+    public int Param;
+    public int Sort;
+}

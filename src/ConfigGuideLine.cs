@@ -1,0 +1,25 @@
+using System;
+
+[Serializable]
+public class ConfigGuideLine
+{
+    public int GuideId;
+    public GuideType Type;
+    public int EndId;
+    public int LimitLevel;
+    public string ChapterNameStart;
+    public string[] ChapterComplete;
+    public string Target;
+    public float Time;
+    public string SoundFx;
+    public int LogEventId;
+    public string[] ClosePanel;
+    public bool ForbidMove;
+    public bool ForbidFire;
+    public bool ForbidSwitch;
+    public bool ForbidLookAround;
+    public bool CanUseSkill1;
+    public bool CanUseSkill2;
+    public bool CanUseUtimateSkill;
+    public bool ShowOccupy;
+}

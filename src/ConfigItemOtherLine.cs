@@ -1,0 +1,11 @@
+using System;
+
+[Serializable]
+public class ConfigItemOtherLine : ConfigItemLine
+{
+    public int AutoUseGift;
+    public int ConvertType;
+    public string[] EffectType;
+    public string GetWayPanel;
+    public string UseParam;
+}

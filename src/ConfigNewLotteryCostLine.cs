@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class ConfigNewLotteryCostLine
+{
+    public int ID;
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class ConfigQuickStartListLine
+{
+    public int Id;
+}

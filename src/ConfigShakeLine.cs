@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class ConfigShakeLine
+{
+    public int ID;
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class ConfigSkillEffectLine
+{
+    public int ID;
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class ConfigWeaponStrengthenTrainLine
+{
+    public int ID;
+}

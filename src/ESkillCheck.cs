@@ -1,0 +1,11 @@
+/// <summary>
+/// Result of asking a skill whether it may be cast now.
+/// </summary>
+public enum ESkillCheck
+{
+    CanCast,
+    NeedCD,
+    NeedEnergy,
+    NeedPower,
+    Dead,
+}

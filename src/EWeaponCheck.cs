@@ -1,0 +1,12 @@
+/// <summary>
+/// Result of asking a weapon unit whether it may fire now.
+/// </summary>
+public enum EWeaponCheck
+{
+    CanFire,
+    NeedCD,
+    NoAmmo,
+    NoFire,
+    CannotStart,
+    CannotBreakNonParallelActions,
+}

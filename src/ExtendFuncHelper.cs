@@ -1,0 +1,180 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Small helpers (most of them extension methods) for objects, UI and collections.
+/// </summary>
+public static class ExtendFuncHelper
+{
+    /// <summary>
+    /// A visitor that returns false to skip the children of the object it was given.
+    /// </summary>
+    public delegate bool CallBackBool<T>(T arg);
+
+    /// <summary>
+    /// SetActive only when the state differs (and the object exists).
+    /// </summary>
+    public static void TrySetActive(this GameObject go, bool active)
+    {
+        if (go != null && go.activeSelf != active)
+        {
+            go.SetActive(active);
+        }
+    }
+
+    public static void SetSprite(this Image image, Sprite sprite)
+    {
+        if (image != null)
+        {
+            image.sprite = sprite;
+        }
+    }
+
+    public static bool IsNullOrEmpty(this string str)
+    {
+        return string.IsNullOrEmpty(str);
+    }
+
+    public static T AddMissingComponent<T>(this GameObject go) where T : Component
+    {
+        T component = go.GetComponent<T>();
+        if (component == null)
+        {
+            component = go.AddComponent<T>();
+        }
+        return component;
+    }
+
+    public static RectTransform GetRectTransform(this GameObject go)
+    {
+        return go.GetComponent<RectTransform>();
+    }
+
+    /// <summary>
+    /// Puts rect under parent at scale 1 and the given anchored position; NaN keeps that axis.
+    /// </summary>
+    public static void SetUILocation(this RectTransform rect, Transform parent, float x = 0f, float y = 0f)
+    {
+        rect.SetParent(parent, false);
+        rect.localScale = Vector3.one;
+        Vector2 pos = rect.anchoredPosition;
+        if (!float.IsNaN(x))
+        {
+            pos.x = x;
+        }
+        if (!float.IsNaN(y))
+        {
+            pos.y = y;
+        }
+        rect.anchoredPosition = pos;
+    }
+
+    public static void ResetLocal(this Transform tran)
+    {
+        tran.localPosition = Vector3.zero;
+        tran.localRotation = Quaternion.identity;
+        tran.localScale = Vector3.one;
+    }
+
+    public static TValue GetValue<TKey, TValue>(this Dictionary<TKey, TValue> dic, TKey key, TValue def = default(TValue))
+    {
+        TValue value;
+        if (dic != null && key != null && dic.TryGetValue(key, out value))
+        {
+            return value;
+        }
+        return def;
+    }
+
+    public static int IndexOf<T>(T[] array, T value)
+    {
+        return array == null ? -1 : Array.IndexOf(array, value);
+    }
+
+    public static T[] ToArray<T>(ICollection<T> collection)
+    {
+        T[] array = new T[collection.Count];
+        collection.CopyTo(array, 0);
+        return array;
+    }
+
+    /// <summary>
+    /// Calls visitor for every child of root (and, with recursive, their children).
+    /// </summary>
+    public static void VisitChild(Transform root, Action<GameObject> visitor, bool recursive = false)
+    {
+        for (int i = 0; i < root.childCount; i++)
+        {
+            Transform child = root.GetChild(i);
+            visitor(child.gameObject);
+            if (recursive)
+            {
+                VisitChild(child, visitor, true);
+            }
+        }
+    }
+
+    /// <summary>
+    /// As VisitChild, but a child whose visit returns false is not gone into.
+    /// </summary>
+    public static void VisitChild(Transform root, CallBackBool<GameObject> visitor, bool recursive = false)
+    {
+        for (int i = 0; i < root.childCount; i++)
+        {
+            Transform child = root.GetChild(i);
+            if (visitor(child.gameObject) && recursive)
+            {
+                VisitChild(child, visitor, true);
+            }
+        }
+    }
+
+    /// <summary>
+    /// The first object named name under root (root itself included), searching the whole tree
+    /// when recursive, else only the direct children.
+    /// </summary>
+    public static Transform Find2(Transform root, string name, bool recursive)
+    {
+        if (root.name == name)
+        {
+            return root;
+        }
+        for (int i = 0; i < root.childCount; i++)
+        {
+            Transform child = root.GetChild(i);
+            if (child.name == name)
+            {
+                return child;
+            }
+            if (recursive)
+            {
+                Transform found = Find2(child, name, true);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+        }
+        return null;
+    }
+
+    public static bool IsInLayerMask(GameObject go, int layerMask)
+    {
+        return (layerMask & (1 << go.layer)) != 0;
+    }
+
+    /// <summary>
+    /// Makes callBack the click listener of the object (replacing the previous one).
+    /// </summary>
+    public static void SetOnClickListener(this GameObject go, UGUIClickHandler.PointerEventCallback callBack)
+    {
+        UGUIClickHandler.Get(go).SetOnClickListener(callBack);
+    }
+
+    public static void SetOnClickListener(this Component component, UGUIClickHandler.PointerEventCallback callBack)
+    {
+        UGUIClickHandler.Get(component.gameObject).SetOnClickListener(callBack);
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// What an FSound holds; only audio clips are played.
+/// </summary>
+public enum FSoundType
+{
+    AudioClip,
+}

@@ -1,0 +1,64 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Process-wide values shared between the updater and the game: the version numbers, the
+/// settings the updater hands over in Dic, and a shortcut for sending to the game server.
+/// </summary>
+public static class Global
+{
+    /// <summary>
+    /// Values passed on by the updater (UpdateWorker), by name, such as "UpdateUrl",
+    /// "ServerVersionDic" or "OpenAllLog".
+    /// </summary>
+    public static Dictionary<string, object> Dic = new Dictionary<string, object>();
+
+    /// <summary>
+    /// Version of the installed package.
+    /// </summary>
+    public static string appVersion = "1.0.0";
+
+    /// <summary>
+    /// Server list address named by the package's version info.
+    /// </summary>
+    public static string gameDefineServerlistUrl = "";
+
+    /// <summary>
+    /// When set, the test server list (serverlistTest.txt) is used.
+    /// </summary>
+    public static bool useDebugServerlistUrl = false;
+
+    /// <summary>
+    /// Version the client runs: the one the updater settled on ("ServerVersion"), else the
+    /// package's own.
+    /// </summary>
+    public static string currentVersion
+    {
+        get
+        {
+            object version;
+            if (Dic.TryGetValue("ServerVersion", out version) && version != null && version.ToString() != "")
+            {
+                return version.ToString();
+            }
+            return appVersion;
+        }
+    }
+
+    /// <summary>
+    /// The connection to the game server.
+    /// </summary>
+    public static readonly GameClient g_GameClient = new GameClient();
+
+    public static void Send(tos_base msg)
+    {
+        NetClient.Send(msg);
+    }
+
+    public class GameClient
+    {
+        public void Send(tos_base msg)
+        {
+            NetClient.Send(msg);
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using System;
+
+[Serializable]
+public class TDGunKingRule
+{
+    public int ID;
+    public int SoloNeedKill;
+}

@@ -1,0 +1,9 @@
+using System;
+
+[Serializable]
+public class TDWeaponAwaken
+{
+    public int Id;
+    public int WeaponId;
+    public int AwakenLevel;
+}

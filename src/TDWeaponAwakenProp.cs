@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class TDWeaponAwakenProp
+{
+    public int Id;
+}

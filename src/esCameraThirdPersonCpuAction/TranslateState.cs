@@ -1,0 +1,10 @@
+namespace esCameraThirdPersonCpuAction
+{
+    /// <summary>
+    /// Stage of the death-follow view transfer in ThirdPersonCameraAction.
+    /// </summary>
+    internal enum TranslateState
+    {
+        None,
+    }
+}

@@ -1,0 +1,22 @@
+using System.IO;
+
+/// <summary>
+/// Server reply fight.actor_rescued: the fields in wire order, then from and msgId, then sid.
+/// </summary>
+public class toc_fight_actor_rescued : toc_fight_base
+{
+    public int actor_id;
+
+    public override string Typ { get { return "fight"; } }
+    public override string Key { get { return "actor_rescued"; } }
+    public override string Name { get { return "toc_fight_actor_rescued"; } }
+    public override int Id { get { return 262311; } }
+
+    public override void Load(BinaryReader br)
+    {
+        actor_id = br.ReadInt32();
+        from = br.ReadInt32();
+        msgId = br.ReadUInt32();
+        sid = br.ReadUInt32();
+    }
+}

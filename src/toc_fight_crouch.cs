@@ -1,0 +1,19 @@
+using System.IO;
+
+/// <summary>
+/// Server reply fight.crouch: the fields in wire order, then from and msgId, then sid.
+/// </summary>
+public class toc_fight_crouch : toc_fight_base
+{
+    public override string Typ { get { return "fight"; } }
+    public override string Key { get { return "crouch"; } }
+    public override string Name { get { return "toc_fight_crouch"; } }
+    public override int Id { get { return 262319; } }
+
+    public override void Load(BinaryReader br)
+    {
+        from = br.ReadInt32();
+        msgId = br.ReadUInt32();
+        sid = br.ReadUInt32();
+    }
+}

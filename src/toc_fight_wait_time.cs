@@ -1,0 +1,22 @@
+using System.IO;
+
+/// <summary>
+/// Server reply fight.wait_time: the fields in wire order, then from and msgId, then sid.
+/// </summary>
+public class toc_fight_wait_time : toc_fight_base
+{
+    public int time;
+
+    public override string Typ { get { return "fight"; } }
+    public override string Key { get { return "wait_time"; } }
+    public override string Name { get { return "toc_fight_wait_time"; } }
+    public override int Id { get { return 262358; } }
+
+    public override void Load(BinaryReader br)
+    {
+        time = br.ReadInt32();
+        from = br.ReadInt32();
+        msgId = br.ReadUInt32();
+        sid = br.ReadUInt32();
+    }
+}

@@ -1,0 +1,17 @@
+using System.IO;
+
+/// <summary>
+/// Server reply player.double_game_reward: the fields in wire order, then sid.
+/// </summary>
+public class toc_player_double_game_reward : toc_base
+{
+    public override string Typ { get { return "player"; } }
+    public override string Key { get { return "double_game_reward"; } }
+    public override string Name { get { return "toc_player_double_game_reward"; } }
+    public override int Id { get { return 131355; } }
+
+    public override void Load(BinaryReader br)
+    {
+        sid = br.ReadUInt32();
+    }
+}

@@ -1,0 +1,17 @@
+using System.IO;
+
+/// <summary>
+/// Server reply player.equip_weapon_accessory: the fields in wire order, then sid.
+/// </summary>
+public class toc_player_equip_weapon_accessory : toc_base
+{
+    public override string Typ { get { return "player"; } }
+    public override string Key { get { return "equip_weapon_accessory"; } }
+    public override string Name { get { return "toc_player_equip_weapon_accessory"; } }
+    public override int Id { get { return 131356; } }
+
+    public override void Load(BinaryReader br)
+    {
+        sid = br.ReadUInt32();
+    }
+}

@@ -1,0 +1,17 @@
+using System.IO;
+
+/// <summary>
+/// Request player.event_list: the fields in wire order, then sid.
+/// </summary>
+public class tos_player_event_list : tos_base
+{
+    public override string Typ { get { return "player"; } }
+    public override string Key { get { return "event_list"; } }
+    public override string Name { get { return "tos_player_event_list"; } }
+    public override int Id { get { return 131147; } }
+
+    public override void Save(BinaryWriter bw)
+    {
+        bw.Write(sid);
+    }
+}

@@ -1,0 +1,52 @@
+// Stand-in for the Unity engine (UnityEngine): the stand-in's own host API (not part of Unity).
+// The player program and the tests drive the engine through it: run frames, hold keys, reset between boots.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class EngineHost
+	{
+		static string s_AssetsRoot, s_DataRoot;
+
+		// The repo's assets/ folder: the first 'assets' folder found walking up from the current directory, then from the program.
+		public static string AssetsRoot
+		{
+			get { if (s_AssetsRoot == null) s_AssetsRoot = FindAssets(Environment.CurrentDirectory) ?? FindAssets(AppContext.BaseDirectory) ?? Path.Combine(Environment.CurrentDirectory, "assets"); return s_AssetsRoot; }
+			set { s_AssetsRoot = value; }
+		}
+		// Where the game writes (persistentDataPath, PlayerPrefs).
+		public static string DataRoot
+		{
+			get { if (s_DataRoot == null) s_DataRoot = Path.Combine(Path.GetTempPath(), "game-standin-data"); return s_DataRoot; }
+			set { s_DataRoot = value; PlayerPrefs.Unload(); }
+		}
+
+		static string FindAssets(string dir)
+		{
+			for (DirectoryInfo d = string.IsNullOrEmpty(dir) ? null : new DirectoryInfo(dir); d != null; d = d.Parent)
+			{
+				string p = Path.Combine(d.FullName, "assets");
+				if (Directory.Exists(p)) return p;
+			}
+			return null;
+		}
+
+		// One frame: time, Start, FixedUpdate, Update, coroutines and invokes, LateUpdate, end of frame, destroys.
+		public static void Frame() { Engine.Frame(); }
+		public static void Frames(int n) { for (int i = 0; i < n; i++) Engine.Frame(); }
+		// The key counts as held during the next frame only.
+		public static void HoldKey(KeyCode key) { Input.Hold(key); }
+		// Destroys every object and clears scheduled work, time, input, log callbacks and loaded assets.
+		public static void Reset()
+		{
+			Engine.Reset();
+			Time.Reset();
+			Input.Reset();
+			Resources.Reset();
+			Application.ResetCallbacks();
+		}
+		public static IList<GameObject> Roots() { return Engine.Roots(); }
+	}
+}

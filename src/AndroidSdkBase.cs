@@ -6,6 +6,9 @@ using UnityEngine;
 
 public class AndroidSdkBase : SdkBase
 {
+	// Channel subclasses set their own parameters here before Init reads them.
+	protected virtual void InitSdkParam() { }
+
 	public override void Init()
 	{
 		this.InitSdkParam();

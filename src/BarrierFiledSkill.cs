@@ -477,7 +477,7 @@ public class BarrierFiledSkill : SkillBase
         }
     }
 
-    internal override void ChangeModelUnit(HeroModelUnit heroMuitl)
+    internal override void OnModelResLoaded(HeroModelUnit heroMuitl)
     {
         // Only changes to this skill's own model unit are acted on.
         if (heroModelUnit != heroMuitl)

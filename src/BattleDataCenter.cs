@@ -6,7 +6,7 @@ using System.Collections.Generic;
 /// 战场数据管理
 /// 此类保存这局游戏的当前信息、配置信息、和玩家数据
 /// </summary>
-public class BattleDataCenter
+public partial class BattleDataCenter
 {
     public static BattleDataCenter singleton;
 

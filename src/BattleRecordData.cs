@@ -20,7 +20,7 @@ public class BattleRecordData
         /// </summary>
         internal toc_fight_enter ToFightEnter()
         {
-            return new toc_fight_enter { type = modeId, rid = roomId, map = mapId };
+            return new toc_fight_enter { rid = roomId, map = mapId };
         }
     }
 

@@ -7,7 +7,7 @@ using 战报播放;
 /// </summary>
 public class BattleRecordManager
 {
-    public readonly string FILE_RECORD_DIRECTORY = PathUtil.GetDataPath() + "/BattleRecord/";
+    public readonly string FILE_RECORD_DIRECTORY = UnityEngine.Application.persistentDataPath + "/BattleRecord/";
 
     public static BattleRecordManager singleton;
 
@@ -177,7 +177,7 @@ public class BattleRecordManager
         }
         m_recordType = record.recordType;
         m_battleRecordState = BattleRecordState.Playing;
-        m_recordPlayer.Start(record.fileName, m_recordType);
+        m_recordPlayer.Start(FILE_RECORD_DIRECTORY + record.fileName, m_recordType);
     }
 
     /// <summary>
@@ -240,9 +240,9 @@ public class BattleRecordManager
                 //旧版本的数据，删除
                 FileUtils.DeleteFile(FILE_RECORD_DIRECTORY + recordFiles[i]);
             }
-            else if(infos[1] == HeroModel.LocalHeroRoleId.ToString())
+            else if(infos[1] == PlayerSystem.roleId.ToString())
             {
-                if(FileUtils.DeSerlializeObjFromFile(recordFiles[i]) == null)
+                if(FileUtils.DeSerlializeObjFromFile(FILE_RECORD_DIRECTORY + recordFiles[i]) == null)
                 {
                     Logger.Log("DeSerlializeObjFromFile:" + recordFiles[i] + "    Error, Delete it!");
                     FileUtils.DeleteFile(FILE_RECORD_DIRECTORY + recordFiles[i]);

@@ -46,9 +46,9 @@ public class BioticGrenadeSkill : SkillBase
     /// Each entry's fromPos and fireDir are used directly as start point and direction, with no
     /// conversion.
     /// </summary>
-    internal override void MPOnFireRet(toc_fight_multi_atk packet)
+    internal override void OnFightMultiAtk(toc_fight_multi_atk packet)
     {
-        base.MPOnFireRet(packet);
+        base.OnFightMultiAtk(packet);
         for (var i = 0; i < packet.list.Length; ++i)
         {
             OPUseBullet(packet.list[i].fromPos, packet.list[i].fireDir);
@@ -59,9 +59,9 @@ public class BioticGrenadeSkill : SkillBase
     /// This packet's fireDir holds the aim point that MPUseBullet sent, not a direction, so it is
     /// turned into one by subtracting the local fire position.
     /// </summary>
-    internal override void MPOnFireRet(toc_fight_atk packet)
+    internal override void OnFightAtk(toc_fight_atk packet)
     {
-        base.MPOnFireRet(packet);
+        base.OnFightAtk(packet);
         var ff_pos = GetMissleFirePos(m_hero.isFV ? EUnitViewMode.FV : EUnitViewMode.TV);
 
         var dir = packet.fireDir - ff_pos;

@@ -96,11 +96,11 @@ public class BornAreaTrigger : MonoBehaviour
                 collider.isTrigger = false;
             }
             //组队赛下也无法使用
-            if (RuleTable.getRule() == RuleModel.TeamPVP)
+            if (global::졶.WorldManager.singleton.GetRuleModel() == RuleModel.TeamPVP)
                 collider.isTrigger = true;
         }
         ExtendFuncHelper.TrySetActive(homeZone, true);
-        if (RuleTable.getRule() == RuleModel.AD)
+        if (global::졶.WorldManager.singleton.GetRuleModel() == RuleModel.AD)
         {
             // In AD, a base whose number is below the current attack or defence zone index is
             // hidden with all its children.
@@ -121,7 +121,7 @@ public class BornAreaTrigger : MonoBehaviour
                 // others are shown after it starts.
                 if (tran.name.Trim().EndsWith("2"))
                 {
-                    if (RuleTable.getRule() == RuleModel.AD)
+                    if (global::졶.WorldManager.singleton.GetRuleModel() == RuleModel.AD)
                     {
                         if (BattleDataCenter.singleton.IsMyTeamAttack == false)
                             ExtendFuncHelper.TrySetActive(tran.gameObject, false);
@@ -136,7 +136,7 @@ public class BornAreaTrigger : MonoBehaviour
                 else
                 {
                     //进攻方并且本次攻击方AD是我的话就只在本基地有效果
-                    if (RuleTable.getRule() == RuleModel.AD)
+                    if (global::졶.WorldManager.singleton.GetRuleModel() == RuleModel.AD)
                     {
                         if (BattleDataCenter.singleton.IsMyTeamAttack == false)
                             ExtendFuncHelper.TrySetActive(tran.gameObject, true);
@@ -151,7 +151,7 @@ public class BornAreaTrigger : MonoBehaviour
             }
 
             //不是我方进攻则两个基地都可见 - 包括组队赛
-            if (RuleTable.getRule() == RuleModel.AD)
+            if (global::졶.WorldManager.singleton.GetRuleModel() == RuleModel.AD)
             {
                 // Same rule as above, from the point of view of the other side.
                 if ((BattleDataCenter.singleton.IsMyTeamAttack && BattleDataCenter.singleton.GetDefHomeZone() > homeZoneNum) || (BattleDataCenter.singleton.IsMyTeamAttack == false && BattleDataCenter.singleton.GetAttackHomeZone() > homeZoneNum))
@@ -190,13 +190,13 @@ public class BornAreaTrigger : MonoBehaviour
                 collider.isTrigger = false;
             }
             //组队赛下也无法使用
-            if (RuleTable.getRule() == RuleModel.TeamPVP)
+            if (global::졶.WorldManager.singleton.GetRuleModel() == RuleModel.TeamPVP)
                 collider.isTrigger = true;
         }
         // Effects are made only the first time; later calls only refresh the AD display.
         if (inited)
         {
-            if (RuleTable.getRule() == RuleModel.AD)
+            if (global::졶.WorldManager.singleton.GetRuleModel() == RuleModel.AD)
             {
               OnGameStateChange(BattleDataCenter.singleton.gameState);
             }
@@ -224,7 +224,7 @@ public class BornAreaTrigger : MonoBehaviour
                     effect = effect2Path2;
 
                 //组队赛没表现
-                if(RuleTable.getRule() == RuleModel.TeamPVP)
+                if(global::졶.WorldManager.singleton.GetRuleModel() == RuleModel.TeamPVP)
                 {
                     effect = "";
                 }

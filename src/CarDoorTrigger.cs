@@ -15,7 +15,7 @@ public class CarDoorTrigger : MonoBehaviour
     {
         //注册在父物体上的trigger，获得动画名
         doorID = this.transform.Find("path").GetChild(0).name;
-        ani = HeroMainView.singleton.sceneBase.parent.Find("Animation/" + doorID).GetComponent<UnityEngine.Animation>();
+        ani = global::졶.SceneManager.singleton.m_curBuilding.parent.Find("Animation/" + doorID).GetComponent<UnityEngine.Animation>();
         // GetComponent returns null when missing, and this line runs before the null check below.
         ani.playAutomatically = false;
         if (ani == null)
@@ -55,7 +55,7 @@ public class CarDoorTrigger : MonoBehaviour
 
     private void OnTriggerEnter(Collider col)
     {
-        if (col.gameObject.layer == SGameSetting.LAYER_VALUE_MAIN_CHAR_BODY)
+        if (col.gameObject.layer == SGameSetting.LAYER_VALUE_MAIN_PLAYER)
         {
             // Plays only once per round and not while already playing.
             if(!ani.isPlaying && !inited)

@@ -25,7 +25,7 @@ public class CarTrigger : MonoBehaviour
 
 	private void OnTriggerEnter(Collider col)
 	{
-		if (col.gameObject.layer == EUnitLayer.EnemyBullet && col.name.Contains("arm"))
+		if (col.gameObject.layer == SGameSetting.LAYER_VALUE_BULLET && col.name.Contains("arm"))
 		{
 			SetInTrigger(true);
 		}
@@ -33,7 +33,7 @@ public class CarTrigger : MonoBehaviour
 
 	private void OnTriggerStay(Collider col)
 	{
-		if (col.gameObject.layer == EUnitLayer.EnemyBullet && col.name.Contains("arm"))
+		if (col.gameObject.layer == SGameSetting.LAYER_VALUE_BULLET && col.name.Contains("arm"))
 		{
 			SetInTrigger(true);
 		}

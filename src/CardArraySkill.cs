@@ -146,7 +146,7 @@ internal class CardArraySkill : SkillBase
         }
         base.OnEnded();
     }
-    internal override void OnModelLoaded(HeroModelUnit hero)
+    internal override void OnModelResLoaded(HeroModelUnit hero)
     {
         // The callback may fire for another model; only this skill's model reapplies the mode.
         if (this.heroModelUnit != hero)

@@ -305,7 +305,7 @@ public class ChargeSkill : SkillBase
         bullet.SkillExplode(data, Vector3.zero);
     }
 
-    internal override void SkillMultiAttack(toc_fight_multi_atk cmd)
+    internal override void OnFightMultiAtk(toc_fight_multi_atk cmd)
     {
         // Only the first entry's fromPos is used; an empty list sets off no impact.
         if (cmd.list.Length > 0)
@@ -314,9 +314,9 @@ public class ChargeSkill : SkillBase
         }
     }
 
-    internal override void SkillAttack(toc_fight_atk cmd)
+    internal override void OnFightAtk(toc_fight_atk cmd)
     {
-        base.SkillAttack(cmd);
+        base.OnFightAtk(cmd);
         OPUseBullet(cmd.fireDir);
     }
 

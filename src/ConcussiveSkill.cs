@@ -41,18 +41,18 @@ public class ConcussiveSkill : SkillBase
 		base.OPUseSkill(pos, target_ids);
 	}
 
-	internal override void OPUseSkill(toc_fight_multi_atk _atkdata)
+	internal override void OnFightMultiAtk(toc_fight_multi_atk _atkdata)
 	{
-		base.OPUseSkill(_atkdata);
+		base.OnFightMultiAtk(_atkdata);
 		for (int i = 0; i < _atkdata.list.Length; i++)
 		{
 			OPUseBullet(_atkdata.list[i].fromPos, _atkdata.list[i].fireDir);
 		}
 	}
 
-	internal override void OPUseSkill(toc_fight_atk _atkdata)
+	internal override void OnFightAtk(toc_fight_atk _atkdata)
 	{
-		base.OPUseSkill(_atkdata);
+		base.OnFightAtk(_atkdata);
 		Vector3 startPos = GetMissleFirePos(m_hero.isFV ? EUnitViewMode.FV : EUnitViewMode.TV);
 		// 为了兼容历史代码：此处需要补偿度减去了startPos，所以补回startPos
 		Vector3 dir = _atkdata.fireDir - startPos;

@@ -1,10 +1,22 @@
 using System;
+using UnityEngine;
 
 [Serializable]
 public class ConfigGuideLine
 {
     public int GuideId;
     public GuideType Type;
+    public GuideCompleteType CompleteType;
+    public string Title;
+    public string Content;
+    public string Body;
+    public string Layer;
+    public Vector3 Position;
+    public Vector3 Rotation;
+    public Vector3 Scale;
+    public Vector2 AnchorMin;
+    public Vector2 AnchorMax;
+    public float MaskAlpha;
     public int EndId;
     public int LimitLevel;
     public string ChapterNameStart;

@@ -26,14 +26,14 @@ public class ConfigRoleIconBox : ConfigBase<ConfigRoleIconBoxLine>
             // required.
             if (line.SourceCond == "vip")
             {
-                if (GameLogic.Hot.vip_level >= line.SourceParam[0])
+                if (PlayerSystem.roleData.vip_level >= line.SourceParam[0])
                 {
                     return true;
                 }
             }
             else if (line.SourceCond == "level")
             {
-                if (GameLogic.Hot.level >= line.SourceParam[0])
+                if (PlayerSystem.roleData.level >= line.SourceParam[0])
                 {
                     return true;
                 }

@@ -19,4 +19,6 @@ public class ConfigSGameSettingLine
     public int SceneCameraFOV;
     public float DefaultMouseSensitivityX;
     public float DefaultMouseSensitivityY;
+    public float WatchDeadCameraHeight;
+    public float WatchDeadCameraDis;
 }

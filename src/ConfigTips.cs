@@ -15,7 +15,7 @@ public class ConfigTips : ConfigBase<ConfigTipsLine>
         List<ConfigTipsLine> cfgList = new List<ConfigTipsLine>();
 
         int level = 0;
-        RoleData roleData = GameLogic.Hot;
+        RoleData roleData = PlayerSystem.roleData;
         string stageName = GameLogic.SelectedStageName();
         // Only the first call that has a selected stage uses the "FirstBattle" tips; later calls
         // use the stage's own tips.

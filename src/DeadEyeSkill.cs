@@ -185,7 +185,7 @@ public class DeadEyeSkill : SkillBase
     /// <summary>
     /// Only reapplies the view when the unit being viewed is this hero's model.
     /// </summary>
-    internal override void CheckViewMode(HeroModelUnit viewModelUnit)
+    internal override void OnModelResLoaded(HeroModelUnit viewModelUnit)
     {
         if (heroModelUnit != viewModelUnit)
         {

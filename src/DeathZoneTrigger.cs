@@ -38,7 +38,7 @@ public class DeathZoneTrigger : MonoBehaviour
                 firePos = hitPos,
                 bullet_id = line.ID,
                 is_instance = true,
-                time = Time.realtimeSinceStartup - RuleTable.getRoleLoadRestTime()
+                time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime
             });
         }
     }

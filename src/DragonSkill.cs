@@ -55,9 +55,9 @@ class DragonSkill : SkillBase
     /// every later shot.
     /// </summary>
     int cnt;
-    internal override void OnFire(toc_fight_multi_atk msg)
+    internal override void OnFightMultiAtk(toc_fight_multi_atk msg)
     {
-        base.OnFire(msg);
+        base.OnFightMultiAtk(msg);
         for (int index = 0; index < msg.list.Length;index++)
         {
             // Slot 0 makes no bullet; slots 1-3 use the second, third and fourth configs.
@@ -80,9 +80,9 @@ class DragonSkill : SkillBase
             }
         }
     }
-    internal override void OnFire(toc_fight_atk msg)
+    internal override void OnFightAtk(toc_fight_atk msg)
     {
-        base.OnFire(msg);
+        base.OnFightAtk(msg);
         Vector3 castPos = GetBulletPos(m_hero.isFV?EUnitViewMode.FV:EUnitViewMode.TV);
         if (cnt == 0)
         {

@@ -24,11 +24,24 @@ public static class ExtendFuncHelper
         }
     }
 
-    public static void SetSprite(this Image image, Sprite sprite)
+    /// <summary>
+    /// Sets the sprite; with a shader name, ETC atlases (UIHelper.IsEnableEtcAtlas) also get the
+    /// material that adds the atlas's alpha texture (atlas textures are named "atlas_index").
+    /// </summary>
+    public static void SetSprite(this Image image, Sprite sprite, string shaderName = "")
     {
-        if (image != null)
+        if (image == null)
         {
-            image.sprite = sprite;
+            return;
+        }
+        image.sprite = sprite;
+        if (sprite != null && !string.IsNullOrEmpty(shaderName) && UIHelper.IsEnableEtcAtlas())
+        {
+            string[] nameSplit = sprite.texture.name.Split('_');
+            if (nameSplit.Length >= 2)
+            {
+                image.material = ResourceManager.LoadAtlasAlphaMaterial(nameSplit[0], nameSplit[1], shaderName);
+            }
         }
     }
 
@@ -160,6 +173,21 @@ public static class ExtendFuncHelper
         return null;
     }
 
+    public static Material GetSharedMaterial(Renderer renderer)
+    {
+        return renderer.sharedMaterial;
+    }
+
+    public static Material[] GetSharedMaterials(Renderer renderer)
+    {
+        return renderer.sharedMaterials;
+    }
+
+    public static void SetSharedMaterials(Renderer renderer, Material[] materials)
+    {
+        renderer.sharedMaterials = materials;
+    }
+
     public static bool IsInLayerMask(GameObject go, int layerMask)
     {
         return (layerMask & (1 << go.layer)) != 0;
@@ -176,5 +204,67 @@ public static class ExtendFuncHelper
     public static void SetOnClickListener(this Component component, UGUIClickHandler.PointerEventCallback callBack)
     {
         UGUIClickHandler.Get(component.gameObject).SetOnClickListener(callBack);
+    }
+
+    /// <summary>
+    /// The click listeners of the object (added on first use); a sound, if given, plays on each click.
+    /// </summary>
+    public static UGUIClickHandler Get(this GameObject go, string sound = null)
+    {
+        return UGUIClickHandler.Get(go, sound);
+    }
+
+    public static UGUIClickHandler Get(this Component component, string sound = null)
+    {
+        return UGUIClickHandler.Get(component.gameObject, sound);
+    }
+
+    /// <summary>
+    /// Adds callBack to the click listeners of the object (AddClick, Click, BindEvent and OnPointerClick alike).
+    /// </summary>
+    public static void AddClick(this GameObject go, UGUIClickHandler.PointerEventCallback callBack)
+    {
+        UGUIClickHandler.Get(go).AddClick(callBack);
+    }
+
+    public static void AddClick(this Component component, UGUIClickHandler.PointerEventCallback callBack)
+    {
+        UGUIClickHandler.Get(component.gameObject).AddClick(callBack);
+    }
+
+    public static void Click(this GameObject go, UGUIClickHandler.PointerEventCallback callBack)
+    {
+        UGUIClickHandler.Get(go).AddClick(callBack);
+    }
+
+    public static void Click(this Component component, UGUIClickHandler.PointerEventCallback callBack)
+    {
+        UGUIClickHandler.Get(component.gameObject).AddClick(callBack);
+    }
+
+    public static void BindEvent(this GameObject go, UGUIClickHandler.PointerEventCallback callBack)
+    {
+        UGUIClickHandler.Get(go).AddClick(callBack);
+    }
+
+    public static void OnPointerClick(this GameObject go, UGUIClickHandler.PointerEventCallback callBack)
+    {
+        UGUIClickHandler.Get(go).AddClick(callBack);
+    }
+
+    public static void OnPointerClick(this Component component, UGUIClickHandler.PointerEventCallback callBack)
+    {
+        UGUIClickHandler.Get(component.gameObject).AddClick(callBack);
+    }
+
+    /// <summary>
+    /// Adds an entry calling callBack for events of the given type to the trigger.
+    /// </summary>
+    public static void AddEventListener(this UnityEngine.EventSystems.EventTrigger trigger, UnityEngine.EventSystems.EventTriggerType type, UGUIClickHandler.PointerEventCallback callBack)
+    {
+        UnityEngine.EventSystems.EventTrigger.Entry entry = new UnityEngine.EventSystems.EventTrigger.Entry();
+        entry.eventID = type;
+        entry.callback.AddListener(data => callBack(trigger.gameObject, data as UnityEngine.EventSystems.PointerEventData));
+        trigger.triggers.Add(entry);
     }
 }

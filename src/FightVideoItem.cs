@@ -64,7 +64,7 @@ public class FightVideoItem : ItemRender
         // The id is cached before the watch request is sent, so code handling the reply can tell
         // which replay was asked for.
         FightVideoCache.m_fightVideoId = m_data.id;
-        점.Send(new tos_record_watch_record() { id = m_data.id });
+        NetClient.Send(new tos_record_watch_record() { id = m_data.id });
     }
 
     protected override void OnSetData(object data)

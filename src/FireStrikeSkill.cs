@@ -94,7 +94,7 @@ public class FireStrikeSkill : SkillBase
 
     private void AddOrRemoveEventListener(bool a)
     {
-        GameDispatcher.AddOrRemoveEventListener<Global.GlobalEventArgs>("hero_main_switch_view", new EventCallback<Global.GlobalEventArgs>(OnSwitchView), a);
+        GameDispatcher.AddOrRemoveEventListener<em_FightSceneCamera_Type>("hero_main_switch_view", new EventCallback<em_FightSceneCamera_Type>(OnSwitchView), a);
     }
 
     public override void Update()
@@ -131,7 +131,7 @@ public class FireStrikeSkill : SkillBase
         return true;
     }
 
-    void OnSwitchView(Global.GlobalEventArgs a)
+    void OnSwitchView(em_FightSceneCamera_Type a)
     {
         SwitchEffect();
 
@@ -185,9 +185,9 @@ public class FireStrikeSkill : SkillBase
         base.OPUseSkill(pos, target_ids);
     }
 
-    override internal void OnProto(toc_fight_multi_atk msg)
+    internal override void OnFightMultiAtk(toc_fight_multi_atk msg)
     {
-        base.OnProto(msg);
+        base.OnFightMultiAtk(msg);
         // Each entry in a multi-attack message fires one remote bullet from its own origin and
         // direction.
         for (int i = 0; i < msg.list.Length; ++i)
@@ -196,9 +196,9 @@ public class FireStrikeSkill : SkillBase
         }
     }
 
-    override internal void OnProto(toc_fight_atk msg)
+    internal override void OnFightAtk(toc_fight_atk msg)
     {
-        base.OnProto(msg);
+        base.OnFightAtk(msg);
         Vector3 startPos = GetMissleFirePos(m_hero.isFV ? EUnitViewMode.FV : EUnitViewMode.TV);
         // The server sends the aim point rather than a direction, so the direction is rebuilt from
         // this client's own fire position.

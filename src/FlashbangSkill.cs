@@ -47,9 +47,9 @@ public class FlashbangSkill : SkillBase
     /// 多发子弹拿服务器的位置
     /// </summary>
     /// <param name="toc"></param>
-    internal override void SetMuliBulletStartPos(toc_fight_multi_atk toc)
+    internal override void OnFightMultiAtk(toc_fight_multi_atk toc)
     {
-        base.SetMuliBulletStartPos(toc);
+        base.OnFightMultiAtk(toc);
         // Each remote shot uses the server's start position and direction.
         for (int i = 0; i < toc.list.Length; i++)
         {
@@ -57,9 +57,9 @@ public class FlashbangSkill : SkillBase
         }
     }
 
-    internal override void SetFireIndex(toc_fight_atk toc)
+    internal override void OnFightAtk(toc_fight_atk toc)
     {
-        base.SetFireIndex(toc);
+        base.OnFightAtk(toc);
         Vector3 startPos = GetMissleFirePos(m_hero.isFV ? EUnitViewMode.FV : EUnitViewMode.TV);
         // The server sends a target point, so the direction is taken from the local muzzle toward
         // it.

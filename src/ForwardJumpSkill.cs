@@ -316,16 +316,16 @@ public class ForwardJumpSkill : SkillBase
         bullet.SkillExplode(tagPos);
     }
 
-    internal override void Proto_Atk(toc_fight_multi_atk a)
+    internal override void OnFightMultiAtk(toc_fight_multi_atk a)
     {
         // An empty attack list plays nothing.
         if (a.list.Length > 0)
             this.OPUseBullet(a.list[0].fromPos);
     }
 
-    internal override void Proto_Atk(toc_fight_atk a)
+    internal override void OnFightAtk(toc_fight_atk a)
     {
-        base.Proto_Atk(a);
+        base.OnFightAtk(a);
         this.OPUseBullet(a.fireDir);
     }
 

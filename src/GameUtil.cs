@@ -233,7 +233,7 @@ public class GameUtil
     internal static T GenerateServant<T>(p_special_actor_toc data) where T : Servant, new()
     {
         ServantInitParam param = new ServantInitParam();
-        param.servantData = data;
+        param.protoServant = data;
         ConfigHeroLine heroGameCfg = ConfigManager.GetConfig<ConfigHero>().GetLine(data.hero_id);
         param.servantCfg = heroGameCfg;
         T hero = default(T);

@@ -532,7 +532,7 @@ internal class GenjiDragonSwordSkill : SkillBase
         SetMotion(curMotion);
     }
 
-    internal override void OnModelLoaded(HeroModelUnit heroModelUnit)
+    internal override void OnModelResLoaded(HeroModelUnit heroModelUnit)
     {
         if (this.heroModelUnit != heroModelUnit)
             return;

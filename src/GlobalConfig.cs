@@ -294,7 +294,7 @@ public class GlobalConfig
                 dict[key] = field.GetValue(clientValue);
         }
         // 发送到服务器
-        platform_event.Send(
+        NetClient.Send(
             new tos_player_client_value_update { dict = dict }
             );
     }

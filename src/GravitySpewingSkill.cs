@@ -84,18 +84,18 @@ public class GravitySpewingSkill : SkillBase
     /// Each entry of a multi-attack fires its own remote bullet from the sent position and
     /// direction.
     /// </summary>
-    internal override void GotMultiAtk(toc_fight_multi_atk a)
+    internal override void OnFightMultiAtk(toc_fight_multi_atk a)
     {
-        base.GotMultiAtk(a);
+        base.OnFightMultiAtk(a);
 
         for (int i = 0; i < a.list.Length; i++)
         {
             OPUseBullet(a.list[i].fromPos, a.list[i].fireDir);
         }
     }
-    internal override void GotAtk(toc_fight_atk a)
+    internal override void OnFightAtk(toc_fight_atk a)
     {
-        base.GotAtk(a);
+        base.OnFightAtk(a);
         var camera = m_hero.isFV ? EUnitViewMode.FV : EUnitViewMode.TV;
         // Remote shots start from this client's muzzle and aim at the sent target point.
         var startPos = GetMissleFirePos(camera);

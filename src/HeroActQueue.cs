@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// <summary>
 /// 队列的数据，构造需要的参数
 /// </summary>
-struct HeroActParam
+partial struct HeroActParam
 {
     public int type;
     public Vector3 pos;

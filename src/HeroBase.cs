@@ -3,7 +3,7 @@ using GameLogic;
 using System.Collections.Generic;
 using UnityEngine;
 
-public class HeroBase : EventDispatcher
+public partial class HeroBase : EventDispatcher
 {
     protected Dictionary<int, Servant> m_servants = new Dictionary<int, Servant>();
     public const int BODY_PART_ID_HEAD = 1;

@@ -366,9 +366,9 @@ public class HeroMain : HeroBase
         this.m_holdHand = hand;
     }
 
-    internal override void net_fight_hit(HeroActParam param)
+    internal override void Handle_Actor_Heart(HeroActParam param)
     {
-        base.net_fight_hit(param);
+        base.Handle_Actor_Heart(param);
         // A melee hit closes the UDP ping round trip begun in SendPosToServer.
         if (param.demageType == 1)  // 近战命中时发送最近一次 客户端 和服务器 的延迟
         {
@@ -554,9 +554,9 @@ public class HeroMain : HeroBase
         }
 	}
 	
-	internal override void net_fight_life(p_life_info[] lifeInfo)
+	internal override void Proto_BuffLiftFactorChange(p_life_info[] lifeInfo)
     {
-        base.net_fight_life(lifeInfo);
+        base.Proto_BuffLiftFactorChange(lifeInfo);
         GameDispatcher.Dispatch("heromain_life_change",
                                 heroData.maxLife,
                                 heroData.lifeInfo[(int)EBodyPart.Head].life,
@@ -566,7 +566,7 @@ public class HeroMain : HeroBase
                                 heroData.lifeInfo[(int)EBodyPart.RightFoot].life);
     }
 
-    internal override void net_fight_use_skill(toc_fight_use_skill param)
+    internal override void Proto_UseSkill(toc_fight_use_skill param)
     {
         //真经槽
         if(m_skillMgr != null)
@@ -581,7 +581,7 @@ public class HeroMain : HeroBase
         }
     }
 
-    internal override void net_fight_use_skill_fail(toc_fight_use_skill_fail param)
+    internal override void Proto_UseSkillFail(toc_fight_use_skill_fail param)
     {
         //真经槽
         if (m_skillMgr != null)
@@ -590,7 +590,7 @@ public class HeroMain : HeroBase
         }
     }
 
-    internal override void net_fight_chant_skill(toc_fight_chant_skill param)
+    internal override void Proto_ChantSkill(toc_fight_chant_skill param)
     {
         //吟唱技能
         if (m_skillMgr != null)

@@ -304,12 +304,12 @@ public class HeroOther : HeroServer
     }
     #region skill
 
-    internal override void FireAct(toc_fight_fire e)
+    internal override void Proto_Fire(toc_fight_fire e)
     {
         weaponMgr.OPFire(e);
     }
 
-    internal override void FireAct(toc_fight_atk a)
+    internal override void Proto_Attack(toc_fight_atk a)
     {
         if (!modelUnit.modelLoaded)
         {
@@ -326,17 +326,17 @@ public class HeroOther : HeroServer
         }
     }
 
-    internal override void FireAct(toc_fight_reload r)//换弹成功
+    internal override void Proto_Reload(toc_fight_reload r)//换弹成功
     {
         weaponMgr.OPReload(r);
     }
 
-    internal override void FireAct(toc_fight_switch_weapon r)
+    internal override void Proto_SwitchWeapon(toc_fight_switch_weapon r)
     {
         weaponMgr.OPSwitchWeapon(r);
     }
 
-    internal override void FireAct(toc_fight_multi_atk multiAtk)
+    internal override void Proto_MultiAttack(toc_fight_multi_atk multiAtk)
     {
         m_skillMgr.OPAtk(multiAtk);
     }
@@ -421,7 +421,7 @@ public class HeroOther : HeroServer
 
     #region skill
 
-    internal override void UseSkillProto(toc_fight_use_skill e)
+    internal override void Proto_UseSkill(toc_fight_use_skill e)
     {
         if (m_skillMgr != null)
         {
@@ -429,7 +429,7 @@ public class HeroOther : HeroServer
         }
     }
 
-    internal override void ChantSkillProto(toc_fight_chant_skill e)
+    internal override void Proto_ChantSkill(toc_fight_chant_skill e)
     {
         if (m_skillMgr != null)
         {
@@ -437,7 +437,7 @@ public class HeroOther : HeroServer
         }
     }
 
-    internal override void CancelSkillProto(toc_fight_cancel_skill e)
+    internal override void Proto_CancelSkill(toc_fight_cancel_skill e)
     {
         if (m_skillMgr != null)
         {
@@ -458,7 +458,7 @@ public class HeroOther : HeroServer
         modelUnit.PlayMoveAni(isMove);
     }
 
-    internal override void ChangeMotion(toc_fight_weapon_motion e)
+    internal override void Proto_WeaponMotion(toc_fight_weapon_motion e)
     {
         if (e.weapon_id > 0)
         {
@@ -480,23 +480,23 @@ public class HeroOther : HeroServer
        
     }
 
-    internal override void AddMotion(toc_fight_add_motion a)
+    internal override void Proto_AddMotion(toc_fight_add_motion a)
     {
-        base.AddMotion(a);
+        base.Proto_AddMotion(a);
         if (isModelLoaded)
         {
             DealMotion(a.motion, true);
         }
     }
 
-    internal override void DelMotion(toc_fight_del_motion d)
+    internal override void Proto_DelMotion(toc_fight_del_motion d)
     {
         if (isModelLoaded)
         {
             DealMotion(heroData.GetMotionInfo(d.id), false);
         }
         // The motion is undone before the base call, while heroData still holds its info.
-        base.DelMotion(d);
+        base.Proto_DelMotion(d);
     }
 
     internal void DealMotion(p_motion_info motion, bool add)
@@ -556,9 +556,9 @@ public class HeroOther : HeroServer
         }         
     }
 
-    internal override void ClearMotion(toc_fight_clear_motion dd)
+    internal override void Proto_ClearMotion(toc_fight_clear_motion dd)
     {
-        base.ClearMotion(dd);
+        base.Proto_ClearMotion(dd);
         if (weaponMgr != null)
         {
             weaponMgr.ClearMotion();

@@ -37,7 +37,7 @@ public class HeroServer : HeroBase
         AddEventListener(EVENT_TWEEN_POS_FINISHED, OnTweenFinished);
     }
 
-    internal override void FireAct(HeroActParam a)
+    internal override void Handle_Actor_Heart(HeroActParam a)
     {
         if (!heroData.alive || modelUnit == null || !modelUnit.modelLoaded)
         {
@@ -51,7 +51,7 @@ public class HeroServer : HeroBase
 
         CachePos(a);
 
-        base.FireAct(a);
+        base.Handle_Actor_Heart(a);
     }
 
     #region skill

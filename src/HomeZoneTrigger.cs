@@ -32,12 +32,12 @@ public class HomeZoneTrigger : MonoBehaviour
         if(collider!=null)
         {
             // In TeamPVP the base is always hidden.
-            if(RuleTable.getRule() == RuleModel.TeamPVP) //组队赛关闭掉基地可见
+            if(global::졶.WorldManager.singleton.GetRuleModel() == RuleModel.TeamPVP) //组队赛关闭掉基地可见
             {
                 zone.SetActive(false);
                 return;
             }
-            if (RuleTable.getRule() == RuleModel.AD)
+            if (global::졶.WorldManager.singleton.GetRuleModel() == RuleModel.AD)
             {
                 if (camp == 2) //AD模式下是防守方
                 {
@@ -100,11 +100,11 @@ public class HomeZoneTrigger : MonoBehaviour
         inTrigger = false;
         if(collider!=null)
         {
-            if (RuleTable.getRule() == RuleModel.TeamPVP) //组队赛必须不可见
+            if (global::졶.WorldManager.singleton.GetRuleModel() == RuleModel.TeamPVP) //组队赛必须不可见
             {
                 zone.SetActive(false);
             }
-            else if (RuleTable.getRule() == RuleModel.AD)
+            else if (global::졶.WorldManager.singleton.GetRuleModel() == RuleModel.AD)
             {
                 if (camp == 2)// AD模式防守方
                 {

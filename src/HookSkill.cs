@@ -73,9 +73,9 @@ public class HookSkill : SkillBase
         base.OPUseSkill(pos, target_ids);
     }
 
-    internal override void MPBullet(toc_fight_atk atk)
+    internal override void OnFightAtk(toc_fight_atk atk)
     {
-        base.MPBullet(atk);
+        base.OnFightAtk(atk);
         OPUseBullet(atk.fireDir);
     }
 

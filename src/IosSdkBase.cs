@@ -71,6 +71,9 @@ class IosSdkBase : SdkBase
     [DllImport("__Internal")]
     protected static extern void OCappCopyToClipBoard(string text);
 #endif
+    // Channel subclasses set their own parameters here before Init reads them.
+    protected virtual void InitSdkParam() { }
+
     public override void Init()
     {
         InitSdkParam();

@@ -28,7 +28,7 @@ public class ItemAchieveDataRender : ItemRender
         miniTipsManager.miniTipsLongPressedDataFunc = GetMiniTipData;
 
         //添加点击事件
-        GameLogic.EventTriggerListener.Get(gameObject).SetOnClick(OnClickTriggerEvent);
+        EventTriggerListener.Get(gameObject).SetOnClick(OnClickTriggerEvent);
     }
 
 
@@ -142,7 +142,7 @@ public class ItemAchieveDataRender_2 : ItemRender
         miniTipsManager.miniTipsLongPressedDataFunc = GetMiniTipData;
 
         //添加点击事件
-        GameLogic.EventTriggerListener.Get(gameObject).SetOnClick(OnClickTriggerEvent);
+        EventTriggerListener.Get(gameObject).SetOnClick(OnClickTriggerEvent);
     }
 
 

@@ -278,7 +278,7 @@ public class LaserSkill : SkillBase
     /// Replays a volley reported by another client, using the positions and directions sent in the
     /// packet.
     /// </summary>
-    internal override void OnGUNFire(toc_fight_multi_atk gun_atk_info)
+    internal override void OnFightMultiAtk(toc_fight_multi_atk gun_atk_info)
     {
         for(int i = 0; i < gun_atk_info.list.Length; i++)
         {

@@ -265,7 +265,7 @@ public class LightOfCureSkill : SkillBase
         return false;
     }
 
-    internal override void OnHeroModelLoaded(HeroModelUnit heroModelUnit)
+    internal override void OnModelResLoaded(HeroModelUnit heroModelUnit)
     {
         // Other models may announce loading too, so only this hero's own model rebuilds the
         // effect.

@@ -136,7 +136,7 @@ public class MountsShotSkill : SkillBase
     /// Replays each received line; index is the local m_missleIndex, not one taken from the
     /// message.
     /// </summary>
-    internal override void RPC_OPUseMultiSkill(toc_fight_multi_atk atk)
+    internal override void OnFightMultiAtk(toc_fight_multi_atk atk)
     {
         for (int i = 0; i < atk.list.Length; i++)
         {

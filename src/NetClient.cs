@@ -8,11 +8,12 @@ using UnityEngine;
 
 /// <summary>
 /// TCP connection to the game server. Frame (both ways, little-endian):
-/// Int32 length of what follows, Int32 message id, then the message body (tos.Save / toc.Load).
+/// Int32 length of what follows, Int32 message id, then the message body (tos.Save / toc.Load);
+/// id 0 carries a JSON object {typ, key, val} instead.
 /// A background thread reads whole frames; Update decodes them on the main thread into the toc
 /// class the factories build for the id and calls every handler of that class: the
 /// Toc_typ_key methods (static ones found once, instance ones of registered objects) and the
-/// [MessageHandler(id)] methods.
+/// [MessageHandler(id)] methods; a JSON message goes to the Toc_typ_key(CDict) methods.
 /// </summary>
 public static class NetClient
 {
@@ -66,6 +67,7 @@ public static class NetClient
     static Dictionary<int, MethodInfo> m_creators;
     static Dictionary<Type, List<Handler>> m_handlers;
     static Dictionary<int, List<Handler>> m_idHandlers;
+    static Dictionary<string, List<Handler>> m_jsonHandlers;
 
     /// <summary>
     /// Finds the toc factories and the static handlers once.
@@ -77,6 +79,7 @@ public static class NetClient
         m_creators = new Dictionary<int, MethodInfo>();
         m_handlers = new Dictionary<Type, List<Handler>>();
         m_idHandlers = new Dictionary<int, List<Handler>>();
+        m_jsonHandlers = new Dictionary<string, List<Handler>>();
         foreach (Type type in typeof(NetClient).Assembly.GetTypes())
         {
             foreach (MethodInfo method in type.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -111,6 +114,8 @@ public static class NetClient
             foreach (MethodInfo method in t.GetMethods(flags))
             {
                 ParameterInfo[] ps = method.GetParameters();
+                if (ps.Length == 1 && ps[0].ParameterType == typeof(CDict) && method.Name.StartsWith("Toc_"))
+                    Add(m_jsonHandlers, method.Name.ToLower(), method, target);
                 if (ps.Length != 1 || !typeof(toc_base).IsAssignableFrom(ps[0].ParameterType) || method.ContainsGenericParameters)
                     continue;
                 // a Toc_ method gets its reply by type whatever its attribute says; the id of
@@ -151,6 +156,8 @@ public static class NetClient
         foreach (List<Handler> list in m_handlers.Values)
             list.RemoveAll(h => h.target == target);
         foreach (List<Handler> list in m_idHandlers.Values)
+            list.RemoveAll(h => h.target == target);
+        foreach (List<Handler> list in m_jsonHandlers.Values)
             list.RemoveAll(h => h.target == target);
     }
 
@@ -260,6 +267,17 @@ public static class NetClient
 
     static void Dispatch(byte[] body)
     {
+        if (BitConverter.ToInt32(body, 0) == 0)
+        {
+            // a JSON message {typ, key, val} goes to the Toc_typ_key(CDict) handlers
+            CDict pack = CJsonHelper.Load(System.Text.Encoding.UTF8.GetString(body, 4, body.Length - 4)) as CDict;
+            if (pack == null)
+                return;
+            if (ShowRecvLog)
+                Debug.Log("Recv[" + pack.Str("typ", "") + "_" + pack.Str("key", "") + "] len:" + body.Length);
+            Call(m_jsonHandlers, ("toc_" + pack.Str("typ", "") + "_" + pack.Str("key", "")).ToLower(), pack);
+            return;
+        }
         toc_base proto = Decode(body, 0, body.Length);
         if (proto == null)
             return;
@@ -351,7 +369,7 @@ public static class NetClient
         return null;
     }
 
-    static void Call<K>(Dictionary<K, List<Handler>> dict, K key, toc_base proto)
+    static void Call<K>(Dictionary<K, List<Handler>> dict, K key, object proto)
     {
         List<Handler> list;
         if (!dict.TryGetValue(key, out list))

@@ -42,19 +42,19 @@ public class PanelBuyGiftBag : BasePanel {
     }
 
     public override void InitEvent() {
-        m_tran.Find("close").gameObject.Get().onPointerClick(delegate {
+        m_tran.Find("close").gameObject.Get().AddPointerClick(delegate {
             HidePanel();
         });
-		m_tran.Find("plus").gameObject.Get().onPointerClick(delegate {
+		m_tran.Find("plus").gameObject.Get().AddPointerClick(delegate {
 			plusNum();
 		});
-		m_tran.Find("minus").gameObject.Get().onPointerClick(delegate {
+		m_tran.Find("minus").gameObject.Get().AddPointerClick(delegate {
 			minusNum();
 		});
-		m_tran.Find("buybtn").gameObject.Get().onPointerClick(delegate {
+		m_tran.Find("buybtn").gameObject.Get().AddPointerClick(delegate {
 			buy();
 		});
-		m_tran.Find("max").gameObject.Get().onPointerClick(delegate {
+		m_tran.Find("max").gameObject.Get().AddPointerClick(delegate {
 			MaxNum();
 		});
     }

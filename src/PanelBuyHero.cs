@@ -132,7 +132,7 @@ public class PanelBuyHero : BasePanel
         m_buyGrid.onItemSelected += buyItem;
 
         // 关闭当前面板
-        m_tran.Find("close").gameObject.Get().onPointerClick(delegate
+        m_tran.Find("close").gameObject.Get().AddPointerClick(delegate
         {
             HidePanel();
         });

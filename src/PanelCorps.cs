@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using EventTrigger = 졶.EventTrigger;
 
 public class PanelCorps : BasePanel
 {

@@ -85,26 +85,26 @@ internal class PanelCorpsMatch : BasePanel
     public override void InitEvent()
     {
         // 按钮事件
-        UGUIClickHandler.Get(this.m_tran.Find("back")).OnPointerClick = delegate(GameObject param0, PointerEventData param1)
+        UGUIClickHandler.Get(this.m_tran.Find("back")).onPointerClick = delegate(GameObject param0, PointerEventData param1)
         {
             UIManager.ShowPanel<PanelCorps>();
             // Leaving through the back button also withdraws the ready state. CancelReady sends a
             // request only when the player is ready.
             this.CancelReady();
         };
-        UGUIClickHandler.Get(this.leaveTeamBtn).OnPointerClick     = this.LeaveTeamClick;
-        UGUIClickHandler.Get(this.startMatchBtn).OnPointerClick    = this.StartMatchClick;
-        UGUIClickHandler.Get(this.readyBtn).OnPointerClick         = this.ReadyClick;
-        UGUIClickHandler.Get(this.cancleBtn).OnPointerClick        = this.CancleClick;
-        UGUIClickHandler.Get(this.toggleInvite.gameObject).OnPointerClick = delegate(GameObject param0, PointerEventData param1)
+        UGUIClickHandler.Get(this.leaveTeamBtn).onPointerClick     = this.LeaveTeamClick;
+        UGUIClickHandler.Get(this.startMatchBtn).onPointerClick    = this.StartMatchClick;
+        UGUIClickHandler.Get(this.readyBtn).onPointerClick         = this.ReadyClick;
+        UGUIClickHandler.Get(this.cancleBtn).onPointerClick        = this.CancleClick;
+        UGUIClickHandler.Get(this.toggleInvite.gameObject).onPointerClick = delegate(GameObject param0, PointerEventData param1)
         {
             this.ShowTab(this.inviteList);
         };
-        UGUIClickHandler.Get(this.toggleCorps.gameObject).OnPointerClick  = delegate(GameObject param0, PointerEventData param1)
+        UGUIClickHandler.Get(this.toggleCorps.gameObject).onPointerClick  = delegate(GameObject param0, PointerEventData param1)
         {
             this.ShowTab(this.corpsList);
         };
-        UGUIClickHandler.Get(this.toggleScore.gameObject).OnPointerClick  = delegate(GameObject param0, PointerEventData param1)
+        UGUIClickHandler.Get(this.toggleScore.gameObject).onPointerClick  = delegate(GameObject param0, PointerEventData param1)
         {
             this.ShowTab(this.scoreList);
         };
@@ -158,7 +158,7 @@ internal class PanelCorpsMatch : BasePanel
 
         this.AddEventListener("proxy_daily_mission_data_updated", this.MissionDataUpdate);
 
-        UGUIClickHandler.Get(this.m_tran.Find("tips").gameObject).OnPointerClick = delegate(GameObject param0, PointerEventData param1)
+        UGUIClickHandler.Get(this.m_tran.Find("tips").gameObject).onPointerClick = delegate(GameObject param0, PointerEventData param1)
         {
             ConfigRuleIntro config = ConfigManager.GetConfig<ConfigRuleIntro>();
             ConfigRuleIntroLine line = config.GetLine("corps_match_tips");

@@ -91,7 +91,7 @@ public class PanelFightVideo : BasePanel
                 ++m_curPage;
         }
         // The page counters update only from the reply; the request carries the intended page.
-        점.Send(new tos_record_history_list { game_type = m_fightType, level = m_curHonorId, page = m_curPage });
+        NetClient.Send(new tos_record_history_list { game_type = m_fightType, level = m_curHonorId, page = m_curPage });
     }
     /// <summary> 点击查看称号变动回调 </summary>
     private void honorChange(GameObject target, UnityEngine.EventSystems.PointerEventData eventData)
@@ -107,7 +107,7 @@ public class PanelFightVideo : BasePanel
             if (m_curHonorId < SCORE_TITLE_LEN)
                 ++m_curHonorId;
         }
-        점.Send(new tos_record_history_list { game_type = m_fightType, level = m_curHonorId, page = m_curPage });
+        NetClient.Send(new tos_record_history_list { game_type = m_fightType, level = m_curHonorId, page = m_curPage });
     }
 
     /// <summary> 切换toggle的回调 </summary>
@@ -136,7 +136,7 @@ public class PanelFightVideo : BasePanel
             m_VBScrollBar.sizeDelta = new Vector2(6, 362);
         }
         // m_fightType is not changed by the toggle here; it is only set from the server reply.
-        점.Send(new tos_record_history_list { game_type = m_fightType, level = m_curHonorId, page = m_curPage });
+        NetClient.Send(new tos_record_history_list { game_type = m_fightType, level = m_curHonorId, page = m_curPage });
     }
 
     public override void OnShow()
@@ -145,7 +145,7 @@ public class PanelFightVideo : BasePanel
         m_honorName.text = ConfigManager.GetConfig<ConfigScoreTitle>().졟(0);
         // The list opens on the title that matches the player's own score.
         m_curHonorId = FightVideoCache.GetScoreTitle().range;
-        점.Send(new tos_record_history_list { game_type = m_fightType, level = m_curHonorId, page = m_curPage });
+        NetClient.Send(new tos_record_history_list { game_type = m_fightType, level = m_curHonorId, page = m_curPage });
     }
 
     public void UpdateViewInfo()

@@ -55,7 +55,7 @@ public partial class PanelFightVideoTeamInfo : BasePanel
         if (isPlayed == 0)
             PlayerPrefs.SetInt("fightVideo_" + m_id, 1);
         FightVideoCache.m_isPlaying = true;
-        점.Send(new tos_record_watch_record() { id = m_id });
+        NetClient.Send(new tos_record_watch_record() { id = m_id });
     }
     public override void OnShow()
     {

@@ -444,8 +444,8 @@ public class PanelGameInfo : BasePanel
         AddEventListener<GameRoleData>("ow_player_join", OnPlayerJoin);
         AddEventListener<int>("ow_player_leave", OnPlayerLeave);
         AddEventListener<GameState>("ow_gamestate_change", OnGameStateChange);
-        m_tran.FindChild("close").AddClick(p => { HidePanel(); } );
-        m_go.AddClick(p => { HidePanel(); });
+        m_tran.FindChild("close").AddClick((p, e) => { HidePanel(); } );
+        m_go.AddClick((p, e) => { HidePanel(); });
     }
 
     public override void OnShow()

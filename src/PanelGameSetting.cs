@@ -43,19 +43,19 @@ public class PanelGameSetting : BasePanel
     {
         sd_Sensitive.onValueChanged.AddListener(OnSensitiveChange);
 
-        go_ReturnBtn.Get().OnClick((go, pedata) => {
+        go_ReturnBtn.Get().AddClick((go, pedata) => {
             SavePlayerPrefs();
             HidePanel();
             UIManager.HidePanel<PanelEscNotice>();
         });
 
-        ipt_Sensitive.gameObject.Get().OnSelect((go, data) => {
+        졶.UISelectListener.Get(ipt_Sensitive.gameObject).onSelected += (go, data) => {
             ExtendFuncHelper.TrySetActive(go_SenIptBg, true);
             ExtendFuncHelper.TrySetActive(go_SenIptBorder, false);
-        });
-        ipt_Sensitive.gameObject.Get().OnDeselect((go, data) => {
+        };
+        졶.UISelectListener.Get(ipt_Sensitive.gameObject).onDeselected += (go, data) => {
             ExtendFuncHelper.TrySetActive(go_SenIptBg, false);
-        });
+        };
         // Text that does not parse is ignored, and the slider keeps its old value.
         ipt_Sensitive.onEndEdit.AddListener((value) =>
         {

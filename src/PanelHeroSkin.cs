@@ -78,7 +78,7 @@ public class PanelHeroSkin : BasePanel
     {
         m_dataGrid.onItemSelected += OnItemSelected;
         AddEventListener<ConfigItemLine>("ui_weapon_buy_item", afterBuySkin);
-        m_tran.Find("group/ScrollDataGrid").gameObject.Get().onPointerUp(PanelHeroSkin_onPointerUp);
+        m_tran.Find("group/ScrollDataGrid").gameObject.Get().onPointerUp += PanelHeroSkin_onPointerUp;
         m_nowEquip.Get().Click((go, evt) => { setNowEquip(); });
     }
 

@@ -7,12 +7,10 @@ using UnityEngine.UI;
 /// </summary>
 public class PanelMiniTip : BasePanel
 {
-    private const float MESSAGE_TIME = 3f;
-
     private Text m_txtName;
     private Text m_txtDesc;
     private float m_hideTime;
-    private bool m_isMessage;
+    private float m_messageTime;
 
     /// <summary>
     /// The one mini tip UIManager shows.
@@ -40,18 +38,18 @@ public class PanelMiniTip : BasePanel
     }
 
     /// <summary>
-    /// Shows a short message in the middle of the screen.
+    /// Shows a short message for duration seconds.
     /// </summary>
-    public void ShowMessage(string message)
+    public void ShowMessage(string message, float duration = 3f)
     {
-        m_isMessage = true;
+        m_messageTime = duration;
         UIManager.ShowMiniTipPanel(new MiniTipsData() { name = "", dec = message });
     }
 
     public override void OnShow()
     {
-        m_hideTime = m_isMessage ? Time.time + MESSAGE_TIME : 0f;
-        m_isMessage = false;
+        m_hideTime = m_messageTime > 0 ? Time.time + m_messageTime : 0f;
+        m_messageTime = 0f;
         if (!HasParams(1) || !(m_params[0] is MiniTipsData))
         {
             return;

@@ -183,14 +183,14 @@ public class PowerGridSkill : SkillBase
 		m_hero.modelUnit.AddResLoadedCallBack(OnHeroModelLoaded);
 	}
 
-	internal override void OnHeroModelLoaded(HeroModelUnit m)
+	internal override void OnModelResLoaded(HeroModelUnit m)
 	{
 		// Callbacks from a model other than the current one are ignored.
 		if (heroModelUnit != m)
 		{
 			return;
 		}
-		base.OnHeroModelLoaded(m);
+		base.OnModelResLoaded(m);
 		UpdateFPV();
 	}
 

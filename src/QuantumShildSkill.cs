@@ -57,13 +57,13 @@ public class QuantumShildSkill : SkillBase
         }
     }
 
-    internal override void GotMultiAtk(toc_fight_multi_atk a)
+    internal override void OnFightMultiAtk(toc_fight_multi_atk a)
     {
-        base.GotMultiAtk(a);
+        base.OnFightMultiAtk(a);
     }
-    internal override void GotAtk(toc_fight_atk a)
+    internal override void OnFightAtk(toc_fight_atk a)
     {
-        base.GotAtk(a);
+        base.OnFightAtk(a);
     }
     public void OPUseBullet(Vector3 startPos, Vector3 dir)
     {

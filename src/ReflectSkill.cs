@@ -264,7 +264,7 @@ internal class ReflectSkill : SkillBase
         }
     }
 
-    internal override void OnModelLoaded(HeroModelUnit heroModelUnit)
+    internal override void OnModelResLoaded(HeroModelUnit heroModelUnit)
     {
         if (this.heroModelUnit != heroModelUnit)
             return;

@@ -339,7 +339,7 @@ public class RocketSkill : SkillBase
     #region 网络处理
 
     //收到其他玩家施放技能消息，处理产生子弹发射行为
-    internal override void OnMultiAtk(toc_fight_multi_atk msg)
+    internal override void OnFightMultiAtk(toc_fight_multi_atk msg)
     {
         for (int i = 0; i < msg.list.Length; i++)
         {

@@ -558,7 +558,7 @@ public class SSkillManager : IManager
         }
         if (m_skillMap.ContainsKey(msg.skill_id))
         {
-            m_skillMap[msg.skill_id].OPUseMultiAtkStart(msg);
+            m_skillMap[msg.skill_id].OnFightMultiAtk(msg);
         }
     }
 
@@ -571,7 +571,7 @@ public class SSkillManager : IManager
         // firePose is used as the skill id key here.
         if (m_skillMap.ContainsKey(msg.firePose))
         {
-            m_skillMap[msg.firePose].OPFireStart(msg);
+            m_skillMap[msg.firePose].OnFightAtk(msg);
         }
     }
 

@@ -43,16 +43,16 @@ public class SWeaponModelUnitManager : IManager
             WeaponModelUnit weaponModelUnit = this.GetModelUnitInstance();
             weaponModelUnit.Init(new WeaponModelUnitInitParam
             {
-                weaponAction = weapon,
-                weaponConfig = wl,
+                weapon = weapon,
+                cfgWeapon = wl,
                 idx = i
             });
             m_lstModelUnitTV.Add(weaponModelUnit);
             WeaponModelUnit weaponModelUnit2 = this.GetModelUnitInstance();
             weaponModelUnit2.Init(new WeaponModelUnitInitParam
             {
-                weaponAction = weapon,
-                weaponConfig = wl,
+                weapon = weapon,
+                cfgWeapon = wl,
                 idx = i
             });
             m_lstModelUnitFV.Add(weaponModelUnit2);

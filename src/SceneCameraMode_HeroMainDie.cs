@@ -69,7 +69,7 @@ public class SceneCameraMode_HeroMainDie : SceneCameraModeBase
 			// direction about world up.
 			deltaAngle = ((!(Vector3.Cross(dirOriginal, dirWatchTarget).y >= 0f)) ? (0f - deltaAngle) : deltaAngle);
 			m_cameraTransform.RotateAround(m_watchTargetPos, Vector3.up, deltaAngle);
-			float height = TABDATA.gameSetting.WatchDeadCameraDis;
+			float height = SGlobalConfig.gameSetting.WatchDeadCameraDis;
 			// Pull the camera in to 0.3 short of the first wall, ground or hero model so it never
 			// ends up behind geometry; clamped at 0.
 			if (Physics.Raycast(m_watchTargetPos, -dirWatchTarget, out var hitInfo, height, MapLayerMask.groundMask | MapLayerMask.invisibleWallMask | MapLayerMask.heroModelMask))
@@ -107,7 +107,7 @@ public class SceneCameraMode_HeroMainDie : SceneCameraModeBase
 			dir = VectorHelper.NormalizeXZ(dir);
 		}
 		m_cameraTransform.forward = dir;
-		float distance2Ground = TABDATA.gameSetting.WatchDeadCameraHeight;
+		float distance2Ground = SGlobalConfig.gameSetting.WatchDeadCameraHeight;
 		// Raise the watch point by the configured height, but stop 0.3 under any ceiling. Example:
 		// height 3 with a ceiling hit at 2 gives 1.7.
 		if (Physics.Raycast(heroPos, Vector3.up, out var hitInfo, distance2Ground, MapLayerMask.groundMask))
@@ -116,7 +116,7 @@ public class SceneCameraMode_HeroMainDie : SceneCameraModeBase
 			distance2Ground = ((!(distance2Ground <= 0f)) ? distance2Ground : 0f);
 		}
 		Vector3 watchTargetPos = heroPos + Vector3.up * distance2Ground;
-		float watchDis = TABDATA.gameSetting.WatchDeadCameraDis;
+		float watchDis = SGlobalConfig.gameSetting.WatchDeadCameraDis;
 		// Back off from the watch point by the configured distance, stopping 0.3 before ground
 		// behind it.
 		if (Physics.Raycast(watchTargetPos, -dir, out var hitInfo2, watchDis, MapLayerMask.groundMask))

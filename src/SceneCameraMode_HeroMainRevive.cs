@@ -203,7 +203,7 @@ public class SceneCameraMode_HeroMainRevive : SceneCameraModeBase
 		{
 			currentZoom = Mathf.SmoothDamp(currentZoom, num, ref zoomVelocity, 0.15f);
 		}
-		mTranform_Camera.localPosition = (0f - Vector3.forward) * currentZoom;
+		mTranform_Camera.localPosition = (-Vector3.forward) * currentZoom;
 	}
 
 	public void UnInttRevicveCamear()

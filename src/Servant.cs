@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// A summoned actor owned by a master hero, with its own life pool made of several layers.
 /// </summary>
-public class Servant : HeroBase
+public partial class Servant : HeroBase
 {
 	protected ServantData m_servantData;
 	private ConfigHeroLine m_servantCfg;

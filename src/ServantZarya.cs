@@ -18,14 +18,14 @@ public class ServantZarya : Servant
         }
     }
 
-    internal override void Die(ServantDieParam param)
+    internal override void Behit(ServantDieParam param)
     {
         if (m_heroMaster.isEnemy)
         {
             (m_heroMaster.modelUnit as HeroModelUnitOtherTV).ShowQuantumShieldCollider(false);
         }
-        // The collider is hidden before base.Die runs.
-        base.Die(param);
+        // The collider is hidden before base.Behit runs.
+        base.Behit(param);
 
     }
     /// <summary>

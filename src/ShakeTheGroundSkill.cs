@@ -157,7 +157,7 @@ public class ShakeTheGroundSkill : SkillBase
         b.SkillExplode(missilePos, m_hero.modelUnit.face);
     }
 
-    override internal void OnProto(toc_fight_multi_atk msg)
+    internal override void OnFightMultiAtk(toc_fight_multi_atk msg)
     {
         if (msg.list.Length > 0)
         {

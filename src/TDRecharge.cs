@@ -8,6 +8,7 @@ public class TDRecharge
     public string Icon;
     public float PlatformCost;
     public string GooglePlayId;
+    public string AppStoreId;
     public int Vounch;
     public int AdditionalVounch;
     public int FirstbuyAdd;

@@ -37,6 +37,22 @@ static public class TeamModel
         get { return m_toc_team_info != null; }
     }
 
+    /// <summary>
+    /// Whether the player is in a team.
+    /// </summary>
+    public static bool EnteredTeam()
+    {
+        return HasTeam;
+    }
+
+    /// <summary>
+    /// The team the player is in; null when none.
+    /// </summary>
+    internal static toc_team_info GetCurrentTeam()
+    {
+        return m_toc_team_info;
+    }
+
     static internal p_team_player_info[] LastFightPlayerList
     {
         get { return team_last_fight_list; }
@@ -67,7 +83,7 @@ static public class TeamModel
 
     public static bool getIsSelfCaptain()
     {
-        if (HasTeam && m_toc_team_info.leader == Player.ID)
+        if (HasTeam && m_toc_team_info.leader == PlayerSystem.roleId)
             return true;
         return false;
     }
@@ -127,14 +143,14 @@ static public class TeamModel
             UIManager.HidePanel<PanelMatchingTips>();
         }
 
-        FloatTip.Instance.Float("You are kicked from the team");
+        TipsManager.Instance.ShowTips("You are kicked from the team");
     }
 
     static void Toc_team_leave(toc_team_leave proto)
     {
         // Only our own departure clears the team. A teammate leaving is handled by later team
         // info.
-        if (proto.player_id == Player.ID)
+        if (proto.player_id == PlayerSystem.roleId)
         {
             TeamInfo = null;
             GameDispatcher.Dispatch("ui_team_leave");
@@ -223,7 +239,7 @@ static public class TeamModel
 
         if (playerIdList.Count == 0 && playerIds.Length > 0)
         {
-            FloatTip.Instance.Float("Can’t repeatedly invite the same player. Try later");
+            TipsManager.Instance.ShowTips("Can’t repeatedly invite the same player. Try later");
             return;
         }
 
@@ -363,7 +379,7 @@ static public class TeamModel
         send_team_list(1);//创建成功获取一次当前队伍列表信息
         
         UIManager.HidePanel<PanelCreateTeam>();
-        FloatTip.Instance.Float("Team successfully created ");
+        TipsManager.Instance.ShowTips("Team successfully created ");
     }
 
 
@@ -476,7 +492,7 @@ static public class TeamModel
     static void Toc_team_join(toc_team_join proto)
     {
         
-        FloatTip.Instance.Float("Team successfully joined");
+        TipsManager.Instance.ShowTips("Team successfully joined");
     }
     #endregion
 }

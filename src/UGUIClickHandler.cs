@@ -73,6 +73,16 @@ public class UGUIClickHandler : MonoBehaviour, IPointerClickHandler, IPointerDow
         onPointerClick += callBack;
     }
 
+    public void Click(PointerEventCallback callBack)
+    {
+        onPointerClick += callBack;
+    }
+
+    public void OnPointerClick(PointerEventCallback callBack)
+    {
+        onPointerClick += callBack;
+    }
+
     public void RemoveListener(PointerEventCallback callBack)
     {
         onPointerClick -= callBack;

@@ -282,7 +282,7 @@ public static class UIManager
                     break;
 
                 case "pvp":
-                    Driver.m_instance.mReconnector.EnterPVP();
+                    UIManager.PopPanel<PanelPvPMode>();
                     break;
 
                 case "pve":
@@ -322,7 +322,7 @@ public static class UIManager
                     break;
 
                 case "match":
-                    Driver.m_instance.mReconnector.EnterMatch();
+                    Game.PlayerProxy.StartQuickMatch();
                     break;
 
                 case "friend":
@@ -784,6 +784,26 @@ public static class UIManager
 
         return ShowTipMulTextPanel(message, title,width,height);
     }
+
+	/// <summary>
+	/// Shows a server message: as a floating message during battle, so the fight is not
+	/// blocked, and as a tip panel elsewhere.
+	/// </summary>
+	public static void PopChatOrMsg(string message)
+	{
+		if (string.IsNullOrEmpty(message))
+		{
+			return;
+		}
+		if (IsBattle())
+		{
+			PanelMiniTip.instance.ShowMessage(message);
+		}
+		else
+		{
+			ShowTipPanel(message);
+		}
+	}
 
 	public static void HideTipPanel()
 	{
@@ -1334,7 +1354,7 @@ public static class UIManager
 			// request, including a change across months.
 			if (nowDay != m_daySave)
 			{
-				Driver.m_instance.player_request_event_list();
+				NetClient.Send(new tos_player_event_list());
 				m_daySave = nowDay;
 			}
 			check_time = 0f;

@@ -269,7 +269,15 @@ public static partial class Util
         return text;
     }
 
-    public static void SetGoGrayShader(GameObject go, bool isGray = true)
+    /// <summary>
+    /// The click listeners of go (added on first use).
+    /// </summary>
+    public static UGUIClickHandler Get(GameObject go)
+    {
+        return UGUIClickHandler.Get(go);
+    }
+
+    public static void SetGoGrayShader(this GameObject go, bool isGray = true)
     {
         if (go == null) return;
         // GetComponentsInChildren on every component makes SetGrayShader walk overlapping
@@ -288,7 +296,7 @@ public static partial class Util
         }
     }
 
-    public static void SetGrayShader(Component graphic)
+    public static void SetGrayShader(this Component graphic)
     {
         Material gray = ResourceManager.LoadMaterial("mat_Gray");
         Material gray_txt = ResourceManager.LoadMaterial("mat_GrayFont");
@@ -320,7 +328,7 @@ public static partial class Util
         }
     }
 
-    public static void SetNormalShader(Component graphic)
+    public static void SetNormalShader(this Component graphic)
     {
         var graphs = graphic.GetComponentsInChildren<Graphic>(true);
         for (int j = 0; j < graphs.Length; j++)

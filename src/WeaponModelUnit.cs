@@ -444,6 +444,10 @@ public class WeaponModelUnit
     /// Binding may come before or after the scene load; each refresh step returns early when it is
     /// not ready yet.
     /// </summary>
+    public HeroModelUnit GetHeroModel() { return _heroModelUnit; }
+
+    public SWeaponBase GetWeapon() { return _weapon; }
+
     public void BindHeroModelUnit(HeroModelUnit heroModelUnit)
     {
         _heroModelUnit = heroModelUnit;

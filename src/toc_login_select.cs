@@ -73,6 +73,16 @@ public class RoleData
     {
         name = showName;
     }
+
+    static readonly System.Collections.Generic.Dictionary<string, object> s_alertFlags = new System.Collections.Generic.Dictionary<string, object>();
+
+    /// <summary>
+    /// Records a red-dot state by name ("FriendApply", ...): a count or a flag; show false clears it.
+    /// </summary>
+    public static void SetAlertFlag(string key, object value, bool show)
+    {
+        s_alertFlags[key] = show ? value : null;
+    }
 }
 
 /// <summary>

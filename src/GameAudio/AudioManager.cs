@@ -194,6 +194,15 @@ public static class AudioManager
         soundUiSource.Stop();
     }
 
+    /// <summary>
+    /// Stops the UI sounds of the content screen being left: its one-shot and its loop.
+    /// </summary>
+    public static void CloseContentUISound()
+    {
+        StopUISound();
+        StopUISoundLoop();
+    }
+
     public static void PlayUISoundLoop(string clipName)
     {
         if (m_AudioListener == null)

@@ -186,7 +186,7 @@ namespace GameLogic
             m_finishedIds.Add(b);
             // Audio steps with negative Time already advanced the guide when created, so
             // completing them must not advance it again.
-            if (this is GameModules.GuideAudio && a < 0f)
+            if (this is 졟.GuideDialog && a < 0f)
             {
                 return;
             }
@@ -264,7 +264,7 @@ namespace GameLogic
                     Create<GuidePanelTrain>(line);
                     return;
                 case GuideType.Image:
-                    Create<GameModules.GuideImage>(line);
+                    Create<졟.GuideImage>(line);
                     return;
                 case GuideType.UIEffect:
                     Create<GameModules.GuideUIEffect>(line);
@@ -276,10 +276,10 @@ namespace GameLogic
                     Create<GuideTipPanel>(line);
                     return;
                 case GuideType.Arrow:
-                    Create<GameModules.GuideArrow>(line);
+                    Create<졟.GuideArrow>(line);
                     return;
                 case GuideType.CreateObject:
-                    Create<GameModules.GuideCreateObject>(line);
+                    Create<졟.GuideAssets>(line);
                     return;
                 case GuideType.AimTarget:
                     Create<GameModules.GuideAimTarget>(line);
@@ -291,52 +291,52 @@ namespace GameLogic
                     Create<GameModules.GuideTrigger>(line);
                     return;
                 case GuideType.Kill:
-                    Create<GameModules.GuideKill>(line);
+                    Create<졟.GuideRevenge>(line);
                     return;
                 case GuideType.EnterBattle:
                     Create<GameModules.GuideEnterBattle>(line);
                     return;
                 case GuideType.ExitBattle:
-                    Create<GameModules.GuideExitBattle>(line);
+                    Create<졟.GuideExitBattle>(line);
                     return;
                 case GuideType.Wait:
                     Create<GameModules.GuideWait>(line);
                     return;
                 case GuideType.Audio:
-                    Create<GameModules.GuideAudio>(line);
+                    Create<졟.GuideDialog>(line);
                     return;
                 case GuideType.End:
-                    Create<GameModules.GuideEnd>(line);
+                    Create<졟.GuideDestroyStep>(line);
                     return;
                 case GuideType.GotoChapter:
-                    Create<GameModules.GuideGotoChapter>(line);
+                    Create<졟.GuideCondition>(line);
                     return;
                 case GuideType.Click:
-                    Create<GameModules.GuideClick>(line);
+                    Create<졟.GuideObject>(line);
                     return;
                 case GuideType.Check:
-                    Create<GameModules.GuideCheck>(line);
+                    Create<졟.GuideCheckStep>(line);
                     return;
                 case GuideType.Setting:
-                    Create<GameModules.GuideSetting>(line);
+                    Create<졟.GuideSetPanel>(line);
                     return;
                 case GuideType.DealServer:
-                    Create<GameModules.GuideDealServer>(line);
+                    Create<졟.GuideBattleStart>(line);
                     return;
                 case GuideType.AddBuff:
                     Create<GameModules.GuideAddBuff>(line);
                     return;
                 case GuideType.EnterTrain:
-                    Create<GameModules.GuideEnterTrain>(line);
+                    Create<졟.GuideHeroTrain>(line);
                     return;
                 case GuideType.Heal:
-                    Create<GameModules.GuideHeal>(line);
+                    Create<졟.GuideTrainBattleSettle>(line);
                     return;
                 case GuideType.OpenPanel:
                     Create<GuideOpenPanel>(line);
                     return;
                 case GuideType.PopPvp:
-                    Create<GameModules.GuidePopPvp>(line);
+                    Create<졟.GuideMatchTeach>(line);
                     return;
                 default:
                     Logger.Warning("未识别的指引类型：" + line.Type, null);

@@ -109,7 +109,7 @@ namespace 졶
 				long corps_id = long.Parse(command[1]);
 				tos_corps_apply_enter pkt = new tos_corps_apply_enter();
 				pkt.corps_id = corps_id;
-				점.Send(pkt);
+				NetClient.Send(pkt);
 				return;
 			}
 			if (command[0] == "unban_chat") {
@@ -142,7 +142,7 @@ namespace 졶
 				if (hasChanged == true) {
 					tos_player_comfirm_offline_msg pkt = new tos_player_comfirm_offline_msg();
 					pkt.player_id = id;
-					점.Send(pkt);
+					NetClient.Send(pkt);
 				}
 			}
 
@@ -203,7 +203,7 @@ namespace 졶
 			} else {
 				tos_player_audio pkt = new tos_player_audio();
 				pkt.audio_id = playSpeechUid;
-				점.Send(pkt);
+				NetClient.Send(pkt);
 			}
 		}
 
@@ -596,7 +596,7 @@ namespace 졶
 				Toc_player_chat_msg(pkt1);
 				return false;
 			}
-			점.Send(new tos_player_chat {
+			NetClient.Send(new tos_player_chat {
 				channel = channel,
 				pid = pid,
 				msg = msg,

@@ -34,12 +34,12 @@ namespace 졶
 			// The id is remembered so that the leader-name reply can send the invite to this same
 			// player.
 			checkId = playerId;
-			점.Send(obj);
+			NetClient.Send(obj);
 		}
 
 		public void ReqTeamReady(bool ready)
 		{
-			점.Send(new tos_corps_team_ready
+			NetClient.Send(new tos_corps_team_ready
 			{
 				ready = ready
 			});
@@ -51,12 +51,12 @@ namespace 졶
 			// reply clears the flag again.
 			isLeaveByKick = isKick;
 			tos_corps_team_leave obj = new tos_corps_team_leave();
-			점.Send(obj);
+			NetClient.Send(obj);
 		}
 
 		public void ReqTeamKick(long playerId)
 		{
-			점.Send(new tos_corps_team_kick
+			NetClient.Send(new tos_corps_team_kick
 			{
 				player_id = playerId
 			});
@@ -64,7 +64,7 @@ namespace 졶
 
 		public void ReqTeamAccept(long playerId, bool accept)
 		{
-			점.Send(new tos_corps_team_accept
+			NetClient.Send(new tos_corps_team_accept
 			{
 				player_id = playerId,
 				accept = accept
@@ -73,7 +73,7 @@ namespace 졶
 
 		public void ReqTeamInvite(long playerId)
 		{
-			점.Send(new tos_corps_team_invite
+			NetClient.Send(new tos_corps_team_invite
 			{
 				player_id = playerId
 			});
@@ -81,17 +81,17 @@ namespace 졶
 
         public void SendQueryTeamInfo()
 		{
-			점.Send(new tos_corps_team_info());
+			NetClient.Send(new tos_corps_team_info());
 		}
 
 		public void ReqStartInstance()
 		{
-			점.Send(new tos_corps_start_instance());
+			NetClient.Send(new tos_corps_start_instance());
 		}
 
         public void ReqCorpsActivenessReward(int reward_id)
 		{
-			점.Send(new tos_corps_get_activeness_reward
+			NetClient.Send(new tos_corps_get_activeness_reward
 			{
 				reward_id = reward_id
 			});
@@ -99,7 +99,7 @@ namespace 졶
 
         public void SendQueryCorpsMission()
 		{
-			점.Send(new tos_corps_mission_data());
+			NetClient.Send(new tos_corps_mission_data());
 		}
 
 		public void Reset()
@@ -109,7 +109,7 @@ namespace 졶
 		// mall
 		public void ReqBuyMallBox(int boxId)
 		{
-			점.Send(new tos_corps_buymallbox
+			NetClient.Send(new tos_corps_buymallbox
 			{
 				box_id = boxId
 			});
@@ -118,7 +118,7 @@ namespace 졶
 		// mall
 		public void ReqMallBid(int boxId, int mallId, int bidPrice)
 		{
-			점.Send(new tos_corps_mallbid
+			NetClient.Send(new tos_corps_mallbid
 			{
 				box_id = boxId,
 				mall_id = mallId,
@@ -129,24 +129,24 @@ namespace 졶
 		// lottery
 		public void ReqLotteryCounts(bool open = false)
 		{
-			점.Send(new tos_corps_getlotterycounts());
+			NetClient.Send(new tos_corps_getlotterycounts());
 			// The count query is sent first, so it goes out ahead of the open request.
 			if (open)
 			{
-				점.Send(new tos_corps_openlottery());
+				NetClient.Send(new tos_corps_openlottery());
 			}
 		}
 
 		// lottery
 		public void ReqUseLottery()
 		{
-			점.Send(new tos_corps_uselottery());
+			NetClient.Send(new tos_corps_uselottery());
 		}
 
 		// lottery
 		public void ReqBuyLotteryBox(int boxId)
 		{
-			점.Send(new tos_corps_buylotterybox
+			NetClient.Send(new tos_corps_buylotterybox
 			{
 				box_id = boxId
 			});
@@ -254,7 +254,7 @@ namespace 졶
 			// and the cached info is cleared.
 			if (rmo.list == null || rmo.list.Length == 0)
 			{
-				점.Send(new tos_corps_team_create());
+				NetClient.Send(new tos_corps_team_create());
 				Singleton<CorpsTeamManager>.Instance.teamInfo = null;
 				return;
 			}

@@ -16,7 +16,7 @@ namespace 졶
         /// </summary>
         public void ReqCashGainInfo()
         {
-            점.Send(new tos_player_cash_gain_info());
+            NetClient.Send(new tos_player_cash_gain_info());
         }
 
         /// <summary>
@@ -30,7 +30,7 @@ namespace 졶
             {
                 ItemDataManager.ResetTempAddedRecord(ItemDataManager.UPDATE_REASON_LOTTERY);
             }
-            점.Send(new tos_player_lottery()
+            NetClient.Send(new tos_player_lottery()
             {
                 lottery_type = isCostOrFree
             });
@@ -41,7 +41,7 @@ namespace 졶
         /// </summary>
         public void ReqLotteryRank()
         {
-            점.Send(new tos_player_get_lottery_rank());
+            NetClient.Send(new tos_player_get_lottery_rank());
         }
 
 
@@ -50,7 +50,7 @@ namespace 졶
         /// </summary>
         public void ReqExchangePoints(int id)
         {
-            점.Send(new tos_player_exchange_points()
+            NetClient.Send(new tos_player_exchange_points()
             {
                 id = id
             });

@@ -406,7 +406,7 @@ namespace 졶
         {
             tos_player_get_mission_reward reward = new tos_player_get_mission_reward();
             reward.mission_id = missionId;
-            점.Send(reward);
+            NetClient.Send(reward);
         }
 
         /// <summary>
@@ -772,7 +772,7 @@ namespace 졶
         private void OnMainPlayerJoin(toc_login_select data)
         {
             tos_player_mission_data miss = new tos_player_mission_data();
-            점.Send(miss);
+            NetClient.Send(miss);
         }
     }
 }

@@ -66,7 +66,7 @@ namespace 战报播放
         {
             if(m_status != PlayerStatus.End && !m_isReplay)
             {
-                BattleManager.ExitBattle();
+                global::졶.WorldManager.LeaveScene();
             }
             m_isStart = false;
             m_index = -1;

@@ -9,11 +9,11 @@ namespace 战报播放
         {
             m_status = PlayerStatus.Playing;
             m_preloadHeroId.Clear();
-            NetClient.DealProto("toc_fight_prepare_video", new cmd.toc_fight_prepare_video() { video_type = (int)(m_recordType) });
+            NetClient.DealProto("toc_fight_prepare_video", new toc_fight_prepare_video() { video_type = (int)(m_recordType) });
             _DealProto(m_batteRecordData.prevProto.buf, m_batteRecordData.prevProto.bufLen);
-            NetClient.DealProto("toc_fight_play_of_the_game_info", new cmd.toc_fight_play_of_the_game_info() { actor_id = m_batteRecordData.actorId, reason = m_batteRecordData.lstCustomParams[0] });
+            NetClient.DealProto("toc_fight_play_of_the_game_info", new toc_fight_play_of_the_game_info() { actor_id = m_batteRecordData.actorId, reason = m_batteRecordData.lstCustomParams[0] });
 
-            m_heroMinCount = BattleManager.singleton.GetAllHeroes().Count - BattleManager.singleton.GetNpcHeroes().Count;
+            m_heroMinCount = global::졶.WorldManager.singleton.GetHeroList().Count - global::졶.WorldManager.singleton.GetHeroList().FindAll(h => h.isAI).Count;
             m_startTime = UnityEngine.Time.realtimeSinceStartup;
             m_isStart = false;
         }

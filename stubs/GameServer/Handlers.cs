@@ -1,5 +1,6 @@
-// Stand-in for the game's server: one On(Session, tos_*) per request a job sends; each answers
-// with the reply the client's Toc_ handler expects, computed from the request and the World.
+// Stand-in for the game's server: one On(Session, tos_*) per request that changes or reads the
+// player's state; each answers with the reply the client's Toc_ handler expects. Requests with no
+// On here get Server.DefaultReply.
 using System;
 using System.Collections.Generic;
 
@@ -7,6 +8,8 @@ namespace GameServer
 {
     static class Handlers
     {
+        // ---- login ----
+
         static void On(Session s, tos_login_verify req)
         {
             s.Account = !string.IsNullOrEmpty(req.account) ? req.account : (!string.IsNullOrEmpty(req.plat_uid) ? req.plat_uid : "guest");
@@ -18,7 +21,12 @@ namespace GameServer
 
         static void On(Session s, tos_login_get_name req)
         {
-            s.Send(new toc_login_get_name { name = "Player" + (100 + s.World.Roles(s.Account ?? "guest").Count + new Random().Next(900)) });
+            string name;
+            int n = s.World.Roles(s.Account ?? "guest").Count;
+            do
+                name = "Player" + (1000 + n++);
+            while (s.World.FindByName(name) != null);
+            s.Send(new toc_login_get_name { name = name });
         }
 
         static void On(Session s, tos_login_create req)
@@ -38,6 +46,327 @@ namespace GameServer
                 return;
             s.Player = p;
             s.Send(new toc_login_select { id = p.id, data = p.data, times = World.Now() });
+        }
+
+        // ---- role ----
+
+        static void On(Session s, tos_player_change_nickname req)
+        {
+            if (s.Player != null && !string.IsNullOrEmpty(req.nick))
+                s.Player.data.nick_name = req.nick;
+        }
+
+        static void On(Session s, tos_player_rename req)
+        {
+            bool ok = s.Player != null && !string.IsNullOrEmpty(req.name) && s.World.FindByName(req.name) == null;
+            if (ok)
+                s.Player.data.name = req.name;
+            s.Send(new toc_player_rename { success = ok, name = ok ? req.name : s.Player?.data.name });
+        }
+
+        static void On(Session s, tos_player_set_icon req)
+        {
+            if (s.Player == null)
+                return;
+            s.Player.data.icon = req.icon;
+            s.Send(new toc_player_set_icon { icon = req.icon });
+        }
+
+        /// <summary>
+        /// Money changes go as the JSON player.attribute message with the new absolute amount.
+        /// </summary>
+        static void SendMoney(Session s, string type, int amount)
+        {
+            CDict val = new CDict();
+            val["key"] = "add_money";
+            val["typ"] = type;
+            val["val"] = amount;
+            s.SendJson("player", "attribute", val);
+        }
+
+        // ---- items ----
+
+        static void On(Session s, tos_player_item_equip_data req)
+        {
+            if (s.Player == null)
+                return;
+            s.Send(new toc_player_item_equip_data { item_bag = s.Player.items.ToArray() });
+        }
+
+        static void On(Session s, tos_player_use_item req)
+        {
+            p_item item = s.Player?.items.Find(i => i.uid == req.item_uid);
+            if (item == null)
+                return;
+            int cnt = Math.Max(1, Math.Min(req.item_cnt, item.item_cnt));
+            s.Send(new toc_player_use_item { item_uid = item.uid, item_id = item.item_id, item_cnt = cnt });
+            TakeItem(s, item, cnt);
+        }
+
+        static void On(Session s, tos_player_sell_item req)
+        {
+            p_item item = s.Player?.items.Find(i => i.uid == req.uid);
+            bool ok = item != null && req.number > 0 && req.number <= item.item_cnt;
+            s.Send(new toc_player_sell_item { result = ok });
+            if (ok)
+                TakeItem(s, item, req.number);
+        }
+
+        static void On(Session s, tos_player_del_item req)
+        {
+            p_item item = s.Player?.items.Find(i => i.uid == req.uid);
+            if (item != null)
+                TakeItem(s, item, item.item_cnt);
+        }
+
+        static void TakeItem(Session s, p_item item, int cnt)
+        {
+            item.item_cnt -= cnt;
+            if (item.item_cnt > 0)
+            {
+                s.Send(new toc_item_update { item = item });
+                return;
+            }
+            s.Player.items.Remove(item);
+            s.Send(new toc_item_del { uid = item.uid });
+        }
+
+        // ---- friends ----
+
+        static p_friend_data FriendData(Session s, long id)
+        {
+            Player p = s.World.Get(id);
+            if (p == null)
+                return new p_friend_data { player_id = id };
+            return new p_friend_data
+            {
+                player_id = p.id, name = p.data.name, sex = p.data.sex, icon = p.data.icon, honor = p.data.honor, level = p.data.level,
+                logout_time = s.Server.Find(p.id) != null ? 0 : Math.Max(1, p.data.last_logout_time), nick_name = p.data.nick_name,
+                vip_level = p.data.vip_level, head_frame_id = p.data.head_frame_id
+            };
+        }
+
+        static p_friend_data[] FriendList(Session s, List<long> ids)
+        {
+            return ids.ConvertAll(id => FriendData(s, id)).ToArray();
+        }
+
+        static void On(Session s, tos_player_friend_data req)
+        {
+            Player me = s.Player;
+            if (me == null)
+                return;
+            s.Send(new toc_player_friend_data
+            {
+                friend_list = FriendList(s, me.friends), fans_list = FriendList(s, me.fans), black_list = FriendList(s, me.blacks),
+                total_friends_count = me.friends.Count, total_fans_count = me.fans.Count, total_black_cnt = me.blacks.Count
+            });
+        }
+
+        static void On(Session s, tos_player_friend_data_by_page req)
+        {
+            if (s.Player != null)
+                s.Send(new toc_player_friend_data_by_page { page = req.page, count = s.Player.friends.Count, list = FriendList(s, s.Player.friends) });
+        }
+
+        static void On(Session s, tos_player_fans_data_by_page req)
+        {
+            if (s.Player != null)
+                s.Send(new toc_player_fans_data_by_page { page = req.page, count = s.Player.fans.Count, list = FriendList(s, s.Player.fans) });
+        }
+
+        static void On(Session s, tos_player_black_data_by_page req)
+        {
+            if (s.Player != null)
+                s.Send(new toc_player_black_data_by_page { page = req.page, count = s.Player.blacks.Count, list = FriendList(s, s.Player.blacks) });
+        }
+
+        static void AddFriend(Session s, Player other)
+        {
+            Player me = s.Player;
+            if (me == null || other == null || other == me || me.friends.Contains(other.id))
+                return;
+            me.friends.Add(other.id);
+            me.blacks.Remove(other.id);
+            if (!other.fans.Contains(me.id) && !other.friends.Contains(me.id))
+                other.fans.Add(me.id);
+            s.Send(new toc_player_add_friend { friend_id = other.id });
+        }
+
+        static void On(Session s, tos_player_add_friend req)
+        {
+            AddFriend(s, s.World.Get(req.friend_id));
+        }
+
+        static void On(Session s, tos_player_add_friend_by_name req)
+        {
+            AddFriend(s, s.World.FindByName(req.friend_name));
+        }
+
+        static void On(Session s, tos_player_agree_fan req)
+        {
+            if (s.Player == null)
+                return;
+            s.Player.fans.Remove(req.fan_id);
+            AddFriend(s, s.World.Get(req.fan_id));
+            s.Send(new toc_player_agree_fan { fan_id = req.fan_id });
+        }
+
+        static void On(Session s, tos_player_refuse_fan req)
+        {
+            if (s.Player == null)
+                return;
+            s.Player.fans.Remove(req.fan_id);
+            s.Send(new toc_player_refuse_fan { fan_id = req.fan_id });
+        }
+
+        static void On(Session s, tos_player_del_friend req)
+        {
+            if (s.Player != null && s.Player.friends.Remove(req.friend_id))
+                s.Send(new toc_player_del_friend { friend_id = req.friend_id });
+        }
+
+        static void On(Session s, tos_player_add_black req)
+        {
+            if (s.Player == null || s.World.Get(req.black_id) == null || s.Player.blacks.Contains(req.black_id))
+                return;
+            s.Player.friends.Remove(req.black_id);
+            s.Player.blacks.Add(req.black_id);
+            s.Send(new toc_player_add_black { black_id = req.black_id });
+        }
+
+        static void On(Session s, tos_player_del_black req)
+        {
+            if (s.Player != null && s.Player.blacks.Remove(req.black_id))
+                s.Send(new toc_player_del_black { black_id = req.black_id });
+        }
+
+        // ---- chat ----
+
+        /// <summary>
+        /// Channels 3 and 4 are private (to pid, echoed to the sender), the corps channel 7 goes to
+        /// the corps, every other channel to everyone logged in.
+        /// </summary>
+        static void On(Session s, tos_player_chat req)
+        {
+            Player me = s.Player;
+            if (me == null)
+                return;
+            toc_player_chat_msg msg = new toc_player_chat_msg
+            {
+                channel = req.channel, from = me.id, msg = req.msg, icon = me.data.icon, name = me.data.name, sex = me.data.sex,
+                level = me.data.level, audio_chat = req.audio_chat, nick_name = me.data.nick_name, vip_level = me.data.vip_level,
+                head_frame_id = me.data.head_frame_id
+            };
+            Player to = s.World.Get(req.pid);
+            if ((req.channel == 3 || req.channel == 4) && (to == null || to.blacks.Contains(me.id)))
+            {
+                s.Send(new toc_player_chat { err_code = 1, pid = req.pid });
+                return;
+            }
+            s.Send(new toc_player_chat { err_code = 0, pid = req.pid });
+            uint sid = s.ReplySid;
+            foreach (Player p in s.World.All)
+            {
+                Session target = s.Server.Find(p.id);
+                if (target == null || p.blacks.Contains(me.id))
+                    continue;
+                if ((req.channel == 3 || req.channel == 4) && p != to && p != me)
+                    continue;
+                if (req.channel == 7 && (me.corpsId == 0 || p.corpsId != me.corpsId))
+                    continue;
+                target.ReplySid = 0;
+                target.Send(msg);
+            }
+            s.ReplySid = sid;
+        }
+
+        // ---- corps ----
+
+        static p_corps_info_toc CorpsInfo(Corps c)
+        {
+            p_corps_data_toc d = c.data;
+            return new p_corps_info_toc
+            {
+                corps_id = d.corps_id, corps_name = d.name, leader_id = d.leader_id, leader_name = d.leader_name, member_cnt = c.members.Count,
+                level = d.level, max_member = d.max_member, logo_pannel = d.logo_pannel, logo_icon = d.logo_icon, logo_color = d.logo_color
+            };
+        }
+
+        static void On(Session s, tos_corps_create_corps req)
+        {
+            Player me = s.Player;
+            if (me == null || me.corpsId != 0 || string.IsNullOrEmpty(req.corps_name))
+                return;
+            foreach (Corps other in s.World.corps.Values)
+                if (other.data.name == req.corps_name)
+                    return;
+            Corps c = s.World.CreateCorps(me, req.corps_name, req.pannel, req.icon, req.color);
+            s.Send(new toc_corps_create_corps { data = c.data });
+        }
+
+        static void On(Session s, tos_corps_get_data req)
+        {
+            Corps c;
+            if (s.Player != null && s.World.corps.TryGetValue(s.Player.corpsId, out c))
+                s.Send(new toc_corps_data { data = c.data });
+        }
+
+        static void On(Session s, tos_corps_get_list req)
+        {
+            List<p_corps_info_toc> list = new List<p_corps_info_toc>();
+            foreach (Corps c in s.World.corps.Values)
+                if (string.IsNullOrEmpty(req.corps_name) || c.data.name.Contains(req.corps_name))
+                    list.Add(CorpsInfo(c));
+            s.Send(new toc_corps_get_list { type = req.type, page = Math.Max(1, req.page), pages = 1, list = list.ToArray() });
+        }
+
+        static void On(Session s, tos_corps_recmd_list req)
+        {
+            List<p_corps_info_toc> list = new List<p_corps_info_toc>();
+            foreach (Corps c in s.World.corps.Values)
+                if (c.members.Count < c.data.max_member)
+                    list.Add(CorpsInfo(c));
+            s.Send(new toc_corps_recmd_list { list = list.ToArray() });
+        }
+
+        /// <summary>
+        /// The stand-in has no approval step: an application to a corps with room joins it.
+        /// </summary>
+        static void On(Session s, tos_corps_apply_enter req)
+        {
+            Corps c;
+            if (s.Player == null || s.Player.corpsId != 0 || !s.World.corps.TryGetValue(req.corps_id, out c) || c.members.Count >= c.data.max_member)
+                return;
+            s.World.Join(c, s.Player, 3);
+            s.Send(new toc_corps_apply_enter { corps_id = req.corps_id, is_preparing = c.data.is_preparing });
+            s.Send(new toc_corps_data { data = c.data });
+        }
+
+        static void On(Session s, tos_corps_quit req)
+        {
+            Corps c;
+            if (s.Player == null || !s.World.corps.TryGetValue(s.Player.corpsId, out c))
+                return;
+            s.World.Quit(c, s.Player);
+            s.Send(new toc_corps_quit());
+        }
+
+        static void On(Session s, tos_corps_view_info req)
+        {
+            Corps c;
+            if (!s.World.corps.TryGetValue(req.corps_id, out c))
+                return;
+            p_corps_data_toc d = c.data;
+            List<toc_corps_view_info.manager> managers = new List<toc_corps_view_info.manager>();
+            foreach (p_corps_member_toc m in d.member_list)
+                if (m.member_type <= 2)
+                    managers.Add(new toc_corps_view_info.manager { id = m.id, member_name = m.name, level = m.level, honor = m.honor, icon = m.icon, member_type = m.member_type, sex = m.sex });
+            s.Send(new toc_corps_view_info
+            {
+                corps_id = d.corps_id, corps_name = d.name, level = d.level, tribute = d.tribute, member_cnt = c.members.Count, max_member = d.max_member,
+                logo_pannel = d.logo_pannel, logo_icon = d.logo_icon, logo_color = d.logo_color, notice = d.notice, managers = managers.ToArray()
+            });
         }
     }
 }

@@ -13,11 +13,12 @@ namespace GameServer
     /// Frame, both ways, little-endian: Int32 length of what follows, Int32 message id, then the
     /// message (tos.Save / toc.Load layout). Id 0 carries a JSON object {typ, key, val}.
     /// </summary>
-    public class Server
+    public partial class Server
     {
         readonly TcpListener m_listener;
         readonly Dictionary<int, Type> m_requests = new Dictionary<int, Type>();
         readonly Dictionary<Type, MethodInfo> m_handlers = new Dictionary<Type, MethodInfo>();
+        readonly Dictionary<string, Type> m_replies = new Dictionary<string, Type>();
         readonly List<Session> m_sessions = new List<Session>();
         Thread m_acceptThread;
         volatile bool m_running;
@@ -36,6 +37,8 @@ namespace GameServer
             {
                 if (t.IsSubclassOf(typeof(tos_base)) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null)
                     m_requests[((tos_base)Activator.CreateInstance(t)).Id] = t;
+                if (t.IsSubclassOf(typeof(toc_base)) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null)
+                    m_replies[t.Name] = t;
             }
             foreach (MethodInfo m in typeof(Handlers).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
             {
@@ -134,13 +137,14 @@ namespace GameServer
                 return;
             }
             MethodInfo handler;
+            session.ReplySid = req.sid;
             if (!m_handlers.TryGetValue(type, out handler))
             {
-                Console.WriteLine("[server] {0}: no handler", type.Name);
+                DefaultReply(session, req);
+                session.ReplySid = 0;
                 return;
             }
             Console.WriteLine("[server] {0}", type.Name);
-            session.ReplySid = req.sid;
             try
             {
                 lock (World)
@@ -151,6 +155,33 @@ namespace GameServer
                 Console.Error.WriteLine("[server] {0} failed: {1}", type.Name, e.InnerException);
             }
             session.ReplySid = 0;
+        }
+    }
+
+    partial class Server
+    {
+        /// <summary>
+        /// A request with no handler of its own gets the reply of the same name, if there is one,
+        /// with the request's fields copied into the same-named reply fields (most replies repeat
+        /// what was asked) and everything else empty.
+        /// </summary>
+        void DefaultReply(Session session, tos_base req)
+        {
+            Type replyType;
+            if (!m_replies.TryGetValue("toc" + req.GetType().Name.Substring(3), out replyType))
+            {
+                Console.WriteLine("[server] {0}: no reply", req.GetType().Name);
+                return;
+            }
+            toc_base reply = (toc_base)Activator.CreateInstance(replyType);
+            foreach (FieldInfo f in Codec.WireFields(replyType))
+            {
+                FieldInfo src = req.GetType().GetField(f.Name);
+                if (src != null && f.Name != "sid" && f.FieldType.IsAssignableFrom(src.FieldType))
+                    f.SetValue(reply, src.GetValue(req));
+            }
+            Console.WriteLine("[server] {0}: default reply", req.GetType().Name);
+            session.Send(reply);
         }
     }
 
@@ -221,6 +252,31 @@ namespace GameServer
             BitConverter.GetBytes(frame.Length - 4).CopyTo(frame, 0);
             BitConverter.GetBytes(msg.Id).CopyTo(frame, 4);
             body.CopyTo(frame, 8);
+            try
+            {
+                lock (m_writeLock)
+                    m_stream.Write(frame, 0, frame.Length);
+            }
+            catch (Exception)
+            {
+                Close();
+            }
+        }
+
+        /// <summary>
+        /// A JSON message (frame id 0) {typ, key, val}, as the Toc_typ_key(CDict) handlers take.
+        /// </summary>
+        public void SendJson(string typ, string key, object val)
+        {
+            CDict pack = new CDict();
+            pack["typ"] = typ;
+            pack["key"] = key;
+            pack["val"] = val;
+            pack["sid"] = ReplySid;
+            byte[] json = System.Text.Encoding.UTF8.GetBytes(CJsonHelper.Save(pack));
+            byte[] frame = new byte[8 + json.Length];
+            BitConverter.GetBytes(frame.Length - 4).CopyTo(frame, 0);
+            json.CopyTo(frame, 8);
             try
             {
                 lock (m_writeLock)

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the in-memory players (no storage; everything is lost on exit).
+// Stand-in for the game's server: the in-memory players and corps (no storage; all is lost on exit).
 using System;
 using System.Collections.Generic;
 
@@ -9,17 +9,32 @@ namespace GameServer
         public long id;
         public string account;
         public RoleData data;
+        public List<p_item> items = new List<p_item>();
+        public int nextItemUid = 1;
         public List<long> friends = new List<long>();
         public List<long> blacks = new List<long>();
         public List<long> fans = new List<long>();
         public long corpsId;
     }
 
+    public class Corps
+    {
+        public p_corps_data_toc data;
+        public List<long> members = new List<long>();
+    }
+
     public class World
     {
+        /// <summary>
+        /// Every new role holds one of each of these (the default items the client equips).
+        /// </summary>
+        public static readonly int[] StarterItems = { 1003, 1601, 1701, 1801 };
+
         readonly Dictionary<string, List<Player>> m_accounts = new Dictionary<string, List<Player>>();
         readonly Dictionary<long, Player> m_players = new Dictionary<long, Player>();
+        public readonly Dictionary<long, Corps> corps = new Dictionary<long, Corps>();
         long m_nextId = 100001;
+        long m_nextCorpsId = 1;
 
         public static int Now()
         {
@@ -35,7 +50,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A new role starts at level 1 with some money to spend.
+        /// A new role starts at level 1 with some money and the starter items.
         /// </summary>
         public Player Create(string account, string name)
         {
@@ -47,14 +62,27 @@ namespace GameServer
             p.data.nick_name = name;
             p.data.level = 1;
             p.data.icon = 1;
-            p.data.honor_max = 0;
             p.data.coin = 10000;
             p.data.diamond = 500;
             p.data.honor_quick_game = 1000;
             p.data.create_time = Now();
+            foreach (int itemId in StarterItems)
+                AddItem(p, itemId, 1);
             Roles(account).Add(p);
             m_players[p.id] = p;
             return p;
+        }
+
+        public p_item AddItem(Player p, int itemId, int count)
+        {
+            p_item item = p.items.Find(i => i.item_id == itemId);
+            if (item == null)
+            {
+                item = new p_item { uid = p.nextItemUid++, item_id = itemId, create_time = (uint)Now() };
+                p.items.Add(item);
+            }
+            item.item_cnt += count;
+            return item;
         }
 
         public Player Get(long id)
@@ -73,6 +101,40 @@ namespace GameServer
         }
 
         public IEnumerable<Player> All { get { return m_players.Values; } }
+
+        public Corps CreateCorps(Player leader, string name, int pannel, int icon, int color)
+        {
+            Corps c = new Corps();
+            c.data = new p_corps_data_toc
+            {
+                corps_id = m_nextCorpsId++, level = 1, name = name, notice = "", create_time = Now(),
+                creator_id = leader.id, creator_name = leader.data.name, leader_id = leader.id, leader_name = leader.data.name,
+                logo_pannel = pannel, logo_icon = icon, logo_color = color, max_member = 30
+            };
+            corps[c.data.corps_id] = c;
+            Join(c, leader, 1);
+            return c;
+        }
+
+        public void Join(Corps c, Player p, int memberType)
+        {
+            c.members.Add(p.id);
+            p.corpsId = c.data.corps_id;
+            List<p_corps_member_toc> list = new List<p_corps_member_toc>(c.data.member_list ?? new p_corps_member_toc[0]);
+            list.Add(new p_corps_member_toc { id = p.id, name = p.data.name, icon = p.data.icon, level = p.data.level, member_type = memberType, sex = p.data.sex, honor = p.data.honor, vip_level = p.data.vip_level });
+            c.data.member_list = list.ToArray();
+            c.data.total_member_count = list.Count;
+        }
+
+        public void Quit(Corps c, Player p)
+        {
+            c.members.Remove(p.id);
+            p.corpsId = 0;
+            c.data.member_list = Array.FindAll(c.data.member_list, m => m.id != p.id);
+            c.data.total_member_count = c.data.member_list.Length;
+            if (c.members.Count == 0)
+                corps.Remove(c.data.corps_id);
+        }
 
         public void Leave(Session session)
         {

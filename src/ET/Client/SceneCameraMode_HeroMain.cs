@@ -216,7 +216,7 @@ namespace ET.Client
 			currentZoom = Mathf.SmoothDamp(currentZoom, targetZoom, ref zoomVelocity, currentZoom > targetZoom ? zoomDampTowards : zoomDampAway);
 			// Always kept between nearZoomLimit and desiredZoom, e.g. 0.5 to 5.
 			currentZoom = Mathf.Clamp(currentZoom, nearZoomLimit, desiredZoom);
-			mTranform_Camera.localPosition = (0f - Vector3.forward) * currentZoom;
+			mTranform_Camera.localPosition = (-Vector3.forward) * currentZoom;
 		}
 
 		/// <summary>

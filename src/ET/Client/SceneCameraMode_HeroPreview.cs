@@ -60,7 +60,7 @@ namespace ET.Client
 			{
 				deltaAngle = Vector3.Cross(dirOriginal, dirWatchTarget).y >= 0f ? deltaAngle : -deltaAngle;
 				m_cameraTransform.RotateAround(m_watchTargetPos, Vector3.up, deltaAngle);
-				float height = TABDATA.gameSetting.WatchDeadCameraDis;
+				float height = SGlobalConfig.gameSetting.WatchDeadCameraDis;
 				if (Physics.Raycast(m_watchTargetPos, -dirWatchTarget, out var hitInfo, height,
 						MapLayerMask.groundMask | MapLayerMask.invisibleWallMask | MapLayerMask.heroModelMask))
 				{
@@ -76,7 +76,7 @@ namespace ET.Client
 
 		public void UpdateForLogic(BattleCore.DeadPlayerData wolf)
 		{
-			if (BattleControl.singleton == null || BattleControl.singleton.heroMain == null || BattleControl.singleton.heroMain.modelUnit.transform == null)
+			if (HeroMain.singleton == null || HeroMain.singleton.modelUnit.transform == null)
 			{
 				return;
 			}
@@ -96,7 +96,7 @@ namespace ET.Client
 			}
 
 			m_cameraTransform.forward = dir;
-			float distance2Ground = TABDATA.gameSetting.WatchDeadCameraHeight;
+			float distance2Ground = SGlobalConfig.gameSetting.WatchDeadCameraHeight;
 			if (Physics.Raycast(heroPos, Vector3.up, out var hitInfo, distance2Ground, MapLayerMask.groundMask))
 			{
 				distance2Ground = hitInfo.distance - 0.3f;
@@ -104,7 +104,7 @@ namespace ET.Client
 			}
 
 			Vector3 watchTargetPos = heroPos + Vector3.up * distance2Ground;
-			float watchDis = TABDATA.gameSetting.WatchDeadCameraDis;
+			float watchDis = SGlobalConfig.gameSetting.WatchDeadCameraDis;
 			if (Physics.Raycast(watchTargetPos, -dir, out var hitInfo2, watchDis, MapLayerMask.groundMask))
 			{
 				watchDis = hitInfo2.distance - 0.3f;

@@ -163,7 +163,7 @@ namespace UnityEngine
 				return r;
 			}
 			catch (TargetInvocationException ex) { Debug.LogException(ex.InnerException ?? ex, mb); }
-			catch (ArgumentException ex) { Debug.LogException(ex, mb); }
+			catch (Exception ex) { Debug.LogException(ex, mb); }
 			return null;
 		}
 

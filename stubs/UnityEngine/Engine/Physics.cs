@@ -51,12 +51,19 @@ namespace UnityEngine
 		public Transform transform { get { return null; } }
 	}
 
+	public struct ContactPoint
+	{
+		public Vector3 point { get; set; }
+		public Vector3 normal { get; set; }
+	}
+
 	public class Collision
 	{
 		public Collider collider { get; set; }
 		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 		public GameObject gameObject { get { return collider != null ? collider.gameObject : null; } }
 		public Transform transform { get { return collider != null ? collider.transform : null; } }
+		public ContactPoint[] contacts { get; set; } = new ContactPoint[0];
 	}
 
 	public class Collider : Component

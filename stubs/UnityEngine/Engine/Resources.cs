@@ -47,6 +47,8 @@ namespace UnityEngine
 			if (typeof(ScriptableObject).IsAssignableFrom(type)) { Object so = ScriptableObject.CreateInstance(type); so.name = name; return so; }
 			if (type == typeof(Texture) || type == typeof(Texture2D)) return new Texture2D(2, 2) { name = name };
 			if (type == typeof(Sprite)) return Sprite.Create(new Texture2D(2, 2) { name = name }, new Rect(0, 0, 2, 2), new Vector2(0.5f, 0.5f));
+			if (type == typeof(Material)) return new Material((Shader)null) { name = name };
+			if (type == typeof(Shader)) return Shader.Find(name);
 			Object o = (Object)Engine.CreateFresh(type);
 			o.name = name;
 			return o;

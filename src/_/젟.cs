@@ -1,0 +1,23 @@
+namespace 졶
+{
+	/// <summary>
+	/// The logged-in player under the names the obfuscated code uses; the data is PlayerSystem's.
+	/// </summary>
+	public static class 젟
+	{
+		/// <summary>The player's role data.</summary>
+		public static RoleData 젮종
+		{
+			get { return PlayerSystem.roleData; }
+		}
+
+		/// <summary>The player's id.</summary>
+		public static long 젮졥
+		{
+			get { return PlayerSystem.roleId; }
+		}
+
+		/// <summary>Time stamp of the last entry into a battle from the hall.</summary>
+		public static int 젮젺;
+	}
+}

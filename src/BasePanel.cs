@@ -155,6 +155,14 @@ public abstract class BasePanel
         return m_inited && m_showing && m_go != null && m_go.activeSelf;
     }
 
+    /// <summary>
+    /// Whether the panel was asked to show and not hidden since, loaded yet or not.
+    /// </summary>
+    public bool IsOpenLogic()
+    {
+        return m_showing;
+    }
+
     public void SetParent(BasePanel parent)
     {
         m_parentPanel = parent;

@@ -7,7 +7,7 @@ class BoomArrowSkill : SkillBase
 		base.OnBeginCast();
 
         // The bow is prepared only in first-person view.
-        if (m_hero.modelUnitType == EModelUnitType.FV) { (m_hero.skillMgr as SHanzoSkillManager).Prepare(); }
+        if (m_hero.modelUnitType == EModelUnitType.FV) { (m_hero.skillMgr as SHanzoSkillManager).PlayPowerOnStartAnim(); }
         m_hero.modelUnit.aniCtrl.PlayComplexaction("poweron", true);
 
         // The charge sound only plays while the hero is alive.
@@ -20,6 +20,6 @@ class BoomArrowSkill : SkillBase
         m_hero.modelUnit.aniCtrl.PlayComplexaction("poweron", false);
         // Only the local hero fires the arrow, through weapon unit 1; remote copies get the shot
         // from the server.
-        if (m_hero.isHeroMain) { m_hero.weaponMgr.curWeapon.GetWeaponUnitByIndex(1).TryFire(); }
+        if (m_hero.isHeroMain) { m_hero.weaponMgr.curWeapon.GetWeaponUnitByIndex(1).TryFireWeapon(); }
 	}
 }

@@ -89,7 +89,7 @@ public class ConcussiveSkill : SkillBase
 		};
 		// The attack message is sent before the local bullet is spawned, with the hit point rather
 		// than the direction.
-		TCPSender.Send(atk);
+		NetClient.Send(atk);
 
 		// 发射
 		BulletInitParam bulletParam = new BulletInitParam

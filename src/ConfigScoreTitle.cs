@@ -49,6 +49,11 @@ class ConfigScoreTitle : ConfigBase<TDScoreTitle>
         return m_dataArr[m_dataArr.Length - 1];
     }
 
+    public TDScoreTitle GetTitleByScore(int score)
+    {
+        return GetTitle(score);
+    }
+
     /// <summary>
     /// Returns the distinct range values in the order they first appear.
     /// </summary>

@@ -18,7 +18,7 @@ public static class ConnectToServer
     }
 
     /// <summary>
-    /// Returns NetLayer's connect code, or 3 when no host is configured.
+    /// Returns NetClient's connect code, or 3 when no host is configured.
     /// </summary>
     public static int ConnectServer(CDict serverData)
     {

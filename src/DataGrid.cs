@@ -78,6 +78,24 @@ public class DataGrid : MonoBehaviour
     }
 
     /// <summary>
+    /// Replaces the entries like Data, but keeps the selection (when still in range) and
+    /// selects nothing by itself.
+    /// </summary>
+    public object[] UpdateData
+    {
+        set
+        {
+            m_data = value ?? new object[0];
+            m_multiSelected.Clear();
+            if (m_selectedIndex >= m_data.Length)
+            {
+                m_selectedIndex = -1;
+            }
+            UpdateView();
+        }
+    }
+
+    /// <summary>
     /// The items showing the entries of Data, in order.
     /// </summary>
     public List<ItemRender> ItemRenders

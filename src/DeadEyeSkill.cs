@@ -271,7 +271,7 @@ public class DeadEyeSkill : SkillBase
 
             // Announces the motion to the server with this object's hash as id, so the later
             // delete matches it; the motion lasts 10 s.
-            GameNetSystem.S.Send(new tos_fight_add_motion()
+            NetClient.Send(new tos_fight_add_motion()
             {
                 motion = new p_motion_info
                 {
@@ -301,7 +301,7 @@ public class DeadEyeSkill : SkillBase
                 m_heroMain.fvCamera.colorCorrectionCurves.enabled = false;
             }
 
-            GameNetSystem.S.Send(new tos_fight_del_motion()
+            NetClient.Send(new tos_fight_del_motion()
             {
                 id = GetHashCode()
             });

@@ -148,7 +148,7 @@ class DragonSkill : SkillBase
         // The bullet starts 6 units out along the aim.
         castPos += dirParam.fireDir.normalized * 6;
         // type 1 marks a skill shot; firePose carries the skill id.
-        proto.Send(new tos_fight_atk { firePose = Skillid, fireDir = dirParam.hitPos, index = idx, bullet_id = missile, action = 0, time = Time.realtimeSinceStartup - battleService.timeStarted, type = 1 });
+        NetClient.Send(new tos_fight_atk { firePose = Skillid, fireDir = dirParam.hitPos, index = idx, bullet_id = missile, action = 0, time = Time.realtimeSinceStartup - battleService.timeStarted, type = 1 });
         BulletParam param = new BulletParam()
         {
             tran_btn_from = castPos,
@@ -172,7 +172,7 @@ class DragonSkill : SkillBase
         { castPos = m_hero.centerPos; }
         castPos += centerdir.normalized * 2f;
         FireDirParam dirParam = CalcRayCastDir(castPos);
-        proto.Send(new tos_fight_atk { firePose = Skillid, fireDir = dirParam.hitPos, index = idx, bullet_id = missile, action = 0, time = Time.realtimeSinceStartup - battleService.timeStarted, type = 1 });
+        NetClient.Send(new tos_fight_atk { firePose = Skillid, fireDir = dirParam.hitPos, index = idx, bullet_id = missile, action = 0, time = Time.realtimeSinceStartup - battleService.timeStarted, type = 1 });
 
 
 
@@ -196,7 +196,7 @@ class DragonSkill : SkillBase
         FireDirParam dirParam = CalcRayCastDir(castPos);
         // Offset 8 units along the raised center direction.
         castPos += (centerdir + new Vector3(0, 0.05f, 0)).normalized * 8;
-		proto.Send(new tos_fight_atk { firePose = Skillid, fireDir = dirParam.hitPos, index = idx, bullet_id = missile, action = 0, time = Time.realtimeSinceStartup - battleService.timeStarted, type = 1 });
+		NetClient.Send(new tos_fight_atk { firePose = Skillid, fireDir = dirParam.hitPos, index = idx, bullet_id = missile, action = 0, time = Time.realtimeSinceStartup - battleService.timeStarted, type = 1 });
 
         BulletParam param = new BulletParam()
         {
@@ -219,7 +219,7 @@ class DragonSkill : SkillBase
         FireDirParam dirParam = CalcRayCastDir(castPos);
         // Offset 8 units opposite a direction lowered by 0.13.
         castPos -= (centerdir - new Vector3(0, 0.13f, 0)).normalized * 8;
-        proto.Send(new tos_fight_atk { firePose = Skillid, fireDir = dirParam.hitPos, index = idx, bullet_id = missile, action = 0, time = Time.realtimeSinceStartup - battleService.timeStarted, type = 1 });
+        NetClient.Send(new tos_fight_atk { firePose = Skillid, fireDir = dirParam.hitPos, index = idx, bullet_id = missile, action = 0, time = Time.realtimeSinceStartup - battleService.timeStarted, type = 1 });
         BulletParam param = new BulletParam()
         {
             tran_btn_from = castPos,

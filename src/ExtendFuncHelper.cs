@@ -84,6 +84,29 @@ public static class ExtendFuncHelper
         rect.anchoredPosition = pos;
     }
 
+    /// <summary>
+    /// Sets the anchor; with keepPosition the object stays where it is on screen.
+    /// </summary>
+    public static void SetAnchorMin(this RectTransform rect, Vector2 anchor, bool keepPosition = false)
+    {
+        Vector3 pos = rect.position;
+        rect.anchorMin = anchor;
+        if (keepPosition)
+        {
+            rect.position = pos;
+        }
+    }
+
+    public static void SetAnchorMax(this RectTransform rect, Vector2 anchor, bool keepPosition = false)
+    {
+        Vector3 pos = rect.position;
+        rect.anchorMax = anchor;
+        if (keepPosition)
+        {
+            rect.position = pos;
+        }
+    }
+
     public static void ResetLocal(this Transform tran)
     {
         tran.localPosition = Vector3.zero;
@@ -116,7 +139,7 @@ public static class ExtendFuncHelper
     /// <summary>
     /// Calls visitor for every child of root (and, with recursive, their children).
     /// </summary>
-    public static void VisitChild(Transform root, Action<GameObject> visitor, bool recursive = false)
+    public static void VisitChild(this Transform root, Action<GameObject> visitor, bool recursive = false)
     {
         for (int i = 0; i < root.childCount; i++)
         {
@@ -132,7 +155,7 @@ public static class ExtendFuncHelper
     /// <summary>
     /// As VisitChild, but a child whose visit returns false is not gone into.
     /// </summary>
-    public static void VisitChild(Transform root, CallBackBool<GameObject> visitor, bool recursive = false)
+    public static void VisitChild(this Transform root, CallBackBool<GameObject> visitor, bool recursive = false)
     {
         for (int i = 0; i < root.childCount; i++)
         {
@@ -148,7 +171,7 @@ public static class ExtendFuncHelper
     /// The first object named name under root (root itself included), searching the whole tree
     /// when recursive, else only the direct children.
     /// </summary>
-    public static Transform Find2(Transform root, string name, bool recursive)
+    public static Transform Find2(this Transform root, string name, bool recursive)
     {
         if (root.name == name)
         {
@@ -191,6 +214,19 @@ public static class ExtendFuncHelper
     public static bool IsInLayerMask(GameObject go, int layerMask)
     {
         return (layerMask & (1 << go.layer)) != 0;
+    }
+
+    /// <summary>
+    /// The click listener of the object (UGUIClickHandler.Get).
+    /// </summary>
+    public static UGUIClickHandler Get(this GameObject go)
+    {
+        return UGUIClickHandler.Get(go);
+    }
+
+    public static UGUIClickHandler Get(this Component component)
+    {
+        return UGUIClickHandler.Get(component.gameObject);
     }
 
     /// <summary>

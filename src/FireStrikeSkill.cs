@@ -233,7 +233,7 @@ public class FireStrikeSkill : SkillBase
         };
         // The hit point is sent instead of the local direction because the start position differs
         // between first-person and third-person views.
-        BaseProto.sm_gameNetManager.Send(data);
+        NetClient.Send(data);
 
         ZBulletParam zBullet = new ZBulletParam()
         {
@@ -344,7 +344,7 @@ public class FireStrikeSkill : SkillBase
         if (m_hero.isHeroMain)
         {
             tos_fight_del_motion motion = new tos_fight_del_motion() { id = GetHashCode() };
-            BaseProto.sm_gameNetManager.Send(motion);
+            NetClient.Send(motion);
         }
     }
 
@@ -363,7 +363,7 @@ public class FireStrikeSkill : SkillBase
                 type = 1,
                 motion_params = new int[2] { Skillid, 1 }
             };
-            BaseProto.sm_gameNetManager.Send(motion);
+            NetClient.Send(motion);
         }
     }
 
@@ -382,7 +382,7 @@ public class FireStrikeSkill : SkillBase
                 type = 1,
                 motion_params = new int[2] { Skillid, 2 }
             };
-            BaseProto.sm_gameNetManager.Send(motion);
+            NetClient.Send(motion);
         }
     }
 

@@ -83,7 +83,7 @@ public class FlashbangSkill : SkillBase
         // The server gets the aim point, not the direction; time is counted from fight start.
         tos_fight_atk data = new tos_fight_atk { firePose = Skillid, fireDir = fireDirParam.hitPos, index = bulletIndex, bullet_id = BULLETID, action = 0, time = Time.realtimeSinceStartup - GameLogic.singleton.FightStartTime, type = 1 };
 
-        GameNetSystem.S.Send(data);
+        NetClient.Send(data);
 
         BulletData bulletData = new BulletData()
         {

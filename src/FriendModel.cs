@@ -774,7 +774,7 @@ public static class FriendModel
         }
         GameDispatcher.Dispatch("ui_relation_friend_change");
         GameDispatcher.Dispatch("ui_relation_black_change");
-        TipManager.AddTip("Successful");
+        TipManager.GetInstance().AddTip("Successful");
     }
 
     static void Toc_player_del_black(toc_player_del_black proto)
@@ -787,7 +787,7 @@ public static class FriendModel
             }
         }
         GameDispatcher.Dispatch("ui_relation_black_change");
-        TipManager.AddTip("Successfully removed from blacklist");
+        TipManager.GetInstance().AddTip("Successfully removed from blacklist");
     }
 
     static void Toc_player_del_friend(toc_player_del_friend proto)
@@ -937,7 +937,7 @@ public static class FriendModel
                 m_rcmndList.RemoveAt(i);
             }
         }
-        TipManager.AddTip("Friend invitation sent");
+        TipManager.GetInstance().AddTip("Friend invitation sent");
         GameDispatcher.Dispatch("ui_relation_rcmnd_change");
     }
 

@@ -339,7 +339,7 @@ public class GMPanel : MonoBehaviour
 	private void AddFriendAI()
 	{
 		int robot_id = Convert.ToInt32(mInputParams[1]);
-		App.Send(new tos_fight_add_robot
+		NetClient.Send(new tos_fight_add_robot
 		{
 			camp = BattleDataCenter.singleton.heroMainCamp,
 			robot_id = robot_id,
@@ -350,7 +350,7 @@ public class GMPanel : MonoBehaviour
 	private void AddEnemyAI()
 	{
 		int robot_id = Convert.ToInt32(mInputParams[1]);
-		App.Send(new tos_fight_add_robot
+		NetClient.Send(new tos_fight_add_robot
 		{
 			camp = BattleDataCenter.singleton.enemyCamp,
 			robot_id = robot_id,
@@ -584,9 +584,9 @@ public class GMPanel : MonoBehaviour
 	{
 		EnableCulling = !EnableCulling;
 		mAnswerStr = "Current status:" + EnableCulling;
-		if (HeroController.singleton != null && HeroController.singleton.camera != null)
+		if (CameraManager.singleton != null && CameraManager.singleton.camera != null)
 		{
-			HeroController.singleton.camera.useOcclusionCulling = EnableCulling;
+			CameraManager.singleton.camera.useOcclusionCulling = EnableCulling;
 		}
 	}
 

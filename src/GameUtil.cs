@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-public class GameUtil
+public partial class GameUtil
 {
     /// <summary>
     /// Each component is drawn from 0..1, so the direction always lies in the positive octant. An

@@ -45,6 +45,19 @@ public static class Global
     }
 
     /// <summary>
+    /// Id of the pending match-wait timer (TimerManager); -1 for none.
+    /// </summary>
+    public static int matchWaitID = -1;
+
+    /// <summary>
+    /// A short floating notice (TipsManager).
+    /// </summary>
+    public static void FloatNotice(string msg)
+    {
+        TipsManager.Instance.ShowTips(msg);
+    }
+
+    /// <summary>
     /// The connection to the game server.
     /// </summary>
     public static readonly GameClient g_GameClient = new GameClient();

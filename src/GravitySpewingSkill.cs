@@ -59,7 +59,7 @@ public class GravitySpewingSkill : SkillBase
 
             type = 1,
         };
-        GlobalAPI.facade.Send(msg);
+        NetClient.Send(msg);
         SBulletInitParam param = new SBulletInitParam
         {
             startPos = startPos,

@@ -14,7 +14,7 @@ public partial class HeroBase
 
     internal void 졶(toc_fight_reload proto) { Proto_Reload(proto); }
 
-    internal void 졶(toc_fight_switch_weapon proto) { Proto_SwitchWeapon(proto); }
+    internal virtual void 졶(toc_fight_switch_weapon proto) { Proto_SwitchWeapon(proto); }
 
     internal void 졶(p_life_info[] lifeInfo) { Proto_BuffLiftFactorChange(lifeInfo); }
 

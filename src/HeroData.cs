@@ -462,6 +462,7 @@ public class HeroData
         get { return m_roleData; }
     }
     internal p_fight_role 졟() { return m_roleData; }
+    internal void 졶(toc_fight_contribute data) { OnFightContribute(data); }
     public List<LifeInfo> lifeInfo
     {
         get { return m_LifeInfo; }

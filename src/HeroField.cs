@@ -7,6 +7,7 @@ using UnityEngine;
 public struct HeroBeHitParam
 {
     internal p_hit_info_toc hitInfo;
+    internal p_hit_info_toc 졵졶 { get { return hitInfo; } set { hitInfo = value; } }
     public HeroBase attacker;
     public Vector3 hitPos;
     public int bulletId;
@@ -19,7 +20,11 @@ public struct HeroBeHitParam
 public struct HeroDieParam
 {
     internal toc_fight_actor_die dieInfo;
+    internal toc_fight_actor_die 졈졤 { get { return dieInfo; } set { dieInfo = value; } }
     public HeroBase killer;
+    /// <summary>Where the hero died and where its killer stood (zero without a killer).</summary>
+    public Vector3 diePos;
+    public Vector3 killerPos;
 }
 
 public struct HeroInitParam

@@ -240,7 +240,7 @@ public class HeroMain : HeroBase
             netParam.time = m_positionTimeStamp++;
             netParam.timeStamp = Time.timeSinceLevelLoad;
 
-            HeroMgr.SendMsgToBattleSvr(netParam);
+            global::졶.WorldManager.Send(netParam);
 
             // The UDP ping probe only goes out while movement is allowed; the reply is matched in
             // net_fight_hit by the same sid.
@@ -342,7 +342,7 @@ public class HeroMain : HeroBase
         // together with their current weapon model.
         if (buffId == 10053)
         {
-            foreach (KeyValuePair<int, HeroBase> item in HeroMgr.singleton.dicHeros)
+            foreach (KeyValuePair<int, HeroBase> item in global::졶.WorldManager.singleton.GetHeroDict())
             {
                 HeroOther hero = item.Value as HeroOther;
                 if (hero != null)
@@ -424,7 +424,7 @@ public class HeroMain : HeroBase
 
         base.Proto_Revive(param);
 
-        HeroMgr.SetSwitchForbidden(false);
+        ForbidSwitch = false;
 
         if (modelUnit == null)
         {
@@ -453,7 +453,7 @@ public class HeroMain : HeroBase
 
         weaponMgr.Die();
 
-        modelUnit.Die(param.killInfo.diePos, "dead");
+        modelUnit.Die(param.diePos, "dead");
 
         m_kBM.RemoveAllBuff();
 
@@ -463,24 +463,24 @@ public class HeroMain : HeroBase
         Vector3 killerVec = (param.killer != null) ? param.killer.position : Vector3.zero;
 
         // Weapon switching stays locked from death until Proto_Revive unlocks it.
-        HeroMgr.SetSwitchForbidden(true);
+        ForbidSwitch = true;
 
         BattleCore.DeadPlayerData deadInfo = new BattleCore.DeadPlayerData()
         {
             type = 0,
-            pos = param.killInfo.diePos,
+            pos = param.diePos,
             face = modelUnit.forward,
-            killerPos = param.killInfo.killerPos,
+            killerPos = param.killerPos,
             killer = param.killer,
             model = heroModelCfg.ModelTV,
             isShowModel = true,
             isLoaded = false,
-            animation = DeadAniHelper.DeadAnimationType(modelUnit.forward, modelUnit.position, killerVec, param.killInfo.part == 1
+            animation = DeadAniHelper.DeadAnimationType(modelUnit.forward, modelUnit.position, killerVec, param.dieInfo.part == 1
 			                                           , status.standOrCrouch),
             deadDisappearTime = 1,
         };
 
-        Logger.Log("main player die pos x={0},y={1},z={2}", param.killInfo.diePos.x, param.killInfo.diePos.y, param.killInfo.diePos.z);
+        Logger.Log("main player die pos x={0},y={1},z={2}", param.diePos.x, param.diePos.y, param.diePos.z);
         viewMode.UpdateForLogic(deadInfo);
 
         CameraManager.singleton.CameraShake.Stop();
@@ -615,7 +615,7 @@ public class HeroMain : HeroBase
         {
             if (skill.action.status == EActionStatus.Swinging)
             {
-                skill.DoReflect(this, hero.centerPos, EUnitViewMode.FV);
+                skill.FireProjectile(this, hero.centerPos, EUnitViewMode.FV);
             }
         }
     }

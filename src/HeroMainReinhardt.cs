@@ -17,9 +17,9 @@ public class HeroMainReinhardt : HeroMain
     /// <summary>
     /// Barrier state depends on team and life, so it is refreshed after team change and revive.
     /// </summary>
-    internal override void NetUpdateTeam(int teamId)
+    public override void SetCamp(int teamId)
     {
-        base.NetUpdateTeam(teamId);
+        base.SetCamp(teamId);
         if (m_skillBarrier != null)
             m_skillBarrier.UpdateBarrierState();
     }

@@ -55,7 +55,7 @@ public class HeroMissionItem : ItemRender
         }
         if (mListMissionId.Count > 0)
         {
-            ClientMain.Send(new tos_player_hero_mission_activity());
+            NetClient.Send(new tos_player_hero_mission_activity());
         }
     }
     void OnClickBtnGo(GameObject go, PointerEventData evtData)

@@ -647,28 +647,28 @@ public class HeroModelUnitOtherFV : HeroModelUnitOther
         // The active setter also hides the first-person camera slot.
         active = false;
 
-        CameraDieMode mode = CameraManager.singleton.cameraCtrl.SwitchMode<CameraDieMode>();
+        SceneCameraMode_HeroMainDie mode = CameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainDie>();
         Vector3 killerPos = param.killer != null ? param.killer.position : Vector3.zero;
-        CameraParams camParams = new CameraParams()
+        BattleCore.DeadPlayerData camParams = new BattleCore.DeadPlayerData()
         {
-            pos = param.diePos.diePos,
+            pos = param.diePos,
             face = this.face,
-            killerPos = param.diePos.killerPos,
+            killerPos = param.killerPos,
             killer = param.killer,
             model = hero.heroModelCfg.ModelTV,
             isShowModel = true,
             isLoaded = false,
             animation =
-                SHeroAnimation.GetDeadAni(
+                DeadAniHelper.DeadAnimationType(
                     this.face,
                     position,
                     killerPos,
-                    param.diePos.part == 1,
+                    param.dieInfo.part == 1,
                     status.standOrCrouch),
             deadDisappearTime = 1f,
         };
 
-        mode.InitParams(camParams);
+        mode.UpdateForLogic(camParams);
 
         // Screen shake is stopped so it does not carry into the death camera.
         CameraManager.singleton.CameraShake.Stop();

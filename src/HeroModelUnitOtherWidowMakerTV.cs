@@ -172,7 +172,7 @@ public class HeroModelUnitOtherWidowMakerTV : HeroModelUnitOtherTV
             if (hitEffect != null)
             {
                 ConfigMaterialLine materialLine = ConfigManager.GetConfig<ConfigMaterial>().GetLine(param.졵졶.bodyPart);
-                hitEffect.Init(null, hitPos, Space.World);
+                hitEffect.Init(null, hitPos, Space.World, SGameSetting.LAYER_VALUE_DEFAULT);
                 hitEffect.Play();
                 hitEffect.SetCallBack((obj) =>
                 {

@@ -17,7 +17,7 @@ public class HeroModelUnitOtherZaryaFV : HeroModelUnitOtherFV
         m_energyCtrl.Init(this, ConfigMisc.GetValue("zarya_energy_effect_slot_main"));
 
 
-        GameDispatcher.AddOrRemoveEventListener<GameState>("ow_gamestate_change", onGameStateChange);
+        GameDispatcher.AddOrRemoveEventListener<GameState>("ow_gamestate_change", onGameStateChange, true);
         
     }
 

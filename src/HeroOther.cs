@@ -205,7 +205,7 @@ public class HeroOther : HeroServer
                     weaponMgr.SetLayer(modelUnitTV.layer);
                     if(weaponMgr.curWeapon != null)
                     {
-                        weaponMgr.curWeapon.modelUnitMgr.ShowBanding(false);
+                        weaponMgr.curWeapon.modelUnitMgr.ShowBanding(false, -1);
                     }
                 }
             }
@@ -220,7 +220,7 @@ public class HeroOther : HeroServer
                     weaponMgr.SetLayer(modelUnitFV.layer);
                     if (weaponMgr.curWeapon != null)
                     {
-                        weaponMgr.curWeapon.modelUnitMgr.ShowBanding(false);
+                        weaponMgr.curWeapon.modelUnitMgr.ShowBanding(false, -1);
                     }
                 }
             }
@@ -277,7 +277,7 @@ public class HeroOther : HeroServer
             return;
         }
 
-        List<p_motion_info> motions = heroData.GetMotioniInfos();
+        List<p_motion_info> motions = heroData.GetAllMotions();
         int num = motions.Count;
         for (int i = 0; i < num; i++)
         {
@@ -306,7 +306,7 @@ public class HeroOther : HeroServer
 
     internal override void Proto_Fire(toc_fight_fire e)
     {
-        weaponMgr.OPFire(e);
+        weaponMgr.OnFV_ATK(e);
     }
 
     internal override void Proto_Attack(toc_fight_atk a)
@@ -318,34 +318,34 @@ public class HeroOther : HeroServer
 
         if (a.type == 0)
         {
-            weaponMgr.OPAtk(a);
+            weaponMgr.OnTV_ATK(a);
         }
         else
         {
-            skillMgr.OPAtk(a);
+            skillMgr.OPSFGunSkillStart(a);
         }
     }
 
     internal override void Proto_Reload(toc_fight_reload r)//换弹成功
     {
-        weaponMgr.OPReload(r);
+        weaponMgr.OnReload(r);
     }
 
     internal override void Proto_SwitchWeapon(toc_fight_switch_weapon r)
     {
-        weaponMgr.OPSwitchWeapon(r);
+        weaponMgr.OnChangeWeapon(r);
     }
 
     internal override void Proto_MultiAttack(toc_fight_multi_atk multiAtk)
     {
-        m_skillMgr.OPAtk(multiAtk);
+        m_skillMgr.OPUseMultiAtkStart(multiAtk);
     }
 
     public override void Proto_Behit(HeroBeHitParam param)
     {
 		// Computed before the base call changes CurLife. A positive value means life actually
 		// dropped, and only then does the hit animation play.
-		int setLife = heroData.CurLife - (int)param.data.life;
+		int setLife = heroData.CurLife - (int)param.hitInfo.life;
         base.Proto_Behit(param);
         if (!heroData.alive)
         {
@@ -385,21 +385,21 @@ public class HeroOther : HeroServer
             SwitchTV();
             modelUnit.active = true; //只有死亡动画时才会激活人物模型
             modelUnit.Die(param);
-            FVCameraCtrl camCtrlFV = CameraManager.singleton.cameraCtrl.SwitchMode<FVCameraCtrl>();
+            SceneCameraMode_HeroMainDie camCtrlFV = CameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainDie>();
             Vector3 killerPos = param.killer == null ? Vector3.zero : param.killer.position;
-            TweenArgs postweenargs = new TweenArgs
+            BattleCore.DeadPlayerData postweenargs = new BattleCore.DeadPlayerData
             {
-                pos = param.deadIfo.diePos,
+                pos = param.diePos,
                 face = face,
-                killerPos = param.deadIfo.killerPos,
+                killerPos = param.killerPos,
                 killer = param.killer,
                 model = heroModelCfg.ModelTV,
                 isShowModel = true,
                 isLoaded = false,
-                animation = HitAnimation.ChooseHitAnimation(face, position, killerPos, param.deadIfo.part == HitPart.HEAD, status.standOrCrouch),
+                animation = DeadAniHelper.DeadAnimationType(face, position, killerPos, param.dieInfo.part == 1, status.standOrCrouch),
                 deadDisappearTime = 1
             };
-            camCtrlFV.SwitchToEnemyModelTweenPos(postweenargs);
+            camCtrlFV.UpdateForLogic(postweenargs);
             CameraManager.singleton.CameraShake.Stop();
         }
         else
@@ -493,7 +493,7 @@ public class HeroOther : HeroServer
     {
         if (isModelLoaded)
         {
-            DealMotion(heroData.GetMotionInfo(d.id), false);
+            DealMotion(heroData.GetMotionByID(d.id), false);
         }
         // The motion is undone before the base call, while heroData still holds its info.
         base.Proto_DelMotion(d);
@@ -548,7 +548,7 @@ public class HeroOther : HeroServer
         ReflectSkill s = skillMgr.GetSkill<ReflectSkill>();
         if (s != null && s.action.status == EActionStatus.Swinging)
         {
-            s.DoAction(this, hero.centerPos, EUnitViewMode.TV);
+            s.FireProjectile(this, hero.centerPos, EUnitViewMode.TV);
             if (hero.isFV)
             {
                 GameDispatcher.Dispatch<Vector3, string>("player_be_damage", centerPos, "Reflect");

@@ -12,7 +12,7 @@ public class HeroOtherReaperAvatar : HeroOther
     {
         // The explosion effect plays where the avatar stood, before base handling runs.
         var effect = SEffectManager.singleton.GetEffect<SEffectTimeout>("baozha_missile");
-        effect.Init(EffectConfig.Instance.GroupId, position, Space.World);
+        effect.Init(global::졶.SceneManager.singleton.m_effectsParent, position, Space.World, SGameSetting.LAYER_VALUE_DEFAULT);
         effect.Play();
         base.Proto_Die(param);
         Debug.LogError("avatar die......");
@@ -22,7 +22,7 @@ public class HeroOtherReaperAvatar : HeroOther
     {
         // Release plays the same explosion too, so a death followed by a release shows it twice.
         var effect = SEffectManager.singleton.GetEffect<SEffectTimeout>("baozha_missile");
-        effect.Init(EffectConfig.Instance.GroupId, position, Space.World);
+        effect.Init(global::졶.SceneManager.singleton.m_effectsParent, position, Space.World, SGameSetting.LAYER_VALUE_DEFAULT);
         effect.Play();
         base.Release(cache);
         Debug.LogError("Release......");

@@ -635,7 +635,7 @@ class IosSdkBase : SdkBase
         if (msg == "WXYes")
         {
             TipManager.Instance().ShowTip("Successfully shared to WeChat");
-            PlayerService.Send(new tos_player_notify_share_link());
+            NetClient.Send(new tos_player_notify_share_link());
         }
         else if (msg == "WXNo")
         {
@@ -644,7 +644,7 @@ class IosSdkBase : SdkBase
         else if (msg == "QQYes")
         {
             TipManager.Instance().ShowTip("Successfully shared to QQ");
-            PlayerService.Send(new tos_player_notify_share_link());
+            NetClient.Send(new tos_player_notify_share_link());
         }
         else if (msg == "QQNo")
         {
@@ -664,12 +664,12 @@ class IosSdkBase : SdkBase
         if (msg.ToLower() == "notbind")
         {
             SdkManager.m_isCheckBind = false;
-            PlayerService.Send(new tos_player_notify_bind_account_info() { is_bind = false });
+            NetClient.Send(new tos_player_notify_bind_account_info() { is_bind = false });
         }
         else
         {
             SdkManager.m_isCheckBind = true;
-            PlayerService.Send(new tos_player_notify_bind_account_info() { is_bind = true });
+            NetClient.Send(new tos_player_notify_bind_account_info() { is_bind = true });
         }
     }
 
@@ -688,7 +688,7 @@ class IosSdkBase : SdkBase
         }
         else
         {
-            PlayerService.Send(new tos_player_bind_account() { account = msg });
+            NetClient.Send(new tos_player_bind_account() { account = msg });
             TipManager.Instance().ShowTip("Account Bound Successful");
         }
     }

@@ -41,7 +41,7 @@ public class ItemAccumulativeRecharge : ItemRender {
             ExtendFuncHelper.TrySetActive(m_goBtnGet, true);
             ExtendFuncHelper.TrySetActive(m_goBtnRecharge, false);
             ExtendFuncHelper.TrySetActive(m_goBtnGetted, false);
-            PointerClickListener.Get(transform.Find("btn_get")).onClick = GetGift;
+            UGUIClickHandler.Get(transform.Find("btn_get")).onClick = GetGift;
             m_txtState.text = "Claim";
         }
         else if (m_data.State == ACCUMULATIVE_RECHARGE_STATE.ACC_GETTED_GIFT) {
@@ -53,7 +53,7 @@ public class ItemAccumulativeRecharge : ItemRender {
             ExtendFuncHelper.TrySetActive(m_goBtnGet, false);
             ExtendFuncHelper.TrySetActive(m_goBtnRecharge, true);
             ExtendFuncHelper.TrySetActive(m_goBtnGetted, false);
-            PointerClickListener.Get(m_goBtnRecharge).onClick = GoRecharge;
+            UGUIClickHandler.Get(m_goBtnRecharge).onClick = GoRecharge;
         }
         m_txtEvent.text = m_data.EventDisp;
         

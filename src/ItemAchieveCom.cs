@@ -257,8 +257,8 @@ public class ItemAchieveTitleRender : ItemRender
         m_goSubTab = m_tran.Find("SubObj").gameObject;
         m_goBg = m_tran.Find("SubObj/Bg").gameObject;
 
-        GameLogic.UIEventListener.Get(m_tran.Find("Background")).SetOnClick(OnClickTabBtn);
-        GameLogic.UIEventListener.Get(m_goBg).SetOnClick(OnClickBg);
+        UGUIClickHandler.Get(m_tran.Find("Background")).SetOnClick(OnClickTabBtn);
+        UGUIClickHandler.Get(m_goBg).SetOnClick(OnClickBg);
     }
 
     /// <summary>

@@ -44,7 +44,7 @@ public class ItemCorpsMatchMember : ItemRender
 
         UIManager.ShowTipPanel(string.Format("Kick <color=#ff0000>{0}</color> out of the team?", member.name), () =>
         {
-            Singleton<CorpsMatchManager>.Instance.ReqCropsKick((m_renderData as p_corps_team_player).id);
+            Singleton<졶.CorpsTeamManager>.Instance.ReqTeamKick((m_renderData as p_corps_team_player).id);
         }, null, true, true);
     }
     #endregion;
@@ -64,7 +64,7 @@ public class ItemCorpsMatchMember : ItemRender
         ExtendFuncHelper.TrySetActive(no_img, false);
         p_corps_team_player mData = data as p_corps_team_player;
         // The team player must also be in corpsMemberDict, otherwise the indexer throws.
-        p_corps_member_toc lData = CorpsDataManager.corpsMemberDict[mData.id];
+        p_corps_member_toc lData = CorpsDataManager.m_MemList4[mData.id];
         ExtendFuncHelper.TrySetActive(head_img.gameObject, true);
         ExtendFuncHelper.TrySetActive(name_txt.gameObject, true);
         name_txt.text = lData.name;

@@ -38,7 +38,7 @@ public class ItemCropsMatchInvite : ItemRender
 
     private void OnClick(GameObject target, PointerEventData eventData)
     {
-        Singleton<CorpsMatchManager>.Instance.ReqCropsInvite((m_renderData as p_corps_member_toc).id);
+        Singleton<졶.CorpsTeamManager>.Instance.ReqTeamInvite((m_renderData as p_corps_member_toc).id);
     }
      #endregion;
 
@@ -54,9 +54,9 @@ public class ItemCropsMatchInvite : ItemRender
         ExtendFuncHelper.TrySetActive(invite_btn, true);
         // Members already in the team show "Joined"; later checks can still overwrite the status
         // text.
-        for (int i = 0; i < Singleton<CorpsMatchManager>.Instance.m_crpsMemberResult.list.Length; i++)
+        for (int i = 0; i < Singleton<졶.CorpsTeamManager>.Instance.teamInfo.list.Length; i++)
         {
-            if (mData.id == Singleton<CorpsMatchManager>.Instance.m_crpsMemberResult.list[i].id)
+            if (mData.id == Singleton<졶.CorpsTeamManager>.Instance.teamInfo.list[i].id)
             {
                 status_txt.text = "Joined";
                 ExtendFuncHelper.TrySetActive(invite_btn, false);
@@ -75,7 +75,7 @@ public class ItemCropsMatchInvite : ItemRender
         {
             Util.SetGoGrayShader(gameObject, false);
             // A list of 5 members is treated as a full team, so invites are hidden.
-            if (Singleton<CorpsMatchManager>.Instance.m_crpsMemberResult != null && Singleton<CorpsMatchManager>.Instance.m_crpsMemberResult.list.Length == 5)
+            if (Singleton<졶.CorpsTeamManager>.Instance.teamInfo != null && Singleton<졶.CorpsTeamManager>.Instance.teamInfo.list.Length == 5)
             {
                 ExtendFuncHelper.TrySetActive(invite_btn, false);
             }

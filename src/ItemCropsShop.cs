@@ -31,7 +31,7 @@ public class ItemCropsShop : ItemRender
 
 		// Buying goes through a long press on the row; a long press on the icon shows the item's
 		// name and description instead.
-		UGUILongPressTriggerHandler.Get(this.gameObject).longPressed = this.OnLongPressed;
+		졶.UIClickListener.Get(this.gameObject).onLongPress += (go, e, isLong) => { if (isLong) OnLongPressed(go, e); };
 		MiniTipsManager.@get(this.imgIcon.gameObject).miniTipsLongPressedDataFunc = this.GetMiniTipsMessage;
 	}
 

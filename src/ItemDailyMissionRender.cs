@@ -41,8 +41,8 @@ class ItemDailyMissionRender : ItemRender
         m_gainBtn = m_tran.Find("btnGainReward").GetComponent<Button>();
         m_imgDoneTip = m_tran.Find("imgDoneTip").GetComponent<Image>();
 
-        UIEventListener.Get(m_gotoBtn).onClick = OnGoto;
-        UIEventListener.Get(m_gainBtn).onClick = OnClick;
+        UGUIClickHandler.Get(m_gotoBtn).onClick = OnGoto;
+        UGUIClickHandler.Get(m_gainBtn).onClick = OnClick;
         // One callback per slot so each tooltip reads its own m_items entry; the go argument is
         // ignored.
         MiniTipsManager.get(m_goItems[0]).miniTipsDataFunc = OnGetMiniTipsData0;
@@ -88,7 +88,7 @@ class ItemDailyMissionRender : ItemRender
     {
         // The row data must be a boxed int mission id, or this cast throws.
         int missionId = (int)value;
-        SyncMission m_mission = GameSystem.singleton.GetMission(missionId);
+        SyncMission m_mission = 졶.PlayerMissionData.singleton.GetMission(missionId);
         // Missions unknown to GameSystem leave the row showing whatever it last displayed.
         if(m_mission == null)
         {
@@ -96,9 +96,9 @@ class ItemDailyMissionRender : ItemRender
         }
         Set(m_mission);
         // This string overload stores the panel name that the go button opens.
-        Set(GameSystem.singleton.GetGoSystem(missionId));
-        m_missionDesc.text = GameSystem.singleton.GetMissionDesc(missionId);
-        ConfigMissionLine mission = GameSystem.singleton.GetMissionCfg(missionId);
+        Set(졶.PlayerMissionData.singleton.GetGoSystem(missionId));
+        m_missionDesc.text = 졶.PlayerMissionData.singleton.GetMissionDesc(missionId);
+        ConfigMissionLine mission = 졶.PlayerMissionData.singleton.GetMissionCfg(missionId);
         // Missions 12 and 13 append the days left on depot items 5028 and 5029; TotalDays is
         // fractional, so the text can show a decimal.
         if(mission.ID == 12)
@@ -109,7 +109,7 @@ class ItemDailyMissionRender : ItemRender
         {
             m_missionDesc.text += string.Format("({0} days left)", TimeUtil.GetRemainTime(ItemDataManager.GetDepotItem(5029).time_limit).TotalDays);
         }
-        string rewardId = GameSystem.singleton.GetMissionRewardId(missionId);
+        string rewardId = 졶.PlayerMissionData.singleton.GetMissionRewardId(missionId);
         if(rewardId != null)
         {
             ConfigRewardLine cfg = ConfigManager.GetConfig<ConfigReward>().GetLine(rewardId);
@@ -117,7 +117,7 @@ class ItemDailyMissionRender : ItemRender
             {
                 Set(cfg.ItemList);
                 // Re-applies the mission state after the rewards are set.
-                Set(GameSystem.singleton.GetMission(missionId));
+                Set(졶.PlayerMissionData.singleton.GetMission(missionId));
             }
         }
     }
@@ -267,7 +267,7 @@ class ItemDailyMissionRender : ItemRender
 
     void OnClick(GameObject go, UnityEngine.EventSystems.PointerEventData eventData)
     {
-        GameSystem.getMissionReward(m_syncMission.m_iMissionId);
+        졶.PlayerMissionData.getMissionReward(m_syncMission.m_iMissionId);
     }
 
     void Set(string gotoPanelName)

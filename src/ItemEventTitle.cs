@@ -28,7 +28,7 @@ public class ItemEventTitle : ItemRender
         m_stateIcon = transform.Find("state").GetComponent<Image>();
         m_stateObj = transform.Find("state").gameObject;
         m_bubble = transform.Find("bubble_tip").gameObject;
-        UguiListener.Get(transform).onPointerClick += OnTabBtnClick;
+        UGUIClickHandler.Get(transform).onPointerClick += OnTabBtnClick;
     }
 
     protected override void OnSetData(object data)

@@ -28,7 +28,7 @@ public class ItemExchange : ItemRender
         m_condition = transform.Find("condition").GetComponent<Text>();
         m_icon = transform.Find("exchange_icon").GetComponent<Image>();
         m_item = transform.Find("item").gameObject;
-        UguiListener.Get(m_btnGet).onPointerClick += OnBtnReceiveClick;
+        UGUIClickHandler.Get(m_btnGet).onPointerClick += OnBtnReceiveClick;
     }
 
     protected override void OnSetData(object data)

@@ -66,12 +66,12 @@ public class ItemRenderTeammate : ItemRender {
         if (drop == null) return;
 
         if (drop.subtype == "GIVE_LEADER") {
-            Sender.Send(new tos_team_assign() { player_id = m_data.playerId });
+            NetClient.Send(new tos_team_assign() { player_id = m_data.playerId });
             return;
         }
 
         if (drop.subtype == "KICK") {
-            Sender.Send(new tos_team_kick() { player_id = m_data.playerId });
+            NetClient.Send(new tos_team_kick() { player_id = m_data.playerId });
             return;
         }
 

@@ -116,7 +116,7 @@ public class LaserSkill : SkillBase
 			list = infoarr,
 			skill_id = this.Skillid,
 		};
-		FightMainSys.Send(rocketAtkPacket);
+		NetClient.Send(rocketAtkPacket);
     }
     protected override void UpdateSwing()
     {

@@ -49,7 +49,7 @@ public class MotionDragon : MotionLine
         m_collider = collider;
         m_hitPos = tranBullet.position;
 
-        if (collider.gameObject.layer == GameLayer.Torso)
+        if (collider.gameObject.layer == SGameSetting.LAYER_VALUE_OTHER_PLAYER_ENEMY)
         {
             if (collider.name.StartsWith("shield"))
                 return;
@@ -84,7 +84,7 @@ public class MotionDragon : MotionLine
         m_collider = collider;
         m_hitPos = tranBullet.position;
 
-        if (collider.gameObject.layer == GameLayer.Torso)
+        if (collider.gameObject.layer == SGameSetting.LAYER_VALUE_OTHER_PLAYER_ENEMY)
         {
             if (collider.name.StartsWith("shield"))
                 return;
@@ -136,7 +136,7 @@ public class MotionDragon : MotionLine
             List<p_hitg_info_toc> hitList = new List<p_hitg_info_toc>();
             for (int i = 0; i < playersInDragon.Count; i++)
             {
-                HeroBase hero = Global.Instance.gameRT.GetPlayerById(playersInDragon[i]);
+                HeroBase hero = global::졶.WorldManager.singleton.GetHero(playersInDragon[i]);
                 if (hero != null)
                 {
                     if (hero.heroData.alive)
@@ -164,7 +164,7 @@ public class MotionDragon : MotionLine
                 atkIdx = -1,
                 bullet_id = 605,
             };
-            Global.Instance.Send(tos_hit);
+            Global.Send(tos_hit);
             
             lasthitTime = Time.timeSinceLevelLoad;
         }

@@ -79,7 +79,7 @@ public class MountsShotSkill : SkillBase
             pro.action = 0;
             pro.time = Time.realtimeSinceStartup - SLevelInfo.singleton.GetStartTime();
             pro.type = 1; // 1是技能
-            TcpTransCtrl.Send(pro);
+            NetClient.Send(pro);
         }
     }
     protected override void UpdateSwing()
@@ -130,7 +130,7 @@ public class MountsShotSkill : SkillBase
         tos_fight_multi_atk atk = new tos_fight_multi_atk();
         atk.list = infos;
         atk.skill_id = Skillid;
-        SLevelInfo.Send(atk);
+        NetClient.Send(atk);
     }
     /// <summary>
     /// Replays each received line; index is the local m_missleIndex, not one taken from the

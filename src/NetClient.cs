@@ -86,7 +86,7 @@ public static class NetClient
             {
                 if (method.Name.StartsWith("Create") && method.GetParameters().Length == 0 && method.ReturnType == typeof(toc_base) && !method.ContainsGenericParameters)
                 {
-                    toc_base sample = method.Invoke(null, null) as toc_base;
+                    toc_base sample = Make(method, null);
                     if (sample != null && !m_creators.ContainsKey(sample.Id))
                         m_creators[sample.Id] = method;
                 }
@@ -99,10 +99,26 @@ public static class NetClient
         {
             if (tocType.IsAbstract || tocType.GetConstructor(Type.EmptyTypes) == null)
                 continue;
-            toc_base sample = Activator.CreateInstance(tocType) as toc_base;
+            toc_base sample = Make(null, tocType);
             MethodInfo creator;
-            if (sample != null && (!m_creators.TryGetValue(sample.Id, out creator) || (creator != null && creator.Invoke(null, null).GetType() != tocType)))
+            if (sample != null && (!m_creators.TryGetValue(sample.Id, out creator) || (creator != null && Make(creator, null)?.GetType() != tocType)))
                 m_creators[sample.Id] = null;
+        }
+    }
+
+    /// <summary>
+    /// A reply object from a factory or a type; null when building it fails.
+    /// </summary>
+    static toc_base Make(MethodInfo factory, Type type)
+    {
+        try
+        {
+            return (factory != null ? factory.Invoke(null, null) : Activator.CreateInstance(type)) as toc_base;
+        }
+        catch (Exception e)
+        {
+            Debug.LogWarning("NetClient: cannot build " + (factory != null ? factory.Name : type.Name) + ": " + e.Message);
+            return null;
         }
     }
 
@@ -315,7 +331,7 @@ public static class NetClient
             Debug.LogWarning("NetClient: no reply type for id " + id);
             return null;
         }
-        toc_base proto = creator != null ? creator.Invoke(null, null) as toc_base : CreateByHandler(id);
+        toc_base proto = creator != null ? Make(creator, null) : CreateByHandler(id);
         if (proto == null)
             return null;
         using (BinaryReader br = new BinaryReader(new MemoryStream(body, offset + 4, count - 4)))
@@ -362,7 +378,7 @@ public static class NetClient
         {
             if (type.IsAbstract || type.GetConstructor(Type.EmptyTypes) == null)
                 continue;
-            toc_base proto = Activator.CreateInstance(type) as toc_base;
+            toc_base proto = Make(null, type);
             if (proto != null && proto.Id == id)
                 return proto;
         }

@@ -78,8 +78,8 @@ public class PanelAchievement2 : BasePanel {
     {
         // Compare result: positive keeps a before b, negative moves b ahead. Entries in
         // m_HighestDic count as rewarded and rank above unrewarded ones.
-        bool ha = ControllerAchieve.m_HighestDic.ContainsKey(a.ID);
-        bool hb = ControllerAchieve.m_HighestDic.ContainsKey(b.ID);
+        bool ha = AchieveManager.m_HighestDic.ContainsKey(a.ID);
+        bool hb = AchieveManager.m_HighestDic.ContainsKey(b.ID);
 
         int re = 0;
 
@@ -97,8 +97,8 @@ public class PanelAchievement2 : BasePanel {
             else {
                 // Both are rewarded. The entries name the highest achievement claimed in each
                 // chain, which can be a later stage than a or b.
-                achievement_reward_time dha = ControllerAchieve.m_HighestDic[a.ID];
-                achievement_reward_time dhb = ControllerAchieve.m_HighestDic[b.ID];
+                achievement_reward_time dha = AchieveManager.m_HighestDic[a.ID];
+                achievement_reward_time dhb = AchieveManager.m_HighestDic[b.ID];
 
                 ConfigAchievementLine aha = ConfigManager.GetConfig<ConfigAchievement>().GetLine(dha.achievement_id);
                 ConfigAchievementLine ahb = ConfigManager.GetConfig<ConfigAchievement>().GetLine(dhb.achievement_id);
@@ -206,14 +206,14 @@ public class PanelAchievement2 : BasePanel {
 
             // Record the claim on the client right away, so UpdateReward moves to the next
             // unclaimed level without waiting for a refresh.
-            ControllerAchieve.m_levelRewarded.Add(toc.achievement_level_id);
+            AchieveManager.m_levelRewarded.Add(toc.achievement_level_id);
             UpdateReward();
 
         }
         else {
             // On failure the client state is left untouched, so the same level can be claimed
             // again.
-            TipHelper.ShowWarning("Failed");
+            TipsManager.Instance.ShowTips("Failed");
         }
     }
 
@@ -267,7 +267,7 @@ public class PanelAchievement2 : BasePanel {
         // Points are stored as a running total. Each level's AchievementePoint is a per-level cost
         // that gets subtracted in order. For example, with 250 points and costs 100, 100, 100, the
         // first two levels are reached, 50 remains, and the third level shows 50/100.
-        int progress = ControllerAchieve.m_achievePoint;
+        int progress = AchieveManager.m_achievePoint;
 
         // This is always 0 here, so the fill is just progress over the cost of the current level.
         int totalUpNeed = 0;
@@ -281,7 +281,7 @@ public class PanelAchievement2 : BasePanel {
         for (int i = 0; i < cfgLevel.m_dataArr.Length; i++) {
             if (progress >= cfgLevel.m_dataArr[i].AchievementePoint) {
                 progress -= cfgLevel.m_dataArr[i].AchievementePoint;
-                if (!ControllerAchieve.m_levelRewarded.Contains(cfgLevel.m_dataArr[i].ID)) {
+                if (!AchieveManager.m_levelRewarded.Contains(cfgLevel.m_dataArr[i].ID)) {
                     // Keep only the lowest reached level that has not been claimed; that is the
                     // level a claim request will name.
                     if (currentCanRecieveReward == null)
@@ -401,31 +401,31 @@ public class PanelAchievement2 : BasePanel {
             m_cfg = null;
             btnRecive.interactable = false;
             txt_btnRecieve.text = "Claim";
-            if (ControllerAchieve.m_dicAchievement.ContainsKey(cfg.ID)) {
-                if (ControllerAchieve.m_dicAchievement[cfg.ID].stat == 2) {//领取
+            if (AchieveManager.m_dicAchievement.ContainsKey(cfg.ID)) {
+                if (AchieveManager.m_dicAchievement[cfg.ID].stat == 2) {//领取
                     m_cfg = cfg;
                     btnRecive.interactable = true;
                     txt_btnRecieve.text = "Claim";
                 }
-                else if (ControllerAchieve.m_dicAchievement[cfg.ID].stat == 3) {//已领
+                else if (AchieveManager.m_dicAchievement[cfg.ID].stat == 3) {//已领
                     // The silver and gold configs are used without a null check, so a chain with a
                     // missing next stage will fail here.
                     var dataConfig = ConfigManager.GetConfig<ConfigAchievement>().GetNextAchieve(cfg.ID);//银牌
-                    if (ControllerAchieve.m_dicAchievement.ContainsKey(dataConfig.ID)) {
-                        if (ControllerAchieve.m_dicAchievement[dataConfig.ID].stat == 2) {
+                    if (AchieveManager.m_dicAchievement.ContainsKey(dataConfig.ID)) {
+                        if (AchieveManager.m_dicAchievement[dataConfig.ID].stat == 2) {
                             m_cfg = dataConfig;
                             btnRecive.interactable = true;
                             txt_btnRecieve.text = "Claim";
                         }
-                        else if (ControllerAchieve.m_dicAchievement[dataConfig.ID].stat == 3) {//铜银
+                        else if (AchieveManager.m_dicAchievement[dataConfig.ID].stat == 3) {//铜银
                             dataConfig = ConfigManager.GetConfig<ConfigAchievement>().GetNextAchieve(dataConfig.ID);//金牌
-                            if (ControllerAchieve.m_dicAchievement.ContainsKey(dataConfig.ID)) {
-                                if (ControllerAchieve.m_dicAchievement[dataConfig.ID].stat == 2) {
+                            if (AchieveManager.m_dicAchievement.ContainsKey(dataConfig.ID)) {
+                                if (AchieveManager.m_dicAchievement[dataConfig.ID].stat == 2) {
                                     m_cfg = dataConfig;
                                     btnRecive.interactable = true;
                                     txt_btnRecieve.text = "Claim";
                                 }
-                                else if (ControllerAchieve.m_dicAchievement[dataConfig.ID].stat == 3) {
+                                else if (AchieveManager.m_dicAchievement[dataConfig.ID].stat == 3) {
                                     btnRecive.interactable = false;
                                     txt_btnRecieve.text = "Claimed";
                                 }
@@ -437,16 +437,16 @@ public class PanelAchievement2 : BasePanel {
 
             // Move the display from bronze to the highest stage already claimed, when there is
             // one.
-            if (ControllerAchieve.m_HighestDic.ContainsKey(cfg.ID)) {
-                var achievement_reward_time = ControllerAchieve.m_HighestDic[cfg.ID];
+            if (AchieveManager.m_HighestDic.ContainsKey(cfg.ID)) {
+                var achievement_reward_time = AchieveManager.m_HighestDic[cfg.ID];
                 cfg = ConfigManager.GetConfig<ConfigAchievement>().GetLine(achievement_reward_time.achievement_id);
             }
 
 
             // The shown stage is not claimed yet, so show it as the next goal along with its own
             // progress.
-            if (!ControllerAchieve.m_dicAchievement.ContainsKey(cfg.ID) ||
-                (ControllerAchieve.m_dicAchievement.ContainsKey(cfg.ID) && ControllerAchieve.m_dicAchievement[cfg.ID].stat < 3)) {
+            if (!AchieveManager.m_dicAchievement.ContainsKey(cfg.ID) ||
+                (AchieveManager.m_dicAchievement.ContainsKey(cfg.ID) && AchieveManager.m_dicAchievement[cfg.ID].stat < 3)) {
                 txt_des.text = "Next Stage: \n" + cfg.Desc;
 
                 var rewardCfg = ConfigManager.GetConfig<ConfigReward>().GetLine(cfg.RewardId);
@@ -459,8 +459,8 @@ public class PanelAchievement2 : BasePanel {
                     m_cfg = null;
                 }
 
-                if (ControllerAchieve.m_dicAchievement.ContainsKey(cfg.ID)) {
-                    var data = ControllerAchieve.m_dicAchievement[cfg.ID];
+                if (AchieveManager.m_dicAchievement.ContainsKey(cfg.ID)) {
+                    var data = AchieveManager.m_dicAchievement[cfg.ID];
 
                     txt_progress.text = data.val + "/" + cfg.Count;
                     ExpSlider.maxValue = cfg.Count;
@@ -480,7 +480,7 @@ public class PanelAchievement2 : BasePanel {
                     var rewardCfg = ConfigManager.GetConfig<ConfigReward>().GetLine(dataConfig.RewardId);
                     // This rewardCfg override only affects the null check below; the items shown
                     // always come from dataConfig.
-                    if (ControllerAchieve.m_dicAchievement.ContainsKey(cfg.ID) && ControllerAchieve.m_dicAchievement[cfg.ID].stat < 3) {
+                    if (AchieveManager.m_dicAchievement.ContainsKey(cfg.ID) && AchieveManager.m_dicAchievement[cfg.ID].stat < 3) {
                         rewardCfg = ConfigManager.GetConfig<ConfigReward>().GetLine(cfg.RewardId);
                     }
 
@@ -492,8 +492,8 @@ public class PanelAchievement2 : BasePanel {
                         m_cfg = null;
                     }
 
-                    if (ControllerAchieve.m_dicAchievement.ContainsKey(dataConfig.ID)) {
-                        var data = ControllerAchieve.m_dicAchievement[dataConfig.ID];
+                    if (AchieveManager.m_dicAchievement.ContainsKey(dataConfig.ID)) {
+                        var data = AchieveManager.m_dicAchievement[dataConfig.ID];
 
                         txt_progress.text = data.val + "/" + dataConfig.Count;
                         ExpSlider.maxValue = dataConfig.Count;

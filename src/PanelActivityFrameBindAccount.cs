@@ -21,8 +21,8 @@ public class PanelActivityFrameBindAccount : BasePanel {
 
     public override void InitEvent()
     {
-        CUIEventScript.Get(m_btnBind.gameObject).AddClickListener(OnClickBind);
-        CUIEventScript.Get(m_btnGet.gameObject).AddClickListener(OnClickGet);
+        UGUIClickHandler.Get(m_btnBind.gameObject).AddClickListener(OnClickBind);
+        UGUIClickHandler.Get(m_btnGet.gameObject).AddClickListener(OnClickGet);
     }
 
     public void OnClickBind(GameObject target, PointerEventData eventData)
@@ -84,7 +84,7 @@ public class PanelActivityFrameBindAccount : BasePanel {
 
     void Toc_player_bind_account(toc_player_bind_account data)
     {
-        TipsManager.Instance().ShowTips("Account Bound", default(Vector4), default(Vector2), 3, 1f);
+        TipsManager.Instance.ShowTips("Account Bound", default(Vector4), default(Vector2), 3, 1f);
         // On domestic builds a successful bind switches straight to claiming and refreshes the
         // reward state; overseas the bind button is greyed out instead.
         if (!SdkManager.IsOverSea)

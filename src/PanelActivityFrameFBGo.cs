@@ -31,7 +31,7 @@ public class PanelActivityFrameFBGo : BasePanel
 
 	public override void InitEvent()
 	{
-        UIEventListener.Get(m_btnPraise.gameObject).onClick = OnClickPraise;
+        UGUIClickHandler.Get(m_btnPraise.gameObject).onClick = OnClickPraise;
     }
 
     public void OnClickPraise(GameObject target, UnityEngine.EventSystems.PointerEventData eventData)

@@ -68,7 +68,7 @@ public class PanelActivityFrameInviteBind : BasePanel
             }
             else
             {
-                Tip.GetInstance().ShowTip("Friend ID error", default(Vector4), default(Vector2), 3, 1f);
+                TipsManager.Instance.ShowTips("Friend ID error", default(Vector4), default(Vector2), 3, 1f);
             }
         }
     }

@@ -266,8 +266,8 @@ public class PanelActivityFrameList : BasePanel
             
 
             //event
-            UIEventListener.Get(m_btnGet).onClick = onClickBtnGetHandler;
-            UIEventListener.Get(m_btnGo).onClick = onClickBtnGoHandler;
+            UGUIClickHandler.Get(m_btnGet).onClick = onClickBtnGetHandler;
+            UGUIClickHandler.Get(m_btnGo).onClick = onClickBtnGoHandler;
 
             // Every row registers here; OnDestroy removes it so destroyed rows are not called.
             GameDispatcher.AddEventListener("ACTIVITYFRAME_UPDATE_EVENT", UpdateEvent);

@@ -62,7 +62,7 @@ public class PanelAdvice : BasePanel
 		// Empty text is rejected; text of only spaces still goes through.
 		if (m_adviceInput.text == "")
 		{
-			TipPanel.ShowToast("Feedback cannot be empty");
+			TipsManager.Instance.ShowTips("Feedback cannot be empty");
 			return;
 		}
 		tos_player_complain msg = new tos_player_complain();
@@ -71,7 +71,7 @@ public class PanelAdvice : BasePanel
 		NetClient.Send(msg);
 
 		// The success toast shows right after sending, without waiting for a server reply.
-		TipPanel.ShowToast("Successfully submitted the feedback. Thanks for your participation.");
+		TipsManager.Instance.ShowTips("Successfully submitted the feedback. Thanks for your participation.");
 		// Cleared after sending so the same text is not sent twice by repeated taps.
 		m_adviceInput.text = "";
 	}

@@ -28,9 +28,9 @@ public class PanelAntiAddiction : BasePanel
 
 	public override void InitEvent()
 	{
-        UIEventListener.Get(m_tran.Find("Button")).onClick = ClickSure;
-        UIEventListener.Get(m_tran.Find("CloseBtn")).onClick = ClickClose;
-        UIEventListener.Get(m_tranOk).onClick = OnOkClick;
+        UGUIClickHandler.Get(m_tran.Find("Button")).onClick = ClickSure;
+        UGUIClickHandler.Get(m_tran.Find("CloseBtn")).onClick = ClickClose;
+        UGUIClickHandler.Get(m_tranOk).onClick = OnOkClick;
     }
 
     void OnOkClick(UnityEngine.GameObject target, UnityEngine.EventSystems.PointerEventData eventData)

@@ -39,7 +39,7 @@ public class PanelBadge : BasePanel
         for (int i = 0; i < m_itemBadges.Length; i++)
         {
             m_itemBadges[i] = m_tran.Find("badge/item" + (i + 1)).gameObject.AddComponent<ItemRenderBadge>();
-            UIEventListener.Get(m_itemBadges[i]).onClick = OnItemBadgeClick;
+            UGUIClickHandler.Get(m_itemBadges[i]).onClick = OnItemBadgeClick;
         }
         
         m_txtName = m_tran.Find("group/tooltip/txtName").GetComponent<Text>();
@@ -62,7 +62,7 @@ public class PanelBadge : BasePanel
         // never given data fails this cast.
         int badgeIndex = (int)(target.GetComponent<ItemRenderBadge>().m_renderData);
         var badgeLine = ConfigManager.GetConfig<ConfigDowerAttr>().GetLine(badgeIndex);
-        var mission = MissionManager.singleton.GetMission(badgeIndex);
+        var mission = 졶.PlayerMissionData.singleton.GetMission(badgeIndex);
 
         // DispName is a format string, and the value is shown as a positive number even when the
         // property lowers a stat.
@@ -90,9 +90,9 @@ public class PanelBadge : BasePanel
     
     public override void InitEvent()
     {
-        UIEventListener.Get(m_tran.Find("btnBack")).onClick = delegate { UIManager.ShowPanel<PanelMain2>(); };
-        UIEventListener.Get(m_btnPrev).onClick = OnPageBtnClick;
-        UIEventListener.Get(m_btnNext).onClick = OnPageBtnClick;
+        UGUIClickHandler.Get(m_tran.Find("btnBack")).onClick = delegate { UIManager.ShowPanel<PanelMain2>(); };
+        UGUIClickHandler.Get(m_btnPrev).onClick = OnPageBtnClick;
+        UGUIClickHandler.Get(m_btnNext).onClick = OnPageBtnClick;
     }
 
     private void OnPageBtnClick(GameObject target, PointerEventData eventdata)

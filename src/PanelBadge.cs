@@ -43,7 +43,7 @@ public class ItemRenderBadge : ItemRender
         // Data is the mission id, used both for the dower config row and the mission state.
         int missionId = (int)data;
         ConfigDowerAttrLine currDower = (ConfigDowerAttrLine)(ConfigManager.GetConfig<ConfigDowerAttr>().GetLine(missionId));
-        SyncMission  mission = MissionManager.singleton.GetMission(missionId);
+        SyncMission  mission = 졶.PlayerMissionData.singleton.GetMission(missionId);
         mask.enabled = mission.m_status != SyncMission.MISSION_STATE.DONE;
         if (!string.IsNullOrEmpty(currDower.Icon))
         {
@@ -78,7 +78,7 @@ public class ItemRenderBadgeTask : ItemRender
         int missionId = (int)data;
         ConfigMissionLine currDower = ConfigManager.GetConfig<ConfigMission>().GetLine(missionId);
         lblDesc.text = currDower.Desc;
-        SyncMission mission = MissionManager.singleton.GetMission(missionId);
+        SyncMission mission = 졶.PlayerMissionData.singleton.GetMission(missionId);
         // Shown as "(done/needed)", e.g. "(3/10)".
         lblProgress.text = string.Format("({0}/{1})", mission.m_doneCount, mission.m_configCount);
         lblProgress.enabled = mission.m_status != SyncMission.MISSION_STATE.DONE;

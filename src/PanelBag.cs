@@ -197,7 +197,7 @@ public class PanelBag : BasePanel {
             // Renaming a corps needs both membership and leadership.
             if (!CorpsDataManager.IsJoinCorps() || !CorpsDataManager.IsLeader())
             {
-                Tip.Show("You are not Leader,can't use it");
+                TipsManager.Instance.ShowTips("You are not Leader,can't use it");
                 return;
             }
             UIManager.PopPanel<PanelCorpsRename>();

@@ -53,8 +53,8 @@ public class PanelBattleWatch : BasePanel
 
   public override void InitEvent()
   {
-    UIClickHelper.Get(m_btnPre.gameObject).onClick = OnBtnPrePage;
-    UIClickHelper.Get(m_btnNext.gameObject).onClick = OnBtnNextPage;
+    UGUIClickHandler.Get(m_btnPre.gameObject).onClick = OnBtnPrePage;
+    UGUIClickHandler.Get(m_btnNext.gameObject).onClick = OnBtnNextPage;
   }
 
   public override void OnShow()

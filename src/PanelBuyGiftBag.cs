@@ -59,7 +59,7 @@ public class PanelBuyGiftBag : BasePanel {
 		});
     }
 	/* 获取真实货币购买礼包需要的钱数 */
-	void Toc_player_gift_bag_get_real_money(proto.toc_player_gift_bag_get_real_money datas){
+	void Toc_player_gift_bag_get_real_money(toc_player_gift_bag_get_real_money datas){
 		// Server reply with the real price of one pack; until it arrives priceCal stays 0, so the
 		// buy button and stored price show 0.
 		priceCal = datas.need_money_number;
@@ -95,7 +95,7 @@ public class PanelBuyGiftBag : BasePanel {
 			num = 1;
 			CheckHas (itemdata.ItemList);
 			//获取真实金额
-			MsgMgr.Send(new proto.tos_player_gift_bag_get_real_money(){mall_id = data.ID ,money_type_index = 1});
+			NetClient.Send(new tos_player_gift_bag_get_real_money(){mall_id = data.ID ,money_type_index = 1});
 		}
 		// updateLimit must run before UpdatePrice and the stepper buttons, because it sets max,
 		// which bounds num.
@@ -292,7 +292,7 @@ public class PanelBuyGiftBag : BasePanel {
 					// The panel closes before sending the order, so the result is not shown in
 					// this dialog.
 					HidePanel();
-					MsgMgr.Send (new proto.tos_player_buy_mall_item () {
+					NetClient.Send (new tos_player_buy_mall_item () {
 						cnt = num,
 						mall_id = data.ID,
 						money_type_index=1
@@ -305,7 +305,7 @@ public class PanelBuyGiftBag : BasePanel {
 			string butCancel = "Cancel";
 			UIManager.ShowTipPanel (msg, () => {
 				HidePanel();
-				MsgMgr.Send (new proto.tos_player_buy_mall_item () {
+				NetClient.Send (new tos_player_buy_mall_item () {
 					cnt = num,
 					mall_id = data.ID,
 					money_type_index=1

@@ -174,7 +174,7 @@ public class PanelBuyHero : BasePanel
 						string butCancel = "Cancel";
 						UIManager.ShowTipPanel (msg, () => {
 							// 购买英雄
-							MsgMgr.Send (new proto.tos_player_buy_mall_item () {
+							NetClient.Send (new tos_player_buy_mall_item () {
 								cnt = 1,
 								mall_id = data.malldata.ID,
 								money_type_index=index+1
@@ -189,7 +189,7 @@ public class PanelBuyHero : BasePanel
 							// For non-voucher currencies the balance check uses the base price,
 							// not the discounted cost shown in the message.
 							GameUtil.CheckMoneyIsEnought(info.costdata.price,delegate{
-								MsgMgr.Send (new proto.tos_player_buy_mall_item () {
+								NetClient.Send (new tos_player_buy_mall_item () {
 									cnt = 1,
 									mall_id = data.malldata.ID,
 									money_type_index=index+1
@@ -290,9 +290,9 @@ public class PanelBuyHero : BasePanel
     /// <summary>
     /// Server confirmation of a purchase closes the dialog.
     /// </summary>
-    void Toc_player_buy_mall_item(proto.toc_player_buy_mall_item data)
+    void Toc_player_buy_mall_item(toc_player_buy_mall_item data)
     {
-        Tip.instance.ShowText("Successfully bought");
+        TipsManager.Instance.ShowText("Successfully bought");
         HidePanel();
     }
     #endregion

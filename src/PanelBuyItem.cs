@@ -240,7 +240,7 @@ public override void InitEvent()
 		        costprice,ItemDataManager.GetMoneyIconNameZN( data.CostGroup[0].moneytype), data.Name,num.ToString ()), () => {
 				// The panel closes before the request is sent; the result is not awaited here.
 				HidePanel ();
-				NetLayerManager.Send (new tos_player_buy_mall_item (){
+				NetClient.Send (new tos_player_buy_mall_item (){
 					cnt = num,
 					mall_id = data.ID,
 					money_type_index = 1,
@@ -254,7 +254,7 @@ public override void InitEvent()
 			// out only when that check passes.
 			DataCenter.CheckMyMoneyEnough(costprice,()=>{
 				HidePanel ();
-				NetLayerManager.Send (new tos_player_buy_mall_item (){
+				NetClient.Send (new tos_player_buy_mall_item (){
 					cnt = num,
 					mall_id = data.ID,
 					money_type_index = 1,

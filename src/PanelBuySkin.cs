@@ -131,7 +131,7 @@ public class PanelBuySkin : BasePanel
 						UIManager.ShowTipPanel (string.Format ("Spend {0}{1} to buy <color=cyan>{2}</color>",
 							paycount.ToString (), ItemDataManager.GetMoneyIconNameZN (info.costdata.moneytype), data.malldata.Name),
 							() => {
-								NetLayerManager.Send (new tos_player_buy_mall_item (){
+								NetClient.Send (new tos_player_buy_mall_item (){
 									cnt = 1,
 									mall_id = data.malldata.ID,
                             		money_type_index = index + 1
@@ -145,7 +145,7 @@ public class PanelBuySkin : BasePanel
                     paycount.ToString (), ItemDataManager.GetMoneyIconNameZN (info.costdata.moneytype), data.malldata.Name),
                     () => {
                         DataCenter.CheckMyMoneyEnough(paycount,()=>{
-                            NetLayerManager.Send (new tos_player_buy_mall_item (){
+                            NetClient.Send (new tos_player_buy_mall_item (){
                                 cnt = 1,
                                 mall_id = data.malldata.ID,
                                 money_type_index = index + 1

@@ -225,7 +225,7 @@ public class PanelBuyWeapon : BasePanel
     /// </summary>
     void Toc_player_buy_mall_item(toc_player_buy_mall_item data)
     {
-        MiniTip.GetInstance().ShowTip("Successfully bought");
+        TipsManager.Instance.ShowTips("Successfully bought");
         HidePanel();
     }
 }

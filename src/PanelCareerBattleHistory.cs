@@ -53,7 +53,7 @@ public class PanelCareerBattleHistory : BasePanel
 
     void ReqInfo(long playerId)
     {
-        NetChannel.Send(new tos_player_view_match_history() { player_id = playerId });
+        NetClient.Send(new tos_player_view_match_history() { player_id = playerId });
     }
 
     void Toc_player_view_match_history(toc_player_view_match_history toc)

@@ -31,14 +31,14 @@ public class PanelCareerCardTag : BasePanel
     }
     public override void InitEvent()
     {
-        EventListener.Get(m_tran.transform.Find("close").gameObject).onClick = (GameObject target, PointerEventData eventData) =>
+        UGUIClickHandler.Get(m_tran.transform.Find("close").gameObject).onClick = (GameObject target, PointerEventData eventData) =>
          {
              HidePanel();
          };
 
-        EventListener.Get(m_tran.transform.Find("okBtn").gameObject).onClick = OkClick;
+        UGUIClickHandler.Get(m_tran.transform.Find("okBtn").gameObject).onClick = OkClick;
 
-        EventListener.Get(m_tran.transform.Find("cancleBtn").gameObject).onClick = (GameObject target, PointerEventData eventData) =>
+        UGUIClickHandler.Get(m_tran.transform.Find("cancleBtn").gameObject).onClick = (GameObject target, PointerEventData eventData) =>
         {
             HidePanel();
         };

@@ -30,8 +30,8 @@ public class PanelCareerCreditInfo : BasePanel
 
     public override void InitEvent()
     {
-        EventListener.Get(lookInfoBtn).onClick = lookInfoBtnClick;
-        EventListener.Get(m_tran.transform.Find("tips").gameObject).onClick = (GameObject target, PointerEventData eventData) =>
+        UGUIClickHandler.Get(lookInfoBtn).onClick = lookInfoBtnClick;
+        UGUIClickHandler.Get(m_tran.transform.Find("tips").gameObject).onClick = (GameObject target, PointerEventData eventData) =>
         {
             ConfigRuleIntro rConfig = ConfigManager.GetConfig<ConfigRuleIntro>();
             ConfigRuleIntroLine line = rConfig.GetLine("honor_des");
@@ -68,7 +68,7 @@ public class PanelCareerCreditInfo : BasePanel
 
     void ReqInfo(long playerId)
     {
-        NetChannel.Send(new tos_player_view_credit_data() { player_id = playerId });
+        NetClient.Send(new tos_player_view_credit_data() { player_id = playerId });
     }
 
     void Toc_player_view_credit_data(toc_player_view_credit_data toc)

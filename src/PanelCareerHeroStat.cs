@@ -103,8 +103,8 @@ public class PanelCareerHeroStat : BasePanel
 		m_keySortDropdown.onValueChanged.AddListener(OnKeySort);
 		m_gameModeDropdown.onValueChanged.AddListener(OnGameModeChagne);
 
-		UIClickListener.Get(m_keySortDropdown.gameObject).AddEvent((g, e) => { });
-		UIClickListener.Get(m_gameModeDropdown.gameObject).AddEvent((g, e) => {});
+		UGUIClickHandler.Get(m_keySortDropdown.gameObject).AddEvent((g, e) => { });
+		UGUIClickHandler.Get(m_gameModeDropdown.gameObject).AddEvent((g, e) => {});
 	}
 
 	private void OnKeySort(int index)
@@ -246,7 +246,7 @@ public class PanelCareerHeroStat : BasePanel
 		tos_player_view_hero_career_data proto = new tos_player_view_hero_career_data();
 		proto.player_id = playerId;
 
-		MiscHelper.Send(proto);
+		NetClient.Send(proto);
 	}
 
 	private void Toc_player_view_hero_career_data(toc_player_view_hero_career_data data)

@@ -170,7 +170,7 @@ public class PanelCareerHonorInfo : BasePanel
         }
         else
         {
-            playerId = GameManager.PlayerId;
+            playerId = PlayerSystem.roleId;
         }
         ReqInfo(playerId);
     }

@@ -104,11 +104,11 @@ public class PanelCareerMasterInfo : BasePanel
 
 	public override void InitEvent()
 	{
-		UIClickListener.Get(btn_view.gameObject).AddEvent(lookInfoBtnClick);
+		UGUIClickHandler.Get(btn_view.gameObject).AddEvent(lookInfoBtnClick);
 
-		UIClickListener.Get(btn_bai_shi.gameObject).AddEvent((target, eventData) => { btn_bai_shi_click(); });
+		UGUIClickHandler.Get(btn_bai_shi.gameObject).AddEvent((target, eventData) => { btn_bai_shi_click(); });
 
-		UIClickListener.Get(btn_shou_tu.gameObject).AddEvent((target, eventData) => { btn_shou_tu_click(); });
+		UGUIClickHandler.Get(btn_shou_tu.gameObject).AddEvent((target, eventData) => { btn_shou_tu_click(); });
 	}
 
 	/// <summary>
@@ -128,7 +128,7 @@ public class PanelCareerMasterInfo : BasePanel
 		// Requests the career data of this profile's mentor, not of the profile owner.
 		proto.player_id = m_data.master_id;
 
-		MiscHelper.Send(proto);
+		NetClient.Send(proto);
 	}
 
 	/// <summary>
@@ -189,7 +189,7 @@ public class PanelCareerMasterInfo : BasePanel
 		tos_player_view_master_info proto = new tos_player_view_master_info();
 		proto.player_id = playerId;
 
-		MiscHelper.Send(proto);
+		NetClient.Send(proto);
 	}
 
 	/// <summary>

@@ -63,7 +63,7 @@ public class PanelChangeRoleIconBox : BasePanel
 	public void equip(){
 		if(ConfigRoleIconBox.CheckHasBox(ConfigManager.GetConfig<ConfigRoleIconBox>().GetLine(selectId))){
 			// Operation type 0 is sent together with the frame ID to equip it.
-			GameSocket.instance.Send (new tos_player_equip_frame_head_data(){id=selectId,op_type=0});
+			NetClient.Send (new tos_player_equip_frame_head_data(){id=selectId,op_type=0});
 		}
 	}
 	public override void OnBack ()

@@ -100,7 +100,7 @@ public class PanelChatSelectHero : BasePanel
             // ID, not through ChatModel like typed text.
             tos_fight_chat request = new tos_fight_chat()
             { type = 1, msg = StringUtility.Contact(config.Text), command_id = config.ID };
-            LocalNet.Send(request);
+            NetClient.Send(request);
         }
         if (m_inputField != null)
         {

@@ -281,7 +281,7 @@ public class PanelCorps : BasePanel
             {
                 if (itemInfo.UseType == "rename_corps")
                 {
-                    UIManager.PopPanel<PanelCorpsRename>(null, true, null, false, LayerType.POP, isModel: true, 0.5f);
+                    UIManager.PopPanel<PanelCorpsRename>(null, true, null, false, LayerType.POP, true, 0.5f);
                     return;
                 }
             }
@@ -313,7 +313,7 @@ public class PanelCorps : BasePanel
 
         EventTrigger.Get(m_tran.Find("back").gameObject).onMouseClick += (target, data) =>
         {
-            UIManager.ShowPanel<PanelMain2>(null, bStack: true);
+            UIManager.ShowPanel<PanelMain2>(null);
         };
 
         EventTrigger.Get(m_tran.Find("tips").gameObject).onMouseClick += (target, data) =>
@@ -369,7 +369,7 @@ public class PanelCorps : BasePanel
     Dictionary<CORPS_MEMBER_TYPE, List<p_corps_member_toc>> m_dicAuthers;
     void OnClkRecruit(GameObject target, PointerEventData eventData)
     {
-        var authData = CorpsDataManager.GetMemberData();
+        var authData = CorpsDataManager.GetMyInfo();
         if (authData == null || CorpsDataManager.m_corpsData.corps_id == 0)
             return;
 
@@ -385,17 +385,17 @@ public class PanelCorps : BasePanel
 
     void OnClkManage(GameObject target, PointerEventData eventData)
     {
-        var authData = CorpsDataManager.GetMemberData();
+        var authData = CorpsDataManager.GetMyInfo();
         if (authData == null || CorpsDataManager.m_corpsData.corps_id == 0)
             return;
 
-        UIManager.ShowPanel<PanelCorpsManage>(null, bStack: true);
+        UIManager.ShowPanel<PanelCorpsManage>(null);
     }
 
     int CREATE_CORPS_LVL;
     void OnClkExpend(GameObject target, PointerEventData eventData)
     {
-        var authData = CorpsDataManager.GetMemberData();
+        var authData = CorpsDataManager.GetMyInfo();
         if (authData == null || CorpsDataManager.m_corpsData.corps_id == 0)
             return;
 
@@ -417,7 +417,7 @@ public class PanelCorps : BasePanel
             return;
         }
         UIManager.ShowTipPanel(tips, 
-        onCLickSure: () => 
+        onOk: () => 
         {
             // The voucher balance is checked only when the player confirms, not when the dialog is
             // shown.
@@ -438,7 +438,7 @@ public class PanelCorps : BasePanel
     {
         if (m_goCorpsHomepage.activeSelf || m_goCorpsActive.activeSelf)
         {
-            m_tran.FindChild("left/middle_info/myinfo/mycorpscredit/num").GetComponent<Text>().text = Global.Settings.corps_coin.ToString();
+            m_tran.FindChild("left/middle_info/myinfo/mycorpscredit/num").GetComponent<Text>().text = PlayerSystem.roleData.corps_coin.ToString();
         }
     }
 
@@ -462,7 +462,7 @@ public class PanelCorps : BasePanel
         if (CorpsDataManager.m_corpsData == null || CorpsDataManager.m_corpsData.corps_id == 0)
         {
             m_toggleCorpsActive.isOn = false;
-            UIManager.ShowPanel<PanelCorpsList>(bStack: true);
+            UIManager.ShowPanel<PanelCorpsList>();
             Global.FloatNotice("You haven't joined a Corps!");
             return;
         }
@@ -513,7 +513,7 @@ public class PanelCorps : BasePanel
                     {
                         if ((string)m_params[1] == "corpsCoperateTask")
                         {
-                            UIManager.ShowPanel<PanelCorpsTask>(null, bStack: true);
+                            UIManager.ShowPanel<PanelCorpsTask>(null);
                         }
                     }
                 }
@@ -598,7 +598,7 @@ public class PanelCorps : BasePanel
         {
             // The corps list and recommend frames open a separate stacked panel and show nothing
             // inside this panel.
-            UIManager.ShowPanel<PanelCorpsList>(bStack: true);
+            UIManager.ShowPanel<PanelCorpsList>();
         }
         else if (m_curFrame == FRAME_TYPE.TYPE_ACTIVE)
         {
@@ -617,7 +617,7 @@ public class PanelCorps : BasePanel
         }
         else if (m_curFrame == FRAME_TYPE.TYPE_RECOMMEDN)
         {
-            UIManager.ShowPanel<PanelCorpsList>(bStack: true);
+            UIManager.ShowPanel<PanelCorpsList>();
         }
     }
 
@@ -681,7 +681,7 @@ public class PanelCorps : BasePanel
         var cData = CorpsDataManager.m_corpsData;
         if (cData == null || cData.corps_id == 0)
         {
-            UIManager.ShowPanel<PanelCorpsList>(bStack: true);
+            UIManager.ShowPanel<PanelCorpsList>();
             Global.FloatNotice("You haven't joined a Corps!");
             return;
         }
@@ -693,12 +693,12 @@ public class PanelCorps : BasePanel
         var cData = CorpsDataManager.m_corpsData;
         if (cData == null || cData.corps_id == 0)
         {
-            UIManager.ShowPanel<PanelCorpsList>(bStack: true);
+            UIManager.ShowPanel<PanelCorpsList>();
             Global.FloatNotice("You haven't joined a Corps!");
             return;
         }
         Singleton<EventCenter>.Instance.PlayClickSound();
-        UIManager.ShowPanel<PanelCorpsMatch>(bStack: true);
+        UIManager.ShowPanel<PanelCorpsMatch>();
     }
 
     protected void OnClkCorpShop(GameObject target, PointerEventData eventData)
@@ -706,12 +706,12 @@ public class PanelCorps : BasePanel
         var cData = CorpsDataManager.m_corpsData;
         if (cData == null || cData.corps_id == 0)
         {
-            UIManager.ShowPanel<PanelCorpsList>(bStack: true);
+            UIManager.ShowPanel<PanelCorpsList>();
             Global.FloatNotice("You haven't joined a Corps!");
             return;
         }
 
-        UIManager.ShowPanel<PanelCropsShop>(bStack: true);
+        UIManager.ShowPanel<PanelCropsShop>();
     }
 
     public static void DoOption(string subType, p_corps_member_toc m_data)
@@ -780,12 +780,12 @@ public class PanelCorps : BasePanel
         }
 
         long targetId = memberData.id;
-        long myId = Global.Settings.playerId;
+        long myId = PlayerSystem.roleId;
     }
 
     protected void OnClkCorpsLog(GameObject target, PointerEventData eventData)
     {
-        UIManager.PopPanel<PanelCorpsLog>(null, true, null, false, LayerType.POP, isModel: true, 0.5f);
+        UIManager.PopPanel<PanelCorpsLog>(null, true, null, false, LayerType.POP, true, 0.5f);
     }
 
     protected void OnClkCorpsRank(GameObject target, PointerEventData eventData)
@@ -795,7 +795,7 @@ public class PanelCorps : BasePanel
 
     protected void OnClkCorpsUpgrade(GameObject target, PointerEventData eventData)
     {
-        var authData = CorpsDataManager.GetMemberData();
+        var authData = CorpsDataManager.GetMyInfo();
         if (authData == null || CorpsDataManager.m_corpsData.corps_id == 0)
             return;
 
@@ -852,7 +852,7 @@ public class PanelCorps : BasePanel
 
     protected void OnClkBulitin(GameObject target, PointerEventData eventData)
     {
-        var authData = CorpsDataManager.GetMemberData();
+        var authData = CorpsDataManager.GetMyInfo();
         if (authData == null || CorpsDataManager.m_corpsData.corps_id == 0)
             return;
 
@@ -990,7 +990,7 @@ public class PanelCorps : BasePanel
         m_tran.FindChild("left/middle_info/corps_info/id/content").GetComponent<Text>().text = CorpsDataManager.m_corpsData.corps_id.ToString();
 
         m_corpsNumber= m_tran.FindChild("right/top_info/member_count").GetComponent<Text>();
-        m_corpsNumber.text = CorpsDataManager.m_corpsMember.Count.ToString() + "/" + CorpsDataManager.m_corpsData.max_member;
+        m_corpsNumber.text = CorpsDataManager.m_MemList1.Count.ToString() + "/" + CorpsDataManager.m_corpsData.max_member;
         // scoreTitle is used here without the null check that guards m_corpGrade above.
         m_corpRewardAdd.text = scoreTitle.AddCoinPer.ToString() + "%";
         ConfigReward weekReward = ConfigManager.GetConfig<ConfigReward>();
@@ -1000,7 +1000,7 @@ public class PanelCorps : BasePanel
             m_corpRewardWeek.text = rewardLine.ItemList[0].cnt.ToString();
         }
 
-        p_corps_member_toc member = CorpsDataManager.GetMemberData();
+        p_corps_member_toc member = CorpsDataManager.GetMyInfo();
         if (member != null)
         {
             m_tran.FindChild("left/middle_info/myinfo/m_active/num").GetComponent<Text>().text = member.fighting.ToString();
@@ -1022,9 +1022,9 @@ public class PanelCorps : BasePanel
         // The lookup of members by rank is rebuilt from scratch on each refresh. Plain members are
         // left out of it.
         m_dicAuthers.Clear();
-        for (int i = 0; i < CorpsDataManager.m_corpsMember.Count; i++)
+        for (int i = 0; i < CorpsDataManager.m_MemList1.Count; i++)
         {
-            p_corps_member_toc memberData = CorpsDataManager.m_corpsMember[i];
+            p_corps_member_toc memberData = CorpsDataManager.m_MemList1[i];
             CORPS_MEMBER_TYPE type = (CORPS_MEMBER_TYPE)memberData.member_type;
             if (type == CORPS_MEMBER_TYPE.TYPE_MEMBER)
                 continue;
@@ -1039,7 +1039,7 @@ public class PanelCorps : BasePanel
             memberList.Add(memberData);
         }
 
-        if (!CorpsDataManager.IsAuthorized())
+        if (!CorpsDataManager.IsCorpsLeaderOrVice())
         {
             m_goRecruit.TrySetActive(false);
         }
@@ -1077,7 +1077,7 @@ public class PanelCorps : BasePanel
         //排序
         if (UIManager.DropListVisible == false)
         {
-            CorpsDataManager.m_corpsMember.Sort((p_corps_member_toc a, p_corps_member_toc b) =>
+            CorpsDataManager.m_MemList1.Sort((p_corps_member_toc a, p_corps_member_toc b) =>
             {
                 // Rank type outweighs the handle flag, because a one-step difference in
                 // member_type scales to 100 while the handle term is at most 1. Within the same
@@ -1087,12 +1087,12 @@ public class PanelCorps : BasePanel
 
             p_corps_member_toc myData = null;
             List<p_corps_member_toc> memberList = new List<p_corps_member_toc>();
-            for (int i = 0; i < CorpsDataManager.m_corpsMember.Count; i++)
+            for (int i = 0; i < CorpsDataManager.m_MemList1.Count; i++)
             {
-                if (CorpsDataManager.m_corpsMember[i].id == Global.Settings.playerId)
-                    myData = CorpsDataManager.m_corpsMember[i];
+                if (CorpsDataManager.m_MemList1[i].id == PlayerSystem.roleId)
+                    myData = CorpsDataManager.m_MemList1[i];
                 else
-                    memberList.Add(CorpsDataManager.m_corpsMember[i]);
+                    memberList.Add(CorpsDataManager.m_MemList1[i]);
             }
             // The local player is always moved to the top of the grid, whatever their rank.
             // Everyone else keeps the sorted order.
@@ -1295,7 +1295,7 @@ public class PanelCorps : BasePanel
         // afterwards refreshes the button state.
         if (UIManager.IsOpen<PanelCorps>()&&data.type== 5)
         {
-            var scoreTitle = ConfigManager.GetConfig<ConfigScoreTitle>().getScoreTitleInfo(Global.Settings.honor);
+            var scoreTitle = ConfigManager.GetConfig<ConfigScoreTitle>().getScoreTitleInfo(PlayerSystem.roleData.honor);
             ItemInfo[] items = ConfigManager.GetConfig<ConfigReward>().GetLine(scoreTitle.Reward).ItemList;
 
             bool containEquip = false;
@@ -1327,7 +1327,7 @@ public class PanelCorps : BasePanel
             // A null reply is ignored. The member count label is updated straight from the reply's
             // max_member.
             Global.FloatNotice("Successfully enlarged corps to" + data.max_member.ToString() + "Person");
-            m_corpsNumber.text = CorpsDataManager.m_corpsMember.Count.ToString() + "/" + data.max_member;
+            m_corpsNumber.text = CorpsDataManager.m_MemList1.Count.ToString() + "/" + data.max_member;
         }      
     }
 

@@ -66,15 +66,15 @@ public class PanelCorpsLog : BasePanel
         // Starts at the default DateTime (January 1), so the first shown entry always gets a date
         // header unless it also falls on January 1.
         DateTime mLastTiem = new DateTime();
-        for (int i = CorpsDataManager.corpsLog.Count - 1; i >= 0; i--)
+        for (int i = CorpsDataManager.m_logList.Count - 1; i >= 0; i--)
         {
-            CorpsLogData temp = FormatLogStr(CorpsDataManager.corpsLog[i]);
+            CorpsLogData temp = FormatLogStr(CorpsDataManager.m_logList[i]);
             // Unknown log types format to null and are skipped without moving the day marker.
             if (temp == null)
             {
                 continue;
             }
-            DateTime mCurTime = TimeUtil.GetTime(CorpsDataManager.corpsLog[i].log_time);
+            DateTime mCurTime = TimeUtil.GetTime(CorpsDataManager.m_logList[i].log_time);
             // Compares month and day only, so entries exactly a year apart on the same date share
             // one header.
             if (mLastTiem.Month != mCurTime.Month || mLastTiem.Day != mCurTime.Day)

@@ -188,7 +188,7 @@ internal class PanelCorpsManage : BasePanel
 
         //动态显示按钮及调整操作区域的长度
         Transform t = m_goCorpsMembers.transform;
-        var memberData = CorpsDataManager.GetSelectMember();
+        var memberData = CorpsDataManager.GetMyInfo();
         // Counts hidden buttons; each hidden one shrinks the strip by one button plus one gap.
         // Example: both apply and setting hidden gives 3*132+2*8 - 2*(132+8) = 412 - 280 = 132,
         // exactly one button (quit).
@@ -197,7 +197,7 @@ internal class PanelCorpsManage : BasePanel
         int totalWidth = totalCount * BTN_WIDTH + (totalCount - 1) * BTN_SPACE;
 
         // 军团申请
-        if (memberData== null || !CorpsDataManager.IsLeaderOrViceLeader())
+        if (memberData== null || !CorpsDataManager.IsCorpsLeaderOrVice())
         {
             m_goApply.TrySetActive(false);
             btnShowCount++;
@@ -220,7 +220,7 @@ internal class PanelCorpsManage : BasePanel
         }
 
         //军团设置
-        if (memberData == null || ((int)memberData.member_type) > (int)CORPS_MEMBER_TITLE.VICE_LEADER)
+        if (memberData == null || ((int)memberData.member_type) > (int)CORPS_MEMBER_TYPE.TYPE_VICE_LEADER)
         {
             m_goSetting.TrySetActive(false);
             btnShowCount++;
@@ -241,8 +241,8 @@ internal class PanelCorpsManage : BasePanel
         // stays selected.
         if (!UIManager.DropListVisible)
         {
-            m_memberListDataGrid.Data = CorpsDataManager.corpsMemberList.ToArray();
-            m_memberCount.text = CorpsDataManager.corpsMemberList.Count.ToString() + "/" + CorpsDataManager.m_corpsData.max_member.ToString();
+            m_memberListDataGrid.Data = CorpsDataManager.m_MemList1.ToArray();
+            m_memberCount.text = CorpsDataManager.m_MemList1.Count.ToString() + "/" + CorpsDataManager.m_corpsData.max_member.ToString();
         }
     }
 
@@ -274,7 +274,7 @@ internal class PanelCorpsManage : BasePanel
     {
         if (!UIManager.DropListVisible)
         {
-            m_memberListDataGrid.Data = CorpsDataManager.corpsMemberList.ToArray();
+            m_memberListDataGrid.Data = CorpsDataManager.m_MemList1.ToArray();
         }
     }
 
@@ -299,7 +299,7 @@ internal class PanelCorpsManage : BasePanel
     //军团申请
     protected void OnClkCorpsApply(GameObject target, PointerEventData eventData)
     {
-        var memberData = CorpsDataManager.GetSelectMember();
+        var memberData = CorpsDataManager.GetMyInfo();
         if (memberData == null || CorpsDataManager.m_corpsData.corps_id == 0)
         {
             return;
@@ -307,27 +307,27 @@ internal class PanelCorpsManage : BasePanel
 
         // Rank values at or above NORMAL_MEMBER count as non-officers; the same ordering
         // assumption as in OnShow.
-        if ((int)memberData.member_type >= (int)CORPS_MEMBER_TITLE.NORMAL_MEMBER)
+        if ((int)memberData.member_type >= (int)CORPS_MEMBER_TYPE.TYPE_MEMBER)
         {
-            MessageHint.Show("No authority to approve application");
+            TipsManager.Instance.ShowTips("No authority to approve application");
             return;
         }
 
-        UIManager.PopPanel<PanelCorpsApply>(new object[] { CorpsDataManager.corps_apply_list }, true, this, false);
+        UIManager.PopPanel<PanelCorpsApply>(new object[] { CorpsDataManager.m_applyList }, true, this, false);
     }
 
     //军团设置
     void OnClkCorpsSetting(GameObject target, PointerEventData eventData)
     {
-        var memberData = CorpsDataManager.GetSelectMember();
+        var memberData = CorpsDataManager.GetMyInfo();
         if (memberData == null || CorpsDataManager.m_corpsData.corps_id == 0)
         {
             return;
         }
 
-        if ((int)memberData.member_type >= (int)CORPS_MEMBER_TITLE.NORMAL_MEMBER)
+        if ((int)memberData.member_type >= (int)CORPS_MEMBER_TYPE.TYPE_MEMBER)
         {
-            MessageHint.Show("No authority to set application");
+            TipsManager.Instance.ShowTips("No authority to set application");
             return;
         }
 
@@ -434,9 +434,9 @@ internal class PanelCorpsManage : BasePanel
 
         // A leader may leave only as the sole member, which disbands the corps; with others
         // present, leadership has to be transferred first.
-        if (CorpsDataManager.m_corpsData.leader_id == PlayerModel.playerId)
+        if (CorpsDataManager.m_corpsData.leader_id == PlayerSystem.roleId)
         {
-            if (CorpsDataManager.corpsMemberList.Count <= 1)
+            if (CorpsDataManager.m_MemList1.Count <= 1)
             {
                 string msg = "Confirm to leave and disband the corps? If so, Corps Activity will be cleared and can't be restored.";
                 UIManager.ShowTipPanel(msg, () =>
@@ -469,7 +469,7 @@ internal class PanelCorpsManage : BasePanel
             return;
         }
         // Looking up yourself does nothing.
-        if (memberData.id == PlayerModel.playerId)
+        if (memberData.id == PlayerSystem.roleId)
         {
             return;
         }
@@ -484,9 +484,9 @@ internal class PanelCorpsManage : BasePanel
     protected void OnClkCorpsChangeLeader(GameObject target, PointerEventData eventData)
     {
         // Transfer is checked against the corps leader_id rather than the member title.
-        if (PlayerModel.playerId != CorpsDataManager.m_corpsData.leader_id)
+        if (PlayerSystem.roleId != CorpsDataManager.m_corpsData.leader_id)
         {
-            MessageHint.Show("Only Corps leader has the authority to assign positions.");
+            TipsManager.Instance.ShowTips("Only Corps leader has the authority to assign positions.");
             return;
         }
 
@@ -496,7 +496,7 @@ internal class PanelCorpsManage : BasePanel
             UIManager.ShowTipPanel("Please select a member to whom you will transfer the leader");
             return;
         }
-        if (item.id == PlayerModel.playerId)
+        if (item.id == PlayerSystem.roleId)
         {
             return;
         }
@@ -511,7 +511,7 @@ internal class PanelCorpsManage : BasePanel
     //委任
     protected void OnClkMemberAuthorize(GameObject target, PointerEventData eventData)
     {
-        var memberData = CorpsDataManager.GetSelectMember();
+        var memberData = CorpsDataManager.GetMyInfo();
         if (memberData == null || CorpsDataManager.m_corpsData.corps_id == 0)
         {
             return;
@@ -522,15 +522,15 @@ internal class PanelCorpsManage : BasePanel
             UIManager.ShowTipPanel("Please select a member to assign a position");
             return;
         }
-        if (aimData.id == PlayerModel.playerId)
+        if (aimData.id == PlayerSystem.roleId)
         {
             return;
         }
 
         // Assigning needs the top rank; every title after LEADER is rejected here.
-        if ((int)memberData.member_type > (int)CORPS_MEMBER_TITLE.LEADER)
+        if ((int)memberData.member_type > (int)CORPS_MEMBER_TYPE.TYPE_LEADER)
         {
-            MessageHint.Show("Only the Leader has the authority.");
+            TipsManager.Instance.ShowTips("Only the Leader has the authority.");
             return;
         }
 
@@ -540,7 +540,7 @@ internal class PanelCorpsManage : BasePanel
     //踢出成员
     protected void OnClkMemberKickout(GameObject target, PointerEventData eventData)
     {
-        var memberData = CorpsDataManager.GetSelectMember();
+        var memberData = CorpsDataManager.GetMyInfo();
         if (memberData == null || CorpsDataManager.m_corpsData.corps_id == 0)
         {
             return;
@@ -550,18 +550,18 @@ internal class PanelCorpsManage : BasePanel
 
         if (item == null)
         {
-            MessageHint.Show("Please select a member you want to kick");
+            TipsManager.Instance.ShowTips("Please select a member you want to kick");
             return;
         }
 
-        if (item.id == PlayerModel.playerId)
+        if (item.id == PlayerSystem.roleId)
         {
-            MessageHint.Show("You can't kick yourself");
+            TipsManager.Instance.ShowTips("You can't kick yourself");
             return;
         }
-        if ((int)memberData.member_type >= (int)CORPS_MEMBER_TITLE.NORMAL_MEMBER)
+        if ((int)memberData.member_type >= (int)CORPS_MEMBER_TYPE.TYPE_MEMBER)
         {
-            MessageHint.Show("Normal members have no authority to kick others");
+            TipsManager.Instance.ShowTips("Normal members have no authority to kick others");
             return;
         }
 

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// Clan match lobby panel. Team slots, invite, clan-ranking and member-ranking tabs, and the two
-/// weekly mission chests are all drawn from CorpsMatchManager, CorpsDataManager and MissionManager
+/// weekly mission chests are all drawn from CorpsTeamManager, CorpsDataManager and PlayerMissionData
 /// state. Slot 0 of the team list is always treated as the captain.
 /// </summary>
 internal class PanelCorpsMatch : BasePanel
@@ -108,9 +108,9 @@ internal class PanelCorpsMatch : BasePanel
         {
             this.ShowTab(this.scoreList);
         };
-        UGUIPressHandler.Get(this.reward_1).OnPointerClick = ((GameObject param0, PointerEventData param1) =>
+        UGUIClickHandler.Get(this.reward_1).onPointerClick = ((GameObject param0, PointerEventData param1) =>
         {
-            SyncMission mission = MissionManager.singleton.GetMission(PanelCorpsMatch.Battle_Win_Mission);
+            SyncMission mission = 졶.PlayerMissionData.singleton.GetMission(PanelCorpsMatch.Battle_Win_Mission);
             // Tapping a chest that was already claimed only shows a tip. In every other state a
             // claim request is sent, and the mission side decides whether it is allowed.
             if (mission.m_status == SyncMission.MISSION_STATE.GOTREWARD)
@@ -119,7 +119,7 @@ internal class PanelCorpsMatch : BasePanel
             }
             else
             {
-                MissionManager.getMissionReward(PanelCorpsMatch.Battle_Win_Mission);
+                졶.PlayerMissionData.getMissionReward(PanelCorpsMatch.Battle_Win_Mission);
             }
         });
         MiniTipsManager.get(this.reward_1).miniTipsLongPressedDataFunc = ((GameObject param0) =>
@@ -132,16 +132,16 @@ internal class PanelCorpsMatch : BasePanel
                 dec = line.Desc
             };
         });
-        UGUIPressHandler.Get(this.reward_4).OnPointerClick = ((GameObject param0, PointerEventData param1) =>
+        UGUIClickHandler.Get(this.reward_4).onPointerClick = ((GameObject param0, PointerEventData param1) =>
         {
-            SyncMission mission = MissionManager.singleton.GetMission(PanelCorpsMatch.Battle_Mission);
+            SyncMission mission = 졶.PlayerMissionData.singleton.GetMission(PanelCorpsMatch.Battle_Mission);
             if (mission.m_status == SyncMission.MISSION_STATE.GOTREWARD)
             {
                 TipsManager.Get().Show("Claimed", default(Vector4), default(Vector2), 3, 1f);
             }
             else
             {
-                MissionManager.getMissionReward(PanelCorpsMatch.Battle_Mission);
+                졶.PlayerMissionData.getMissionReward(PanelCorpsMatch.Battle_Mission);
             }
         });
         MiniTipsManager.get(this.reward_4).miniTipsLongPressedDataFunc = ((GameObject param0) =>
@@ -214,9 +214,9 @@ internal class PanelCorpsMatch : BasePanel
     private void CancleClick(GameObject target, PointerEventData eventData)
     {
         // Un-readying is refused once the team is matching, matching the greyed-out cancel button.
-        if (!Singleton<CorpsMatchManager>.Instance.teamInfo.is_matching)
+        if (!Singleton<졶.CorpsTeamManager>.Instance.teamInfo.is_matching)
         {
-            Singleton<CorpsMatchManager>.Instance.ReqCorpsTeamReady(false);
+            Singleton<졶.CorpsTeamManager>.Instance.ReqTeamReady(false);
         }
     }
 
@@ -239,13 +239,13 @@ internal class PanelCorpsMatch : BasePanel
                 }, null, true, true, null, null, 0f, 0, null);
                 return;
             }
-            Singleton<CorpsMatchManager>.Instance.ReqCorpsTeamReady(true);
+            Singleton<졶.CorpsTeamManager>.Instance.ReqTeamReady(true);
         }
     }
 
     private void StartMatchClick(GameObject target, PointerEventData eventData)
     {
-        SyncMission mission = MissionManager.singleton.GetMission(PanelCorpsMatch.Battle_Mission);
+        SyncMission mission = 졶.PlayerMissionData.singleton.GetMission(PanelCorpsMatch.Battle_Mission);
         // The participation mission's done count reaching its configured count means the weekly
         // matches are used up.
         if (mission.m_doneCount >= mission.m_configCount)
@@ -271,13 +271,13 @@ internal class PanelCorpsMatch : BasePanel
                 UIManager.PopPanel<PanelMatchingTips>(null, false, null, false, LayerType.Chat);
                 PanelMatchingTips.CanCleFun = delegate
                 {
-                    Singleton<CorpsMatchManager>.Instance.ReqCorpsTeamReady(false);
+                    Singleton<졶.CorpsTeamManager>.Instance.ReqTeamReady(false);
                 };
-                Singleton<CorpsMatchManager>.Instance.ReqCorpsTeamReady(true);
+                Singleton<졶.CorpsTeamManager>.Instance.ReqTeamReady(true);
             }
             else
             {
-                Singleton<CorpsMatchManager>.Instance.ReqCorpsTeamReady(true);
+                Singleton<졶.CorpsTeamManager>.Instance.ReqTeamReady(true);
             }
         }
     }
@@ -286,7 +286,7 @@ internal class PanelCorpsMatch : BasePanel
     {
         UIManager.ShowTipPanel("Leave the team?", delegate
         {
-            Singleton<CorpsMatchManager>.Instance.ReqCorpsTeamLeave(true);
+            Singleton<졶.CorpsTeamManager>.Instance.ReqTeamLeave(true);
         }, null, true, true, null, null, 0f, 0, null);
     }
 
@@ -295,21 +295,21 @@ internal class PanelCorpsMatch : BasePanel
         // This flag is set on show and cleared on hide. It ties clan-list fetching to this panel
         // being visible.
         CorpsDataManager.m_bGetCorpsList = true;
-        if (Singleton<CorpsMatchManager>.Instance.teamInfo != null)
+        if (Singleton<졶.CorpsTeamManager>.Instance.teamInfo != null)
         {
-            this.UpdateInfo(Singleton<CorpsMatchManager>.Instance.teamInfo);
+            this.UpdateInfo(Singleton<졶.CorpsTeamManager>.Instance.teamInfo);
         }
         this.score_txt.text = "<color=#ff9a00>Corps Score</color> " + CorpsDataManager.m_corpsData.score;
         // Remaining matches are the weekly allowance minus matches already played, e.g. 10 allowed
         // and 3 played shows 7.
-        this.time_txt.text = "<color=#ff9a00>Remaining this week</color> " + (ConfigMisc.GetInt("week_corps_match_times") - RoleDataManager.roleInfo.week_corps_match);
+        this.time_txt.text = "<color=#ff9a00>Remaining this week</color> " + (ConfigMisc.GetInt("week_corps_match_times") - PlayerSystem.roleData.week_corps_match);
         this.ShowTab(this.inviteList);
         this.MissionDataUpdate();
     }
 
     private void MissionDataUpdate()
     {
-        SyncMission mission = MissionManager.singleton.GetMission(PanelCorpsMatch.Battle_Win_Mission);
+        SyncMission mission = 졶.PlayerMissionData.singleton.GetMission(PanelCorpsMatch.Battle_Win_Mission);
         // {1} appears before {0} on purpose: the target count goes in the title and the progress
         // follows, e.g. "Win 4 Corps Matches (2 / 4)".
         this.win_txt_1.text = string.Format("Win {1} Corps Matches \n({0} / {1})", mission.m_doneCount, mission.m_configCount);
@@ -330,7 +330,7 @@ internal class PanelCorpsMatch : BasePanel
             Util.SetGoGrayShader(this.reward_1, true);
             this.reward_1.transform.Find("recieve").gameObject.TrySetActive(false);
         }
-        mission = MissionManager.singleton.GetMission(PanelCorpsMatch.Battle_Mission);
+        mission = 졶.PlayerMissionData.singleton.GetMission(PanelCorpsMatch.Battle_Mission);
         this.win_txt_4.text = string.Format("Join {1} Corps Matches \n({0} / {1})", mission.m_doneCount, mission.m_configCount);
         if (mission.m_status == SyncMission.MISSION_STATE.DONE)
         {
@@ -383,7 +383,7 @@ internal class PanelCorpsMatch : BasePanel
                 this.teamRoleId.Add(rmo.list[i].id);
                 // The local player's ready state comes only from their own entry. If they are not
                 // in the list, myReady stays false.
-                if (rmo.list[i].id == RoleDataManager.roleFullInfo.id)
+                if (rmo.list[i].id == PlayerSystem.roleId)
                 {
                     this.myReady = rmo.list[i].ready;
                 }
@@ -392,7 +392,7 @@ internal class PanelCorpsMatch : BasePanel
                 // this loop must keep ascending order.
                 if (i == 0)
                 {
-                    this.isMyCaptain = (rmo.list[i].id == RoleDataManager.roleFullInfo.id);
+                    this.isMyCaptain = (rmo.list[i].id == PlayerSystem.roleId);
                 }
                 else
                 {
@@ -444,7 +444,7 @@ internal class PanelCorpsMatch : BasePanel
     {
         // Without team info there is no team-membership data to sort against, so the invite list
         // is left as it is.
-        if (Singleton<CorpsMatchManager>.Instance.teamInfo == null)
+        if (Singleton<졶.CorpsTeamManager>.Instance.teamInfo == null)
         {
             return;
         }
@@ -457,29 +457,29 @@ internal class PanelCorpsMatch : BasePanel
         // already on this team, then members in a fight, then offline members. The first matching
         // branch wins, so a team member who is online or fighting is still listed as a team
         // member.
-        for (int i = 0; i < CorpsDataManager.m_memberList.Count; i++)
+        for (int i = 0; i < CorpsDataManager.m_MemList1.Count; i++)
         {
             // A non-zero handle counts a member as online, both for the online counter and for the
             // first group.
-            if (CorpsDataManager.m_memberList[i].handle != 0)
+            if (CorpsDataManager.m_MemList1[i].handle != 0)
             {
                 onlineNum++;
             }
-            if (this.teamRoleId.Contains(CorpsDataManager.m_memberList[i].id))
+            if (this.teamRoleId.Contains(CorpsDataManager.m_MemList1[i].id))
             {
-                temp2.Add(CorpsDataManager.m_memberList[i]);
+                temp2.Add(CorpsDataManager.m_MemList1[i]);
             }
-            else if (CorpsDataManager.m_memberList[i].fight)
+            else if (CorpsDataManager.m_MemList1[i].fight)
             {
-                temp3.Add(CorpsDataManager.m_memberList[i]);
+                temp3.Add(CorpsDataManager.m_MemList1[i]);
             }
-            else if (CorpsDataManager.m_memberList[i].handle != 0)
+            else if (CorpsDataManager.m_MemList1[i].handle != 0)
             {
-                temp1.Add(CorpsDataManager.m_memberList[i]);
+                temp1.Add(CorpsDataManager.m_MemList1[i]);
             }
             else
             {
-                temp4.Add(CorpsDataManager.m_memberList[i]);
+                temp4.Add(CorpsDataManager.m_MemList1[i]);
             }
         }
         // temp1 already holds the online free members and becomes the head of the combined list.
@@ -488,24 +488,24 @@ internal class PanelCorpsMatch : BasePanel
         temp1.AddRange(temp4);
         // The counter reads online over total, e.g. "3/20". It counts every online member,
         // including those on the team.
-        this.onlineNum_txt.text = onlineNum + "/" + CorpsDataManager.m_memberList.Count;
+        this.onlineNum_txt.text = onlineNum + "/" + CorpsDataManager.m_MemList1.Count;
         this.inviteGrid.Data = temp1.ToArray();
     }
 
     public void UpdateScoreMemberList()
     {
-        // This sorts the shared CorpsDataManager.m_memberList in place by score, highest first.
+        // This sorts the shared CorpsDataManager.m_MemList1 in place by score, highest first.
         // Any other reader of that list sees the new order afterwards.
-        CorpsDataManager.m_memberList.Sort((p_corps_member_toc a, p_corps_member_toc b) => b.score - a.score);
+        CorpsDataManager.m_MemList1.Sort((p_corps_member_toc a, p_corps_member_toc b) => b.score - a.score);
         List<CorpsSelefScoreData> list = new List<CorpsSelefScoreData>();
-        for (int i = 0; i < CorpsDataManager.m_memberList.Count; i++)
+        for (int i = 0; i < CorpsDataManager.m_MemList1.Count; i++)
         {
             CorpsSelefScoreData data = new CorpsSelefScoreData();
-            data.data = CorpsDataManager.m_memberList[i];
+            data.data = CorpsDataManager.m_MemList1[i];
             // Rank is the 1-based position after sorting, so the top scorer gets rank 1. The local
             // player's row is also copied into the pinned render below the list.
             data.rank = (i + 1);
-            if (CorpsDataManager.m_memberList[i].id == RoleDataManager.roleFullInfo.id)
+            if (CorpsDataManager.m_MemList1[i].id == PlayerSystem.roleId)
             {
                 this.m_scoreRender.SetData(data);
             }
@@ -587,7 +587,7 @@ internal class PanelCorpsMatch : BasePanel
     {
         int missionId = data.mission_id;
         // The reward shown comes from the mission's reward id looked up in the reward config.
-        ConfigRewardLine confRewardLine = ConfigManager.GetConfig<ConfigReward>().GetLine(MissionManager.singleton.GetMissionRewardId(missionId));
+        ConfigRewardLine confRewardLine = ConfigManager.GetConfig<ConfigReward>().GetLine(졶.PlayerMissionData.singleton.GetMissionRewardId(missionId));
         PanelRewardItemTipsWithEffect.DoShow(confRewardLine.ItemList, false, LayerType.POP);
     }
 
@@ -595,7 +595,7 @@ internal class PanelCorpsMatch : BasePanel
     {
         if (this.myReady)
         {
-            Singleton<CorpsMatchManager>.Instance.ReqCorpsTeamReady(false);
+            Singleton<졶.CorpsTeamManager>.Instance.ReqTeamReady(false);
         }
     }
 

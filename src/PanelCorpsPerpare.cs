@@ -79,7 +79,7 @@ public class PanelCorpsPerpare : BasePanel
         m_tran.FindChild("left/middle_info/corps_info/logo/biaozhi").GetComponent<Image>().SetSprite(ResourceManager.LoadSprite("Icon", name2), "");
         m_tran.FindChild("left/middle_info/corps_info/logo/biaozhi").GetComponent<Image>().SetNativeSize();
         // Count leaves out the creator, who is shown separately in the left "line" row.
-        m_tran.FindChild("left/member_num_txt").GetComponent<Text>().text = (CorpsDataManager.corpsMemberList.Count -1)+ "/" + ConfigMisc.GetInt("corps_prepare_member_count");
+        m_tran.FindChild("left/member_num_txt").GetComponent<Text>().text = (CorpsDataManager.m_MemList1.Count -1)+ "/" + ConfigMisc.GetInt("corps_prepare_member_count");
 		// Time left in the forming period: 172800 seconds (48 hours) after create_time. Example:
 		// created 3600 s ago leaves 169200 s.
 		int diffTime = 172800 - TimeUtil.GetNowTimeStamp () + CorpsDataManager.m_corpsData.create_time;
@@ -90,11 +90,11 @@ public class PanelCorpsPerpare : BasePanel
 
         // Right-hand grid lists everyone except the creator, mirroring the count above.
         List<p_corps_member_toc> memberList = new List<p_corps_member_toc>();
-        for (int i = 0; i < CorpsDataManager.corpsMemberList.Count; i++)
+        for (int i = 0; i < CorpsDataManager.m_MemList1.Count; i++)
         {
-            if (CorpsDataManager.corpsMemberList[i].id != CorpsDataManager.m_corpsData.creator_id)
+            if (CorpsDataManager.m_MemList1[i].id != CorpsDataManager.m_corpsData.creator_id)
             {
-                memberList.Add(CorpsDataManager.corpsMemberList[i]);
+                memberList.Add(CorpsDataManager.m_MemList1[i]);
             }
         }
         m_memberListDataGrid.Data = memberList.ToArray();

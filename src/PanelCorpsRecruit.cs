@@ -45,7 +45,7 @@ internal class PanelCorpsRecruit : BasePanel
     {
         if (_cd > 0)
         {
-            MessageHint.Show("Corps recruitment cooling down");
+            TipsManager.Instance.ShowTips("Corps recruitment cooling down");
             return;
         }
  
@@ -64,7 +64,7 @@ internal class PanelCorpsRecruit : BasePanel
                 CorpsDataManager.m_corpsData.name),
             null, 0, 0, "");
 
-        MessageHint.Show("Recruitment sent");
+        TipsManager.Instance.ShowTips("Recruitment sent");
         
         HidePanel();
 

@@ -42,11 +42,11 @@ public class PanelCorpsRename : BasePanel
         var content = m_txtName.text != null ? m_txtName.text.Trim() : null;
         if (string.IsNullOrEmpty(content))
         {
-            MessageHint.Show("Name can't be empty");
+            TipsManager.Instance.ShowTips("Name can't be empty");
             return;
         }
 
-        PlayerModel.SendChangeName(content);
+        NetClient.Send(new tos_corps_change_name { corps_name = content });
     }
 
     /// <summary>
@@ -57,7 +57,7 @@ public class PanelCorpsRename : BasePanel
     {
         m_txtName.text = data.corps_name;
         CorpsDataManager.m_corpsData.name = data.corps_name;
-        MessageHint.Show("Successfully renamed");
+        TipsManager.Instance.ShowTips("Successfully renamed");
 
         if (UIManager.IsOpen<PanelCorpsRename>())
 		{

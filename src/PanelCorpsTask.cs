@@ -64,12 +64,12 @@ class PanelCorpsTask : BasePanel
 
     public override void OnShow()
     {
-        _data = Singleton<CorpsManager>.Instance.mission_data;
+        _data = Singleton<졶.CorpsTeamManager>.Instance.missionData;
         // With no cached data a request goes out and the panel waits; Toc_corps_mission_data fills
         // it in when the reply arrives.
         if (_data == null)
         {
-            Singleton<CorpsManager>.Instance.ReqCorpsMissionDataAsync();
+            Singleton<졶.CorpsTeamManager>.Instance.SendQueryCorpsMission();
             return;
         }
         OnUpdateTaskData();
@@ -241,7 +241,7 @@ class PanelCorpsTask : BasePanel
                 }
             }
             if (got)
-                Singleton<CorpsManager>.Instance.ReqCorpsActivenessRewardAsync(conf.ID);
+                Singleton<졶.CorpsTeamManager>.Instance.ReqCorpsActivenessReward(conf.ID);
         }
     }
 
@@ -270,7 +270,7 @@ class PanelCorpsTask : BasePanel
         if(left <= 0 && left > -10)
         {
             _last_time = -1;
-            Singleton<CorpsManager>.Instance.ReqCorpsMissionDataAsync();
+            Singleton<졶.CorpsTeamManager>.Instance.SendQueryCorpsMission();
         }
         time_txt.text = "refresh quest:" + TimeUtil.FormatTime(left, 3, false);
     }
@@ -286,12 +286,12 @@ class PanelCorpsTask : BasePanel
         // is requested again instead of patching.
         if(data.mission.status == 2)
         {
-            Singleton<CorpsManager>.Instance.ReqCorpsMissionDataAsync();
+            Singleton<졶.CorpsTeamManager>.Instance.SendQueryCorpsMission();
             return;
         }
-        if(Singleton<CorpsManager>.Instance.mission_data!=null)
+        if(Singleton<졶.CorpsTeamManager>.Instance.missionData!=null)
         {
-            _data = Singleton<CorpsManager>.Instance.mission_data;
+            _data = Singleton<졶.CorpsTeamManager>.Instance.missionData;
             task_list.Data = _data.mission_list;
             OnUpdateActiveness();
         }
@@ -300,7 +300,7 @@ class PanelCorpsTask : BasePanel
 
     void Toc_corps_get_activeness_reward(toc_corps_get_activeness_reward data)
     {
-        if (Singleton<CorpsManager>.Instance.mission_data == null)
+        if (Singleton<졶.CorpsTeamManager>.Instance.missionData == null)
             return;
         TDCorpsActivenessReward activeness_info = ConfigManager.GetConfig<ConfigCorpsActivenessReward>().GetLine(data.reward_id);
         if (activeness_info != null)
@@ -310,9 +310,9 @@ class PanelCorpsTask : BasePanel
             PanelRewardItemTipsWithEffect.DoShow(reward.ItemList);
         }
 
-        _data = Singleton<CorpsManager>.Instance.mission_data;
+        _data = Singleton<졶.CorpsTeamManager>.Instance.missionData;
         OnUpdateActiveness();
-        TopTipManager.Instance.showTopTip("Successfully claimed", default(Vector4), default(Vector2), 3, 1f);
+        TipsManager.Instance.ShowTips("Successfully claimed", default(Vector4), default(Vector2), 3, 1f);
     }
 
 }

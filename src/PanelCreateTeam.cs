@@ -57,21 +57,21 @@ public class PanelCreateTeam : BasePanel
 
 	public override void InitEvent()
 	{
-		ClickListener.Get(this.m_tran.Find("root/btn_ok").gameObject).AddClick(delegate(GameObject target, PointerEventData eventData)
+		UGUIClickHandler.Get(this.m_tran.Find("root/btn_ok").gameObject).AddClick(delegate(GameObject target, PointerEventData eventData)
 		{
 			this.btnOk();
 		});
-		ClickListener.Get(this.m_tran.Find("root/close").gameObject).AddClick(delegate(GameObject target, PointerEventData eventData)
+		UGUIClickHandler.Get(this.m_tran.Find("root/close").gameObject).AddClick(delegate(GameObject target, PointerEventData eventData)
 		{
 			this.close();
 		});
-		ClickListener.Get(this.m_tran.Find("root/msg/line_4/btn_tip_public").gameObject).AddClick(delegate(GameObject target, PointerEventData eventData)
+		UGUIClickHandler.Get(this.m_tran.Find("root/msg/line_4/btn_tip_public").gameObject).AddClick(delegate(GameObject target, PointerEventData eventData)
 		{
-			TipMgr.GetFloatTip().ShowTip("Team list only displays public teams", default(Vector4), default(Vector2), 3, 1f);
+			TipsManager.Instance.ShowTips("Team list only displays public teams", default(Vector4), default(Vector2), 3, 1f);
 		});
-		ClickListener.Get(this.m_tran.Find("root/msg/line_2/btn_tip_check").gameObject).AddClick(delegate(GameObject target, PointerEventData eventData)
+		UGUIClickHandler.Get(this.m_tran.Find("root/msg/line_2/btn_tip_check").gameObject).AddClick(delegate(GameObject target, PointerEventData eventData)
 		{
-			TipMgr.GetFloatTip().ShowTip("Require team leader verification to join?", default(Vector4), default(Vector2), 3, 1f);
+			TipsManager.Instance.ShowTips("Require team leader verification to join?", default(Vector4), default(Vector2), 3, 1f);
 		});
 	}
 
@@ -80,7 +80,7 @@ public class PanelCreateTeam : BasePanel
 		string value = this.txt_name.text;
 		if (value.Length <= 0)
 		{
-			TipMgr.GetFloatTip().ShowTip("Name can’t be empty", default(Vector4), default(Vector2), 3, 1f);
+			TipsManager.Instance.ShowTips("Name can’t be empty", default(Vector4), default(Vector2), 3, 1f);
 			return;
 		}
 		// Public is true only when the first option is selected.

@@ -23,7 +23,7 @@ public class PanelCreditLog : BasePanel
 
     public override void InitEvent()
     {
-        EventListener.Get(closeBtn).onClick = closeBtnClick;
+        UGUIClickHandler.Get(closeBtn).onClick = closeBtnClick;
     }
 
     void closeBtnClick(GameObject target, PointerEventData eventData)
@@ -49,7 +49,7 @@ public class PanelCreditLog : BasePanel
     {
         // No player id is sent, unlike the career panels, so this always asks for the local
         // player's log.
-        NetChannel.Send(new tos_player_credit_history() { });
+        NetClient.Send(new tos_player_credit_history() { });
     }
 
     void Toc_player_credit_history(toc_player_credit_history toc)

@@ -51,10 +51,10 @@ public class PanelCropsShop : BasePanel
     public override void InitEvent()
     {
         this.AddEventListener("mainplayer_info_change", UpdateCorpsPoint);
-        UguiListener.Get(m_tran.Find("btnback").gameObject).onPointerClick += (go, eventData) => this.OnBack();
-        UguiListener.Get(m_btnShop1).onPointerClick += SelectShop;
-        UguiListener.Get(m_btnShop2).onPointerClick += SelectShop;
-        UguiListener.Get(m_btnRefresh).onPointerClick += Refresh;
+        UGUIClickHandler.Get(m_tran.Find("btnback").gameObject).onPointerClick += (go, eventData) => this.OnBack();
+        UGUIClickHandler.Get(m_btnShop1).onPointerClick += SelectShop;
+        UGUIClickHandler.Get(m_btnShop2).onPointerClick += SelectShop;
+        UGUIClickHandler.Get(m_btnRefresh).onPointerClick += Refresh;
     }
 
     void UpdateCorpsPoint()

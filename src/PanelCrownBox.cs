@@ -74,7 +74,7 @@ public class PanelCrownBox : MonoBehaviour
 
         btn_crownBox = this.gameObject.GetComponent<Button>();
 
-        UIEventListener.Get(btn_crownBox.gameObject).onClick += delegate (GameObject go, PointerEventData data) {
+        UGUIClickHandler.Get(btn_crownBox.gameObject).onClick += delegate (GameObject go, PointerEventData data) {
             clickBtnCrownBox();
         };
     }

@@ -31,10 +31,10 @@ public class PanelDailyMission : BasePanel
 
 	public override void InitEvent()
 	{
-		UIEventListener.Get(m_tran.Find("btnBack")).onClick = delegate (GameObject arg1, PointerEventData arg2) {
+		UGUIClickHandler.Get(m_tran.Find("btnBack")).onClick = delegate (GameObject arg1, PointerEventData arg2) {
 			UIManager.ShowPanel<PanelMain2>();
 		};
-		UIEventListener.Get(m_tran.Find("btnOpen")).onClick = delegate (GameObject arg1, PointerEventData arg2) {
+		UGUIClickHandler.Get(m_tran.Find("btnOpen")).onClick = delegate (GameObject arg1, PointerEventData arg2) {
 			p_item supply = ItemDataManager.GetDepotItem((int)Global.EItemId.WARFARE_SUPPLY);
 			// Only an item with a positive count is used; a missing or empty one shows a tip.
 			if(supply != null && supply.item_cnt>0)
@@ -43,7 +43,7 @@ public class PanelDailyMission : BasePanel
 			}
 			else
 			{
-				TipsManager.Instance().ShowTips("No supply", default(Vector4), default(Vector2), 3, 1f);
+				TipsManager.Instance.ShowTips("No supply", default(Vector4), default(Vector2), 3, 1f);
 			}
 		};
 		// Both events rebuild the whole list and the supply count.
@@ -59,7 +59,7 @@ public class PanelDailyMission : BasePanel
 		{
 			case "normal":								
 
-				temp = GameSystem.singleton.GetDailyMissionList();
+				temp = 졶.PlayerMissionData.singleton.GetDailyMissionList();
 				// Normal missions are ordered by the config Index. Every id must have a config
 				// line here or the comparer throws.
 				temp.Sort((int a, int b) =>
@@ -71,7 +71,7 @@ public class PanelDailyMission : BasePanel
 
 			case "events":
 
-				temp = GameSystem.singleton.GetDailyEventMissonList();
+				temp = 졶.PlayerMissionData.singleton.GetDailyEventMissonList();
 				break;
 		}
 
@@ -112,7 +112,7 @@ public class PanelDailyMission : BasePanel
 		for(int i = 0; i < dailyMissionList.Count; i++)
 		{
 			int missionId = dailyMissionList[i];
-			SyncMission mission = GameSystem.singleton.GetMission(missionId);
+			SyncMission mission = 졶.PlayerMissionData.singleton.GetMission(missionId);
 			if(mission.m_status == SyncMission.MISSION_STATE.DONE)
 			{
 				int tempId = dailyMissionList[doneIndex];
@@ -124,7 +124,7 @@ public class PanelDailyMission : BasePanel
 		for(int i = 0; i < dailyMissionList.Count; i++)
 		{
 			int missionId = dailyMissionList[i];
-			SyncMission mission = GameSystem.singleton.GetMission(missionId);
+			SyncMission mission = 졶.PlayerMissionData.singleton.GetMission(missionId);
 			if(mission.m_status == SyncMission.MISSION_STATE.DOING || mission.m_status == SyncMission.MISSION_STATE.NONE)
 			{
 				int tempId = dailyMissionList[doneIndex];
@@ -143,7 +143,7 @@ public class PanelDailyMission : BasePanel
 		for(int i = 0; i < temp.Count; i++)
 		{
 			ConfigMissionLine line = config.GetLine(temp[i]);
-			SyncMission s_data = line != null? GameSystem.singleton.GetMission(line.ID):null;
+			SyncMission s_data = line != null? 졶.PlayerMissionData.singleton.GetMission(line.ID):null;
             if (line != null&&s_data!=null)
             {
                 // A window of 0 and 0 means always open. Ids without a config line or without sync
@@ -185,8 +185,8 @@ public class PanelDailyMission : BasePanel
 	void Toc_player_get_mission_reward(toc_player_get_mission_reward data)
 	{
         // The badges count claimable (DONE) missions on each tab.
-        ClientBaseSystem.setBubble("MissionNormal", CalculateBubbleCount(GameSystem.singleton.GetDailyMissionList()), false);
-        ClientBaseSystem.setBubble("MissionEvents", CalculateBubbleCount(GameSystem.singleton.GetDailyEventMissonList()), true);
+        GameCore.BubbleManager.SetBubble("MissionNormal", CalculateBubbleCount(졶.PlayerMissionData.singleton.GetDailyMissionList()), false);
+        GameCore.BubbleManager.SetBubble("MissionEvents", CalculateBubbleCount(졶.PlayerMissionData.singleton.GetDailyEventMissonList()), true);
 
         GameDispatcher.Dispatch("proxy_daily_mission_data_updated");
 	}
@@ -196,7 +196,7 @@ public class PanelDailyMission : BasePanel
 		int[] data = list.ToArray();
 		for(int i = 0; i < data.Length; i++)
 		{
-			SyncMission mission = GameSystem.singleton.GetMission(data[i]);
+			SyncMission mission = 졶.PlayerMissionData.singleton.GetMission(data[i]);
 			if(mission.m_status == SyncMission.MISSION_STATE.DONE)
 			{
 				count++;

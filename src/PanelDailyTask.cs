@@ -89,12 +89,12 @@ public class PanelDailyTask : BasePanel
 
         for (int i = 0; i < m_awards.Length; ++i)
         {
-            UguiListener.Get(m_awards[i]).onPointerClick = GetActiveAward;
+            UGUIClickHandler.Get(m_awards[i]).onPointerClick = GetActiveAward;
         }
 
 		for (int i = 0; i < m_weekly_awards.Length; i++)
 		{
-			UguiListener.Get(m_weekly_awards[i]).onPointerClick = GetWeeklyActiveAward;
+			UGUIClickHandler.Get(m_weekly_awards[i]).onPointerClick = GetWeeklyActiveAward;
 		}
 
 		AddEventListener("proxy_daily_mission_data_updated", UpdateView);
@@ -107,21 +107,21 @@ public class PanelDailyTask : BasePanel
         // single-digit suffixes (reward_item_0 to reward_item_9); it must line up with
         // GETAWRADTASKID.
         int index = int.Parse(tagert.name.Substring(tagert.name.Length - 1, 1));
-        SyncMission mission = MissionModel.singleton.GetMission(GETAWRADTASKID[index]);
+        SyncMission mission = 졶.PlayerMissionData.singleton.GetMission(GETAWRADTASKID[index]);
         // Only a DONE chest can be claimed; clicks on locked or already-claimed chests do nothing.
         if (mission.m_status == SyncMission.MISSION_STATE.DONE)
         {
-            MissionModel.getMissionReward(GETAWRADTASKID[index]);
+            졶.PlayerMissionData.getMissionReward(GETAWRADTASKID[index]);
         }
     }
 
 	private void GetWeeklyActiveAward(GameObject tagert, PointerEventData pointerEvent)
 	{
 		int index = int.Parse(tagert.name.Substring(tagert.name.Length - 1, 1));
-		SyncMission mission = MissionModel.singleton.GetMission(GETWEEKLY_AWRADTASKID[index]);
+		SyncMission mission = 졶.PlayerMissionData.singleton.GetMission(GETWEEKLY_AWRADTASKID[index]);
 		if (mission.m_status == SyncMission.MISSION_STATE.DONE)
 		{
-			MissionModel.getMissionReward(GETWEEKLY_AWRADTASKID[index]);
+			졶.PlayerMissionData.getMissionReward(GETWEEKLY_AWRADTASKID[index]);
 		}
 	}
 
@@ -184,7 +184,7 @@ public class PanelDailyTask : BasePanel
     private List<int> SortMissionCanGain()
     {
         //获取每日任务
-        List<int> temp = MissionModel.singleton.GetDailyMissionList();
+        List<int> temp = 졶.PlayerMissionData.singleton.GetDailyMissionList();
         //时间筛选
         List<int> dailyMissionList = new List<int>();
         TimeFilter(temp, dailyMissionList);
@@ -206,7 +206,7 @@ public class PanelDailyTask : BasePanel
         for (int i = 0; i < dailyMissionList.Count; i++)
         {
             int missionId = dailyMissionList[i];
-            SyncMission mission = MissionModel.singleton.GetMission(missionId);
+            SyncMission mission = 졶.PlayerMissionData.singleton.GetMission(missionId);
             // GetMission is dereferenced without a null check here; TimeFilter only admits ids
             // whose mission is non-null, which is what keeps this safe.
             if (mission.m_status == SyncMission.MISSION_STATE.DONE)
@@ -223,7 +223,7 @@ public class PanelDailyTask : BasePanel
         for (int i = 0; i < dailyMissionList.Count; i++)
         {
             int missionId = dailyMissionList[i];
-            SyncMission mission = MissionModel.singleton.GetMission(missionId);
+            SyncMission mission = 졶.PlayerMissionData.singleton.GetMission(missionId);
             if (mission.m_status == SyncMission.MISSION_STATE.DOING ||
                 mission.m_status == SyncMission.MISSION_STATE.UNSTARTED)
             {
@@ -243,7 +243,7 @@ public class PanelDailyTask : BasePanel
         for (int i = 0; i < temp.Count; i++)
         {
             ConfigMissionLine cmi = cm.GetLine(temp[i]);
-            SyncMission mission = cmi == null ? null : MissionModel.singleton.GetMission(cmi.ID);
+            SyncMission mission = cmi == null ? null : 졶.PlayerMissionData.singleton.GetMission(cmi.ID);
             // Ids missing from config or from the mission model are dropped here, so the list
             // never holds an id that later lookups would fail on.
             if (cmi != null && mission != null)
@@ -264,8 +264,8 @@ public class PanelDailyTask : BasePanel
 
     private void UpdateBubble()
     {
-        List<int> dailyMissionList = MissionModel.singleton.GetDailyMissionList();
-        List<int> dailyEventList = MissionModel.singleton.GetDailyEventMissonList();
+        List<int> dailyMissionList = 졶.PlayerMissionData.singleton.GetDailyMissionList();
+        List<int> dailyEventList = 졶.PlayerMissionData.singleton.GetDailyEventMissonList();
     }
 
     private int CalculateBubbleCount(List<int> list)
@@ -275,7 +275,7 @@ public class PanelDailyTask : BasePanel
         for (int i = 0; i < ids.Length; i++)
         {
             int id = ids[i];
-            SyncMission mission = MissionModel.singleton.GetMission(id);
+            SyncMission mission = 졶.PlayerMissionData.singleton.GetMission(id);
             if (mission.m_status == SyncMission.MISSION_STATE.DONE)
             {
                 num += 1;
@@ -291,7 +291,7 @@ public class PanelDailyTask : BasePanel
     private void Toc_player_get_mission_reward(toc_player_get_mission_reward data)
     {
         int mission_id = data.mission_id;
-        ConfigRewardLine line = m_configReward.GetLine(MissionModel.singleton.GetMissionRewardId(mission_id));
+        ConfigRewardLine line = m_configReward.GetLine(졶.PlayerMissionData.singleton.GetMissionRewardId(mission_id));
         if (line != null && UIManager.IsBattle() == false)
         {
             PanelRewardItemTipsWithEffect.DoShow(line.ItemList, false, LayerType.POP);
@@ -317,7 +317,7 @@ public class PanelDailyTask : BasePanel
     {
         for (int i = 0; i < m_awards.Length; ++i)
         {
-            SyncMission m = MissionModel.singleton.GetMission(GETAWRADTASKID[i]);
+            SyncMission m = 졶.PlayerMissionData.singleton.GetMission(GETAWRADTASKID[i]);
             // A missing mission returns from the whole method, so later chests and the entire
             // weekly loop are not refreshed either.
             if (m == null) return;
@@ -362,7 +362,7 @@ public class PanelDailyTask : BasePanel
 
 		for (int i = 0; i < m_weekly_awards.Length; i++)
 		{
-			SyncMission m = MissionModel.singleton.GetMission(GETWEEKLY_AWRADTASKID[i]);
+			SyncMission m = 졶.PlayerMissionData.singleton.GetMission(GETWEEKLY_AWRADTASKID[i]);
 			if (m == null) return;
 			if (m.m_status == SyncMission.MISSION_STATE.DONE)
 			{
@@ -409,17 +409,17 @@ public class PanelDailyTask : BasePanel
         {
             // Grid data items are boxed mission ids, as built in showFrameList.
             int missionId = (int) data;
-            SyncMission missionData = MissionModel.singleton.GetMission(missionId);
+            SyncMission missionData = 졶.PlayerMissionData.singleton.GetMission(missionId);
             if (missionData == null)
             {
                 return;
             }
             Flush(missionData);
-            SetGoSystem(MissionModel.singleton.GetGoSystem(missionId));
-            SetMissionDesc(MissionModel.singleton.GetMissionDesc(missionId));
-            SetMissionIcon(MissionModel.singleton.GetMissionIcon(missionId));
+            SetGoSystem(졶.PlayerMissionData.singleton.GetGoSystem(missionId));
+            SetMissionDesc(졶.PlayerMissionData.singleton.GetMissionDesc(missionId));
+            SetMissionIcon(졶.PlayerMissionData.singleton.GetMissionIcon(missionId));
 
-            string rewardStr = MissionModel.singleton.GetMissionRewardId(missionId);
+            string rewardStr = 졶.PlayerMissionData.singleton.GetMissionRewardId(missionId);
             if (rewardStr != null)
             {
                 ConfigRewardLine rewardConfig = ConfigManager.GetConfig<ConfigReward>().GetLine(rewardStr);
@@ -428,12 +428,12 @@ public class PanelDailyTask : BasePanel
                     SetRewardItemList(rewardConfig.ItemList);
                     // Flush runs a second time after SetRewardItemList; the mission is fetched
                     // again here instead of reusing missionData.
-                    Flush(MissionModel.singleton.GetMission(missionId));
+                    Flush(졶.PlayerMissionData.singleton.GetMission(missionId));
                 }
             }
 
-            m_txtMissionDesc.text = MissionModel.singleton.GetMissionDesc(missionId);
-            ConfigMissionLine missionCfg = MissionModel.singleton.GetMissionCfg(missionId);
+            m_txtMissionDesc.text = 졶.PlayerMissionData.singleton.GetMissionDesc(missionId);
+            ConfigMissionLine missionCfg = 졶.PlayerMissionData.singleton.GetMissionCfg(missionId);
             // These missions append the remaining days of a depot item's time limit; the cast
             // truncates, so 2.9 days shows as 2.
             if (missionCfg.ID == 12)
@@ -507,8 +507,8 @@ public class PanelDailyTask : BasePanel
 
         private void InitEvent()
         {
-            UguiListener.Get(m_goEntry).onPointerClick = OnClickGo;
-            UguiListener.Get(m_goGainReward).onPointerClick = OnClickGainReward;
+            UGUIClickHandler.Get(m_goEntry).onPointerClick = OnClickGo;
+            UGUIClickHandler.Get(m_goGainReward).onPointerClick = OnClickGainReward;
             // The first two slots both read m_itemCfgs[0] because slot 0 shows activity points and
             // slot i displays reward list[i-1]; slot 2 uses m_itemCfgs[1].
             MiniTipsManager.get(m_reward_list[0]).miniTipsDataFunc = delegate(GameObject go)
@@ -690,7 +690,7 @@ public class PanelDailyTask : BasePanel
 
         private void OnClickGainReward(GameObject target, PointerEventData eventData)
         {
-            MissionModel.getMissionReward(m_missionData.m_iMissionId);
+            졶.PlayerMissionData.getMissionReward(m_missionData.m_iMissionId);
         }
 
         public void SetGoSystem(string strGoSystem)
@@ -708,7 +708,7 @@ public class PanelDailyTask : BasePanel
                     Text num = m_reward_list[i].transform.Find("num").GetComponent<Text>();
                     // Slot 0 always shows the activity points the mission grants, not an item from
                     // the reward list.
-                    num.text = MissionModel.singleton.GetMissionCfg(m_missionData.m_iMissionId).ActivityAdd.ToString();
+                    num.text = 졶.PlayerMissionData.singleton.GetMissionCfg(m_missionData.m_iMissionId).ActivityAdd.ToString();
                 }
                 else
                 {

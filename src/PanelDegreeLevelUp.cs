@@ -37,7 +37,7 @@ class PanelDegreeLevelUp : BasePanel
     }
     public override void InitEvent()
     {
-		UIEventListener.Get(transform.Find("frame/ok_btn")).onClick((target, eventData) => {
+		UGUIClickHandler.Get(transform.Find("frame/ok_btn")).AddClick((target, eventData) => {
 			HidePanel();
 		});
     }

@@ -61,7 +61,7 @@ public class PanelDifficulty : BasePanel
         // 3 start a match and 4 or 5 only show the tip.
         if (difficulty > (PlayerDataManager.baseData.stage + 1))
         {
-            TipsManager.Instance().ShowTips("Clear the previous stage to unlock", default(Vector4), default(Vector2), 3, 1f);
+            TipsManager.Instance.ShowTips("Clear the previous stage to unlock", default(Vector4), default(Vector2), 3, 1f);
             return;
         }
 

@@ -36,7 +36,7 @@ public class PanelEscNotice : BasePanel
         string btn_cancel = "Cancel";
         Action ok = () =>
         {
-            LocalNet.Send(new tos_fight_leave());
+            NetClient.Send(new tos_fight_leave());
             HidePanel();
         };
         Action cancel = () => { };

@@ -100,7 +100,7 @@ internal class PanelEvent : BasePanel
 
     public override void InitEvent()
     {
-        UIEventListener.Get(m_tran.Find("bg/close")).onClick = OnClkClose;
+        UGUIClickHandler.Get(m_tran.Find("bg/close")).onClick = OnClkClose;
 
         AddEventListener("ui_bubble_change", UpdateBubble);
         m_tabBar.onTabChange += OnTabBarChange;

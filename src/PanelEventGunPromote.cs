@@ -32,7 +32,7 @@ class PanelEventGunPromote : BasePanel
 	
 	public override void InitEvent ()
 	{
-		UIEventListener.Get(action_btn.gameObject).onClick = OnActionBtnClick;
+		UGUIClickHandler.Get(action_btn.gameObject).onClick = OnActionBtnClick;
 	}
 
     void OnActionBtnClick(GameObject target, PointerEventData eventData)

@@ -32,21 +32,21 @@ class PanelFindStudent : BasePanel
     }
     private void OnMsgSend(GameObject target, PointerEventData eventData)
     {
-        if (PlayerModel.playerInfo.level < 20)
+        if (PlayerSystem.roleData.level < 20)
         {
-            TipManager.Instance().ShowTip("Only level 20+ players can recruit apprentices.", default(Vector4), default(Vector2), 3, 1f);
+            TipsManager.Instance.ShowTips("Only level 20+ players can recruit apprentices.", default(Vector4), default(Vector2), 3, 1f);
             return;
         }
 
         if (m_time != -1)
         {
             int time = 60 - (int)(Time.realtimeSinceStartup - m_time);
-            TipManager.Instance().ShowTip("Please send again in" + time.ToString () + "seconds", default(Vector4), default(Vector2), 3, 1f);
+            TipsManager.Instance.ShowTips("Please send again in" + time.ToString () + "seconds", default(Vector4), default(Vector2), 3, 1f);
             return;
         }
         CHAT_CHANNEL c_type = CHAT_CHANNEL.CC_LOCALSERVER;
         long playerid = 
-            PlayerModel.playerId;
+            PlayerSystem.roleId;
         if(m_msg.text!="")
         {
             m_msg.text = ","+ m_msg.text;

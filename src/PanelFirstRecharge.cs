@@ -65,8 +65,8 @@ public class PanelFirstRecharge : BasePanel
 
     public override void InitEvent()
     {
-        PointerClickListener.Get(m_tran.Find("close")).onClick = OnClkClose;
-        PointerClickListener.Get(m_tran.Find("btn_recharge")).onClick = OnClkRecharge;
+        UGUIClickHandler.Get(m_tran.Find("close")).onClick = OnClkClose;
+        UGUIClickHandler.Get(m_tran.Find("btn_recharge")).onClick = OnClkRecharge;
     }
 
     public override void OnShow()

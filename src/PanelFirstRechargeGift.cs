@@ -22,7 +22,7 @@ public class PanelFirstRechargeGift : BasePanel {
     }
 
     public override void InitEvent() {
-        PointerClickListener.Get(m_tran.Find("background/btnOK")).onClick = OnClkSure;
+        UGUIClickHandler.Get(m_tran.Find("background/btnOK")).onClick = OnClkSure;
     }
 
     public override void OnShow() {

@@ -683,7 +683,7 @@ public class PanelFriend : BasePanel
     {
         if (TeamModel.GetMyTeamInstance() != null && TeamModel.GetMyTeamInstance().players.Length > 4)
         {
-            Tips.ShowTips("Team is full");
+            TipsManager.Instance.ShowTips("Team is full");
             return;
         }
         List<long> players = new List<long>();
@@ -694,7 +694,7 @@ public class PanelFriend : BasePanel
         }
         else
         {
-            Tips.ShowTips("You haven't selected anyone");
+            TipsManager.Instance.ShowTips("You haven't selected anyone");
         }
     }
 

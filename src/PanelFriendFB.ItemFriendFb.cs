@@ -115,7 +115,7 @@ public class ItemFriendFb : ItemRender
             m_optionImgs.Add(btnTran.GetComponent<Image>());
             m_optionTitles.Add(btnTran.Find("Text").GetComponent<Text>());
             m_optionCorps.Add(btnTran.Find("Image").gameObject);
-            UIEventListener.Get(btnTran).onClick += OnOptionClick;
+            UGUIClickHandler.Get(btnTran).onClick += OnOptionClick;
         }
         m_goldAceImg = trans.Find("recordinfo/goldace").GetComponent<Image>();
         m_silverAceImg = trans.Find("recordinfo/sliverace").GetComponent<Image>();

@@ -43,7 +43,7 @@ public class PanelGameExit : BasePanel
         string btn_cancel = "Cancel";
         Action ok = () =>
         {
-            LocalNet.Send(new tos_fight_leave());
+            NetClient.Send(new tos_fight_leave());
             UIManager.HidePanel<PanelEscNotice>();
         };
         Action cancel = () => { UIManager.HidePanel<PanelEscNotice>(); };

@@ -453,7 +453,7 @@ public class PanelGameInfo : BasePanel
         var req = new tos_fight_battle_settle();
         // Asks the server for settlement data each time the panel opens; Toc_fight_battle_settle
         // fills the stat rows from the reply.
-        NetSocket.Instance.Send(req);
+        NetClient.Send(req);
 
         ConfigMapListLine mapConfig = ConfigManager.GetConfig<ConfigMapList>().GetLine(Rule_Base.MapID.ToString());
         txt_MapName.text = mapConfig.MapName;
@@ -672,7 +672,7 @@ public class PanelGameInfo : BasePanel
         }
     }
 
-    private DataSettle dataActorSettle;
+    private FightProto.p_actor_settle dataActorSettle;
     private void OnPlayerJoin(GameRoleData role)
     {
         InitPlayerInfo();

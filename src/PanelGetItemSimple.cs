@@ -4,6 +4,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using DG.Tweening;
+using UILib;
 
 /// <summary>
 /// Popup that lists up to five received items; pressing a rune item shows its attribute tip until
@@ -86,14 +87,14 @@ internal class PanelGetItemSimple : BasePanel
 	// 初始化具体事件（按钮添加响应函数等）
 	public override void InitEvent()
 	{
-		UIEventListener.Get(close_btn.gameObject).onClick += OnClickPanel;
+		UGUIClickHandler.Get(close_btn.gameObject).onClick += OnClickPanel;
 
 		// Every slot gets the same press handler; OnRunePress tells them apart only by GameObject
 		// name.
-		UIPressListener.Get (find ("main_frame/items/item_0").gameObject).onPress += OnRunePress;
+		졶.UIClickListener.Get(find ("main_frame/items/item_0").gameObject).onLongPress += OnRunePress;
 		for(int i=1;i<item_list.Length;i++)
 		{
-			UIPressListener.Get (find (string.Format("main_frame/items/item_0{0}",i)).gameObject).onPress += OnRunePress;
+			졶.UIClickListener.Get(find (string.Format("main_frame/items/item_0{0}",i)).gameObject).onLongPress += OnRunePress;
 				
 		}
 	}

@@ -144,7 +144,7 @@ public class PanelGrowTask : BasePanel
         // requested.
         if (m_levReward_taskId > 0)
         {
-            MissionManager.getMissionReward(m_levReward_taskId);
+            졶.PlayerMissionData.getMissionReward(m_levReward_taskId);
         }
     }
 
@@ -236,7 +236,7 @@ public class PanelGrowTask : BasePanel
     /// </summary>
     private void RewardDefaultCfg()
     {
-        done_task_level=MissionManager.singleton.GetLevelMissionCanRewardGroupId();
+        done_task_level=졶.PlayerMissionData.singleton.GetLevelMissionCanRewardGroupId();
         if (done_task_level > 0)
         {
             ConfigGrowTaskLine tmpCfg;
@@ -320,8 +320,8 @@ public class PanelGrowTask : BasePanel
 
         m_levReward_title.text = string.Format("Lv.{0} Reward", m_cfg.Level);
 
-        m_levReward_taskId = MissionManager.singleton.GetLevelMissionRewardTaskId(m_cfg.Level);
-        var missiondata = MissionManager.singleton.GetMission(m_levReward_taskId);
+        m_levReward_taskId = 졶.PlayerMissionData.singleton.GetLevelMissionRewardTaskId(m_cfg.Level);
+        var missiondata = 졶.PlayerMissionData.singleton.GetMission(m_levReward_taskId);
         if (missiondata == null)
             return;
         // DOING and NONE show neither button, DONE shows the claim button, and any other state is
@@ -348,7 +348,7 @@ public class PanelGrowTask : BasePanel
 
         if (m_levReward_taskId > 0)
         {
-            string rewardid = MissionManager.singleton.GetMissionRewardId(m_levReward_taskId);
+            string rewardid = 졶.PlayerMissionData.singleton.GetMissionRewardId(m_levReward_taskId);
 
             if (rewardid != null)
             {
@@ -407,7 +407,7 @@ public class PanelGrowTask : BasePanel
         m_levTask_prompt.text = string.Format("No available level quests");
         ExtendFuncHelper.TrySetActive(m_levTask_prompt.gameObject, true);
         m_levTask_dataGrid.Data = new object[0];
-        m_levTask_taskArr = MissionManager.singleton.GetLevelMissionTaskArr(m_cfg.Level);
+        m_levTask_taskArr = 졶.PlayerMissionData.singleton.GetLevelMissionTaskArr(m_cfg.Level);
         if (m_levTask_taskArr.Length == 0)
         {
             m_levTask_prompt.text = string.Format("No available level quests");
@@ -431,7 +431,7 @@ public class PanelGrowTask : BasePanel
     private void Toc_player_get_mission_reward(toc_player_get_mission_reward data)
     {
         int missionId = data.mission_id;
-        ConfigRewardLine rewardline = ConfigManager.GetConfig<ConfigReward>().GetLine(MissionManager.singleton.GetMissionRewardId(missionId));
+        ConfigRewardLine rewardline = ConfigManager.GetConfig<ConfigReward>().GetLine(졶.PlayerMissionData.singleton.GetMissionRewardId(missionId));
 
         if (rewardline != null)
         {
@@ -606,7 +606,7 @@ public class PanelGrowTask : BasePanel
             m_missionLine = data as ConfigMissionLine;
            
             int id = m_missionLine .ID;
-            var missiondata = MissionManager.singleton.GetMission(id);
+            var missiondata = 졶.PlayerMissionData.singleton.GetMission(id);
             // Without synced mission data the row keeps whatever the recycled renderer showed
             // before.
             if(missiondata==null)
@@ -763,7 +763,7 @@ public class PanelGrowTask : BasePanel
 
         private void OnClickGainReward(GameObject target, PointerEventData eventData)
         {
-            MissionManager.getMissionReward(m_missionData.m_iMissionId); 
+            졶.PlayerMissionData.getMissionReward(m_missionData.m_iMissionId); 
         }
 
         private void OnClickGo(GameObject target, PointerEventData eventData)

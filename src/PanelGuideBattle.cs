@@ -10,8 +10,8 @@ public class PanelGuideBattle : PanelSBattle
     {
         // Opens the mission panel and centre tip panel without an opening animation when the
         // battle view pops up.
-        UIManager.PopPanel<PanelMission>(null, true, null, isAni: false);
-        UIManager.PopPanel<PanelCenterTip>(null, true, null, isAni: false);
+        UIManager.PopPanel<PanelMission>(null, true, null, tween: false);
+        UIManager.PopPanel<PanelCenterTip>(null, true, null, tween: false);
     }
 
     public override void InitEvent()

@@ -138,7 +138,7 @@ public class PanelHeroChip : BasePanel
                         {
                             var tos = new tos_player_resolve_chip();
                             tos.uid = (selectedItems[i] as p_item).uid;
-                            PlaySocketManager.Send(tos);
+                            NetClient.Send(tos);
                         }
                     });
             }

@@ -99,7 +99,7 @@ public class PanelHeroMission : BasePanel
     }
     private void GetHeroAwardClick(GameObject target, PointerEventData eventData)
     {
-        GeneralService.getMissionReward(awardMissionId);
+        졶.PlayerMissionData.getMissionReward(awardMissionId);
     }
 
     private void OnLeftArrowClick(GameObject target, PointerEventData eventData)
@@ -130,7 +130,7 @@ public class PanelHeroMission : BasePanel
         {
             // Writes the fresh server data back into the selected entry; when the hero has no
             // entry, TryGetValue sets heroMissionData to null.
-            GeneralService.singleton.m_heroMissionDIC.TryGetValue(m_selectHeroMissiondata.heroId, out m_selectHeroMissiondata.heroMissionData);
+            졶.PlayerMissionData.singleton.m_heroMissionDIC.TryGetValue(m_selectHeroMissiondata.heroId, out m_selectHeroMissiondata.heroMissionData);
             m_heroMissionGrid.Data = GetHeroMission(m_selectHeroMissiondata);
             SetAwardBox(m_selectHeroMissiondata);
         }
@@ -147,7 +147,7 @@ public class PanelHeroMission : BasePanel
                 {
                     heroId = heroLines[i].ID,
                     hero = heroLines[i],
-                    heroMissionData = GeneralService.singleton.m_heroMissionDIC.ContainsKey(heroLines[i].ID) ? GeneralService.singleton.m_heroMissionDIC[heroLines[i].ID]:null,
+                    heroMissionData = 졶.PlayerMissionData.singleton.m_heroMissionDIC.ContainsKey(heroLines[i].ID) ? 졶.PlayerMissionData.singleton.m_heroMissionDIC[heroLines[i].ID]:null,
                 };
             }
             m_heroGrid.Data = heroDatas;
@@ -172,7 +172,7 @@ public class PanelHeroMission : BasePanel
         // otherwise.
         if (!isUse)
         {
-            ClientTips.Show("Permanently have a hero to unlock the target's Career");
+            TipsManager.Instance.ShowTips("Permanently have a hero to unlock the target's Career");
             return;
         }
 
@@ -199,12 +199,12 @@ public class PanelHeroMission : BasePanel
         bool isSetFirstArrow = false;
         list_AwardMission.Clear();
         m_awardMissionIndex = 0;
-       List<ConfigMissionLine> awards = GeneralService.singleton.GetHeroMissionsAward(heroData.heroId);
+       List<ConfigMissionLine> awards = 졶.PlayerMissionData.singleton.GetHeroMissionsAward(heroData.heroId);
         // Ascending ID order is the milestone order that the arrows step through.
         awards.Sort((ConfigMissionLine a, ConfigMissionLine b) => {return a.ID - b.ID; });
         foreach(ConfigMissionLine configMissionLine in awards)
         {
-            SyncMission sm = GeneralService.singleton.GetMission(configMissionLine.ID);
+            SyncMission sm = 졶.PlayerMissionData.singleton.GetMission(configMissionLine.ID);
             // Milestones with no synced mission are left out, so indexes count only synced
             // missions.
             if(sm != null)
@@ -269,7 +269,7 @@ public class PanelHeroMission : BasePanel
     /// </summary>
     public ConfigMissionLine[] GetHeroMission(HeroMissionData heroData)
     {
-        List<ConfigMissionLine> missions = GeneralService.singleton.GetHeroMissions(heroData.heroId);
+        List<ConfigMissionLine> missions = 졶.PlayerMissionData.singleton.GetHeroMissions(heroData.heroId);
         return missions.ToArray();
     }
 

@@ -79,7 +79,7 @@ public class PanelHeroTrain : BasePanel
         var missionid = data.mission_id;
         // The mission id from the reply is mapped to its reward id, then to a reward line. The
         // popup is skipped when that line is missing or a battle is running.
-        var rewardlist = ConfigManager.GetConfig<ConfigReward>().GetLine(PlayerHeroManager.singleton.GetMissionRewardId(missionid));
+        var rewardlist = ConfigManager.GetConfig<ConfigReward>().GetLine(졶.PlayerMissionData.singleton.GetMissionRewardId(missionid));
         if (rewardlist != null)
         {
             if (!UIManager.IsBattle())
@@ -182,7 +182,7 @@ public class PanelHeroTrain : BasePanel
                 {
                     ExtendFuncHelper.TrySetActive(m_rewardIcon.gameObject, false);
                 }
-                var sysmission= PlayerHeroManager.singleton.GetMission(misson.ID);
+                var sysmission= 졶.PlayerMissionData.singleton.GetMission(misson.ID);
                 msdata = sysmission;
                 // Rows not yet done show the reward preview. DONE shows the Claim button, and
                 // GOTREWARD hides the button and shows the claimed mark.
@@ -230,7 +230,7 @@ public class PanelHeroTrain : BasePanel
             // nothing.
             if (mission.m_status == SyncMission.MISSION_STATE.DONE)
             {
-                PlayerHeroManager.getMissionReward(mission.m_iMissionId);
+                졶.PlayerMissionData.getMissionReward(mission.m_iMissionId);
             }
         }
         void EnterTrain()

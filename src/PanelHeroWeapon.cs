@@ -56,7 +56,7 @@ public class PanelHeroWeapon : BasePanel
     {
         m_dataGrid.onItemSelected += new DataGrid.OnDataGridItemSelect(OnItemSelected);
         this.AddEventListener<ConfigItemLine>("ui_weapon_buy_item", afterBuyWeapon);
-        m_tran.Find("group/ScrollDataGrid").gameObject.AddComponent<MountEventListener>().onPointerUp = PanelHeroSkin_onPointerUp;
+        m_tran.Find("group/ScrollDataGrid").gameObject.AddComponent<UGUIClickHandler>().onPointerUp = PanelHeroSkin_onPointerUp;
 
     }
     public void afterBuyWeapon(ConfigItemLine data)

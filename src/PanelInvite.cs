@@ -47,14 +47,14 @@ public class PanelInvite : BasePanel {
     }
 
     public override void InitEvent() {
-        ClickListener.Get(m_tran.Find("btnInvite")).onClick = OnBtnInviteClick;
-        ClickListener.Get(m_tran.Find("btnClose")).onClick = delegate {
+        UGUIClickHandler.Get(m_tran.Find("btnInvite")).onPointerClick = OnBtnInviteClick;
+        UGUIClickHandler.Get(m_tran.Find("btnClose")).onPointerClick = delegate {
             HidePanel();
         };
-        ClickListener.Get(m_tran.Find("btnHelp")).onClick = delegate {
+        UGUIClickHandler.Get(m_tran.Find("btnHelp")).onPointerClick = delegate {
             UIManager.ShowTipMulTextPanel("Help", null, 610, 440);
         };
-        ClickListener.Get(m_tran.Find("btnMore")).onClick = delegate {
+        UGUIClickHandler.Get(m_tran.Find("btnMore")).onPointerClick = delegate {
             m_popTabs.Show(new Vector2(185, 253));
         };
 
@@ -87,11 +87,11 @@ public class PanelInvite : BasePanel {
             // different invite kinds.
             TeamModel.InvitePlayers(selectedIdList.ToArray(), (int)TeamModel.GetInviteType(m_tabbar.CurTab.name));
 
-            MessageManager.Show("Invitation sent");
+            TipsManager.Instance.showTips("Invitation sent");
             HidePanel();
         }
         else {
-            MessageManager.Show("You haven't selected anyone");
+            TipsManager.Instance.showTips("You haven't selected anyone");
         }
     }
 
@@ -182,7 +182,7 @@ public class PanelInvite : BasePanel {
         }
         else if (tabName == "recent") {
             m_txt3.text = "Status";
-            m_dataGrid.Data = TeamModel.GetLastFightList();
+            m_dataGrid.Data = TeamModel.LastFightPlayerList;
             m_txtTip.text = m_dataGrid.Data.Length == 0 ? "No result" : "";
         }
         else if (tabName == "newer") {

@@ -91,7 +91,7 @@ public class PanelInviteSDKFriend : BasePanel {
 		   // Matching is exact and case-sensitive on the whole name, so an empty box would find
 		   // nothing anyway; this check gives a clearer tip.
 		   if(m_inputCode == null || m_inputCode.text == ""){
-			UI.Tip("Enter friend's name");
+			TipsManager.Instance.showTips("Enter friend's name");
 			return;
 		}
 		   List<SDKFriendData> friendlist = new List<SDKFriendData>();
@@ -102,7 +102,7 @@ public class PanelInviteSDKFriend : BasePanel {
 				}
 			}
 		   if(friendlist.Count == 0){
-			UI.Tip("Haven't found friend");
+			TipsManager.Instance.showTips("Haven't found friend");
 			return;
 		}
 		  
@@ -149,12 +149,12 @@ public class PanelInviteSDKFriend : BasePanel {
 			{
 				str = str.Remove(str.Length-1,1);
 				SdkManager.InviteFriend(str);
-				UI.Tip("Invitation sent");
+				TipsManager.Instance.showTips("Invitation sent");
 			}
 		
 			
 		}else{
-			UI.Tip("Haven't selected friend");
+			TipsManager.Instance.showTips("Haven't selected friend");
 		}
 		
 		// Whether or not the invite was sent, the grid goes back to the full friend list, which

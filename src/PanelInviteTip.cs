@@ -68,7 +68,7 @@ public class PanelInviteTip : BasePanel
             var vo = m_currentData as toc_team_invite;
             // Accepting while in a room first asks for confirmation, because the room is left
             // before the invite is accepted.
-            if (RoomModel.roomInfo != null)
+            if (RoomModel.RoomInfo != null)
             {
                 var str = "You will leave the room if you accept the team invitation. Continue?";
                 UIManager.ShowTipPanel(str, delegate

@@ -35,11 +35,11 @@ public class PanelItem : BasePanel
 
     public override void InitEvent()
     {
-        m_btnUse.gameObject.AddComponent<MountEventListener>().onPointerClick = OnBtnUseClick;
-        m_btnBuy.gameObject.AddComponent<MountEventListener>().onPointerClick = OnBtnBuyClick;
-        m_dataGrid.onItemSelected += new DataGrid.OnDataGridItemSelect(OnItemSelected);
+        m_btnUse.gameObject.AddComponent<UGUIClickHandler>().onPointerClick = OnBtnUseClick;
+        m_btnBuy.gameObject.AddComponent<UGUIClickHandler>().onPointerClick = OnBtnBuyClick;
+        m_dataGrid.onItemSelected += OnItemSelected;
         AddEventListener("ui_shop_item_data_update", UpdateView);
-        m_tran.Find("btnBack").gameObject.AddComponent<MountEventListener>().onPointerClick = delegate(GameObject target, PointerEventData eventData) 
+        m_tran.Find("btnBack").gameObject.AddComponent<UGUIClickHandler>().onPointerClick = delegate(GameObject target, PointerEventData eventData) 
             { 
                 UIManager.ShowPanel<PanelMain2>();
             };
@@ -63,7 +63,7 @@ public class PanelItem : BasePanel
         {
             return;
         }
-        UIManager.PopPanel<PanelBuy>(new object[] { line });
+        UIManager.PopPanel<PanelBuyItem>(new object[] { line });
     }
 
     private void OnItemSelected(object renderData)

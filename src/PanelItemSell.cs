@@ -47,7 +47,7 @@ public class PanelItemSell : BasePanel
 
 		UGUIClickHandler.Get(m_tran.Find("okBtn").gameObject).onPointerClick += delegate (GameObject arg1, PointerEventData arg2)
 		{
-			TosSender.Send(new tos_player_sell_item() {
+			NetClient.Send(new tos_player_sell_item() {
 				uid=m_item.uid,
 				number=currentNum
 			});
@@ -130,7 +130,7 @@ public class PanelItemSell : BasePanel
 		ownNum_txt.text = "1/" + m_item.item_cnt;
 		selectNum_txt.text = "1/" + m_item.item_cnt;
 
-		if (cfg is ConfigItemOtherLine && cfg.SubType == (int)EOtherItemType.体验卡) 
+		if (cfg is ConfigItemOtherLine && cfg.SubType == "EXPERIENCECARD") 
 		{
 			ConfigItemOtherLine tempCfg = cfg as ConfigItemOtherLine;
 			string[] ary = tempCfg.UseParam.Split (';');

@@ -62,15 +62,15 @@ internal class PanelMyTeam : BasePanel
 		// This listener is added in InitEvent and removed in OnDestroy, so it lives as long as the
 		// panel, not just while it is shown.
 		GameDispatcher.AddEventListener("ui_team_info_change", new EventCallback(this.teamInfoChange));
-		ClickListener.Get(this.btn_invite).AddClick(delegate(GameObject target, PointerEventData eventData)
+		UGUIClickHandler.Get(this.btn_invite).AddClick(delegate(GameObject target, PointerEventData eventData)
 		{
 			this.invite();
 		});
-		ClickListener.Get(this.btn_leave).AddClick(delegate(GameObject target, PointerEventData eventData)
+		UGUIClickHandler.Get(this.btn_leave).AddClick(delegate(GameObject target, PointerEventData eventData)
 		{
 			this.leave();
 		});
-		ClickListener.Get(this.btn_battle).AddClick(delegate(GameObject target, PointerEventData eventData)
+		UGUIClickHandler.Get(this.btn_battle).AddClick(delegate(GameObject target, PointerEventData eventData)
 		{
 			this.battle();
 		});
@@ -112,11 +112,11 @@ internal class PanelMyTeam : BasePanel
 	{
 		// Only one of the two views is shown at a time. The member grid is filled only while the
 		// player is in a team.
-		if (TeamModel.isTeamed())
+		if (TeamModel.EnteredTeam())
 		{
 			this.team.SetActive(true);
 			this.noTeam.SetActive(false);
-			this.m_memGrid.Data = TeamModel.getCurrentTeamInfo().players;
+			this.m_memGrid.Data = TeamModel.GetCurrentTeam().players;
 		}
 		else
 		{

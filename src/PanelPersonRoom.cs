@@ -114,7 +114,7 @@ public class PanelPersonRoom : BasePanel
 	{
 		if (renderData == null)
 		{
-			p_player_info refereeInfo = RoomModel.GetMyRefereeInfo();
+			p_player_info refereeInfo = RoomModel.GetReferee();
 			if (refereeInfo == null)
 			{
 				NetClient.Send(new tos_room_change_identity { identity = 1 });
@@ -129,7 +129,7 @@ public class PanelPersonRoom : BasePanel
 	private void OnMemberSelected(object renderData)
 	{
 		Logger.Log("OnMemberSelected", new object[0]);
-		p_player_info myInfo = RoomModel.GetMyPlayerInfo();
+		p_player_info myInfo = RoomModel.Player();
 		if (myInfo != null)
 		{
 			if (myInfo.room_pos % 2 != 1)
@@ -154,7 +154,7 @@ public class PanelPersonRoom : BasePanel
 	private void OnMember2Selected(object renderData)
 	{
 		Logger.Log("OnMember2Selected", new object[0]);
-		p_player_info myInfo = RoomModel.GetMyPlayerInfo();
+		p_player_info myInfo = RoomModel.Player();
 		if (myInfo != null)
 		{
 			if (myInfo.room_pos % 2 != 0)
@@ -341,7 +341,7 @@ public class PanelPersonRoom : BasePanel
 	{
 		// This patches the cached room copy of my own entry, then redraws the whole panel through
 		// OnShow.
-		p_player_info myInfo = RoomModel.GetPlayerInfo(PlayerSystem.roleId);
+		p_player_info myInfo = RoomModel.FindPlayer(PlayerSystem.roleId);
 		myInfo.icon = PlayerSystem.roleData.icon;
 		OnShow();
 	}

@@ -201,7 +201,7 @@ public class PanelPlayerInfo : BasePanel
             }
         }
         var time_card = ConfigManager.GetConfig<ConfigMall>().GetMallLine(ItemConst.RENAME_CARD_ID);
-        UIManager.PopPanel<PanelBuy>(new object[] { time_card });
+        UIManager.PopPanel<PanelBuyItem>(new object[] { time_card });
     }
 
     private void OnRelationDataChange()

@@ -93,7 +93,7 @@ public class PanelQuickInput : BasePanel
         // command_id.
         tos_fight_chat request = new tos_fight_chat()
         { type = 1, msg = StringUtility.Contact(config.Text), command_id = config.ID };
-        LocalNet.Send(request);
+        NetClient.Send(request);
     }
     #endregion
 }

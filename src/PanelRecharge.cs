@@ -282,7 +282,7 @@ internal class PanelRecharge : BasePanel
 
         // Draws from local data first; the request below may redraw it when the reply arrives.
         UpdateVip();
-        Drivewx.Instance.Send(new tos_player_vip_data());
+        NetClient.Send(new tos_player_vip_data());
     }
 
     void Toc_player_vip_data(toc_player_vip_data data)
@@ -291,7 +291,7 @@ internal class PanelRecharge : BasePanel
         // before showing the notice marks it as seen.
         if (data.vip_level_down_first_in_recharge)
         {
-            Drivewx.Instance.Send(new tos_player_vip_in_recharge_interface());
+            NetClient.Send(new tos_player_vip_in_recharge_interface());
             UIManager.PopPanel<PanelVipDown>(null,true);
         }
         m_isInDown = data.vip_level_down_state;

@@ -163,7 +163,7 @@ public class PanelSendSkin : BasePanel
             UGUIEventListener.Get(m_tran.Find("Button")).onClick = null;
             var info = data as p_friend_data;
             ExtendFuncHelper.SetSprite(this.Icon, ResourceManager.LoadRoleIcon(info.icon, 0),"");
-            name.text = PlayerModel.GetPlayername(info.name,info.player_id);
+            name.text = Game.PlayerProxy.GetDisplayName(info.name,info.player_id);
             var sexr = info.sex;
             if (sexr==0)
             {
@@ -220,7 +220,7 @@ public class PanelSendSkin : BasePanel
 
                         // Example: price 60 with 50 vouchers asks to open the recharge panel and
                         // sends nothing.
-                        if (PlayerModel.Instance.vounch < trueprice)
+                        if (PlayerSystem.roleData.vounch < trueprice)
                         {
                             string tipcontent = string.Format("Not enough Vouchers. Top up now?");
                             string confirm = "Confirm";
@@ -242,7 +242,7 @@ public class PanelSendSkin : BasePanel
                                 NetClient.Send(new tos_player_send_mail_gift()
                                 {
                                     title = "Send Skin",
-                                    content = "You received a gift from" + PlayerModel.Instance.name + "‘s gift",
+                                    content = "You received a gift from" + PlayerSystem.roleData.name + "‘s gift",
                                     index = 1,
                                     mall_id = data.malldata.ID,
                                     to_pid = friend.player_id,
@@ -261,7 +261,7 @@ public class PanelSendSkin : BasePanel
                             NetClient.Send(new tos_player_send_mail_gift()
                             {
                                 title = "Send Skin",
-                                content = "You received a gift from" + PlayerModel.Instance.name + "‘s gift",
+                                content = "You received a gift from" + PlayerSystem.roleData.name + "‘s gift",
                                 index = 1,
                                 mall_id = data.malldata.ID,
                                 to_pid = friend.player_id,
@@ -292,7 +292,7 @@ public class PanelSendSkin : BasePanel
         m_friends.Data = data;
         if (data.Length == 0)
         {
-            Singleton<NoticeManager>.Instance.ShowNotice("Can’t search friend. Please enter correct name", Vector4.zero, Vector2.zero, 3, 1f);
+            TipsManager.Instance.ShowTips("Can’t search friend. Please enter correct name", Vector4.zero, Vector2.zero, 3, 1f);
         }
     }
     /// <summary>

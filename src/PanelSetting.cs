@@ -196,11 +196,11 @@ public class PanelSetting : BasePanel
 
 	void OnClickQuitBattle(GameObject target, PointerEventData eventData)
 	{
-		string str = Singleton<BattleModel>.Instance.battle_info.channel_type == "match" ? "You will be deducted double Score if you quit midway. Do you want to quit now?" : "You won't be able to get any reward if you quit midway. Do you want to quit now?";
+		string str = Lanratix.FightManager.Instance.battle_info.channel_type == "match" ? "You will be deducted double Score if you quit midway. Do you want to quit now?" : "You won't be able to get any reward if you quit midway. Do you want to quit now?";
 		string str2 = "Quit";
 		string str3 = "Back";
 		// The plain prompt covers a dead player, a missing battle state, or state 0.
-		if (BattleMain.isSelfDie || Singleton<BattleModel>.Instance.battle_state == null || Singleton<BattleModel>.Instance.battle_state.state == 0)
+		if (BattleMain.isSelfDie || Lanratix.FightManager.Instance.battle_state == null || Lanratix.FightManager.Instance.battle_state.state == 0)
 		{
 			str = "Confirm to quit?";
 			str2 = "Quit";

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using 졶;
 
 /// <summary>
 /// Main street-mode screen. It lists the configured modes, shows one featured mode, and shows
@@ -93,7 +94,7 @@ public class PanelStreetMode : BasePanel
 		// The grid data is set once at Init, so the list shows whatever GetConfigShowInGrid
 		// returns at that moment.
 		this.m_streetModes.Data = ConfigManager.GetConfig<ConfigStreetMode>().GetConfigShowInGrid();
-		this.m_streetModes.onItemSelected += new DataGrid.OnDataGridItemSelect(this.OnItemClickMode);
+		this.m_streetModes.onItemSelected += this.OnItemClickMode;
 		this.bigmodeName = m_tran.Find("BigStreetMode/ModeName").GetComponent<Text>();
 		this.bigmodeNum = m_tran.Find("BigStreetMode/ModeNum").GetComponent<Text>();
 		this.m_bigstreet = m_tran.Find("BigStreetMode").gameObject;
@@ -143,10 +144,10 @@ public class PanelStreetMode : BasePanel
 	/// </summary>
 	private void GetReward(int i)
 	{
-		SyncMission mission = PlayerSystem.singleton.GetMission(this.weeklymissionGroup[i]);
+		SyncMission mission = PlayerMissionData.singleton.GetMission(this.weeklymissionGroup[i]);
 		if (mission.m_status == SyncMission.MISSION_STATE.DONE)
 		{
-			PlayerSystem.getMissionReward(mission.m_iMissionId);
+			PlayerMissionData.getMissionReward(mission.m_iMissionId);
 		}
 	}
 
@@ -158,9 +159,9 @@ public class PanelStreetMode : BasePanel
 	{
 		ConfigStreetModeLine cfg = renderData as ConfigStreetModeLine;
 		// Only the first LevelLimit entry is used. An empty array means there is no level gate.
-		if (cfg.LevelLimit.Length > 0 && Global.knight.level < cfg.LevelLimit[0])
+		if (cfg.LevelLimit.Length > 0 && PlayerSystem.roleData.level < cfg.LevelLimit[0])
 		{
-			Toast.Instance().Add(string.Format("Open at Lv.{0}", cfg.LevelLimit[0]), default(Vector4), default(Vector2), 3, 1f);
+			TipsManager.Instance.ShowTips(string.Format("Open at Lv.{0}", cfg.LevelLimit[0]), default(Vector4), default(Vector2), 3, 1f);
 			return;
 		}
 		if (cfg.WeekLimit.Length > 0)
@@ -174,7 +175,7 @@ public class PanelStreetMode : BasePanel
 			}
 			if (Array.IndexOf<int>(cfg.WeekLimit, num) == -1)
 			{
-				Toast.Instance().Add("Not open date", default(Vector4), default(Vector2), 3, 1f);
+				TipsManager.Instance.ShowTips("Not open date", default(Vector4), default(Vector2), 3, 1f);
 				return;
 			}
 		}
@@ -204,7 +205,7 @@ public class PanelStreetMode : BasePanel
 				// window, the click is rejected.
 				if (nowTime >= todayTime && nowTime <= todayTime2)
 				{
-					Toast.Instance().Add("Not open time", default(Vector4), default(Vector2), 3, 1f);
+					TipsManager.Instance.ShowTips("Not open time", default(Vector4), default(Vector2), 3, 1f);
 					return;
 				}
 			}
@@ -317,11 +318,11 @@ public class PanelStreetMode : BasePanel
 		{
 			// A team member who is not the leader cannot create a room, and the click is silently
 			// ignored.
-			if (TeamModel.HasTeam() && TeamModel.GetMyTeam().leader != Global.roleId)
+			if (TeamModel.EnteredTeam() && TeamModel.GetCurrentTeam().leader != PlayerSystem.roleId)
 			{
 				return;
 			}
-			if (TeamModel.HasTeam())
+			if (TeamModel.EnteredTeam())
 			{
 				// The team leader must confirm first, because creating a room leaves the team.
 				UIManager.ShowTipPanel("You will leave your team if you want to create a room. Continue?", delegate
@@ -396,7 +397,7 @@ public class PanelStreetMode : BasePanel
 	public override void OnShow()
 	{
 		this.SetMissionUIByData();
-		if (TeamModel.GetMyTeam() == null)
+		if (TeamModel.GetCurrentTeam() == null)
 		{
 			// Without a team, room creation is always allowed. In a team, only the leader may
 			// create one.
@@ -405,7 +406,7 @@ public class PanelStreetMode : BasePanel
 		}
 		else
 		{
-			bool flag = TeamModel.GetMyTeam().leader == Global.roleId;
+			bool flag = TeamModel.GetCurrentTeam().leader == PlayerSystem.roleId;
 			this.m_btnRoom.enabled = flag;
 			ExtendFuncHelper.TrySetActive(this.m_lockRoom, !flag);
 		}
@@ -425,7 +426,7 @@ public class PanelStreetMode : BasePanel
             }
         }
         bool flag2 = true;
-        if (this.bigModeLine.LevelLimit.Length > 0 && Global.knight.level < this.bigModeLine.LevelLimit[0])
+        if (this.bigModeLine.LevelLimit.Length > 0 && PlayerSystem.roleData.level < this.bigModeLine.LevelLimit[0])
         {
             flag2 = false;
         }
@@ -446,9 +447,9 @@ public class PanelStreetMode : BasePanel
 	public void SetMissionUIByData()
 	{
 		int num = 0;
-		SyncMission mission = PlayerSystem.singleton.GetMission(this.weeklymissionGroup[0]);
-		SyncMission mission2 = PlayerSystem.singleton.GetMission(this.weeklymissionGroup[1]);
-		SyncMission mission3 = PlayerSystem.singleton.GetMission(this.weeklymissionGroup[2]);
+		SyncMission mission = PlayerMissionData.singleton.GetMission(this.weeklymissionGroup[0]);
+		SyncMission mission2 = PlayerMissionData.singleton.GetMission(this.weeklymissionGroup[1]);
+		SyncMission mission3 = PlayerMissionData.singleton.GetMission(this.weeklymissionGroup[2]);
 		num = mission3.m_doneCount;
 		this.WinNum.text = string.Concat(new object[]
 		{
@@ -506,7 +507,7 @@ public class PanelStreetMode : BasePanel
 		{
 			return;
 		}
-		if (TeamModel.GetMyTeam() == null)
+		if (TeamModel.GetCurrentTeam() == null)
 		{
 			if (this.m_targetPanel.activeSelf)
 			{
@@ -514,7 +515,7 @@ public class PanelStreetMode : BasePanel
 			}
 			return;
 		}
-		bool flag = TeamModel.GetMyTeam().leader == Global.roleId;
+		bool flag = TeamModel.GetCurrentTeam().leader == PlayerSystem.roleId;
 		ExtendFuncHelper.TrySetActive(this.m_targetPanel, !flag);
 	}
 
@@ -525,7 +526,7 @@ public class PanelStreetMode : BasePanel
 	private void Toc_player_get_mission_reward(toc_player_get_mission_reward data)
 	{
 		int num = data.mission_id;
-		ConfigRewardLine line = ConfigManager.GetConfig<ConfigReward>().GetLine(PlayerSystem.singleton.GetMissionRewardId(num));
+		ConfigRewardLine line = ConfigManager.GetConfig<ConfigReward>().GetLine(PlayerMissionData.singleton.GetMissionRewardId(num));
 		if (line != null && !UIManager.IsBattle())
 		{
 			PanelRewardItemTipsWithEffect.DoShow(line.ItemList, false, LayerType.POP);
@@ -624,7 +625,7 @@ public class PanelStreetMode : BasePanel
             }
 
             bool flag2 = true;
-            if (cInfo.LevelLimit.Length > 0 && Global.knight.level < cInfo.LevelLimit[0])
+            if (cInfo.LevelLimit.Length > 0 && PlayerSystem.roleData.level < cInfo.LevelLimit[0])
             {
                 flag2 = false;
             }

@@ -80,7 +80,7 @@ internal class PanelStreetModeGroup : BasePanel
 
 	public override void InitEvent()
 	{
-		this.m_ruleList.onItemSelected += new DataGrid.OnDataGridItemSelect(this.onItemSelect);
+		this.m_ruleList.onItemSelected += this.onItemSelect;
 		UGUIClickHandler.Get(this.m_ok).onPointerClick += new UGUIClickHandler.PointerEventCallback(this.OnOkClick);
 		UGUIClickHandler.Get(this.m_allSelectButton).onPointerClick += new UGUIClickHandler.PointerEventCallback(this.OnAllSelect);
 		UGUIClickHandler.Get(m_tran.Find("frame/allmode")).onPointerClick += new UGUIClickHandler.PointerEventCallback(this.OnAllSelect);
@@ -129,7 +129,7 @@ internal class PanelStreetModeGroup : BasePanel
 		int valueInt = ConfigManager.GetConfig<ConfigMisc>().GetLine("jokematch_group_num").ValueInt;
 		if (StreetModel.m_groupModes.Count < valueInt)
 		{
-			Toast.Instance().Add("Select at least " + valueInt.ToString() + " modes.", default(Vector4), default(Vector2), 3, 1f);
+			TipsManager.Instance.ShowTips("Select at least " + valueInt.ToString() + " modes.", default(Vector4), default(Vector2), 3, 1f);
 			return;
 		}
 		List<string> list = new List<string>();

@@ -155,7 +155,7 @@ public class PanelZarya : BasePanel
             // the buttons.
             var wc = HeroMain.singleton.weaponMgr.curWeapon.config;
 
-            GlobalAPI.facade.Send(new tos_fight_change_bullet
+            NetClient.Send(new tos_fight_change_bullet
             {
                 from_bullet_id = wc.Bullet1,
                 to_bullet_id = wc.Bullet2,
@@ -171,7 +171,7 @@ public class PanelZarya : BasePanel
         {
             var wc = HeroMain.singleton.weaponMgr.curWeapon.config;
 
-            GlobalAPI.facade.Send(new tos_fight_change_bullet
+            NetClient.Send(new tos_fight_change_bullet
             {
                 from_bullet_id = wc.Bullet2,
                 to_bullet_id = wc.Bullet1,

@@ -752,7 +752,7 @@ public class PanelSearchGame : BasePanel
         UIManager.HidePanel<PanelSearchGame>();
         // The panel is hidden before the stop request is sent. The match state is broadcast as
         // false for other listeners.
-        PvpManager.Send(new tos_player_stop_match());
+        NetClient.Send(new tos_player_stop_match());
         GameDispatcher.Dispatch("game_match_state",false);
     }
 

@@ -13,4 +13,9 @@ public static class PlayerSystem
     {
         get { return Game.PlayerProxy.playerId; }
     }
+
+    public static void LogEvent(int id)
+    {
+        Game.PlayerProxy.LogEvent(id);
+    }
 }

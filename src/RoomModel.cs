@@ -8,6 +8,11 @@ public class RoomModel
 {
     internal static toc_room_info toc;
 
+    internal static toc_room_info RoomInfo
+    {
+        get { return toc; }
+    }
+
     public static bool InRoom
     {
         get { return toc != null; }
@@ -37,7 +42,7 @@ public class RoomModel
     {
         for(int i = 0;i < toc.players.Length;i++)
         {
-            if (toc.players[i].player_id == Globals.Instance.Player.Id)
+            if (toc.players[i].player_id == PlayerSystem.roleId)
                 return toc.players[i];
         }
         return null;
@@ -47,7 +52,7 @@ public class RoomModel
     {
         for (int i = 0; i < toc.referees.Length; i++)
         {
-            if (toc.referees[i].player_id == Globals.Instance.Player.Id)
+            if (toc.referees[i].player_id == PlayerSystem.roleId)
                 return toc.referees[i];
         }
         return null;
@@ -57,7 +62,7 @@ public class RoomModel
     {
         for (int i = 0; i < toc.spectators.Length; i++)
         {
-            if (toc.spectators[i].player_id == Globals.Instance.Player.Id)
+            if (toc.spectators[i].player_id == PlayerSystem.roleId)
                 return toc.spectators[i];
         }
         return null;
@@ -123,7 +128,7 @@ public class RoomModel
     /// </summary>
     static void Toc_room_leave_room(toc_room_leave_room toc)
     {
-        if(toc.player == Globals.Instance.Player.Id)
+        if(toc.player == PlayerSystem.roleId)
         {
             RoomModel.toc = null;
             if(toc.reason == "kicked")

@@ -74,7 +74,7 @@ public class SEffectMove : SEffect
 		m_delayShowTime = 0f;
 	}
 
-	private void OnMoveComplete(졶.졌 kParam)
+	private void OnMoveComplete(SMotionParam kParam)
 	{
 		Stop(false);
 		SEffectManager.singleton.Reclaim(this);

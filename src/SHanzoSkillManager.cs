@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 黑影技能管理器
 /// </summary>
-class SHanzoSkillManager : SSkillManager
+partial class SHanzoSkillManager : SSkillManager
 {
     /// <summary>
     /// 大招起始时间（统一时间，与其他玩家同步）

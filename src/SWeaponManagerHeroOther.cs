@@ -61,7 +61,7 @@ public class SWeaponManagerHeroOther : SWeaponManager
     {
         if (curWeapon != null)
         {
-            curWeapon.OnFV_ATK(toc_fight_fire);
+            curWeapon.OnServerFire(toc_fight_fire);
         }
     }
 
@@ -69,7 +69,7 @@ public class SWeaponManagerHeroOther : SWeaponManager
     {
         if (curWeapon != null)
         {
-            curWeapon.OnTV_ATK(toc_fight_atk);
+            curWeapon.OnServerReceiveFire(toc_fight_atk);
         }
     }
 

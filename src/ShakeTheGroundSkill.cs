@@ -141,7 +141,7 @@ public class ShakeTheGroundSkill : SkillBase
                 list = list
             };
 
-            BaseProto.sm_gameNetManager.Send(msg);
+            NetClient.Send(msg);
         }
 
         SBulletBase b = m_bulletManager.GetBullet(m_bulletConfigLine);

@@ -186,12 +186,12 @@ public class SkillUIItem
     }
 
     /// <summary>
-    /// The rune CdFactor lengthens or shortens the cooldown: cd 10 with factor -0.2 gives 8
-    /// seconds. Needs a current player with rune info.
+    /// The match rule's CdFactor lengthens or shortens the cooldown: cd 10 with factor -0.2 gives 8
+    /// seconds. Needs a battle with a play model.
     /// </summary>
     public void SetCD(float cd)
     {
-        this.curCdTime = cd * (1 + PlayerManager.singleton.curPlayer.runeInfo.CdFactor);
+        this.curCdTime = cd * (1 + global::졶.WorldManager.singleton.GetPlayModel().CdFactor);
         if (curCdTime > 0 && goCD.activeSelf)
         {
             imgIcon.color = new Color(imgIcon.color.r, imgIcon.color.g, imgIcon.color.b, 0.5f);
@@ -200,7 +200,7 @@ public class SkillUIItem
 
     public void SetCD()
     {
-        this.curCdTime = cdTime * (1 + PlayerManager.singleton.curPlayer.runeInfo.CdFactor);
+        this.curCdTime = cdTime * (1 + global::졶.WorldManager.singleton.GetPlayModel().CdFactor);
         if (curCdTime > 0 && goCD.activeSelf)
         {
             imgIcon.color = new Color(imgIcon.color.r, imgIcon.color.g, imgIcon.color.b, 0.5f);

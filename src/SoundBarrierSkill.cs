@@ -15,7 +15,7 @@ public class SoundBarrierSkill : SkillBase
         m_hero.skillMgr.UpdateSkillAction(SkillInfo.ActionTime*0.001f);
 
         GameDispatcher.Dispatch("ui_update_cd_skill", m_skillid, (int)TimeCD);
-        global::Global.Instance.Send(new tos_fight_chant_skill() { skill_id = m_skillid });
+        global::Global.Send(new tos_fight_chant_skill() { skill_id = m_skillid });
         // Marked as answered right away, so the cast does not wait for a server reply before going
         // on.
         m_recvServerRsponse = true;
@@ -92,7 +92,7 @@ public class SoundBarrierSkill : SkillBase
 
             PlaySkillSound(this.SkillInfo.SkillSound);
 
-            global::Global.Instance.Send(new tos_fight_use_skill() { skill_id =  m_skillid});
+            global::Global.Send(new tos_fight_use_skill() { skill_id =  m_skillid});
         }
     }
 }

@@ -73,6 +73,16 @@ public class UGUIClickHandler : MonoBehaviour, IPointerClickHandler, IPointerDow
         onPointerClick += callBack;
     }
 
+    public void AddEvent(PointerEventCallback callBack)
+    {
+        onPointerClick += callBack;
+    }
+
+    public void SetOnClick(PointerEventCallback callBack)
+    {
+        onPointerClick = callBack;
+    }
+
     public void Click(PointerEventCallback callBack)
     {
         onPointerClick += callBack;
@@ -81,6 +91,19 @@ public class UGUIClickHandler : MonoBehaviour, IPointerClickHandler, IPointerDow
     public void OnPointerClick(PointerEventCallback callBack)
     {
         onPointerClick += callBack;
+    }
+
+    public void Add(PointerEventCallback callBack)
+    {
+        onPointerClick += callBack;
+    }
+
+    /// <summary>
+    /// Makes callBack the long press listener of the object (LongPressButton); null removes it.
+    /// </summary>
+    public void onLongPress(LongPressButton.LongPressCallback callBack)
+    {
+        LongPressButton.Get(gameObject).SetLongPressListener(callBack);
     }
 
     public void RemoveListener(PointerEventCallback callBack)

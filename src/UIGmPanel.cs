@@ -162,9 +162,9 @@ public class UIGmPanel : MonoBehaviour
         DebugSetting.IsShowCameraLog = toggleBtn(DebugSetting.IsShowCameraLog, "CameraLog", GUILayout.Height(30));
         if (GUILayout.Button("CameraInfo"))
         {
-            string str = "Pos = " + CameraMgr.singleton.position + "\n";
-            str += "Root = " + CameraMgr.singleton.transform.root.name + "\n";
-            str += "Parent = " + (CameraMgr.singleton.transform.parent != null ? CameraMgr.singleton.transform.parent.name : "null") + "\n";
+            string str = "Pos = " + CameraManager.singleton.position + "\n";
+            str += "Root = " + CameraManager.singleton.transform.root.name + "\n";
+            str += "Parent = " + (CameraManager.singleton.transform.parent != null ? CameraManager.singleton.transform.parent.name : "null") + "\n";
             Logger.Warning(str, null);
         }
         if (GUILayout.Button("RamInfo"))
@@ -435,10 +435,10 @@ public class UIGmPanel : MonoBehaviour
 
     private void CameraStatusInfo()
     {
-        if (CameraMgr.singleton != null && CameraMgr.singleton.cameraCtrl != null && CameraMgr.singleton.cameraCtrl.curMode != null)
+        if (CameraManager.singleton != null && CameraManager.singleton.cameraCtrl != null && CameraManager.singleton.cameraCtrl.curMode != null)
         {
-            Transform target = CameraMgr.singleton.cameraCtrl.curMode.GetCurTargetTransform();
-            GUI.Label(new Rect(10, 100, 200, 500), string.Format("ModeNmae:{0}\nTarget:{1}\tTargetPos:{2}\nTargetRoot:{3}\tTargetRootPos:{4}", CameraMgr.singleton.cameraCtrl.curMode.GetModeName(), target == null ? "null" : target.name, target == null ? Vector3.zero : target.position, target == null ? "null" : target.root.name, target == null ? Vector3.zero : target.root.position));
+            Transform target = CameraManager.singleton.cameraCtrl.curMode.GetCurTargetTransform();
+            GUI.Label(new Rect(10, 100, 200, 500), string.Format("ModeNmae:{0}\nTarget:{1}\tTargetPos:{2}\nTargetRoot:{3}\tTargetRootPos:{4}", CameraManager.singleton.cameraCtrl.curMode.GetModeName(), target == null ? "null" : target.name, target == null ? Vector3.zero : target.position, target == null ? "null" : target.root.name, target == null ? Vector3.zero : target.root.position));
         }
     }
 

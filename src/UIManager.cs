@@ -786,6 +786,22 @@ public static class UIManager
     }
 
 	/// <summary>
+	/// Asks for a player's details, which open in the player info panel when they arrive.
+	/// </summary>
+	public static void ShowPlayerInfoTip(long playerId)
+	{
+		FriendModel.GetViewPlayerById(playerId);
+	}
+
+	/// <summary>
+	/// A floating text for duration seconds (TipsManager).
+	/// </summary>
+	public static void ShowTipText(string message, Vector4 color, Vector2 pos, float duration = 3f)
+	{
+		TipsManager.Instance.ShowTips(message, color, pos, duration);
+	}
+
+	/// <summary>
 	/// Shows a server message: as a floating message during battle, so the fight is not
 	/// blocked, and as a tip panel elsewhere.
 	/// </summary>

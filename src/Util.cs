@@ -707,4 +707,17 @@ public static partial class Util
             return Encoding.UTF8.GetString(buffer);
         }
     }
+
+    /// <summary>
+    /// Chat text as sent: angle brackets become full-width ones, so a message cannot carry
+    /// rich-text tags.
+    /// </summary>
+    public static string Escape(string text)
+    {
+        if (string.IsNullOrEmpty(text))
+        {
+            return text;
+        }
+        return text.Replace("<", "\uFF1C").Replace(">", "\uFF1E");
+    }
 }

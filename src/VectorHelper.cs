@@ -29,6 +29,14 @@ public static class VectorHelper
     }
 
     /// <summary>
+    /// Like Vector3.ToString but with every float in full, not rounded to one decimal.
+    /// </summary>
+    public static string ToStrFloat(this Vector3 vec3)
+    {
+        return "(" + vec3.x + ", " + vec3.y + ", " + vec3.z + ")";
+    }
+
+    /// <summary>
     /// Compares on the XZ plane only. Within 45 degrees is forward, 135 or more is back, otherwise
     /// the sign of the cross product picks the side. Equal or zero vectors give angle 0, so
     /// forward.

@@ -98,7 +98,7 @@ public class WeaponUnitMissile : WeaponUnit
 		Vector3 castPos = GetBulletPos(EUnitViewMode.FV);
         FireDirParam dirParam = CalcRayCastDir(castPos);
         // seq carries the shot's place in the burst so the server can tell repeated shots apart.
-        proto.Send(new tos_fight_atk { firePose = index, fireDir = dirParam.hitPos, index = theIndex, bullet_id = GetBulletCfg().ID, action = GetActionCode(), time = Time.realtimeSinceStartup - battleService.timeStarted, seq = currRepeatCount });
+        NetClient.Send(new tos_fight_atk { firePose = index, fireDir = dirParam.hitPos, index = theIndex, bullet_id = GetBulletCfg().ID, action = GetActionCode(), time = Time.realtimeSinceStartup - battleService.timeStarted, seq = currRepeatCount });
 
         BulletParam param = new BulletParam()
         {

@@ -16,7 +16,7 @@ public class WeaponUnitMissile_LingYinYinBo : WeaponUnit
     {
         base.Fire();
         mMissileIndex = SBulletBase.GetMissleIndex();
-        NetMgr.Send(new tos_fight_atk
+        NetClient.Send(new tos_fight_atk
         {
             fireDir = Vector3.zero,
             index = mMissileIndex,
@@ -162,7 +162,7 @@ public class WeaponUnitMissile_LingYinYinBo : WeaponUnit
         if (list3.Count > 0)
         {
             ConfigBulletLine line = ConfigManager.GetConfig<ConfigBullet>().GetLine(GetBulletId());
-            NetMgr.Send(new tos_fight_fireg
+            NetClient.Send(new tos_fight_fireg
             {
                 fromPos = firePos,
                 hitList = list3.ToArray(),

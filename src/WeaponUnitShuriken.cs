@@ -18,7 +18,7 @@ class WeaponUnitShuriken : WeaponUnitMissile
         Vector3 castPos = GetBulletPos(EUnitViewMode.FV);
         // Turns the aim by the offset for this shot, so three shots spread -6, 0 and 6 degrees.
         FireDirParam dirParam = CalcRayCastDir(AngleOffSet[currRepeatCount]);
-        proto.Send(new tos_fight_atk { firePose = index, fireDir = dirParam.hitPos, index = theIndex, bullet_id = GetBulletCfg().ID, action = GetActionCode(), time = Time.realtimeSinceStartup - battleService.timeStarted, seq = currRepeatCount });
+        NetClient.Send(new tos_fight_atk { firePose = index, fireDir = dirParam.hitPos, index = theIndex, bullet_id = GetBulletCfg().ID, action = GetActionCode(), time = Time.realtimeSinceStartup - battleService.timeStarted, seq = currRepeatCount });
         BulletParam param = new BulletParam()
         {
             tran_btn_from = castPos,

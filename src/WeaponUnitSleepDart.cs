@@ -33,7 +33,7 @@ internal class WeaponUnitSleepDart : WeaponUnitMissile
             action = GetActionId(),
             time = Time.realtimeSinceStartup - Global.Instance.gameRT.GetStartTime()
         };
-        Global.Instance.Send(atk);
+        Global.Send(atk);
         SBulletFireParam fireParam = new SBulletFireParam()
         {
             startPos = firePos,

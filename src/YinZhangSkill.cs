@@ -54,7 +54,7 @@ public class YinZhangSkill : SkillBase
         if (normalEffect != null)
         {
             // Effect placed at this hero's world position, parented under the base object.
-            normalEffect.Init(HeroMainView.singleton.myBase, m_hero.position, Space.World, 0, TimeCD, "");
+            normalEffect.Init(global::졶.SceneManager.singleton.m_effectsParent, m_hero.position, Space.World, 0, TimeCD, "");
             normalEffect.Play();
         }
         
@@ -96,7 +96,7 @@ public class YinZhangSkill : SkillBase
 
             if (normalEffect != null)
             {
-                normalEffect.Init(HeroMainView.singleton.myBase, m_hero.position, Space.World, 0, TimeCD, "");
+                normalEffect.Init(global::졶.SceneManager.singleton.m_effectsParent, m_hero.position, Space.World, 0, TimeCD, "");
                 normalEffect.Play();
             }
         }

@@ -267,7 +267,7 @@ namespace GameLogic
                     Create<졟.GuideImage>(line);
                     return;
                 case GuideType.UIEffect:
-                    Create<GameModules.GuideUIEffect>(line);
+                    Create<GuideEffectPanel>(line);
                     return;
                 case GuideType.Tip:
                     Create<GameModules.GuideTip>(line);
@@ -288,7 +288,7 @@ namespace GameLogic
                     Create<GameModules.GuideAimTargetMulti>(line);
                     return;
                 case GuideType.Trigger:
-                    Create<GameModules.GuideTrigger>(line);
+                    Create<GuideHintTimerPanel>(line);
                     return;
                 case GuideType.Kill:
                     Create<졟.GuideRevenge>(line);
@@ -300,7 +300,7 @@ namespace GameLogic
                     Create<졟.GuideExitBattle>(line);
                     return;
                 case GuideType.Wait:
-                    Create<GameModules.GuideWait>(line);
+                    Create<GuideScreenPanel>(line);
                     return;
                 case GuideType.Audio:
                     Create<졟.GuideDialog>(line);

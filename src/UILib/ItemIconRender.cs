@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 namespace UILib
 {
-    class ItemIconRender : ItemRender
+    public class ItemIconRender : ItemRender
     {
         private string m_atlasName = "Strengthen"; 
         private string m_qualityPrefix = "item_frame_";

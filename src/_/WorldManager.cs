@@ -305,8 +305,10 @@ public class WorldManager {
     singleton.m_broadcastList.Clear(); // 回放
     bool canRecord = true;
     if (BattleRecordManager.singleton.isPlaying) {
-      if (BattleRecordManager.singleton.recordPlayer.졟() != BattleRecordPlayState.Idle) {
-        BattleRecordManager.singleton.recordPlayer.졶();
+      // A live battle entered while a replay plays ends the replay; the replay's own enter
+      // (sent while it starts) does not connect to a server.
+      if (BattleRecordManager.singleton.recordPlayer.status != 战报播放.PlayerStatus.Start) {
+        BattleRecordManager.singleton.recordPlayer.End();
       }
       else {
         canRecord = false;
@@ -964,6 +966,8 @@ public class WorldManager {
     HeroDieParam param = new HeroDieParam {
       졈졤 = proto,
       killer = killer,
+      diePos = die.position,
+      killerPos = killer != null ? killer.position : Vector3.zero,
     };
     die.Proto_Die(param);
 
@@ -1358,12 +1362,12 @@ public class WorldManager {
 
     if (sound.GroupId >= 10 && sound.GroupId <= 14) //角色语音
     {
-      if (BattleDataCenter.singleton.gameState < GameState.End)
+      if (BattleDataCenter.singleton.gameState < GameState.Done)
         SoundManager.Instance.PlaySpeechSound(sound.Sound);
     }
     else if (sound.GroupId == 15) //战况语音，所有人不管在哪听得到
     {
-      if (BattleDataCenter.singleton.gameState < GameState.End)
+      if (BattleDataCenter.singleton.gameState < GameState.Done)
         SoundManager.Instance.PlaySoundDelay(sound.Sound, 2);
     }
     else //音乐BGM，环境声

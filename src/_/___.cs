@@ -3,8 +3,6 @@ using System.Net.Sockets;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using toc;
-using toc.네트워크;
 namespace 졶
 {
     static partial class 점

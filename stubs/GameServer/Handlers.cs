@@ -131,6 +131,46 @@ namespace GameServer
             s.Send(new toc_item_del { uid = item.uid });
         }
 
+        /// <summary>
+        /// The money a player holds of one EnumMoneyType name (COIN, DIAMOND ...): the RoleData
+        /// field of that name in lower case.
+        /// </summary>
+        static System.Reflection.FieldInfo MoneyField(string moneyType)
+        {
+            System.Reflection.FieldInfo f = typeof(RoleData).GetField(moneyType.ToLower());
+            return f != null && f.FieldType == typeof(int) ? f : null;
+        }
+
+        /// <summary>
+        /// Charges the cost the mall table gives (CostGroup "TYPE#price;...", money_type_index
+        /// 1-based) and adds the row's item.
+        /// </summary>
+        static void On(Session s, tos_player_buy_mall_item req)
+        {
+            Player me = s.Player;
+            Dictionary<string, string> row = Tables.Row("ConfigMall", "ID", req.mall_id.ToString());
+            if (me == null || row == null || req.cnt <= 0)
+            {
+                s.Send(new toc_player_err_msg { proto_type = "player", proto_key = "buy_mall_item", err_msg = "This item is not on sale.", err_code = 1 });
+                return;
+            }
+            string[] costs = row["CostGroup"].Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+            int index = Math.Max(1, Math.Min(req.money_type_index, costs.Length)) - 1;
+            string[] cost = costs.Length > 0 ? costs[index].Split('#') : new[] { row["MoneyType"], "0" };
+            System.Reflection.FieldInfo money = MoneyField(cost[0]);
+            int price = int.Parse(cost[1]) * req.cnt;
+            if (money == null || (int)money.GetValue(me.data) < price)
+            {
+                s.Send(new toc_player_err_msg { proto_type = "player", proto_key = "buy_mall_item", err_msg = "Not enough " + cost[0].ToLower() + ".", err_code = 2 });
+                return;
+            }
+            money.SetValue(me.data, (int)money.GetValue(me.data) - price);
+            SendMoney(s, money.Name, (int)money.GetValue(me.data));
+            p_item item = s.World.AddItem(me, int.Parse(row["ItemId"]), req.cnt);
+            s.Send(new toc_item_update { item = item });
+            s.Send(new toc_player_buy_mall_item { mall_id = req.mall_id, cnt = req.cnt });
+        }
+
         // ---- friends ----
 
         static p_friend_data FriendData(Session s, long id)

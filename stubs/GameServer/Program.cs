@@ -1,5 +1,6 @@
 // Stand-in for the game's server (see Server.cs): usage GameServer [PORT]; the port defaults to
 // GAMESERVER_PORT or 17777, the one assets/serverlist/serverlistInner.txt names.
+// GameServer --check writes every reply once and reports those whose Load reads another layout.
 using System;
 using System.Threading;
 
@@ -11,6 +12,13 @@ namespace GameServer
 
         public static int Main(string[] args)
         {
+            if (args.Length > 0 && args[0] == "--check")
+            {
+                foreach (Type t in typeof(Program).Assembly.GetTypes())
+                    if (t.IsSubclassOf(typeof(toc_base)) && !t.IsAbstract && t.GetConstructor(Type.EmptyTypes) != null)
+                        Codec.Encode((toc_base)Activator.CreateInstance(t));
+                return 0;
+            }
             int port = DefaultPort;
             string env = Environment.GetEnvironmentVariable("GAMESERVER_PORT");
             if (args.Length > 0)

@@ -500,6 +500,8 @@ namespace UnityEngine
 			Object o = v as Object;
 			if (o != null) { object m; return map.TryGetValue(o, out m) ? m : o; }
 			if (v is Delegate || depth > 7) return fresh;
+			Type elem = vt.IsArray ? vt.GetElementType() : vt.IsGenericType && vt.GetGenericTypeDefinition() == typeof(List<>) ? vt.GetGenericArguments()[0] : null;
+			if (elem != null && !shallowOnly && !Serializable(elem)) return fresh;
 			Array a = v as Array;
 			if (a != null && a.Rank == 1)
 			{
@@ -514,13 +516,20 @@ namespace UnityEngine
 				foreach (object item in (IList)v) nl.Add(CopyValue(item, null, map, false, depth + 1));
 				return nl;
 			}
-			if (vt.IsSerializable && vt.Assembly != typeof(object).Assembly && !(v is IEnumerable))
+			if (Serializable(vt) && !vt.IsValueType)
 			{
 				object n = CreateFresh(vt);
 				for (Type t = vt; t != null && t != typeof(object); t = t.BaseType) CopyDeclaredFields(t, v, n, map, depth + 1);
 				return n;
 			}
 			return fresh;
+		}
+
+		// What Unity's serializer keeps: primitives, enums, strings, structs, engine objects, [Serializable] classes.
+		static bool Serializable(Type t)
+		{
+			if (t.IsPrimitive || t.IsEnum || t == typeof(string) || t.IsValueType || typeof(Object).IsAssignableFrom(t)) return true;
+			return t.IsSerializable && !t.IsAbstract && t.Assembly != typeof(object).Assembly && !typeof(IEnumerable).IsAssignableFrom(t);
 		}
 
 		static bool IsUnityEvent(Type t)

@@ -3,7 +3,6 @@
 // children) makes a missing child on Transform.Find and a missing concrete component on GetComponent.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {

@@ -55,7 +55,6 @@ namespace UnityEngine
 		// lifecycle state, kept by Engine
 		internal bool m_Awoken, m_EnableCalled, m_Started, m_StartQueued;
 
-
 		public static void print(object message) { Debug.Log(message); }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }

@@ -14,7 +14,6 @@ namespace UnityEngine
 		internal string m_Name = "";
 		int m_InstanceID = --s_NextId;
 
-
 		public string name
 		{
 			get { Component c = this as Component; return c != null && c.m_GameObject != null ? c.m_GameObject.m_Name : m_Name; }

@@ -90,6 +90,12 @@ namespace UnityEngine
 		public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 		public static Object Load(string path, Type systemTypeInstance)
 		{
+			if (typeof(Component).IsAssignableFrom(systemTypeInstance))
+			{
+				// a component of the prefab at that path
+				GameObject go = Load(path, typeof(GameObject)) as GameObject;
+				return go != null ? go.GetComponent(systemTypeInstance) : null;
+			}
 			string key = path + "|" + systemTypeInstance;
 			Object o;
 			if (s_Cache.TryGetValue(key, out o) && o) return o;
@@ -149,7 +155,6 @@ namespace UnityEngine
 		}
 		string Stem { get { string n = Path.GetFileName(m_Path); int i = n.IndexOf('.'); return i > 0 ? n.Substring(0, i) : n; } }
 
-
 		TextAsset Text()
 		{
 			if (m_Bytes != null) return new TextAsset(Stem, m_Bytes);
@@ -171,6 +176,11 @@ namespace UnityEngine
 		public T LoadAsset<T>(string name) where T : Object { return LoadAsset(name, typeof(T)) as T; }
 		public Object LoadAsset(string name, Type type)
 		{
+			if (typeof(Component).IsAssignableFrom(type))
+			{
+				GameObject go = LoadAsset(name, typeof(GameObject)) as GameObject;
+				return go != null ? go.GetComponent(type) : null;
+			}
 			Object main = mainAsset;
 			string n = Path.GetFileNameWithoutExtension(name ?? "");
 			if (string.Equals(n, Stem, StringComparison.OrdinalIgnoreCase) && type.IsInstanceOfType(main)) return main;

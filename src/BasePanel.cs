@@ -16,6 +16,9 @@ public abstract class BasePanel
     public GameObject m_go;
     public Transform m_tran;
     public object[] m_params;
+    /// <summary>
+    /// The views of this panel that are loaded (UIManager updates them with the panel).
+    /// </summary>
     public List<BasePanel> m_viewList = new List<BasePanel>();
 
     /// <summary>
@@ -26,6 +29,7 @@ public abstract class BasePanel
     private string m_panelPrefabPath;
     private List<ResourceItem> m_preLoadRes = new List<ResourceItem>();
     private List<Type> m_preLoadPanels = new List<Type>();
+    private List<BasePanel> m_views = new List<BasePanel>();
     private List<BasePanel> m_childPanels = new List<BasePanel>();
     private List<Action> m_removeListeners = new List<Action>();
     private BasePanel m_parentPanel;
@@ -62,6 +66,21 @@ public abstract class BasePanel
     public GameObject gameObject
     {
         get { return m_go; }
+    }
+
+    /// <summary>
+    /// The opacity of the whole panel (CanvasGroup.alpha); 1 before the panel is loaded.
+    /// </summary>
+    public float Alpha
+    {
+        get { return m_go != null ? m_go.AddMissingComponent<CanvasGroup>().alpha : 1f; }
+        set
+        {
+            if (m_go != null)
+            {
+                m_go.AddMissingComponent<CanvasGroup>().alpha = value;
+            }
+        }
     }
 
     /// <summary>
@@ -114,7 +133,7 @@ public abstract class BasePanel
     }
 
     /// <summary>
-    /// The resources of panel T load together with this panel's, so T opens at once later.
+    /// The resources of panel T load once this panel is up, so T opens at once later.
     /// </summary>
     protected void AddPreLoadPanel<T>() where T : BasePanel, new()
     {
@@ -217,9 +236,9 @@ public abstract class BasePanel
         {
             m_childPanels[i].HidePanel();
         }
-        for (int i = 0; i < m_viewList.Count; i++)
+        for (int i = 0; i < m_views.Count; i++)
         {
-            m_viewList[i].HidePanel();
+            m_views[i].HidePanel();
         }
         if (!m_inited)
         {
@@ -236,10 +255,11 @@ public abstract class BasePanel
     public void DestroyPanel()
     {
         HidePanel();
-        for (int i = 0; i < m_viewList.Count; i++)
+        for (int i = 0; i < m_views.Count; i++)
         {
-            m_viewList[i].DestroyPanel();
+            m_views[i].DestroyPanel();
         }
+        m_views.Clear();
         m_viewList.Clear();
         m_childPanels.Clear();
         for (int i = 0; i < m_removeListeners.Count; i++)
@@ -264,6 +284,10 @@ public abstract class BasePanel
         m_go = null;
         m_tran = null;
         m_inited = false;
+        if (m_parentPanel != null)
+        {
+            m_parentPanel.m_viewList.Remove(this);
+        }
         m_loading = false;
     }
 
@@ -274,7 +298,7 @@ public abstract class BasePanel
     {
         T view = new T();
         view.SetParent(this);
-        m_viewList.Add(view);
+        m_views.Add(view);
         return view;
     }
 
@@ -377,18 +401,36 @@ public abstract class BasePanel
         GameDispatcher.RemoveEventListener<T1, T2, T3, T4, T5, T6>(eventName, callBack);
     }
 
+    private List<BasePanel> m_groupViewList = new List<BasePanel>();
+
+    /// <summary>
+    /// Creates a view of type T in this panel's group: the views of the group share one area,
+    /// and CurGroupView is the one open.
+    /// </summary>
+    public T AddGroupView<T>() where T : BasePanel, new()
+    {
+        T view = AddView<T>();
+        m_groupViewList.Add(view);
+        return view;
+    }
+
+    public BasePanel CurGroupView()
+    {
+        return m_groupViewList.Find(view => view.IsOpen());
+    }
+
     /// <summary>
     /// Shows this panel's view of type T and hides its other views; null when it has none.
     /// </summary>
     public BasePanel ShowGroupView<T>(object[] @params = null, bool reShow = false) where T : BasePanel
     {
         BasePanel target = null;
-        for (int i = 0; i < m_viewList.Count; i++)
+        for (int i = 0; i < m_views.Count; i++)
         {
-            if (m_viewList[i].GetType() == typeof(T))
-                target = m_viewList[i];
+            if (m_views[i].GetType() == typeof(T))
+                target = m_views[i];
             else
-                m_viewList[i].HidePanel();
+                m_views[i].HidePanel();
         }
         if (target != null)
         {
@@ -400,7 +442,23 @@ public abstract class BasePanel
     private void LoadPanel()
     {
         m_loading = true;
-        List<ResourceItem> items = new List<ResourceItem>(m_preLoadRes);
+        ResourceManager.LoadMulti(m_preLoadRes.ToArray(), null, () =>
+        {
+            // The panel may have been destroyed while its resources loaded.
+            if (!m_loading)
+            {
+                return;
+            }
+            ResourceManager.LoadUI(m_panelPrefabPath, OnPrefabLoaded);
+        });
+    }
+
+    /// <summary>
+    /// Loads the resources of the panels named by AddPreLoadPanel, after this one is up.
+    /// </summary>
+    private void PreLoadPanels()
+    {
+        List<ResourceItem> items = new List<ResourceItem>();
         for (int i = 0; i < m_preLoadPanels.Count; i++)
         {
             BasePanel other = UIManager.GetPanel(m_preLoadPanels[i].Name);
@@ -410,15 +468,10 @@ public abstract class BasePanel
             }
             items.AddRange(other.m_preLoadRes);
         }
-        ResourceManager.LoadMulti(items.ToArray(), null, () =>
+        if (items.Count > 0)
         {
-            // The panel may have been destroyed while its resources loaded.
-            if (!m_loading)
-            {
-                return;
-            }
-            ResourceManager.LoadUI(m_panelPrefabPath, OnPrefabLoaded);
-        });
+            ResourceManager.LoadMulti(items.ToArray(), null, null);
+        }
     }
 
     private void OnPrefabLoaded(GameObject go)
@@ -458,14 +511,24 @@ public abstract class BasePanel
         {
             UIManager.SetClickEvent(go, false);
         }
-        go.SetActive(false);
+        // Init runs on the active instance, as the prefab comes, so the components it adds wake.
+        go.SetActive(true);
         NetClient.RegisterHandlers(this);
         Init();
         InitEvent();
         m_inited = true;
+        if (m_parentPanel != null && m_parentPanel.m_views.Contains(this) && !m_parentPanel.m_viewList.Contains(this))
+        {
+            m_parentPanel.m_viewList.Add(this);
+        }
+        PreLoadPanels();
         if (m_showing)
         {
             DoShow();
+        }
+        else
+        {
+            go.SetActive(false);
         }
     }
 

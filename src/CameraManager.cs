@@ -74,6 +74,12 @@ public class CameraManager
         return new Ray(positionSlot, (target - positionSlot).normalized);
     }
 
+    /// <summary>The far end of the aim ray (1000 units out), where a shot that hits nothing ends.</summary>
+    public static Vector3 rayEndPos
+    {
+        get { return singleton != null ? singleton.GetPoint(1000f) : Vector3.zero; }
+    }
+
     /// <summary>The point at the distance along the aim ray.</summary>
     public Vector3 GetPoint(float distance)
     {

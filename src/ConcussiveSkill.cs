@@ -92,12 +92,11 @@ public class ConcussiveSkill : SkillBase
 		NetClient.Send(atk);
 
 		// 发射
-		BulletInitParam bulletParam = new BulletInitParam
+		SBulletManager.BulletFireParam bulletParam = new SBulletManager.BulletFireParam
 		{
-			start = startPos,
-			dir = fireDir.fireDir,
-			serialId = fireIndex,
-			isEnemy = m_hero.isEnemy,
+			firePos = startPos,
+			fireDir = fireDir.fireDir,
+			missleIndex = fireIndex,
 			skillId = m_skillid
 		};
 
@@ -111,11 +110,11 @@ public class ConcussiveSkill : SkillBase
 	{
 		FireDirParam fireDir = GetFireDir(startPos, dir);
 		int fireIndex = SBulletBase.GetMissleIndex();
-		BulletInitParam bulletParam = new BulletInitParam
+		SBulletManager.BulletFireParam bulletParam = new SBulletManager.BulletFireParam
 		{
-			start = startPos,   // used FPS camera raycast position
-			dir = fireDir.fireDir,
-			serialId = fireIndex,
+			firePos = startPos,   // used FPS camera raycast position
+			fireDir = fireDir.fireDir,
+			missleIndex = fireIndex,
 			skillId = Skillid
 		};
 		SBulletBase bullet = m_mgrBullet.GetBullet(m_bulletCfg);

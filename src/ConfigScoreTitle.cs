@@ -54,6 +54,8 @@ class ConfigScoreTitle : ConfigBase<TDScoreTitle>
         return GetTitle(score);
     }
 
+    internal TDScoreTitle 졶(int score) { return GetTitle(score); }
+
     /// <summary>
     /// Returns the distinct range values in the order they first appear.
     /// </summary>

@@ -11,6 +11,7 @@ public class ConfigVipLine
     public int CoinRatio;
     public string[] Desc;
     public string ChatBg;
+    public string Noname;
 }
 
 public class ConfigVip : ConfigBase<ConfigVipLine>

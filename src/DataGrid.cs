@@ -39,6 +39,16 @@ public class DataGrid : MonoBehaviour
 
     public void SetItemRender(GameObject itemRender, Type renderType)
     {
+        // Items made from another template or render type are not reused.
+        if (itemRender != m_itemRender || renderType != m_renderType)
+        {
+            for (int i = 0; i < m_items.Count; i++)
+            {
+                UnityEngine.Object.Destroy(m_items[i].gameObject);
+            }
+            m_items.Clear();
+            m_shownItems.Clear();
+        }
         m_itemRender = itemRender;
         m_renderType = renderType;
         // A template that sits in the screen itself is not an entry.

@@ -148,14 +148,13 @@ class DragonSkill : SkillBase
         // The bullet starts 6 units out along the aim.
         castPos += dirParam.fireDir.normalized * 6;
         // type 1 marks a skill shot; firePose carries the skill id.
-        NetClient.Send(new tos_fight_atk { firePose = Skillid, fireDir = dirParam.hitPos, index = idx, bullet_id = missile, action = 0, time = Time.realtimeSinceStartup - battleService.timeStarted, type = 1 });
-        BulletParam param = new BulletParam()
+        NetClient.Send(new tos_fight_atk { firePose = Skillid, fireDir = dirParam.hitPos, index = idx, bullet_id = missile, action = 0, time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime, type = 1 });
+        SBulletManager.BulletFireParam param = new SBulletManager.BulletFireParam()
         {
-            tran_btn_from = castPos,
-            tran_btn_count = dirParam.fireDir,
+            firePos = castPos,
+            fireDir = dirParam.fireDir,
             missleIndex = idx,
-            isEnemyfire = m_hero.isEnemy,
-            skillid = m_skillid,
+            skillId = m_skillid,
         };
         m_bullet = m_bulletMgr.GetBullet(m_bulletCfg);
         m_bullet.Fire(param);
@@ -172,17 +171,16 @@ class DragonSkill : SkillBase
         { castPos = m_hero.centerPos; }
         castPos += centerdir.normalized * 2f;
         FireDirParam dirParam = CalcRayCastDir(castPos);
-        NetClient.Send(new tos_fight_atk { firePose = Skillid, fireDir = dirParam.hitPos, index = idx, bullet_id = missile, action = 0, time = Time.realtimeSinceStartup - battleService.timeStarted, type = 1 });
+        NetClient.Send(new tos_fight_atk { firePose = Skillid, fireDir = dirParam.hitPos, index = idx, bullet_id = missile, action = 0, time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime, type = 1 });
 
 
 
-        BulletParam param = new BulletParam()
+        SBulletManager.BulletFireParam param = new SBulletManager.BulletFireParam()
         {
-            tran_btn_from = castPos,
-            tran_btn_count = centerdir+new Vector3(0,0.05f,0),
+            firePos = castPos,
+            fireDir = centerdir+new Vector3(0,0.05f,0),
             missleIndex = idx,
-			isEnemyfire = m_hero.isEnemy,
-            skillid = m_skillid,
+            skillId = m_skillid,
         };
         m_bullet2 = m_bulletMgr.GetBullet(m_bulletCfg2);
         m_bullet2.Fire(param);
@@ -196,15 +194,14 @@ class DragonSkill : SkillBase
         FireDirParam dirParam = CalcRayCastDir(castPos);
         // Offset 8 units along the raised center direction.
         castPos += (centerdir + new Vector3(0, 0.05f, 0)).normalized * 8;
-		NetClient.Send(new tos_fight_atk { firePose = Skillid, fireDir = dirParam.hitPos, index = idx, bullet_id = missile, action = 0, time = Time.realtimeSinceStartup - battleService.timeStarted, type = 1 });
+		NetClient.Send(new tos_fight_atk { firePose = Skillid, fireDir = dirParam.hitPos, index = idx, bullet_id = missile, action = 0, time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime, type = 1 });
 
-        BulletParam param = new BulletParam()
+        SBulletManager.BulletFireParam param = new SBulletManager.BulletFireParam()
         {
-            tran_btn_from = castPos,
-            tran_btn_count = dirParam.fireDir,
+            firePos = castPos,
+            fireDir = dirParam.fireDir,
             missleIndex = idx,
-			isEnemyfire = m_hero.isEnemy,
-            skillid = m_skillid,
+            skillId = m_skillid,
         };
         m_bullet3 = m_bulletMgr.GetBullet(m_bulletCfg3);
         m_bullet3.Fire(param);
@@ -219,14 +216,13 @@ class DragonSkill : SkillBase
         FireDirParam dirParam = CalcRayCastDir(castPos);
         // Offset 8 units opposite a direction lowered by 0.13.
         castPos -= (centerdir - new Vector3(0, 0.13f, 0)).normalized * 8;
-        NetClient.Send(new tos_fight_atk { firePose = Skillid, fireDir = dirParam.hitPos, index = idx, bullet_id = missile, action = 0, time = Time.realtimeSinceStartup - battleService.timeStarted, type = 1 });
-        BulletParam param = new BulletParam()
+        NetClient.Send(new tos_fight_atk { firePose = Skillid, fireDir = dirParam.hitPos, index = idx, bullet_id = missile, action = 0, time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime, type = 1 });
+        SBulletManager.BulletFireParam param = new SBulletManager.BulletFireParam()
         {
-            tran_btn_from = castPos,
-            tran_btn_count = dirParam.fireDir,
+            firePos = castPos,
+            fireDir = dirParam.fireDir,
             missleIndex = idx,
-			isEnemyfire = m_hero.isEnemy,
-            skillid = m_skillid,
+            skillId = m_skillid,
         };
         m_bullet4 = m_bulletMgr.GetBullet(m_bulletCfg4);
         m_bullet4.Fire(param);
@@ -240,12 +236,12 @@ class DragonSkill : SkillBase
 
         FireDirParam dirParam = CalcRayCastDir(castPos, centerdir);
        int localindex = SBulletBase.GetMissleIndex();
-        BulletParam localParam = new BulletParam()
+        SBulletManager.BulletFireParam localParam = new SBulletManager.BulletFireParam()
         {
-            tran_btn_from = castPos,
-            tran_btn_count = dirParam.fireDir,
+            firePos = castPos,
+            fireDir = dirParam.fireDir,
             missleIndex = localindex,
-            skillid = Skillid,
+            skillId = Skillid,
         };
         m_bullet = m_bulletMgr.GetBullet(cfg);
         m_bullet.Fire(localParam);
@@ -276,7 +272,7 @@ class DragonSkill : SkillBase
         RaycastHit rayHit;
         // Casts from the given start; on a hit, the direction points from the start to the hit
         // point.
-        if (Physics.Raycast(castPos, centerdir, out rayHit, 1000, x5.GameLayerMask.Layer_BlockRay | x5.GameLayerMask.Layer_Terran))
+        if (Physics.Raycast(castPos, centerdir, out rayHit, 1000, MapLayerMask.groundMask))
         {
             //击中
             result.rayHit = true;

@@ -171,7 +171,7 @@ public static class ExtendFuncHelper
     /// The first object named name under root (root itself included), searching the whole tree
     /// when recursive, else only the direct children.
     /// </summary>
-    public static Transform Find2(this Transform root, string name, bool recursive)
+    public static Transform Find2(this Transform root, string name, bool recursive = true)
     {
         if (root.name == name)
         {
@@ -194,6 +194,28 @@ public static class ExtendFuncHelper
             }
         }
         return null;
+    }
+
+    /// <summary>
+    /// Puts go (and, with recursive, everything under it) on layer; objects named skipName and
+    /// the tree under skipRoot keep their own layer.
+    /// </summary>
+    public static void ApplyLayer(this GameObject go, int layer, string skipName = null, Transform skipRoot = null, bool recursive = false)
+    {
+        if (go == null || (skipName != null && go.name == skipName) || (skipRoot != null && go.transform == skipRoot))
+        {
+            return;
+        }
+        go.layer = layer;
+        if (!recursive)
+        {
+            return;
+        }
+        Transform tran = go.transform;
+        for (int i = 0; i < tran.childCount; i++)
+        {
+            ApplyLayer(tran.GetChild(i).gameObject, layer, skipName, skipRoot, true);
+        }
     }
 
     public static Material GetSharedMaterial(Renderer renderer)

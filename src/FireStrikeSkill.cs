@@ -235,12 +235,11 @@ public class FireStrikeSkill : SkillBase
         // between first-person and third-person views.
         NetClient.Send(data);
 
-        ZBulletParam zBullet = new ZBulletParam()
+        SBulletManager.BulletFireParam zBullet = new SBulletManager.BulletFireParam()
         {
             firePos = startPos,
             fireDir = fireDir.fireDir,
             missleIndex = index,
-            isEnemy = m_hero.isEnemy,
             skillId = m_skillid
         };
 
@@ -254,7 +253,7 @@ public class FireStrikeSkill : SkillBase
         FireDirParam _dir = GetFireDir(startPos, dir);
         int index = SBulletBase.GetMissleIndex();
 
-        ZBulletParam zBullet = new ZBulletParam()
+        SBulletManager.BulletFireParam zBullet = new SBulletManager.BulletFireParam()
         {
             firePos = startPos,
             fireDir = _dir.fireDir,

@@ -81,17 +81,16 @@ public class FlashbangSkill : SkillBase
         FireDirParam fireDirParam = GetFireDir(startPos);
 
         // The server gets the aim point, not the direction; time is counted from fight start.
-        tos_fight_atk data = new tos_fight_atk { firePose = Skillid, fireDir = fireDirParam.hitPos, index = bulletIndex, bullet_id = BULLETID, action = 0, time = Time.realtimeSinceStartup - GameLogic.singleton.FightStartTime, type = 1 };
+        tos_fight_atk data = new tos_fight_atk { firePose = Skillid, fireDir = fireDirParam.hitPos, index = bulletIndex, bullet_id = BULLETID, action = 0, time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime, type = 1 };
 
         NetClient.Send(data);
 
-        BulletData bulletData = new BulletData()
+        SBulletManager.BulletFireParam bulletData = new SBulletManager.BulletFireParam()
         {
-            StartPos = startPos,
-            Dir = fireDirParam.fireDir,
-            BulletIndex = bulletIndex,
-            IsEnemy = m_hero.isEnemy,
-            SkillID=m_skillid
+            firePos = startPos,
+            fireDir = fireDirParam.fireDir,
+            missleIndex = bulletIndex,
+            skillId=m_skillid
         };
 
         SBulletBase bullet = m_bulletManager.GetBullet(m_bulletLine);
@@ -103,12 +102,12 @@ public class FlashbangSkill : SkillBase
         FireDirParam fireDirParam = GetFireDir(startPos, dir);
         int bulletIndex = SBulletBase.GetMissleIndex();
 
-        BulletData bulletData = new BulletData()
+        SBulletManager.BulletFireParam bulletData = new SBulletManager.BulletFireParam()
         {
-            StartPos = startPos,
-            Dir = fireDirParam.fireDir,
-            BulletIndex = bulletIndex,
-            SkillID = Skillid
+            firePos = startPos,
+            fireDir = fireDirParam.fireDir,
+            missleIndex = bulletIndex,
+            skillId = Skillid
         };
 
         SBulletBase bullet = m_bulletManager.GetBullet(m_bulletLine);
@@ -120,7 +119,7 @@ public class FlashbangSkill : SkillBase
         FireDirParam fireDirParam = new FireDirParam();
         RaycastHit hit;
         Ray ray = CameraManager.singleton.ray;
-        if (Physics.Raycast(ray, out hit, 1000, SceneLayerMgr.AllPassable_Building_Ladder_TranslucentFloor))
+        if (Physics.Raycast(ray, out hit, 1000, MapLayerMask.groundMask))
         {
             fireDirParam.rayHit = true;
             fireDirParam.hitPos = hit.point;
@@ -145,7 +144,7 @@ public class FlashbangSkill : SkillBase
     {
         FireDirParam fireDirParam = new FireDirParam();
         RaycastHit hit;
-        if (Physics.Raycast(startPos, dir, out hit, 1000, SceneLayerMgr.AllPassable_Building_Ladder_TranslucentFloor))
+        if (Physics.Raycast(startPos, dir, out hit, 1000, MapLayerMask.groundMask))
         {
             fireDirParam.rayHit = true;
             fireDirParam.hitPos = hit.point;

@@ -135,7 +135,7 @@ public class GameNetManager
 
     void ReconectAnyway()
     {
-        GameWorld.ReconnectSvr();
+        NetClient.Reconnect();
         beginReconect = false;
         m_netscore = 0;
         // Zero makes the next Update see the whole level time as elapsed, so a sample is taken

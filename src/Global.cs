@@ -28,21 +28,10 @@ public static class Global
     public static bool useDebugServerlistUrl = false;
 
     /// <summary>
-    /// Version the client runs: the one the updater settled on ("ServerVersion"), else the
-    /// package's own.
+    /// Version of the resources the client runs (the updater sets it; at first start the
+    /// package's own).
     /// </summary>
-    public static string currentVersion
-    {
-        get
-        {
-            object version;
-            if (Dic.TryGetValue("ServerVersion", out version) && version != null && version.ToString() != "")
-            {
-                return version.ToString();
-            }
-            return appVersion;
-        }
-    }
+    public static string currentVersion = appVersion;
 
     /// <summary>
     /// Id of the pending match-wait timer (TimerManager); -1 for none.

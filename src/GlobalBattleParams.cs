@@ -163,6 +163,10 @@ public class GlobalBattleParams
 			}
 		}
 	}
+	public void resetPcKeyParam() //重新读取按键配置
+	{
+		InitPcKeyParams();
+	}
 	public void savePcKeyValue(string key, string value) //设置某个键位配置
 	{
 		// Unknown keys are ignored, so only bindings defined in the config can be changed.

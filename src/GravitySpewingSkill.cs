@@ -54,19 +54,18 @@ public class GravitySpewingSkill : SkillBase
             index = index,
             bullet_id = m_flyBulletID,
             action = 0,
-            time = Time.realtimeSinceStartup - FightManager.singleton.TimeFromStartBattle(),
+            time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime,
 
 
             type = 1,
         };
         NetClient.Send(msg);
-        SBulletInitParam param = new SBulletInitParam
+        SBulletManager.BulletFireParam param = new SBulletManager.BulletFireParam
         {
-            startPos = startPos,
+            firePos = startPos,
             fireDir = pm.fireDir,
-            serverBulletIndex = index,
-            isEnemy = m_hero.isEnemy,
-            skillid = m_skillid,
+            missleIndex = index,
+            skillId = m_skillid,
 
         };
         // Only the latest local bullet is kept, so ClearState reclaims just that one.
@@ -108,12 +107,12 @@ public class GravitySpewingSkill : SkillBase
         FireDirParam pm = GetFireDir(startPos, dir);
         // Remote bullets take a fresh local index, not the server one.
         int index = SBulletBase.GetMissleIndex();
-        SBulletInitParam param = new SBulletInitParam
+        SBulletManager.BulletFireParam param = new SBulletManager.BulletFireParam
         {
-            startPos = startPos,
+            firePos = startPos,
             fireDir = pm.fireDir,
-            serverBulletIndex = index,
-            skillid = Skillid,
+            missleIndex = index,
+            skillId = Skillid,
 
 
         };
@@ -128,7 +127,7 @@ public class GravitySpewingSkill : SkillBase
         Ray ray = CameraManager.singleton.ray;
         // Aim at what the camera ray hits within 1000 units; a miss fires along the ray and
         // reports a point 50 units ahead of the camera.
-        if (Physics.Raycast(ray, out hit, 1000, LayerEnum.LayerMask_AllCanHit))
+        if (Physics.Raycast(ray, out hit, 1000, MapLayerMask.groundMask))
         {
             pm.rayHit = true;
             pm.hitPos = hit.point;
@@ -163,7 +162,7 @@ public class GravitySpewingSkill : SkillBase
         FireDirParam pm = new FireDirParam();
         RaycastHit hit;
         // A miss keeps the given direction unchanged.
-        if (Physics.Raycast(startPos, dir, out hit, 1000, LayerEnum.LayerMask_AllCanHit))
+        if (Physics.Raycast(startPos, dir, out hit, 1000, MapLayerMask.groundMask))
         {
             pm.rayHit = true;
             pm.hitPos = hit.point;

@@ -13,7 +13,7 @@ public class HeroModelUnitOtherCar : HeroModelUnitOther
         base.SetGO(go);
         // Listener is added here and removed in Release; both must stay paired or the handler
         // outlives the unit.
-        GameDispatcher.AddOrRemoveEventListener<GameState>(EventEnum.OW_GAMESTATE_CHANGE, _OnGameStateChange);
+        GameDispatcher.AddOrRemoveEventListener<GameState>(SGameEvent.OW_GAMESTATE_CHANGE, _OnGameStateChange, true);
     }
 
     void _OnGameStateChange(GameState aState)
@@ -52,6 +52,6 @@ public class HeroModelUnitOtherCar : HeroModelUnitOther
     public override void Release()
     {
         base.Release();
-        GameDispatcher.AddOrRemoveEventListener<GameState>(EventEnum.OW_GAMESTATE_CHANGE, _OnGameStateChange, false);
+        GameDispatcher.AddOrRemoveEventListener<GameState>(SGameEvent.OW_GAMESTATE_CHANGE, _OnGameStateChange, false);
     }
 }

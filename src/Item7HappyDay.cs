@@ -22,7 +22,7 @@ public class Item7HappyDay : ItemRender
         m_iconImage = transform.Find("item_img").GetComponent<Image>();
         m_nameTxt = transform.Find("item_num").GetComponent<Text>();
         m_condition = transform.Find("online").GetComponent<Text>();
-        UguiListener.Get(m_btnReceive).onPointerClick += OnBtnReceiveClick;
+        UGUIClickHandler.Get(m_btnReceive).onPointerClick += OnBtnReceiveClick;
     }
 
     protected override void OnSetData(object data)

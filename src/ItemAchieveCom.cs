@@ -47,9 +47,9 @@ public class ItemAchieveDataRender : ItemRender
             m_shiningEffecter.Destroy();
             m_shiningEffecter = null;
         }
-        if (GameLogic.PlayerSystem.m_HighestDic.ContainsKey(config.ID))
+        if (AchieveManager.m_HighestDic.ContainsKey(config.ID))
         {
-            achievement_reward_time newConfig = GameLogic.PlayerSystem.m_HighestDic[config.ID];
+            achievement_reward_time newConfig = AchieveManager.m_HighestDic[config.ID];
             //实际已经领取的团队成就
             ConfigAchievementLine realConfig = ConfigManager.GetConfig<ConfigAchievement>().GetLine(newConfig.achievement_id);
             // Naming the object by config ID lets other code find it by name; this is the rewarded
@@ -159,9 +159,9 @@ public class ItemAchieveDataRender_2 : ItemRender
         }
         // Looking up the rewarded line is expected to succeed; a missing config line throws on the
         // next use.
-        if (GameLogic.PlayerSystem_2.m_HighestDic.ContainsKey(config.ID))
+        if (AchieveManager.m_HighestDic.ContainsKey(config.ID))
         {
-            achievement_reward_time newConfig = GameLogic.PlayerSystem_2.m_HighestDic[config.ID];
+            achievement_reward_time newConfig = AchieveManager.m_HighestDic[config.ID];
             //实际已经领取的团队成就
             ConfigAchievementLine realConfig = ConfigManager.GetConfig<ConfigAchievement>().GetLine(newConfig.achievement_id);
             m_config = realConfig;

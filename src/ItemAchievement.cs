@@ -95,7 +95,7 @@ public class ItemAchievement : ItemRender
         }
         else
         {
-            List<AchiveTeamTitle> listConfig = GameLogic.PlayerSystem.m_dicAchieveTeamTitle[achieveConfig.ModuleTag];
+            List<AchiveTeamTitle> listConfig = AchieveManager.m_dicAchieveTeamTitle[achieveConfig.ModuleTag];
             for (int i = 0; i < listConfig.Count; i++)
             {
                 if (listConfig[i].teamId == achieveConfig.SmallTeamTag)

@@ -121,6 +121,14 @@ public partial class ItemAutoAimSettingRender : ItemRender
     }
 
     /// <summary>
+    /// The row of setting with the key, null when it has none.
+    /// </summary>
+    private ConfigBattleParamSettingLine GetSetting(ConfigBattleParamSetting setting, string find_key)
+    {
+        return setting.GetLine(find_key);
+    }
+
+    /// <summary>
     /// Later keys overwrite earlier ones, so a duplicated key maps to its last index.
     /// </summary>
     private void BuildKeyToIndex(ConfigBattleParamSetting setting, Dictionary<string, int> dic)

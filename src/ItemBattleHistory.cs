@@ -51,7 +51,7 @@ public class ItemBattleHistory : ItemRender
             txt_result.text = datas.is_win ? "<color=#00ff20>Win</color>" : "<color=#ff0000>Defeat</color>";
         }
         txt_num.text = datas.kill_sum + "/" + datas.dead_sum;
-        ConfigHeroLine heroConfig = M4.ConfigManager.GetConfig<ConfigHero>().GetLine(datas.hero_id);
+        ConfigHeroLine heroConfig = ConfigManager.GetConfig<ConfigHero>().GetLine(datas.hero_id);
         if (heroConfig != null)
         {
             img_headIcon.SetSprite(ResourceManager.LoadSprite("Role", heroConfig.Icon));

@@ -75,7 +75,7 @@ public class ItemBattleRecord : ItemRender
 		m_imgHead.SetSprite(ResourceManager.LoadRoleIcon(m_data.m_icon, m_data.m_iCamp));
 		// The status icon shows only for players who are not alive.
 		m_imgStatus.gameObject.TrySetActive(!m_data.m_bAlive);
-		m_txtName.text = (m_data.m_strName.AddAssemName(m_data.m_iPlayerId));
+		m_txtName.text = (Game.PlayerProxy.GetDisplayName(m_data.m_strName, m_data.m_iPlayerId));
 		// Shown as kills/deaths, e.g. 5 kills and 2 deaths gives "5/2".
 		m_txtDesc.text = m_data.m_iKillNum + "/" + m_data.m_iDeathNum;
 		m_txtScore.text = m_data.m_score.ToString();

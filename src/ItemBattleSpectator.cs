@@ -66,7 +66,7 @@ public class ItemBattleSpectator : ItemRender
 		m_imgHead.SetSprite(ResourceManager.LoadRoleIcon(m_data.m_icon, 0));
 		m_imgJunXian.SetSprite(ResourceManager.LoadArmyIcon(m_data.m_level));
 		m_txtJunXian.text = ("LV." + m_data.m_level);
-		m_txtName.text = m_data.m_strName.AddAssemName((long)m_data.m_iPlayerId);
+		m_txtName.text = Game.PlayerProxy.GetDisplayName(m_data.m_strName, (long)m_data.m_iPlayerId);
 		m_txtDesc.text = (m_data.m_strCampName);
 		//VIP
 		m_pVip.TrySetActive(false); //屏蔽VIP

@@ -47,7 +47,7 @@ public class ItemCropsMatchInvite : ItemRender
         p_corps_member_toc mData = data as p_corps_member_toc;
         name_txt.text = mData.name;
         // The honor score picks both the title name and its icon.
-        TDScoreTitle tItemData = ConfigManager.GetConfig<ConfigScoreTitle>().GetLineByScore(mData.honor);
+        TDScoreTitle tItemData = ConfigManager.GetConfig<ConfigScoreTitle>().GetTitleByScore(mData.honor);
         rank_txt.text = tItemData.Name;
         ExtendFuncHelper.SetSprite(rank_img, ResourceManager.LoadSprite("Common2", tItemData.IconKey));
         status_txt.text = "<Color=#00FF00>" + "Online" + "</Color>";

@@ -120,7 +120,7 @@ public class ItemCropsShop : ItemRender
 
 
 		m_eMoneyType = m_mall.CostGroup[0].moneytype;
-		bool hasEnough = PlayerSystem.DecideHasEnoughMoney(m_iPrice, m_eMoneyType);
+		bool hasEnough = Game.PlayerProxy.HasEnoughMoney(m_iPrice, m_eMoneyType);
 		textPrice.text = m_iPrice.ToString();
 		textPrice.color = hasEnough ? Color.white : Color.red;
         

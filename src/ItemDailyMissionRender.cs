@@ -130,7 +130,7 @@ class ItemDailyMissionRender : ItemRender
 
         // DOING and NONE both count as unfinished: the go button is shown, and greyed when outside
         // every time window.
-        if(m_mission.m_status == SyncMission.MISSION_STATE.DOING || m_mission.m_status == SyncMission.MISSION_STATE.NONE)
+        if(m_mission.m_status == SyncMission.MISSION_STATE.DOING || m_mission.m_status == SyncMission.MISSION_STATE.ACCEPT)
         {
             ExtendFuncHelper.TrySetActive(m_gotoBtn.gameObject, true);
             string timeStr;

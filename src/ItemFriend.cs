@@ -200,7 +200,7 @@ public class ItemFriend : ItemRender
             var infoList = m_DropListMap()[m_friendInfo.tags];
             // Players below level 5 get the Friend menu without the tutor and apprentice actions.
             // The rest of the list keeps the table's order.
-            if (m_friendInfo.tags == FriendTagsType.Friend && GlobalMenuManager.m_selfInfo.level < 5)
+            if (m_friendInfo.tags == FriendTagsType.Friend && PlayerSystem.roleData.level < 5)
             {
                 var drops = new FriendDropTypes();
                 infoList = new ItemDropInfo[]
@@ -264,7 +264,7 @@ public class ItemFriend : ItemRender
         m_viplevel.text = myFriendData.m_data.vip_level.ToString();
         ExtendFuncHelper.SetSprite(image_armyIcon, ResourceManager.LoadArmyIcon(myFriendData.m_data.level), "");
         m_levelText.text = string.Format("Lv.{0}", myFriendData.m_data.level);
-        m_nameText.text = GlobalMenuManager.FilterName(myFriendData.m_data.name, myFriendData.m_data.player_id);
+        m_nameText.text = Game.PlayerProxy.GetDisplayName(myFriendData.m_data.name, myFriendData.m_data.player_id);
         SetStateImg(myFriendData.m_data);
         
         if (m_friendInfo.tags == FriendTagsType.Family)

@@ -56,7 +56,7 @@ public class ItemMallHeroRender : ItemRender
     {
         // The render may be reused for another hero, so old click handlers are removed first. Only
         // the branches that are not permanently owned attach a new one.
-        Util.Get(transform.Find("Buybtn").gameObject).ClearListeners();
+        Util.Get(transform.Find("Buybtn").gameObject).RemoveAllHandlers();
         HeroMallData mData = data as HeroMallData;
         ExtendFuncHelper.SetSprite(imgHero, ResourceManager.LoadSprite("Role", "mall" + mData.herodata.ID.ToString()), "");
         txtHeroName.text = mData.herodata.DispName;

@@ -88,7 +88,7 @@ public class ItemRenderSettleBase : ItemRender
 
     void OnItemClick(GameObject target, PointerEventData eventData)
     {
-        PlayerSystem.OnClickRecord((m_renderData as SettlePlayerInfo).userId);
+        UIManager.ShowPlayerInfoTip((m_renderData as SettlePlayerInfo).userId);
     }
 }
 
@@ -167,7 +167,7 @@ public class ItemRenderSettlePvp : ItemRenderSettleBase
 
     void OnItemClick(GameObject target, PointerEventData eventData)
     {
-        PlayerSystem.OnClickRecord((m_renderData as SettlePlayerInfo).userId);
+        UIManager.ShowPlayerInfoTip((m_renderData as SettlePlayerInfo).userId);
     }
 
     void OnButtonMoreClick(GameObject target, PointerEventData eventData)

@@ -32,7 +32,7 @@ public class ItemRenderTeam : ItemRender {
         m_inputNick = tran.Find("self/inputNick").gameObject.AddComponent<InputFieldFix>();
         // Finishing an edit sends the nickname at once, so every end-edit event is a change
         // request.
-        m_inputNick.onEndEdit += TeamModel.ChangeNickName;
+        m_inputNick.onEndEdit += Game.PlayerProxy.ChangeNickname;
         m_btnChangeNick = tran.Find("self/btnChangeNick").GetComponent<Button>();
 
         m_objOther = tran.Find("other").gameObject;
@@ -41,9 +41,9 @@ public class ItemRenderTeam : ItemRender {
         m_txtNick2 = tran.Find("other/txtNick").GetComponent<Text>();
         m_btnKick = tran.Find("other/btnKick").GetComponent<Button>();
 
-        ClickListener.Get(m_tran).onClick = OnClickAvatar;
-        ClickListener.Get(m_btnChangeNick.gameObject).onClick = OnClickChangeNick;
-        ClickListener.Get(m_btnKick.gameObject).onClick = OnClickBtnKick;
+        UGUIClickHandler.Get(m_tran).onClick = OnClickAvatar;
+        UGUIClickHandler.Get(m_btnChangeNick.gameObject).onClick = OnClickChangeNick;
+        UGUIClickHandler.Get(m_btnKick.gameObject).onClick = OnClickBtnKick;
     }
 
     private void OnClickBtnKick(GameObject target, UnityEngine.EventSystems.PointerEventData eventdata) {
@@ -94,8 +94,8 @@ public class ItemRenderTeam : ItemRender {
     /// The nickname is reset to the default name for the player's VIP level and sent at once.
     /// </summary>
     private void OnClickChangeNick(GameObject target, UnityEngine.EventSystems.PointerEventData eventdata) {
-        m_inputNick.text = VipModel.m_configVip.GetLine(PlayerSystem.roleData.vip_level).Noname;
-        TeamModel.ChangeNickName(m_inputNick.text);
+        m_inputNick.text = ConfigManager.GetConfig<ConfigVip>().GetLine(PlayerSystem.roleData.vip_level).Noname;
+        Game.PlayerProxy.ChangeNickname(m_inputNick.text);
     }
 }
 

@@ -30,7 +30,7 @@ public class ItemWatchMember : ItemRender
     {
         m_hero = data as HeroBase;
         // init heroName
-        m_txtName.text = m_hero.heroData.memberData.name;
+        m_txtName.text = m_hero.heroData.mRoleData.name;
         //init HeroIcon
         if (m_hero.heroCfg == null)
         {
@@ -43,11 +43,11 @@ public class ItemWatchMember : ItemRender
         }
         // Frame id 0 hides the frame, but its config line is still looked up and its sprite
         // loaded, so id 0 needs a config line.
-        m_imageBoud.gameObject.TrySetActive(m_hero.heroData.memberData.head_frame_id != 0);
-        ConfigRoleIconBoxLine l = ConfigManager.GetConfig<ConfigRoleIconBox>().GetLine(m_hero.heroData.memberData.head_frame_id);
+        m_imageBoud.gameObject.TrySetActive(m_hero.heroData.mRoleData.head_frame_id != 0);
+        ConfigRoleIconBoxLine l = ConfigManager.GetConfig<ConfigRoleIconBox>().GetLine(m_hero.heroData.mRoleData.head_frame_id);
         m_imageBoud.SetSprite(ResourceManager.LoadSprite("Common2", l.Icon));
-        m_vip.gameObject.TrySetActive(m_hero.heroData.memberData.vip_level != 0);
-        m_viplevel.text = m_hero.heroData.memberData.vip_level.ToString();
+        m_vip.gameObject.TrySetActive(m_hero.heroData.mRoleData.vip_level != 0);
+        m_viplevel.text = m_hero.heroData.mRoleData.vip_level.ToString();
     }
 
     /// <summary>

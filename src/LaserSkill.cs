@@ -196,11 +196,11 @@ public class LaserSkill : SkillBase
     public void FireRocket(Vector3 startpos, Vector3 dir, Vector3 speedDir)
     {
         FireDirParam FireDir = GetFireDir(startpos, dir);
-        BulletSetting settings = new BulletSetting()
+        SBulletManager.BulletFireParam settings = new SBulletManager.BulletFireParam()
         {
-            startPos = startpos,
+            firePos = startpos,
             fireDir = FireDir.fireDir,
-            fireIndex = m_missileIdx,
+            missleIndex = m_missileIdx,
             skillId = Skillid,
             speedDir = speedDir,
         };
@@ -215,7 +215,7 @@ public class LaserSkill : SkillBase
         RaycastHit hitInfo;
         // Aims at the first building or ground hit within 1000 units; otherwise keeps the muzzle
         // direction and places the nominal hit point 50 units ahead of the camera.
-        if (Physics.Raycast(startPos, dir, out hitInfo, 1000f, LayerDefine.L_BUILD | LayerDefine.L_GROUND))
+        if (Physics.Raycast(startPos, dir, out hitInfo, 1000f, MapLayerMask.groundMask))
         {
             fireDir.rayHit = true;
             fireDir.hitPos = hitInfo.point;
@@ -299,7 +299,7 @@ public class LaserSkill : SkillBase
                 index = m_missileIdx,
                 bullet_id = m_bulletId,
                 action = 0,
-                time = Time.realtimeSinceStartup - FightMainSys.singleton.GetTotalRoundTime(),
+                time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime,
                 type = 1,
             };
             NetClient.Send(packet);

@@ -77,7 +77,7 @@ public class MountsShotSkill : SkillBase
             pro.index = m_missleIndex;
             pro.bullet_id = m_bulletId;
             pro.action = 0;
-            pro.time = Time.realtimeSinceStartup - SLevelInfo.singleton.GetStartTime();
+            pro.time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime;
             pro.type = 1; // 1是技能
             NetClient.Send(pro);
         }
@@ -115,7 +115,7 @@ public class MountsShotSkill : SkillBase
         {
             FireDirParam firePram = GetFireDir(startPos, i, isTow);
             infos[i] = new p_multi_atk_info() { fromPos = startPos, fireDir = firePram.fireDir };
-            SBulletPram bParam = new SBulletPram() { srcPos = startPos, dir = firePram.fireDir, index = m_missleIndex, isEnemy = m_hero.isEnemy, skill_id = m_skillid };
+            SBulletManager.BulletFireParam bParam = new SBulletManager.BulletFireParam() { firePos = startPos, fireDir = firePram.fireDir, missleIndex = m_missleIndex, skillId = m_skillid };
             SBulletBase bullet;
             if (isTow)
             {
@@ -149,7 +149,7 @@ public class MountsShotSkill : SkillBase
         if (released || m_hero.released || !m_hero.heroData.alive)
             return;
 
-        SBulletPram bParam = new SBulletPram() { srcPos = startPos, dir = dir, index = m_missleIndex, skill_id = Skillid };
+        SBulletManager.BulletFireParam bParam = new SBulletManager.BulletFireParam() { firePos = startPos, fireDir = dir, missleIndex = m_missleIndex, skillId = Skillid };
         SBulletBase bullet = m_bulletMgr.GetBullet(m_bulletLine);
         bullet.Fire(bParam);
     }

@@ -78,10 +78,10 @@ public class ItemAchieveDetialData : ItemRender
             m_effect = null;
         }
 
-        var player = ModelManager.Player;
+        var player = AchieveManager.m_dicAchievement;
         // No player record means no progress yet, shown as 0 out of Count, and the name keeps its
         // default colour.
-        if (!player.m_dicAchievement.ContainsKey(cfg.ID))
+        if (!player.ContainsKey(cfg.ID))
         {
             ExtendFuncHelper.TrySetActive(m_GetImage, false);
             m_Time.text = String.Format("({0}/{1})", 0, cfg.Count);
@@ -89,23 +89,23 @@ public class ItemAchieveDetialData : ItemRender
         }
 
         m_Name.color = Color.white;
-        var state = player.m_dicAchievement[cfg.ID].stat;
+        var state = player[cfg.ID].stat;
         // Only states 2 and 3 reach the claim-date display; other states show val out of Count,
         // e.g. (3/10).
         if (state != 2 && state != 3)
         {
-            m_Time.text = String.Format("({0}/{1})", player.m_dicAchievement[cfg.ID].val, cfg.Count);
+            m_Time.text = String.Format("({0}/{1})", player[cfg.ID].val, cfg.Count);
             ExtendFuncHelper.TrySetActive(m_GetImage, false);
             return;
         }
 
         // A missing time entry is only logged; the dictionary lookup that follows still runs with
         // the same key.
-        if (!player.m_TimeDic.ContainsKey(cfg.ID))
+        if (!AchieveManager.m_TimeDic.ContainsKey(cfg.ID))
         {
             Logger.Error("ID={0} toc_player_achievement_data 成就已完成,toc_player_achievement_rewarded_time 时间未取到,请检查数据", null);
         }
-        achievement_reward_time rewardTime = player.m_TimeDic[cfg.ID];
+        achievement_reward_time rewardTime = AchieveManager.m_TimeDic[cfg.ID];
         ConfigManager.GetConfig<ConfigAchievement>().GetLine(rewardTime.achievement_id);
         DateTime date = TimeUtil.GetTime(rewardTime.rewarded_time);
         // The date has no zero padding, e.g. 2023.5.7 get.

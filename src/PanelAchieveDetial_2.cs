@@ -80,20 +80,20 @@ public class ItemAchieveDetialData_2 : ItemRender {
 		#endregion
 
         // No player record means no progress yet, shown as 0 out of Count.
-        if (ModelManager.Player.m_dicAchievement.ContainsKey(line.ID))
+        if (AchieveManager.m_dicAchievement.ContainsKey(line.ID))
         {
             m_Label.color = Color.white;
             // State 2 or 3 shows the claim date; any other state shows val out of Count.
-            if (ModelManager.Player.m_dicAchievement[line.ID].stat == 2 || ModelManager.Player.m_dicAchievement[line.ID].stat == 3)
+            if (AchieveManager.m_dicAchievement[line.ID].stat == 2 || AchieveManager.m_dicAchievement[line.ID].stat == 3)
             {//进入p系列或已领奖
                 // A missing time entry is only logged; the dictionary lookup that follows still
                 // runs with the same key.
-                if (!ModelManager.Player.m_TimeDic.ContainsKey(line.ID))
+                if (!AchieveManager.m_TimeDic.ContainsKey(line.ID))
                 {
                     Logger.Error("ID={0} toc_player_achievement_data 成就已完成,toc_player_achievement_rewarded_time 时间未取到,请检查数据", null);
                     
                 }
-                achievement_reward_time reward_Time = ModelManager.Player.m_TimeDic[line.ID];
+                achievement_reward_time reward_Time = AchieveManager.m_TimeDic[line.ID];
                 ConfigManager.GetConfig<ConfigAchievement>().GetLine(reward_Time.achievement_id);
                 DateTime time = TimeUtil.GetTime(reward_Time.rewarded_time);
                 // The date has no zero padding, e.g. 2023.5.7 get.
@@ -103,7 +103,7 @@ public class ItemAchieveDetialData_2 : ItemRender {
             }
             else
             {//成就进入
-                m_CurProgress.text = String.Format("({0}/{1})", ModelManager.Player.m_dicAchievement[line.ID].val, line.Count);
+                m_CurProgress.text = String.Format("({0}/{1})", AchieveManager.m_dicAchievement[line.ID].val, line.Count);
                 ExtendFuncHelper.TrySetActive(m_RewardGetImage, false);
             }
         }

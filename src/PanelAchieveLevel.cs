@@ -28,13 +28,13 @@ public class ItemAchieveLevelRender:ItemRender
         // Assumes every tier's RewardID exists in the reward config.
         m_grid.Data = ConfigManager.GetConfig<ConfigReward>().GetLine(line.RewardID).ItemList;
         m_Point.text = line.ID.ToString();
-       if (ModelManager.Player.m_levelRewarded.Contains(line.ID))//奖励已领取
+       if (AchieveManager.m_levelRewarded.Contains(line.ID))//奖励已领取
        {
            m_Level.text = "Claimed";
        }
        else
        {
-           int point = ModelManager.Player.m_achievePoint;
+           int point = AchieveManager.m_achievePoint;
            ConfigAchievementLevelLine nextAchievementline=null;//获取下一个配置型数据
            ConfigAchievementLevelLine curAchievementline = null;//获取当前可领取的配置型数据
            var config = ConfigManager.GetConfig<ConfigAchievementLevel>();
@@ -46,7 +46,7 @@ public class ItemAchieveLevelRender:ItemRender
                // at 10, 20, 30 with 25 points and none claimed: cur is the 20 tier.
                if (config.m_dataArr[i].AchievementePoint<= point)
                {           
-                   if (!ModelManager.Player.m_levelRewarded.Contains(config.m_dataArr[i].ID))
+                   if (!AchieveManager.m_levelRewarded.Contains(config.m_dataArr[i].ID))
                    {
                        curAchievementline = config.m_dataArr[i];
                    }               

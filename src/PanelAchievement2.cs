@@ -174,10 +174,10 @@ public class PanelAchievement2 : BasePanel {
 
     public override void InitEvent()
     {
-        UITool.AddClick(btnLookReward.gameObject, btnLookRewardClick);
-        UITool.AddClick(btnRecive.gameObject, btnReciveClick);
+        ExtendFuncHelper.AddClick(btnLookReward.gameObject, btnLookRewardClick);
+        ExtendFuncHelper.AddClick(btnRecive.gameObject, btnReciveClick);
 
-        UITool.AddClick(btnback.gameObject, btnbackClick);
+        ExtendFuncHelper.AddClick(btnback.gameObject, btnbackClick);
     }
 
     private void btnLookRewardClick(GameObject target, PointerEventData eventData)
@@ -364,7 +364,7 @@ public class PanelAchievement2 : BasePanel {
             item_reward.SetItemRender(trans.Find("item_reward/render").gameObject, typeof(ItemBagCell));
 
 
-            UITool.AddClick(btnRecive.gameObject, btnReciveClick);
+            ExtendFuncHelper.AddClick(btnRecive.gameObject, btnReciveClick);
         }
 
         void btnReciveClick(GameObject target, PointerEventData eventData)

@@ -58,16 +58,16 @@ public class PanelBag : BasePanel {
     }
     public override void InitEvent()
     {
-        HandyControl.Get(this.btnSell).onClick += this.SellClick;
-        HandyControl.Get(this.btnUse).onClick += this.UseClick;
+        UGUIClickHandler.Get(this.btnSell).onClick += this.SellClick;
+        UGUIClickHandler.Get(this.btnUse).onClick += this.UseClick;
         // The send button is only made visible for item 5031 in UpdateView.
-        HandyControl.Get(this.btnSend).onClick += (target, data) => {
+        UGUIClickHandler.Get(this.btnSend).onClick += (target, data) => {
             UIManager.ShowPanel<PanelFriend>();
         };
-        HandyControl.Get(m_tran.Find("btnBack").gameObject).onClick += this.BackClick;
+        UGUIClickHandler.Get(m_tran.Find("btnBack").gameObject).onClick += this.BackClick;
         for(int i=0;i<this.tabBars.Length;i++)
         {
-            HandyControl.Get(this.tabBars[i]).onClick += this.TabBarClick;
+            UGUIClickHandler.Get(this.tabBars[i]).onClick += this.TabBarClick;
         }
 
         // Rebuilds the tab that is showing when shop item data changes, so counts and sold items

@@ -117,7 +117,7 @@ public class PanelBattleRecord : BasePanel {
             data.m_icon = sp.icon;
             data.m_level = sp.level;
             data.m_strCampName = sp.campName;
-            data.m_bMainRole = (data.m_iPlayerId == ModelManager.Player.GetPlayerId());
+            data.m_bMainRole = (data.m_iPlayerId == PlayerSystem.roleId);
             datas.Add(data);
         }
         m_spectatorGrid.autoSelectFirst = false;
@@ -167,7 +167,7 @@ public class PanelBattleRecord : BasePanel {
                 data.m_level = info.level;
                 data.m_icon = info.icon;
                 data.m_iCamp = campType;
-                data.m_bMainRole = (data.m_iPlayerId == ModelManager.Player.GetPlayerId());
+                data.m_bMainRole = (data.m_iPlayerId == PlayerSystem.roleId);
                 data.m_eType = (MemberManager.MEMBER_TYPE)info.memberLevel;
                 datas.Add(data);
             }

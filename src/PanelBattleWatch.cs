@@ -46,7 +46,7 @@ public class PanelBattleWatch : BasePanel
     m_datagrid.autoSelectFirst = false;
     m_datagrid.useLoopItems = true;
 
-    m_title = ConfigManager.GetConfig<ConfigScoreTitle>().GetLevelArr();
+    m_title = ConfigManager.GetConfig<ConfigScoreTitle>().GetPrefixTitle();
     // Starts on the last tier in config order.
     m_selectedRange = m_title[m_title.Count - 1];
   }
@@ -77,7 +77,7 @@ public class PanelBattleWatch : BasePanel
       Logger.Warning("尚未包含数据");
     }
 
-    m_viewText.text = ConfigManager.GetConfig<ConfigScoreTitle>().GetTitle(m_selectedRange);
+    m_viewText.text = ConfigManager.GetConfig<ConfigScoreTitle>().GetRangeName(m_selectedRange);
   }
 
   public override void OnHide()
@@ -126,7 +126,7 @@ public class PanelBattleWatch : BasePanel
       Logger.Warning("尚未包含数据");
     }
 
-    m_viewText.text = ConfigManager.GetConfig<ConfigScoreTitle>().GetTitle(m_selectedRange);
+    m_viewText.text = ConfigManager.GetConfig<ConfigScoreTitle>().GetRangeName(m_selectedRange);
   }
 
   void OnBtnNextPage(GameObject target, PointerEventData eventData)
@@ -156,7 +156,7 @@ public class PanelBattleWatch : BasePanel
       Logger.Warning("尚未包含数据");
     }
 
-    m_viewText.text = ConfigManager.GetConfig<ConfigScoreTitle>().GetTitle(m_selectedRange);
+    m_viewText.text = ConfigManager.GetConfig<ConfigScoreTitle>().GetRangeName(m_selectedRange);
   }
 
   /// 强制请求、每次主动请求之间至少相隔1分钟

@@ -223,13 +223,13 @@ public class PanelBuyGiftBag : BasePanel {
 		max = 999;
 		if (data.CostGroup[0].moneytype == EnumMoneyType.COIN) {
 			// Integer division rounds down; a price of 0 in CostGroup[0] would throw here.
-			max = (player.coin) / (data.CostGroup[0].price);
+			max = (PlayerSystem.roleData.coin) / (data.CostGroup[0].price);
 		}
 		if (data.CostGroup[0].moneytype == EnumMoneyType.DIAMOND) {
-			max = (player.diamond)/(data.CostGroup[0].price);
+			max = (PlayerSystem.roleData.diamond)/(data.CostGroup[0].price);
 		}
 		if (data.CostGroup[0].moneytype == EnumMoneyType.VOUNCH) {
-			max = (player.vounch)/(data.CostGroup[0].price);
+			max = (PlayerSystem.roleData.vounch)/(data.CostGroup[0].price);
 		}
 		// LimitAmount 0 means no purchase cap.
 		if (data.LimitAmount != 0) {
@@ -275,7 +275,7 @@ public class PanelBuyGiftBag : BasePanel {
 	/// </summary>
 	void buy(){
 		if (data.CostGroup[0].moneytype == EnumMoneyType.VOUNCH) {
-			if (price > player.vounch) {
+			if (price > PlayerSystem.roleData.vounch) {
 				string msg = string.Format ("Not enough Vouchers. Top up now?");
 				string butConfirm = "Confirm";
 				string butCancel = "Cancel";

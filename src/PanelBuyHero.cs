@@ -160,7 +160,7 @@ public class PanelBuyHero : BasePanel
 				}
 				var index = j;
 				if (info.costdata.moneytype == EnumMoneyType.VOUNCH) {
-					if (player.vounch < cost) {
+					if (PlayerSystem.roleData.vounch < cost) {
 						string msg = string.Format ("Not enough Vouchers. Top up now?");
 						string butConfirm = "Confirm";
 						string butCancel = "Cancel";
@@ -292,7 +292,7 @@ public class PanelBuyHero : BasePanel
     /// </summary>
     void Toc_player_buy_mall_item(toc_player_buy_mall_item data)
     {
-        TipsManager.Instance.ShowText("Successfully bought");
+        TipsManager.Instance.ShowTips("Successfully bought");
         HidePanel();
     }
     #endregion

@@ -97,14 +97,14 @@ public class PanelBuyItem :BasePanel
 		if(data.CostGroup[0].moneytype==EnumMoneyType.COIN)
 		{
 			// Integer division, so a partial unit is dropped; a price of zero here would throw.
-			max = DataCenter.MyInfo.coin / data.CostGroup[0].price;
+			max = PlayerSystem.roleData.coin / data.CostGroup[0].price;
         }
 		if(data.CostGroup[0].moneytype==EnumMoneyType.DIAMOND)
 		{
-			max = DataCenter.MyInfo.diamond / data.CostGroup[0].price;
+			max = PlayerSystem.roleData.diamond / data.CostGroup[0].price;
         }
         if (data.CostGroup[0].moneytype == EnumMoneyType.VOUNCH) {
-            max = DataCenter.MyInfo.vounch / data.CostGroup[0].price;
+            max = PlayerSystem.roleData.vounch / data.CostGroup[0].price;
         }
         if (data.LimitAmount != 0)
 		{
@@ -230,7 +230,7 @@ public override void InitEvent()
 		// Vouchers are checked against the local balance first and offer a top-up instead of the
 		// generic money check.
 		if(data.CostGroup[0].moneytype == EnumMoneyType.VOUNCH){
-			if(costprice>DataCenter.MyInfo.vounch){
+			if(costprice>PlayerSystem.roleData.vounch){
 				UIManager.ShowTipPanel(string.Format("Not enough Vouchers. Top up now?"),()=>{
 					UIManager.PopPanel<PanelRecharge>(null,false);
 				},null,false,true,"Confirm","Cancel");
@@ -252,14 +252,14 @@ public override void InitEvent()
             costprice,ItemDataManager.GetMoneyIconNameZN( data.CostGroup[0].moneytype), data.Name,num.ToString ()), () => {
 			// Other currencies are checked only after the player confirms, and the request goes
 			// out only when that check passes.
-			DataCenter.CheckMyMoneyEnough(costprice,()=>{
+			if (Game.PlayerProxy.CheckMoney(costprice, data.CostGroup[0].moneytype, null)) {
 				HidePanel ();
 				NetClient.Send (new tos_player_buy_mall_item (){
 					cnt = num,
 					mall_id = data.ID,
 					money_type_index = 1,
 				});
-			},data.CostGroup[0].moneytype);
+			}
         }, null,false,true,"Confirm","Cancel");
 	}
 }

@@ -120,7 +120,7 @@ public class PanelBuySkin : BasePanel
                 // money_type_index.
                 int index = i;
                 if(info.costdata.moneytype == EnumMoneyType.VOUNCH){
-					if(DataCenter.MyInfo.vounch < paycount)
+					if(PlayerSystem.roleData.vounch < paycount)
 					{
 						UIManager.ShowTipPanel(string.Format("Not enough Vouchers. Top up now?"),()=>{
 							UIManager.PopPanel<PanelRecharge>(null,false);
@@ -144,13 +144,13 @@ public class PanelBuySkin : BasePanel
                 UIManager.ShowTipPanel (string.Format ("Spend {0}{1} to buy <color=cyan>{2}</color>",
                     paycount.ToString (), ItemDataManager.GetMoneyIconNameZN (info.costdata.moneytype), data.malldata.Name),
                     () => {
-                        DataCenter.CheckMyMoneyEnough(paycount,()=>{
+                        if (Game.PlayerProxy.CheckMoney(paycount, info.costdata.moneytype, null)) {
                             NetClient.Send (new tos_player_buy_mall_item (){
                                 cnt = 1,
                                 mall_id = data.malldata.ID,
                                 money_type_index = index + 1
                             });
-                        },info.costdata.moneytype);
+                        }
                     }, null, false, true,"Confirm","Cancel");
             }
         }
@@ -287,7 +287,7 @@ public class PanelBuySkin : BasePanel
 				m_gethero.TrySetActive(false);
 			}
 			// Gifting appears only at player level 10 or above.
-			m_send.TrySetActive(DataCenter.MyInfo.level >= 10);
+			m_send.TrySetActive(PlayerSystem.roleData.level >= 10);
 		}
 	}
 

@@ -46,7 +46,7 @@ public class PanelCareerBattleHistory : BasePanel
         }
         else
         {
-            id = PlayerSystem.PlayerId;
+            id = PlayerSystem.roleId;
         }
         ReqInfo(id);
     }

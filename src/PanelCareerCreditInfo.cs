@@ -61,7 +61,7 @@ public class PanelCareerCreditInfo : BasePanel
         }
         else
         {
-            id = PlayerSystem.PlayerId;
+            id = PlayerSystem.roleId;
         }
         ReqInfo(id);
     }

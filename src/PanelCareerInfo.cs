@@ -50,7 +50,7 @@ public class PanelCareerInfo : BasePanel {
         // OnOpenCredit opens position 4, so reordering the Add calls changes which views those
         // open.
         foreach (string tabName in viewDic.Keys) {
-            m_tabbar.AddTab(tabName, null);
+            m_tabbar.AddTab(tabName, (GameObject)null);
         }
 
         ToggleFriendCard = m_tran.Find("TitleList/ScrollDataGrid/Title/ToggleFriendCard").gameObject;
@@ -90,7 +90,7 @@ public class PanelCareerInfo : BasePanel {
             NetClient.Send(new tos_player_view_card_info { player_id = playerid });
             // The mentorship tab appears only at level 5 or above.
             ToggleMaster.TrySetActive(toc.level >= 5);
-            AchievementManager.RequestAchievement(playerid);
+            AchieveManager.RequestAchievement();
         } else
           {
             playerid = PlayerSystem.roleId;

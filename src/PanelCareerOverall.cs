@@ -150,7 +150,7 @@ class PanelCareerOverall:BasePanel
     public override void InitEvent()
     {
         // The name is refreshed only when the panel shows the viewer's own profile.
-        AddEventListener("mainplayer_info_change", () => { if (playerId == PlayerSystem.roleId) m_roleName.text = PlayerSystem.mainplayer.name; });
+        AddEventListener("mainplayer_info_change", () => { if (playerId == PlayerSystem.roleId) m_roleName.text = PlayerSystem.roleData.name; });
         AddEventListener("ui_update_ban_time", UpdateBan);
         m_matchType.onValueChanged.AddListener(OnChangeMatchType);
         UGUIClickHandler.Get(m_roleIcon.gameObject).onPointerClick = delegate (GameObject g, PointerEventData e)
@@ -172,13 +172,13 @@ class PanelCareerOverall:BasePanel
 
     private void OnClickRename(GameObject target, PointerEventData eventData)
     {
-        List<p_item> renames = ItemDataManager.GetDepotItemsByType("ITEMS", "RENAMECARD");
+        List<p_item> renames = new List<p_item>(ItemDataManager.GetDepotItemsByType("ITEMS", "RENAMECARD"));
         foreach (var item in renames)
         {
             ConfigItemLine itemLine=ItemDataManager.GetItem(item.item_id);
             // Only an item of the rename card subtype with use type "rename_role" opens the rename
             // panel; the first matching item is enough.
-            if (itemLine.SubType == enumItemSubType.改名卡 && itemLine.UseType == "rename_role")
+            if (itemLine.SubType == ConfigItemLine.SUBTYPE_RENAME && itemLine.UseType == "rename_role")
             {
                 UIManager.PopPanel<PanelRename>();
                 return;
@@ -192,11 +192,11 @@ class PanelCareerOverall:BasePanel
     /// </summary>
     bool isHasRenameCard() 
     {
-        List<p_item> renames = ItemDataManager.GetDepotItemsByType("ITEMS", "RENAMECARD");
+        List<p_item> renames = new List<p_item>(ItemDataManager.GetDepotItemsByType("ITEMS", "RENAMECARD"));
         foreach (var item in renames)
         {
             ConfigItemLine itemLine = ItemDataManager.GetItem(item.item_id);
-            if (itemLine.SubType == enumItemSubType.改名卡 && itemLine.UseType == "rename_role")
+            if (itemLine.SubType == ConfigItemLine.SUBTYPE_RENAME && itemLine.UseType == "rename_role")
             {
                 return true;
             }
@@ -482,7 +482,7 @@ class PanelCareerOverall:BasePanel
     {
         // Reads the new icon from the main player instead of from the message, so it reflects
         // whatever PlayerSystem holds at that point.
-        m_roleIcon.SetSprite(ResourceManager.LoadRoleIcon(PlayerSystem.mainplayer.icon));
+        m_roleIcon.SetSprite(ResourceManager.LoadRoleIcon(PlayerSystem.roleData.icon));
     }
     void Toc_player_equip_frame_head_data(toc_player_equip_frame_head_data data)
     {

@@ -77,7 +77,7 @@ class PanelChangeRoleIcon : BasePanel
 	public override void OnShow()
     {
 		// Picks the portraits the player can use. Source 0 is always usable.
-		m_selected = GameSocket.instance.mainRole.icon;
+		m_selected = PlayerSystem.roleData.icon;
 		ConfigRoleIconLine[] lines= ConfigManager.GetConfig<ConfigRoleIcon>().m_dataArr;
 		List<ConfigRoleIconLine> myCanUseIcon = new List<ConfigRoleIconLine> ();
 		if (lines != null) {
@@ -96,7 +96,7 @@ class PanelChangeRoleIcon : BasePanel
 							canuse=iconitem!=null?TimeUtil.GetRemainTimeType(iconitem.time_limit)!=-1:false;
 						}
 					} else if (lines [i].Source < 0) {
-						if (GameSocket.m_lstHeadIcon.IndexOf (lines [i].ID) > -1) {
+						if (AchieveManager.m_lstHeadIcon.IndexOf (lines [i].ID) > -1) {
 							canuse=true;
 						} 
 					}

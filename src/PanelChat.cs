@@ -43,9 +43,9 @@ public class PanelChat : BasePanel
     {
         // Replays the last message received while the panel was hidden, so the ticker is not empty
         // on show.
-        if (GameSocket.m_lastNewChatMsg != null)
+        if (졶.ChatHandler.latestTopMessage != null)
         {
-            OnNewChatMsg(GameSocket.m_lastNewChatMsg);
+            OnNewChatMsg(졶.ChatHandler.latestTopMessage);
         }
     }
 
@@ -74,12 +74,12 @@ public class PanelChat : BasePanel
             m_imgChannel.SetSprite(ResourceManager.LoadSprite("Common2", "world_channel"));
             // Names are swapped on a cross-server: the local channel reads "Server" and the
             // cross-server channel reads "World".
-            m_txtChannel.text = GameSocket.IsCrossServer() ? "Server" : "World";
+            m_txtChannel.text = Driver.IsCrossServerChannel() ? "Server" : "World";
         }
         else if (tips.m_eChannel == CHAT_CHANNEL.CC_CRSSERVER)
         {
             m_imgChannel.SetSprite(ResourceManager.LoadSprite("Common2", "world_channel"));
-            m_txtChannel.text = GameSocket.IsCrossServer() ? "World" : "Cross-server";
+            m_txtChannel.text = Driver.IsCrossServerChannel() ? "World" : "Cross-server";
         }
         else if (tips.m_eChannel == CHAT_CHANNEL.CC_LABA)
         {

@@ -99,7 +99,7 @@ public class PanelChatSelectHero : BasePanel
             // Quick phrases go straight to the server as a fight chat with type 1 and the phrase
             // ID, not through ChatModel like typed text.
             tos_fight_chat request = new tos_fight_chat()
-            { type = 1, msg = StringUtility.Contact(config.Text), command_id = config.ID };
+            { type = 1, msg = Common.WordFilter.ReplaceWord(config.Text), command_id = config.ID };
             NetClient.Send(request);
         }
         if (m_inputField != null)
@@ -169,7 +169,7 @@ public class PanelChatSelectHero : BasePanel
         }
 		
 		// Typed text is sent as a team message stamped with the main role's uid, name and level.
-		content = StringUtility.Contact(content);
+		content = Common.WordFilter.ReplaceWord(content);
 
 	    ChatModel.singleton.SendMessage(new Message(MessageType.Team, BattleDataCenter.singleton.mainRoleData.uid, BattleDataCenter.singleton.mainRoleData.name,
             BattleDataCenter.singleton.mainRoleData.level, content));

@@ -33,6 +33,15 @@ public class PanelChatSmall : BasePanel
         m_txtMsg.text = tips != null ? tips.m_strChatMsg : "";
     }
 
+    /// <summary>
+    /// Turns the bubble to the private chat with the player of the record: his name, no message yet.
+    /// </summary>
+    public void SwitchPersonChat(졶.젘 rcd)
+    {
+        m_txtName.text = rcd.m_strName;
+        m_txtMsg.text = "";
+    }
+
     public override void OnHide()
     {
     }

@@ -52,12 +52,12 @@ public class PanelCloseFriendInfo : BasePanel
         }
         else
         {
-            playerId = MainPlayer.playerId;
+            playerId = PlayerSystem.roleId;
         }
 
         // Own close friends come from local data at once; another player's list arrives later
         // through Toc_player_get_ideal_friend_info.
-        if (playerId == MainPlayer.playerId)
+        if (playerId == PlayerSystem.roleId)
         {
             //获取本地的密友数据
             m_closeFriendGrid.Data = FriendModel.GetCloseFriendInfoList().ToArray();

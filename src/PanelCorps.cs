@@ -186,7 +186,7 @@ public class PanelCorps : BasePanel
 
         _active_list = m_goCorpsActive.transform.Find("item_list/content").gameObject.AddComponent<DataGrid>();
         _active_list.autoSelectFirst = false;
-        _active_list.SetItemRender(m_goCorpsActive.transform.Find("item_list/Render").gameObject, typeof(ItemCorpsActive));
+        _active_list.SetItemRender(m_goCorpsActive.transform.Find("item_list/Render").gameObject, typeof(졟.CorpsActiveItemRender));
 
         m_goRecruit = m_tran.Find("right/top_info/recruit_btn").gameObject;
         m_goManage = m_tran.Find("right/top_info/manage_btn").gameObject;
@@ -421,7 +421,7 @@ public class PanelCorps : BasePanel
         {
             // The voucher balance is checked only when the player confirms, not when the dialog is
             // shown.
-            if (!Utility.CheckMoneyTip(int.Parse(nextExpend.Cost[1]), EnumMoneyType.VOUNCH))
+            if (!Game.PlayerProxy.CheckMoney(int.Parse(nextExpend.Cost[1]), EnumMoneyType.VOUNCH, null))
             {
                 return;
             }
@@ -630,13 +630,13 @@ public class PanelCorps : BasePanel
         if (m_goCorpsActive.activeSelf)
         {
             l = _active_list.ItemRenders;
-            // The foreach casts every render to ItemCorpsActive, so the grid must only hold that
+            // The foreach casts every render to CorpsActiveItemRender, so the grid must only hold that
             // render type.
-            foreach (ItemCorpsActive r in l)
+            foreach (졟.CorpsActiveItemRender r in l)
             {
-                if (r != null && r.getData() != null && r.getData().Uid == uid)
+                if (r != null && r.GetCorps() != null && r.GetCorps().Uid == uid)
                 {
-                    r.RefreshData();
+                    r.UpdateDataView();
                     break;
                 }
             }
@@ -744,7 +744,7 @@ public class PanelCorps : BasePanel
     {
         bool isfriend = false;
 
-        var rcd = new ChatPersonData();
+        var rcd = new 졶.젘();
         rcd.m_iPlayerId = m_data.id;
         rcd.m_strName = m_data.name;
         // Sex and online state are fixed values. They do not come from the member data.
@@ -1295,7 +1295,7 @@ public class PanelCorps : BasePanel
         // afterwards refreshes the button state.
         if (UIManager.IsOpen<PanelCorps>()&&data.type== 5)
         {
-            var scoreTitle = ConfigManager.GetConfig<ConfigScoreTitle>().getScoreTitleInfo(PlayerSystem.roleData.honor);
+            var scoreTitle = ConfigManager.GetConfig<ConfigScoreTitle>().GetTitleByScore(PlayerSystem.roleData.honor);
             ItemInfo[] items = ConfigManager.GetConfig<ConfigReward>().GetLine(scoreTitle.Reward).ItemList;
 
             bool containEquip = false;

@@ -200,9 +200,9 @@ public class PanelCorpsLog : BasePanel
         }
         else if (m_data.log_type == "honor_range")
         {
-            // For this type param is a score passed to FormatIconStr, which supplies the rank
+            // For this type param is a score; the title it reaches supplies the rank
             // text.
-            string _line = ConfigManager.GetConfig<ConfigScoreTitle>().FormatIconStr(m_data.param);
+            string _line = ConfigManager.GetConfig<ConfigScoreTitle>().GetTitleByScore(m_data.param).Name;
             content += "Congratulations";
             content += "<color=#59a5e5>";
             content += m_data.mbr_name;

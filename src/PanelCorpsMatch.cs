@@ -228,7 +228,7 @@ internal class PanelCorpsMatch : BasePanel
         {
             // Being in a normal team blocks readying. Confirming the tip only sends the leave
             // request and then returns, so the player must press ready again afterwards.
-            if (TeamModel.inTeam())
+            if (TeamModel.EnteredTeam())
             {
                 UIManager.ShowTipPanel("Please leave the team first and then you can join Corps Match. \nContinue?", delegate
                 {
@@ -254,7 +254,7 @@ internal class PanelCorpsMatch : BasePanel
         }
         else
         {
-            if (TeamModel.inTeam())
+            if (TeamModel.EnteredTeam())
             {
                 UIManager.ShowTipPanel("Please leave the team first and then you can join Corps Match. \nContinue?", delegate
                 {

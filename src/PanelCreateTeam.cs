@@ -39,7 +39,7 @@ public class PanelCreateTeam : BasePanel
 		List<Dropdown.OptionData> list = new List<Dropdown.OptionData>();
 		// Rank options follow the config list order, so btnOk and OnShow can map a dropdown index
 		// straight to an entry of the same list.
-		List<TDScoreTitle> all = ConfigManager.GetConfig<ConfigScoreTitle>().GetAll();
+		List<TDScoreTitle> all = new List<TDScoreTitle>(ConfigManager.GetConfig<ConfigScoreTitle>().m_dataArr);
 		for (int i = 0; i < all.Count; i++)
 		{
 			list.Add(new Dropdown.OptionData(all[i].Name));
@@ -88,12 +88,12 @@ public class PanelCreateTeam : BasePanel
 		// Converts the zero-based index to the one-based mode, e.g. "Verification required" at
 		// index 2 is sent as 3.
 		byte b = (byte)(this.drop_down_need_check.value + 1);
-		List<TDScoreTitle> all = ConfigManager.GetConfig<ConfigScoreTitle>().GetAll();
+		List<TDScoreTitle> all = new List<TDScoreTitle>(ConfigManager.GetConfig<ConfigScoreTitle>().m_dataArr);
 		int index = this.drop_down_step_level.value;
 		// Sends the config ID of the chosen rank rather than the dropdown index.
 		int iD = all[index].ID;
 		// The empty check runs on the raw text, before filtering.
-		value = GameUtils.FilterContent(value);
+		value = Common.WordFilter.ReplaceWord(value);
 		if (this.m_isCreateUI)
 		{
 			TeamModel.send_team_create(value, flag, b, iD);
@@ -128,7 +128,7 @@ public class PanelCreateTeam : BasePanel
 			this.drop_down_is_public.value = ((!toc_team_info.open) ? 1 : 0);
 			// This is the inverse of the +1 in btnOk: mode 1 goes back to index 0.
 			this.drop_down_need_check.value = (int)(toc_team_info.verify_join - 1);
-			List<TDScoreTitle> all = ConfigManager.GetConfig<ConfigScoreTitle>().GetAll();
+			List<TDScoreTitle> all = new List<TDScoreTitle>(ConfigManager.GetConfig<ConfigScoreTitle>().m_dataArr);
 			// When no ID matches, num ends up equal to all.Count, one past the last option.
 			int num = 0;
 			for (int i = 0; i < all.Count; i++)
@@ -175,7 +175,7 @@ public class PanelCreateTeam : BasePanel
 		// Passes the current team info so OnShow opens the panel in settings mode.
 		UIManager.PopPanel<PanelCreateTeam>(new object[]
 		{
-			TeamModel.getCurrentTeamInfo()
+			TeamModel.GetCurrentTeam()
 		}, true, null, false, LayerType.POP, true, 0.5f);
 	}
 

@@ -125,7 +125,7 @@ public class PanelDailyMission : BasePanel
 		{
 			int missionId = dailyMissionList[i];
 			SyncMission mission = 졶.PlayerMissionData.singleton.GetMission(missionId);
-			if(mission.m_status == SyncMission.MISSION_STATE.DOING || mission.m_status == SyncMission.MISSION_STATE.NONE)
+			if(mission.m_status == SyncMission.MISSION_STATE.DOING || mission.m_status == SyncMission.MISSION_STATE.ACCEPT)
 			{
 				int tempId = dailyMissionList[doneIndex];
 				dailyMissionList[doneIndex] = missionId;

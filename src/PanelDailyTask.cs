@@ -225,7 +225,7 @@ public class PanelDailyTask : BasePanel
             int missionId = dailyMissionList[i];
             SyncMission mission = 졶.PlayerMissionData.singleton.GetMission(missionId);
             if (mission.m_status == SyncMission.MISSION_STATE.DOING ||
-                mission.m_status == SyncMission.MISSION_STATE.UNSTARTED)
+                mission.m_status == SyncMission.MISSION_STATE.ACCEPT)
             {
 
                 int temp = dailyMissionList[nextRewardNum];
@@ -535,7 +535,7 @@ public class PanelDailyTask : BasePanel
             m_txtCount.text = string.Format("{0}/{1}", data.m_doneCount, data.m_configCount);
 							
             if (data.m_status == SyncMission.MISSION_STATE.DOING ||
-                data.m_status == SyncMission.MISSION_STATE.UNSTARTED)
+                data.m_status == SyncMission.MISSION_STATE.ACCEPT)
             {
                 string strGo = "";
                 m_goEntry.TrySetActive(true);

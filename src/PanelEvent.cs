@@ -148,8 +148,8 @@ internal class PanelEvent : BasePanel
             ExtendFuncHelper.TrySetActive(m_goAccumultiveRechargeBubble, RechargeGiftManager.HasAccummultiveRechargeGift());
         }
 
-        GameUtils.mcj_hong("NewerActBubble", m_newer, true);
-        GameUtils.mcj_hong("NormalActBubble", m_wonderful, true);
+        GameCore.BubbleManager.ShowBubble("NewerActBubble", m_newer, true);
+        GameCore.BubbleManager.ShowBubble("NormalActBubble", m_wonderful, true);
 
 
 
@@ -367,7 +367,7 @@ internal class PanelEvent : BasePanel
                     // the player's stage is still STAGE_NEW.
                     if (serverTime > newBeginTime && serverTime < newEndTime)
                     {                        
-                        if (RechargeGiftManager.s_dataAccumulative != null && RechargeGiftManager.s_dataAccumulative.stage != PanelAccumulativeRecharge.STAGE_NEW)
+                        if (RechargeGiftManager.m_rechargeGiftList != null && RechargeGiftManager.m_rechargeGiftList.stage != PanelAccumulativeRecharge.STAGE_NEW)
                         {
                             continue;
                         }
@@ -548,11 +548,11 @@ internal class PanelEvent : BasePanel
         }
         else if (name == VIEW_ACCUMULATIVE_RECHARGE)
         {
-            current_view = UIManager.PopPanel<PanelAccumulativeRecharge>(new object[] { RechargeGiftManager.s_dataAccumulative }, false, this, false);
+            current_view = UIManager.PopPanel<PanelAccumulativeRecharge>(new object[] { RechargeGiftManager.m_rechargeGiftList }, false, this, false);
         }
         else if (name == VIEW_TODAY_FIRST_RECHARGE)
         {
-            current_view = UIManager.PopPanel<PanelTodayFirstRechargeGift>(new object[] { RechargeGiftManager.s_dataFirstRecharge }, false, this, false);
+            current_view = UIManager.PopPanel<PanelTodayFirstRechargeGift>(new object[] { RechargeGiftManager.m_firstRecharge }, false, this, false);
         }
         
 		else if(name == VIEW_RECHARGE_DOUBLE_RETURN)

@@ -142,7 +142,7 @@ public class PanelFightVideo : BasePanel
     public override void OnShow()
     {
         m_page.text = "1/1";
-        m_honorName.text = ConfigManager.GetConfig<ConfigScoreTitle>().졟(0);
+        m_honorName.text = ConfigManager.GetConfig<ConfigScoreTitle>().GetRangeName(0);
         // The list opens on the title that matches the player's own score.
         m_curHonorId = FightVideoCache.GetScoreTitle().range;
         NetClient.Send(new tos_record_history_list { game_type = m_fightType, level = m_curHonorId, page = m_curPage });
@@ -160,7 +160,7 @@ public class PanelFightVideo : BasePanel
         m_page.text = m_curPage + "/" + m_totalPage;
         // Level 0 leaves the title label unchanged.
         if (m_curHonorId > 0)
-            m_honorName.text = ConfigManager.GetConfig<ConfigScoreTitle>().졟(m_curHonorId);
+            m_honorName.text = ConfigManager.GetConfig<ConfigScoreTitle>().GetRangeName(m_curHonorId);
         m_dataGrid.Data = data.list;
     }
 

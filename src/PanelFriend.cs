@@ -251,16 +251,16 @@ public class PanelFriend : BasePanel
     {
         if (m_bubble)
         {
-            m_bubble.TrySetActive(DotManager.Get("FriendApply"));
+            m_bubble.TrySetActive(GameCore.BubbleManager.HasBubble("FriendApply"));
         }
-        m_closeFriendBubble.TrySetActive(DotManager.Get("CloseFriendApply"));
+        m_closeFriendBubble.TrySetActive(GameCore.BubbleManager.HasBubble("CloseFriendApply"));
     }
 
     public void UpdateMasterBubble()
     {
         if (m_master_bubble)
         {
-            m_master_bubble.TrySetActive(DotManager.Get("MasterApply") || DotManager.Get("MasterTask"));
+            m_master_bubble.TrySetActive(GameCore.BubbleManager.HasBubble("MasterApply") || GameCore.BubbleManager.HasBubble("MasterTask"));
         }
     }
 
@@ -292,7 +292,7 @@ public class PanelFriend : BasePanel
     public override void OnShow()
     {
         // The new master tab is shown only from player level LEVEL_OPEN_MASTAR (5) upward.
-        m_toggleMasterNew.gameObject.TrySetActive(RoleManager.Get().level >= LEVEL_OPEN_MASTAR);
+        m_toggleMasterNew.gameObject.TrySetActive(PlayerSystem.roleData.level >= LEVEL_OPEN_MASTAR);
         UpdateBubble();
         // This overrides the dot that UpdateBubble just set. The request bubble follows whether
         // the request list has entries, not the dot state.
@@ -615,7 +615,7 @@ public class PanelFriend : BasePanel
     {
         if (m_isListEmpty) return;
         bool isFriend = FriendModel.IsFriend(m_curSelected.player_id);
-        Player friend_info = new Player();
+        졶.젘 friend_info = new 졶.젘();
         friend_info.m_iPlayerId = m_curSelected.player_id;
         friend_info.m_strName = m_curSelected.name;
         friend_info.m_iSex = m_curSelected.sex;
@@ -681,7 +681,7 @@ public class PanelFriend : BasePanel
     /// </summary>
     private void OnClickInvite(GameObject target, PointerEventData eventData)
     {
-        if (TeamModel.GetMyTeamInstance() != null && TeamModel.GetMyTeamInstance().players.Length > 4)
+        if (TeamModel.GetCurrentTeam() != null && TeamModel.GetCurrentTeam().players.Length > 4)
         {
             TipsManager.Instance.ShowTips("Team is full");
             return;

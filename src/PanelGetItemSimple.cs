@@ -68,14 +68,14 @@ internal class PanelGetItemSimple : BasePanel
 		// five items would index past this array.
 		item_list = new ItemIconRender[5];
 		item_list[0] = item_0.AddComponent<ItemIconRender>();
-		item_list[0].Setup(null, null, 0);
+		item_list[0].SetFrameStyle(null, null, 0);
 		for(int i=1;i<item_list.Length;i++)
 		{
 			// Clones are named "item_01".."item_04" so InitEvent and OnRunePress can find them by
 			// name; item_0 keeps its prefab name.
 			item_list[i] = UIHelper.Instantiate(item_0).GetComponent<ItemIconRender>();
 			item_list[i].name = "item_0" + i;
-			item_list[i].Setup(null, null, 0);
+			item_list[i].SetFrameStyle(null, null, 0);
 			item_list[i].transform.SetParent(item_layer);
 		}
 		close_btn = find("HitArea/close_btn").GetComponent<Button>();
@@ -112,10 +112,10 @@ internal class PanelGetItemSimple : BasePanel
 			// A press on item_0 always reads slot 0, since this test matches on the first pass of
 			// the loop.
 			if (target.name == "item_0") {
-				cfg = ItemDataManager.GetItem (item_list [i].GetData().info.ID);
+				cfg = ItemDataManager.GetItem (item_list [i].ItemData.info.ID);
 				break;
 			} else if (target.name == string.Format ("item_0{0}", i)) {
-				cfg = ItemDataManager.GetItem (item_list [i].GetData().info.ID);
+				cfg = ItemDataManager.GetItem (item_list [i].ItemData.info.ID);
 				break;
 			}
 		}
@@ -191,7 +191,7 @@ internal class PanelGetItemSimple : BasePanel
 
 					// 问题：武器碎片求情换取武器不显示
 					// 原因：武器碎片里面的ppid对应武器碎片line 需要转化
-					if(item.info.Type == SType.WEAPON_FRAGMENT)
+					if(item.info.Type == ConfigItemLine.TYPE_MATERIAL)
 					{
 						// A weapon fragment stores the weapon it converts into in extend, looked
 						// up from the fragment's item id.

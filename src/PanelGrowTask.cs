@@ -18,7 +18,7 @@ public class PanelGrowTask : BasePanel
     public PanelGrowTask()
     {
         this.SetPanelPrefabPath("growTask");
-        this.AddPreLoadRes("Atlas/Mission", EResType.Atlas, 0u);
+        this.AddPreLoadRes("Atlas/Mission", EResType.Atlas, 0);
     }
 
     private Transform m_tranListContent;
@@ -71,7 +71,7 @@ public class PanelGrowTask : BasePanel
 
         // Start on the line for the player's level, falling back to the first line; this indexes
         // m_dataArr[0] and so assumes the config is not empty.
-        m_cfg = cfgGrowTask.GetLine(XuanYuan.local_player.level);
+        m_cfg = cfgGrowTask.GetLine(PlayerSystem.roleData.level);
         if (m_cfg == null)
             m_cfg = cfgGrowTask.m_dataArr[0];
 
@@ -105,7 +105,7 @@ public class PanelGrowTask : BasePanel
     public void updateLevelDataGrid()
     {
 
-        if (last_role_lv != XuanYuan.local_player.level)
+        if (last_role_lv != PlayerSystem.roleData.level)
         {
             if (cfgGrowTask.m_dataArr.Length > 0)
             {
@@ -117,7 +117,7 @@ public class PanelGrowTask : BasePanel
             // Select(0) is skipped on empty data so no selection is attempted on an empty grid.
             if (m_dataGrid.Data.Length > 0)
                 m_dataGrid.Select(0);
-            last_role_lv = XuanYuan.local_player.level;
+            last_role_lv = PlayerSystem.roleData.level;
         }
 
     }
@@ -164,7 +164,7 @@ public class PanelGrowTask : BasePanel
     /// </summary>
     private void ClickOpenFunc(int funcIndex = 0)
     {
-        if (XuanYuan.local_player.level >= m_cfg.Level)
+        if (PlayerSystem.roleData.level >= m_cfg.Level)
         {
             if (m_cfg.OpenFunc != null && m_cfg.OpenFunc.Length > funcIndex)
             {
@@ -286,7 +286,7 @@ public class PanelGrowTask : BasePanel
         {
             ExtendFuncHelper.TrySetActive(m_func_List[i],false);
             var btncomp= m_func_List[i].transform.Find("btn").GetComponent<Button>();
-            btncomp.interactable = XuanYuan.local_player.level >= m_cfg.Level;
+            btncomp.interactable = PlayerSystem.roleData.level >= m_cfg.Level;
         }
 
         m_func_title.text = string.Format("Unlock function at Lv.{0}", m_cfg.Level);
@@ -326,7 +326,7 @@ public class PanelGrowTask : BasePanel
             return;
         // DOING and NONE show neither button, DONE shows the claim button, and any other state is
         // treated as claimed.
-        if (missiondata.m_status == SyncMission.MISSION_STATE.DOING|| missiondata.m_status == SyncMission.MISSION_STATE.NONE)
+        if (missiondata.m_status == SyncMission.MISSION_STATE.DOING|| missiondata.m_status == SyncMission.MISSION_STATE.ACCEPT)
         {
             ExtendFuncHelper.TrySetActive(m_levReward_btnGet, false);
             ExtendFuncHelper.TrySetActive(m_levReward_btnDone, false);
@@ -341,7 +341,7 @@ public class PanelGrowTask : BasePanel
             ExtendFuncHelper.TrySetActive(m_levReward_btnGet, false);
             ExtendFuncHelper.TrySetActive(m_levReward_btnDone, true);
             // The claimed marker stays hidden while the player is below this level.
-            if (XuanYuan.local_player.level < m_cfg.Level)
+            if (PlayerSystem.roleData.level < m_cfg.Level)
                 ExtendFuncHelper.TrySetActive(m_levReward_btnDone, false);
 
         }
@@ -413,7 +413,7 @@ public class PanelGrowTask : BasePanel
             m_levTask_prompt.text = string.Format("No available level quests");
             return;
         }
-        if (m_levTask_taskArr.Length > 0 && XuanYuan.local_player.level < m_cfg.Level)
+        if (m_levTask_taskArr.Length > 0 && PlayerSystem.roleData.level < m_cfg.Level)
         {
             m_levTask_prompt.text = string.Format("You must reach the corresponding level first");
             return;
@@ -512,11 +512,11 @@ public class PanelGrowTask : BasePanel
 
             // Levels above the player get a lock icon, the player's own level gets the
             // current-level icon, and lower levels get neither.
-            if (cfg.Level > XuanYuan.local_player.level)
+            if (cfg.Level > PlayerSystem.roleData.level)
             {
                 ExtendFuncHelper.TrySetActive(m_iconLock, true);
             }
-            else if (cfg.Level == XuanYuan.local_player.level)
+            else if (cfg.Level == PlayerSystem.roleData.level)
             {
                 ExtendFuncHelper.TrySetActive(m_iconCurLev, true);
             }
@@ -656,7 +656,7 @@ public class PanelGrowTask : BasePanel
 
             // While unfinished, the go button is greyed outside the allowed time windows and its
             // label shows the next window.
-            if (data.m_status == SyncMission.MISSION_STATE.DOING||data.m_status == SyncMission.MISSION_STATE.NONE)
+            if (data.m_status == SyncMission.MISSION_STATE.DOING||data.m_status == SyncMission.MISSION_STATE.ACCEPT)
             {
                 string _content = "";
                 ExtendFuncHelper.TrySetActive(m_goEntry, true);

@@ -59,17 +59,17 @@ public class PanelGuideSetting : BasePanel
 
     public override void InitEvent()
     {
-        WeaponUIEngine.Get(m_btnReturn).onClick(delegate(GameObject param0, PointerEventData param1) { HidePanel(); });
-        WeaponUIEngine.Get(m_tran.Find("btnClose").gameObject).onClick(delegate(GameObject param0, PointerEventData param1)
+        UGUIClickHandler.Get(m_btnReturn).AddClick(delegate(GameObject param0, PointerEventData param1) { HidePanel(); });
+        UGUIClickHandler.Get(m_tran.Find("btnClose").gameObject).AddClick(delegate(GameObject param0, PointerEventData param1)
         {
             HidePanel();
         });
-        WeaponUIEngine.Get(m_moveShop).onClick(this.OnClickShotTog);
-        WeaponUIEngine.Get(m_nomoveShop).onClick(this.OnClickShotTog);
+        UGUIClickHandler.Get(m_moveShop).AddClick(this.OnClickShotTog);
+        UGUIClickHandler.Get(m_nomoveShop).AddClick(this.OnClickShotTog);
         // The child buttons pass the row object itself, so OnClickShotTog matches it by name like
         // a direct toggle click.
-        WeaponUIEngine.Get(m_tran.Find("frame/shotSetGroup/noMovingshot/Button")).onClick(delegate(GameObject param0, PointerEventData param1) { OnClickShotTog(m_nomoveShop, null);});
-        WeaponUIEngine.Get(m_tran.Find("frame/shotSetGroup/Movingshot/Button")).onClick(delegate(GameObject param0, PointerEventData param1) { OnClickShotTog(m_moveShop, null);});
+        UGUIClickHandler.Get(m_tran.Find("frame/shotSetGroup/noMovingshot/Button")).AddClick(delegate(GameObject param0, PointerEventData param1) { OnClickShotTog(m_nomoveShop, null);});
+        UGUIClickHandler.Get(m_tran.Find("frame/shotSetGroup/Movingshot/Button")).AddClick(delegate(GameObject param0, PointerEventData param1) { OnClickShotTog(m_moveShop, null);});
     }
 
     private void OnClickShotTog(GameObject target, PointerEventData eventData)

@@ -393,7 +393,7 @@ public class PanelHero : BasePanel
         //显示英雄新加的亲密度和经验
 
 
-        hero_degree heroDegreeInfo = PlayerDataManager.GetHeroDegreeById(heroId);
+        hero_degree heroDegreeInfo = Game.PlayerProxy.GetHeroDegree(heroId);
 
         //判断是否拥有英雄 idegree==null表示你不拥有英雄
         if (heroDegreeInfo == null)
@@ -642,7 +642,7 @@ public class PanelHero : BasePanel
 		m_dataGrid.Data = list.ToArray();
 
         // The rune page entry is hidden until player level 6.
-        ExtendFuncHelper.TrySetActive(this.m_runeObj, PlayerDataManager.m_playerInfo.level >= 6);
+        ExtendFuncHelper.TrySetActive(this.m_runeObj, PlayerSystem.roleData.level >= 6);
 
         // The first param picks the starting hero. A skin or weapon skin line is mapped to its
         // owning hero through HeroId/HeroID.

@@ -74,7 +74,7 @@ public class PanelHeroEffect : BasePanel
             return;
         }
 
-        UIManager.PopPanel<PanelBuy>(new object[] { mallCfg }, true, null, false, LayerType.POP, true, 0.5f);
+        UIManager.PopPanel<PanelBuyItem>(new object[] { mallCfg }, true, null, false, LayerType.POP, true, 0.5f);
     }
 
     void OnItemSelected(object renderData)

@@ -30,7 +30,7 @@ public class PanelHeroLock : BasePanel {
         ConfigMallLine mallline = ItemDataManager.GetMallItem(PanelHero.SelectedItemHeroId);
         if (mallline == null)
             return;
-        UIManager.PopPanel<PanelBuy>(new object[] { mallline }, true, null, false, LayerType.POP);
+        UIManager.PopPanel<PanelBuyItem>(new object[] { mallline }, true, null, false, LayerType.POP);
     }
 
     public override void OnShow() {

@@ -69,7 +69,7 @@ public class PanelHeroSkill : BasePanel {
         ConfigMallLine mallline = m_dataGrid.SelectedData<ConfigMallLine>();
         if (mallline == null)
             return;
-        UIManager.PopPanel<PanelBuy>(new object[] { mallline }, true, null, false, LayerType.POP);
+        UIManager.PopPanel<PanelBuyItem>(new object[] { mallline }, true, null, false, LayerType.POP);
     }
 
     private void OnBackBtnClick(GameObject target, UnityEngine.EventSystems.PointerEventData eventData) {

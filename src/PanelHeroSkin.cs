@@ -240,7 +240,7 @@ public class PanelHeroSkin : BasePanel
         ConfigMallLine mallline = m_dataGrid.SelectedData<ConfigMallLine>();
         if (mallline == null)
             return;
-        UIManager.PopPanel<PanelBuy>(new object[] { mallline }, true, null, false, LayerType.POP);
+        UIManager.PopPanel<PanelBuyItem>(new object[] { mallline }, true, null, false, LayerType.POP);
     }
 
     private void OnItemSelected(object renderData)

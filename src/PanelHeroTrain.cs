@@ -186,7 +186,7 @@ public class PanelHeroTrain : BasePanel
                 msdata = sysmission;
                 // Rows not yet done show the reward preview. DONE shows the Claim button, and
                 // GOTREWARD hides the button and shows the claimed mark.
-                if (sysmission.m_status == SyncMission.MISSION_STATE.INACTIVE || sysmission.m_status == SyncMission.MISSION_STATE.DOING)
+                if (sysmission.m_status == SyncMission.MISSION_STATE.ACCEPT || sysmission.m_status == SyncMission.MISSION_STATE.DOING)
                 {
                     ExtendFuncHelper.TrySetActive(m_rewardIcon.gameObject, true);
                     ExtendFuncHelper.TrySetActive(m_Get,false);

@@ -130,7 +130,7 @@ public class PanelItemSell : BasePanel
 		ownNum_txt.text = "1/" + m_item.item_cnt;
 		selectNum_txt.text = "1/" + m_item.item_cnt;
 
-		if (cfg is ConfigItemOtherLine && cfg.SubType == "EXPERIENCECARD") 
+		if (cfg is ConfigItemOtherLine && cfg.SubType == ConfigItemLine.SUBTYPE_EXPERIENCE_CARD) 
 		{
 			ConfigItemOtherLine tempCfg = cfg as ConfigItemOtherLine;
 			string[] ary = tempCfg.UseParam.Split (';');

@@ -112,7 +112,7 @@ public class PanelItemUse : BasePanel
 
 		ownNum_txt.text = "1/" + m_item.item_cnt;
 		selectNum_txt.text = "1/" + m_item.item_cnt;
-		if (cfg is ConfigItemOtherLine && cfg.SubType == "EXPERIENCECARD") 
+		if (cfg is ConfigItemOtherLine && cfg.SubType == ConfigItemLine.SUBTYPE_EXPERIENCE_CARD) 
 		{
 			ConfigItemOtherLine tempCfg = cfg as ConfigItemOtherLine;
 			// UseParam is "kind;id": the first field picks which config table holds the id, the

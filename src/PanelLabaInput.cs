@@ -55,12 +55,12 @@ class PanelLabaInput : BasePanel
     public override void InitEvent()
     {
         //关闭输入框
-        UGUITools.Get(m_tranBtnClose).AddEventListener((go, eventData) =>
+        UGUIClickHandler.Get(m_tranBtnClose).AddListener((go, eventData) =>
         {
             HidePanel();
         });
         m_labaGrid.onItemSelected += SwitchLaba;
-        UGUITools.Get(m_tranOk).AddEventListener(OnSendBtnClick);
+        UGUIClickHandler.Get(m_tranOk).AddListener(OnSendBtnClick);
     }
     
     private void SwitchLaba(object renderData)
@@ -124,11 +124,11 @@ class PanelLabaInput : BasePanel
             // one.
             if (idSelectNow == 5208)
             {
-                ChatHelper.SendChat((int)CHAT_CHANNEL.CC_LABA, 0, input, null, 0, 0, "");
+                졶.ChatHandler.sendChatMsg((int)CHAT_CHANNEL.CC_LABA, 0, input, null, 0, 0, "");
             }
             else
             {
-                ChatHelper.SendChat((int)CHAT_CHANNEL.CC_SMALL_LABA, 0, input, null, 0, 0, "");
+                졶.ChatHandler.sendChatMsg((int)CHAT_CHANNEL.CC_SMALL_LABA, 0, input, null, 0, 0, "");
             }
             HidePanel();
         }
@@ -140,7 +140,7 @@ class PanelLabaInput : BasePanel
                 {
                     // Only voucher prices are checked here; other currencies go straight to the
                     // purchase confirmation.
-                    if (mall.CostGroup[0].moneytype == EnumMoneyType.VOUNCH && PlayerDataManager.Instance.vounch < mall.CostGroup[0].price)
+                    if (mall.CostGroup[0].moneytype == EnumMoneyType.VOUNCH && PlayerSystem.roleData.vounch < mall.CostGroup[0].price)
                         {
                         var string_data = "Not enough Vouchers. Top up now?";
                         var confirmStr = "Confirm";
@@ -150,8 +150,8 @@ class PanelLabaInput : BasePanel
                             HidePanel();
                             UIManager.PopPanel<PanelRecharge>(null, false);
                         };
-                        UIManager.ShowTipPanel(string_data, action, null, false, showClose: true,
-                            confirmStr: confirmStr,cancelStr: cancelStr);
+                        UIManager.ShowTipPanel(string_data, action, null, showCloseBtn: true, showCancel: true,
+                            okLabel: confirmStr,cancelLabel: cancelStr);
                         
                     }
                     else
@@ -161,9 +161,9 @@ class PanelLabaInput : BasePanel
                         var cancelStr = "Cancel";
                         action = () =>
                         {
-                            // The buy request is sent from the UpdateMoney callback; the message
+                            // The buy request is sent once the money check passes; the message
                             // itself goes out only after the purchase reply arrives.
-                            PlayerDataManager.UpdateMoney(mall.CostGroup[0].price, () =>
+                            if (Game.PlayerProxy.CheckMoney(mall.CostGroup[0].price, mall.CostGroup[0].moneytype, null))
                             {
                                 NetClient.Send(new tos_player_buy_mall_item()
                                 {
@@ -172,10 +172,10 @@ class PanelLabaInput : BasePanel
                                     money_type_index = 1
                                 });
 
-                            }, mall.CostGroup[0].moneytype);
+                            }
                         };
-                        UIManager.ShowTipPanel(string_data, action, null, false, showClose: true,
-                            confirmStr: confirmStr, cancelStr: cancelStr);
+                        UIManager.ShowTipPanel(string_data, action, null, showCloseBtn: true, showCancel: true,
+                            okLabel: confirmStr, cancelLabel: cancelStr);
                     }
                 }
 
@@ -194,11 +194,11 @@ class PanelLabaInput : BasePanel
             input = ChatHelper.EncodeVioceFlag(input);
             if (idSelectNow == 5208)
             {
-                ChatHelper.SendChat((int)CHAT_CHANNEL.CC_LABA, 0, input, null, 0, 0, "");
+                졶.ChatHandler.sendChatMsg((int)CHAT_CHANNEL.CC_LABA, 0, input, null, 0, 0, "");
                 HidePanel();
                 return;
             }
-            ChatHelper.SendChat((int)CHAT_CHANNEL.CC_SMALL_LABA, 0, input, null, 0, 0, "");            
+            졶.ChatHandler.sendChatMsg((int)CHAT_CHANNEL.CC_SMALL_LABA, 0, input, null, 0, 0, "");            
             HidePanel();
         }
     }

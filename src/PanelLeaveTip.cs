@@ -45,7 +45,7 @@ public class PanelLeaveTip : BasePanel
     /// </summary>
     private void OnBtnOkClick(GameObject target, PointerEventData eventdata)
     {
-        if(TeamModel.GetTeamPropertyInfo().leader == RoleDataManager.roleID)
+        if(TeamModel.getIsSelfCaptain())
         {
             NetClient.Send(new tos_fight_leave() { is_team_leave = m_leaveToggle.isOn, is_kick_out = true });
         }
@@ -98,7 +98,7 @@ public class PanelLeaveTip : BasePanel
         TweenAnchoredPosition.Begin(m_tranView.gameObject, 0.2f, m_originPos);
 
         // In the "ow_rank" module the leave-team option is forced off and hidden.
-        if (LocationModel.GetCurrentModuleName() == "ow_rank")
+        if (global::졶.WorldManager.singleton.GetGameRule() == "ow_rank")
         {
             m_leaveToggle.isOn = false;
             m_leaveToggle.gameObject.TrySetActive(false);

@@ -77,13 +77,13 @@ public class PanelLoginReward : BasePanel
 
 	private void UpdateBubble()
 	{
-		ExtendFuncHelper.TrySetActive (m_lvlbubble, GameLogic.Getbtn("WelfareLevelReward"));
-		ExtendFuncHelper.TrySetActive (m_onlinebubble, GameLogic.Getbtn("WelfareOnlineReward"));
-		ExtendFuncHelper.TrySetActive (m_signbubble, GameLogic.Getbtn("WelfareSignReward"));
+		ExtendFuncHelper.TrySetActive (m_lvlbubble, GameCore.BubbleManager.HasBubble("WelfareLevelReward"));
+		ExtendFuncHelper.TrySetActive (m_onlinebubble, GameCore.BubbleManager.HasBubble("WelfareOnlineReward"));
+		ExtendFuncHelper.TrySetActive (m_signbubble, GameCore.BubbleManager.HasBubble("WelfareSignReward"));
 		// The share hint is always hidden; no flag drives it.
 		ExtendFuncHelper.TrySetActive (m_sharebubble, false);
-		ExtendFuncHelper.TrySetActive (m_herobubble, GameLogic.Getbtn("HeroCardReward"));
-        ExtendFuncHelper.TrySetActive(m_investbubble, GameLogic.Getbtn("Investment"));
+		ExtendFuncHelper.TrySetActive (m_herobubble, GameCore.BubbleManager.HasBubble("HeroCardReward"));
+        ExtendFuncHelper.TrySetActive(m_investbubble, GameCore.BubbleManager.HasBubble("Investment"));
 	}
 	
 	public override void OnShow()
@@ -173,9 +173,9 @@ public class PanelLoginReward : BasePanel
 	/// If none is pending, the current view stays as it is.
 	/// </summary>
 	void SwitchSubPanel(){
-		bool buildreward = GameLogic.Getbtn("WelfareLevelReward");
-		bool online = GameLogic.Getbtn("WelfareOnlineReward");
-		bool signreward = GameLogic.Getbtn("WelfareSignReward");
+		bool buildreward = GameCore.BubbleManager.HasBubble("WelfareLevelReward");
+		bool online = GameCore.BubbleManager.HasBubble("WelfareOnlineReward");
+		bool signreward = GameCore.BubbleManager.HasBubble("WelfareSignReward");
 
 		if(buildreward)
 		{

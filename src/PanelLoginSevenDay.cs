@@ -121,11 +121,11 @@ public class PanelLoginSevenDay : BasePanel
 		}
 		else if (_welevent.status == 3)
 		{
-			PopText.Instance.Show("Claimed");
+			TipsManager.Instance.showTips("Claimed");
 		}
 		else if (_welevent.status == 1)
 		{
-			PopText.Instance.Show("Unqualified");
+			TipsManager.Instance.showTips("Unqualified");
 		}
 	}
 }

@@ -79,8 +79,8 @@ public class PanelLotterShowReward : BasePanel
             // to rows 3 or 4, and lotteryID 1 takes the lower row of each pair.
             var cfg = ConfigManager.GetConfig<ConfigLotteryCost>().GetLine(type == 1 ? (lotteryID == 1 ? 1 : 2) : (lotteryID == 1 ? 3 : 4));
 
-            int moneytype = cfg.MoneyType;
-            C_ConfirmWithGold.Instance.ShowPanel(cfg.Cost, () =>
+            EnumMoneyType moneytype = cfg.MoneyType;
+            PanelConfirm.Open(cfg.Cost, () =>
             {
                 // lotteryID 1 repeats a single draw; any other value sends a draw of 5, matching
                 // the "Buy 5 more" label.
@@ -94,7 +94,7 @@ public class PanelLotterShowReward : BasePanel
         {
             var cfg = ConfigManager.GetConfig<ConfigLotteryCost>().GetLine(type == 1 ? (lotteryID == 1 ? 1 : 2) : (lotteryID == 1 ? 3 : 4));
 
-            C_ConfirmWithGold.Instance.ShowPanel(cfg.Cost, () =>
+            PanelConfirm.Open(cfg.Cost, () =>
             {
                 NetClient.Send(new tos_player_new_lottery() { lottery_type = type, time = lotteryID == 1 ? 1 : 5 });
                 HidePanel();

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using DG.Tweening;
+using GameCore;
 
 
 public class PanelMain2 : BasePanel
@@ -172,83 +173,83 @@ public class PanelMain2 : BasePanel
     public override void InitEvent()
     {
         //Pvp匹配
-        GetGOCom(m_btnPvp.gameObject, "voice_11")
+        UGUIClickHandler.Get(m_btnPvp.gameObject, "voice_11")
             .Add(OnPvpClick);
         //截击匹配
-        GetGOCom(m_btnJieji.gameObject, "voice_11")
+        UGUIClickHandler.Get(m_btnJieji.gameObject, "voice_11")
             .Add(OnJiejiClick);
         //排位匹配
-        GetGOCom(m_btnMatch.gameObject, "voice_11")
+        UGUIClickHandler.Get(m_btnMatch.gameObject, "voice_11")
             .Add(OnMatchClick);
 
         //商店
-        GetGOCom(m_btnShop)
+        UGUIClickHandler.Get(m_btnShop)
             .Add(delegate
             {
                 UIManager.ShowPanel<PanelShop>();
             });
         //好友
-        GetGOCom(m_btnRelation)
+        UGUIClickHandler.Get(m_btnRelation)
             .Add(delegate
             {
                 UIManager.ShowPanel<PanelFriend>();
             });
         //排行榜
-        GetGOCom(m_btnRank)
+        UGUIClickHandler.Get(m_btnRank)
             .Add(delegate
             {
                 UIManager.ShowPanel<PanelRankList2>();
             });
         //签到七天奖励
-        GetGOCom(m_btnSevenDay)
+        UGUIClickHandler.Get(m_btnSevenDay)
             .Add(OnSevenDayClick);
         //弹广告页面
-        GetGOCom(m_btnShowPopPage)
+        UGUIClickHandler.Get(m_btnShowPopPage)
             .Add(OnShowPopPageClick);
         //赛季竞猜界面打开
-        GetGOCom(m_btnQuiz)
+        UGUIClickHandler.Get(m_btnQuiz)
             .Add(OnQuizClick);
 
         //弹谷歌页面
-        GetGOCom(m_btnGoogle)
+        UGUIClickHandler.Get(m_btnGoogle)
             .Add(OnGoogleClick);
 
-        GetGOCom(m_btnFB)
+        UGUIClickHandler.Get(m_btnFB)
             .Add(OnFBClick);
 
         //新手任务面板
-        GetGOCom(m_btnTaskNewHand)
+        UGUIClickHandler.Get(m_btnTaskNewHand)
             .Add(delegate
             {
                 UIManager.PopPanel<PanelTaskNewHand>(null, true, this);
             });
-        GetGOCom(m_btnPlayBack)
+        UGUIClickHandler.Get(m_btnPlayBack)
             .Add(delegate
             {
                 UIManager.PopPanel<PanelPlayBack>();
             });
-        GetGOCom(m_btnTeam)
+        UGUIClickHandler.Get(m_btnTeam)
             .Add(delegate
             {
                 PanelTeamHall.open();
             });
-        GetGOCom(m_btnFirstPay)
+        UGUIClickHandler.Get(m_btnFirstPay)
             .Add(delegate
             {
                 UIManager.PopPanel<PanelFirstPay>();
             });
-        GetGOCom(m_btnWeiXin)
+        UGUIClickHandler.Get(m_btnWeiXin)
             .Add(delegate
             {
                 PanelNormalShow.Show(new object[] {"Like Reward", "eventTheme314", "Save to Galley"});
             });
-        GetGOCom(m_btnShare)
+        UGUIClickHandler.Get(m_btnShare)
             .Add(delegate
             {
                 UIManager.ShowPanel<PanelShare>();
             });
         //打开账号管理界面
-        GetGOCom(m_btnAccount)
+        UGUIClickHandler.Get(m_btnAccount)
             .Add(delegate
             {
                 SdkManager.JmAccountSetting();
@@ -256,63 +257,63 @@ public class PanelMain2 : BasePanel
             });
 
         //芯片界面
-        GetGOCom(m_btnRune).Add(OnRuneClick);
+        UGUIClickHandler.Get(m_btnRune).Add(OnRuneClick);
 
         //战报
-        GetGOCom(m_tran.Find("count/rightBarContent/btnMail"))
+        UGUIClickHandler.Get(m_tran.Find("count/rightBarContent/btnMail"))
             .Add(delegate
             {
                 UIManager.PopPanel<PanelMail>();
             });
         //操作训练
-        GetGOCom(m_tran.Find("count/rightBarContent/btnTrain"))
+        UGUIClickHandler.Get(m_tran.Find("count/rightBarContent/btnTrain"))
             .Add(delegate
             {
                 UIManager.PopPanel<PanelHeroTrain>();
             });
 
         //商店
-        GetGOCom(m_tran.Find("count/downBarContent/btnMall"))
+        UGUIClickHandler.Get(m_tran.Find("count/downBarContent/btnMall"))
             .Add(delegate
             {
                 UIManager.ShowPanel<PanelMall>();
             });
 
-        GetGOCom(m_btnCorps)
+        UGUIClickHandler.Get(m_btnCorps)
             .Add(OnOpenCorps);
 
         //登录奖励
-        GetGOCom(m_btnReward)
+        UGUIClickHandler.Get(m_btnReward)
             .Add(delegate
             {
                 UIManager.ShowPanel<PanelLoginReward>(null, false);
             });
 
         //每日任务
-        GetGOCom(m_btnDailyTask)
+        UGUIClickHandler.Get(m_btnDailyTask)
             .Add(delegate
             {
                 UIManager.ShowPanel<PanelMissionAndAchieve>();
             });
         //活动
-        GetGOCom(m_btnEvent)
+        UGUIClickHandler.Get(m_btnEvent)
             .Add(delegate
             {
                 UIManager.PopPanel<PanelEvent>();
             });
         //角色跳跃
-        GetGOCom(m_tran.Find("bg"), "")
+        UGUIClickHandler.Get(m_tran.Find("bg"), "")
             .Add(OnRoleClick);
-        GetGOIetm(m_tran.Find("bg"))
-            .onDrag(OnRoleDrag);
+        UGUIDragHandler.Get(m_tran.Find("bg"))
+            .onDrag += OnRoleDrag;
         //背包
-        GetGOCom(m_tran.Find("count/downBarContent/btnBag"))
+        UGUIClickHandler.Get(m_tran.Find("count/downBarContent/btnBag"))
             .Add(delegate
             {
                 UIManager.ShowPanel<PanelBag>();
             });
         //赛季奖励界面打开
-        GetGOCom(m_tran.Find("count/btnMatch/reward"))
+        UGUIClickHandler.Get(m_tran.Find("count/btnMatch/reward"))
             .Add(delegate
             {
                 UIManager.PopPanel<PanelScoreReward>(null, true, null, false, LayerType.Tip);
@@ -326,31 +327,31 @@ public class PanelMain2 : BasePanel
         //聊天
         ShowView(AddView<PanelChat>());
         //广播
-        GetGOCom(m_tran.Find("count/rightBarContent/btnBroadCast"))
+        UGUIClickHandler.Get(m_tran.Find("count/rightBarContent/btnBroadCast"))
             .Add(delegate
             {
                 UIManager.ShowPanel<PanelHeroBroadCast>();
             });
         //成就
-        GetGOCom(m_tran.Find("count/downBarContent/btnAchieve"))
+        UGUIClickHandler.Get(m_tran.Find("count/downBarContent/btnAchieve"))
             .Add(delegate
             {
                 UIManager.ShowPanel<PanelAchievement2>();
             });
 
-        GetGOCom(m_tran.Find("count/btnRoom"))
+        UGUIClickHandler.Get(m_tran.Find("count/btnRoom"))
             .Add(delegate
             {
                 // Team members who are not the leader cannot create a room. The click is ignored
                 // without a message.
-                if (TeamModel.inTeam() && TeamModel.getInstance().leader != PlayerModel.getInstance().pid)
+                if (TeamModel.EnteredTeam() && TeamModel.GetCurrentTeam().leader != PlayerSystem.roleId)
                 {
                     return;
                 }
 
                 // A leader must confirm first, because creating a room leaves the current team.
                 // The request is sent only from the confirm callback.
-                if (TeamModel.inTeam())
+                if (TeamModel.EnteredTeam())
                 {
                     UIManager.ShowTipPanel("You will leave your team if you want to create a room. Continue?",
                         (() =>
@@ -370,8 +371,8 @@ public class PanelMain2 : BasePanel
     /// </summary>
     void CheckShowBox()
     {
-        if (PlayerModel.getInstance().info == null) return;
-        if (PlayerModel.getInstance().info.level >= 8)
+        if (PlayerSystem.roleData == null) return;
+        if (PlayerSystem.roleData.level >= 8)
         {
             ShowView(m_panelWinBox);
             m_crownBox.gameObject.SetActive(true);
@@ -388,8 +389,8 @@ public class PanelMain2 : BasePanel
     /// </summary>
     void CheckShowTeamBtn()
     {
-        if (PlayerModel.getInstance().info == null) return;
-        m_btnTeam.gameObject.TrySetActive(PlayerModel.getInstance().info.level >= TeamDefine.LEVEL_LIMIT &&
+        if (PlayerSystem.roleData == null) return;
+        m_btnTeam.gameObject.TrySetActive(PlayerSystem.roleData.level >= TeamDefine.LEVEL_LIMIT &&
             GlobalConfig.serverValue.btnTeam_open);
     }
 
@@ -405,7 +406,7 @@ public class PanelMain2 : BasePanel
     /// </summary>
     void OnRoleClick(GameObject target, UnityEngine.EventSystems.PointerEventData eventdata)
     {
-        if (!(UIManager.GetPanel<PanelModel>()?.isOpen() ?? false))
+        if (!(UIManager.GetPanel<PanelModel>()?.IsOpen() ?? false))
         {
             return;
         }
@@ -415,7 +416,7 @@ public class PanelMain2 : BasePanel
             m_dragging = false;
             return;
         }
-        UIManager.GetPanel<PanelModel>()?.changeLayer();
+        UIManager.GetPanel<PanelModel>()?.UpdateLayer();
     }
 
     void OnRuneClick(GameObject target, UnityEngine.EventSystems.PointerEventData eventdata)
@@ -431,9 +432,9 @@ public class PanelMain2 : BasePanel
     {
         var line = ConfigManager.GetConfig<ConfigUIOpen>().GetLine("Rune");
         // Below the configured level only a message is shown, and it carries the required level.
-        if (PlayerModel.getInstance().info.level < line.Level)
+        if (PlayerSystem.roleData.level < line.Level)
         {
-            GameManager.OnMessage(string.Format("Chip System unlocked at Lv.{0}", line.Level));
+            TipsManager.Instance.showTips(string.Format("Chip System unlocked at Lv.{0}", line.Level));
             return;
         }
         UIManager.ShowPanel<PanelRune>();
@@ -449,13 +450,13 @@ public class PanelMain2 : BasePanel
         // The enabled flag is set each frame in Update from team leadership. Checking it here
         // stops team members from starting practice.
         if (m_btnPvp.enabled)
-            ProcedureManager.点击练习按钮();
+            Game.PlayerProxy.StartQuickMatch();
     }
 
     void OnJiejiClick(GameObject target, UnityEngine.EventSystems.PointerEventData eventdata)
     {
         if (m_btnJieji.enabled)
-            ProcedureManager.点击截击匹配模式();
+            Game.PlayerProxy.StartStreetMode();
     }
 
     void OnMatchClick(GameObject target, UnityEngine.EventSystems.PointerEventData eventdata)
@@ -468,7 +469,7 @@ public class PanelMain2 : BasePanel
         // Shared by the button click and the rematch path, so both respect the leader rule from
         // Update.
         if (m_btnMatch.enabled)
-            ProcedureManager.点击天梯赛按钮();
+            Game.PlayerProxy.StartLadderMatch();
     }
 
     /// <summary>
@@ -477,9 +478,9 @@ public class PanelMain2 : BasePanel
     /// </summary>
     void CheckRematch()
     {
-        if (RematchManager.isReady())
+        if (global::졶.WorldManager.IsRematch())
         {
-            RematchManager.setReady(false);
+            global::졶.WorldManager.SetRematch(false);
             matchClick();
         }
     }
@@ -489,12 +490,12 @@ public class PanelMain2 : BasePanel
     /// </summary>
     void OnRoleDrag(GameObject target, UnityEngine.EventSystems.PointerEventData eventdata)
     {
-        if (!(UIManager.GetPanel<PanelModel>()?.isOpen() ?? false))
+        if (!(UIManager.GetPanel<PanelModel>()?.IsOpen() ?? false))
         {
             return;
         }
         m_dragging = true;
-        UIManager.GetPanel<PanelModel>()?.rotaryChange(eventdata.delta.x);
+        Lanratix.FightRolePreview.Update(eventdata.delta.x);
     }
 
     //签到七天奖励
@@ -544,20 +545,20 @@ public class PanelMain2 : BasePanel
     //气泡
     void UpdateBubble()
     {
-        BubbleManager.SetBubble("NewRelation", m_btnRelation.transform, true);
-        BubbleManager.SetBubble("RuneLotteryForFree", m_btnRune.transform, false);
-        BubbleManager.SetBubble("NewChips", m_btnShop.transform, false);
-        BubbleManager.SetBubble("SevenDayReward", m_btnSevenDay.transform, false, true);
-        BubbleManager.SetBubble("UnreadMail", m_tran.Find("count/rightBarContent/btnMail"), false, true);
-        BubbleManager.SetBubble(new string[] { "DailyTask", "GrowTask" }, m_btnDailyTask.transform, false, true);
-        BubbleManager.SetBubble("ActivityEvent", m_btnEvent.transform, false, true);
+        BubbleManager.ShowBubble("NewRelation", m_btnRelation.transform, true);
+        BubbleManager.ShowBubble("RuneLotteryForFree", m_btnRune.transform, false);
+        BubbleManager.ShowBubble("NewChips", m_btnShop.transform, false);
+        BubbleManager.ShowBubble("SevenDayReward", m_btnSevenDay.transform, false, true);
+        BubbleManager.ShowBubble("UnreadMail", m_tran.Find("count/rightBarContent/btnMail"), false, true);
+        BubbleManager.ShowBubble(new string[] { "DailyTask", "GrowTask" }, m_btnDailyTask.transform, false, true);
+        BubbleManager.ShowBubble("ActivityEvent", m_btnEvent.transform, false, true);
         m_btnQuizBubble.TrySetActive(BubbleManager.HasBubble("Quiz") ||
-            BubbleManager.HasBubble(BubbleConst.QuizTitle));
+            BubbleManager.HasBubble("QuizTitle"));
         
         //新手训练
         m_trainbubble.TrySetActive(BubbleManager.HasBubble("TrainBubble"));
         // The mall badge uses the same level 8 threshold as the win box.
-        m_mallbubble.TrySetActive(BubbleManager.HasBubble("RuneLotteryForFree") && !(PlayerModel.getInstance().info.level < 8));
+        m_mallbubble.TrySetActive(BubbleManager.HasBubble("RuneLotteryForFree") && !(PlayerSystem.roleData.level < 8));
 
         // Unity object truthiness covers both a null reference and a destroyed object here.
         if (m_socityBubble)
@@ -571,7 +572,7 @@ public class PanelMain2 : BasePanel
         {
             m_btnEventBubble.TrySetActive(RechargeGiftManager.HasAccummultiveRechargeGift()
                 || RechargeGiftManager.HasTodayFirstRechargeGift()
-                || BubbleManager.HasBubble(BubbleConst.ActivityEvent)
+                || BubbleManager.HasBubble("ActivityEvent")
                 || ActivityFrameDataManager.HasBindAccountReward()
                 || ActivityFrameDataManager.HasCommentReward()
                 );
@@ -706,7 +707,7 @@ public class PanelMain2 : BasePanel
 
         //首充按钮
         p_player_event firstRechargeData = ActivityFrameDataManager.getEventData(1607);
-        ActivityStatus statusFirst = ActivityFrameDataManager.getEventSatus(firstRechargeData);
+        ActivityStatus statusFirst = (ActivityStatus)ActivityFrameDataManager.getEventSatus(firstRechargeData);
         // The first purchase button shows only while the event is valid or completed and the
         // server switch is on.
         if (statusFirst == ActivityStatus.VALID || statusFirst == ActivityStatus.COMPLETED)
@@ -767,7 +768,7 @@ public class PanelMain2 : BasePanel
     /// </summary>
     public void CheackUIOpen()
     {
-        bool RuneOpen = ConfigManager.GetConfig<ConfigUIOpen>().IsOpen("Rune", PlayerModel.getInstance().info.level);
+        bool RuneOpen = ConfigManager.GetConfig<ConfigUIOpen>().IsOpen("Rune", PlayerSystem.roleData.level);
         m_btnRune.TrySetActive(RuneOpen);
         if (RuneOpen)
         {
@@ -836,11 +837,11 @@ public class PanelMain2 : BasePanel
         // Zero counts as ready, so the badge shows from the exact second the wait ends.
         if (countDown <= 0)
         {
-            BubbleManager.ClickBubble("RuneLotteryForFree", true, true);
+            BubbleManager.SetBubble("RuneLotteryForFree", true, true);
         }
         else
         {
-            BubbleManager.ClickBubble("RuneLotteryForFree", false, true);
+            BubbleManager.SetBubble("RuneLotteryForFree", false, true);
         }
 
     }
@@ -881,7 +882,7 @@ public class PanelMain2 : BasePanel
 
         // With no team instance, all mode buttons are usable. The rank and street locks then
         // depend only on the server switches, the level minimums and, for rank, the event window.
-        if (TeamModel.getInstance() == null)
+        if (TeamModel.GetCurrentTeam() == null)
         {
             m_btnPvp.enabled = true;
             m_btnMatch.enabled = true;
@@ -890,12 +891,12 @@ public class PanelMain2 : BasePanel
             m_lockRoom.TrySetActive(false);
             m_lockPvp.TrySetActive(false);
             bool bMatch = GlobalConfig.serverValue.RankMode_Open &&
-                          PlayerModel.getInstance().info.level >= ConfigMisc.GetInt("min_match_level") &&
+                          PlayerSystem.roleData.level >= ConfigMisc.GetInt("min_match_level") &&
                           ActivityFrameDataManager.isInEventTime(ActivityId.RANK_ID);
             m_lockMatch.TrySetActive(!bMatch);
             m_lockMatchText.TrySetActive(false);
             bool bJieji = GlobalConfig.serverValue.StreetMode_Open &&
-                          PlayerModel.getInstance().info.level >= ConfigMisc.GetInt("min_jieji_level");
+                          PlayerSystem.roleData.level >= ConfigMisc.GetInt("min_jieji_level");
             m_lockJieji.TrySetActive(!bJieji);
             m_lockJiejiText.TrySetActive(false);
         }
@@ -903,7 +904,7 @@ public class PanelMain2 : BasePanel
         {
             // Inside a team only the leader may start a match or create a room. Members get every
             // mode button disabled and the lock text shown.
-            bool isLeader = TeamModel.getInstance().leader == PlayerModel.getInstance().pid;
+            bool isLeader = TeamModel.GetCurrentTeam().leader == PlayerSystem.roleId;
             m_btnPvp.enabled = isLeader;
             m_btnMatch.enabled = isLeader;
             m_btnRoom.enabled = isLeader;
@@ -914,11 +915,11 @@ public class PanelMain2 : BasePanel
             // condition would unlock it.
             bool bMatch = isLeader && GlobalConfig.serverValue.RankMode_Open &&
                           ActivityFrameDataManager.isInEventTime(ActivityId.RANK_ID)
-                          && PlayerModel.getInstance().info.level >= ConfigMisc.GetInt("min_match_level");
+                          && PlayerSystem.roleData.level >= ConfigMisc.GetInt("min_match_level");
             m_lockMatch.TrySetActive(!bMatch);
             m_lockMatchText.TrySetActive(!isLeader);
             bool bJieji = isLeader && GlobalConfig.serverValue.StreetMode_Open &&
-                          PlayerModel.getInstance().info.level >= ConfigMisc.GetInt("min_jieji_level");
+                          PlayerSystem.roleData.level >= ConfigMisc.GetInt("min_jieji_level");
             m_lockJieji.TrySetActive(!bJieji);
             m_lockJiejiText.TrySetActive(!isLeader);
         }

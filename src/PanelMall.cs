@@ -120,7 +120,7 @@ public class PanelMall : BasePanel
 
     void UpdateBubble()
     {
-        ExtendFuncHelper.TrySetActive(m_bubble, BubbleData.GetValue("RuneLotteryForFree"));
+        ExtendFuncHelper.TrySetActive(m_bubble, GameCore.BubbleManager.HasBubble("RuneLotteryForFree"));
     }
 
     /// <summary>
@@ -168,7 +168,7 @@ public class PanelMall : BasePanel
         {
             // Below level 8 this tab does nothing and shows no tip, unlike the voucher and diamond
             // variants.
-            if (Data.Instance.level >= 8)
+            if (PlayerSystem.roleData.level >= 8)
             {
                 HideAllPanel();
                 m_tg.SetAllTogglesOff();
@@ -180,7 +180,7 @@ public class PanelMall : BasePanel
         }
         else if(name == "tabChoujiangVounch")
         {
-            if (Data.Instance.level >= 8)
+            if (PlayerSystem.roleData.level >= 8)
             {
                 HideAllPanel();
                 m_tg.SetAllTogglesOff();
@@ -191,12 +191,12 @@ public class PanelMall : BasePanel
             }
             else
             {
-                MiniTip.GetInstance().ShowTip("Lottery unlocked at Lv.8");
+                TipsManager.Instance.ShowTip("Lottery unlocked at Lv.8");
             }
         }
         else if (name == "tabChoujiangDiamond")
         {
-            if (Data.Instance.level >= 8)
+            if (PlayerSystem.roleData.level >= 8)
             {
                 HideAllPanel();
                 m_tg.SetAllTogglesOff();
@@ -207,7 +207,7 @@ public class PanelMall : BasePanel
             }
             else
             {
-                MiniTip.GetInstance().ShowTip("Lottery unlocked at Lv.8");
+                TipsManager.Instance.ShowTip("Lottery unlocked at Lv.8");
             }
         }
         else if (name == "tabRune")
@@ -289,7 +289,7 @@ public class PanelMall : BasePanel
         NetClient.Send(new tos_player_mall_record());
         ExtendFuncHelper.TrySetActive(m_weapontab, ConfigManager.GetConfig<ConfigMall>().GetWeaponMallLine().Length != 0);
         ExtendFuncHelper.TrySetActive(m_skintab, ConfigManager.GetConfig<ConfigMall>().GetSkinMallLine().Length != 0);
-        ExtendFuncHelper.TrySetActive(m_choujiang, Data.Instance.level >= 8);
+        ExtendFuncHelper.TrySetActive(m_choujiang, PlayerSystem.roleData.level >= 8);
         // A string first parameter picks the starting tab; otherwise the recommended tab opens.
         if (HasParams(1))
         {
@@ -301,8 +301,8 @@ public class PanelMall : BasePanel
             tabClick("tabReco");
         }
 
-        ExtendFuncHelper.TrySetActive(m_rune, Data.Instance.level >= 8);
-        ExtendFuncHelper.TrySetActive(m_bubble, BubbleData.GetValue("RuneLotteryForFree"));
+        ExtendFuncHelper.TrySetActive(m_rune, PlayerSystem.roleData.level >= 8);
+        ExtendFuncHelper.TrySetActive(m_bubble, GameCore.BubbleManager.HasBubble("RuneLotteryForFree"));
         GameDispatcher.Dispatch<bool>("ui_rune_show_rune_chip", true);
     }
 

@@ -84,8 +84,8 @@ public class PanelMallItem : BasePanel
     /// </summary>
     private static int CheckDiscountInTime(MallDiscountData data)
     {
-        DateTime starttime = TimeUtil.GetTime(data.startTime);
-        DateTime endtime = TimeUtil.GetTime(data.endTime);
+        DateTime starttime = TimeUtil.GetTime((uint)data.startTime);
+        DateTime endtime = TimeUtil.GetTime((uint)data.endTime);
 
         if (TimeUtil.GetNowTime() < starttime || TimeUtil.GetNowTime() > endtime)
         {

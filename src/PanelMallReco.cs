@@ -201,13 +201,13 @@ public class PanelMallReco : BasePanel
         {
             // Renders are reused for different data, so old click handlers are cleared first.
             // Otherwise one click would run several jumps.
-            UGUIEvents.ClickListener.Get(transform).RemoveAllClickEvent();
+            UGUIClickHandler.Get(transform).RemoveAllHandlers();
 
             ConfigMallAdvLine info = data as ConfigMallAdvLine;
 
             ExtendFuncHelper.SetSprite(m_img, ResourceManager.LoadSprite("Main", info.AdImg));
 
-            UGUIEvents.ClickListener.Get(transform).AddClickEvent(delegate
+            UGUIClickHandler.Get(transform).AddClick(delegate
             {
                 GotoPanel(info.GoToPanel);
             });
@@ -304,7 +304,7 @@ public class PanelMallReco : BasePanel
         protected override void OnSetData(object data)
         {
             // Cells are reused, so earlier click handlers are removed before a new one is added.
-            UGUIEvents.PointerListener.Get(gameObject).RemoveAllClickEvent();
+            UGUIClickHandler.Get(gameObject).RemoveAllHandlers();
             ConfigMallLine conf = data as ConfigMallLine;
             name.text = conf.Name;
             ExtendFuncHelper.SetSprite(bg, ResourceManager.LoadSprite("Icon", "item_cell_bg_" + ItemDataManager.GetItem(conf.ItemId).Grade));
@@ -346,7 +346,7 @@ public class PanelMallReco : BasePanel
                 heroconf = ConfigManager.GetConfig<ConfigHero>().GetLine(conf.HeroId);
                 // status 99 is passed as-is to the buy panel.
                 HeroMallData hm = new HeroMallData() { herodata = heroconf, malldata = conf, status = 99 };
-                UGUIEvents.PointerListener.Get(gameObject).AddClickEvent((go, d) =>
+                UGUIClickHandler.Get(gameObject).AddClick((go, d) =>
                 {
                     UIManager.PopPanel<PanelBuySkin>(new object[] { hm }, true);
                 });
@@ -356,14 +356,14 @@ public class PanelMallReco : BasePanel
                 ConfigHeroLine heroconf;
                 heroconf = ConfigManager.GetConfig<ConfigHero>().GetLine(conf.HeroId);
                 HeroMallData hm = new HeroMallData() { herodata = heroconf, malldata = conf, status = 99 };
-                UGUIEvents.PointerListener.Get(gameObject).AddClickEvent((go, d) =>
+                UGUIClickHandler.Get(gameObject).AddClick((go, d) =>
                 {
                     UIManager.PopPanel<PanelBuyHero>(new object[] { hm }, true);
                 });
             }
             else if (conf.Type == "GIFTBAG")
             {
-                UGUIEvents.PointerListener.Get(gameObject).AddClickEvent((go, d) =>
+                UGUIClickHandler.Get(gameObject).AddClick((go, d) =>
                 {
                     UIManager.PopPanel<PanelBuyGiftBag>(new object[] { data }, true);
                 });
@@ -373,14 +373,14 @@ public class PanelMallReco : BasePanel
                 ConfigHeroLine heroconf;
                 heroconf = ConfigManager.GetConfig<ConfigHero>().GetLine(conf.HeroId);
                 HeroMallData hm = new HeroMallData() { herodata = heroconf, malldata = conf, status = 99 };
-                UGUIEvents.PointerListener.Get(gameObject).AddClickEvent((go, d) =>
+                UGUIClickHandler.Get(gameObject).AddClick((go, d) =>
                 {
                     UIManager.PopPanel<PanelBuyWeapon>(new object[] { hm }, true);
                 });
             }
             else
             {
-                UGUIEvents.PointerListener.Get(gameObject).AddClickEvent((go, d) =>
+                UGUIClickHandler.Get(gameObject).AddClick((go, d) =>
                 {
                     UIManager.PopPanel<PanelBuyItem>(new object[] { data }, true);
                 });

@@ -256,7 +256,7 @@ public class PanelMallSkin : BasePanel
     public override void InitEvent()
     {
         herotabs.onItemSelected += SelectTab;
-        UGUIEvents.ClickListener.Get(showunhas.gameObject).AddClickEvent((go, d) =>
+        UGUIClickHandler.Get(showunhas.gameObject).AddClick((go, d) =>
         {
             // Flips the owned filter and keeps the current class tab.
             showHas = !showHas;

@@ -245,7 +245,7 @@ public class PanelMallWeapon : BasePanel
     public override void InitEvent()
     {
         herotabs.onItemSelected += SelectTab;
-        UGUIEvents.ClickListener.Get(showunhas.gameObject).AddClickEvent((go, d) =>
+        UGUIClickHandler.Get(showunhas.gameObject).AddClick((go, d) =>
         {
             // Flips the owned filter and reapplies the stored class tab.
             showHas = !showHas;

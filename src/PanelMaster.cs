@@ -171,7 +171,7 @@ public class PanelMaster : BasePanel
         for (int i = 0; i < dataList.Count; i++)
         {
             ItemMasterInfo info = new ItemMasterInfo();
-            info.m_friend_info.m_data = dataList[i].p_friend_data;
+            info.m_friend_info.m_data = dataList[i]._data;
             info.m_friend_info.m_isStyle = true;
             info.m_master_friend_data = dataList[i];
             list.Add(info);
@@ -199,7 +199,7 @@ public class PanelMaster : BasePanel
         List<ItemMasterInfo> offline = new List<ItemMasterInfo>();
         for (int i = 0; i < list.Count; ++i)
         {
-            if (FriendModel.GetState(list[i].m_friend_info.m_data) == e_FrinedState.OffLine)
+            if (FriendModel.GetState(list[i].m_friend_info.m_data) == FRIEND_STATE.OFFLINE)
             {
                 offline.Add(list[i]);
             }

@@ -52,11 +52,11 @@ public class PanelMatchEndTip : BasePanel
     public override void OnShow()
     {
         OnGameScoreChange();
-        if(BattleManager.singleton.m_BattleTimer.damageStatistics.beginTime > 0)
+        if(global::졶.WorldManager.singleton.GetSceneCloseTime() > 0)
         {
-            // If a close began before this panel was shown, the seconds already elapsed are passed
-            // on. Note that SetSceneClose treats that number as the countdown length.
-            SetSceneClose((int)(Time.realtimeSinceStartup - BattleManager.singleton.m_BattleTimer.damageStatistics.beginTime));
+            // If a close began before this panel was shown, the seconds left are passed on as the
+            // countdown length.
+            SetSceneClose((int)(global::졶.WorldManager.singleton.GetSceneCloseTime() - Time.realtimeSinceStartup));
         }
     }
 
@@ -105,7 +105,7 @@ public class PanelMatchEndTip : BasePanel
     void SetSceneClose(int closeTime)
     {
         //清理时间
-        BattleManager.singleton.m_BattleTimer.damageStatistics.beginTime = 0;
+        global::졶.WorldManager.singleton.SetSceneCloseTime(0);
 
         m_upTextFormat = UpTextFormatSceneClose;
         m_downText.text = DownTextFormatSceneClose;

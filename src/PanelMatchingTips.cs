@@ -14,6 +14,7 @@ public class PanelMatchingTips : BasePanel
 	private Text m_txtPreTime;
 	private GameObject m_loading;
 	private Image m_rotLoad;
+	private int m_timeOutId = -1;
 	/// <summary>
 	/// One-shot cancel hook; when set, it replaces the default stop-match request and is cleared
 	/// after each cancel.
@@ -36,7 +37,7 @@ public class PanelMatchingTips : BasePanel
 	}
 	public override void InitEvent()
 	{
-		UGUIClickHandler.Get(m_btnStopMatch).onClick(OnCloseMatching);
+		UGUIClickHandler.Get(m_btnStopMatch).onClick += OnCloseMatching;
 	}
 	public override void OnShow()
 	{
@@ -44,9 +45,9 @@ public class PanelMatchingTips : BasePanel
 		m_fCostTime = 0f;
 		if (HasParams(1))
 		{
-			// With a mode parameter, the cancel button shows only for ONLY_RANK; with no parameter
-			// it always shows.
-			if ((long)m_params[0] == GameConst.ONLY_RANK)
+			// With a player id parameter, the cancel button shows only for the player's own id;
+			// with no parameter it always shows.
+			if ((long)m_params[0] == PlayerSystem.roleId)
 			{
 				m_btnStopMatch.gameObject.TrySetActive(true);
 			}
@@ -68,7 +69,7 @@ public class PanelMatchingTips : BasePanel
 	}
 	public override void OnDestroy()
 	{
-		removeTimeOutWait(GameConst.SHORTID);
+		removeTimeOutWait(m_timeOutId);
 	}
 	public override void Update()
 	{
@@ -99,8 +100,8 @@ public class PanelMatchingTips : BasePanel
 		}
 		else
 		{
-			Game.Instance.Send(new tos_player_stop_match());
-			removeTimeOutWait(GameConst.SHORTID);
+			NetClient.Send(new tos_player_stop_match());
+			removeTimeOutWait(m_timeOutId);
 		}
 		// Cleared after every cancel, so a hook set for one match never fires for a later one.
 		CanCleFun = null;

@@ -105,7 +105,7 @@ public class PanelMineWatch : BasePanel
       else
       {
         /// 需要VIP3解锁的
-        if (Global.Settings.vip_level >= 3)
+        if (PlayerSystem.roleData.vip_level >= 3)
         {
           last_unlock_index = i;
           m_items[i].setEmpty();
@@ -159,7 +159,7 @@ public class PanelMineWatch : BasePanel
       txt_lock_tip = m_lock.Find("txt_tip").GetComponent<Text>();
       m_num1 = m_tran.Find("NumList/Num1").GetComponent<Image>();
 
-      UIClickHelper.Get(btn_playBack.gameObject).onClick = (g, e) => { click_btn_playBack(); };
+      UGUIClickHandler.Get(btn_playBack.gameObject).onClick = (g, e) => { click_btn_playBack(); };
     }
     private void click_btn_playBack()
     {

@@ -32,7 +32,7 @@ public class PanelMissionAndAchieve : BasePanel
         this.AddPreLoadPanel<PanelDailyTask>();
         this.AddPreLoadPanel<PanelGrowTask>();
         this.AddPreLoadPanel<PanelHeroMission>();
-        this.AddPreLoadPanel<PanelAchievement>();
+        this.AddPreLoadPanel<PanelAchievement2>();
         this.AddPreLoadPanel<PanelGetGold>();
         this.AddPreLoadPanel<PanelGetHero>();
         this.AddPreLoadPanel<PanelGetRune>();
@@ -45,7 +45,7 @@ public class PanelMissionAndAchieve : BasePanel
         m_tabbar.AddTab("ToggleDailyMission", this.AddView<PanelDailyTask>());
         m_tabbar.AddTab("ToggleGrowTask", this.AddView<PanelGrowTask>());
         m_tabbar.AddTab("ToggleHeroMission", this.AddView<PanelHeroMission>());
-        m_tabbar.AddTab("ToggleAchieve", this.AddView<PanelAchievement>());
+        m_tabbar.AddTab("ToggleAchieve", this.AddView<PanelAchievement2>());
         m_tabbar.AddTab("ToggleGetGold", this.AddView<PanelGetGold>());
         m_tabbar.AddTab("ToggleGetHero", this.AddView<PanelGetHero>());
         m_tabbar.AddTab("ToggleGetRune", this.AddView<PanelGetRune>());
@@ -70,8 +70,8 @@ public class PanelMissionAndAchieve : BasePanel
     {
         // Re-attaches the notify bubbles to the daily and growth tab buttons whenever the bubble
         // state changes.
-        NotifyBubbleMgr.AddBubble("DailyTask", m_btnDailyTask.transform, false, true);
-        NotifyBubbleMgr.AddBubble("GrowTask", m_btnGrowTask.transform, false, true);
+        GameCore.BubbleManager.ShowBubble("DailyTask", m_btnDailyTask.transform, false, true);
+        GameCore.BubbleManager.ShowBubble("GrowTask", m_btnGrowTask.transform, false, true);
     }
     
     private void DailyToggleChange(bool On)
@@ -94,14 +94,14 @@ public class PanelMissionAndAchieve : BasePanel
     {
         if (On)
         {
-            UIManager.ShowPanel<PanelAchievement>();
+            UIManager.ShowPanel<PanelAchievement2>();
         }
         else
         {
             // 打完 PVP 挑战后，成就界面会有残留
             ExtendFuncHelper.TrySetActive(m_frame, true);
 
-            UIManager.HidePanel<PanelAchievement>();
+            UIManager.HidePanel<PanelAchievement2>();
         }
     }
 
@@ -137,12 +137,12 @@ public class PanelMissionAndAchieve : BasePanel
 
         // The rune tab is visible only once the player's level reaches the "Rune" unlock level;
         // LevelUp repeats this check so the tab appears without reopening the panel.
-        ExtendFuncHelper.TrySetActive(m_btnGetRun, MainPlayer.singleton.level >= ConfigManager.GetConfig<ConfigUIOpen>().GetLine("Rune").Level);
+        ExtendFuncHelper.TrySetActive(m_btnGetRun, PlayerSystem.roleData.level >= ConfigManager.GetConfig<ConfigUIOpen>().GetLine("Rune").Level);
     }
 
     void LevelUp(int lv, int lv2)
     {
-        ExtendFuncHelper.TrySetActive(m_btnGetRun, MainPlayer.singleton.level >= ConfigManager.GetConfig<ConfigUIOpen>().GetLine("Rune").Level);
+        ExtendFuncHelper.TrySetActive(m_btnGetRun, PlayerSystem.roleData.level >= ConfigManager.GetConfig<ConfigUIOpen>().GetLine("Rune").Level);
     }
 
     public override void Update()

@@ -98,7 +98,7 @@ public class PanelMissionComplete : BasePanel
 
         for (int i = 0; i < items.Length; i++)
         {
-            p_item item = ItemDataManager.GetItem(items[i].ID);
+            p_item item = ItemDataManager.GetDepotItem(items[i].ID);
             mergeItems.Add(items[i]);
 
 			Logger.Log("Id ={0}__cnt={1}",items[i].ID,items[i].cnt);

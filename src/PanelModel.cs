@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using DG.Tweening;
+using Lanratix;
 
 /// <summary>
 /// Hall hero viewer: shows the role render texture, rotates it on drag and plays an animation on
@@ -38,11 +39,11 @@ public class PanelModel : BasePanel
     public override void Init()
     {
         //模型
-        Module_Role.Instance.Init();
+        FightRolePreview.Init();
 
         //roleImage
          m_roleImage = m_tran.Find("roleImage").GetComponent<RawImage>();
-        m_roleImage.texture = Module_Role.Instance.GetRenderTexture();
+        m_roleImage.texture = FightRolePreview.Texture;
         (m_roleImage.gameObject.AddComponent<CanvasGroup>()).blocksRaycasts = false;
         m_roleImage.enabled = true;
 
@@ -60,8 +61,8 @@ public class PanelModel : BasePanel
     {
         AddEventListener("ui_hero_mode_loading", this.OnHeroModelLoading);
         AddEventListener("ui_hero_mode_show", this.OnHeroModelShow);
-        UGUIClickHandler.Get(m_tranDrag).onClick(OnRoleClick);
-        UGUIDragHandler.Get(m_tranDrag).onDrag(OnRoleDrag);
+        UGUIClickHandler.Get(m_tranDrag).onClick += OnRoleClick;
+        UGUIDragHandler.Get(m_tranDrag).onDrag += OnRoleDrag;
     }
 
     private void OnHeroModelLoading()
@@ -97,7 +98,7 @@ public class PanelModel : BasePanel
 
     private void OnRoleClick(GameObject target, UnityEngine.EventSystems.PointerEventData eventdata)
     {
-        if (!Module_Role.Instance.Visible())
+        if (!FightRolePreview.Visible)
         {
             return;
         }
@@ -109,18 +110,18 @@ public class PanelModel : BasePanel
             return;
         }
 
-        Module_Role.Instance.PlayAnimation();
+        FightRolePreview.UpdateModel();
     }
 
     private void OnRoleDrag(GameObject target, UnityEngine.EventSystems.PointerEventData eventdata)
     {
-        if (!Module_Role.Instance.Visible())
+        if (!FightRolePreview.Visible)
         {
             return;
         }
         m_dragging = true;
         width = m_roleImage.rectTransform.sizeDelta.x;
-        Module_Role.Instance.Rotate(eventdata.delta.x);
+        FightRolePreview.Update(eventdata.delta.x);
     }
 
 
@@ -142,10 +143,10 @@ public class PanelModel : BasePanel
         // would make the indexing throw.
         int rand = UnityEngine.Random.Range(0, ConfigManager.GetConfig<ConfigHero>().GetHeroList().Length);
         ConfigHeroLine config = ConfigManager.GetConfig<ConfigHero>().GetHeroList()[rand];
-        Module_Role.Instance.Create(GetHeroModel(config.ID), null);
+        FightRolePreview.UpdateSkin(GetHeroModel(config.ID), null);
         // Both camera positions are the same point, so there is no change between them.
-        Module_Role.Instance.SetCameraPos(new Vector3[2] { new Vector3(999.25f, 1.72f, 4.36f), new Vector3(999.25f, 1.72f, 4.36f) });
-        Module_Role.Instance.UpdateCameraDis(true);
+        FightRolePreview.ChangeFightPoint(new Vector3[2] { new Vector3(999.25f, 1.72f, 4.36f), new Vector3(999.25f, 1.72f, 4.36f) });
+        FightRolePreview.Visible = true;
         if (m_roleImage != null)
         {
             if (m_roleImage.rectTransform != null)
@@ -174,7 +175,7 @@ public class PanelModel : BasePanel
         // layer.
         LayerType layer = (UIManager.IsOpen<PanelMain2>() || UIManager.IsOpen<PanelSocity>())
                             ? LayerType.Content
-                            : LayerType.PopUp;
+                            : LayerType.POP;
         // Reparents only when the target layer changes, so sorting orders are not rebuilt every
         // frame.
         if (this.m_parentLayer != layer)
@@ -192,7 +193,7 @@ public class PanelModel : BasePanel
     /// </summary>
     public void UpdateLayer()
     {
-        LayerType layer=  ((UIManager.IsOpen<PanelMain2>() || UIManager.IsOpen<PanelSocity>()) ? LayerType.Content : LayerType.PopUp);
+        LayerType layer=  ((UIManager.IsOpen<PanelMain2>() || UIManager.IsOpen<PanelSocity>()) ? LayerType.Content : LayerType.POP);
         m_parentLayer = layer;
         base.transform.SetParent(UIManager.GetLayer(layer));
         SortingOrderRenderer.RebuildAll();

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System;
 using DG.Tweening;
+using Lanratix;
 
 /// <summary>
 /// Hero viewer on the "ModelGo" prefab: a render-texture hero with drag rotation, click animation
@@ -31,11 +32,11 @@ public class PanelModelMain : BasePanel
     public override void Init()
     {
         //模型
-        Module_Role.Instance.Init();
+        FightRolePreview.Init();
 
         //roleImage
         m_roleImage = m_tran.Find("roleImage").GetComponent<RawImage>();
-        m_roleImage.texture = Module_Role.Instance.GetRenderTexture();
+        m_roleImage.texture = FightRolePreview.Texture;
         (m_roleImage.gameObject.AddComponent<CanvasGroup>()).blocksRaycasts = false;
         m_roleImage.enabled = true;
         //拖拽区域
@@ -51,8 +52,8 @@ public class PanelModelMain : BasePanel
     {
         AddEventListener("ui_hero_mode_loading", this.OnHeroModelLoading);
         AddEventListener("ui_hero_mode_show", this.OnHeroModelShow);
-        UGUIClickHandler.Get(m_tranDrag).onClick(OnRoleClick);
-        UGUIDragHandler.Get(m_tranDrag).onDrag(OnRoleDrag);
+        UGUIClickHandler.Get(m_tranDrag).onClick += OnRoleClick;
+        UGUIDragHandler.Get(m_tranDrag).onDrag += OnRoleDrag;
     }
 
     private void OnHeroModelLoading()
@@ -87,7 +88,7 @@ public class PanelModelMain : BasePanel
 
     private void OnRoleClick(GameObject target, UnityEngine.EventSystems.PointerEventData eventdata)
     {
-        if (!Module_Role.Instance.Visible())
+        if (!FightRolePreview.Visible)
         {
             return;
         }
@@ -98,17 +99,17 @@ public class PanelModelMain : BasePanel
             return;
         }
 
-        Module_Role.Instance.PlayAnimation();
+        FightRolePreview.UpdateModel();
     }
 
     private void OnRoleDrag(GameObject target, UnityEngine.EventSystems.PointerEventData eventdata)
     {
-        if (!Module_Role.Instance.Visible())
+        if (!FightRolePreview.Visible)
         {
             return;
         }
         m_dragging = true;
-        Module_Role.Instance.Rotate(eventdata.delta.x);
+        FightRolePreview.Update(eventdata.delta.x);
     }
 
 
@@ -130,10 +131,10 @@ public class PanelModelMain : BasePanel
         // indexing.
         int rand = UnityEngine.Random.Range(0, ConfigManager.GetConfig<ConfigHero>().GetHeroList().Length);
         ConfigHeroLine config = ConfigManager.GetConfig<ConfigHero>().GetHeroList()[rand];
-        Module_Role.Instance.Create(GetHeroModel(config.ID), null);
+        FightRolePreview.UpdateSkin(GetHeroModel(config.ID), null);
         // Start and end camera positions are identical.
-        Module_Role.Instance.SetCameraPos(new Vector3[2] { new Vector3(999.25f, 1.72f, 4.36f), new Vector3(999.25f, 1.72f, 4.36f) });
-        Module_Role.Instance.UpdateCameraDis(true);
+        FightRolePreview.ChangeFightPoint(new Vector3[2] { new Vector3(999.25f, 1.72f, 4.36f), new Vector3(999.25f, 1.72f, 4.36f) });
+        FightRolePreview.Visible = true;
     }
 
     private ConfigItemHeroSkinLine GetHeroModel(int heroId)

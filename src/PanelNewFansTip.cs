@@ -30,9 +30,9 @@ public class PanelNewFansTip : BasePanel
 
     public override void InitEvent()
     {
-        UGUIClickHandler.Get(m_btnOk.gameObject).onClick(OnBtnOkClick);
+        UGUIClickHandler.Get(m_btnOk.gameObject).AddClick(OnBtnOkClick);
 
-        UGUIClickHandler.Get(m_tran.Find("view/btnClose")).onClick((target, eventData) =>
+        UGUIClickHandler.Get(m_tran.Find("view/btnClose")).AddClick((target, eventData) =>
         {
             HidePanel();
         });

@@ -101,7 +101,7 @@ public class PanelNewHandSignIn : BasePanel
         var todayStart = SignInDataMgr.getDayTime(TimeUtil.GetTime(timeStart));
         if (today < todayStart)
         {
-            PopTip.Show("Event not start yet");
+            TipsManager.Instance.showTips("Event not start yet");
             return;
         }
 

@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using System;
 using DG.Tweening;
 using UnityEngine.EventSystems;
+using Lanratix;
 
 
 //皮肤/英雄&武器分享界面
@@ -102,12 +103,12 @@ public class PanelNewHeroSkinShare : BasePanel
         // The CanvasGroup stops the render-texture image from taking raycasts, so clicks pass
         // through the model to the controls beneath.
         modelImage.gameObject.AddComponent<CanvasGroup>().blocksRaycasts = false;
-        modelImage.texture = GameSystem.instance.mModelShowManager.mRenderTexture;
+        modelImage.texture = FightRolePreview.Texture;
         modelImage.enabled = true;
 
         RawImage mWeaponModelImage = m_tran.Find("model/weaponImage").GetComponent<RawImage>();
         mWeaponModelImage.gameObject.AddComponent<CanvasGroup>().blocksRaycasts = false;
-        mWeaponModelImage.texture = WeaponDisplay.mRenderTexture;
+        mWeaponModelImage.texture = WeaponDisplay.GetTexture();
         mWeaponModelImage.enabled = true;
 
         captureLeft = m_tran.Find("bg/captureLeft").position;
@@ -257,7 +258,7 @@ public class PanelNewHeroSkinShare : BasePanel
     /// </summary>
     public override void OnHide()
     {
-        WeaponDisplay.SetActive(false);
+        WeaponDisplay.SetModelPanelShow(false);
         if (PanelRewardItemTipsWithEffect.ItemQueue.Count > 0)
         {
             var item = ItemDataManager.GetItem(PanelRewardItemTipsWithEffect.ItemQueue.Peek().ID);
@@ -269,20 +270,20 @@ public class PanelNewHeroSkinShare : BasePanel
             {
                 UIManager.PopPanel<PanelRewardItemTipsWithEffect>(null, true, null, false, LayerType.POP, true);
                 if (UIManager.IsOpen<PanelShop>())
-                    GameSystem.instance.mModelShowManager.HeroActive(new Vector3(999.21f, 1.56f, 7.05f), new Vector3(999.21f, 1.56f, 7.05f));
+                    FightRolePreview.ChangeFightPoint(new Vector3[] { new Vector3(999.21f, 1.56f, 7.05f), new Vector3(999.21f, 1.56f, 7.05f) });
             }
         }
         else if (UIManager.IsOpen<PanelShop>())
         {
-            GameSystem.instance.mModelShowManager.HeroActive(new Vector3(999.21f, 1.56f, 7.05f), new Vector3(999.21f, 1.56f, 7.05f));
+            FightRolePreview.ChangeFightPoint(new Vector3[] { new Vector3(999.21f, 1.56f, 7.05f), new Vector3(999.21f, 1.56f, 7.05f) });
         }
         else if (UIManager.IsOpen<PanelMain2>())
         {
-            GameSystem.instance.mModelShowManager.MainShow(true);
-            WeaponDisplay.SetActive(false);
+            FightRolePreview.Visible = true;
+            WeaponDisplay.SetModelPanelShow(false);
             //设置主界面3d模型为初始状态  重新洗牌
             UIManager.GetPanel<PanelModel>().RandomHero();
-            GameSystem.instance.mModelShowManager.HeroActive(new Vector3(999.25f, 1.72f, 4.36f), new Vector3(999.25f, 1.72f, 4.36f));
+            FightRolePreview.ChangeFightPoint(new Vector3[] { new Vector3(999.25f, 1.72f, 4.36f), new Vector3(999.25f, 1.72f, 4.36f) });
         }
 
         // After the 3D state is restored, a buy event matching the item type is dispatched, and
@@ -386,18 +387,18 @@ public class PanelNewHeroSkinShare : BasePanel
         if (isWeapon)
         {
             WeaponDisplay.UpdateMode(configItemWeaponSkinModel);
-            WeaponDisplay.SetActive(true);
+            WeaponDisplay.SetModelPanelShow(true);
             // The weapon preview parks the hero model far off at x = 4399 instead of hiding it.
-            GameSystem.instance.mModelShowManager.HeroActive(new Vector3(4399f, 0, 0));
+            FightRolePreview.ChangeFightPoint(new Vector3[] { new Vector3(4399f, 0, 0) });
 
         }
         else
         {
-            modelImage.texture = GameSystem.instance.mModelShowManager.mRenderTexture;
-            GameSystem.instance.mModelShowManager.NormalShow(hSkin,null,false);
-            GameSystem.instance.mModelShowManager.HeroActive(new Vector3(999.35f, 1.5f, 7.5f));
-            GameSystem.instance.mModelShowManager.MainShow(true);
-            WeaponDisplay.SetActive(false);
+            modelImage.texture = FightRolePreview.Texture;
+            FightRolePreview.UpdateSkin(hSkin,null,false);
+            FightRolePreview.ChangeFightPoint(new Vector3[] { new Vector3(999.35f, 1.5f, 7.5f) });
+            FightRolePreview.Visible = true;
+            WeaponDisplay.SetModelPanelShow(false);
         }
     }
 
@@ -412,23 +413,23 @@ public class PanelNewHeroSkinShare : BasePanel
 
         if (isWeapon)
         {
-            if (!WeaponDisplay.isActive || configItemWeaponSkinModel.ID != WeaponDisplay.CurItem.ID)
+            if (!WeaponDisplay.IsModelPanelShow() || configItemWeaponSkinModel.ID != WeaponDisplay.GetConfig().ID)
             {
                 WeaponDisplay.UpdateMode(ConfigManager.GetConfig<ConfigWeaponModel>().GetLine(configItemWeaponSkin.WeaponModelHall));
-                WeaponDisplay.SetActive(true);
-                GameSystem.instance.mModelShowManager.HeroActive(new Vector3(4399f, 0, 0));
+                WeaponDisplay.SetModelPanelShow(true);
+                FightRolePreview.ChangeFightPoint(new Vector3[] { new Vector3(4399f, 0, 0) });
 
                 return;
             }
         }
         else
         {
-            if (WeaponDisplay.isActive || GameSystem.instance.mModelShowManager.CurItem.ID != hSkin.ID)
+            if (WeaponDisplay.IsModelPanelShow() || FightRolePreview.HeroSkin.ID != hSkin.ID)
             {
-                GameSystem.instance.mModelShowManager.NormalShow(hSkin,null,false);
-                GameSystem.instance.mModelShowManager.HeroActive(new Vector3(999.35f, 1.5f, 7.5f));
-                GameSystem.instance.mModelShowManager.MainShow(true);
-                WeaponDisplay.SetActive(false);
+                FightRolePreview.UpdateSkin(hSkin,null,false);
+                FightRolePreview.ChangeFightPoint(new Vector3[] { new Vector3(999.35f, 1.5f, 7.5f) });
+                FightRolePreview.Visible = true;
+                WeaponDisplay.SetModelPanelShow(false);
                 return;
             }
         }

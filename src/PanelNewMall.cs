@@ -3,6 +3,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using Lanratix;
 
 public class PanelNewMall : BasePanel
 {
@@ -23,9 +24,9 @@ public class PanelNewMall : BasePanel
     private ConfigHeroLine hero;
     public override void Init()
     {
-        ScenePuppetShow.GetInstance().LoadMallRoom();
+        FightRolePreview.Init();
         m_roleImage = m_tran.Find("modelPart/heroImage").GetComponent<RawImage>();
-        m_roleImage.texture = ScenePuppetShow.GetInstance().GetRenderTexture();
+        m_roleImage.texture = FightRolePreview.Texture;
         // The preview image must not catch raycasts, so drags reach the drag area behind it.
         m_roleImage.gameObject.AddComponent<CanvasGroup>().blocksRaycasts = false;
         m_roleImage.enabled = true;
@@ -181,35 +182,35 @@ public class PanelNewMall : BasePanel
     void OnRoleDrag(GameObject target, PointerEventData eventdata)
     {
         // Drags are ignored until the puppet scene has an active camera.
-        if (!ScenePuppetShow.GetInstance().m_ActiveCamera)
+        if (!FightRolePreview.Visible)
             return;
 
         m_dragging = true;
 
-        ScenePuppetShow.GetInstance().RoleRotationY(eventdata.delta.x);
+        FightRolePreview.Update(eventdata.delta.x);
     }
 
     void SetHero()
     {
         var data = ConfigManager.GetConfig<ConfigHero>().GetLine(m_heroMall.HeroId);
-        ScenePuppetShow.GetInstance().ChangeModel(
+        FightRolePreview.UpdateSkin(
             ConfigManager.GetConfig<ConfigItemHeroSkin>().GetLine(data.DefaultHeroSkin),
             null,
             false);
         // SetHero and SetSkin use the same two preview positions so both tabs frame the model
         // alike.
-        ScenePuppetShow.GetInstance().SetPositionSingle(new Vector3[2]{ new Vector3(999.35f, 1.87f, 8.31f),new Vector3(999.1f,1.72f,5.52f)});
-        ScenePuppetShow.GetInstance().ResetRoleRotation(true);
+        FightRolePreview.ChangeFightPoint(new Vector3[2]{ new Vector3(999.35f, 1.87f, 8.31f),new Vector3(999.1f,1.72f,5.52f)});
+        FightRolePreview.Visible = true;
     }
 
     void SetSkin()
     {
-        ScenePuppetShow.GetInstance().ChangeModel(
+        FightRolePreview.UpdateSkin(
             ConfigManager.GetConfig<ConfigItemHeroSkin>().GetLine((int)m_skinMall.ItemId),
             null,
             false);
-        ScenePuppetShow.GetInstance().SetPositionSingle(new Vector3[2] { new Vector3(999.35f, 1.87f, 8.31f), new Vector3(999.1f, 1.72f, 5.52f) });
-        ScenePuppetShow.GetInstance().ResetRoleRotation(true);
+        FightRolePreview.ChangeFightPoint(new Vector3[2] { new Vector3(999.35f, 1.87f, 8.31f), new Vector3(999.1f, 1.72f, 5.52f) });
+        FightRolePreview.Visible = true;
     }
 
     object[] GetSkills()
@@ -386,9 +387,9 @@ public class PanelNewMall : BasePanel
 
             var data = ItemDataManager.GetDepotItem(5204);
             m_pieces.text = "0";
-            // The shown count comes from hero_soul in the avatar data, not from the depot lookup
+            // The shown count comes from hero_soul in the role data, not from the depot lookup
             // above.
-            m_pieces.text = AvatarDataManager.GetInstance().hero_soul.ToString();
+            m_pieces.text = PlayerSystem.roleData.hero_soul.ToString();
         }
 
         void OnClickSkinNew()
@@ -470,9 +471,9 @@ public class PanelNewMall : BasePanel
             m_pieces.text = "0";
             if (data!=null)
                 m_pieces.text = ItemDataManager.GetDepotItem(5205).item_cnt.ToString();
-            // The final assignment shows skin_soul from the avatar data; the depot count written
+            // The final assignment shows skin_soul from the role data; the depot count written
             // above is overwritten.
-            m_pieces.text = AvatarDataManager.GetInstance().skin_soul.ToString();
+            m_pieces.text = PlayerSystem.roleData.skin_soul.ToString();
         }
 
         void BuySkinOrHero(EnumMoneyType type)
@@ -672,11 +673,11 @@ public class PanelNewMall : BasePanel
             m_icon.SetNativeSize();
             // Handlers are reassigned on every data set, so a reused cell always reports its
             // current skill. Pointer entry hides the info popup.
-            UGUIPointerHandler.Get(this.transform).onClick = (go, eventdata) =>
+            UGUIClickHandler.Get(this.transform).onClick = (go, eventdata) =>
             {
                 GameDispatcher.Dispatch<int>("showskill", info.ID);
             };
-            UGUIPointerHandler.Get(this.transform).onMouseEnter = (go, eventdata) =>
+            UICustomUIEventListener.Get(this.gameObject).onHover += (go, eventdata) =>
             {
                 GameDispatcher.Dispatch("hideskill");
             };

@@ -127,7 +127,7 @@ public class PanelNormalShow : BasePanel
 	{
 		if(!SdkManager.IsSupportFunction("SaveToAlbum"))
 		{
-			PopText.Instance.Show("Version not supported, you can save it then scan it.");
+			TipsManager.Instance.showTips("Version not supported, you can save it then scan it.");
 			return;
 		}
 		SdkManager.SaveCapture(imgPath);

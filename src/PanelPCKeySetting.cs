@@ -77,7 +77,7 @@ public class PanelPCKeySetting : BasePanel
 
 	void onClickBtnSaveHandler(GameObject target, PointerEventData eventData){
 		savePcKeyToDic ();
-		BubblePrompt.Show ("Successfully saved the setting");
+		TipsManager.Instance.showTips("Successfully saved the setting");
 	}
 
 	void onClickBtnDefaultHandler(GameObject target, PointerEventData eventData){
@@ -282,7 +282,7 @@ public class PanelPCKeySetting : BasePanel
 				}
 				// Still set means no accepted key was matched, so the selection is dropped.
 				if(m_anyKeyDown){
-					BubblePrompt.Show("Can't use this key");
+					TipsManager.Instance.showTips("Can't use this key");
 					m_curSelectItem.clearSelect();
 					m_curSelectItem = null;
 				}

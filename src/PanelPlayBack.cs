@@ -44,11 +44,11 @@ public class PanelPlayBack : BasePanel
 
   public override void InitEvent()
   {
-    UIClickHelper.Get(m_battleTab.gameObject).onClick = OnClickToggle;
-    UIClickHelper.Get(m_friendTab.gameObject).onClick = OnClickToggle;
-    UIClickHelper.Get(m_MineTab.gameObject).onClick = OnClickToggle;
+    UGUIClickHandler.Get(m_battleTab.gameObject).onClick = OnClickToggle;
+    UGUIClickHandler.Get(m_friendTab.gameObject).onClick = OnClickToggle;
+    UGUIClickHandler.Get(m_MineTab.gameObject).onClick = OnClickToggle;
 
-    UIClickHelper.Get(m_tran.Find("close")).onClick = (g, e) => { HidePanel(); };
+    UGUIClickHandler.Get(m_tran.Find("close")).onClick = (g, e) => { HidePanel(); };
   }
 
   public override void OnShow()
@@ -84,7 +84,7 @@ public class PanelPlayBack : BasePanel
 
   /// <summary>
   /// Name must match the toggle object names; any other name changes nothing. Toggles are reset and
-  /// then set in code so the visual state follows the view even when clicked through UIClickHelper.
+  /// then set in code so the visual state follows the view even when clicked through UGUIClickHandler.
   /// </summary>
   public void tabClick(string name)
   {

@@ -89,19 +89,17 @@ public class PanelPlayModelBase : BasePanel
 			Time.timeScale = 1f;
 		});
 		if (BattleDataCenter.singleton != null) {
-			if(!ConfigManager.GetCurModel().Type.Equals("attack_rank"))
+			if(!global::졶.WorldManager.singleton.GetGameRuleLine().Type.Equals("attack_rank"))
 			{
 				bool mvp = false;
 				foreach (var item in BattleDataCenter.singleton.CampInfos) {
 					// Any camp reaching the configured win count marks the match as decided.
-					if(item.win >= ConfigManager.GetCurModel().WinRound)
+					if(item.win >= global::졶.WorldManager.singleton.GetGameRuleLine().WinRound)
 					{
 						mvp = true;
 					}
 				}
 				UIManager.PopPanel<PanelGameResult> (new object[] { BattleDataCenter.singleton.LastWin == BattleDataCenter.singleton.heroMainCamp, mvp}, true, null, false, LayerType.POP);
-				// Called after the result panel has read the current model.
-				ConfigManager.RecoverModel();
 			}
 			else 
 			{

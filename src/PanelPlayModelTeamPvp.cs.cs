@@ -50,15 +50,15 @@ internal class PanelPlayModelTeamPvp : PanelPlayModelBase
         m_BPointGoList = new List<GameObject>();
         // The cast yields null when the current play model is not a TeamPlayModel; Update then
         // skips, but the rule check just below and SetCampInfo would dereference it.
-        m_gameModel = global::GameCore.BattleContext.Instance.GetPlayModel() as PlayModels.TeamPlayModel;
-        AddGroupView<PanelAttackCd>();
+        m_gameModel = global::졶.WorldManager.singleton.GetPlayModel() as PlayModels.TeamPlayModel;
+        AddView<PanelAttackCd>();
         ShowGroupView<PanelAttackCd>();
 
         // The match-start tip is shown only for rules whose type contains "team_pvp_".
         if (m_gameModel.gameRuleLine.Type.Contains("team_pvp_"))
         {
             // 开局提示
-            global::GameCore.UITipManager.GetInstance().ShowTip("Match starts in", default(Vector4), default(Vector2), 3, 3f);
+            TipsManager.Instance.ShowTips("Match starts in", default(Vector4), default(Vector2), 3, 3f);
         }
     }
 
@@ -79,7 +79,7 @@ internal class PanelPlayModelTeamPvp : PanelPlayModelBase
         // A second, typed listener on the same event; the board then refreshes twice per revive,
         // which is harmless because the refresh is idempotent.
         AddEventListener<HeroBase>("player_revive", OnPlayerRevive);
-        global::GameCore.UGUIClickHandler.Get(m_tran.gameObject).AddPointerClickListener(new global::GameCore.UGUIClickHandler.PointerEventDelegate((go, eventData) => { ShowGameInfoPanelDown(); }));
+        UGUIClickHandler.Get(m_tran.gameObject).AddListener((go, eventData) => { ShowGameInfoPanelDown(); });
     }
 
     /// <summary>
@@ -105,7 +105,7 @@ internal class PanelPlayModelTeamPvp : PanelPlayModelBase
         // Reset on every show so a stale offset from a previous tutorial never carries into
         // another rule.
         minusValue = 0;
-        data.ConfigGameRuleLine ruleLine = ConfigManager.GetConfig<ConfigGameRule>().GetLineByType(global::GameCore.BattleContext.Instance.GetRuleType());
+        ConfigGameRuleLine ruleLine = ConfigManager.GetConfig<ConfigGameRule>().GetLineByType(global::졶.WorldManager.singleton.GetGameRuleLine().Type);
         // In the hero tutorial, kills the local camp already has when the panel opens are stored
         // so its shown score starts from zero.
         if (ruleLine.GameType == "hero_teach")
@@ -186,7 +186,7 @@ internal class PanelPlayModelTeamPvp : PanelPlayModelBase
     }
     private int GetTotalPlayerCnt(int camp)
     {
-        var heros = global::GameCore.BattleContext.Instance.GetHeroes();
+        var heros = global::졶.WorldManager.singleton.GetHeroDict();
         int t = 0;
         foreach (var hero in heros)
         {
@@ -204,7 +204,7 @@ internal class PanelPlayModelTeamPvp : PanelPlayModelBase
     /// </summary>
     private int GetAlivePlayerCntByCamp(int camp)
     {
-        var heros = global::GameCore.BattleContext.Instance.GetHeroes();
+        var heros = global::졶.WorldManager.singleton.GetHeroDict();
         int t = 0;
         foreach (var hero in heros)
         {
@@ -274,7 +274,7 @@ internal class PanelPlayModelTeamPvp : PanelPlayModelBase
 
     protected override void OnGamePlay()
     {
-        global::GameCore.UITipManager.GetInstance().ShowTip("Status: Match started", default(Vector4), default(Vector2), 3, 3f);
+        TipsManager.Instance.ShowTips("Status: Match started", default(Vector4), default(Vector2), 3, 3f);
     }
 
     protected override void OnGameDone()

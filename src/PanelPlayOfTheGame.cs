@@ -1,4 +1,5 @@
 using UnityEngine;
+using Lanratix;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
@@ -34,9 +35,9 @@ public class PanelPlayOfTheGame : BasePanel
         m_interludeTitle = m_tran.Find("interlude/bg/title").GetComponent<Text>();
         m_interludeLable = m_tran.Find("interlude/bg/lable").GetComponent<Text>();
         //初始化插入
-        s_skeletonAnimationMag.Init();
+        FightRolePreview.Init();
         m_interludeRoleImage = m_tran.Find("interlude/ModelGo/roleImage").GetComponent<RawImage>();
-        m_interludeRoleImage.texture = s_skeletonAnimationMag.GetRenderTexture();
+        m_interludeRoleImage.texture = FightRolePreview.Texture;
         // The model image must not block clicks, so the skip button and anything below stay
         // usable.
         m_interludeRoleImage.gameObject.AddComponent<CanvasGroup>().blocksRaycasts = false;
@@ -96,11 +97,11 @@ public class PanelPlayOfTheGame : BasePanel
             m_replayPlayerName.text = str1;
             m_replayHeroName.text = str2;
             m_interludeLable.text = str4;
-            s_skeletonAnimationMag.SetHeroSkinConfig(heroSkinLine, weaponSkinLine, true);
+            FightRolePreview.UpdateSkin(heroSkinLine, weaponSkinLine, true);
             // Both units are placed at the same far-off position, away from the battle scene, for
             // the render texture camera.
-            s_skeletonAnimationMag.SetUnitsLocation(new Vector3[] { new Vector3(999.25f, 1.72f, 4.36f), new Vector3(999.25f, 1.72f, 4.36f) });
-            s_skeletonAnimationMag.PlayAnimation(true);
+            FightRolePreview.ChangeFightPoint(new Vector3[] { new Vector3(999.25f, 1.72f, 4.36f), new Vector3(999.25f, 1.72f, 4.36f) });
+            FightRolePreview.Visible = true;
         }
         else
         {
@@ -108,7 +109,7 @@ public class PanelPlayOfTheGame : BasePanel
             m_interludeHeroName.text = string.Empty;
             m_replayPlayerName.text = string.Empty;
             m_replayHeroName.text = string.Empty;
-            s_skeletonAnimationMag.PlayAnimation(false);
+            FightRolePreview.Visible = false;
         }
     }
 
@@ -125,7 +126,7 @@ public class PanelPlayOfTheGame : BasePanel
     public override void OnHide()
     {
         //隐藏模型
-        s_skeletonAnimationMag.Destroy();
+        FightRolePreview.Destroy();
         // The model is destroyed first; parameters are then dropped so the next show without new
         // parameters starts blank.
         if (IsInited())

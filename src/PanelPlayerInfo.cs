@@ -58,8 +58,8 @@ public class PanelPlayerInfo : BasePanel
     public override void Init()
     {
         m_tabbar = m_tran.Find("tabbar").gameObject.AddComponent<Tabbar>();
-        m_tabbar.AddTab("pvp", null);
-        m_tabbar.AddTab("pve", null);
+        m_tabbar.AddTab("pvp", (BasePanel)null);
+        m_tabbar.AddTab("pve", (BasePanel)null);
 
         m_goBtns = m_tran.Find("btns").gameObject;
         m_btnChat = m_tran.Find("btns/btnChat").GetComponent<Button>();
@@ -115,7 +115,10 @@ public class PanelPlayerInfo : BasePanel
         m_btnChat.OnPointerClick((target, eventData) =>
         {
             //用户名,roleid,性别,头像
-            MyPlayerManager.ClickPlayer(m_vo.id, m_vo.name, m_vo.sex, false, m_vo.icon);
+            ChatMsgTips tip = new ChatMsgTips();
+            tip.m_rcd = new 졶.젘 { m_iPlayerId = m_vo.id, m_strName = m_vo.name, m_iSex = m_vo.sex, m_iHead = m_vo.icon, m_isFriend = false };
+            tip.m_eChannel = CHAT_CHANNEL.CC_PRIVATE;
+            UIManager.PopChatPanel<PanelChatSmall>(new object[] { tip }, false, this);
         });
         m_btnAddBlack.OnPointerClick((target, eventData) =>
         {
@@ -127,7 +130,7 @@ public class PanelPlayerInfo : BasePanel
         {
             // Only the name is refreshed here, and it is the local player's name even when another
             // profile is open.
-            m_txtName.text = MyPlayerManager.Player.name;
+            m_txtName.text = PlayerSystem.roleData.name;
         });
         m_inputMsg.onEndEdit += InputMsgOnOnEndEdit;
     }
@@ -147,7 +150,7 @@ public class PanelPlayerInfo : BasePanel
 
             // Rank title comes from the player's honor; with no matching config line the icon,
             // name and stars are all cleared.
-            TDScoreTitle scoreTitle = ConfigManager.GetConfig<ConfigScoreTitle>().GetLineByLevel(m_vo.honor);
+            TDScoreTitle scoreTitle = ConfigManager.GetConfig<ConfigScoreTitle>().GetTitle(m_vo.honor);
             m_imgRank.SetSprite(scoreTitle == null?  null : ResourceManager.LoadSprite("Common2", "scoreRank" + scoreTitle.range));
             m_txtRank.text = scoreTitle == null ? "" : scoreTitle.Name;
             int star = scoreTitle == null ? 0 : scoreTitle.Star;
@@ -194,13 +197,13 @@ public class PanelPlayerInfo : BasePanel
         foreach (var item in ItemDataManager.GetDepotItemsByType("ITEMS", "RENAMECARD"))
         {
             var itemCfg = ItemDataManager.GetItem(item.item_id);
-            if (itemCfg.SubType == ItemConst.TIME_CARD && itemCfg.UseType == "rename_role")
+            if (itemCfg.SubType == ConfigItemLine.SUBTYPE_RENAME && itemCfg.UseType == "rename_role")
             {
                 UIManager.PopPanel<PanelRename>();
                 return;
             }
         }
-        var time_card = ConfigManager.GetConfig<ConfigMall>().GetMallLine(ItemConst.RENAME_CARD_ID);
+        var time_card = ConfigManager.GetConfig<ConfigMall>().GetMallLine(ConfigManager.GetConfig<ConfigItemOther>().GetItemListBySubType(ConfigItemLine.SUBTYPE_RENAME)[0].ID);
         UIManager.PopPanel<PanelBuyItem>(new object[] { time_card });
     }
 
@@ -215,7 +218,7 @@ public class PanelPlayerInfo : BasePanel
     {
         // The signature is masked before sending, so the server receives starred words rather than
         // the raw text.
-        s = MaskWordManager.FilterWordToStar(s);
+        s = Common.WordFilter.ReplaceWord(s);
         tos_player_edit_zone proto = new tos_player_edit_zone
         {
             p_zone_info = new p_zone_info_item[] { new p_zone_info_item() }
@@ -277,7 +280,7 @@ public class PanelPlayerInfo : BasePanel
     /// </summary>
     private void UpdateState(toc_player_view_player vo)
     {
-        if (vo.id == MyPlayerManager.playerId)
+        if (vo.id == PlayerSystem.roleId)
         {
             m_goBtns.gameObject.TrySetActive(false);
 
@@ -333,7 +336,7 @@ public class PanelPlayerInfo : BasePanel
     {
         if (m_imgHead != null)
         {
-            m_imgHead.SetSprite(ResourceManager.LoadRoleIcon(MyPlayerManager.Player.icon,0));
+            m_imgHead.SetSprite(ResourceManager.LoadRoleIcon(PlayerSystem.roleData.icon,0));
         }
     }
 
@@ -346,7 +349,7 @@ public class PanelPlayerInfo : BasePanel
             if (data.p_zone_info[i].key == "description")
             {
                 // Editable input for one's own profile, read-only text for others.
-                if (m_vo.id == MyPlayerManager.playerId)
+                if (m_vo.id == PlayerSystem.roleId)
                 {
                     //显示个性签名输入框
                     m_txtMsg.gameObject.TrySetActive(false);

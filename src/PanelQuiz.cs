@@ -56,8 +56,8 @@ public class PanelQuiz : BasePanel
     /// </summary>
     private void UpdateBubble()
     {
-        BubbleManager.BindBubble("Quiz", m_btnRecord.transform, false, true, GridLayoutGroup.Corner.UpperRight);
-        m_btnTaskBubble.TrySetActive(BubbleManager.GetBubbleStatus(1));
+        GameCore.BubbleManager.ShowBubble("Quiz", m_btnRecord.transform, false, true, GridLayoutGroup.Corner.UpperRight);
+        m_btnTaskBubble.TrySetActive(GameCore.BubbleManager.HasAnyBubble(1));
     }
 
     void OnTabChange(string tabName)
@@ -95,11 +95,11 @@ public class PanelQuiz : BasePanel
     private void UpdateView()
     {
         // The player info can still be missing; the currency text is then left as it was.
-        if (MainPlayer.playerInfo == null)
+        if (PlayerSystem.roleData == null)
         {
             return;
         }
 
-        m_money_text.text = MainPlayer.playerInfo.quiz.ToString();
+        m_money_text.text = PlayerSystem.roleData.quiz.ToString();
     }
 }

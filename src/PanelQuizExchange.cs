@@ -103,7 +103,7 @@ public class PanelQuizExchange : BasePanel
         {
             // Clears the previous line's click handler; without this a reused cell would open
             // several purchase dialogs per click.
-            Event_.Get(m_tran.Find("Button")).ClearAllListeners();
+            UGUIClickHandler.Get(m_tran.Find("Button")).RemoveAllHandlers();
             var itemData = data as ConfigMallLine;
             var item = ItemDataManager.GetItem(itemData.ItemId);
             ExtendFuncHelper.TrySetActive(m_status.gameObject, false);
@@ -312,14 +312,14 @@ public class PanelQuizExchange : BasePanel
             // dialog with the same mall line.
             if (itemData.Type == "GIFTBAG")
             {
-                Event_.Get(transform.Find("Button").gameObject).OnClick += (go, e) =>
+                UGUIClickHandler.Get(transform.Find("Button").gameObject).onClick += (go, e) =>
                     {
                         UIManager.PopPanel<PanelBuyGiftBag>(new object[] { itemData },true);
                     };
             }
             else
             {
-                Event_.Get(transform.Find("Button").gameObject).OnClick += (go, e) =>
+                UGUIClickHandler.Get(transform.Find("Button").gameObject).onClick += (go, e) =>
                     {
                         UIManager.PopPanel<PanelBuyItem>(new object[]{itemData}, true);
                     };

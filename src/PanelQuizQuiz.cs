@@ -57,8 +57,8 @@ public class PanelQuizQuiz : BasePanel
 
     public override void InitEvent()
     {
-        Event_.Get(m_buyContent_closeBuy).OnClick += onClickBuyContentClose;
-        Event_.Get(m_buy_btn).OnClick += OnClickBuyBtn;
+        UGUIClickHandler.Get(m_buyContent_closeBuy).onClick += onClickBuyContentClose;
+        UGUIClickHandler.Get(m_buy_btn).onClick += OnClickBuyBtn;
 
         m_buyContent_tabbar.onTabChange += OnTabChange;
 
@@ -180,7 +180,7 @@ public class PanelQuizQuiz : BasePanel
     {
         Debug.Log(string.Format("【赛季】ui界面，收到投注协议, {0}...", proto.GetType().Name));
 
-        MessageManager.Instance.DoMessage(string.Format("Successfully bet on {0}. Waiting for the result.", 
+        TipsManager.Instance.ShowTips(string.Format("Successfully bet on {0}. Waiting for the result.", 
             m_select_teamName), Vector4.zero, Vector2.zero, 3);
 
         closeBuyContent();

@@ -27,7 +27,7 @@ public class PanelQuizRecord : BasePanel {
         m_tabbar = m_tran.Find("tabbar").gameObject.AddComponent<Tabbar>();
         // Three tabs: index 0 shows every bucket, 1 only awaiting results, 2 only claimed bets.
         for (int i = 0; i < 3; i++) {
-            m_tabbar.AddTab("toggle" + (i + 1), null);
+            m_tabbar.AddTab("toggle" + (i + 1), (BasePanel)null);
         }
         m_dataGrid = m_tran.Find("ScrollDataGrid/content").gameObject.AddComponent<DataGrid>();
         m_dataGrid.SetItemRender(m_tran.Find("ScrollDataGrid/missionitem").gameObject, typeof(QuizRecordItem));
@@ -197,7 +197,7 @@ public class PanelQuizRecord : BasePanel {
                 }
             }
             Debug.Log(string.Format("【赛季】小红点，能领取数量：{0}",count));
-            RedPointManager.SetReportEventState("Quiz", (count > 0), true);
+            GameCore.BubbleManager.SetBubble("Quiz", (count > 0), true);
         }
 
         UpdateView();

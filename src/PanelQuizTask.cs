@@ -76,7 +76,7 @@ public class PanelQuizTask : BasePanel {
                                 if (eventData.EventType == "client" || ActivityFrameDataManager.isHasEvent(eventData.Id)) {
                                     // An empty or missing ServerLimit means every server is
                                     // allowed.
-                                    if (eventData.ServerLimit == null || eventData.ServerLimit.Length == 0 || Array.IndexOf(eventData.ServerLimit, GameUtil.获取服数Int()) != -1) {
+                                    if (eventData.ServerLimit == null || eventData.ServerLimit.Length == 0 || Array.IndexOf(eventData.ServerLimit, ActivityFrameDataManager.Template33()) != -1) {
                                         isSatisfy = true;
                                         break;
                                     }
@@ -302,7 +302,7 @@ public class PanelQuizTask : BasePanel {
                 {
                     // Corps items are hidden while the player is not in a corps; their slot index
                     // then stays empty, leaving a gap.
-                    if (configItemLine.Type != ItemType.CORPS || CorpsDataManager.IsJoinCorps())
+                    if (configItemLine.Type != "CORPS" || CorpsDataManager.IsJoinCorps())
                     {
                         ExtendFuncHelper.TrySetActive(m_reward_list[i], true);
 

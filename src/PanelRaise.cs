@@ -41,6 +41,15 @@ public partial class EndBoardInfoData
 	/// treats data2 as a fraction shown as a percent, so 0.375 becomes 37. The value is cast down,
 	/// not rounded.
 	/// </summary>
+	/// <summary>
+	/// Format of the data key's description in ConfigEvaluate; "{0}" when the key has no row.
+	/// </summary>
+	public string GetDescriptionStr()
+	{
+		ConfigEvaluateLine line = ConfigManager.GetConfig<ConfigEvaluate>().GetLine(info.data_key);
+		return line == null ? "{0}" : line.Description;
+	}
+
 	public string getData2Str()
 	{
 		string tempStr = "0";
@@ -110,12 +119,12 @@ public class ItemHeroDegree : ItemRender
 		this.itemInfo = data as HeroDegree;
 		Item_Name.text = BattleDataCenter.singleton.mainRoleData.name;
 		playerLevel.text = BattleDataCenter.singleton.mainRoleData.level.ToString();
-		ConfigHeroDegreeLine currentLine = cfg.GetLine(this.itemInfo.heroId, this.itemInfo.currentDegree);
-		ConfigHeroDegreeLine serverLine = cfg.GetNextLine(this.itemInfo.heroId, this.itemInfo.currentDegree);
+		ConfigHeroDegreeLine currentLine = cfg.GetCfgHeroDegreeById(this.itemInfo.heroId, this.itemInfo.currentDegree);
+		ConfigHeroDegreeLine serverLine = cfg.GetCfgHeroDegreeByIdTest(this.itemInfo.heroId, this.itemInfo.currentDegree);
 		ConfigHeroLine heroCfgLine = ConfigManager.GetConfig<ConfigHero>().GetLine(serverLine.HeroId);
-		// GetMaxLine is compared against the degree value itself to decide between the raw count
+		// GetHeroMaxLv is compared against the degree value itself to decide between the raw count
 		// display and the progress-within-tier display.
-		int totalHeroNum = ConfigManager.GetConfig<ConfigHeroDegree>().GetMaxLine();
+		int totalHeroNum = ConfigManager.GetConfig<ConfigHeroDegree>().GetHeroMaxLv();
 		if (serverLine != null)
 		{
 			if (this.itemInfo.currentDegree < totalHeroNum)
@@ -143,13 +152,13 @@ public class ItemHeroDegree : ItemRender
 		Check(serverLine);
 	}
 	/// <summary>
-	/// Finds the matching hero in HeroDegreeStore by rank name and compares the next-tier level for
+	/// Finds the matching hero in the previous hero degree data by rank name and compares the next-tier level for
 	/// its stored degree with the new one. If the stored level is lower, a rank-up is added to
 	/// PersonalDataView.listHero.
 	/// </summary>
 	void Check(ConfigHeroDegreeLine cfglist)
 	{
-		toc_player_hero_degree compareData = HeroDegreeStore.data;
+		toc_player_hero_degree compareData = Game.PlayerProxy.lastHeroDegreeData;
 		ConfigHeroLine heroConfgLine;
 		for (int i = 0; i < compareData.proficiency_list.Length; i++)
 		{
@@ -159,7 +168,7 @@ public class ItemHeroDegree : ItemRender
 				heroConfgLine = ConfigManager.GetConfig<ConfigHero>().GetCfgByHeroRankName(builinHero.hero_name);
 				if (heroConfgLine != null)
 				{
-					ConfigHeroDegreeLine builinLine = cfg.GetNextLine(heroConfgLine.ID, builinHero.degree);
+					ConfigHeroDegreeLine builinLine = cfg.GetCfgHeroDegreeByIdTest(heroConfgLine.ID, builinHero.degree);
 					if (builinLine.Level < cfglist.Level)
 					{
 						HeroDegree hero = new HeroDegree()

@@ -32,7 +32,7 @@ public class PanelRankLevelLastSeason : BasePanel
 
   public override void InitEvent()
   {
-    UIClickHelper.Get(m_btnNext).onClick = (go, eventData) =>
+    UGUIClickHandler.Get(m_btnNext).onClick = (go, eventData) =>
     {
       HidePanel();
       // Passes the new honor value as the single parameter that PanelRankLevelNewSeason.OnShow

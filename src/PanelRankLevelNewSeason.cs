@@ -22,7 +22,7 @@ public class PanelRankLevelNewSeason : BasePanel
 
   public override void InitEvent()
   {
-    UIClickHelper.Get(m_btnNext).onClick = (go, eventData) =>
+    UGUIClickHandler.Get(m_btnNext).onClick = (go, eventData) =>
     {
       HidePanel();
     };

@@ -1,7 +1,7 @@
 using UnityEngine.UI;
 
 /// <summary>
-/// Shows the current honor from Global.Settings after a rank upgrade.
+/// Shows the current honor from the role data after a rank upgrade.
 /// </summary>
 public class PanelRankLevelUpgrade : BasePanel
 {
@@ -24,7 +24,7 @@ public class PanelRankLevelUpgrade : BasePanel
 
   public override void InitEvent()
   {
-    UIClickHelper.Get(m_btnNext).onClick = (go, eventData) =>
+    UGUIClickHandler.Get(m_btnNext).onClick = (go, eventData) =>
     {
       HidePanel();
     };
@@ -33,7 +33,7 @@ public class PanelRankLevelUpgrade : BasePanel
   public override void OnShow()
   {
     // The honor is read when the timer fires, 0.5 s after showing, not when the panel opens.
-    m_timeId = TimerManager.SetTimeOut(0.5f, () => { m_rankLevel.Show(Global.Settings.honor, true); });
+    m_timeId = TimerManager.SetTimeOut(0.5f, () => { m_rankLevel.Show(PlayerSystem.roleData.honor, true); });
   }
 
   public override void OnHide()

@@ -150,7 +150,7 @@ public class PanelSelectHero : PanelPlayModelBase
         ExtendFuncHelper.TrySetActive(btnTemplete.gameObject, false);
 
         ConfigHero hero = ConfigManager.GetConfig<ConfigHero>();
-        m_gamePlayModel = GameSystem.singleton.GetCurrentPlayModel();
+        m_gamePlayModel = global::졶.WorldManager.singleton.GetPlayModel();
         List<ConfigHeroLine> heroList = new List<ConfigHeroLine>();
         // The loop index is 1-based, so every access uses i - 1. Only configs with ID 1001 or
         // above and IsHero set become buttons.
@@ -369,18 +369,18 @@ public class PanelSelectHero : PanelPlayModelBase
         ExtendFuncHelper.TrySetActive(m_btnOK.gameObject, true);
         ExtendFuncHelper.TrySetActive(m_BtnChange.gameObject, false);
         ExtendFuncHelper.TrySetActive(m_BtnSelect.gameObject, false);
-        ExtendFuncHelper.TrySetActive(m_runeObj, GameSystem.singleton.playerLevel >= 8);
-        int mapId = HeroPlayer.GetCurrentSceneCnfID();
+        ExtendFuncHelper.TrySetActive(m_runeObj, PlayerSystem.roleData.level >= 8);
+        int mapId = global::졶.WorldManager.singleton.GetMapId();
         ConfigMapListLine line = ConfigManager.GetConfig<ConfigMapList>().GetLine(mapId.ToString());
         m_SceneName.text = line.MapName;
 
         Cursor.lockState = CursorLockMode.None;
         Cursor.visible = true;
         m_HeroModel.enabled = true;
-        m_HeroModel.texture = HeroSelectShowModel.GetTexture();
+        m_HeroModel.texture = Lanratix.FightRolePreview.Texture;
         m_HeroModel.transform.localScale = HERO_MODEL_SCALE;
-        HeroSelectShowModel.SetRendererActive(true);
-        HeroSelectShowModel.SetModelCameraPos(new Vector3[] { new Vector3(999.33f, 1.47f, 6) });
+        Lanratix.FightRolePreview.Visible = true;
+        Lanratix.FightRolePreview.ChangeFightPoint(new Vector3[] { new Vector3(999.33f, 1.47f, 6) });
 
         // -1 keeps the current m_SelectedId and only refreshes the display from it.
         SelectHero(-1);
@@ -406,7 +406,7 @@ public class PanelSelectHero : PanelPlayModelBase
             }
         }
 
-        if (GameSystem.singleton.GetCurrentPlayModel().GameType.Equals("attack"))
+        if (global::졶.WorldManager.singleton.GetPlayModel().gameRuleLine.GameType.Equals("attack"))
         {
             if (BattleDataCenter.singleton.gameState == GameState.Ready || BattleDataCenter.singleton.gameState == GameState.Begin)
             {
@@ -451,7 +451,7 @@ public class PanelSelectHero : PanelPlayModelBase
     {
         m_kickOutTime = 0;
 
-        HeroSelectShowModel.Destroy();
+        Lanratix.FightRolePreview.Destroy();
 
         SoundManager.Instance.GetService("FxSoundService").mute = false;
 
@@ -624,7 +624,7 @@ public class PanelSelectHero : PanelPlayModelBase
 
         if (IsOpen() && Input.GetKeyDown(KeyCode.F2))
         {
-            UIManager.SaveLastShowPanel(this);
+            UIManager.SaveLastShowPanel(this, m_params);
             UIManager.ShowPanel<PanelSkill>(new object[] { m_SelectedId, false });
         }
 
@@ -692,7 +692,7 @@ public class PanelSelectHero : PanelPlayModelBase
             Logger.Error("找不到英雄配置文件 " + m_SelectedId);
             return;
         }
-        UIManager.SaveLastShowPanel(this);
+        UIManager.SaveLastShowPanel(this, m_params);
         UIManager.ShowPanel<PanelSkill>(new object[] { m_SelectedId, true });
     }
 
@@ -723,7 +723,7 @@ public class PanelSelectHero : PanelPlayModelBase
             }
             else
             {
-                MiniTipPanel.Create().ShowTip("Can only have a Geraint in the team", Vector4.zero, Vector2.zero);
+                TipsManager.Instance.ShowTips("Can only have a Geraint in the team", Vector4.zero, Vector2.zero);
                 return;
             }
         }
@@ -749,7 +749,7 @@ public class PanelSelectHero : PanelPlayModelBase
 
         if (m_TeamMemberList.Count == 0)
         {
-            MiniTipPanel.Create().ShowTip("Failed to initialize character data. Can't complete the operation.", Vector4.zero, Vector2.zero);
+            TipsManager.Instance.ShowTips("Failed to initialize character data. Can't complete the operation.", Vector4.zero, Vector2.zero);
             return;
         }
 
@@ -829,7 +829,7 @@ public class PanelSelectHero : PanelPlayModelBase
 
         // A free hero the player does not own but has a trial card for asks to use the card first.
         // The select request is not sent on that path.
-        if (!GameSystem.IsNeedPay(m_SelectedId) && ItemDataManager.GetItemHeroByID(m_SelectedId) == null)
+        if (ItemDataManager.IsWeekFree(m_SelectedId) && ItemDataManager.GetItemHeroByID(m_SelectedId) == null)
         {
             p_item expericeItem = ItemDataManager.GetItemExpericeByID(m_SelectedId, 1);
             if (expericeItem != null)
@@ -851,7 +851,7 @@ public class PanelSelectHero : PanelPlayModelBase
             }
             else
             {
-                MiniTipPanel.Create().ShowTip("Can only have a Geraint in the team", Vector4.zero, Vector2.zero);
+                TipsManager.Instance.ShowTips("Can only have a Geraint in the team", Vector4.zero, Vector2.zero);
                 return;
             }
         }
@@ -905,7 +905,7 @@ public class PanelSelectHero : PanelPlayModelBase
         {
             skinConfig = ConfigManager.GetConfig<ConfigItemHeroSkin>().GetLine(m_SelectedId);
         }
-        HeroSelectShowModel.SetRole(skinConfig, null);
+        Lanratix.FightRolePreview.UpdateSkin(skinConfig, null);
 
         m_btnOK.interactable = m_HeroItems[m_SelectedId].IsOpen();
         Util.SetGoGrayShader(m_btnOK.gameObject, !m_btnOK.interactable);
@@ -1176,7 +1176,7 @@ public class PanelSelectHero : PanelPlayModelBase
     {
         for (int i = 0; i < m_TeamMemberStateList.Count; ++i)
         {
-            if (m_TeamMemberStateList[i].heroId == 1008 && HeroPlayer.PlayerID != m_TeamMemberStateList[i].playerId)
+            if (m_TeamMemberStateList[i].heroId == 1008 && PlayerSystem.roleId != m_TeamMemberStateList[i].playerId)
             {
                 return true;
             }

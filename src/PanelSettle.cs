@@ -28,7 +28,7 @@ public class PanelSettle : BasePanel
         m_dataGrid.useClickEvent = false;
         // PvE or PvP row type is fixed at Init, so the mode must be known before the panel is
         // first built.
-        if (GameConfig.instance.IsPve())
+        if (global::졶.WorldManager.singleton.IsPveMode())
         {
             m_dataGrid.SetItemRender(m_tran.Find("ScrollDataGrid/content/itempve"), typeof(ItemRenderSettlePve));
             // A copy of the row template becomes the pinned "mine" row, outside the scrolling
@@ -75,9 +75,9 @@ public class PanelSettle : BasePanel
     {
         UpdateView();
 
-        if (PlayerSystem.hasUpgradeToc)
+        if (Game.PlayerProxy.isScoreTitleUpgraded)
         {
-            PlayerSystem.hasUpgradeToc = false;
+            Game.PlayerProxy.isScoreTitleUpgraded = false;
             UIManager.PopPanel<PanelRankLevelUpgrade>(null, true, null, true, LayerType.POP);
         }
     }
@@ -142,6 +142,6 @@ public class PanelSettle : BasePanel
         }
         m_players = list.ToArray();
         // The record request is sent once results are stored.
-        NetLayer.SendRecordRequest();
+        NetClient.Send(new tos_player_view_match_history { player_id = PlayerSystem.roleId });
     }
 }

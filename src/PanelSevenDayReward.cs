@@ -65,7 +65,7 @@ public class PanelSevenDayReward : BasePanel
     public override void InitEvent()
     {
 
-        m_btnClose.Click(eventMask: "WeakChoose").Event(OnBtnCloseClick);
+        UGUIClickHandler.Get(m_btnClose, "WeakChoose").AddClick(OnBtnCloseClick);
 
         MiniTipsManager.get(transform.Find("content/left/UpIcon").gameObject).miniTipsDataFunc = go=>
         {
@@ -170,14 +170,14 @@ public class PanelSevenDayReward : BasePanel
         }
 
         // The red dot stays lit while any day is still claimable.
-        GameLogic.SetBtn("SevenDayReward", unGainedIndex != -1,show:true);
+        GameCore.BubbleManager.SetBubble("SevenDayReward", unGainedIndex != -1);
     }
 
     private void Toc_player_sign_in(toc_player_sign_in data)
     {
         // Only sign-in type 3 belongs to the seven-day list; other types are ignored here.
         if (data.type != 3) return;
-        GameLogic.SetBtn("SevenDayReward",false,show: true);
+        GameCore.BubbleManager.SetBubble("SevenDayReward", false);
         SevenDayRewardCache.instance.Update(new toc_player_signin_data()
         {
             day_signin=data.data

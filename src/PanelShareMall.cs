@@ -48,7 +48,7 @@ public class PanelShareMall : BasePanel
 
     public void UpdateCoin()
     {
-        sharedcoin.text = mainPlayer.sharedcoin.ToString();
+        sharedcoin.text = PlayerSystem.roleData.sharedcoin.ToString();
     }
     //绑定事件监听器
     public override void InitEvent()
@@ -123,7 +123,7 @@ public class PanelShareMall : BasePanel
         m_mallgrid.Data = listItems.ToArray();
         #endregion
 
-        sharedcoin.text = mainPlayer.sharedcoin.ToString();
+        sharedcoin.text = PlayerSystem.roleData.sharedcoin.ToString();
 
         // All toggles are cleared before HERO is set so no earlier tab stays selected when the
         // panel is shown again.

@@ -67,14 +67,14 @@ public class PanelShop : BasePanel {
             // The model images must not take raycasts, or the drag area behind them would never
             // get the drag and click events.
             imgRole.gameObject.AddComponent<CanvasGroup>().blocksRaycasts = false;
-            imgRole.texture = m_playerModel.texture;
+            imgRole.texture = Lanratix.FightRolePreview.Texture;
             imgRole.enabled = true;
         }
 
         { // 武器模型
             RawImage imgWeapon = m_tran.Find("count/model/weaponImage").GetComponent<RawImage>();
             imgWeapon.gameObject.AddComponent<CanvasGroup>().blocksRaycasts = false;
-            imgWeapon.texture = WeaponDisplay.texture;
+            imgWeapon.texture = WeaponDisplay.GetTexture();
             imgWeapon.enabled = true;
         }
 
@@ -99,13 +99,13 @@ public class PanelShop : BasePanel {
         });
         
         // 三维模型
-        ClickListener.Get(m_tranDrag).onClick = OnRoleClick;
-        DragListener.Get(m_tranDrag).onDrag = OnRoleDrag;
+        UGUIClickHandler.Get(m_tranDrag).onClick = OnRoleClick;
+        UGUIDragHandler.Get(m_tranDrag).onDrag = OnRoleDrag;
 
         // Back from the detail view returns to the list. With params set, the panel was opened
         // from the mall, so it reopens the mall on its current tab and clears params so the next
         // back stays in the shop.
-        ClickListener.Get(m_tran.Find("count/viewHero/btnBack")).onClick = delegate {
+        UGUIClickHandler.Get(m_tran.Find("count/viewHero/btnBack")).onClick = delegate {
             if(m_params == null)
             {
                 m_countObj.TrySetActive(false);
@@ -136,14 +136,14 @@ public class PanelShop : BasePanel {
         };
 
         //英雄右侧的返回(英雄界面)
-        ClickListener.Get(m_tran.Find("heros/btnBack")).onClick = delegate
+        UGUIClickHandler.Get(m_tran.Find("heros/btnBack")).onClick = delegate
         {
             UIManager.ShowPanel<PanelMain2>();
         };
         
 
         // 背景点击t
-        ClickListener.Get(m_tran.Find("count/tabbar/hero")).onClick = OnBackgroundClick;
+        UGUIClickHandler.Get(m_tran.Find("count/tabbar/hero")).onClick = OnBackgroundClick;
     }
 
 
@@ -195,7 +195,7 @@ public class PanelShop : BasePanel {
         heroView.HidePanel();
         ShowView(heroListView, m_params);
 
-        m_playerModel.IsVisible = false;
+        Lanratix.FightRolePreview.Visible = false;
     }
 
     /// <summary>
@@ -209,14 +209,14 @@ public class PanelShop : BasePanel {
         heroView.HidePanel();
         ShowView(heroListView);
         
-        WeaponDisplay.IsVisible = false;
+        WeaponDisplay.SetModelPanelShow(false);
     }
 
     public override void OnBack() {
     }
 
     public override void OnDestroy() {
-        m_playerModel.Destroy();
+        Lanratix.FightRolePreview.Destroy();
     }
 
     public override void Update() {
@@ -234,7 +234,7 @@ public class PanelShop : BasePanel {
     /// </summary>
     void OnRoleClick(GameObject target,PointerEventData eventdata)
     {
-        if (!m_playerModel.IsVisible) {
+        if (!Lanratix.FightRolePreview.Visible) {
             return;
         }
         
@@ -269,15 +269,15 @@ public class PanelShop : BasePanel {
     void OnRoleDrag(GameObject target,PointerEventData eventdata)
     {
 
-        if (!m_playerModel.IsVisible && !WeaponDisplay.IsVisible) {
+        if (!Lanratix.FightRolePreview.Visible && !WeaponDisplay.IsModelPanelShow()) {
             return;
         }
         m_dragging = true;
 
-        if (m_playerModel.IsVisible)
-            m_playerModel.RotateY(eventdata.delta.x);
-        if (WeaponDisplay.IsVisible)
-            WeaponDisplay.Rotate(eventdata.delta.x);
+        if (Lanratix.FightRolePreview.Visible)
+            Lanratix.FightRolePreview.Update(eventdata.delta.x);
+        if (WeaponDisplay.IsModelPanelShow())
+            WeaponDisplay.OnModelRotate(eventdata.delta.x);
     }
     #endregion
 }

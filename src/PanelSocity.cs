@@ -57,11 +57,11 @@ public class PanelSocity : BasePanel
 
     public override void InitEvent()
     {
-        m_tran.Find("ToggleFriend").onClick(OnClickToggle);
-        m_tran.Find("ToggleCorps").onClick(OnClickToggle);
-        m_tran.Find("ToggleLegion").onClick(OnClickToggle);
-        m_tran.Find("ToggleMaster").onClick(OnClickToggle);
-        m_btnBack.onClick((target, eventData) => { 
+        m_tran.Find("ToggleFriend").Click(OnClickToggle);
+        m_tran.Find("ToggleCorps").Click(OnClickToggle);
+        m_tran.Find("ToggleLegion").Click(OnClickToggle);
+        m_tran.Find("ToggleMaster").Click(OnClickToggle);
+        m_btnBack.Click((target, eventData) => { 
            OnBack();
         });
         // Only the friend bubble is refreshed here; the other bubble objects are found but never
@@ -71,7 +71,7 @@ public class PanelSocity : BasePanel
 
     void UpdateBubble()
     {
-        m_friendBubble.TrySetActive(BubbleManager.IsBubble("FriendApply"));
+        m_friendBubble.TrySetActive(GameCore.BubbleManager.HasBubble("FriendApply"));
     }
 
     public override void OnShow()
@@ -87,7 +87,7 @@ public class PanelSocity : BasePanel
             }
         }
 
-        CameraEffect.Instance.LookAt(new Vector3[] { new Vector3(999.11f, 1.6f, 3.83f), new Vector3(998.68f, 1.47f, 6) });
+        Lanratix.FightRolePreview.ChangeFightPoint(new Vector3[] { new Vector3(999.11f, 1.6f, 3.83f), new Vector3(998.68f, 1.47f, 6) });
         var hallPanel = UIManager.GetPanel<PanelHall>();
 
 

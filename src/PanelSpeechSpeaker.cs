@@ -69,7 +69,7 @@ class PanelSpeechSpeaker : BasePanel
             {
                 if (_instance._status == 0)
                 {
-                    ChatHelper.stopSpeech();
+                    global::졶.ChatHandler.stopSpeech();
                     // Music is muted while recording; closeSpeaker unmutes it.
                     AudioManager.MusicMute = true;
                     SdkManager.ShowSpeaker(false);

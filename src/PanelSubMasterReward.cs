@@ -289,8 +289,8 @@ internal class PanelSubMasterReward: BasePanel
 	private void UpdateBubble()
 	{
         ExtendFuncHelper.TrySetActive(m_applybubble,FriendModel.m_hasApply);
-		ExtendFuncHelper.TrySetActive(m_masterBubble, BubbleManager.HasBubble("ApprenticeGift") || FriendModel.m_hasApply);
-        ExtendFuncHelper.TrySetActive(m_masterGradeBubble, BubbleManager.HasBubble("MasterGrade"));
+		ExtendFuncHelper.TrySetActive(m_masterBubble, GameCore.BubbleManager.HasBubble("ApprenticeGift") || FriendModel.m_hasApply);
+        ExtendFuncHelper.TrySetActive(m_masterGradeBubble, GameCore.BubbleManager.HasBubble("MasterGrade"));
     }
 
 	private void onClickKickMaster(GameObject target, PointerEventData eventData)
@@ -327,7 +327,7 @@ internal class PanelSubMasterReward: BasePanel
         // Apprentice recruiting requires level 20. Lower levels only get a three-second tip.
         if (PlayerSystem.roleData.level < 20)
         {
-            TipsManager.Instance().showTips("Only level 20+ players can recruit apprentices.", default(Vector4), default(Vector2), 3, 1f);
+            TipsManager.Instance.showTips("Only level 20+ players can recruit apprentices.", default(Vector4), default(Vector2), 3, 1f);
             return;
         }
         UIManager.PopPanel<PanelFindStudent>(null, true);

@@ -48,7 +48,7 @@ public class PanelSubWelfare: BasePanel
             m_txtItem2Count = tran.Find("rewardlist/item2/Text").GetComponent<Text>();
             m_rewardGrid = tran.Find("rewardlist").GetComponent<GridLayoutGroup>();
 
-            ButtonHandler bh = ButtonHandler.Get(m_goUnGained);
+            UGUIClickHandler bh = UGUIClickHandler.Get(m_goUnGained);
             bh.onClick = OnClickGain;
 
             MiniTipsManager.get(m_goItem1).miniTipsDataFunc = (GameObject go) =>
@@ -489,8 +489,8 @@ public class PanelSubWelfare: BasePanel
             }  
         }
 
-        MainUIBubbleManager.UpdateNumberOrState("WelfareLevelReward", isLevelComplete);
-        MainUIBubbleManager.UpdateNumberOrState("WelfareOnlineReward", isOnLineComplete);
+        GameCore.BubbleManager.SetBubble("WelfareLevelReward", isLevelComplete);
+        GameCore.BubbleManager.SetBubble("WelfareOnlineReward", isOnLineComplete);
     }
 
     private static void Toc_player_welfare_data(toc_player_welfare_data proto)

@@ -108,18 +108,18 @@ public class PanelTaskNewHand : BasePanel
     {
         // levelTask is set by UpdateView and may be null if no LEVEL_TASK mission exists. This
         // handler assumes it was found.
-        SyncMission syncmission = NewHandManager.singleton.GetMission(levelTask.ID);
+        SyncMission syncmission = global::졶.PlayerMissionData.singleton.GetMission(levelTask.ID);
         if (syncmission == null)
         {
             return;
         }
         if (syncmission.m_status == SyncMission.MISSION_STATE.DONE)
         {
-            NewHandManager.getMissionReward(levelTask.ID);
+            global::졶.PlayerMissionData.getMissionReward(levelTask.ID);
         }
         else
         {
-            TipsHelper.showCommonTips("Please upgrade your rank first", new Vector4(0, 0, 0, 0), new Vector2(0, 0), 3, 1f);
+            TipsManager.Instance.ShowTips("Please upgrade your rank first", new Vector4(0, 0, 0, 0), new Vector2(0, 0), 3, 1f);
         }
     }
 
@@ -141,7 +141,7 @@ public class PanelTaskNewHand : BasePanel
     private void OnDrag(GameObject target, PointerEventData eventData)
     {
         // The horizontal pointer delta in pixels is passed directly as the rotation amount.
-        WeaponDisplay.Rotate(eventData.delta.x);
+        WeaponDisplay.OnModelRotate(eventData.delta.x);
     }
 
     public override void OnShow()
@@ -156,7 +156,7 @@ public class PanelTaskNewHand : BasePanel
     public void UpdateView()
     {
         List<ConfigMissionLine> list = new List<ConfigMissionLine>();
-        List<int> allNewHandMission = NewHandManager.singleton.GetNewHandMissionList();
+        List<int> allNewHandMission = global::졶.PlayerMissionData.singleton.GetNewHandMissionList();
         int count = allNewHandMission.Count;
         // Reset on every rebuild, so a LEVEL_TASK mission that has gone away leaves the frame
         // untouched instead of showing stale data.
@@ -168,7 +168,7 @@ public class PanelTaskNewHand : BasePanel
             if (line != null)
             {
                 // If several LEVEL_TASK lines exist, the last one in list order wins.
-                if (line.Type == (int)NewHandManager.GUIDE_MISSION_TYPE.LEVEL_TASK)
+                if (line.Type == (int)global::졶.PlayerMissionData.MissionType.NEWHAND_LEVEL)
                 {
                     levelTask = line;
                 }
@@ -211,17 +211,17 @@ public class PanelTaskNewHand : BasePanel
                 m_itemCfg = cfgLine;
                 // cfgLine is dereferenced without a null check, so the item ID must exist in the
                 // item config.
-                if (cfgLine.Type == GameConst.ITEM_TYPE_WEAPON_SKIN)
+                if (cfgLine.Type == GameDefine.GameConst.ITEM_TYPE_WEAPON_SKIN)
                 {
-                    m_weaponModel.texture = WeaponDisplay.getRenderTexture();
+                    m_weaponModel.texture = WeaponDisplay.GetTexture();
                     m_weaponModel.SetNativeSize();
                     // The display is cleared of its previous target before a model is picked.
-                    WeaponDisplay.UnTargeted();
+                    WeaponDisplay.UpdateMode(null);
 
                     ConfigItemWeaponSkinLine weaponSkinLine = ConfigManager.GetConfig<ConfigItemWeaponSkin>().GetLine(rewardLine.ItemList[0].ID);
                     // A new display mode is set only for the sniper and back gun subtypes. Other
                     // skins keep the display's current model.
-                    if (weaponSkinLine.SubType == GameConst.TYPE_GUN_SNIPER || weaponSkinLine.SubType == GameConst.TYPE_GUN_BACK)
+                    if (weaponSkinLine.SubType == GameDefine.GameConst.TYPE_GUN_SNIPER || weaponSkinLine.SubType == GameDefine.GameConst.TYPE_GUN_BACK)
                     {
                         WeaponDisplay.UpdateMode(ConfigManager.GetConfig<ConfigWeaponModel>().GetLine(weaponSkinLine.WeaponModelHall));
                     }
@@ -240,7 +240,7 @@ public class PanelTaskNewHand : BasePanel
 
             // Everything below sets the button state. Missing or already rewarded missions return
             // early and keep the buttons as they were.
-            SyncMission mission = NewHandManager.singleton.GetMission(levelTask.ID);
+            SyncMission mission = global::졶.PlayerMissionData.singleton.GetMission(levelTask.ID);
             if (mission == null)
             {
                 return;
@@ -254,7 +254,7 @@ public class PanelTaskNewHand : BasePanel
             // Gray is cleared first, so only the case without a GoSystem re-grays the Get button.
             Util.SetGoGrayShader(m_btnGet, false);
 
-            if (mission.m_status == SyncMission.MISSION_STATE.UNACHIEVE || mission.m_status == SyncMission.MISSION_STATE.DOING)
+            if (mission.m_status == SyncMission.MISSION_STATE.ACCEPT || mission.m_status == SyncMission.MISSION_STATE.DOING)
             {
                 // With nowhere to jump, a grayed Get button is shown. Clicking it gives the
                 // upgrade-rank hint.
@@ -306,7 +306,7 @@ public class PanelTaskNewHand : BasePanel
     {
         if (!m_userDraging && IsOpen())
         {
-            WeaponDisplay.Rotate(-Time.deltaTime*25);
+            WeaponDisplay.OnModelRotate(-Time.deltaTime*25);
         }
     }
 
@@ -316,7 +316,7 @@ public class PanelTaskNewHand : BasePanel
         ConfigMissionLine missionline = ConfigManager.GetConfig<ConfigMission>().GetLine(data.mission_id);
         // Replies for other mission types are ignored. A mission ID missing from the config falls
         // through and is still handled.
-        if (missionline != null && missionline.Type != (int)NewHandManager.GUIDE_MISSION_TYPE.TASK && missionline.Type != (int)NewHandManager.GUIDE_MISSION_TYPE.LEVEL_TASK)
+        if (missionline != null && missionline.Type != (int)global::졶.PlayerMissionData.MissionType.NEWHAND_OTHER && missionline.Type != (int)global::졶.PlayerMissionData.MissionType.NEWHAND_LEVEL)
         {
             return;
         }
@@ -324,7 +324,7 @@ public class PanelTaskNewHand : BasePanel
         int missionID = data.mission_id;
         // The reward ID comes from NewHandManager, not from the config line, so it works even when
         // missionline is null.
-        ConfigRewardLine rewardline = ConfigManager.GetConfig<ConfigReward>().GetLine(NewHandManager.singleton.GetMissionRewardId(missionID));
+        ConfigRewardLine rewardline = ConfigManager.GetConfig<ConfigReward>().GetLine(global::졶.PlayerMissionData.singleton.GetMissionRewardId(missionID));
         if (rewardline != null)
         {
             PanelRewardItemTipsWithEffect.DoShow(rewardline.ItemList, false, LayerType.POP);
@@ -392,7 +392,7 @@ public class PanelTaskNewHand : BasePanel
 
         void onClickBtnGetHandler(GameObject target, PointerEventData eventData)
         {
-            NewHandManager.getMissionReward(m_cfgData.ID);
+            global::졶.PlayerMissionData.getMissionReward(m_cfgData.ID);
         }
 
         void onClickBtnGoHandler(GameObject target, PointerEventData eventData)
@@ -416,7 +416,7 @@ public class PanelTaskNewHand : BasePanel
             // showed before.
             if (m_cfgData == null) return;
 
-            SyncMission mission = NewHandManager.singleton.GetMission(m_cfgData.ID);
+            SyncMission mission = global::졶.PlayerMissionData.singleton.GetMission(m_cfgData.ID);
             if (mission == null)
             {
                 return;
@@ -432,7 +432,7 @@ public class PanelTaskNewHand : BasePanel
                 ConfigItemLine cfgLine = ItemDataManager.GetItem(rewardLine.ItemList[0].ID);
 
                 // A reward led by a weapon skin leaves the item_list as it was.
-                if (cfgLine.Type != GameConst.ITEM_TYPE_WEAPON_SKIN)
+                if (cfgLine.Type != GameDefine.GameConst.ITEM_TYPE_WEAPON_SKIN)
                 {
                     ExtendFuncHelper.TrySetActive(m_goItem, true);
                     int count = rewardLine.ItemList.Length;
@@ -480,7 +480,7 @@ public class PanelTaskNewHand : BasePanel
             }
 
             ExtendFuncHelper.TrySetActive(m_imgGot, false);
-            if (mission.m_status == SyncMission.MISSION_STATE.UNACHIEVE || mission.m_status == SyncMission.MISSION_STATE.DOING)
+            if (mission.m_status == SyncMission.MISSION_STATE.ACCEPT || mission.m_status == SyncMission.MISSION_STATE.DOING)
             {
                 ExtendFuncHelper.TrySetActive(m_btnGet, false);
                 ExtendFuncHelper.TrySetActive(m_btnGo, true);

@@ -63,7 +63,7 @@ public class PanelTeam : BasePanel
     /// </summary>
     private void OnBtnCloseClick(GameObject target, PointerEventData eventData)
     {
-        if (TeamModel.IsHaveTeam())
+        if (TeamModel.EnteredTeam())
         {
             UIManager.ShowTipPanel("Confirm to leave the team?", delegate ()
             {
@@ -105,22 +105,22 @@ public class PanelTeam : BasePanel
         // Stays true when there is no team, so a solo player sees leader controls.
         bool temp = true;
         ItemRenderTeamInfo[] itemRenderData;
-        if (TeamModel.IsHaveTeam())
+        if (TeamModel.EnteredTeam())
         {
             // Leader flag is computed once and copied into each row as selfIsLeader.
-            temp = RoleDataManager.roleID == TeamModel.GetTeamPropertyInfo().leader;
+            temp = PlayerSystem.roleId == TeamModel.GetCurrentTeam().leader;
 
-            itemRenderData = new ItemRenderTeamInfo[TeamModel.GetTeamPropertyInfo().players.Length];
+            itemRenderData = new ItemRenderTeamInfo[TeamModel.GetCurrentTeam().players.Length];
             for (int i = 0; i < itemRenderData.Length; i++)
             {
-                p_team_player_info propertyInfo = TeamModel.GetTeamPropertyInfo().players[i];
+                p_team_player_info propertyInfo = TeamModel.GetCurrentTeam().players[i];
                 var iteminfo = new ItemRenderTeamInfo
                 {
                     head = propertyInfo.icon,
                     honor = propertyInfo.honor,
                     playerId = propertyInfo.id,
-                    isSelf = RoleDataManager.roleID == propertyInfo.id,
-                    isLeader = propertyInfo.id == TeamModel.GetTeamPropertyInfo().leader,
+                    isSelf = PlayerSystem.roleId == propertyInfo.id,
+                    isLeader = propertyInfo.id == TeamModel.GetCurrentTeam().leader,
                     selfIsLeader = temp,
                     name = propertyInfo.name,
                     nick = propertyInfo.nick_name,
@@ -136,22 +136,22 @@ public class PanelTeam : BasePanel
             {
                 new ItemRenderTeamInfo()
                 {
-                    head = RoleDataManager.currentPlayerInfo.icon,
-                    honor = RoleDataManager.currentPlayerInfo.honor,
-                    playerId = RoleDataManager.roleID,
+                    head = PlayerSystem.roleData.icon,
+                    honor = PlayerSystem.roleData.honor,
+                    playerId = PlayerSystem.roleId,
                     isSelf = true,
                     isLeader = true,
                     selfIsLeader = true,
-                    name = RoleDataManager.currentPlayerInfo.name,
-                    nick = RoleDataManager.currentPlayerInfo.nick_name,
-                    sex = RoleDataManager.currentPlayerInfo.sex,
+                    name = PlayerSystem.roleData.name,
+                    nick = PlayerSystem.roleData.nick_name,
+                    sex = PlayerSystem.roleData.sex,
                 }
             };
         }
         
         m_dataGrid.Data = itemRenderData;
         // Falls back to the local player's name when no row is flagged as leader.
-        string leaderName = RoleDataManager.currentPlayerInfo.name;
+        string leaderName = PlayerSystem.roleData.name;
         for (int i = 0; i < itemRenderData.Length; i++)
         {
             if (itemRenderData[i].isLeader)

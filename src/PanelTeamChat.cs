@@ -50,7 +50,7 @@ internal class PanelTeamChat : BasePanel
 			PanelSpeechSpeaker.showSpeaker(0);
 		});
 
-		ClickListener.Get(m_motion_btn.gameObject).AddClick((target, evt) => 
+		UGUIClickHandler.Get(m_motion_btn.gameObject).AddClick((target, evt) => 
 		{
 			if (UIManager.IsOpen<PanelChatMotion>())
 			{
@@ -64,7 +64,7 @@ internal class PanelTeamChat : BasePanel
 			}
 		});
 
-		ClickListener.Get(m_tran.Find("input/audio")).AddClick(OnAudioBtnClick);
+		UGUIClickHandler.Get(m_tran.Find("input/audio")).AddClick(OnAudioBtnClick);
 		PressListener.Get(m_btnAudioAction.gameObject).AddPointerDown(delegate (GameObject param0, PointerEventData param1) {
 			PanelSpeechSpeaker.showSpeaker(1);
 		});
@@ -72,11 +72,11 @@ internal class PanelTeamChat : BasePanel
 			PanelSpeechSpeaker.showSpeaker(0);
 		});
 
-		ClickListener.Get(m_tranTopbar).AddClick(delegate (GameObject param0, PointerEventData param1) {
+		UGUIClickHandler.Get(m_tranTopbar).AddClick(delegate (GameObject param0, PointerEventData param1) {
 			m_smallChatView.ResetToTop();
 		});
 
-		ClickListener.Get(m_sendback.gameObject).AddClick(OnBtnSendChatMsgClick);
+		UGUIClickHandler.Get(m_sendback.gameObject).AddClick(OnBtnSendChatMsgClick);
 	}
 
 	public override void OnShow()
@@ -91,7 +91,7 @@ internal class PanelTeamChat : BasePanel
 
 	void showAllChat()
 	{
-		ChatRecord[] records = ChatCache.allRecords.ToArray();
+		ChatRecord[] records = global::졶.ChatHandler.allChatList.ToArray();
 		m_smallChatView.ReShowAllItems(records);
 	}
 
@@ -119,8 +119,8 @@ internal class PanelTeamChat : BasePanel
 		{
 			return;
 		}
-		content = GameUtils.FilterContent(content);
-		ChatModel.singleton.SendMessage(new Message(MessageType.SmallTeam, MainPlayer.Id, MainPlayer.Info.name, MainPlayer.Info.level, content));
+		content = Common.WordFilter.ReplaceWord(content);
+		ChatModel.singleton.SendMessage(new Message(MessageType.SmallTeam, PlayerSystem.roleId, PlayerSystem.roleData.name, PlayerSystem.roleData.level, content));
 	}
 
 	void OnNewChatMsg(ChatRecord msg)
@@ -129,7 +129,7 @@ internal class PanelTeamChat : BasePanel
 		{
 			// Shows the record at index 0 of the cache rather than the one passed in, so this
 			// relies on new records being placed first.
-			m_smallChatView.AddItem(ChatCache.allRecords[0]);
+			m_smallChatView.AddItem(global::졶.ChatHandler.allChatList[0]);
 		}
 	}
 
@@ -195,7 +195,7 @@ internal class PanelTeamChat : BasePanel
 			{
 				content = infos[0];
 			}
-			SendChatMsg(content, ChatCache.GetAudioData(), int.Parse(infos[1]));
+			SendChatMsg(content, global::졶.ChatHandler.GetRecordAudioCache(), int.Parse(infos[1]));
 		}
 		else
 		{

@@ -16,7 +16,7 @@ class PanelTeamDetail : BasePanel
     {
         // Rows are built from the "render" child template, one TeamMemItemRender per member.
         m_memGrid = m_tran.Find("ScrollDataGrid/content").gameObject.AddComponent<DataGrid>();
-        m_memGrid.SetItemRender(m_tran.Find("ScrollDataGrid/content/render").gameObject , typeof(TeamMemItemRender));
+        m_memGrid.SetItemRender(m_tran.Find("ScrollDataGrid/content/render").gameObject , typeof(TeamItems.PanelTeamInfo_TeamMemberRender));
     }
 
     public override void InitEvent()

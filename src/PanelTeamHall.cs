@@ -38,7 +38,7 @@ public class PanelTeamHall : BasePanel
         // visible.
         foreach (string tabName in viewDic.Keys)
         {
-            m_tabbar.AddTab(tabName, null);
+            m_tabbar.AddTab(tabName, (BasePanel)null);
             viewDic[tabName].HidePanel();
         }
     }

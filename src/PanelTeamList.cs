@@ -189,7 +189,7 @@ class PanelTeamList : BasePanel
     {
         if (TeamModel.getIsSelfCaptain() == false)
         {
-            FloatTip.Instance.Float("Only team leader can set team info");
+            TipsManager.Instance.ShowTips("Only team leader can set team info");
             return;
         }
         //调起公开界面
@@ -221,12 +221,12 @@ class PanelTeamList : BasePanel
     {
         if (TeamModel.getIsSelfCaptain()==false)
         {
-            FloatTip.Instance.Float("Only team leader can post recruitment message");
+            TipsManager.Instance.ShowTips("Only team leader can post recruitment message");
             return;
         }
         if (TeamModel.getIsTeamPublic()==false)
         {
-            FloatTip.Instance.Float("Only public team can post recruitment message");
+            TipsManager.Instance.ShowTips("Only public team can post recruitment message");
             return;
         }
 		

@@ -125,7 +125,7 @@ public class TeamMemberItem
                     ExtendFuncHelper.TrySetActive(m_degreeIcon.gameObject, false);
                     break;
                 }
-                heroDegreeLine = ConfigManager.GetConfig<ConfigHeroDegree>().GetLine(heroLine.ID, data.degreeList[i].degree);
+                heroDegreeLine = ConfigManager.GetConfig<ConfigHeroDegree>().GetCfgHeroDegreeById(heroLine.ID, data.degreeList[i].degree);
                 break;
             }
         }
@@ -244,14 +244,14 @@ public class TeamMemberItem
                         ExtendFuncHelper.TrySetActive(m_degreeIcon.gameObject, false);
                         break;
                     }
-                    heroDegreeLine = ConfigManager.GetConfig<ConfigHeroDegree>().GetLine(PanelSelectHero.m_SelectedId, player.degreeList[i].degree);
+                    heroDegreeLine = ConfigManager.GetConfig<ConfigHeroDegree>().GetCfgHeroDegreeById(PanelSelectHero.m_SelectedId, player.degreeList[i].degree);
                     break;
                 }
                 else
                 {
                     if (heroLine.ID == state.heroId)
                     {
-                        heroDegreeLine = ConfigManager.GetConfig<ConfigHeroDegree>().GetLine(player.heroId, player.degreeList[i].degree);
+                        heroDegreeLine = ConfigManager.GetConfig<ConfigHeroDegree>().GetCfgHeroDegreeById(player.heroId, player.degreeList[i].degree);
                         break;
                     }
                 }

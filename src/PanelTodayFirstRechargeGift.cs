@@ -106,7 +106,7 @@ public class PanelTodayFirstRechargeGift : BasePanel
 
         // Buff items show their duration after the name. info.day goes through
         // FloatToDayHourMinute to turn it into days, hours and minutes.
-        if (item.Type == (int)CsvGenerated.ITEM_TYPE.BUFF)
+        if (item.Type == "BUFF")
         {
             Text txtName = go.transform.FindChild("name").GetComponent<Text>();
             ItemTime time = ItemDataManager.FloatToDayHourMinute(info.day);
@@ -190,7 +190,7 @@ public class PanelTodayFirstRechargeGift : BasePanel
             {
                 panel.HidePanel();
             }
-            C2SMallUtility.VipRechargeClick();
+            UIManager.PopPanel<PanelRecharge>(null, false, null, false, LayerType.POP, false, 0.5f);
         }
         else if (m_enumGetType == TODAY_FIRST_RECHARGE_GIFT_GET_TYPE.NOT_GET_GIFT)
         {

@@ -10,6 +10,15 @@ public class PanelToolTip : BasePanel
 {
     protected Item m_item;
     private Text m_txtName;
+
+    /// <summary>
+    /// The slot view of the item shown.
+    /// </summary>
+    public Item Item
+    {
+        get { return m_item; }
+    }
+
     private Text m_txtDesc;
 
     public PanelToolTip()

@@ -26,7 +26,7 @@ public class PanelUnBanChat : BasePanel
 
     public override void InitEvent()
     {
-        UGUITools.Get(((Transform)m_tran).Find("close").gameObject).AddEventListener((go, eventData) =>
+        UGUIClickHandler.Get(((Transform)m_tran).Find("close").gameObject).AddListener((go, eventData) =>
         {
             HidePanel();
         });
@@ -56,7 +56,7 @@ public class PanelUnBanChat : BasePanel
         }
 
         // The player's own mute and another player's mute use separate cost configs.
-        if (playerid == PlayerDataManager.Playerid)
+        if (playerid == PlayerSystem.roleId)
         {
             m_bangrid.Data = ExchangeMiscToBandata(ConfigMisc.GetValue("unban_my_chat_cost")).ToArray();
 
@@ -134,7 +134,7 @@ public class PanelUnBanChat : BasePanel
             freeGo = ((Transform)m_tran).Find("Text").gameObject;
             costGo = ((Transform)m_tran).Find("cost").gameObject;
             banTime = ((Transform)m_tran).Find("Button/Text").GetComponent<Text>();
-            UGUITools.Get(((Transform)m_tran).Find("Button").gameObject).AddEventListener((go, eventData) =>
+            UGUIClickHandler.Get(((Transform)m_tran).Find("Button").gameObject).AddListener((go, eventData) =>
             {
                 BtnBan();
             });
@@ -186,7 +186,7 @@ public class PanelUnBanChat : BasePanel
         {
             System.Action action = null;
             System.Action action1 = null;
-            if (info.playerid != PlayerDataManager.Playerid)
+            if (info.playerid != PlayerSystem.roleId)
             {
                 // Unmuting another player at zero cost is sent right away without a confirmation
                 // prompt.
@@ -199,7 +199,7 @@ public class PanelUnBanChat : BasePanel
                     var string_data = string.Format("Are you sure to spend {0}{1} to unmute <color=orange>{2}</color>", info.cost, ItemDataManager.GetItem(info.moneyid).DispName,info.playerName);
                     action = () =>
                     {
-                        PlayerDataManager.UpdateMoney(info.cost, () =>
+                        Game.PlayerProxy.CheckDiamondWithVoucher(info.cost, () =>
                         { BanPlayer();}, ItemDataManager.GetMoneyType(info.moneyid));
                     };
                     UIManager.ShowTipPanel(string_data, action, null, true, true);
@@ -211,7 +211,7 @@ public class PanelUnBanChat : BasePanel
                 var string_data = string.Format("Are you sure to spend {0}{1} to unmute",info.cost, ItemDataManager.GetItem(info.moneyid).DispName, info.playerName);
                 action1 = () =>
                 {
-                    PlayerDataManager.UpdateMoney(info.cost, () =>
+                    Game.PlayerProxy.CheckDiamondWithVoucher(info.cost, () =>
                     { BanPlayer(); }, ItemDataManager.GetMoneyType(info.moneyid));
                 };
                 UIManager.ShowTipPanel(string_data, action1, null, true, true);

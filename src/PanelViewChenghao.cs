@@ -167,7 +167,7 @@ public class PanelViewChenghao : BasePanel
         }
         else
         {
-            TipsManager.Instance().ShowTips("Please select a title", default(Vector4), default(Vector2), 3, 1f);
+            TipsManager.Instance.ShowTips("Please select a title", default(Vector4), default(Vector2), 3, 1f);
         }
     }
 

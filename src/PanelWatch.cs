@@ -111,7 +111,7 @@ public class PanelWatch : BasePanel
         m_nextPlayer = m_tran.Find("Bottom/NextPlayer").gameObject;
         m_prePlayer = m_tran.Find("Bottom/PrePlayer").gameObject;
         m_switchViewer = m_tran.Find("Bottom/ViewChange").gameObject;
-        m_gameOwPlayModel = Common.Game.instance.GamePlayMode as OwPlayModel;
+        m_gameOwPlayModel = global::졶.WorldManager.singleton.GetPlayModel() as OwPlayModel;
 
         //member
         btnHide = m_tran.Find("Right/info/btnHide").gameObject;
@@ -195,11 +195,11 @@ public class PanelWatch : BasePanel
         if (line != null)
         {
             ExtendFuncHelper.SetSprite(headImg, ResourceManager.LoadSprite("Role", line.Icon));
-            vip_bound.enabled = !(hero.heroData.hero_info_p().head_frame_id == 0);
-            ConfigRoleIconBoxLine frame = ConfigManager.GetConfig<ConfigRoleIconBox>().GetLine(hero.heroData.hero_info_p().head_frame_id);
+            vip_bound.enabled = !(hero.heroData.mRoleData.head_frame_id == 0);
+            ConfigRoleIconBoxLine frame = ConfigManager.GetConfig<ConfigRoleIconBox>().GetLine(hero.heroData.mRoleData.head_frame_id);
             ExtendFuncHelper.SetSprite(vip_bound, ResourceManager.LoadSprite("Common2", frame.Icon));
-            vip_level.TrySetActive(!(hero.heroData.hero_info_p().vip_level == 0));
-            vip_level_text.text = "" + hero.heroData.hero_info_p().vip_level;
+            vip_level.TrySetActive(!(hero.heroData.mRoleData.vip_level == 0));
+            vip_level_text.text = "" + hero.heroData.mRoleData.vip_level;
         }
     }
     #endregion
@@ -219,15 +219,15 @@ public class PanelWatch : BasePanel
         AddEventListener("player_no_player_can_watch", UpdateNoPlayerUI);
         UGUIClickHandler.Get(m_nextPlayer).onPointerClick += (lis, pt) =>
         {
-            Common.GameDispatcher.Dispatch("player_switch_next_player");
+            GameDispatcher.Dispatch("player_switch_next_player");
         };
         UGUIClickHandler.Get(m_prePlayer).onPointerClick += (lis, pt) =>
         {
-            Common.GameDispatcher.Dispatch("player_switch_pre_player");
+            GameDispatcher.Dispatch("player_switch_pre_player");
         };
         UGUIClickHandler.Get(m_switchViewer).onPointerClick += (lis, pt) =>
         {
-            Common.GameDispatcher.Dispatch("watch_switch_next_view");
+            GameDispatcher.Dispatch("watch_switch_next_view");
         };
 
         //member
@@ -268,8 +268,8 @@ public class PanelWatch : BasePanel
     void UpdateMember()
     {
         int targetCamp = -4399;
-        OwPlayModel playmodel = Common.Game.instance.GamePlayMode as OwPlayModel;
-        Dictionary<int, HeroBase>.Enumerator ite = playmodel.heroList.GetEnumerator();
+        OwPlayModel playmodel = global::졶.WorldManager.singleton.GetPlayModel() as OwPlayModel;
+        Dictionary<int, HeroBase>.Enumerator ite = global::졶.WorldManager.singleton.GetHeroDict().GetEnumerator();
         List<HeroBase> camp_1 = new List<HeroBase>();
         List<HeroBase> camp_2 = new List<HeroBase>();
         while (ite.MoveNext())
@@ -303,7 +303,7 @@ public class PanelWatch : BasePanel
     private void UpdateUI(HeroBase hero)
     {
         m_goPlayerInfo.TrySetActive(true);
-        m_playerName.text = hero.heroData.hero_info_p().name;
+        m_playerName.text = hero.heroData.mRoleData.name;
         m_playerName.gameObject.TrySetActive(true);
 
         m_nextPlayer.TrySetActive(true);
@@ -338,7 +338,7 @@ public class PanelWatch : BasePanel
     public override void OnShow()
     {
 
-        if (Common.Game.instance.GamePlayMode.IsInWatch())
+        if (global::졶.WorldManager.singleton.IsWatch())
         {
             if (WatchManager.singleton.watchHero != null)
             {
@@ -939,7 +939,7 @@ public class PanelWatch : BasePanel
         {
 			if (!m_contributeInfoInfoList[i].IsComplete)
             {
-				m_contributeInfoInfoList[i].Move();
+				m_contributeInfoInfoList[i].Recovery();
             }
         }
 
@@ -971,7 +971,7 @@ public class PanelWatch : BasePanel
             ContributeInfo currentContributeInfo = GetContrbuteInfoThenMove();
             if (currentContributeInfo != null)
             {
-                currentContributeInfo.SetUI(value);
+                currentContributeInfo.SetInfo(value);
                 contributeDataList.Remove(value);
             }
         }
@@ -982,7 +982,7 @@ public class PanelWatch : BasePanel
             ContributeInfo currentContributeInfo = GetContrbuteInfoThenMove();
             if (currentContributeInfo != null)
             {
-                currentContributeInfo.SetUI(value, false);
+                currentContributeInfo.SetInfo(value, false);
                 contributeStringList.RemoveAt(0);
             }
         }

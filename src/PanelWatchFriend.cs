@@ -123,7 +123,7 @@ public class ItemFriendWatch : ItemRender
         ExtendFuncHelper.TrySetActive(m_vip_icons, temp.m_data.vip_level == 0 ? false : true);
         m_vip_number.text = temp.m_data.vip_level.ToString();
         m_level.text = string.Format("Lv.\n{0}", temp.m_data.level);
-        m_name.text = Util.GetName(temp.m_data.name, temp.m_data.player_id);
+        m_name.text = Game.PlayerProxy.GetDisplayName(temp.m_data.name, temp.m_data.player_id);
         // Last-login text is the default. TryOnlineState overwrites it for any online state.
         m_info.text = TimeUtil.LastLoginString(temp.m_data.logout_time);
         rankLevel.Show(temp.m_data.honor, false);

@@ -49,8 +49,8 @@ public class PanelZarya : BasePanel
 
     public override void InitEvent()
     {
-        m_goIsLine.Get().EListen(OnLineClick);
-        m_goIsBoom.Get().EListen(OnBoomClick);
+        m_goIsLine.Get().AddClick(OnLineClick);
+        m_goIsBoom.Get().AddClick(OnBoomClick);
 
         GameDispatcher.AddEventListener<HeroBase>("hero_change", OnHeroChange);
         this.AddEventListener<HeroBase>("watch_switch_to_hero", OnHeroChange);
@@ -76,7 +76,7 @@ public class PanelZarya : BasePanel
         {
             return true;
         }
-        else if (WatchUtil.IsWatching() && WatchManager.singleton.watchHero != null && WatchManager.singleton.watchHero.isFV && WatchManager.singleton.watchHero.heroData.heroCfgID == MyHeroId)
+        else if (global::졶.WorldManager.singleton.IsWatch() && WatchManager.singleton.watchHero != null && WatchManager.singleton.watchHero.isFV && WatchManager.singleton.watchHero.heroData.heroCfgID == MyHeroId)
         {
             return true;
         }

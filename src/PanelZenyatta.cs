@@ -15,7 +15,7 @@ class PanelZenyatta : BasePanel
     {
         img_harmony = m_tran.Find("imgHarmony").GetComponent<Image>();
 
-        if (WatchManager.singleton.isMainHeroWatched())
+        if (global::졶.WorldManager.singleton.IsWatch())
         {
             OnHeroChange(WatchManager.singleton.watchHero);
         }
@@ -61,7 +61,7 @@ class PanelZenyatta : BasePanel
             return;
 
         bool bShow = false;
-        var list = WatchManager.singleton.GetWatchedHeroes();
+        var list = global::졶.WorldManager.singleton.GetHeroList();
 
         for(int i = 0; i < list.Count; ++i)
         {
@@ -70,7 +70,7 @@ class PanelZenyatta : BasePanel
             if (target.HasMyBuff(10091, cur_hero.id))
             {
                 bShow = true;
-                var pos = CameraController.singleton.WorldToScreenPoint(target.position + new Vector3(0, target.modelUnit.height, 0));
+                var pos = CameraManager.singleton.WorldToScreenPoint(target.position + new Vector3(0, target.modelUnit.height, 0));
 
                 // Lifted 5 pixels above the head point.
                 pos.y += 5;
@@ -93,7 +93,7 @@ class PanelZenyatta : BasePanel
 
     private void OnHeroChange(HeroBase hero)
     {
-        if (WatchManager.singleton.isMainHeroWatched())
+        if (global::졶.WorldManager.singleton.IsWatch())
         {
             if (WatchManager.singleton.watchHero != null && hero.id == WatchManager.singleton.watchHero.id && hero is HeroOtherZenyatta)
             {

@@ -17,7 +17,7 @@ public class RechargeGiftManager
     }
 
 
-    static toc_player_first_recharge_data m_firstRecharge = null;
+    public static toc_player_first_recharge_data m_firstRecharge = null;
 
     static void Toc_player_first_recharge_data(toc_player_first_recharge_data proto)
     {
@@ -41,7 +41,7 @@ public class RechargeGiftManager
         return false;
     }
 
-    static toc_player_recharge_welfare_list m_rechargeGiftList = null;
+    public static toc_player_recharge_welfare_list m_rechargeGiftList = null;
 
     static void Toc_player_recharge_welfare_list(toc_player_recharge_welfare_list proto)
     {

@@ -179,12 +179,11 @@ internal class ReflectSkill : SkillBase
         Vector3 startVelocity =   endPoint - beginPoint;
         int missleIndex = SBulletBase.GetMissleIndex();
 
-        var param = new SBulletBase.FireParam
+        var param = new SBulletManager.BulletFireParam
         {
-            startPos = beginPoint,
-            startVelocity = startVelocity,
-            missileIndex = missleIndex,
-            isEnemy = hero.isEnemy
+            firePos = beginPoint,
+            fireDir = startVelocity,
+            missleIndex = missleIndex,
         };
 
         var bullet = m_bulletMgr.GetBullet(configs);

@@ -243,9 +243,9 @@ public class RocketSkill : SkillBase
     public void FireRocket(Vector3 startpos, Vector3 dir, Vector3 speedDir)
     {
         FireDirParam dirParam = GetFireDir(startpos, dir);
-        SBulletBase.FireParam fireParam = new SBulletBase.FireParam()
+        SBulletManager.BulletFireParam fireParam = new SBulletManager.BulletFireParam()
         {
-            startPos = startpos,
+            firePos = startpos,
             fireDir = dirParam.fireDir,
             missleIndex = mLastBulletModelIndex,
             skillId = (int)Skillid,

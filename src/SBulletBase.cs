@@ -148,7 +148,7 @@ public abstract class SBulletBase
 			return;
 		}
 		string effectPrefabPath = PathHelper.GetEffectPrefabPath(modelBullet);
-		ResourceManager.LoadBattlePrefab(effectPrefabPath, OnLoad, EResType.Battle, runCache: false, isPrefabPool: false);
+		ResourceManager.LoadBattlePrefab(effectPrefabPath, OnLoad, EResType.Battle);
 	}
 
 	private void OnLoad(GameObject go, uint nid)
@@ -176,7 +176,7 @@ public abstract class SBulletBase
 		m_goScene = go;
 		ExtendFuncHelper.TrySetActive(m_goScene, m_actived);
 		m_tran = go.transform;
-		m_tran.SetParent(SSceneManager.root.root);
+		m_tran.SetParent(global::졶.SceneManager.singleton.m_effectsParent);
 		// The motion component must be added before children are visited and before the pending
 		// Fire, because subclasses' Fire uses it.
 		AddMotionComponent();
@@ -285,13 +285,13 @@ public abstract class SBulletBase
 		{
 			if (bulletMgr.weaponUnit != null && CameraManager.singleton != null)
 			{
-				if (bulletMgr.weaponUnit.CameraShakeCfg() != null)
+				if (bulletMgr.weaponUnit.GetCameraShakeData() != null)
 				{
-					CameraManager.singleton.cameraCtrl.CameraShake(bulletMgr.weaponUnit.CameraShakeCfg());
+					CameraManager.singleton.cameraCtrl.CameraShake(bulletMgr.weaponUnit.GetCameraShakeData());
 				}
-				if (bulletMgr.weaponUnit.CameraTweenCfg() != null)
+				if (bulletMgr.weaponUnit.GetCameraTweenData() != null)
 				{
-					CameraManager.singleton.cameraCtrl.CameraTween(bulletMgr.weaponUnit.CameraTweenCfg(), 1f);
+					CameraManager.singleton.cameraCtrl.CameraTween(bulletMgr.weaponUnit.GetCameraTweenData(), 1f);
 				}
 			}
 			else
@@ -388,18 +388,18 @@ public abstract class SBulletBase
 				if (bulletCfg.ID == 1009)
 				{
 					int instanceID = param.collision.collider.transform.root.gameObject.GetInstanceID();
-					HeroBase heroBase = HeroManager.singleton.Get(instanceID);
+					HeroBase heroBase = global::졶.WorldManager.singleton.GetHeroByHash(instanceID);
 					// A target with this buff produces no effect and no report at all.
 					if (heroBase is HeroOtherGenji && (heroBase as HeroOtherGenji).HasBuff(10072))
 					{
 						return;
 					}
 				}
-				PlayHitEffect(param.collision.contacts[0].point, SMaterial.GetMaterialType(param.collision.gameObject), param.collision.contacts[0].normal, bulletCfg.ExplodeSound, bulletCfg.timeOut);
+				PlayHitEffect(param.collision.contacts[0].point, global::졶.SceneManager.GetMaterialEffect(param.collision.gameObject), param.collision.contacts[0].normal, bulletCfg.ExplodeSound, bulletCfg.timeOut);
 			}
 			else if (param.terrain != null && (!param.isEntityBullet || param.terrain.gameObject.layer == LayerUtil.e_targetWall))
 			{
-				PlayHitEffect(param.targetPos, SMaterial.GetMaterialType(param.terrain.gameObject), m_tran.forward, bulletCfg.ExplodeSound, bulletCfg.timeOut);
+				PlayHitEffect(param.targetPos, global::졶.SceneManager.GetMaterialEffect(param.terrain.gameObject), m_tran.forward, bulletCfg.ExplodeSound, bulletCfg.timeOut);
 			}
 		}
 		if (isHeroMain && (param.isTerrain || param.secondaryLayer == 1 || param.terrain != null))
@@ -413,7 +413,7 @@ public abstract class SBulletBase
 			{
 				Collider collider2 = collider;
 				int instanceID2 = collider2.transform.root.gameObject.GetInstanceID();
-				heroBase2 = HeroManager.singleton.Get(instanceID2);
+				heroBase2 = global::졶.WorldManager.singleton.GetHeroByHash(instanceID2);
 				if (heroBase2 != null)
 				{
 					int id = heroBase2.id;
@@ -509,7 +509,7 @@ public abstract class SBulletBase
 				firePos = m_firePos,
 				bullet_id = bulletCfg.ID,
 				is_instance = bulletCfg.is_instance,
-				time = Time.realtimeSinceStartup - HeroManager.singleton.GetFightStartTime()
+				time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime
 			});
 		}
 		else
@@ -527,7 +527,7 @@ public abstract class SBulletBase
 				firePos = m_firePos,
 				bullet_id = bulletCfg.ID,
 				is_instance = bulletCfg.is_instance,
-				time = Time.realtimeSinceStartup - HeroManager.singleton.GetFightStartTime()
+				time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime
 			});
 		}
 	}
@@ -561,7 +561,7 @@ public abstract class SBulletBase
 				}
 				Vector3 point = param.collision.contacts[0].point;
 				Vector3 normal = param.collision.contacts[0].normal;
-				int materialType = SMaterial.GetMaterialType(param.collision.gameObject);
+				int materialType = global::졶.SceneManager.GetMaterialEffect(param.collision.gameObject);
 				// With ray-checked hits, the effect is moved to the pre-computed clip point except
 				// on material types 7 and 8.
 				if (bulletCfg.HitRayCheck && materialType != 8 && materialType != 7 && m_fireParam.hasClip)
@@ -572,7 +572,7 @@ public abstract class SBulletBase
 			}
 			else if (param.terrain != null && (!param.isEntityBullet || param.terrain.gameObject.layer == LayerUtil.e_targetWall || param.terrain.gameObject.layer == LayerUtil.e_targetIllusionWall))
 			{
-				PlayHitEffect(param.targetPos, SMaterial.GetMaterialType(param.terrain.gameObject), m_tran.forward, bulletCfg.ExplodeSound);
+				PlayHitEffect(param.targetPos, global::졶.SceneManager.GetMaterialEffect(param.terrain.gameObject), m_tran.forward, bulletCfg.ExplodeSound);
 			}
 		}
 		Collider collider = ((param.collision != null) ? param.collision.collider : param.terrain);
@@ -581,7 +581,7 @@ public abstract class SBulletBase
 			GameObject gameObject = collider.transform.root.gameObject;
 			if (LayerUtil.IsWeaponUnitTargetLayer(gameObject.layer, bulletCfg.DamageTarget))
 			{
-				HeroBase heroBase = HeroManager.singleton.Get(gameObject.GetInstanceID());
+				HeroBase heroBase = global::졶.WorldManager.singleton.GetHeroByHash(gameObject.GetInstanceID());
 				if (heroBase == null)
 				{
 					return;
@@ -633,7 +633,7 @@ public abstract class SBulletBase
 							atkIdx = -1,
 							bullet_id = bulletCfg.ID
 						};
-						HeroManager.SendFightMsg(req);
+						global::졶.WorldManager.Send(req);
 					}
 					else
 					{
@@ -645,7 +645,7 @@ public abstract class SBulletBase
 							firePos = m_firePos,
 							bullet_id = bulletCfg.ID,
 							is_instance = bulletCfg.is_instance,
-							time = Time.realtimeSinceStartup - HeroManager.singleton.GetFightStartTime()
+							time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime
 						});
 					}
 				}
@@ -663,7 +663,7 @@ public abstract class SBulletBase
 				firePos = m_firePos,
 				bullet_id = bulletCfg.ID,
 				is_instance = bulletCfg.is_instance,
-				time = Time.realtimeSinceStartup - HeroManager.singleton.GetFightStartTime()
+				time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime
 			});
 		}
 		else
@@ -681,7 +681,7 @@ public abstract class SBulletBase
 				firePos = m_firePos,
 				bullet_id = bulletCfg.ID,
 				is_instance = bulletCfg.is_instance,
-				time = Time.realtimeSinceStartup - HeroManager.singleton.GetFightStartTime()
+				time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime
 			});
 		}
 	}
@@ -739,7 +739,7 @@ public abstract class SBulletBase
 				atkIdx = -1,
 				bullet_id = bulletCfg.ID
 			};
-			HeroManager.SendFightMsg(req);
+			global::졶.WorldManager.Send(req);
 		}
 		else
 		{
@@ -751,7 +751,7 @@ public abstract class SBulletBase
 				firePos = m_firePos,
 				bullet_id = bulletCfg.ID,
 				is_instance = bulletCfg.is_instance,
-				time = Time.realtimeSinceStartup - HeroManager.singleton.GetFightStartTime()
+				time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime
 			});
 		}
 	}
@@ -768,7 +768,7 @@ public abstract class SBulletBase
 			SEffectTimeout effect = SEffectManager.singleton.GetEffect<SEffectTimeout>(effectName);
 			if (effect != null)
 			{
-				effect.Init(SSceneManager.root.root, pos, normal, Space.World, LayerUtil.e_effect, timeout, soundName);
+				effect.Init(global::졶.SceneManager.singleton.m_effectsParent, pos, normal, Space.World, LayerUtil.e_effect, timeout, soundName);
 				effect.Play();
 				soundName = "";
 			}
@@ -787,7 +787,7 @@ public abstract class SBulletBase
 		SEffectTimeAndScale mdlBullet = SEffectManager.singleton.GetEffect<SEffectTimeAndScale>(hitEffect);
 		// A material type below 1 falls back to config line 1.
 		ConfigMaterialLine materialCfg = ConfigManager.GetConfig<ConfigMaterial>().GetLine((matType < 1) ? 1 : matType);
-		mdlBullet.Init(SSceneManager.root.root, pos, normal, Space.World, LayerUtil.e_effectHit, timeout, soundName);
+		mdlBullet.Init(global::졶.SceneManager.singleton.m_effectsParent, pos, normal, Space.World, LayerUtil.e_effectHit, timeout, soundName);
 		mdlBullet.Play();
 		mdlBullet.SetCallBack(delegate
 		{
@@ -806,7 +806,7 @@ public abstract class SBulletBase
 		{
 			return 0;
 		}
-		return SMaterial.GetMaterialType(m_colliders[0].gameObject);
+		return global::졶.SceneManager.GetMaterialEffect(m_colliders[0].gameObject);
 	}
 
 	protected List<Vector3> GetColliderPos()

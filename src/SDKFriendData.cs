@@ -16,4 +16,8 @@ public class SDKFriendData
     public int level;
     public int icon;
     public int honor;
+    /// <summary>
+    /// Place in the friends' ranking, 1 the first.
+    /// </summary>
+    public int queue;
 }

@@ -10,7 +10,7 @@ public class SDropItemEvent : MonoBehaviour
     void OnTriggerEnter(Collider other)
     {
         debugClosest = other.gameObject;
-        if (debugClosest.layer == LayerMask.NameToLayer(LayerMgr.LayerName.Player) && other is CharacterController)
+        if (debugClosest.layer == LayerMask.NameToLayer(SGameSetting.LAYER_NAME_MAIN_PLAYER) && other is CharacterController)
         {
             GameDispatcher.Dispatch("dropitem_gameobject_enter_pick_up_distance", debugClosest, dropItem); // player
             aroundinEnter = true;
@@ -19,7 +19,7 @@ public class SDropItemEvent : MonoBehaviour
     void OnTriggerExit(Collider other)
     {
         debugClosest = other.gameObject;
-        if (debugClosest.layer == LayerMask.NameToLayer(LayerMgr.LayerName.Player) && other is CharacterController)
+        if (debugClosest.layer == LayerMask.NameToLayer(SGameSetting.LAYER_NAME_MAIN_PLAYER) && other is CharacterController)
         {
             GameDispatcher.Dispatch("dropitem_gameobject_leave_pick_up_distance", debugClosest, dropItem);
             aroundinEnter = false;
@@ -31,7 +31,7 @@ public class SDropItemEvent : MonoBehaviour
     /// </summary>
     void OnDisable()
     {
-        if (aroundinEnter && debugClosest.layer == LayerMask.NameToLayer(LayerMgr.LayerName.Player) && debugClosest.GetComponent<Collider>() is CharacterController)
+        if (aroundinEnter && debugClosest.layer == LayerMask.NameToLayer(SGameSetting.LAYER_NAME_MAIN_PLAYER) && debugClosest.GetComponent<Collider>() is CharacterController)
         {
             GameDispatcher.Dispatch("dropitem_gameobject_leave_pick_up_distance", debugClosest, dropItem);
         }

@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Game setting.
 /// </summary>
-public class SGameSetting
+public partial class SGameSetting
 {
 	#region 常量定义
 	/// <summary>

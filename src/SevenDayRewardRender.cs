@@ -35,9 +35,9 @@ public class SevenDayRewardRender : ItemRender
         Transform modelItem1 = transform.Find("rewardlist/item1");
         ExtendFuncHelper.TrySetActive(modelItem1.gameObject, false);
         m_dataGrid = transform.Find("rewardlist").gameObject.AddComponent<DataGrid>();
-        m_dataGrid.SetItemRender(modelItem1.gameObject, typeof(ItemRewardRender));
+        m_dataGrid.SetItemRender(modelItem1.gameObject, typeof(ItemReward));
 
-        ButtonHandler bh = ButtonHandler.Get(m_goUngained);
+        UGUIClickHandler bh = UGUIClickHandler.Get(m_goUngained);
         bh.onClick = OnClickGain;
         MiniTipsManager.get(m_imgrewardItem.gameObject).miniTipsDataFunc = OnGetMiniTipsData;
     }

@@ -21,11 +21,11 @@ public class ShadowAvatarSkill : SkillBase
         {
             m_skillUI = new SwordSkillUI();
             m_skillUI.Init("UI/SkillUI/ShadowStepSkillUI");
-            m_skillUI.Show();
+            m_skillUI.Show(true);
         }
         else
         {
-            if (SLevelInfo.singleton.CanShowSkillUI())
+            if (global::졶.WorldManager.singleton.IsWatch())
             {
                 m_skillUI = new SwordSkillUI();
                 m_skillUI.Init("UI/SkillUI/ShadowStepSkillUI");
@@ -122,7 +122,7 @@ public class ShadowAvatarSkill : SkillBase
             }
         }
         else if (m_skillUI != null)
-            m_skillUI.SetFirstStageProgress(0f);
+            m_skillUI.SetFirstStageProgress(0f, 0);
     }
     public override void SwitchView()
     {

@@ -117,14 +117,14 @@ public class ShakeTheGroundSkill : SkillBase
         RaycastHit rayHit;
         // The explosion lands on the first wall within 5 units ahead, otherwise 5 units forward,
         // snapped to the ground.
-        if (Physics.Raycast(pos, m_hero.modelUnit.face, out rayHit, 5, 1 << GameHelper.LayerID.Default))
+        if (Physics.Raycast(pos, m_hero.modelUnit.face, out rayHit, 5, 1 << SGameSetting.LAYER_VALUE_DEFAULT))
         {
             Debug.Log("---------------------------------------------hit");
-            pos = ToolHelper.GetGroundY(rayHit.point);
+            pos = global::졶.SceneManager.GetGround(rayHit.point);
         }
         else
         {
-            pos = ToolHelper.GetGroundY(m_hero.position + m_hero.modelUnit.face * 5);
+            pos = global::졶.SceneManager.GetGround(m_hero.position + m_hero.modelUnit.face * 5);
         }
         int index = SBulletBase.GetMissleIndex();
         Vector3 misslePos = pos;

@@ -6,7 +6,7 @@ using Hotfix;
 /// <summary>
 /// 技能基类
 /// </summary>
-public class SkillBase
+public partial class SkillBase
 {
     private float m_lastSkillTime;
     /// <summary>
@@ -204,7 +204,7 @@ public class SkillBase
             }
             else
             {
-                effect.SetParent(FightUtil.worldRoot.GetTransform(), m_hero.position, Space.World);
+                effect.SetParent(global::졶.SceneManager.singleton.m_effectsParent, m_hero.position, Space.World);
             }
 
             effect.Stop(false);
@@ -250,9 +250,9 @@ public class SkillBase
 
         // The follow setting is fixed at load time, and later plays only reparent the effect.
         if (m_skillinfo.ClientEffectFollowPlayer)
-            effect.Init(heroModelUnit.transform, Vector3.zero, Space.Self, LayerDefine.SkillLayer);
+            effect.Init(heroModelUnit.transform, Vector3.zero, Space.Self, RDefine.BattleEff);
         else
-            effect.Init(FightUtil.worldRoot.GetTransform(), m_hero.position, Space.World, LayerDefine.SkillLayer);
+            effect.Init(global::졶.SceneManager.singleton.m_effectsParent, m_hero.position, Space.World, RDefine.BattleEff);
         effect.Stop(false);
     }
 
@@ -272,7 +272,7 @@ public class SkillBase
             }
             else
             {
-                m_effectTV.SetParent(FightUtil.worldRoot.GetTransform(), m_hero.position, Space.World);
+                m_effectTV.SetParent(global::졶.SceneManager.singleton.m_effectsParent, m_hero.position, Space.World);
             }
 
             m_effectTV.Stop(false);
@@ -289,11 +289,11 @@ public class SkillBase
         m_effectTV = SEffectManager.singleton.GetEffect<SEffect>(a);
         if (m_skillinfo.ClientEffectFollowPlayer)
         {
-            m_effectTV.Init(heroModelUnitMain.heroModelTv.transform, Vector3.zero, Space.Self, LayerDefine.SkillLayer);
+            m_effectTV.Init(heroModelUnitMain.heroModelTv.transform, Vector3.zero, Space.Self, RDefine.BattleEff);
         }
         else
         {
-            m_effectTV.Init(FightUtil.worldRoot.GetTransform(), m_hero.position, Space.World, LayerDefine.SkillLayer);
+            m_effectTV.Init(global::졶.SceneManager.singleton.m_effectsParent, m_hero.position, Space.World, RDefine.BattleEff);
         }
         m_effectTV.Stop(false);
     }
@@ -774,15 +774,17 @@ public class SkillBase
 
     internal virtual void OnFightMultiAtk(toc_fight_multi_atk msg)
     {
-
+        졶(msg);
     }
 
     internal virtual void OnFightAtk(toc_fight_atk msg)
     {
+        졶(msg);
     }
 
     internal virtual void OnModelResLoaded(HeroModelUnit modelUnit)
     {
+        졶(modelUnit);
     }
 
     public virtual void SetMotion(int[] motionParams, bool addOrRemove)
@@ -866,7 +868,7 @@ public class SkillBase
     {
         get
         {
-            return m_hero.isHeroMain || (FightManager.singleton.IsWatchingFV() && WatchManager.singleton != null && WatchManager.singleton.watchHero != null && WatchManager.singleton.watchHero.id == m_hero.id && m_hero.isFV);
+            return m_hero.isHeroMain || (global::졶.WorldManager.singleton.IsWatch() && WatchManager.singleton != null && WatchManager.singleton.watchHero != null && WatchManager.singleton.watchHero.id == m_hero.id && m_hero.isFV);
         }
     }
 

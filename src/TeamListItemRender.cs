@@ -74,7 +74,7 @@ class TeamListItemRender : ItemRender
     {
         if (!PanelTeamList.Instance.canApplyThisTeam(m_data.team_id))
         {
-            FloatTip.Instance.Float("You are tapping too fast. Try later");
+            TipsManager.Instance.ShowTips("You are tapping too fast. Try later");
             return;
         }
         PanelTeamList.Instance.addApplyClickTime(m_data.team_id);

@@ -33,7 +33,7 @@ class TeamRecruitMsgItemRender : ItemRender
         // The interval comes from config each click, in seconds of real time since startup.
         if (Time.realtimeSinceStartup - s_lastSendTime < TeamDefine.get_recruit_interval())
         {
-            FloatTip.Instance.Float("You’ve already posted recruitment message.");
+            TipsManager.Instance.ShowTips("You’ve already posted recruitment message.");
             return;
         }
         s_lastSendTime = Time.realtimeSinceStartup;

@@ -16,6 +16,11 @@ public static class UIHelper
         return Object.Instantiate(original);
     }
 
+    public static T Instantiate<T>(T original) where T : Object
+    {
+        return Instantiate((Object)original) as T;
+    }
+
     /// <summary>
     /// Shows sprite in an image object named name under parent, making the object on first use
     /// (go is kept by the caller). prop gives its size and scale; without one the image takes

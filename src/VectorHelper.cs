@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public static class VectorHelper
+public static partial class VectorHelper
 {
     public const string DIR_FORWARD = "forward";
     public const string DIR_BACK = "back";

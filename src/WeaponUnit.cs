@@ -92,7 +92,7 @@ public abstract class WeaponUnit : IManager
             for (int i = 0; i < 2; i++)
             {
                 SEffect effect = SEffectManager.singleton.GetEffect <SEffect>(effectName);
-                effect.Init(Global.gApp.gameRender2.GetTransform(), GetHero().position, Space.World, SGameSetting.LAYER_VALUE_REFRACT);
+                effect.Init(global::졶.SceneManager.singleton.m_effectsParent, GetHero().position, Space.World, SGameSetting.LAYER_VALUE_REFRACT);
                 effect.Stop(false );
                 SEffectManager.singleton.Reclaim(effect);
             }
@@ -463,7 +463,7 @@ public abstract class WeaponUnit : IManager
             var hitEffectTimeOut = SEffectManager.singleton.GetEffect<SEffectTimeout>(GetBulletData().HitEffect);
             if (hitEffectTimeOut != null)
             {
-                hitEffectTimeOut.Init(Global.gApp.gameRender2.GetTransform(), pos, Space.World, SGameSetting.LAYER_VALUE_LIGHT);
+                hitEffectTimeOut.Init(global::졶.SceneManager.singleton.m_effectsParent, pos, Space.World, SGameSetting.LAYER_VALUE_LIGHT);
                 hitEffectTimeOut.Play();
             }
         }
@@ -524,11 +524,11 @@ public abstract class WeaponUnit : IManager
             // Multi-pellet bullets use SyncInit for the effect; single shots use Init.
             if (GetBulletData().Shrapnel > 1)
             {
-                hitEffectTimeAndScale.SyncInit(Global.gApp.gameRender2.GetTransform(), pos, normal, Space.World, layer: 0, time: hitScale);
+                hitEffectTimeAndScale.SyncInit(global::졶.SceneManager.singleton.m_effectsParent, pos, normal, Space.World, layer: 0, timeout: hitScale);
             }
             else
             {
-                hitEffectTimeAndScale.Init(Global.gApp.gameRender2.GetTransform(), pos, normal, Space.World, layer: 0, time: hitScale);
+                hitEffectTimeAndScale.Init(global::졶.SceneManager.singleton.m_effectsParent, pos, normal, Space.World, layer: 0, timeout: hitScale);
             }
             hitEffectTimeAndScale.Play();
             // Material types below 1 read config line 1.
@@ -570,7 +570,7 @@ public abstract class WeaponUnit : IManager
             };
             // The effect is parented to the hit hero's model so it moves with the hero. A time of
             // -1 is passed, unlike the world-space 2 used for building hits.
-            hitEffectTimeAndScale.Init(hero.modelUnit.transform, pos, normal, Space.World, layer: 0, time: hitScale);
+            hitEffectTimeAndScale.Init(hero.modelUnit.transform, pos, normal, Space.World, layer: 0, timeout: hitScale);
             hitEffectTimeAndScale.Play();
             hitEffectTimeAndScale.SetCallBack(timeComplete);
         }

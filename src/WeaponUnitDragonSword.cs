@@ -87,7 +87,7 @@ class WeaponUnitDragonSword : WeaponUnitFight
 		int index = SBulletBase.GetMissleIndex();
 		// firePose -1 and a zero direction mark a melee strike with no aim point; time is measured
 		// from battle start.
-		NetClient.Send(new tos_fight_atk { firePose = -1, fireDir = Vector3.zero, index = index, bullet_id = GetBulletID(), action = GetActionCode(), time = Time.realtimeSinceStartup - battleService.timeStarted });
+		NetClient.Send(new tos_fight_atk { firePose = -1, fireDir = Vector3.zero, index = index, bullet_id = GetBulletID(), action = GetActionCode(), time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime });
 		Logger.Log("Fight Fire index = {0}", index);
 
 		// DelayTime is in milliseconds; 250 becomes 0.25 seconds before FireFly applies the hit.

@@ -31,7 +31,7 @@ public class WeaponUnitGun : WeaponUnit
             {
                 SEffectMove effect = new SEffectMove();
                 effect.Init(effectName);
-                effect.Init(Global.gApp.gameRender2.GetTransform(),m_hero.position, Space.World, SGameSetting.LAYER_VALUE_DEFAULT);
+                effect.Init(global::졶.SceneManager.singleton.m_effectsParent,m_hero.position, Space.World, SGameSetting.LAYER_VALUE_DEFAULT);
                 
                 SEffectManager.singleton.Reclaim(effect);
             }
@@ -169,7 +169,7 @@ public class WeaponUnitGun : WeaponUnit
         RaycastHit hit;
         if (Physics.Raycast(pos, dir, out hit, 1000, LayerUtil.GetWeaponUnitTargetLayerMask(GetBulletData().DamageTarget, GetHero().isEnemy)))
         {
-            var matType = HeroMain.GetMaterialType(hit.collider.gameObject);
+            var matType = global::졶.SceneManager.GetMaterialEffect(hit.collider.gameObject);
             if (LayerUtil.IsFriendShieldLayer(hit.collider.gameObject.layer))
             {
                 // A friendly shield collider always counts as material type 10, whatever the
@@ -193,7 +193,7 @@ public class WeaponUnitGun : WeaponUnit
                     {
                         rootObj = collisionObj;
                     }
-                    HeroBase hero = GameLogic.Get<HeroMgr>().GetHeroBase(rootObj.GetHashCode());
+                    HeroBase hero = global::졶.WorldManager.singleton.GetHeroByHash(rootObj.GetHashCode());
                     if (hero == null)
                     {
                         return;
@@ -230,7 +230,7 @@ public class WeaponUnitGun : WeaponUnit
 
     protected List<WeaponHitData> Fire(Ray ray, int bullet ,out Vector3 endPos)
     {
-        endPos = CameraController.rayEndPos;
+        endPos = CameraManager.rayEndPos;
         List<WeaponHitData> responseList = new List<WeaponHitData>();
         // The enemy flag is passed as false here, while PlayHitEffect passes the hero's real flag.
         // Buildings and water are added so they can block the shot.
@@ -257,7 +257,7 @@ public class WeaponUnitGun : WeaponUnit
             var hitTransform = hitGameObj.transform;
             if (i == 0 && (buildingEffectMark == false) && LayerUtil.IsBuildLayer(hitGameObj.layer) && (effectHitCount < MAX_ALLOWED_SHREDDED_APPEAR_COUNT))
             {
-                var bodyPart = HeroMain.GetMaterialType(hitGameObj);
+                var bodyPart = global::졶.SceneManager.GetMaterialEffect(hitGameObj);
                 if (bodyPart != 0)
                 {
                     buildingEffectMark = true;
@@ -276,7 +276,7 @@ public class WeaponUnitGun : WeaponUnit
 
             if (LayerUtil.IsBuildLayer(hitGameObj.layer))
             {
-                var materialType = HeroMain.GetMaterialType(hitGameObj);
+                var materialType = global::졶.SceneManager.GetMaterialEffect(hitGameObj);
                 if (materialType != 0)
                     hitData = new WeaponHitData() { canHit = true, materialID = materialType };                  
             }
@@ -293,7 +293,7 @@ public class WeaponUnitGun : WeaponUnit
                     rootGameObj = hitGameObj;
                 }
 
-                HeroBase hitHero = GameLogic.Get<HeroMgr>().GetHeroBase(rootGameObj.GetHashCode());
+                HeroBase hitHero = global::졶.WorldManager.singleton.GetHeroByHash(rootGameObj.GetHashCode());
                 // A hero is skipped if it is not registered, is already hit by this ray, or cannot
                 // be attacked. Its hit data is then not recorded.
                 if (hitHero == null || hitHerosList.Contains(hitHero) || !hitHero.canBeAttacked)
@@ -338,7 +338,7 @@ public class WeaponUnitGun : WeaponUnit
                 hitData = new WeaponHitData()
                 {
                     canHit = true,
-                    materialID = HeroMain.GetMaterialType(hitGameObj),
+                    materialID = global::졶.SceneManager.GetMaterialEffect(hitGameObj),
                     bodyPart = bodyPart,
                     actor = actorID,
                     pos = hitHero.modelUnit.position,
@@ -370,7 +370,7 @@ public class WeaponUnitGun : WeaponUnit
         // units along the camera.
         if (hitMulti.Length > 0)
         {
-            if (endPos == global::CameraController.rayEndPos)
+            if (endPos == global::CameraManager.rayEndPos)
                 endPos = hitMulti[0].point;
         }
         else

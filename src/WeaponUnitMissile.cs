@@ -98,17 +98,16 @@ public class WeaponUnitMissile : WeaponUnit
 		Vector3 castPos = GetBulletPos(EUnitViewMode.FV);
         FireDirParam dirParam = CalcRayCastDir(castPos);
         // seq carries the shot's place in the burst so the server can tell repeated shots apart.
-        NetClient.Send(new tos_fight_atk { firePose = index, fireDir = dirParam.hitPos, index = theIndex, bullet_id = GetBulletCfg().ID, action = GetActionCode(), time = Time.realtimeSinceStartup - battleService.timeStarted, seq = currRepeatCount });
+        NetClient.Send(new tos_fight_atk { firePose = index, fireDir = dirParam.hitPos, index = theIndex, bullet_id = GetBulletCfg().ID, action = GetActionCode(), time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime, seq = currRepeatCount });
 
-        BulletParam param = new BulletParam()
+        SBulletManager.BulletFireParam param = new SBulletManager.BulletFireParam()
         {
-            tran_btn_from = castPos,
-            tran_btn_count = dirParam.hitPos - castPos,
-            isHit = dirParam.rayHit,
-            hitPos = dirParam.hitPos,
+            firePos = castPos,
+            fireDir = dirParam.hitPos - castPos,
+            hasClip = dirParam.rayHit,
+            clipPos = dirParam.hitPos,
             missleIndex = theIndex,
-            isEnemyfire = hero.isEnemy,
-            c_right_local = CameraManager.singleton.rightCamera
+            rotateAxis = CameraManager.singleton.rightCamera
         };
         SBulletBase bullet = GetBulletMgr().GetBullet(GetBulletCfg());
 		bullet.Fire(param);
@@ -120,11 +119,11 @@ public class WeaponUnitMissile : WeaponUnit
 		// Remote shots start from the third-person model, or the first-person one for a team pet.
 		Vector3 castPos = GetBulletPos(isTeamPet ? EUnitViewMode.FV : EUnitViewMode.TV);
 		Vector3 fireDir = msg.fireDir - castPos;
-        BulletParam param = new BulletParam()
+        SBulletManager.BulletFireParam param = new SBulletManager.BulletFireParam()
         {
-            tran_btn_from = castPos,
-            tran_btn_count = fireDir,
-            c_right_local = hero.modelUnit.transform.right
+            firePos = castPos,
+            fireDir = fireDir,
+            rotateAxis = hero.modelUnit.transform.right
         };
         SBulletBase bullet = GetBulletMgr().GetBullet(GetBulletCfg());
         bullet.Fire(param);
@@ -138,7 +137,7 @@ public class WeaponUnitMissile : WeaponUnit
 		RaycastHit rayHit;
 		Ray ray = GetCenterRay();
 		// Only blocking and terrain layers stop the 1000-unit aim ray.
-		if (Physics.Raycast(ray, out rayHit, 1000, x5.GameLayerMask.Layer_BlockRay | x5.GameLayerMask.Layer_Terran))
+		if (Physics.Raycast(ray, out rayHit, 1000, MapLayerMask.groundMask))
 		{
 			//击中
 			result.rayHit = true;

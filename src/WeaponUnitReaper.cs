@@ -9,10 +9,10 @@ public class WeaponUnitReaper : WeaponUnitGun
     public override void Release()
     {
         base.Release();
-        ShadowAvatarSkill shadow = GetOwner().skillMgr.GetSkill<ShadowAvatarSkill>();
+        ShadowAvatarSkill shadow = GetHero().skillMgr.GetSkill<ShadowAvatarSkill>();
         if (shadow != null)
             shadow.CompleteSkill();
-        ConveySkill convey = GetOwner().skillMgr.GetSkill<ConveySkill>();
+        ConveySkill convey = GetHero().skillMgr.GetSkill<ConveySkill>();
         if (convey != null)
             convey.CompleteSkill();
     }

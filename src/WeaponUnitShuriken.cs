@@ -18,16 +18,15 @@ class WeaponUnitShuriken : WeaponUnitMissile
         Vector3 castPos = GetBulletPos(EUnitViewMode.FV);
         // Turns the aim by the offset for this shot, so three shots spread -6, 0 and 6 degrees.
         FireDirParam dirParam = CalcRayCastDir(AngleOffSet[currRepeatCount]);
-        NetClient.Send(new tos_fight_atk { firePose = index, fireDir = dirParam.hitPos, index = theIndex, bullet_id = GetBulletCfg().ID, action = GetActionCode(), time = Time.realtimeSinceStartup - battleService.timeStarted, seq = currRepeatCount });
-        BulletParam param = new BulletParam()
+        NetClient.Send(new tos_fight_atk { firePose = index, fireDir = dirParam.hitPos, index = theIndex, bullet_id = GetBulletCfg().ID, action = GetActionCode(), time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime, seq = currRepeatCount });
+        SBulletManager.BulletFireParam param = new SBulletManager.BulletFireParam()
         {
-            tran_btn_from = castPos,
-            tran_btn_count = dirParam.hitPos - castPos,
-            isHit = dirParam.rayHit,
-            hitPos = dirParam.hitPos,
+            firePos = castPos,
+            fireDir = dirParam.hitPos - castPos,
+            hasClip = dirParam.rayHit,
+            clipPos = dirParam.hitPos,
             missleIndex = theIndex,
-            isEnemyfire = hero.isEnemy,
-            c_right_local = CameraManager.singleton.rightCamera
+            rotateAxis = CameraManager.singleton.rightCamera
         };
         SBulletBase bullet = GetBulletMgr().GetBullet(GetBulletCfg());
         bullet.Fire(param);
@@ -38,10 +37,10 @@ class WeaponUnitShuriken : WeaponUnitMissile
         base.OnFire(msg);
         Vector3 castPos = GetBulletPos(isTeamPet ? EUnitViewMode.FV : EUnitViewMode.TV);
         Vector3 fireDir = msg.fireDir - castPos;
-        BulletParam param = new BulletParam()
+        SBulletManager.BulletFireParam param = new SBulletManager.BulletFireParam()
         {
-            tran_btn_from = castPos,
-            tran_btn_count = fireDir
+            firePos = castPos,
+            fireDir = fireDir
         };
         SBulletBase bullet = GetBulletMgr().GetBullet(GetBulletCfg());
         bullet.Fire(param);
@@ -56,7 +55,7 @@ class WeaponUnitShuriken : WeaponUnitMissile
         Ray ray = GetCenterRay();
         // Rotates about the camera target's up axis so the fan stays level with the view.
         ray.direction = Quaternion.AngleAxis(offset, up) * ray.direction;
-        if (Physics.Raycast(ray, out rayHit, 1000, x5.GameLayerMask.Layer_BlockRay | x5.GameLayerMask.Layer_Terran))
+        if (Physics.Raycast(ray, out rayHit, 1000, MapLayerMask.groundMask))
         {
             //击中
             result.rayHit = true;

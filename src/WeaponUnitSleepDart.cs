@@ -34,13 +34,12 @@ internal class WeaponUnitSleepDart : WeaponUnitMissile
             time = Time.realtimeSinceStartup - Global.Instance.gameRT.GetStartTime()
         };
         Global.Send(atk);
-        SBulletFireParam fireParam = new SBulletFireParam()
+        SBulletManager.BulletFireParam fireParam = new SBulletManager.BulletFireParam()
         {
-            startPos = firePos,
-            dir = dirParam.hitPos - firePos,
-            index = index,
-            isEnemy = GetHero().isEnemy,
-            camera = CameraManager.singleton.rightCamera
+            firePos = firePos,
+            fireDir = dirParam.hitPos - firePos,
+            missleIndex = index,
+            rotateAxis = CameraManager.singleton.rightCamera
         };
         SBulletBase bullet = GetBulletMgr().GetBullet(GetConfig());
         bullet.Fire(fireParam);

@@ -137,7 +137,7 @@ namespace ChatUI
                 audioObjTxt.text = m_chat.m_audio.duration + "\"";
                 maxWidth = 105;
 
-                ItemActionBinder.Get(audioObj).Click = OnSpeechClick;
+                UGUIClickHandler.Get(audioObj).onClick = OnSpeechClick;
             }
 
             m_rect = rect;
@@ -151,7 +151,7 @@ namespace ChatUI
             txt_name.text = string.Format("<color='#898989'>{0}</color>", m_chat.m_strName + area);
             RefreshChannelIcon(txt_channel, img_channel);
             img_sex.SetSprite(ResourceManager.LoadSprite("Common2", m_chat.m_iSex == 0 ? "sexMale" : "sexFemale"));
-            ItemActionBinder.Get(img_head.gameObject).Click = OnHeadClick;
+            UGUIClickHandler.Get(img_head.gameObject).onClick = OnHeadClick;
 
             if (m_chat.m_eChannel == CHAT_CHANNEL.CC_LABA)
             {
@@ -246,11 +246,11 @@ namespace ChatUI
         {
             if (m_chat.m_eChannel == CHAT_CHANNEL.CC_LOCALSERVER)
             {
-                channel.text = SpeechManager.IsCrossServerMode() ? "Server" : "World";
+                channel.text = global::졶.ChatHandler.isWorldChannelCrossServerOpen ? "Server" : "World";
                 icon.SetSprite(ResourceManager.LoadSprite("Common2", "world_channel"));
             } if (m_chat.m_eChannel == CHAT_CHANNEL.CC_CRSSERVER)
             {
-                channel.text = SpeechManager.IsCrossServerMode() ? "World" : "Cross-server";
+                channel.text = global::졶.ChatHandler.isWorldChannelCrossServerOpen ? "World" : "Cross-server";
                 icon.SetSprite(ResourceManager.LoadSprite("Common2", "world_channel"));
             }
             else if (m_chat.m_eChannel == CHAT_CHANNEL.CC_LABA)
@@ -340,7 +340,7 @@ namespace ChatUI
             // A shallower nesting throws here.
             var parentRt = m_rect.parent.parent.parent as RectTransform;
             float delta = parentRt.InverseTransformPoint(obj.GetComponent<RectTransform>().position).y;
-            PopMenu.CreateDropList(SCREEN_LAYER.DROP_LIST, OnMenuItemClick, obj.GetComponent<RectTransform>().position, new Vector3(280, 40, 0), menuItems);
+            PopMenu.CreateDropList(145, OnMenuItemClick, obj.GetComponent<RectTransform>().position, new Vector3(280, 40, 0), menuItems);
 
             // Sent every time a menu opens, not only when an entry is chosen.
             TaskGraphHelper.CheckLookPlayer(m_chat.m_iPlayerId);
@@ -426,7 +426,7 @@ namespace ChatUI
             if (m_lastTime <= 0)
             {
                 m_lastTime = Time.time;
-                SpeechManager.playSpeech(m_chat.m_audio.audio_id, OnSpeechPlayEnd,
+                global::졶.ChatHandler.playSpeech(m_chat.m_audio.audio_id, OnSpeechPlayEnd,
                     m_chat.m_audio.content,
                     m_chat.m_audio.duration);
             }
@@ -434,7 +434,7 @@ namespace ChatUI
             {
                 // Stops playback and resets the icon at once instead of waiting for the end
                 // callback.
-                SpeechManager.stopSpeech(false);
+                global::졶.ChatHandler.stopSpeech(false);
                 OnSpeechPlayEnd();
             }
         }

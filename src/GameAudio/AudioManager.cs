@@ -28,6 +28,8 @@ public static class AudioManager
     private static float m_SoundVolume = 1f;
     private static float m_FightSoundVolume = 1f;
     private static string m_curBgSourceName = MUSIC_BG1;
+    // Announcer cues (AudioVoice).
+    public static readonly AudioVoice voice = new AudioVoice();
     private static bool m_bFading = false;
     private static float m_fadeTime = 0f;
     /// <summary>

@@ -26,7 +26,7 @@ namespace GameCore
 			// ground.
 			if (hero != null && hero.canBeAttacked && hero.isVisible && hero.isEnemy && (m_ignoreGround || HeroMain.singleton.modelUnit.isGround))
 			{
-				return !Physics.Linecast(origin, hero.centerPos, SInstanceFactory.LAYER_OBSTACLE);
+				return !Physics.Linecast(origin, hero.centerPos, SGameSetting.LAYER_MASK_BUILDING);
 			}
 			return false;
 		}

@@ -330,6 +330,11 @@ namespace GameDefine
         public const string ITEM_TYPE_REVIVE = "revive";
         public const string ITEM_TYPE_RUSH = "rush";
         public const string ITEM_TYPE_ACTIVE_SKILL = "active_skill";
+
+        // Item Type of weapon skins, and weapon SubTypes the hall shows in their own model mode
+        public const string ITEM_TYPE_WEAPON_SKIN = "WEAPON";
+        public const string TYPE_GUN_SNIPER = "SNIPER";
+        public const string TYPE_GUN_BACK = "BACK";
         public const string ITEM_TYPE_TRANSFORM = "transform";
         public const string ITEM_TYPE_WEAPON_EFFECT_FIRE = "weapon_effect_fire";//道具标签-枪火
         public const string ITEM_TYPE_WEAPON_EFFECT_FLOW = "weapon_effect_flow";//道具标签-流光

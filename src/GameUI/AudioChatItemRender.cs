@@ -39,11 +39,11 @@ namespace GameUI
 				if (m_playStartTime == 0)
 				{
 					m_playStartTime = Time.time;
-					player.playSpeech(m_data.audio_id, OnPlayEnd, m_data.content, m_data.duration);
+					global::졶.ChatHandler.playSpeech(m_data.audio_id, OnPlayEnd, m_data.content, m_data.duration);
 				}
 				else
 				{
-					player.stopSpeech(false);
+					global::졶.ChatHandler.stopSpeech(false);
 					// Stopping by hand runs the same reset as a natural end, so the icon and state
 					// return to idle.
 					OnPlayEnd();

@@ -15,7 +15,7 @@ namespace 졶
         public static int 젭젱 { get { return SGameSetting.LAYER_MASK_DEFAULT; } }
 
         /// <summary>Water, which melee hits also strike.</summary>
-        public static int 젭젷 { get { return LayerMask.GetMask("Water"); } }
+        public static int 젭젷 { get { return SGameSetting.LAYER_MASK_WATER; } }
 
         /// <summary>The UI layer, for guide masks.</summary>
         public static int 젭졔 { get { return SGameSetting.LAYER_VALUE_UI; } }
@@ -24,6 +24,6 @@ namespace 졶
         public static int 젭졗 { get { return SGameSetting.LAYER_VALUE_DEFAULT; } }
 
         /// <summary>The layer of muzzle effects (refracting effects).</summary>
-        public static int 젭젝 { get { return LayerMask.NameToLayer("Refract"); } }
+        public static int 젭젝 { get { return SGameSetting.LAYER_VALUE_REFRACT; } }
     }
 }

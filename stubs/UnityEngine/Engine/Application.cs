@@ -27,7 +27,6 @@ namespace UnityEngine
 			s_RegisterLogCallbackDeprecated = handler;
 			if (handler != null) logMessageReceived += handler;
 		}
-		[Obsolete("Application.RegisterLogCallbackThreaded is deprecated. Use Application.logMessageReceivedThreaded instead.")]
 		internal static void ResetCallbacks() { logMessageReceived = null; logMessageReceivedThreaded = null; s_RegisterLogCallbackDeprecated = null; }
 		internal static void CallLogCallbacks(string condition, string stackTrace, LogType type, bool threaded)
 		{

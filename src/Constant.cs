@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// Layers the battle scene sets up (which layers collide, what rays hit), by the layer names of
+/// the scene; GroundMask is what the ground rays hit, CastHeight how far above a point they start.
+/// </summary>
+public static class Constant
+{
+    public static readonly int IgnoreRaycast = LayerMask.NameToLayer("Ignore Raycast");
+    public static readonly int UILayer = LayerMask.NameToLayer("UI");
+    public static readonly int MapLayer = LayerMask.NameToLayer("Building");
+    public static readonly int AirWall = LayerMask.NameToLayer("AirWall");
+    public static readonly int SkyboxLayer = LayerMask.NameToLayer("SkyBox");
+    public static readonly int BulletLayer = LayerMask.NameToLayer("Bullet");
+    public static readonly int MainPlayerLayer = LayerMask.NameToLayer("MainPlayer");
+    public static readonly int PlayerLayer = LayerMask.NameToLayer("OtherPlayer");
+    public static readonly int HeroLayer = LayerMask.NameToLayer("OtherPlayer_Friend");
+    public static readonly int EnemyLayer = LayerMask.NameToLayer("OtherPlayer_Enemy");
+    public static readonly int LocalEnemyLayer = LayerMask.NameToLayer("MainPlayer_Enemy");
+    public static readonly int WallLayer = LayerMask.NameToLayer("Wall");
+    public static readonly int RecalBoxLayer = LayerMask.NameToLayer("RecalBox");
+    public static readonly int MiniMap = LayerMask.NameToLayer("MiniMap");
+    public static readonly int HitLayer = LayerMask.NameToLayer("Hit");
+    public static readonly int AudioLayer = LayerMask.NameToLayer("Audio");
+    public static readonly int FireLayer = LayerMask.NameToLayer("Fire");
+    public static readonly int SightLayer = LayerMask.NameToLayer("Sight");
+    public static readonly int LadderLayer = LayerMask.NameToLayer("Ladder");
+    public static readonly int HideMapLayer = LayerMask.NameToLayer("HideMap");
+    public static readonly int HeroCenter = LayerMask.NameToLayer("HeroCenter");
+    public static readonly int FaceMainPlayerLayer = LayerMask.NameToLayer("FaceMainPlayer");
+    public static readonly int BlockFxRayLayer = LayerMask.NameToLayer("BlockFxRay");
+    public static readonly int GroundMask = LayerMask.GetMask("Default", "Building");
+    public const float CastHeight = 2f;
+}

@@ -7,6 +7,7 @@ public static class AtlasName
     public const string Common2 = "Common2";
     public const string Icon = "Icon";
     public const string Role = "Role";
+    public const string Rune = "Rune";
     public const string SkillIcon = "SkillIcon";
     public const string Activity = "Activity";
     public const string Event = "Event";

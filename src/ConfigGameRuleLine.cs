@@ -18,6 +18,7 @@ public class ConfigGameRuleLine
     public int HeroRandom;
     public float Time_ready;
     public float Time_begin;
+    public float Time_done;
     public float ReviveTime;
     public int RescueWaitTime;
     public string[] Music;

@@ -107,6 +107,23 @@ public static class ExtendFuncHelper
         }
     }
 
+    /// <summary>
+    /// Puts tran under parent (null for the root) at local position (x, y, z).
+    /// </summary>
+    public static void SetLocation(this Transform tran, Transform parent, float x = 0f, float y = 0f, float z = 0f)
+    {
+        tran.SetParent(parent, false);
+        tran.localPosition = new Vector3(x, y, z);
+    }
+
+    /// <summary>
+    /// str padded with spaces to at least width characters, so columns line up.
+    /// </summary>
+    public static string Tab(string str, int width)
+    {
+        return (str ?? "").PadRight(width);
+    }
+
     public static void ResetLocal(this Transform tran)
     {
         tran.localPosition = Vector3.zero;

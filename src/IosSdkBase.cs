@@ -19,7 +19,7 @@ class IosSdkBase : SdkBase
 
     private static List<Action<int>> _iosValidatePicCallback = new List<Action<int>>();
 
-#if UNITY_IPHONE
+    // Native iOS calls: declared on every platform, only reached by the iOS channels.
     [DllImport("__Internal")]
     protected static extern void OCinit4399SDK(string theAppKey, string appSecret, string chanelID, string reciever);
     [DllImport("__Internal")]
@@ -70,7 +70,6 @@ class IosSdkBase : SdkBase
 
     [DllImport("__Internal")]
     protected static extern void OCappCopyToClipBoard(string text);
-#endif
     // Channel subclasses set their own parameters here before Init reads them.
     protected virtual void InitSdkParam() { }
 

@@ -58,7 +58,7 @@ public class ItemRoomHead : ItemRender {
             name_txt.text = info.name;
             ExtendFuncHelper.TrySetActive(captain_img, info.player_id == RoomModel.RoomInfo.leader);
             // Only the leader sees kick buttons, and never on the leader's own slot.
-            ExtendFuncHelper.TrySetActive(kick_btn, RoomModel.RoomInfo.leader == MainModel.myPlayerId && info.player_id != RoomModel.RoomInfo.leader);
+            ExtendFuncHelper.TrySetActive(kick_btn, RoomModel.RoomInfo.leader == PlayerSystem.roleId && info.player_id != RoomModel.RoomInfo.leader);
 
             ExtendFuncHelper.TrySetActive(m_bingoUserBoundImg.gameObject, info.head_frame_id != 0);
 

@@ -427,9 +427,9 @@ public class PanelActivityFrameList : BasePanel
                     //道具1 配置
                     var cfg1 = ItemDataManager.GetItem(rewardCfg.ItemList[0].ID);
                     m_itemCfg1 = cfg1;
-                    // Item type 4 is drawn in the equipment view with one icon; other types use
+                    // Equipment is drawn in the equipment view with one icon; other types use
                     // the item view with up to two items.
-                    if (cfg1.Type == 4)
+                    if (cfg1.Type == "EQUIP")
                     {
                         //装备
                         ExtendFuncHelper.TrySetActive(m_goEquip, true);

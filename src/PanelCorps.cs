@@ -260,9 +260,9 @@ public class PanelCorps : BasePanel
         foreach (p_item item in ItemDataManager.GetDepotItemsByType("ITEMS", "RENAMECARD"))
         {
             ConfigItemLine itemInfo = ItemDataManager.GetItem(item.item_id);
-            // A rename card counts only if its SubType is CHANGE and its UseType is
+            // A rename card counts only if its SubType is RENAMECARD and its UseType is
             // "rename_corps". OnClickRename uses the same test.
-            if (itemInfo.SubType == (int)eCorpSubType.CHANGE)
+            if (itemInfo.SubType == ConfigItemLine.SUBTYPE_RENAME)
             {
                 if (itemInfo.UseType == "rename_corps")
                 {
@@ -277,7 +277,7 @@ public class PanelCorps : BasePanel
         foreach (p_item item in ItemDataManager.GetDepotItemsByType("ITEMS", "RENAMECARD"))
         {
             ConfigItemLine itemInfo = ItemDataManager.GetItem(item.item_id);
-            if (itemInfo.SubType == (int)eCorpSubType.CHANGE)
+            if (itemInfo.SubType == ConfigItemLine.SUBTYPE_RENAME)
             {
                 if (itemInfo.UseType == "rename_corps")
                 {
@@ -697,7 +697,7 @@ public class PanelCorps : BasePanel
             Global.FloatNotice("You haven't joined a Corps!");
             return;
         }
-        Singleton<EventCenter>.Instance.PlayClickSound();
+        AudioManager.PlayUISound("fps1/2D/btnClick", false);
         UIManager.ShowPanel<PanelCorpsMatch>();
     }
 

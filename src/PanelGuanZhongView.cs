@@ -40,8 +40,8 @@ public class PanelGuanZhongView : BasePanel
 
     private void JoinClick(GameObject target, PointerEventData eventData)
     {
-        p_player_info info = RoomModel.GetPlayerById(MainModel.myPlayerId);
-        // Only sends the change when the player is not found through GetPlayerById. The log below
+        p_player_info info = RoomModel.Player();
+        // Only sends the change when the player is not found among the room players. The log below
         // treats a found player as already a spectator. Identity 2 is the value sent for that.
         if (info == null)
         {

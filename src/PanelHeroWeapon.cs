@@ -54,7 +54,7 @@ public class PanelHeroWeapon : BasePanel
 
     public override void InitEvent()
     {
-        m_dataGrid.onItemSelected += new DataGrid.OnDataGridItemSelect(OnItemSelected);
+        m_dataGrid.onItemSelected += OnItemSelected;
         this.AddEventListener<ConfigItemLine>("ui_weapon_buy_item", afterBuyWeapon);
         m_tran.Find("group/ScrollDataGrid").gameObject.AddComponent<UGUIClickHandler>().onPointerUp = PanelHeroSkin_onPointerUp;
 
@@ -210,7 +210,7 @@ public class PanelHeroWeapon : BasePanel
         {
             return;
         }
-        UIManager.PopPanel<PanelBuy>(new object[] { line });
+        UIManager.PopPanel<PanelBuyItem>(new object[] { line });
     }
 
     public static ConfigItemWeaponSkinLine selectData;

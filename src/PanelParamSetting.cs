@@ -295,10 +295,10 @@ public partial class PanelParamSetting : BasePanel
                 SdkManager.Logout();
             }
         };
-        // Changing server only clears PanelManager from here.
+        // Changing server only destroys the panels from here.
         UGUIClickHandler.Get(m_btnChangeServer).onPointerClick += (  target, eventData) =>
         {
-            PanelManager.Clear();
+            UIManager.DestroyAllPanel();
         };
         UGUIClickHandler.Get(m_btnScreen.gameObject).onPointerClick += (target, evt) =>
         {
@@ -411,7 +411,7 @@ public partial class PanelParamSetting : BasePanel
     private void OnClickQuitBattle(GameObject target, PointerEventData eventData)
     {
         // A team leader gets the dedicated leave dialog instead of the generic confirm box.
-        if (TeamModel.Self && TeamModel.Self.leader == TeamPlayerPosition.SELF)
+        if (TeamModel.getIsSelfCaptain())
         {
             UIManager.PopPanel<PanelLeaveTip>();
             return;
@@ -423,24 +423,23 @@ public partial class PanelParamSetting : BasePanel
 
         // The later checks override the earlier ones: a rank match message wins over the tutorial
         // message, which wins over the single-player message.
-        if (Battle.cur_battle_mode.IsSinglePlayer() || Singleton<BattleModel>.Instance.battle_state == null
-            || Singleton<BattleModel>.Instance.battle_state.state == (int)BattleState._NONE)
+        if (global::졶.WorldManager.singleton.GetGameRuleLine().CampPlayersMax <= 1 || BattleDataCenter.singleton == null
+            || BattleDataCenter.singleton.gameState == GameState.None)
         {
             showText = "Confirm to quit?";
             text1 = "Quit";
             text2 = "Cancel";
         }
 
-        if (Battle.cur_battle_mode.ToString() == "ow_teach")
+        if (global::졶.WorldManager.singleton.GetGameRule() == "ow_teach")
         {
             showText = "You can't go back to the tutorial again if you leave. Continue?";
             text1 = "Quit";
             text2 = "Cancel";
         }
 
-        // Rank mode is detected by the substring "rank" in the mode's string form. The null check
-        // comes after IsSinglePlayer has already been called on the same value.
-        if (!Battle.cur_battle_mode.IsSinglePlayer() && Battle.cur_battle_mode != null && Battle.cur_battle_mode.ToString().Contains("rank"))
+        // Rank mode is detected by the substring "rank" in the rule name.
+        if (global::졶.WorldManager.singleton.GetGameRuleLine().CampPlayersMax > 1 && global::졶.WorldManager.singleton.GetGameRule() != null && global::졶.WorldManager.singleton.GetGameRule().Contains("rank"))
         {
             showText = "Tons of Ladder Score will be deducted if you withdraw from Ladder Match midway. Continue?";
             text1 = "Quit";
@@ -455,13 +454,13 @@ public partial class PanelParamSetting : BasePanel
             {
                 NetClient.Send(new tos_fight_leave());
 
-                if (Battle.mFightResultBackFromBattleExecute)
+                if (TimeManagerInstance.IsProcessingStopWatch)
                 {
-                    Battle.mFightResultBackFromBattleExecute.mIsTriggerByLeaveButton = true;
+                    TimeManagerInstance.IsEnterStopWatch = true;
                     NetClient.Send(new tos_record_stop_watch());
                 }
 
-                if (Battle.cur_battle_mode.ToString() == "ow_teach")
+                if (global::졶.WorldManager.singleton.GetGameRule() == "ow_teach")
                 {
                     GuideManager.StartChapterName("Finish");
                     GlobalConfig.clientValue.guideChapterName = "Finish";
@@ -545,7 +544,7 @@ public partial class PanelParamSetting : BasePanel
 
         // The city toggles reflect the server-side "area" option, where 1 means show. Clicking
         // them only sends the request, without changing this value locally.
-        if(Global.Settings.area ==1)
+        if(global::졶.WorldManager.singleton?.GetOption("area") == 1)
         {
             m_showCityToggle.isOn = true;
             m_hideCityToggle.isOn = false;
@@ -693,11 +692,11 @@ public partial class PanelParamSetting : BasePanel
         int nowValue = (int)(Mathf.Lerp(80, 100, curValue));
         m_fovValue.text = nowValue.ToString();
         SGlobalConfig.gameSetting.SceneCameraFOV = (int)(Mathf.Lerp(45, 55, curValue));
-        // SceneCamera.singleton is null outside a scene camera context. Reset applies the new FOV
+        // CameraManager.singleton is null outside a scene camera context. Reset applies the new FOV
         // immediately when a camera exists.
-        if (SceneCamera.singleton != null)
+        if (CameraManager.singleton != null)
         {
-            SceneCamera.singleton.Reset();
+            CameraManager.singleton.Reset();
         }
     }
 
@@ -1006,6 +1005,11 @@ public partial class PanelParamSetting : BasePanel
     /// value also fires its onValueChanged listener, which writes the same value back into the user
     /// settings.
     /// </summary>
+    private ConfigBattleParamSettingLine GetParamByKey(ConfigBattleParamSetting source, string key)
+    {
+        return source.GetLine(key);
+    }
+
     private void UpdateParamsValue(ConfigBattleParamSetting source, bool RestoreDefaultSetting = false)
     {
         m_sliderSensity.value = GetParamByKey(source, "Sensity").value;

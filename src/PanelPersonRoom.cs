@@ -387,11 +387,11 @@ public class PanelPersonRoom : BasePanel
 			CorpsDataManager.SortFlag = CORPS_MEMBER_SORT_COLS.DEFAULT;
 			CorpsDataManager.SortMemberList();
 			System.Collections.Generic.List<p_corps_member_toc> members = new System.Collections.Generic.List<p_corps_member_toc>();
-			for (int i = 0; i < CorpsDataManager.MemberList.Count; i++)
+			for (int i = 0; i < CorpsDataManager.m_MemList1.Count; i++)
 			{
-				if (CorpsDataManager.MemberList[i].id != PlayerSystem.roleId)
+				if (CorpsDataManager.m_MemList1[i].id != PlayerSystem.roleId)
 				{
-					members.Add(CorpsDataManager.MemberList[i]);
+					members.Add(CorpsDataManager.m_MemList1[i]);
 				}
 			}
 			inviteGrid.Data = members.ToArray();

@@ -340,7 +340,7 @@ public class PanelRankList2 : BasePanel
                 // "newer_" board. For example, "kills" becomes "newer_kills".
                 if (m_configNow.ChangeRankList != 1)
                 {
-                    if (Global._TDPlayerInfo.level < 10)
+                    if (PlayerSystem.roleData.level < 10)
                     {
                         rankName = "newer_" + rankName;
                     }
@@ -354,11 +354,11 @@ public class PanelRankList2 : BasePanel
             tos_player_rank_list match = new tos_player_rank_list();
             match.name = rankName;
             match.page = cur_page + 1;
-            NetChannel.DefaultSend(match);
+            NetClient.Send(match);
 
             tos_player_my_ranks mine = new tos_player_my_ranks();
             mine.name = rankName;
-            NetChannel.DefaultSend(mine);
+            NetClient.Send(mine);
         }
     }
     void Toc_player_rank_list(toc_player_rank_list data)
@@ -433,7 +433,7 @@ public class PanelRankList2 : BasePanel
             tos_player_rank_list rank = new tos_player_rank_list();
             rank.name = rankName;
             rank.page = cur_page + 1;
-            NetChannel.DefaultSend(rank);
+            NetClient.Send(rank);
         }
     }
 
@@ -444,7 +444,7 @@ public class PanelRankList2 : BasePanel
             tos_player_rank_list rank = new tos_player_rank_list();
             rank.name = rankName;
             rank.page = cur_page - 1;
-            NetChannel.DefaultSend(rank);
+            NetClient.Send(rank);
         }
     }
 
@@ -495,7 +495,7 @@ public class PanelRankList2 : BasePanel
             }
             else
             {
-                m_point.text = string.Format("{0}-{1}",_data.val, ConfigManager.GetConfig<ConfigScoreTitle>().GetScoreTitleByScore(_data.val).Name);
+                m_point.text = string.Format("{0}-{1}",_data.val, ConfigManager.GetConfig<ConfigScoreTitle>().GetTitleByScore(_data.val).Name);
             }
 
           ExtendFuncHelper.SetSprite(m_head, ResourceManager.LoadRoleIcon(_data.icon));

@@ -207,7 +207,7 @@ public class PanelRankScore : BasePanel
         {
             // Not game over: the mask fades in 0.35s before the rule's Time_done, which may count
             // as unscaled time (true flag). The mask's own fade takes 0.25s.
-            timerId = TimerManager.SetTimeOut(BattleManager.singleton.gameRuleLine.Time_done - 0.35f, () =>
+            timerId = TimerManager.SetTimeOut(global::졶.WorldManager.singleton.GetGameRuleLine().Time_done - 0.35f, () =>
             {
                 timerId = 0;
                 DoShow();

@@ -36,7 +36,7 @@ internal class PanelRecruitMsg : MonoBehaviour
 
 	private void refreshRecruit()
 	{
-		List<p_recruit> recruitList = TeamModel.getRecruitList();
+		List<p_recruit> recruitList = TeamModel.RecruitList;
 		// A null list leaves the grid's current items unchanged.
 		if (recruitList == null)
 		{

@@ -19,11 +19,11 @@ class PanelRename : BasePanel
 
     public override void InitEvent()
     {
-        EventListener.Get(m_tran.Find("close_btn")).onClick = delegate (GameObject target, PointerEventData eventData)
+        UGUIClickHandler.Get(m_tran.Find("close_btn")).onClick = delegate (GameObject target, PointerEventData eventData)
         {
             HidePanel();
         };
-        EventListener.Get(m_tran.Find("confirm_btn")).onClick = OnConfirmBtnClick;
+        UGUIClickHandler.Get(m_tran.Find("confirm_btn")).onClick = OnConfirmBtnClick;
     }
  
     void OnConfirmBtnClick(GameObject target, PointerEventData eventData)
@@ -33,11 +33,11 @@ class PanelRename : BasePanel
         string playname = m_txtName.text != null ? m_txtName.text.Trim() : null;
         if (string.IsNullOrEmpty(playname))
         {
-            TipManager.Instance.ShowTip("Name can't be empty", Vector4.zero, Vector2.zero, 3, 1);
+            TipManager.Instance().ShowTip("Name can't be empty", Vector4.zero, Vector2.zero, 3, 1);
         }
         else
         {
-            PlayerSystem.RequestRename(playname);
+            Game.PlayerProxy.Rename(playname);
         }
     }
 
@@ -74,7 +74,7 @@ class PanelRename : BasePanel
         else
         {
             m_txtName.text = data.name;
-            TipManager.Instance.ShowTip("Name already exists", Vector4.zero, Vector2.zero, 3, 1);
+            TipManager.Instance().ShowTip("Name already exists", Vector4.zero, Vector2.zero, 3, 1);
         }
     }
 }

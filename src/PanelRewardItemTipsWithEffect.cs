@@ -74,12 +74,12 @@ public class PanelRewardItemTipsWithEffect : BasePanel
 
     public override void InitEvent()
     {
-        m_btn.onClick(OnSureClick);
-        m_equipSureBtn.onClick(OnEquipAllClick);
-        m_equipCancelBtn.onClick(OnEquipCancelClick);
+        m_btn.Click(OnSureClick);
+        m_equipSureBtn.Click(OnEquipAllClick);
+        m_equipCancelBtn.Click(OnEquipCancelClick);
 
-        m_tran.Find("gotoLottery/sure").onClick(OnSureClick);     
-        m_tran.Find("gotoLottery/toLottery").onClick(OnGoLottery);
+        m_tran.Find("gotoLottery/sure").Click(OnSureClick);     
+        m_tran.Find("gotoLottery/toLottery").Click(OnGoLottery);
     }
 
      void OnGoLottery(UnityEngine.GameObject target, UnityEngine.EventSystems.PointerEventData eventData)

@@ -50,8 +50,8 @@ public class PanelRewardWeaponWithEffect : BasePanel
 
     public override void InitEvent()
     {
-        m_sureBtn.onClick(OnSureClick);
-        m_closeBtn.onClick(OnCancelClick);
+        m_sureBtn.Click(OnSureClick);
+        m_closeBtn.Click(OnCancelClick);
 
         m_bagGroup.onItemSelected += OnItemSelected;
     }

@@ -49,8 +49,8 @@ public class PanelRoleSelect : BasePanel
 
     public override void InitEvent()
     {
-        m_goEnter.onClick(OnEnterGame);
-        m_randomName.onClick(RandomName);
+        m_goEnter.Click(OnEnterGame);
+        m_randomName.Click(RandomName);
     }
 
     public override void OnShow()

@@ -69,7 +69,7 @@ public class PanelRoomInvite : BasePanel
     void acceptBtnClick(GameObject target, UnityEngine.EventSystems.PointerEventData eventData)
     {
         HidePanel();
-        if (TeamModel.HasTeam() && TeamModel.GetTeam().leader != Globals.Instance.Player.Id)
+        if (TeamModel.HasTeam && !TeamModel.getIsSelfCaptain())
         {
             string tips = "You will leave your team if you accept the invitation. Continue?";
             // Leave is sent before accept so the server sees the player out of the team when the
@@ -114,7 +114,7 @@ public class PanelRoomInvite : BasePanel
         // An unknown honor id gives no title row; the rank icon and text are then cleared instead
         // of throwing.
         ConfigScoreTitle honorConfig = ConfigManager.GetConfig<ConfigScoreTitle>();
-        TDScoreTitle titleData = honorConfig.GetDataById(inviteInfo.player.honor);
+        TDScoreTitle titleData = honorConfig.GetTitle(inviteInfo.player.honor);
         rank_img.SetSprite(titleData == null ? null : ResourceManager.LoadSprite("Common2", titleData.IconKey));
         rank_txt.text = titleData == null ? "" : titleData.Name;
         head_img.SetSprite(ResourceManager.LoadRoleIcon(inviteInfo.player.icon));

@@ -48,7 +48,7 @@ public class PanelRune : BasePanel
 
 	private void UpdateBubble()
 	{
-		BubbleManager.SetBubble("RuneLotteryForFree",m_tran.Find ("frame/group/content/RuneShop").transform);
+		GameCore.BubbleManager.ShowBubble("RuneLotteryForFree",m_tran.Find ("frame/group/content/RuneShop").transform);
 	}
 
 	public override void OnShow()

@@ -381,7 +381,7 @@ public class PanelRuneEquip : BasePanel
                 //判断颜色是否一致
                 ConfigItemLine item = ItemDataManager.GetItem(bagItems[i].item_id);
                 ConfigItemRuneLine rline = configRune.GetLine(bagItems[i].item_id);
-                if (item.SubType == ItemConst.TYPE_EQUIP_RUNE && color == rline.Color)
+                if (item.SubType == "RUNE" && color == rline.Color)
                 {
                     // Entries are keyed by config ID, so each chip type appears once, whatever the
                     // number of stacks.
@@ -706,7 +706,7 @@ public class PanelRuneEquip : BasePanel
     /// </summary>
     private void UpdatePreBuyIndexs(int index)
     {
-        List<int> list = global::Extensions.ToList(m_buyRuneIdxs);
+        List<int> list = new List<int>(m_buyRuneIdxs);
         list.Add(index);
         m_buyRuneIdxs = list.ToArray();
         RuneDataManager.GoldOpenIndex = list;
@@ -720,7 +720,7 @@ public class PanelRuneEquip : BasePanel
     private void UpdateRuneList(int pageId,int index,int uid)
     {
         p_rune[] p_runes = m_runeData[pageId - 1].rune_list;
-        List<p_rune> p_list = global::Extensions.ToList(p_runes);
+        List<p_rune> p_list = new List<p_rune>(p_runes);
         int i = 0;
         if(uid == 0)
         {
@@ -787,7 +787,7 @@ public class PanelRuneEquip : BasePanel
         // The name is stored for every page, even when the renamed page is not the one shown.
         m_runeData[data.page_id-1].name = data.name;
         ItemDataManager.m_rune_page[data.page_id - 1].name = data.name;
-        Tip("Successfully renamed chip page");
+        TipsManager.Instance.showTips("Successfully renamed chip page");
     }
 
     void Toc_player_buy_rune_pos(toc_player_buy_rune_pos data)
@@ -796,7 +796,7 @@ public class PanelRuneEquip : BasePanel
         {
             return;
         }
-        Tip("Buy Chip Slot" + data.idx + "Successful");
+        TipsManager.Instance.showTips("Buy Chip Slot" + data.idx + "Successful");
         UpdatePreBuyIndexs(data.idx);
         UpdateRuneView(m_selectPage);
     }

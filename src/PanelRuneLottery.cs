@@ -75,7 +75,7 @@ public class PanelRuneLottery : BasePanel
     {
         // Without parameters Back returns to the chip panel; with a first parameter of "mall" it
         // returns to the mall on its current tab; any other value does nothing.
-        m_tran.Find("btnback").gameObject.Once(EnumTriggerEvent.OnPointerClick, delegate
+        m_tran.Find("btnback").gameObject.Click(delegate
         {
             if (!HasParams(1))
             {
@@ -87,16 +87,16 @@ public class PanelRuneLottery : BasePanel
                 UIManager.ShowPanel<PanelMall>(new object[] { PanelMall.nowtab });
             }
         });
-        btnGlodOneTimes.Once(EnumTriggerEvent.OnPointerClick, BuyRune);
-        btnGlodFiveTimes.Once(EnumTriggerEvent.OnPointerClick, BuyRune);
-        btnCashOneTimes.Once(EnumTriggerEvent.OnPointerClick, BuyRune);
-        btnCashFiveTimes.Once(EnumTriggerEvent.OnPointerClick, BuyRune);
+        btnGlodOneTimes.Click(BuyRune);
+        btnGlodFiveTimes.Click(BuyRune);
+        btnCashOneTimes.Click(BuyRune);
+        btnCashFiveTimes.Click(BuyRune);
         AddEventListener("ui_bubble_change", UpdateBubble);
     }
 
     private void UpdateBubble()
     {
-        player_bubble.add("RuneLotteryForFree", btnCashOneTimes.transform);
+        GameCore.BubbleManager.ShowBubble("RuneLotteryForFree", btnCashOneTimes.transform);
     }
 
     /// <summary>
@@ -135,14 +135,14 @@ public class PanelRuneLottery : BasePanel
             }
             // Diamond draws go through the money confirmation, which sends the request only from
             // its callback.
-            PlayerSystem.OpenMoneyBuyPanel(money, delegate
+            PanelConfirm.Open(money, delegate
             {
-                Global.Send(new tos_player_rune_lottery { id = id });
+                NetClient.Send(new tos_player_rune_lottery { id = id });
             }, EnumMoneyType.DIAMOND);
         }
         else
         {
-            Global.Send(new tos_player_rune_lottery { id = id });
+            NetClient.Send(new tos_player_rune_lottery { id = id });
         }
     }
 
@@ -160,7 +160,7 @@ public class PanelRuneLottery : BasePanel
 
     public override void OnShow()
     {
-        Global.Send(new tos_player_rune_lottery_info());
+        NetClient.Send(new tos_player_rune_lottery_info());
     }
 
     public override void Update()
@@ -184,13 +184,13 @@ public class PanelRuneLottery : BasePanel
         nextFreeTime = (toc.diamond_free_time + freeTimeCount * 3600) - TimeUtil.GetNowTimeStamp();
         if (nextFreeTime <= 0)
         {
-            player_bubble.add("RuneLotteryForFree", true, true);
+            GameCore.BubbleManager.SetBubble("RuneLotteryForFree", true, true);
             btnCashOneTimes.transform.Find("Text").GetComponent<Text>().text = "Free";
             m_timeForFreeTimes.text = "00:00:00";
         }
         else
         {
-            player_bubble.add("RuneLotteryForFree", false, true);
+            GameCore.BubbleManager.SetBubble("RuneLotteryForFree", false, true);
             btnCashOneTimes.transform.Find("Text").GetComponent<Text>().text = "Buy once";
         }
     }
@@ -208,7 +208,7 @@ public class PanelRuneLottery : BasePanel
         // Buttons stay hidden until the draw effect finishes so no further draw can start during
         // it.
         VisibleBtn(false);
-        Global.Send(new tos_player_rune_lottery_info());
+        NetClient.Send(new tos_player_rune_lottery_info());
         List<CDItemData> temp = new List<CDItemData>();
         m_tran.Find("box").GetComponent<Image>().enabled = false;
         for (int i = 0, len = data.items.Length; i < len; i++)
@@ -234,6 +234,6 @@ public class PanelRuneLottery : BasePanel
             m_tran.Find("box").GetComponent<Image>().enabled = true;
             VisibleBtn(true);
             UIManager.PopPanel<PanelGetItemSimple>(new object[] { temp.ToArray(), null, null, -1, ItemDataManager.item_added_temp_record.value.ToArray(), 0, 1 }, true, this, false, LayerType.POP, true, 0.5f);
-        });
+        }, null);
     }
 }

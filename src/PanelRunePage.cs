@@ -45,11 +45,11 @@ public class PanelRunePage : BasePanel
     {
         for (int i = 0; i < PAGE_COUNT; i++)
         {
-            m_openGo[i].Once(EnumTriggerEvent.OnPointerClick, OnClickOpenPage);
-            m_editGo[i].Once(EnumTriggerEvent.OnPointerClick, OnClickEditPage);
+            m_openGo[i].Click(OnClickOpenPage);
+            m_editGo[i].Click(OnClickEditPage);
         }
         
-        m_close.gameObject.Once(EnumTriggerEvent.OnPointerClick, OnClickClose);
+        m_close.gameObject.Click(OnClickClose);
     }
 
     private void OnClickClose(GameObject target, PointerEventData data)

@@ -33,7 +33,7 @@ public class PanelRunePageSelect : BasePanel
     public override void InitEvent()
     {
 
-        m_close.gameObject.Once(EnumTriggerEvent.OnPointerClick, OnClickClose);
+        m_close.gameObject.Click(OnClickClose);
     }
 
     private void OnClickClose(GameObject target, PointerEventData data)

@@ -110,7 +110,7 @@ public class PanelRuneRecommend : BasePanel
         // Lv.2 chips as follows".
         m_txtTitle.text = string.Format("<color=#FFC300>{0}</color> recommended<color=#FFC300>Lv.{1}</color> chips as follows", hero.DispName, m_selectLevel);
 
-        ExtendFuncHelper.SetSprite(m_imgHeroHead, ResourceManager.LoadSprite(EAtlasType.Role, hero.Icon));
+        ExtendFuncHelper.SetSprite(m_imgHeroHead, ResourceManager.LoadSprite(AtlasName.Role, hero.Icon));
 
         m_txtHeroName.text = hero.DispName;
     }

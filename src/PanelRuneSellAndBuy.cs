@@ -63,7 +63,7 @@ public class PanelRuneSellAndBuy : BasePanel
         {
             ConfigMallLine cml = ItemDataManager.GetMallItem(runeId);
             if (cml == null) return;
-            UIManager.PopPanel<PanelBuy>(new object[] { cml }, true, null);
+            UIManager.PopPanel<PanelBuyItem>(new object[] { cml }, true, null);
         });
         m_btnSell.gameObject.Get().Add((go, eventData) =>
         {
@@ -107,7 +107,7 @@ public class PanelRuneSellAndBuy : BasePanel
     {
         citL = ConfigManager.GetConfig<ConfigItemRune>().GetLine(runeId);
         m_txtName.text = string.Format("Lv.{0} Chip: {1}", citL.RareType, citL.DispName);
-        ExtendFuncHelper.SetSprite(m_imgIcon, ResourceManager.LoadSprite(EAtlasType.Rune, citL.Icon));
+        ExtendFuncHelper.SetSprite(m_imgIcon, ResourceManager.LoadSprite(AtlasName.Rune, citL.Icon));
         m_txtDesc.text = RuneDataManager.GerRuneAttr(citL.ID);
 
         ConfigMallLine cml = ItemDataManager.GetMallItem(runeId);
@@ -158,7 +158,7 @@ public class PanelRuneSellAndBuy : BasePanel
 
         citL = ConfigManager.GetConfig<ConfigItemRune>().GetLine(runeId);
         m_txtName.text = string.Format("Lv.{0} Chip: {1}", citL.RareType, citL.DispName);
-        ExtendFuncHelper.SetSprite(m_imgIcon, ResourceManager.LoadSprite(EAtlasType.Rune, citL.Icon));
+        ExtendFuncHelper.SetSprite(m_imgIcon, ResourceManager.LoadSprite(AtlasName.Rune, citL.Icon));
         m_txtDesc.text = RuneDataManager.GerRuneAttr(citL.ID);
 
         ConfigMallLine cml = ItemDataManager.GetMallItem(runeId);

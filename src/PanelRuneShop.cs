@@ -113,7 +113,7 @@ public class PanelRuneShop : BasePanel
     {
         // Updates the "RuneLotteryForFree" bubble on the lottery button every time
         // "ui_bubble_change" fires.
-        BubbleTipManager.SetBubbleTip("RuneLotteryForFree", m_btnGet.transform);
+        GameCore.BubbleManager.ShowBubble("RuneLotteryForFree", m_btnGet.transform);
     }
 
     public override void OnShow()

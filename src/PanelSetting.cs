@@ -200,15 +200,15 @@ public class PanelSetting : BasePanel
 		string str2 = "Quit";
 		string str3 = "Back";
 		// The plain prompt covers a dead player, a missing battle state, or state 0.
-		if (BattleMain.isSelfDie || Lanratix.FightManager.Instance.battle_state == null || Lanratix.FightManager.Instance.battle_state.state == 0)
+		if ((HeroMain.singleton != null && !HeroMain.singleton.heroData.alive) || Lanratix.FightManager.Instance.battle_state == null || Lanratix.FightManager.Instance.battle_state.state == 0)
 		{
 			str = "Confirm to quit?";
 			str2 = "Quit";
 			str3 = "Cancel";
 		}
-		// Ranked phases are found by the phase type name containing "rank"; this wording replaces
+		// Ranked fights are found by the fight type containing "rank"; this wording replaces
 		// either earlier choice.
-		if (!BattleMain.isSelfDie && BattleMain.phase != null && BattleMain.phase.GetType().FullName.Contains("rank"))
+		if (!(HeroMain.singleton != null && !HeroMain.singleton.heroData.alive) && global::졶.WorldManager.singleton.GetFightType().Contains("rank"))
 		{
 			str = "Tons of Ladder Score will be deducted if you withdraw from Ladder Match midway. Continue?";
 			str2 = "Quit";

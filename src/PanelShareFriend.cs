@@ -45,8 +45,8 @@ public class PanelShareFriend : BasePanel
     {
         // Runs on each share-data update event; the base64 image and link are read from the shared
         // proxy at that moment, so the link stays null until the first update arrives.
-        var bytes = Convert.FromBase64String(SingleInst<proxy_share>.Instance.qrcode_img);
-        link = SingleInst<proxy_share>.Instance.link;
+        var bytes = Convert.FromBase64String(Singleton<proxy_share>.Instance.qrcode_img);
+        link = Singleton<proxy_share>.Instance.link;
         SetQRCode(bytes);
     }
 
@@ -140,12 +140,12 @@ public class PanelShareFriend : BasePanel
 
             // FileMode.Create overwrites the file from any earlier save, so only the latest image
             // is written to the photo library.
-            FileStream fileStream = File.Open(PathHelper.LocalPathGetter() + "custom_share_qcode.png",FileMode.Create);
+            FileStream fileStream = File.Open(PathUtils.BundleResourcePath + "custom_share_qcode.png",FileMode.Create);
             fileStream.Write(pngData, 0, pngData.Length);
             fileStream.Flush();
             fileStream.Close();
             //保存图片至相册
-            SdkManager.SaveFileToPhotoLib(PathHelper.LocalPathGetter() + "custom_share_qcode.png");
+            SdkManager.SaveFileToPhotoLib(PathUtils.BundleResourcePath + "custom_share_qcode.png");
             #endregion
         }
         else

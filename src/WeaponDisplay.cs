@@ -92,6 +92,16 @@ internal static class WeaponDisplay
 		m_camera.transform.localPosition = ((!isShow) ? new Vector3(4399f, 0f, 0f) : k_camera_pos_show);
 	}
 
+	/// <summary>
+	/// Whether the weapon shown is a preview of a skin picked in the hero weapon view.
+	/// </summary>
+	public static bool IsPreview;
+
+	public static void ShowWeapon(bool isShow)
+	{
+		SetModelPanelShow(isShow);
+	}
+
 	public static bool IsModelPanelShow()
 	{
 		return _isModelPanelShow;

@@ -171,7 +171,7 @@ namespace ChatUI
             MotionText mt = txt_content.gameObject.AddComponent<MotionText>();
             // Emoji images are capped at 40 so a row's height stays near the text's line height.
             mt.MaxImageSize = 40;
-            mt.Create(SpeechManager.OnEmojiClick, prefix);
+            mt.Create(global::졶.ChatHandler.DoSpecialCommand, prefix);
 
             // Bubble width is the text's preferred width, clamped between the minimum and the text
             // box width, plus 18 padding. For example, text 60 wide with audio gives max(60, 105)

@@ -1,0 +1,9 @@
+/// <summary>
+/// The player's share data the share SDK reports ("proxy_event_share_data_updated"): the QR code
+/// image (base64 PNG) and the link it encodes.
+/// </summary>
+public class proxy_share
+{
+    public string qrcode_img;
+    public string link;
+}

@@ -75,7 +75,7 @@ public class ItemAccumulativeRecharge : ItemRender {
         ConfigItemLine item = ItemDataManager.GetItem(gift.GiftList[0].ID);
         // Only the first gift item decides the layout. A weapon shows a single large picture,
         // anything else fills the item1..itemN slots.
-        if (item.Type == BaseConst.ITEM_TYPE_WEAPON) {
+        if (item.Type == "WEAPON") {
             ExtendFuncHelper.TrySetActive(m_goItemEquip, true);
             ExtendFuncHelper.TrySetActive(m_goItemList, false);
 

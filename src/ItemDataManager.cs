@@ -2258,15 +2258,15 @@ public static class ItemDataManager
         string retgoldString = "";
         string splitString = "";
 
-        if (PlayerSystem.roleData.all_buffs != null)
+        if (Game.PlayerProxy.buffList != null)
         {
-            for (int i = 0; i < PlayerSystem.roleData.all_buffs.Length; i++)
+            for (int i = 0; i < Game.PlayerProxy.buffList.Length; i++)
             {
-                if (PlayerSystem.roleData.all_buffs[i].buff_id == 880002)
+                if (Game.PlayerProxy.buffList[i].buff_id == 880002)
                 {
                     // Each buff contributes only while its time_limit is in the future. A later
                     // expired copy of the same id clears the flag set by an earlier copy.
-                    int time = PlayerSystem.roleData.all_buffs[i].time_limit - TimeUtil.GetNowTimeStamp();
+                    int time = Game.PlayerProxy.buffList[i].time_limit - TimeUtil.GetNowTimeStamp();
                     exp = false;
                     if (time > 0)
                     {
@@ -2278,22 +2278,22 @@ public static class ItemDataManager
                         expRate += 1;
                     }
                 }
-                else if (PlayerSystem.roleData.all_buffs[i].buff_id == 880003)
+                else if (Game.PlayerProxy.buffList[i].buff_id == 880003)
                 {
-                    int time = PlayerSystem.roleData.all_buffs[i].time_limit - TimeUtil.GetNowTimeStamp();
+                    int time = Game.PlayerProxy.buffList[i].time_limit - TimeUtil.GetNowTimeStamp();
                     gold = false;
                     if (time > 0)
                     {
-                        goldTime = TimeUtil.FormatTime(PlayerSystem.roleData.all_buffs[i].time_limit - TimeUtil.GetNowTimeStamp()) + "  ";
+                        goldTime = TimeUtil.FormatTime(Game.PlayerProxy.buffList[i].time_limit - TimeUtil.GetNowTimeStamp()) + "  ";
                         gold = true;
 
                         goldRate += 1;
                     }
                 }
-                else if (PlayerSystem.roleData.all_buffs[i].buff_id == 990001)
+                else if (Game.PlayerProxy.buffList[i].buff_id == 990001)
                 {
                     app_gold = false;
-                    int time = PlayerSystem.roleData.all_buffs[i].time_limit - TimeUtil.GetNowTimeStamp();
+                    int time = Game.PlayerProxy.buffList[i].time_limit - TimeUtil.GetNowTimeStamp();
                     if (time > 0)
                     {
                         appGoldTime = TimeUtil.FormatTime(time) + "  ";
@@ -2301,10 +2301,10 @@ public static class ItemDataManager
                         appGoldRate += 0.5f;
                     }
                 }
-                else if (PlayerSystem.roleData.all_buffs[i].buff_id == 990002)
+                else if (Game.PlayerProxy.buffList[i].buff_id == 990002)
                 {
                     gold = false;
-                    int time = PlayerSystem.roleData.all_buffs[i].time_limit - TimeUtil.GetNowTimeStamp();
+                    int time = Game.PlayerProxy.buffList[i].time_limit - TimeUtil.GetNowTimeStamp();
                     if (time > 0)
                     {
                         goldTime = TimeUtil.FormatTime(time) + "  ";
@@ -2393,14 +2393,14 @@ public static class ItemDataManager
         float goldRate = 0;
         float appGoldRate = 0;
 
-        if (PlayerSystem.roleData.all_buffs != null)
+        if (Game.PlayerProxy.buffList != null)
         {
-            for (int i = 0; i < PlayerSystem.roleData.all_buffs.Length; i++)
+            for (int i = 0; i < Game.PlayerProxy.buffList.Length; i++)
             {
-                if (PlayerSystem.roleData.all_buffs[i].buff_id == 880002)
+                if (Game.PlayerProxy.buffList[i].buff_id == 880002)
                 {
                     exp = false;
-                    int time = PlayerSystem.roleData.all_buffs[i].time_limit - TimeUtil.GetNowTimeStamp();
+                    int time = Game.PlayerProxy.buffList[i].time_limit - TimeUtil.GetNowTimeStamp();
                     if (time > 0)
                     {
                         exp = true;
@@ -2408,10 +2408,10 @@ public static class ItemDataManager
                         expRate += 1;
                     }
                 }
-                else if (PlayerSystem.roleData.all_buffs[i].buff_id == 880003)
+                else if (Game.PlayerProxy.buffList[i].buff_id == 880003)
                 {
                     gold = false;
-                    int time = PlayerSystem.roleData.all_buffs[i].time_limit - TimeUtil.GetNowTimeStamp();
+                    int time = Game.PlayerProxy.buffList[i].time_limit - TimeUtil.GetNowTimeStamp();
                     if (time > 0)
                     {
                         gold = true;
@@ -2419,20 +2419,20 @@ public static class ItemDataManager
                         goldRate += 1;
                     }
                 }
-                else if (PlayerSystem.roleData.all_buffs[i].buff_id == 990001)
+                else if (Game.PlayerProxy.buffList[i].buff_id == 990001)
                 {
                     app_gold = false;
-                    int time = PlayerSystem.roleData.all_buffs[i].time_limit - TimeUtil.GetNowTimeStamp();
+                    int time = Game.PlayerProxy.buffList[i].time_limit - TimeUtil.GetNowTimeStamp();
                     if (time > 0)
                     {
                         app_gold = true;
                         appGoldRate += 0.5f;
                     }
                 }
-                else if (PlayerSystem.roleData.all_buffs[i].buff_id == 990002)
+                else if (Game.PlayerProxy.buffList[i].buff_id == 990002)
                 {
                     gold = false;
-                    int time = PlayerSystem.roleData.all_buffs[i].time_limit - TimeUtil.GetNowTimeStamp();
+                    int time = Game.PlayerProxy.buffList[i].time_limit - TimeUtil.GetNowTimeStamp();
                     if (time > 0)
                     {
                         gold = true;

@@ -376,8 +376,8 @@ public class ItemFriend : ItemRender
             {
                 // curItem is dereferenced below, so the config must have a line for every
                 // relation_id and value reached.
-                var curItem = ConfigManager.GetConfig<ConfigCloseFriend>().GetValueLine(idealInfo.relation_id, idealInfo.value);
-                var nextItem = ConfigManager.GetConfig<ConfigCloseFriend>().GetNextValueLine(idealInfo.relation_id, idealInfo.value);
+                var curItem = ConfigManager.GetConfig<ConfigCloseFriend>().GetCurrentLine(idealInfo.relation_id, idealInfo.value);
+                var nextItem = ConfigManager.GetConfig<ConfigCloseFriend>().GetNextLine(idealInfo.relation_id, idealInfo.value);
                 ExtendFuncHelper.TrySetActive(m_relationObj, FriendModel.IsFriend(myFriendData.m_data.player_id));
                 ExtendFuncHelper.TrySetActive(m_qinmiduObj, false);
                 ExtendFuncHelper.SetSprite(m_relationIcon, ResourceManager.LoadSprite("Icon",curItem.Icon),"");

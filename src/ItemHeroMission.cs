@@ -25,7 +25,7 @@ public class ItemHeroMission : ItemRender
     protected override void OnSetData(object data)
     {
         _data = data as HeroMissionData;
-        int iAllCount = MissionDataManager.singleton.GetHeroMissionsAllActiveNum(_data.heroId);
+        int iAllCount = 졶.PlayerMissionData.singleton.GetHeroMissionsAllActiveNum(_data.heroId);
         int heroId = _data.heroId;
         string strIconFileName = _data.hero.Icon;
         // The icon is hidden when the hero has no icon name, but native size is still applied to

@@ -75,8 +75,8 @@ public class ItemMallSkinRenderOrHero : ItemRender
     {
         // Handlers are cleared before any new ones are added. Without this, a reused entry would
         // keep the click actions of the item it showed before.
-        UIButtonGetHelper.Get(base.transform.Find("Buybtn").gameObject).ClearEvent();
-        UIButtonGetHelper.Get(_imgHeroIcon.gameObject).ClearEvent();
+        UGUIClickHandler.Get(base.transform.Find("Buybtn").gameObject).RemoveAllHandlers();
+        UGUIClickHandler.Get(_imgHeroIcon.gameObject).RemoveAllHandlers();
         // Gift labels set line spacing to 0.7 for their two-line text. It is put back to 1 here so
         // single-line labels are not squeezed.
         _txtBuy.lineSpacing = 1f;
@@ -123,8 +123,8 @@ public class ItemMallSkinRenderOrHero : ItemRender
                 // here or above breaks this check.
                 if (_txtBuy.text != "Owned")
                 {
-                    var listenerButton = UIButtonGetHelper.Get(base.transform.Find("Buybtn").gameObject);
-                    listenerButton.onClick((go, eventData) => ItemDataManager.ItemGetWayGoTo(cfg));
+                    var listenerButton = UGUIClickHandler.Get(base.transform.Find("Buybtn").gameObject);
+                    listenerButton.AddClick((go, eventData) => ItemDataManager.ItemGetWayGoTo(cfg));
                 }
             }
             else
@@ -166,8 +166,8 @@ public class ItemMallSkinRenderOrHero : ItemRender
             // added here that passes the null item, next to the one bound above.
             if (_txtBuy.text != "Owned")
             {
-                var listenerButton = UIButtonGetHelper.Get(base.transform.Find("Buybtn").gameObject);
-                listenerButton.onClick((go, eventData) => ItemDataManager.ItemGetWayGoTo(mydata.item));
+                var listenerButton = UGUIClickHandler.Get(base.transform.Find("Buybtn").gameObject);
+                listenerButton.AddClick((go, eventData) => ItemDataManager.ItemGetWayGoTo(mydata.item));
             }
         }
         else
@@ -328,12 +328,12 @@ public class ItemMallSkinRenderOrHero : ItemRender
                             ExtendFuncHelper.TrySetActive(_objDisCountFather, false);
                             ExtendFuncHelper.TrySetActive(_objDisCount, false);
                             ExtendFuncHelper.TrySetActive(_objtips, false);
-                            if (PlayerSystem.roledata.level >= 10)
+                            if (PlayerSystem.roleData.level >= 10)
                             {
                                 _txtBuy.lineSpacing = .7f;
                                 _txtBuy.text = _txtBuy.text = string.Format("<size=18>{0}</size>\n<size=14><color=lime>{1}</color></size>", "Send to friends", "Owned");
-                                var listenerButton = UIButtonGetHelper.Get(base.transform.Find("Buybtn").gameObject);
-                                listenerButton.onClick((go, eventData) => UIManager.PopPanel<PanelBuySkin>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
+                                var listenerButton = UGUIClickHandler.Get(base.transform.Find("Buybtn").gameObject);
+                                listenerButton.AddClick((go, eventData) => UIManager.PopPanel<PanelBuySkin>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
                             }
                             else
                             {
@@ -343,15 +343,15 @@ public class ItemMallSkinRenderOrHero : ItemRender
                         else
                         {
                             _txtBuy.text = "Buy";
-                            var listenerButton = UIButtonGetHelper.Get(base.transform.Find("Buybtn").gameObject);
-                            listenerButton.onClick((go, eventData) => UIManager.PopPanel<PanelBuySkin>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
+                            var listenerButton = UGUIClickHandler.Get(base.transform.Find("Buybtn").gameObject);
+                            listenerButton.AddClick((go, eventData) => UIManager.PopPanel<PanelBuySkin>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
                         }
                     }
                     else
                     {
                         _txtBuy.text = "Buy";
-                        var listenerButton = UIButtonGetHelper.Get(base.transform.Find("Buybtn").gameObject);
-                        listenerButton.onClick((go, eventData) => UIManager.PopPanel<PanelBuySkin>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
+                        var listenerButton = UGUIClickHandler.Get(base.transform.Find("Buybtn").gameObject);
+                        listenerButton.AddClick((go, eventData) => UIManager.PopPanel<PanelBuySkin>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
                     }
                     // The timestamp difference is in the same units as the experience time. Any
                     // positive remainder means a trial is active, and the trial badge is shown.
@@ -369,19 +369,19 @@ public class ItemMallSkinRenderOrHero : ItemRender
                 {
                     // Below level 10 without the hero, the button opens the hero's detail page. At
                     // level 10 or higher it opens gifting instead.
-                    if (PlayerSystem.roledata.level < 10)
+                    if (PlayerSystem.roleData.level < 10)
                     {
                         _txtBuy.text = "Must have hero";
-                        var listenerButton = UIButtonGetHelper.Get(base.transform.Find("Buybtn").gameObject);
-                        listenerButton.onClick((go, eventData) => UIManager.ShowPanel<PanelShop>(new object[] { mydata.herodata, PanelMall.nowtab }, true));
+                        var listenerButton = UGUIClickHandler.Get(base.transform.Find("Buybtn").gameObject);
+                        listenerButton.AddClick((go, eventData) => UIManager.ShowPanel<PanelShop>(new object[] { mydata.herodata, PanelMall.nowtab }, true));
                     }
                     else
                     {
 
                         _txtBuy.text = string.Format("<size=18>{0}</size>\n<size=14><color=yellow>{1}</color></size>", "Send to friends", "Must have hero");
                         _txtBuy.lineSpacing = .7f;
-                        var listenerButton = UIButtonGetHelper.Get(base.transform.Find("Buybtn").gameObject);
-                        listenerButton.onClick((go, eventData) => UIManager.PopPanel<PanelBuySkin>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
+                        var listenerButton = UGUIClickHandler.Get(base.transform.Find("Buybtn").gameObject);
+                        listenerButton.AddClick((go, eventData) => UIManager.PopPanel<PanelBuySkin>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
                     }
                 }
             }
@@ -407,8 +407,8 @@ public class ItemMallSkinRenderOrHero : ItemRender
                     else
                     {
                         _txtBuy.text = "Buy";
-                        var listenerButton = UIButtonGetHelper.Get(base.transform.Find("Buybtn").gameObject);
-                        listenerButton.onClick((go, eventData) => UIManager.PopPanel<PanelBuyHero>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
+                        var listenerButton = UGUIClickHandler.Get(base.transform.Find("Buybtn").gameObject);
+                        listenerButton.AddClick((go, eventData) => UIManager.PopPanel<PanelBuyHero>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
                         int time = ItemDataManager.GetExperienceTime(mydata.herodata.ID) - TimeUtil.GetNowTimeStamp();
                         if (time > 0)
                         {
@@ -423,8 +423,8 @@ public class ItemMallSkinRenderOrHero : ItemRender
                 else
                 {
                     _txtBuy.text = "Buy";
-                    var listenerButton = UIButtonGetHelper.Get(base.transform.Find("Buybtn").gameObject);
-                    listenerButton.onClick((go, eventData) => UIManager.PopPanel<PanelBuyHero>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
+                    var listenerButton = UGUIClickHandler.Get(base.transform.Find("Buybtn").gameObject);
+                    listenerButton.AddClick((go, eventData) => UIManager.PopPanel<PanelBuyHero>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
 
                     int time = ItemDataManager.GetExperienceTime(mydata.herodata.ID) - TimeUtil.GetNowTimeStamp();
                     if (time > 0)
@@ -445,26 +445,26 @@ public class ItemMallSkinRenderOrHero : ItemRender
         {
             if (ItemDataManager.GetItem(mydata.malldata.ItemId).Type == "ROLE" || ItemDataManager.GetItem(mydata.malldata.ItemId).Type == "EQUIP")
             {
-                var listenerButton = UIButtonGetHelper.Get(_imgHeroIcon.gameObject);
-                listenerButton.onClick((go, eventData) => UIManager.ShowPanel<PanelShop>(new object[] { ItemDataManager.GetItem(mydata.malldata.ItemId), PanelMall.nowtab }, true));
+                var listenerButton = UGUIClickHandler.Get(_imgHeroIcon.gameObject);
+                listenerButton.AddClick((go, eventData) => UIManager.ShowPanel<PanelShop>(new object[] { ItemDataManager.GetItem(mydata.malldata.ItemId), PanelMall.nowtab }, true));
             }
             else
             {
-                var listenerButton = UIButtonGetHelper.Get(_imgHeroIcon.gameObject);
-                listenerButton.onClick((go, eventData) => UIManager.ShowPanel<PanelShop>(new object[] { mydata.herodata, PanelMall.nowtab }, true));
+                var listenerButton = UGUIClickHandler.Get(_imgHeroIcon.gameObject);
+                listenerButton.AddClick((go, eventData) => UIManager.ShowPanel<PanelShop>(new object[] { mydata.herodata, PanelMall.nowtab }, true));
             }
         }
         else
         {
             if (mydata.item == null)
             {
-                var listenerButton = UIButtonGetHelper.Get(_imgHeroIcon.gameObject);
-                listenerButton.onClick((go, eventData) => UIManager.ShowPanel<PanelShop>(new object[] { mydata.herodata, PanelMall.nowtab }, true));
+                var listenerButton = UGUIClickHandler.Get(_imgHeroIcon.gameObject);
+                listenerButton.AddClick((go, eventData) => UIManager.ShowPanel<PanelShop>(new object[] { mydata.herodata, PanelMall.nowtab }, true));
             }
             else
             {
-                var listenerButton = UIButtonGetHelper.Get(_imgHeroIcon.gameObject);
-                listenerButton.onClick((go, eventData) => UIManager.ShowPanel<PanelShop>(new object[] { mydata.item, PanelMall.nowtab }, true));
+                var listenerButton = UGUIClickHandler.Get(_imgHeroIcon.gameObject);
+                listenerButton.AddClick((go, eventData) => UIManager.ShowPanel<PanelShop>(new object[] { mydata.item, PanelMall.nowtab }, true));
             }
         }
     }

@@ -113,10 +113,10 @@ public class ItemMaster : ItemRender
 		m_trainSetGO = m_optionList.Find("option1").gameObject;
 		m_trainBuyGO = m_optionList.Find("option2").gameObject;
         m_trainFreeGO = m_optionList.Find("option3").gameObject;
-        ExtEventListener.Get(m_trainTopGO).onClick = OnClickUntieMaster;
-        ExtEventListener.Get(m_trainSetGO).onClick = OnClickPrivateChat;
-        ExtEventListener.Get(m_trainBuyGO).onClick = OnClickMoreFunction;
-        ExtEventListener.Get(m_trainFreeGO).onClick = OnClickProtect;
+        UGUIClickHandler.Get(m_trainTopGO).onClick = OnClickUntieMaster;
+        UGUIClickHandler.Get(m_trainSetGO).onClick = OnClickPrivateChat;
+        UGUIClickHandler.Get(m_trainBuyGO).onClick = OnClickMoreFunction;
+        UGUIClickHandler.Get(m_trainFreeGO).onClick = OnClickProtect;
 
         m_goldaceImg = trans.Find("recordinfo/goldace").GetComponent<Image>();
         m_sliveraceImg = trans.Find("recordinfo/sliverace").GetComponent<Image>();
@@ -138,7 +138,7 @@ public class ItemMaster : ItemRender
     {
         if (m_info.m_master_friend_data.relation == MasterType.MASTER)
         {
-            string str = string.Format("Confirm to delete your tutor <Color='#996600'> {0} </Color>?", m_info.m_master_friend_data.friend.name);
+            string str = string.Format("Confirm to delete your tutor <Color='#996600'> {0} </Color>?", m_info.m_master_friend_data._master_data.name);
             UIManager.ShowTipPanel(str, () =>
             {
                 // Dismissing a tutor sends no id, while dismissing an apprentice passes the
@@ -148,10 +148,10 @@ public class ItemMaster : ItemRender
         }
         else if (m_info.m_master_friend_data.relation == MasterType.APPRENTICE)
         {
-            string str = string.Format("Confirm to delete your apprentice <Color='#996600'> {0} </Color>?", m_info.m_master_friend_data.friend.name);
+            string str = string.Format("Confirm to delete your apprentice <Color='#996600'> {0} </Color>?", m_info.m_master_friend_data._master_data.name);
             UIManager.ShowTipPanel(str, () =>
             {
-                MasterManager.Send_tos_master_kick_apprentice(m_info.m_master_friend_data.friend.id);
+                MasterManager.Send_tos_master_kick_apprentice(m_info.m_master_friend_data._master_data.id);
             }, null);
         }
     }
@@ -192,24 +192,24 @@ public class ItemMaster : ItemRender
         if (panelFriend != null)
         {
             p_friend_data pfd = new p_friend_data();
-            pfd.player_id = this.m_info.m_master_friend_data.friend.id;
-            pfd.name = this.m_info.m_master_friend_data.friend.name;
-            pfd.sex = this.m_info.m_master_friend_data.friend.sex;
-            pfd.icon = this.m_info.m_master_friend_data.friend.icon;
+            pfd.player_id = this.m_info.m_master_friend_data._master_data.id;
+            pfd.name = this.m_info.m_master_friend_data._master_data.name;
+            pfd.sex = this.m_info.m_master_friend_data._master_data.sex;
+            pfd.icon = this.m_info.m_master_friend_data._master_data.icon;
             pfd.honor = 1;
-            pfd.level = this.m_info.m_master_friend_data.friend.level;
+            pfd.level = this.m_info.m_master_friend_data._master_data.level;
             pfd.handle = 1;
             // A last offline time of 0 is taken to mean the partner is online now, so the current
             // time is used in its place.
-            if (this.m_info.m_master_friend_data.friend.last_offline_time == 0)
+            if (this.m_info.m_master_friend_data._master_data.last_offline_time == 0)
             {
                 pfd.logout_time = TimeUtil.GetNowTimeStamp();
             }
             else
             {
-                pfd.logout_time = this.m_info.m_master_friend_data.friend.last_offline_time;
+                pfd.logout_time = this.m_info.m_master_friend_data._master_data.last_offline_time;
             }
-            pfd.nick_name = this.m_info.m_master_friend_data.friend.name;
+            pfd.nick_name = this.m_info.m_master_friend_data._master_data.name;
             pfd.fight = false;
             FriendInfo pinfo = new FriendInfo();
             pinfo.m_data = pfd;
@@ -237,7 +237,7 @@ public class ItemMaster : ItemRender
         ExtendFuncHelper.SetSprite(m_head, ResourceManager.LoadRoleIcon(finfo.m_data.icon, 0), "");
         ExtendFuncHelper.SetSprite(m_Achieve, ResourceManager.LoadArmyIcon(finfo.m_data.level), "");
         m_achievetxt.text = string.Format("Lv.\n{0}", finfo.m_data.level);
-        m_Namestxt.text = FriendNameHelper.OnFriendNameShow(finfo.m_data.name, finfo.m_data.player_id);
+        m_Namestxt.text = Game.PlayerProxy.GetDisplayName(finfo.m_data.name, finfo.m_data.player_id);
         ExtendFuncHelper.TrySetActive(m_title.gameObject, true);
         ExtendFuncHelper.TrySetActive(m_heroVip.gameObject, false);
 
@@ -265,7 +265,7 @@ public class ItemMaster : ItemRender
         }
         else
         {
-            if (info.m_master_friend_data.friend.graduate)
+            if (info.m_master_friend_data._master_data.graduate)
             {
                 m_master_flag.text = "Apprenticeship ended";
             }

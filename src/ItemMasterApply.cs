@@ -73,7 +73,7 @@ public class ItemMasterApply : ItemRender
         m_heroVip = trans.Find("headframe/heroVip").GetComponent<Image>();
 
         // Tapping the portrait opens the requesting player's profile.
-        ExtEventListener.Get(m_head).onClick = show_friend;
+        UGUIClickHandler.Get(m_head).onClick = show_friend;
         m_Achieve = trans.Find("level/imgArmy").GetComponent<Image>();
         m_achievetxt = trans.Find("level/Text").GetComponent<Text>();
         m_Namestxt = trans.Find("namebk/name").GetComponent<Text>();
@@ -110,31 +110,31 @@ public class ItemMasterApply : ItemRender
         m_refuseBtn = trans.Find("btn_refuse").gameObject;
         m_acceptBtn = trans.Find("btn_accept").gameObject;
         // The handlers read m_info when clicked, so a click before OnSetData has run would fail.
-        ExtEventListener.Get(m_refuseBtn).onClick = delegate (GameObject go, PointerEventData eventData)
+        UGUIClickHandler.Get(m_refuseBtn).onClick = delegate (GameObject go, PointerEventData eventData)
         {
             // Rejecting shows a float tip before sending, and accepting shows none. The row stays
             // until the list refreshes.
             FloatTipManager.GetInstance().ShowTips("Rejected", default(Vector4), default(Vector2), 3, 1f);
-            // isMaster selects which request is answered; the bool argument is the answer: true
+            // isApprentice selects which request is answered; the bool argument is the answer: true
             // accepts, false rejects.
-            if (m_info.isMaster)
+            if (!m_info.isApprentice)
             {
-                MasterManager.Send_tos_master_agree_master(m_info.friend.id, false);
+                MasterManager.Send_tos_master_agree_master(m_info.data.id, false);
             }
             else
             {
-                MasterManager.Send_tos_master_agree_apprentice(m_info.friend.id, false);
+                MasterManager.Send_tos_master_agree_apprentice(m_info.data.id, false);
             }
         };
-        ExtEventListener.Get(m_acceptBtn).onClick = delegate (GameObject go, PointerEventData eventData)
+        UGUIClickHandler.Get(m_acceptBtn).onClick = delegate (GameObject go, PointerEventData eventData)
         {
-            if (m_info.isMaster)
+            if (!m_info.isApprentice)
             {
-                MasterManager.Send_tos_master_agree_master(m_info.friend.id, true);
+                MasterManager.Send_tos_master_agree_master(m_info.data.id, true);
             }
             else
             {
-                MasterManager.Send_tos_master_agree_apprentice(m_info.friend.id, true);
+                MasterManager.Send_tos_master_agree_apprentice(m_info.data.id, true);
             }
         };
 
@@ -154,7 +154,7 @@ public class ItemMasterApply : ItemRender
 
     void show_friend(GameObject go, PointerEventData eventData)
     {
-        FriendModel.GetViewPlayerById(m_info.friend.id);
+        FriendModel.GetViewPlayerById(m_info.data.id);
     }
 
     /// <summary>
@@ -165,21 +165,21 @@ public class ItemMasterApply : ItemRender
         Master_Apply_Info info = data as Master_Apply_Info;
         m_info = info;
 
-        ExtendFuncHelper.SetSprite(m_head, ResourceManager.LoadRoleIcon(info.friend.icon, 0), "");
-        ExtendFuncHelper.SetSprite(m_Achieve, ResourceManager.LoadArmyIcon(info.friend.level), "");
-        m_achievetxt.text = string.Format("Lv.\n{0}", info.friend.level);
-        m_Namestxt.text = FriendNameHelper.OnFriendNameShow(info.friend.name, info.friend.id);
+        ExtendFuncHelper.SetSprite(m_head, ResourceManager.LoadRoleIcon(info.data.icon, 0), "");
+        ExtendFuncHelper.SetSprite(m_Achieve, ResourceManager.LoadArmyIcon(info.data.level), "");
+        m_achievetxt.text = string.Format("Lv.\n{0}", info.data.level);
+        m_Namestxt.text = Game.PlayerProxy.GetDisplayName(info.data.name, info.data.id);
 
-        m_id = info.friend.id;
-        m_namestr = info.friend.name;
-        m_level = info.friend.level;
-        m_sex = info.friend.sex;
+        m_id = info.data.id;
+        m_namestr = info.data.name;
+        m_level = info.data.level;
+        m_sex = info.data.sex;
         ExtendFuncHelper.SetSprite(m_sexSpriteImage, ResourceManager.LoadSprite("Common2", m_sex == 0 ? "sexMale" : "sexFemale"));
         // The sex sprite is set and then hidden at once, so the icon never shows on request rows.
         ExtendFuncHelper.TrySetActive(m_sexSpriteImage.gameObject, false);
 
         m_accept_text.text = "Verification:";
         // The context text is the message the requester attached to the request.
-        m_accept_content.text = info.friend.context;
+        m_accept_content.text = info.data.context;
     }
 }

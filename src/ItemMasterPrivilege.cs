@@ -122,7 +122,7 @@ public class ItemMasterPrivilege : ItemRender
                 continue;
 
             // Corps rewards are left hidden for players who are not in a corps.
-            if (cfg.Type == ItemType.Corps && !CorpsDataManager.IsJoinCorps())
+            if (cfg.Type == "CORPS" && !CorpsDataManager.IsJoinCorps())
             {
                 continue;
             }

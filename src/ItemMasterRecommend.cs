@@ -99,36 +99,36 @@ public class ItemMasterRecommend : ItemRender {
     Master_Apply_Info m_data;
     void onBtnAccept(GameObject target, PointerEventData eventData)
     {
-        if (m_data.isApply)
+        if (m_data.isApprentice)
         {
-            UIManager.PopPanel<PanelMasterVerify>(new object[] { true ,m_data.player_data.id}, true);
+            UIManager.PopPanel<PanelMasterVerify>(new object[] { true ,m_data.data.id}, true);
         }
         else
         {
-            UIManager.PopPanel<PanelMasterVerify>(new object[] { false ,m_data.player_data.id}, true);
+            UIManager.PopPanel<PanelMasterVerify>(new object[] { false ,m_data.data.id}, true);
         }
     }
     void OnHeadClick(GameObject target, PointerEventData eventData)
     {
         UIManager.GetPanel<PanelMasterRecommend>().SetItemClickLookUp();
-        FriendModel.GetViewPlayerById(m_data.player_data.id);
+        FriendModel.GetViewPlayerById(m_data.data.id);
     }
     protected override void OnSetData(object data) {
         var d = data as Master_Apply_Info;
         m_data = d;
-        var player = d.player_data;
+        var player = d.data;
 
         ExtendFuncHelper.SetSprite(m_head, ResourceManager.LoadRoleIcon(player.icon, 0), "");
         ExtendFuncHelper.SetSprite(armyImg, ResourceManager.LoadArmyIcon(player.level), "");
         m_levelText.text = string.Format("Lv.\n{0}", player.level);
-        m_name.text = PlayerModel.FormatName(player.name, player.id);
+        m_name.text = Game.PlayerProxy.GetDisplayName(player.name, player.id);
         m_id = player.id;
         m_namestr = player.name;
         m_level = player.level;
 
         m_sex = player.sex;
         ExtendFuncHelper.SetSprite(m_sexIcon, ResourceManager.LoadSprite("Common2", m_sex == 0 ? "sexMale" : "sexFemale"), "");
-        if (d.isApply)
+        if (d.isApprentice)
         {
             m_btnText.text = "Find a Tutor";
         }

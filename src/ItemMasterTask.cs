@@ -61,7 +61,7 @@ public class ItemMasterTask : ItemRender
     {
         m_data = data;
         m_count.text = $"{data.m_doneCount}/{data.m_configCount}";
-        if(data.m_status == SyncMission.MISSION_STATE.DOING || data.m_status == SyncMission.MISSION_STATE.WAITING)
+        if(data.m_status == SyncMission.MISSION_STATE.DOING || data.m_status == SyncMission.MISSION_STATE.ACCEPT)
         {
             string timeText = "";
             m_go.TrySetActive(false);

@@ -83,14 +83,14 @@ public class ItemPersonRoomInvite : ItemRender
             p_friend_data info = data as p_friend_data;
             name_txt.text = info.name;
             ConfigScoreTitle config = ConfigManager.GetConfig<ConfigScoreTitle>();
-            TDScoreTitle title = config.GetTitleByPoint(info.honor);
+            TDScoreTitle title = config.GetTitleByScore(info.honor);
             rank_txt.text = title.Name;
             ExtendFuncHelper.SetSprite(rank_img, ResourceManager.LoadSprite("Common2",title.IconKey));
             status_txt.text = "<Color=#00FF00>Online</Color>";
             // The button starts out visible. Each check below can only hide it: already in the
             // room, a full team of 5, fighting, or offline.
             ExtendFuncHelper.TrySetActive(invite_btn, true);
-            if (RoomModel.GetPlayerById(info.player_id) != null)
+            if (RoomModel.FindPlayer(info.player_id) != null)
             {
                 status_txt.text = "Joined";
                 ExtendFuncHelper.TrySetActive(invite_btn, false);
@@ -102,9 +102,9 @@ public class ItemPersonRoomInvite : ItemRender
             if (info.handle != 0)
             {
                 Util.SetGoGrayShader(this.gameObject, false);
-                if (Singleton<MarchModel>.Instance.PlayerMarchUnit != null)
+                if (TeamModel.GetCurrentTeam() != null)
                 {
-                    if (Singleton<MarchModel>.Instance.PlayerMarchUnit.list.Length == 5)
+                    if (TeamModel.GetCurrentTeam().players.Length == 5)
                         ExtendFuncHelper.TrySetActive(invite_btn, false);
                 }
                 if (info.fight == true)
@@ -137,12 +137,12 @@ public class ItemPersonRoomInvite : ItemRender
             p_corps_member_toc info = data as p_corps_member_toc;
             name_txt.text = info.name;
             ConfigScoreTitle config = ConfigManager.GetConfig<ConfigScoreTitle>();
-            TDScoreTitle title = config.GetTitleByPoint(info.honor);
+            TDScoreTitle title = config.GetTitleByScore(info.honor);
             rank_txt.text = title.Name;
             ExtendFuncHelper.SetSprite(rank_img, ResourceManager.LoadSprite("Common2", title.IconKey));
             status_txt.text = "<Color=#00FF00>Online</Color>";
             ExtendFuncHelper.TrySetActive(invite_btn, true);
-            if (RoomModel.GetPlayerById(info.id) != null)
+            if (RoomModel.FindPlayer(info.id) != null)
             {
                 status_txt.text = "Joined";
                 ExtendFuncHelper.TrySetActive(invite_btn, false);
@@ -151,9 +151,9 @@ public class ItemPersonRoomInvite : ItemRender
             if (info.handle != 0)
             {
                 Util.SetGoGrayShader(this.gameObject, false);
-                if (Singleton<MarchModel>.Instance.PlayerMarchUnit != null)
+                if (TeamModel.GetCurrentTeam() != null)
                 {
-                    if (Singleton<MarchModel>.Instance.PlayerMarchUnit.list.Length == 5)
+                    if (TeamModel.GetCurrentTeam().players.Length == 5)
                         ExtendFuncHelper.TrySetActive(invite_btn, false);
                 }
                 if (info.fight == true)

@@ -27,7 +27,7 @@ public class ItemRedstar : ItemRender
         m_iconImage = transform.Find("item_img").GetComponent<Image>();
         m_nameTxt = transform.Find("item_num").GetComponent<Text>();
         m_starNum = transform.Find("star_num").GetComponent<Text>();
-        UguiListener.Get(m_btnReceive).onPointerClick += OnBtnReceiveClick;
+        UGUIClickHandler.Get(m_btnReceive).onPointerClick += OnBtnReceiveClick;
     }
 
     protected override void OnSetData(object data)

@@ -91,7 +91,7 @@ public class ItemRenderRank : ItemRender
         // Reads the data bound to this row at click time, so a recycled row opens the player it
         // currently shows.
         ItemRankData rankData = m_renderData as ItemRankData;
-        PlayerSystem.ShowRoleInfo(rankData.id);
+        UIManager.ShowPlayerInfoTip(rankData.id);
     }
 }
 

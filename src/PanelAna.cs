@@ -35,7 +35,7 @@ class PanelAna : BasePanel
         m_goTargetFriend.Add(m_tran.Find("imgTargetFriend2").gameObject);
         m_goTargetFriend.Add(m_tran.Find("imgTargetFriend3").gameObject);
         m_goTargetFriend.Add(m_tran.Find("imgTargetFriend4").gameObject);
-        if (WatchManager.IS_WATCH)
+        if (FightDataManager.singleton.IsWatcher())
         {
             OnHeroChange(WatchManager.singleton.watchHero);
         }
@@ -90,7 +90,7 @@ class PanelAna : BasePanel
 
         bool haveDiscordMode = false;
         // While spectating, the heroes come from the watch list instead of the live hero list.
-        List<HeroBase> heros = WatchManager.IS_WATCH ? WatchManager.singleton.allWatchHero : HeroManager.singleton.allHero;
+        List<HeroBase> heros = FightDataManager.singleton.IsWatcher() ? WatchManager.singleton.allWatchHero : HeroManager.singleton.allHero;
         for (int i = 0; i < heros.Count; i++)
         {
             HeroBase tmp = heros[i];
@@ -102,7 +102,7 @@ class PanelAna : BasePanel
                 // There is one marker image, so its visibility and position follow the last
                 // debuffed hero in the list.
                 haveDiscordMode = tmp.m_isVisible;
-                Vector3 vector = CameraController.singleton.WorldToScreenPoint(tmp.position + new Vector3(0, tmp.modelUnit.height, 0));
+                Vector3 vector = CameraManager.singleton.WorldToScreenPoint(tmp.position + new Vector3(0, tmp.modelUnit.height, 0));
                 // Raised 5 pixels above the top of the model's head.
                 vector.y +=5;
                 int height = Screen.height;
@@ -120,7 +120,7 @@ class PanelAna : BasePanel
 
         // Ally markers show only for the local hero while skill 2 can be cast, never while
         // spectating.
-        if (!WatchManager.IS_WATCH && m_hero.skillMgr != null && m_hero.skillMgr.CanCast(2))
+        if (!FightDataManager.singleton.IsWatcher() && m_hero.skillMgr != null && m_hero.skillMgr.CanCast(2))
         {
             m_targerts = (m_hero as HeroMainAna).AssistSelectFriends();
             if (m_targerts != null)
@@ -140,7 +140,7 @@ class PanelAna : BasePanel
                         continue;
                     }
 
-                    Vector3 vector = CameraController.singleton.WorldToScreenPoint(m_targerts[i].centerPos);
+                    Vector3 vector = CameraManager.singleton.WorldToScreenPoint(m_targerts[i].centerPos);
                     int height = Screen.height;
                     int width = Screen.width;
                     if (vector.x >= 0.0f && vector.x <= width && vector.y >= 0.0f && vector.y <= height && vector.z >= 0.0f)
@@ -209,7 +209,7 @@ class PanelAna : BasePanel
 	{
 		// While spectating, the panel follows a hero only if it is the watched hero and is an Ana;
 		// otherwise it clears the hero and stops listening for scope changes.
-		if (WatchManager.IS_WATCH)
+		if (FightDataManager.singleton.IsWatcher())
         {
             if (WatchManager.singleton.watchHero != null && hero.id == WatchManager.singleton.watchHero.id
                 && (hero is HeroOtherAna)

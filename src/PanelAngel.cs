@@ -20,7 +20,7 @@ internal class PanelAngel : BasePanel
         m_goTargetFriend = m_tran.Find("imgTargetFriend").gameObject;
 
         // In spectator mode the panel follows the watched hero instead of the local main hero.
-        if (WatchManager.singleton.JudgeIsWatchState())
+        if (FightDataManager.singleton.IsWatcher())
             OnHeroChange(WatchManager.singleton.watchHero);
         else
             OnHeroChange(HeroMain.singleton);
@@ -59,7 +59,7 @@ internal class PanelAngel : BasePanel
 
     public override void Update()
     {
-        if ( !IsInited() || m_hero == null || MobaCommandInput.singleton == null)
+        if ( !IsInited() || m_hero == null || CameraManager.singleton == null)
             return;
 
         SkillForSelfBase _skill = m_hero.assistSkill;
@@ -84,7 +84,7 @@ internal class PanelAngel : BasePanel
                 _skill.showTarget2Time = -1f;
             }
 
-            Vector3 hFriendPosV3 = MobaCommandInput.singleton.WorldToScreenPoint(m_hero.AssistSelectFriend2.centerPos);
+            Vector3 hFriendPosV3 = CameraManager.singleton.WorldToScreenPoint(m_hero.AssistSelectFriend2.centerPos);
             int height = Screen.height;
             int width = Screen.width;
 
@@ -125,12 +125,12 @@ internal class PanelAngel : BasePanel
     {
         // While spectating, only the watched hero that is a HeroOtherAngel is tracked; it is cast
         // to HeroMainAngel, so m_hero is null unless that type cast succeeds.
-        if (WatchManager.singleton.JudgeIsWatchState() && WatchManager.singleton.watchHero != null && 
+        if (FightDataManager.singleton.IsWatcher() && WatchManager.singleton.watchHero != null && 
             hero.id == WatchManager.singleton.watchHero.id && hero is HeroOtherAngel)
         {
             m_hero = hero as HeroMainAngel;
         }
-        else if ( !WatchManager.singleton.JudgeIsWatchState() && hero is HeroMainAngel)
+        else if ( !FightDataManager.singleton.IsWatcher() && hero is HeroMainAngel)
         {
             m_hero = hero as HeroMainAngel;
         }

@@ -188,13 +188,13 @@ public class PanelBuyHero : BasePanel
 					UIManager.ShowTipPanel (msg, () => {
 							// For non-voucher currencies the balance check uses the base price,
 							// not the discounted cost shown in the message.
-							GameUtil.CheckMoneyIsEnought(info.costdata.price,delegate{
+							if (Game.PlayerProxy.CheckMoney(info.costdata.price, info.costdata.moneytype, null)) {
 								NetClient.Send (new tos_player_buy_mall_item () {
 									cnt = 1,
 									mall_id = data.malldata.ID,
 									money_type_index=index+1
 								});
-							}, info.costdata.moneytype);
+							}
 					}, null,false, true, butConfirm, butCancel);
 				}
 			}

@@ -124,7 +124,7 @@ public class PanelBuyRuneSlot : BasePanel
                 // EnumMoneyType, and Enum.Parse throws on a name with no match.
                 m_finalPrice = int.Parse(m_cfgRL.Cost[1]);
                 m_priceType = (EnumMoneyType)Enum.Parse(typeof(EnumMoneyType), m_cfgRL.Cost[0].ToUpper());
-                m_moneyEnough = PlayerSystem.roleData.CheckEnough(int.Parse(m_cfgRL.Cost[1]), m_priceType);
+                m_moneyEnough = Game.PlayerProxy.HasEnoughMoney(int.Parse(m_cfgRL.Cost[1]), m_priceType);
                 ExtendFuncHelper.SetSprite(m_imgCoin, ResourceManager.LoadMoneyIcon(m_priceType));
                 m_imgCoin.SetNativeSize();
                 m_textContent.text = string.Format("Spend {0}{1} to buy chip slot {2}?", m_finalPrice, ItemDataManager.GetMoneyName(m_priceType), index);
@@ -146,7 +146,7 @@ public class PanelBuyRuneSlot : BasePanel
             ExtendFuncHelper.SetSprite(m_imgCoin, ResourceManager.LoadMoneyIcon(m_priceType));
             m_imgCoin.SetNativeSize();
             m_textContent.text = string.Format("Spend {0}{1} to buy chip page {2}?", m_finalPrice, ItemDataManager.GetMoneyName(m_priceType), index);
-            m_DiamondEnough = PlayerSystem.roleData.CheckEnough(m_finalPrice, m_priceType);
+            m_DiamondEnough = Game.PlayerProxy.HasEnoughMoney(m_finalPrice, m_priceType);
             m_txtMoney.text = m_finalPrice.ToString();
             m_txtMoney.color = m_DiamondEnough ? Color.white : Color.red;
         }

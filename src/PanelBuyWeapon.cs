@@ -76,12 +76,12 @@ public class PanelBuyWeapon : BasePanel
                 // takes it one-based, so CostGroup[0] is sent as 1.
                 int index = i;
                 // Vouchers are checked here against the discounted cost; other currencies go
-                // through Data.CheckMoneyEnough after confirming.
+                // through Game.PlayerProxy.CheckMoney after confirming.
                 if (info.costdata.moneytype == EnumMoneyType.VOUNCH)
                 {
                     // Not enough vouchers: offers the recharge panel in place of sending a
                     // purchase.
-                    if (Data.Instance.vounch < cost)
+                    if (PlayerSystem.roleData.vounch < cost)
                     {
                         string desc1 = string.Format("Not enough Vouchers. Top up now?");
                         string confirm1 = "Confirm";
@@ -115,13 +115,13 @@ public class PanelBuyWeapon : BasePanel
                     {
                         // The check here uses the undiscounted price, so it can differ from the
                         // cost shown in the dialog.
-                        Data.CheckMoneyEnough(info.costdata.price, delegate {
+                        if (Game.PlayerProxy.CheckMoney(info.costdata.price, info.costdata.moneytype, null)) {
                             NetClient.Send(new tos_player_buy_mall_item() {
                                 cnt = 1,
                                 mall_id = data.malldata.ID,
                                 money_type_index = index + 1
                             });
-                        }, info.costdata.moneytype);
+                        }
                         
                     }, null, false, true, confirm, cancel);
                 }

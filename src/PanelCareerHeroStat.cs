@@ -518,12 +518,12 @@ public class PanelCareerHeroStat : BasePanel
 				return;
 			}
 
-			ConfigHeroDegreeLine cfg_temp = ConfigManager.GetConfig<ConfigHeroDegree>().GetDataByHero(
+			ConfigHeroDegreeLine cfg_temp = ConfigManager.GetConfig<ConfigHeroDegree>().GetCfgHeroDegreeById(
 				cfg.ID,
 				m_data.hero_degree
 			);
 
-			int max_degree = ConfigManager.GetConfig<ConfigHeroDegree>().GetMaxDegree();
+			int max_degree = ConfigManager.GetConfig<ConfigHeroDegree>().GetHeroMaxLv();
 
 			// A degree that has no config line for this hero hides the whole block.
 			if (cfg_temp == null)

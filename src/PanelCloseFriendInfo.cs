@@ -113,7 +113,7 @@ public class PanelCloseFriendInfo : BasePanel
                 name.text = info.name;
                 //改版，现在每个好感等级有固定值，是一个区间，ConfigCloseFriend表中每个等级显示值对应界面显示的大值，对应等级区间的值取配置中小值
                 //这样使用当前等级求区间小值为（当前等级-1）的区间显示大值
-                var beginConfig = ConfigManager.GetConfig<ConfigCloseFriend>().GetLine(msgData.info.relation_id, msgData.info.value);  //区间小值
+                var beginConfig = ConfigManager.GetConfig<ConfigCloseFriend>().GetCurrentLine(msgData.info.relation_id, msgData.info.value);  //区间小值
                 // The next level's value is the top of the current range; with no next line the
                 // player is at the last level and MAX_IDEAL_VALUE is the cap.
                 var endConfig = ConfigManager.GetConfig<ConfigCloseFriend>().GetNextLine(msgData.info.relation_id, msgData.info.value); //区间大值
@@ -141,7 +141,7 @@ public class PanelCloseFriendInfo : BasePanel
                 name.text = info.name;
                 //改版，现在每个好感等级有固定值，是一个区间，表中每个等级显示值对应界面显示的大值，对应等级区间的值取配置中小值
                 //这样使用当前等级求区间小值为（当前等级-1）的区间显示大值
-                var beginConfig = ConfigManager.GetConfig<ConfigCloseFriend>().GetLine(info.relation_id, info.value);  //区间小值
+                var beginConfig = ConfigManager.GetConfig<ConfigCloseFriend>().GetCurrentLine(info.relation_id, info.value);  //区间小值
                 // Same range lookup as the local branch: the current line gives the look, the next
                 // line gives the top of the bar.
                 var endConfig = ConfigManager.GetConfig<ConfigCloseFriend>().GetNextLine(info.relation_id, info.value); //区间大值

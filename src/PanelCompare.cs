@@ -78,13 +78,13 @@ public class PanelCompare : BasePanel
         m_txtEquipName1 = m_tran.Find("left/txtEquipName1").GetComponent<Text>();
         m_txtEquipName2 = m_tran.Find("left/txtEquipName2").GetComponent<Text>();
         m_dataGridProp1 = m_tran.Find("left/proplist1/content").gameObject.AddComponent<DataGrid>();
-        m_dataGridProp1.SetItemRender(m_tran.Find("left/proplist1/content/item").gameObject, typeof(Prop));
+        m_dataGridProp1.SetItemRender(m_tran.Find("left/proplist1/content/item").gameObject, typeof(ItemRenders.AttributeCompareRender));
         m_dataGridProp1.useClickEvent = false;
         m_dataGridProp1.autoSelectFirst = false;
 
         m_dataGridProp2 = m_tran.Find("left/proplist2/content").gameObject.AddComponent<DataGrid>();
         // Both property grids use the item template from proplist1.
-        m_dataGridProp2.SetItemRender(m_tran.Find("left/proplist1/content/item").gameObject, typeof(Prop));
+        m_dataGridProp2.SetItemRender(m_tran.Find("left/proplist1/content/item").gameObject, typeof(ItemRenders.AttributeCompareRender));
         m_dataGridProp2.useClickEvent = false;
         m_dataGridProp2.autoSelectFirst = false;
 
@@ -100,7 +100,7 @@ public class PanelCompare : BasePanel
         m_btnClose = m_tran.Find("right/btnClose").GetComponent<Button>();
 
         m_dataGrid = m_tran.Find("right/ScrollDataGrid/content").gameObject.AddComponent<DataGrid>();
-        m_dataGrid.SetItemRender(m_tran.Find("right/ScrollDataGrid/content/ItemCompareRender").gameObject, typeof(ItemCompareRender));
+        m_dataGrid.SetItemRender(m_tran.Find("right/ScrollDataGrid/content/ItemCompareRender").gameObject, typeof(ItemRenders.WeaponSkinRender));
         m_dataGrid.useLoopItems = true;
         m_dataGrid.autoSelectFirst = false;
     }

@@ -90,6 +90,15 @@ public partial class PanelFightVideoTeamInfo : BasePanel
             showMapID(id);
         }
     }
+    /// <summary>
+    /// Shows the name of the map the video was fought on.
+    /// </summary>
+    void showMapID(int id)
+    {
+        ConfigMapListLine line = ConfigManager.GetConfig<ConfigMapList>().GetLine(id.ToString());
+        m_mapNameText.text = line != null ? line.MapName : "";
+    }
+
     public override void OnHide()
     {
         // Hiding the popup clears the shared playing flag.

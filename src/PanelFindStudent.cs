@@ -52,7 +52,7 @@ class PanelFindStudent : BasePanel
             m_msg.text = ","+ m_msg.text;
         }
         string message = string.Format( "Recruit apprentice  {0}, <color=#8600FFFF><a=apply_trainee|{1}>I want to apply</a></color>", m_msg.text, playerid);
-        ChatModel.Send((int)c_type, 0, message);
+        ChatModel.singleton.SendMessage(new Message(MessageType.World, playerid, PlayerSystem.roleData.name, PlayerSystem.roleData.level, message));
         m_time = Time.realtimeSinceStartup;
         
         HidePanel();

@@ -196,7 +196,7 @@ public class PanelFriend : BasePanel
         UGUIClickHandler.Get(dropTarget).AddPointerClick(OnDropClick);
         UGUIClickHandler.Get(m_btnCloseFriend).AddPointerClick((param0, param1) =>
         {
-            UIManager.PopPanel<PanelCloseFriend>(null, true);
+            UIManager.PopPanel<PanelCloseFriendInfo>(null, true);
         });
 
         m_datagrid.onItemSelected += SetCurItem;

@@ -160,7 +160,7 @@ public class PanelGameInfo : BasePanel
                             ExtendFuncHelper.TrySetActive(this.img_DegreeIcon.gameObject, false);
                             break;
                         }
-                        heroDegreeCfg = ConfigManager.GetConfig<ConfigHeroDegree>().GetLine(role.heroId, role.degreeList[i].degree);
+                        heroDegreeCfg = ConfigManager.GetConfig<ConfigHeroDegree>().GetCfgHeroDegreeById(role.heroId, role.degreeList[i].degree);
                         break;
                     }
                 }

@@ -27,7 +27,7 @@ public class PanelGetGold:PanelGetRune
 
     public override void InitEvent()
     {
-        젒.Get(tipBtn).졶(new 젒.ep(tipBtnClick));
+        젒.Get(tipBtn.gameObject).졶(new 젒.ep(tipBtnClick));
     }
 
     void tipBtnClick(GameObject target,PointerEventData eventData)

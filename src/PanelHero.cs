@@ -406,11 +406,11 @@ public class PanelHero : BasePanel
             float percent = 0;
 
             //通过英雄的id 和等级 和亲密度 到 英雄亲密度 表查找对应的英雄信息
-            ConfigHeroDegreeLine curentDegreeLine = ConfigManager.GetConfig<ConfigHeroDegree>().GetHeroDegreeByHeroIdDegreeLow(heroId, heroDegreeInfo.degree);
+            ConfigHeroDegreeLine curentDegreeLine = ConfigManager.GetConfig<ConfigHeroDegree>().GetCfgHeroDegreeById(heroId, heroDegreeInfo.degree);
 
-            ConfigHeroDegreeLine curentLevelLine = ConfigManager.GetConfig<ConfigHeroDegree>().GetHeroDegreeByHeroIdDegreeUp(heroId, heroDegreeInfo.degree);
+            ConfigHeroDegreeLine curentLevelLine = ConfigManager.GetConfig<ConfigHeroDegree>().GetCfgHeroDegreeByIdTest(heroId, heroDegreeInfo.degree);
 
-            int MaxLevel = ConfigManager.GetConfig<ConfigHeroDegree>().GetMaxLevle();
+            int MaxLevel = ConfigManager.GetConfig<ConfigHeroDegree>().GetHeroMaxLv();
 
 
             //表示英雄的等级也好 亲密度也好  有表格表示 没找到表格 全部设置为空 表格中英雄等级亲密度有表示 

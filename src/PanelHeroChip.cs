@@ -319,7 +319,7 @@ public class PanelHeroChip : BasePanel
             ItemDataManager.m_newChipList.Clear();
         }
         // Leaving the chip screen marks all new chips as seen and clears the red point.
-        RedPointManager.SetRedPoint("NewChips", false, false);
+        GameCore.BubbleManager.SetBubble("NewChips", false, false);
     }
 
     public override void OnBack()

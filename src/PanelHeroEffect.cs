@@ -63,7 +63,7 @@ public class PanelHeroEffect : BasePanel
         // Equips the depot copy of the effect for the selected hero; the Use button is only shown
         // when CanUse allowed it for this item.
         p_item pitem = ItemDataManager.GetDepotItem(mallCfg.ItemId);
-        HeroNetHelper.EquipEffect(PanelHero.SelectedHeroId, pitem.uid);
+        Game.PlayerProxy.EquipItem(PanelHero.SelectedHeroId, pitem.uid);
     }
 
     void OnBtnBuyClick(GameObject target, PointerEventData eventdata)

@@ -68,7 +68,7 @@ public class PanelHeroTitle : BasePanel
     }
     void UpdateBubble()
     {
-        Bubble.Show("NewChips", m_tran.Find("group/titles/chip"));
+        GameCore.BubbleManager.ShowBubble("NewChips", m_tran.Find("group/titles/chip"));
     }
 
 

@@ -119,7 +119,7 @@ class PanelLabaInput : BasePanel
         {
             // The content is encoded before sending on both the owned-item and post-purchase
             // paths.
-            input = ChatHelper.EncodeVioceFlag(input);
+            input = Common.WordFilter.ReplaceWord(input);
             // Item 5208 sends on the big broadcast channel; any other selection sends on the small
             // one.
             if (idSelectNow == 5208)
@@ -191,7 +191,7 @@ class PanelLabaInput : BasePanel
             // Text is read again from the input, so edits made while the purchase was pending are
             // what get sent.
             string input = m_input.text.Trim(new char[] { ' ', '\n' });
-            input = ChatHelper.EncodeVioceFlag(input);
+            input = Common.WordFilter.ReplaceWord(input);
             if (idSelectNow == 5208)
             {
                 졶.ChatHandler.sendChatMsg((int)CHAT_CHANNEL.CC_LABA, 0, input, null, 0, 0, "");

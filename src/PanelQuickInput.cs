@@ -92,7 +92,7 @@ public class PanelQuickInput : BasePanel
         // Same request shape as PanelChatSelectHero's quick phrases: type 1 with the phrase ID as
         // command_id.
         tos_fight_chat request = new tos_fight_chat()
-        { type = 1, msg = StringUtility.Contact(config.Text), command_id = config.ID };
+        { type = 1, msg = Common.WordFilter.ReplaceWord(config.Text), command_id = config.ID };
         NetClient.Send(request);
     }
     #endregion

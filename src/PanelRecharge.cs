@@ -217,11 +217,11 @@ internal class PanelRecharge : BasePanel
           // passes 1.
           if (SdkManager.m_fnpidraw == 83)
           {
-              SdkManager.Pay((int)trd.ID, trd.Vounch, "");
+              SdkManager.Pay((int)trd.ID, trd.Vounch);
           }
           else
           {
-              SdkManager.Pay((int)trd.ID, 1, "");
+              SdkManager.Pay((int)trd.ID, 1);
           }
 
         }

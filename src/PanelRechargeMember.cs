@@ -48,6 +48,14 @@ public class PanelRechargeMember : BasePanel
         OnSwitchToView(target.name);
     }
 
+    /// <summary>
+    /// Opens the panel on the given view.
+    /// </summary>
+    public static void OpenView(string view)
+    {
+        UIManager.PopPanel<PanelRechargeMember>(new object[] { view });
+    }
+
     public override void OnShow()
     {
         string toView = VIEW_RECHARGE;

@@ -4,6 +4,7 @@ using UnityEngine.EventSystems;
 using System.Collections.Generic;
 using System;
 using DG.Tweening;
+using TheAnswer.UI;
 
 
 /// <summary>

@@ -3,6 +3,7 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using TheAnswer.UI;
 
 /// <summary>
 /// Panel listing the chips recommended for one hero at one level; the hero comes from

@@ -4,6 +4,7 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using TheAnswer.UI;
 
 /// <summary>
 /// Popup listing heroes; a click broadcasts the hero ID and closes the popup.

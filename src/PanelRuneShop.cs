@@ -4,6 +4,7 @@ using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using TheAnswer.UI;
 
 
 /// <summary>
@@ -169,8 +170,6 @@ public class PanelRuneShop : BasePanel
             {
             };
             UIManager.PopPanel<PanelGetItemSimple>(new object[] { temp.ToArray(), back, end, -1, ItemDataManager.item_added_temp_record.value.ToArray(), 0 }, true, this);
-            // Called right after the reward popup is requested.
-            Singleton<FaceTime>.Instance.Unset();
             // Replaces _timer with an empty 60-second timer.
             _timer = TimerManager.SetTimeOut(60f, () =>
             {

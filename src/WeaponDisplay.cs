@@ -174,7 +174,7 @@ internal static class WeaponDisplay
 					go.GetComponent<Renderer>();
 					return true;
 				};
-				ExtendFuncHelper.VisitChild(m_model, callBack, recursivce: true);
+				ExtendFuncHelper.VisitChild(m_model, callBack, recursive: true);
 			});
 		}
 	}

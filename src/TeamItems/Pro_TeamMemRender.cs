@@ -27,13 +27,13 @@ namespace TeamItems
 			}
 			this.name.text = this.m_data.name;
 			this.level.text = this.m_data.level.ToString();
-			TDScoreTitle line = ConfigManager.GetConfig<ConfigScoreTitle>().GetLineByHonor(this.m_data.honor);
+			TDScoreTitle line = ConfigManager.GetConfig<ConfigScoreTitle>().GetTitle(this.m_data.honor);
 			// The title is looked up by honor; a null result from the lookup would throw here.
 			this.level_tittle.text = line.Name;
 			// Rows are reused, so the old click handler is cleared before a new one is bound to
 			// the current data.
-			ClickListener.Get(this.m_tran.gameObject).ClearClick();
-			ClickListener.Get(this.m_tran.gameObject).AddClick(delegate(GameObject param0, PointerEventData param1)
+			UGUIClickHandler.Get(this.m_tran.gameObject).RemoveAllHandlers();
+			UGUIClickHandler.Get(this.m_tran.gameObject).AddClick(delegate(GameObject param0, PointerEventData param1)
 			{
 				this.click();
 			});
@@ -42,7 +42,7 @@ namespace TeamItems
 		private void click()
 		{
 			// Clicking your own row does nothing, so there is no menu to kick or block yourself.
-			if (this.m_data.id == MainPlayer.Id)
+			if (this.m_data.id == PlayerSystem.roleId)
 			{
 				return;
 			}

@@ -19,8 +19,8 @@ namespace TeamItems
 				this.name = this.m_rect.Find("txt_name").GetComponent<Text>();
 				this.bgImg = this.m_rect.Find("bg").GetComponent<Image>();
 			}
-			ClickListener.Get(this.bgImg.gameObject).ClearClick();
-			ClickListener.Get(this.bgImg.gameObject).AddClick(delegate(GameObject param0, PointerEventData param1)
+			UGUIClickHandler.Get(this.bgImg.gameObject).RemoveAllHandlers();
+			UGUIClickHandler.Get(this.bgImg.gameObject).AddClick(delegate(GameObject param0, PointerEventData param1)
 			{
 				this.click();
 			});
@@ -64,7 +64,7 @@ namespace TeamItems
 			// times; the time is stored before the request is sent.
 			if (!PanelTeamList.Instance.canApplyThisTeam(this.m_data.team_id))
 			{
-				TipMgr.GetFloatTip().ShowTip("You are tapping too fast. Try later", default(Vector4), default(Vector2), 3, 1f);
+				TipsManager.Instance.ShowTips("You are tapping too fast. Try later", default(Vector4), default(Vector2), 3, 1f);
 				return;
 			}
 			PanelTeamList.Instance.addApplyClickTime(this.m_data.team_id);

@@ -21,9 +21,39 @@ namespace Player
                 output.WriteLine("Driver is not in the build yet (see README.md): nothing to start.");
                 return null;
             }
+            HandOverGameDefine();
             GameObject go = new GameObject("Driver");
             go.AddComponent(driver);
             return go;
+        }
+
+        /// <summary>What the game's updater (UpdateWorker) hands to the game before it adds Driver: the package's
+        /// VersionInfo/GameDefine.txt (key=value lines) in Global.Dic, under the updater's names.</summary>
+        static void HandOverGameDefine()
+        {
+            string file = Path.Combine(EngineHost.AssetsRoot, "StreamingAssets", "VersionInfo", "GameDefine.txt");
+            Type global = Type.GetType("Global, Game");
+            if (!File.Exists(file) || global == null)
+                return;
+            Dictionary<string, string> cfg = new Dictionary<string, string>();
+            foreach (string line in File.ReadAllLines(file))
+            {
+                string[] kv = line.Split('=');
+                if (kv[0].Length > 0 && !cfg.ContainsKey(kv[0]))
+                    cfg.Add(kv[0], kv.Length > 1 ? kv[1] : "");
+            }
+            Func<string, string> get = key => cfg.ContainsKey(key) ? cfg[key] : "";
+            Dictionary<string, object> dic = (Dictionary<string, object>)global.GetField("Dic").GetValue(null);
+            dic["UpdateUrl"] = get("UpdateUrl");
+            global.GetField("appVersion").SetValue(null, get("Version"));
+            dic["LocalBigVersion"] = get("BigVersion");
+            global.GetField("gameDefineServerlistUrl").SetValue(null, get("ServerlistUrl"));
+            dic["GameDefineIdentifer"] = get("Identifer");
+            dic["GameDefineSDKName"] = get("SDKName");
+            dic["GameDefineLang"] = get("Lang");
+            dic["GameDefineIsSmallPkg"] = get("IsSmallPkg");
+            dic["LocalSmallVersion"] = get("SmallVersion");
+            dic["IsGpPkg"] = get("IsGpPkg");
         }
 
         /// <summary>Runs one command line; returns false on quit.</summary>
@@ -69,21 +99,28 @@ namespace Player
             StringBuilder sb = new StringBuilder();
             foreach (GameObject root in EngineHost.Roots())
             {
-                if (root != null && root.activeSelf && root.GetComponent<Canvas>() != null)
+                if (root != null && root.activeSelf && First<Canvas>(root) != null)
                     Dump(root.transform, 0, sb);
             }
             return sb.ToString();
+        }
+
+        static T First<T>(GameObject go) where T : Component
+        {
+            T[] all = go.GetComponents<T>();
+            return all.Length > 0 ? all[0] : null;
         }
 
         static void Dump(Transform tran, int depth, StringBuilder sb)
         {
             GameObject go = tran.gameObject;
             sb.Append(' ', depth * 2).Append(go.name);
-            Text text = go.GetComponent<Text>();
-            InputField input = go.GetComponent<InputField>();
-            Toggle toggle = go.GetComponent<Toggle>();
-            Slider slider = go.GetComponent<Slider>();
-            if (go.GetComponent<Button>() != null)
+            // GetComponents never adds a component to a blank placeholder, so the dump changes nothing.
+            Text text = First<Text>(go);
+            InputField input = First<InputField>(go);
+            Toggle toggle = First<Toggle>(go);
+            Slider slider = First<Slider>(go);
+            if (First<Button>(go) != null)
                 sb.Append(" [button]");
             if (text != null && !string.IsNullOrEmpty(text.text))
                 sb.Append(" \"").Append(text.text.Replace("\n", "\\n")).Append('"');
@@ -152,7 +189,7 @@ namespace Player
         public static bool TypeText(string path, string text, TextWriter output)
         {
             GameObject go = Find(path);
-            InputField field = go != null ? go.GetComponent<InputField>() : null;
+            InputField field = go != null ? First<InputField>(go) : null;
             if (field == null)
             {
                 output.WriteLine("no input field at " + path);

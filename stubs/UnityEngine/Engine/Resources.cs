@@ -195,9 +195,15 @@ namespace UnityEngine
 			}
 			return o;
 		}
-		public Object[] LoadAllAssets() { return new[] { mainAsset }; }
-		public Object[] LoadAllAssets(Type type) { return type.IsInstanceOfType(mainAsset) ? new[] { mainAsset } : new Object[0]; }
-		public T[] LoadAllAssets<T>() where T : Object { T m = mainAsset as T; return m != null ? new[] { m } : new T[0]; }
+		public Object[] LoadAllAssets() { return LoadAllAssets(typeof(Object)); }
+		// A bundle built from a folder (assets/Config for Config.assetbundle) holds every text file in it.
+		public Object[] LoadAllAssets(Type type)
+		{
+			string bare = m_Path.EndsWith(".assetbundle", StringComparison.OrdinalIgnoreCase) ? m_Path.Substring(0, m_Path.Length - ".assetbundle".Length) : m_Path;
+			if (Directory.Exists(bare)) return Resources.LoadAll(Path.GetFullPath(bare), type);
+			return type.IsInstanceOfType(mainAsset) ? new[] { mainAsset } : new Object[0];
+		}
+		public T[] LoadAllAssets<T>() where T : Object { Object[] a = LoadAllAssets(typeof(T)); T[] r = new T[a.Length]; Array.Copy(a, r, a.Length); return r; }
 		public void Unload(bool unloadAllLoadedObjects)
 		{
 			if (unloadAllLoadedObjects) { if (m_MainAsset != null) m_MainAsset.m_Destroyed = true; foreach (Object o in m_Loaded.Values) if ((object)o != null) o.m_Destroyed = true; }

@@ -26,7 +26,9 @@ namespace UnityEngine
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
 			m_Url = url;
-			Task.Run(() => Fetch(postData, headers));
+			// Local files are read at once, as they are there in a frame; a server answers in the background.
+			if (url != null && url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) Fetch(postData, headers);
+			else Task.Run(() => Fetch(postData, headers));
 		}
 
 		void Fetch(byte[] postData, Dictionary<string, string> headers)
@@ -34,7 +36,7 @@ namespace UnityEngine
 			try
 			{
 				string url = m_Url ?? "";
-				if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) ReadFile(url.Substring(7));
+				if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) ReadFile(url.Substring(7).Split('?')[0]);
 				else if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase)) Http(url, postData, headers);
 				else if (url.IndexOf("://", StringComparison.Ordinal) < 0 && File.Exists(url)) ReadFile(url);
 				else m_Error = "<url> malformed";
@@ -97,7 +99,7 @@ namespace UnityEngine
 				if (m_Bundle == null)
 				{
 					string u = m_Url ?? "";
-					string path = u.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? u.Substring(7) : new Uri(u).AbsolutePath;
+					string path = u.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? u.Substring(7).Split('?')[0] : new Uri(u).AbsolutePath;
 					m_Bundle = new AssetBundle(path, m_Bytes);
 				}
 				return m_Bundle;

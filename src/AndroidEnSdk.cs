@@ -27,7 +27,7 @@ class AndroidEnSdk : AndroidSdkBase
     }
     public override void Logout()
     {
-        G.LoginModule.Logout();
+        global::졶.SceneManager.Logout();
         m_sdkFriendDataDic.Clear();
         PlatformAPI.Call("switchUser");
     }
@@ -49,7 +49,7 @@ class AndroidEnSdk : AndroidSdkBase
         // Only an exact "IsGpPkg" value of "0" drops the threshold to level 1; a missing key or
         // any other value keeps ShowMcLevel.
         int showMcLevel = Global.Dic.ContainsKey("IsGpPkg") && Global.Dic["IsGpPkg"].ToString() == "0" ? 1 : ShowMcLevel;
-        if (G.DataModule.CharacterInfo.level >= showMcLevel)
+        if (Game.PlayerProxy.roleData.level >= showMcLevel)
         {
             showAssistantShow = "1";
         }
@@ -58,7 +58,7 @@ class AndroidEnSdk : AndroidSdkBase
         PlatformAPI.Call("ssjjPayment", info.serverId, info.price, info.roleId, info.level, info.Sku, showAssistantShow, info.callbackInfo);
         // The assistant opens right after the payment call, only for roles at or above
         // ShowAssistantLevel (3 here).
-        if (G.DataModule.CharacterInfo.level >= ShowAssistantLevel)
+        if (Game.PlayerProxy.roleData.level >= ShowAssistantLevel)
         {
             ShowAssistant(SdkManager.m_serverId);
         }
@@ -106,7 +106,7 @@ class AndroidEnSdk : AndroidSdkBase
     }
     public override void ShowAssistant(string serverId)
     {
-        PlatformAPI.Call("showAssistant", G.DataModule.CharacterInfo.level, serverId);
+        PlatformAPI.Call("showAssistant", Game.PlayerProxy.roleData.level, serverId);
     }
     public override void BindTmpAccount()
     {
@@ -145,9 +145,9 @@ class AndroidEnSdk : AndroidSdkBase
         str.Append("&desc=");
         str.Append(WWW.EscapeURL(txt));
         str.Append("&invite_code=");
-        str.Append(G.DataModule.InviteCode);
+        str.Append(Game.PlayerProxy.playerId);
         str.Append("&role_name=");
-        str.Append(WWW.EscapeURL(G.DataModule.CharacterInfo.name));
+        str.Append(WWW.EscapeURL(Game.PlayerProxy.roleData.name));
         str.Append("&server=");
         str.Append(WWW.EscapeURL(SdkManager.m_serverName));
         str.Append("&share_type=");
@@ -212,9 +212,9 @@ class AndroidEnSdk : AndroidSdkBase
     }
     public void PaySuccess(string msg)
     {
-        ToastManager.Instance().ShowToast("Successfully paid");
+        TipManager.Instance().ShowTip("Successfully paid");
         SdkLogger("AndroidSdkPaySuccess", msg);
-        G.DataModule.FindRewardCoinLm();
+        Game.PlayerProxy.RequestRechargeInfo();
         UIManager.HideMask();
         NetClient.Send(new tos_player_first_recharge_data());
         NetClient.Send(new tos_player_recharge_welfare_list());
@@ -231,22 +231,22 @@ class AndroidEnSdk : AndroidSdkBase
                 {
                     UIManager.PopPanel<PanelMemberEffect>(new object[] { rechargeData.Associator }, true, null);
                 }
-                ToastManager.Instance().ShowToast("Top up to get" + rechargeData.Name);
+                TipManager.Instance().ShowTip("Top up to get" + rechargeData.Name);
             }
         }
 
     }
     public void PayFailure(string msg)
     {
-        ToastManager.Instance().ShowToast("Failed to paid");
+        TipManager.Instance().ShowTip("Failed to paid");
     }
     public void AndroidLoginError(string msg)
     {
-        ToastManager.Instance().ShowToast("Login error");
+        TipManager.Instance().ShowTip("Login error");
     }
     public void AndroidLoginCancel(string msg)
     {
-        ToastManager.Instance().ShowToast("Login cancelled");
+        TipManager.Instance().ShowTip("Login cancelled");
     }
     public void AndroidSdkGetFBFriends(string msg)
     {
@@ -297,13 +297,13 @@ class AndroidEnSdk : AndroidSdkBase
     
     public override void ShareVkOrFacebookBattle(string url, string title, string image, string desc)
     {
-        PlatformAPI.Call("ShareToFaceBook", url, title, image, desc , G.DataModule.InviteCode.ToString());
+        PlatformAPI.Call("ShareToFaceBook", url, title, image, desc , Game.PlayerProxy.playerId.ToString());
     }
     
     public override void ShareVkOrFacebook(string image, string title, string url, string desc)
     {
         Debug.Log("SdkManager ShareToFaceBook");
-        PlatformAPI.Call("ShareToFaceBook", url, title, image, desc, G.DataModule.InviteCode.ToString());
+        PlatformAPI.Call("ShareToFaceBook", url, title, image, desc, Game.PlayerProxy.playerId.ToString());
     }
 
     public void FacebookShareSuccess(string msg)
@@ -312,7 +312,7 @@ class AndroidEnSdk : AndroidSdkBase
         if(!UIManager.IsBattle())
         {
             NetClient.Send(new tos_player_social_action() { action = 2 });
-            ToastManager.Instance().ShowToast("Shared");
+            TipManager.Instance().ShowTip("Shared");
         }
         
     }
@@ -332,7 +332,7 @@ class AndroidEnSdk : AndroidSdkBase
     {
         if (result == "1")
         {
-            ToastManager.Instance().ShowToast("Successfully invited");
+            TipManager.Instance().ShowTip("Successfully invited");
             if(PanelInviteSDKFriend.m_friendName.Length > 0)
             {
                 NetClient.Send(new tos_player_social_invite_friends() { platform = "fb", ids = PanelInviteSDKFriend.m_friendName });
@@ -340,7 +340,7 @@ class AndroidEnSdk : AndroidSdkBase
         }
         else
         {
-            ToastManager.Instance().ShowToast("Failed invited");
+            TipManager.Instance().ShowTip("Failed invited");
         }
     }
 }

@@ -9,7 +9,7 @@ class AndroidRusSdk : AndroidSdkBase
 {
     public override void Logout()
     {
-        G.LoginModule.Logout();
+        global::졶.SceneManager.Logout();
         PlatformAPI.Call("switchUser");
     }
     public void ShowLogoutWin()
@@ -52,9 +52,9 @@ class AndroidRusSdk : AndroidSdkBase
 
     public void RusPaySuccess(string msg)
     {
-        ToastManager.Instance().ShowToast("Successfully paid");
+        TipManager.Instance().ShowTip("Successfully paid");
         SdkLogger("AndroidSdkPaySuccess", msg);
-        G.DataModule.FindRewardCoinLm();
+        Game.PlayerProxy.RequestRechargeInfo();
         UIManager.HideMask();
         
         NetClient.Send(new tos_player_first_recharge_data());
@@ -72,34 +72,34 @@ class AndroidRusSdk : AndroidSdkBase
                 {
                     UIManager.PopPanel<PanelMemberEffect>(new object[] { rechargeData.Associator }, true, null);
                 }
-                ToastManager.Instance().ShowToast("Top up to get" + rechargeData.Name);
+                TipManager.Instance().ShowTip("Top up to get" + rechargeData.Name);
             }
         }
         
     }
     public void RusPayFailure(string msg)
     {
-        ToastManager.Instance().ShowToast("Failed to paid");
+        TipManager.Instance().ShowTip("Failed to paid");
     }
     public void AndroidLoginErrorRus(string msg)
     {
-        ToastManager.Instance().ShowToast("Login error");
+        TipManager.Instance().ShowTip("Login error");
     }
     public void AndroidLoginCancelRus(string msg)
     {
-        ToastManager.Instance().ShowToast("Login cancelled");
+        TipManager.Instance().ShowTip("Login cancelled");
     }
     public void AndroidJoinVk(string msg)
     {
-        ToastManager.Instance().ShowToast("Successfully joined");
+        TipManager.Instance().ShowTip("Successfully joined");
     }
     public void AndroidInviteFriend(string msg)
     {
-        ToastManager.Instance().ShowToast("Successfully invited");
+        TipManager.Instance().ShowTip("Successfully invited");
     }
     public void GetFriendList(string msg)
     {
-        ToastManager.Instance().ShowToast("Your friend received ");
+        TipManager.Instance().ShowTip("Your friend received ");
         Debug.Log("ffffffuxck:::" + msg);
         string[] parameter = msg.Split(new string[] { "**" }, StringSplitOptions.None);
     }
@@ -175,7 +175,7 @@ class AndroidRusSdk : AndroidSdkBase
     /// </summary>
     private void shareSuccess()
     {
-        ToastManager.Instance().ShowToast("Shared");
+        TipManager.Instance().ShowTip("Shared");
     }
     public override void ShareVkOrFacebookBattle(string url, string title, string image, string desc)
     {
@@ -186,6 +186,6 @@ class AndroidRusSdk : AndroidSdkBase
     {
         base.InviteFriendVkOrFacebook();
         PlatformAPI.Call("GetVkFriendUninstall");
-        ToastManager.Instance().ShowToast("Friend List");
+        TipManager.Instance().ShowTip("Friend List");
     }
 }

@@ -150,9 +150,9 @@ public class AndroidSdkBase : SdkBase
 			type,
 			imagePath,
 			SdkManager.m_uid,
-			MainLogic.roleId.ToString(),
-			MainLogic.player.name,
-			MainLogic.player.level.ToString(),
+			Game.PlayerProxy.playerId.ToString(),
+			Game.PlayerProxy.roleData.name,
+			Game.PlayerProxy.roleData.level.ToString(),
 			SdkManager.m_serverId,
 			SdkManager.m_serverName
 		});
@@ -191,7 +191,7 @@ public class AndroidSdkBase : SdkBase
 	{
 		this.DebugLog("SaveCapture--");
 		// The "saved" tip is shown before the SDK call, so it appears even if saving later fails.
-		TipPanelManager.GetInstance().ShowInfoRot("Already saved to photo album");
+		TipManager.Instance().ShowTip("Already saved to photo album");
 		PlatformAPI.Call("saveCaptureToAlbum", new object[]
 		{
 			imagePath
@@ -205,9 +205,9 @@ public class AndroidSdkBase : SdkBase
 			type,
 			imagePath,
 			SdkManager.m_uid,
-			MainLogic.roleId.ToString(),
-			MainLogic.player.name,
-			MainLogic.player.level.ToString(),
+			Game.PlayerProxy.playerId.ToString(),
+			Game.PlayerProxy.roleData.name,
+			Game.PlayerProxy.roleData.level.ToString(),
 			SdkManager.m_serverId,
 			SdkManager.m_serverName
 		}));
@@ -216,9 +216,9 @@ public class AndroidSdkBase : SdkBase
 			type,
 			imagePath,
 			SdkManager.m_uid,
-			MainLogic.roleId.ToString(),
-			MainLogic.player.name,
-			MainLogic.player.level.ToString(),
+			Game.PlayerProxy.playerId.ToString(),
+			Game.PlayerProxy.roleData.name,
+			Game.PlayerProxy.roleData.level.ToString(),
 			SdkManager.m_serverId,
 			SdkManager.m_serverName
 		});
@@ -235,9 +235,9 @@ public class AndroidSdkBase : SdkBase
 		{
 			type,
 			SdkManager.m_uid,
-			MainLogic.roleId.ToString(),
-			MainLogic.player.name,
-			MainLogic.player.level.ToString(),
+			Game.PlayerProxy.playerId.ToString(),
+			Game.PlayerProxy.roleData.name,
+			Game.PlayerProxy.roleData.level.ToString(),
 			SdkManager.m_serverId,
 			SdkManager.m_serverName,
 			(!string.IsNullOrEmpty(info)) ? info : ""
@@ -503,7 +503,7 @@ public class AndroidSdkBase : SdkBase
 	{
 		// Speech counts as supported if either speaker variant is reported, and InitSpeaker must
 		// run after the support list arrives, or speech stays None.
-		this._speech_status = ((!(this.IsSupportFunction("showSpeaker2") || this.IsSupportFunction("showSpeaker"))) ? EnumSpeechStatus.None : EnumSpeechStatus.IsSupport);
+		this._speech_status = ((!(this.IsSupportFunction("showSpeaker2") || this.IsSupportFunction("showSpeaker"))) ? EnumSpeechStatus.NONE : EnumSpeechStatus.INITIALIZED);
 	}
 
 	public override void ShowSpeaker(bool builtin_ui = false, string url = null)
@@ -515,7 +515,7 @@ public class AndroidSdkBase : SdkBase
 		PlatformAPI.Call("showSpeaker", new object[]
 		{
 			builtin_ui.ToString(),
-			SettingProxy.SpeechRecogPath
+			global::졶.ChatHandler.recordAudioSpeechFile
 		});
 	}
 
@@ -536,13 +536,13 @@ public class AndroidSdkBase : SdkBase
 		}
 		// FileMode.Create truncates the previous clip, so the SDK always plays only the latest
 		// data.
-		FileStream fileStream = File.Open(SettingProxy.SpeechPlayPath, FileMode.Create);
+		FileStream fileStream = File.Open(global::졶.ChatHandler.sendAudioSpeechFile, FileMode.Create);
 		fileStream.Write(data, 0, data.Length);
 		fileStream.Flush();
 		fileStream.Close();
 		PlatformAPI.Call("playSpeech", new object[]
 		{
-			SettingProxy.SpeechPlayPath
+			global::졶.ChatHandler.sendAudioSpeechFile
 		});
 	}
 
@@ -652,7 +652,7 @@ public class AndroidSdkBase : SdkBase
 
 	public void UpdateAchievement()
 	{
-		Dictionary<int, p_achievement> dicAchievement = AchievementProxy.m_dicAchievement;
+		Dictionary<int, p_achievement> dicAchievement = AchieveManager.m_dicAchievement;
 		foreach (KeyValuePair<int, p_achievement> keyValuePair in dicAchievement)
 		{
 			p_achievement value = keyValuePair.Value;
@@ -680,9 +680,9 @@ public class AndroidSdkBase : SdkBase
 		}, true, true, "Rank", "Achievement", 0f, 0, null);
 		UIManager.PopPanel<PanelGoogle>(null, true, null, false);
 		this.UpdateAchievement();
-		this.submitScore(GoogleServerLvlRank, MainLogic.player.level);
-		this.submitScore(GoogleServerHeroCntRank, MainLogic.player.forever_hero_count);
-		this.submitScore(GoogleServerHonorRank, MainLogic.player.honor);
+		this.submitScore(GoogleServerLvlRank, Game.PlayerProxy.roleData.level);
+		this.submitScore(GoogleServerHeroCntRank, Game.PlayerProxy.roleData.forever_hero_count);
+		this.submitScore(GoogleServerHonorRank, Game.PlayerProxy.roleData.honor);
 	}
 
 	public void AndroidSdkInitSuccess(string msg)
@@ -726,7 +726,7 @@ public class AndroidSdkBase : SdkBase
 	public void AndroidLoginError(string msg)
 	{
 		SdkManager.ClearLoginInfo();
-		TipPanelManager.GetInstance().ShowInfoRot(msg);
+		TipManager.Instance().ShowTip(msg);
 		this.SdkLogger("AndroidLoginError", msg);
 		Driver.SendLogServer(1102, msg, new object[0]);
 		UIManager.HideMask();
@@ -739,7 +739,7 @@ public class AndroidSdkBase : SdkBase
 
 	public void AndroidSdkSelectPicFail(string msg)
 	{
-		TipPanelManager.GetInstance().ShowInfoRot("Failed to select image" + msg);
+		TipManager.Instance().ShowTip("Failed to select image" + msg);
 	}
 
 	public void AndroidSdkUploadPicSuccess(string msg)
@@ -750,7 +750,7 @@ public class AndroidSdkBase : SdkBase
 
 	public void AndroidSdkUploadPicFail(string msg)
 	{
-		TipPanelManager.GetInstance().ShowInfoRot("Failed to upload image" + msg);
+		TipManager.Instance().ShowTip("Failed to upload image" + msg);
 	}
 
 	public void AndroidSdkSelfiePicSuccess(string msg)
@@ -776,7 +776,7 @@ public class AndroidSdkBase : SdkBase
 		SdkManager.m_pid = cdict2.Int("fnpid", 0);
 		// The server connection is dropped so the new account logs in again instead of reusing the
 		// old session.
-		ConnectSvrLogic.ProxyOnDisConnect();
+		NetClient.BackToLogin(true);
 		this.ShowFloatBar();
 		this.SdkLogger("AndroidSwitchUserSuccess", msg);
 		GameDispatcher.Dispatch("login_platform_complete");
@@ -788,7 +788,7 @@ public class AndroidSdkBase : SdkBase
 		// already see no user.
 		SdkManager.ClearLoginInfo();
 		UIManager.HideMask();
-		ConnectSvrLogic.ProxyOnDisConnect();
+		NetClient.BackToLogin(true);
 		this.ShowFloatBar();
 		this.SdkLogger("AndroidLoginOutSuccess", msg);
 	}
@@ -803,7 +803,7 @@ public class AndroidSdkBase : SdkBase
 	public void AndroidSdkPaySuccess(string msg)
 	{
 		this.SdkLogger("AndroidSdkPaySuccess", msg);
-		MainLogic.ProxyLoadRechargeList();
+		Game.PlayerProxy.RequestRechargeInfo();
 		UIManager.HideMask();
 		NetClient.Send(new tos_player_first_recharge_data());
 		NetClient.Send(new tos_player_recharge_welfare_list());
@@ -874,25 +874,25 @@ public class AndroidSdkBase : SdkBase
 		// reason.
 		if (array[0] == "1")
 		{
-			Singleton<ShareProxy>.Instance.internetURL = array[1];
-			Singleton<ShareProxy>.Instance.orCodeURL = array[2];
+			Singleton<proxy_share>.Instance.link = array[1];
+			Singleton<proxy_share>.Instance.qrcode_img = array[2];
 			GameDispatcher.Dispatch("proxy_event_share_data_updated");
 		}
 		else
 		{
-			TipPanelManager.GetInstance().ShowInfoRot((array.Length > 1) ? array[1] : "Failed to obtain game sharing address");
+			TipManager.Instance().ShowTip((array.Length > 1) ? array[1] : "Failed to obtain game sharing address");
 		}
 	}
 
 	private void AndroidShareLinkSuccess(string msg)
 	{
 		NetClient.Send(new tos_player_notify_share_link());
-		TipPanelManager.GetInstance().ShowInfoRot("Shared");
+		TipManager.Instance().ShowTip("Shared");
 	}
 
 	private void AndroidShareLinkFail(string msg)
 	{
-		TipPanelManager.GetInstance().ShowInfoRot("Failed to share");
+		TipManager.Instance().ShowTip("Failed to share");
 	}
 
 	private void AndroidShareLinkCancel(string msg)
@@ -904,11 +904,11 @@ public class AndroidSdkBase : SdkBase
 		byte[] recogData = null;
 		// A missing recognition file is passed on as null data, while the event still reports
 		// success.
-		if (File.Exists(SettingProxy.SpeechRecogPath))
+		if (File.Exists(global::졶.ChatHandler.recordAudioSpeechFile))
 		{
-			recogData = File.ReadAllBytes(SettingProxy.SpeechRecogPath);
+			recogData = File.ReadAllBytes(global::졶.ChatHandler.recordAudioSpeechFile);
 		}
-		SettingProxy.OnRecogComplete(recogData);
+		global::졶.ChatHandler.SetRecordAudioCache(recogData);
 		GameDispatcher.Dispatch<int, string>("sdk_speech_complete", 1, msg);
 	}
 
@@ -952,14 +952,14 @@ public class AndroidSdkBase : SdkBase
 		// the share succeeded.
 		if (array[0] == "1")
 		{
-			Singleton<ShareProxy>.Instance.internetURL = array[1];
-			Singleton<ShareProxy>.Instance.orCodeURL = array[2];
+			Singleton<proxy_share>.Instance.link = array[1];
+			Singleton<proxy_share>.Instance.qrcode_img = array[2];
 			GameDispatcher.Dispatch("proxy_event_share_data_updated");
 			NetClient.Send(new tos_player_share_success());
 		}
 		else
 		{
-			TipPanelManager.GetInstance().ShowInfoRot((array.Length > 1) ? array[1] : "Failed to obtain game sharing address");
+			TipManager.Instance().ShowTip((array.Length > 1) ? array[1] : "Failed to obtain game sharing address");
 		}
 	}
 
@@ -978,7 +978,7 @@ public class AndroidSdkBase : SdkBase
 		}
 		else
 		{
-			TipPanelManager.GetInstance().ShowInfoRot("Already saved to photo album");
+			TipManager.Instance().ShowTip("Already saved to photo album");
 		}
 	}
 

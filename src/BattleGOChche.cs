@@ -110,6 +110,12 @@ public class BattleGOChche
         return go;
     }
 
+    /// <summary>The node inactive model units are parked under.</summary>
+    public static Transform GetModelCacheNode()
+    {
+        return mRoot;
+    }
+
     public static void CacheHeroGO(GameObject go)
     {
         _CacheHeroGO(go, cacheHeroGO);

@@ -65,6 +65,21 @@ public class CameraManager
         set { m_camera.fieldOfView = value; }
     }
 
+    /// <summary>
+    /// Zooms the view: the ratio scales the field of view the camera had when first zoomed, so 1
+    /// gives it back.
+    /// </summary>
+    public void SetFOV(float ratio)
+    {
+        if (m_baseFov <= 0f)
+        {
+            m_baseFov = m_camera.fieldOfView;
+        }
+        m_camera.fieldOfView = m_baseFov * ratio;
+    }
+
+    private float m_baseFov;
+
     /// <summary>The aim ray through the centre of the view.</summary>
     public Ray ray { get { return new Ray(positionSlot, forwardCamera); } }
 

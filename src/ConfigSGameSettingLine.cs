@@ -21,4 +21,6 @@ public class ConfigSGameSettingLine
     public float DefaultMouseSensitivityY;
     public float WatchDeadCameraHeight;
     public float WatchDeadCameraDis;
+    public float WatchDeadCameraFollowKillerTime;
+    public float MapIconVisibleRange;
 }

@@ -29,6 +29,10 @@ public static class Constant
     public static readonly int HeroCenter = LayerMask.NameToLayer("HeroCenter");
     public static readonly int FaceMainPlayerLayer = LayerMask.NameToLayer("FaceMainPlayer");
     public static readonly int BlockFxRayLayer = LayerMask.NameToLayer("BlockFxRay");
+    public static readonly int AnimUnitLayer = LayerMask.NameToLayer("AnimUnit");
+    public static readonly int AnimUnitShadowLayer = LayerMask.NameToLayer("AnimUnit_Shadow");
+    public static readonly int AnimUnitShadowRoleLayer = LayerMask.NameToLayer("AnimUnit_Shadow_Role");
+    public static readonly int CarMask = LayerMask.GetMask("Car");
     public static readonly int GroundMask = LayerMask.GetMask("Default", "Building");
     public const float CastHeight = 2f;
 }

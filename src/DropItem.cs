@@ -144,7 +144,7 @@ public class DropItem
 	{
 		// Allows only one load at a time. A released item skips the request, and so does any item
 		// while the pool reports it cannot load; ReloadRes can try again later.
-		if (m_loading || !SceneHelper.dropPool.CanLoad() || m_released)
+		if (m_loading || !졶.SceneManager.singleton.m_isInitBattleScene || m_released)
 		{
 			return;
 		}
@@ -183,7 +183,7 @@ public class DropItem
 		// below. With no parent, local and world position match, so Height lifts the model
 		// straight up.
 		m_transform.parent = null;
-		m_transform.position = SceneHelper.ToWorldPos(m_scenePos);
+		m_transform.position = m_scenePos;
 		m_transform.localPosition += new Vector3(0f, m_config.Height, 0f);
 		// Rotation is applied only when the config gives all three angles. Otherwise the prefab
 		// keeps its own rotation.
@@ -273,9 +273,9 @@ public class DropItem
 
 	private void ResetPosition()
 	{
-		if (m_gameObject != null && SceneHelper.dropPool != null)
+		if (m_gameObject != null && 졶.SceneManager.singleton != null)
 		{
-			m_transform.localPosition = SceneHelper.dropPool.GetHiddenPosition();
+			m_transform.localPosition = 졶.SceneManager.singleton.m_bornAreaHiddenPos;
 		}
 	}
 
@@ -316,7 +316,7 @@ public class DropItem
 				},
 				starLevel = m_config.LogoStarLevel,
 				starPos = new Vector2(0f, -22f),
-				distance = ((ConfigHelper.globalConfig.GetLine().MapIconVisibleRange <= 0f) ? float.MaxValue : ConfigHelper.globalConfig.GetLine().MapIconVisibleRange)
+				distance = ((SGlobalConfig.gameSetting.MapIconVisibleRange <= 0f) ? float.MaxValue : SGlobalConfig.gameSetting.MapIconVisibleRange)
 			};
 			// A zero LogoOffSet falls back to 1.2 units above the model.
 			m_throughWallUI.play("Battle", logoName, m_gameObject.transform, (m_config.LogoOffSet != Vector3.zero) ? m_config.LogoOffSet : new Vector3(0f, 1.2f, 0f), prop);

@@ -18,7 +18,7 @@ public class DropItemEvent : MonoBehaviour
 		m_other = other.gameObject;
 		// Only a CharacterController on the player layer counts, so other colliders on a character
 		// raise no events.
-		if (m_other.layer == LayerMask.NameToLayer(LayerNames.Player) && other is CharacterController)
+		if (m_other.layer == LayerMask.NameToLayer(SGameSetting.LAYER_NAME_MAIN_PLAYER) && other is CharacterController)
 		{
 			GameDispatcher.Dispatch("dropitem_gameobject_enter_pick_up_distance", m_other, m_dropItem);
 			m_inRange = true;
@@ -28,7 +28,7 @@ public class DropItemEvent : MonoBehaviour
 	private void OnTriggerExit(Collider other)
 	{
 		m_other = other.gameObject;
-		if (m_other.layer == LayerMask.NameToLayer(LayerNames.Player) && other is CharacterController)
+		if (m_other.layer == LayerMask.NameToLayer(SGameSetting.LAYER_NAME_MAIN_PLAYER) && other is CharacterController)
 		{
 			GameDispatcher.Dispatch("dropitem_gameobject_leave_pick_up_distance", m_other, m_dropItem);
 			m_inRange = false;
@@ -41,7 +41,7 @@ public class DropItemEvent : MonoBehaviour
 	/// </summary>
 	private void OnDisable()
 	{
-		if (m_inRange && m_other.layer == LayerMask.NameToLayer(LayerNames.Player) && m_other.GetComponent<Collider>() is CharacterController)
+		if (m_inRange && m_other.layer == LayerMask.NameToLayer(SGameSetting.LAYER_NAME_MAIN_PLAYER) && m_other.GetComponent<Collider>() is CharacterController)
 		{
 			GameDispatcher.Dispatch("dropitem_gameobject_leave_pick_up_distance", m_other, m_dropItem);
 		}

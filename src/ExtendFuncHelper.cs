@@ -235,6 +235,40 @@ public static class ExtendFuncHelper
         }
     }
 
+    /// <summary>
+    /// Sets shader on the materials of go's T renderers (with recursive, also those under it),
+    /// leaving objects named skipName and materials whose shader is in exceptShaders as they are;
+    /// shared edits the shared materials (seen by every user), otherwise the renderer's own copies.
+    /// </summary>
+    public static void ReplaceShader<T>(this GameObject go, string skipName, List<string> exceptShaders, Shader shader, bool useLightProbes, bool recursive, bool shared) where T : Renderer
+    {
+        if (go == null || shader == null)
+        {
+            return;
+        }
+        T[] renderers = recursive ? go.GetComponentsInChildren<T>(true) : go.GetComponents<T>();
+        foreach (T renderer in renderers)
+        {
+            if (!string.IsNullOrEmpty(skipName) && renderer.gameObject.name == skipName)
+            {
+                continue;
+            }
+            renderer.useLightProbes = useLightProbes;
+            foreach (Material mat in shared ? renderer.sharedMaterials : renderer.materials)
+            {
+                if (mat != null && (exceptShaders == null || mat.shader == null || !exceptShaders.Contains(mat.shader.name)))
+                {
+                    mat.shader = shader;
+                }
+            }
+        }
+    }
+
+    public static void ReplaceShader(this GameObject go, string skipName, List<string> exceptShaders, Shader shader, bool useLightProbes, bool recursive)
+    {
+        ReplaceShader<Renderer>(go, skipName, exceptShaders, shader, useLightProbes, recursive, false);
+    }
+
     public static Material GetSharedMaterial(Renderer renderer)
     {
         return renderer.sharedMaterial;

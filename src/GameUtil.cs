@@ -192,7 +192,7 @@ public partial class GameUtil
     internal static T GenerateHero<T>(p_fight_role data) where T : HeroBase, new()
     {
         HeroInitParam param = new HeroInitParam();
-        param.heroData = data;
+        param.roleInfo = data;
         ConfigHeroLine heroGameCfg = ConfigManager.GetConfig<ConfigHero>().GetLine(data.hero_id);
         param.heroCfg = heroGameCfg;
         T hero = default(T);

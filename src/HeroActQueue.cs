@@ -36,7 +36,7 @@ partial struct HeroActParam
         moveAct = actData;
         type = 1;
         pos = ReadPos(actData.pos);
-        camRot = GlobalConst.vec3Invalid;
+        camRot = GameDefine.GameConst.INVALID_POSITION;
         yaw = actData.angleY * 0.02f;
         pitch = actData.anglePitch * 0.02f;
         index = actData.time;
@@ -60,8 +60,8 @@ partial struct HeroActParam
     {
         switchWeaponAct = actData;
         type = 6;
-        pos = GlobalConst.vec3Invalid;
-        camRot = GlobalConst.vec3Invalid;
+        pos = GameDefine.GameConst.INVALID_POSITION;
+        camRot = GameDefine.GameConst.INVALID_POSITION;
         pitch = 4399;
         yaw = 4399;
         index = -1;
@@ -73,8 +73,8 @@ partial struct HeroActParam
         reloadAct = actData;
         noTween = true;
         type = 3;
-        pos = GlobalConst.vec3Invalid;
-        camRot = GlobalConst.vec3Invalid;
+        pos = GameDefine.GameConst.INVALID_POSITION;
+        camRot = GameDefine.GameConst.INVALID_POSITION;
         pitch = 4399;
         yaw = 4399;
         index = -1;
@@ -86,8 +86,8 @@ partial struct HeroActParam
         motionAct = actData;
         noTween = true;
         type = 4;
-        pos = GlobalConst.vec3Invalid;
-        camRot = GlobalConst.vec3Invalid;
+        pos = GameDefine.GameConst.INVALID_POSITION;
+        camRot = GameDefine.GameConst.INVALID_POSITION;
         pitch = 4399;
         yaw = 4399;
         index = -1;
@@ -99,8 +99,8 @@ partial struct HeroActParam
         addMotionAct = actData;
         noTween = true;
         type = 7;
-        pos = GlobalConst.vec3Invalid;
-        camRot = GlobalConst.vec3Invalid;
+        pos = GameDefine.GameConst.INVALID_POSITION;
+        camRot = GameDefine.GameConst.INVALID_POSITION;
         pitch = 4399;
         yaw = 4399;
         index = -1;
@@ -112,8 +112,8 @@ partial struct HeroActParam
         delMotionAct = actData;
         noTween = true;
         type = 8;
-        pos = GlobalConst.vec3Invalid;
-        camRot = GlobalConst.vec3Invalid;
+        pos = GameDefine.GameConst.INVALID_POSITION;
+        camRot = GameDefine.GameConst.INVALID_POSITION;
         pitch = 4399;
         yaw = 4399;
         index = -1;
@@ -125,8 +125,8 @@ partial struct HeroActParam
         cancelSkillAct = actData;
         noTween = true;
         type = 5;
-        pos = GlobalConst.vec3Invalid;
-        camRot = GlobalConst.vec3Invalid;
+        pos = GameDefine.GameConst.INVALID_POSITION;
+        camRot = GameDefine.GameConst.INVALID_POSITION;
         pitch = 4399;
         yaw = 4399;
         index = -1;
@@ -172,7 +172,7 @@ public class HeroActQueue
     /// <summary>
     /// 队列中最后一个有效的pos
     /// </summary>
-    private Vector3 m_LastDequeuePos = GlobalConst.vec3Invalid;
+    private Vector3 m_LastDequeuePos = GameDefine.GameConst.INVALID_POSITION;
 
     private int cache = 0;
 
@@ -218,7 +218,7 @@ public class HeroActQueue
     internal HeroTweenData Enqueue(HeroActParam actData)
     {
         HeroTweenData ret = this.Alloc();
-        ret.Init(actData);
+        ret.fill(actData);
         float tweenTime = actData.aiNTween ? SGlobalConfig.gameSetting.AITweenTime : SGlobalConfig.gameSetting.TweenTime;
         if (ret.type == 1)// 移动行为
         {
@@ -248,8 +248,8 @@ public class HeroActQueue
                 }
                 else
                 {
-                    Vector3 lastMovePos = (m_LastDequeuePos != GlobalConst.vec3Invalid) ? m_LastDequeuePos : m_ActQueue[lastMoveIndex].pos;
-                    if (m_LastDequeuePos == GlobalConst.vec3Invalid)
+                    Vector3 lastMovePos = (m_LastDequeuePos != GameDefine.GameConst.INVALID_POSITION) ? m_LastDequeuePos : m_ActQueue[lastMoveIndex].pos;
+                    if (m_LastDequeuePos == GameDefine.GameConst.INVALID_POSITION)
                     {
                         Logger.Error("Fuck m_lastDequeueMovePos not init");
                     }

@@ -81,11 +81,11 @@ public partial class HeroBase : EventDispatcher
         m_isHeroMain = this is HeroMain;
 
         m_heroData = new HeroData();
-        m_heroData.InitDataByBase(param.data);
+        m_heroData.InitData(param.roleInfo);
         
         // god_end is in milliseconds. The GodTime setter divides it by 1000, so a value of 3000
         // gives 3 seconds of invulnerability, and a value of 0 or less turns god mode off.
-        GodTime = param.data.god_end;
+        GodTime = param.roleInfo.god_end;
 
         m_im = new InterfaceManager();
 
@@ -108,7 +108,7 @@ public partial class HeroBase : EventDispatcher
 
         // A hero_id of 0 or less makes SetHero return early, and the hero is left without config,
         // skin or manager initialisation.
-        SetHero(param.data.hero_id);
+        SetHero(param.roleInfo.hero_id);
         AttachServant();
     }
 
@@ -419,7 +419,7 @@ public partial class HeroBase : EventDispatcher
                 }
                 // Spectators get the same life update, but only for the hero they are currently
                 // watching.
-                if (WatchManager.IsWatching() && WatchManager.singleton != null && WatchManager.singleton.watchHero != null
+                if (global::졶.WorldManager.singleton.IsWatch() && WatchManager.singleton != null && WatchManager.singleton.watchHero != null
                             && WatchManager.singleton.watchHero.heroData.id == m_heroData.id)
                 {
                     GameDispatcher.Dispatch("herowatch_life_change", m_heroData.maxLife,
@@ -510,6 +510,10 @@ public partial class HeroBase : EventDispatcher
     }
 
     internal virtual void Handle_Actor_Heart(HeroActParam param)
+    {
+    }
+
+    internal virtual void net_hero_sit(int param)
     {
     }
 
@@ -662,11 +666,11 @@ public partial class HeroBase : EventDispatcher
     {
         // Servants that arrived before their master are cached. Here the ones owned by this id are
         // linked, and those already attached to this hero are skipped.
-        List<Servant> cache = ServantManager.singleton.getServantCache();
+        List<Servant> cache = global::졶.WorldManager.singleton.GetServantList();
         for (int i = 0, len = cache.Count; i < len; ++i)
         {
             Servant it = cache[i];
-            if (it.servantData.GetServantProp().owner != id)
+            if (it.servantData.actorBase.owner != id)
             {
                 continue;
             }
@@ -721,7 +725,7 @@ public partial class HeroBase : EventDispatcher
         // server reports more life, change is negative, and the hit event and hit text are
         // skipped.
         int curr = m_heroData.CurLife;
-        int change = curr - (int)param.tocBehit.life;
+        int change = curr - (int)param.hitInfo.life;
         m_heroData.Damage(change);
         if (change > 0 && m_isHeroMain)
         {
@@ -745,14 +749,14 @@ public partial class HeroBase : EventDispatcher
         // per victim actor.
         if (param.attacker != null && param.attacker.isHeroMain)
         {
-            HarmInfo harm = param.attacker.heroData.needCreatInfo(param.tocBehit.actorId);
+            HarmInfo harm = param.attacker.heroData.needCreatInfo(param.hitInfo.actorId);
             if (harm == null)
             {
                 harm = new HarmInfo();
                 param.attacker.heroData.m_BeAttckHarmList.Add(harm);
 
             }
-            harm.beActorId = param.tocBehit.actorId;
+            harm.beActorId = param.hitInfo.actorId;
             harm.harm += change;
             // After a kill, the next hit starts a new nearestHarm tally instead of adding to the
             // old one.
@@ -765,8 +769,8 @@ public partial class HeroBase : EventDispatcher
             {
                 harm.nearestHarm += change;
             }
-            harm.beActorName = heroData.GetHeroProp().name;
-            harm.pid = heroData.GetHeroProp().pid;
+            harm.beActorName = heroData.mRoleData.name;
+            harm.pid = heroData.mRoleData.pid;
 
             //只有在伤害表格中的大招和终结技需要发
             //bulletId为1104终结技 1005大招
@@ -813,7 +817,7 @@ public partial class HeroBase : EventDispatcher
 
     internal virtual void Proto_BuffLiftFactorChange(p_life_info[] life)
     {
-        m_heroData.OnBuffLiftFactorChange(life);
+        m_heroData.InitLifeInfo(life);
     }
 
     internal virtual void Proto_UseSkill(toc_fight_use_skill a)
@@ -827,7 +831,7 @@ public partial class HeroBase : EventDispatcher
     public virtual void Proto_Power(float power)
     {
         heroData.Power = power;
-        heroData.GetHeroProp().power = power;
+        heroData.mRoleData.power = power;
         if (WatchManager.singleton != null && WatchManager.singleton.watchHero != null
             && WatchManager.singleton.watchHero.id == id)
         {
@@ -855,7 +859,7 @@ public partial class HeroBase : EventDispatcher
     {
         if (heroData != null)
         {
-            heroData.AddMotion(a.motion);
+            heroData.LearnMotion(a.motion);
         }
     }
 
@@ -1124,6 +1128,22 @@ public partial class HeroBase : EventDispatcher
         get { return false; }
     }
 
+    /// <summary>The hero this one is dragging along, null when none.</summary>
+    public virtual HeroBase draggingObject
+    {
+        get { return null; }
+    }
+
+    /// <summary>True while camera rotation from the server is held back.</summary>
+    public virtual bool delayCameraRotDisable
+    {
+        get { return false; }
+    }
+
+    internal virtual void LevelUp(int lv)
+    {
+    }
+
     public virtual Dictionary<int, Servant> servants
     {
         get { return m_servants; }
@@ -1316,7 +1336,7 @@ public partial class HeroBase : EventDispatcher
                     GameObject go = v.Value.effect.GetEffect().m_go;
                     if (go != null)
                     {
-                        Core.Utility.ExtendFuncHelper.TrySetActive(go, enable);
+                        ExtendFuncHelper.TrySetActive(go, enable);
                     }
                 }
             }

@@ -96,7 +96,7 @@ public class HeroMain : HeroBase
         m_im.Register(m_weaponMgr);
 
         m_coolingTimeMgr = new UnOnlineCheck();
-        m_coolingTimeMgr.Init(HeroMgr.singleton.roomSetting.KickOutTime);
+        m_coolingTimeMgr.Init(global::졶.WorldManager.singleton.GetGameRuleLine().KickOutTime);
         m_im.Register(m_coolingTimeMgr);
     }
 
@@ -243,7 +243,7 @@ public class HeroMain : HeroBase
             global::졶.WorldManager.Send(netParam);
 
             // The UDP ping probe only goes out while movement is allowed; the reply is matched in
-            // net_fight_hit by the same sid.
+            // Handle_Actor_Heart by the same sid.
             if (!ForbidMove)
             {
                 Singleton<UDPping>.Instance.SendUDP(netParam.sid);
@@ -369,10 +369,10 @@ public class HeroMain : HeroBase
     internal override void Handle_Actor_Heart(HeroActParam param)
     {
         base.Handle_Actor_Heart(param);
-        // A melee hit closes the UDP ping round trip begun in SendPosToServer.
-        if (param.demageType == 1)  // 近战命中时发送最近一次 客户端 和服务器 的延迟
+        // The server's echo of a move closes the UDP ping round trip begun in SendPosToServer.
+        if (param.type == 1)
         {
-            Singleton<UDPping>.Instance.Receive(param.hitInfo.sid);
+            Singleton<UDPping>.Instance.Receive(param.moveAct.sid);
         }
     }
 
@@ -418,9 +418,8 @@ public class HeroMain : HeroBase
 
     public override void Proto_Revive(HeroReviveParam param)
     {
-        // The server sends a path position, which is turned into world space before the base class
-        // uses it.
-        param.pos = MapHelper.PathToWorldPos(param.pos);
+        // The revive point is put on the ground before the base class uses it.
+        param.pos = global::졶.SceneManager.GetGround(param.pos);
 
         base.Proto_Revive(param);
 

@@ -114,7 +114,7 @@ public class HeroModelUnit
             this.Visible = true;
 
             // Unregistering uses the same hash and hero id as the Register call in SetGO.
-            HeroGORegistry.singleton.Unregister(gameObject.GetHashCode(), hero.id);
+            global::졶.WorldManager.singleton.UnregisterHeroHash(hero.id, gameObject.GetHashCode());
 
             BattleGOChche.CacheHeroGO(gameObject);
         }
@@ -146,7 +146,7 @@ public class HeroModelUnit
 
     protected void LoadRes()
     {
-        if (!BattleManager.singleton.IsSceneReady())
+        if (!global::졶.SceneManager.singleton.m_isInitBattleScene)
         {
             return;
         }
@@ -208,7 +208,7 @@ public class HeroModelUnit
             m_resLoadedCallBack = null;
             // The main hero always preloads its action resources; other heroes do so only when
             // preloading is not limited.
-            if (hero.isHeroMain || !BattleManager.singleton.IsPreloadLimited())
+            if (hero.isHeroMain || !Util.IsSmallMem())
             {
                 hero.PreLoadActionRes();
             }
@@ -236,7 +236,7 @@ public class HeroModelUnit
 
         RefreshOutlineEffect();
 
-        HeroGORegistry.singleton.Register(go.GetHashCode(), hero.id);
+        global::졶.WorldManager.singleton.RegisterHeroHash(hero.id, go.GetHashCode());
         m_transform = go.GetComponent<Transform>();
         m_animator = go.GetComponent<Animator>();
         // Root motion is off so that only this code moves the transform, not the animation clips.
@@ -545,7 +545,7 @@ public class HeroModelUnit
         ExtendFuncHelper.VisitChild(transform, (go) =>
         {
             //不是表现层的目标，强制设置layer 层为animUnit Layer ， 以为碰撞检测会用到
-            if (go.layer != LayerDefine.ANIMUNIT && go.layer != LayerDefine.ANIMUNIT_SHADOW && go.layer != LayerDefine.ANIMUNIT_SHADOW_ROLE)
+            if (go.layer != Constant.AnimUnitLayer && go.layer != Constant.AnimUnitShadowLayer && go.layer != Constant.AnimUnitShadowRoleLayer)
             {
                 go.layer = this.layer;
             }
@@ -624,7 +624,7 @@ public class HeroModelUnit
     {
         ExtendFuncHelper.VisitChild(transform, (go) =>
         {
-            if (go.layer != LayerDefine.ANIMUNIT && go.layer != LayerDefine.ANIMUNIT_SHADOW && go.layer != LayerDefine.ANIMUNIT_SHADOW_ROLE)
+            if (go.layer != Constant.AnimUnitLayer && go.layer != Constant.AnimUnitShadowLayer && go.layer != Constant.AnimUnitShadowRoleLayer)
             {
                 go.layer = newLayer;
             }
@@ -737,7 +737,7 @@ public class HeroModelUnit
         RaycastHit hitInfo;
         // The ray starts 0.5 units above the unit so that it still hits ground slightly above the
         // feet. It reaches 100 units down; with no hit, the position is unchanged.
-        if (Physics.Raycast(pos + Vector3.up * 0.5f, Vector3.down, out hitInfo, 100, LayerDefine.GROUND_OBJECT_MASK))
+        if (Physics.Raycast(pos + Vector3.up * 0.5f, Vector3.down, out hitInfo, 100, Constant.GroundMask))
         {
             // The point is lifted 0.01 units so the unit does not sit exactly on the collider
             // surface.
@@ -1110,7 +1110,7 @@ public class HeroModelUnit
                 // one is moved to the scene root.
                 if (!active)
                 {
-                    m_transform.SetParent(BattleManager.singleton.GetModelCacheNode());
+                    m_transform.SetParent(BattleGOChche.GetModelCacheNode());
                     m_transform.localPosition = Vector3.zero;
                 }
                 else
@@ -1288,6 +1288,9 @@ public class HeroModelUnit
         return IsOnCar() && moveState == MoveActionState.None;
     }
 
+    const float MAX_JET_DETECT_HEIGHT = 1f;
+    const float MIN_JET_DETECT_HEIGHT = 0.1f;
+
     public bool IsOnCar()
     {
         RaycastHit hitInfo;
@@ -1295,12 +1298,12 @@ public class HeroModelUnit
         // The sphere of radius 0.55 starts 0.55 above the feet, so its bottom touches the feet,
         // and the hit distance is measured from there.
         Vector3 startPos = position + Vector3.up * radius * 1f;
-        if (Physics.SphereCast(startPos, radius, Vector3.down, out hitInfo, LayerDefine.MAX_JET_DETECT_HEIGHT, LayerDefine.GROUND_STATIC_OBJECT_MASK))
+        if (Physics.SphereCast(startPos, radius, Vector3.down, out hitInfo, MAX_JET_DETECT_HEIGHT, Constant.GroundMask))
         {
             float heightToGround = hitInfo.distance;
             // Only contact within MIN_JET_DETECT_HEIGHT counts, although the cast itself reaches
             // MAX_JET_DETECT_HEIGHT.
-            if (heightToGround <= LayerDefine.MIN_JET_DETECT_HEIGHT)
+            if (heightToGround <= MIN_JET_DETECT_HEIGHT)
             {   
                 return true;
             }

@@ -122,7 +122,7 @@ public class HeroModelUnitMain : HeroModelUnit
         // Tells the server that this client has finished loading, and marks the local player as
         // ready. Revive resends the load-done message only when this ready flag is set.
         NetClient.Send(new tos_fight_res_load_done());
-        PlayerData.mainPlayerProp.SetReady(true);
+        m_loadDone = true;
         GameDispatcher.Dispatch("main_hero_loaded");
     }
 
@@ -211,6 +211,12 @@ public class HeroModelUnitMain : HeroModelUnit
         }
     }
 
+    /// <summary>How far below the feet the ground rays reach, and the nearest ground that counts as standing.</summary>
+    const float MaxGroundDist = 0.5f;
+    const float HeroWalkableAngleY = 0.1f;
+    /// <summary>Set once this client has told the server its load is done; revive sends it again.</summary>
+    private bool m_loadDone;
+
     /// <summary>
     /// Casts a sphere of the collider's radius downward, starting one radius above the feet. The
     /// hero counts as grounded only when the hit distance is at most HeroWalkableAngleY, so a hit
@@ -222,11 +228,11 @@ public class HeroModelUnitMain : HeroModelUnit
         var raycastHit = new RaycastHit();
         var spherePos = position + Vector3.up * radius;
         if (Physics.SphereCast(spherePos, radius, Vector3.down, out raycastHit,
-            Consts.MaxGroundDist,
-            Consts.LayerMaskGround | Consts.LayerMaskWall | Consts.LayerMaskTerrain | Consts.LayerOnCarTouchGround))
+            MaxGroundDist,
+            Constant.GroundMask | Constant.CarMask))
         {
             var deltaDist = raycastHit.distance;
-            if (deltaDist <= Consts.HeroWalkableAngleY)
+            if (deltaDist <= HeroWalkableAngleY)
             {
                 return true;
             }
@@ -400,7 +406,7 @@ public class HeroModelUnitMain : HeroModelUnit
 
         active = true;
 
-        if (PlayerData.mainPlayerProp.IsReady())
+        if (m_loadDone)
         {
             NetClient.Send(new tos_fight_res_load_done());
         }
@@ -510,7 +516,7 @@ public class HeroModelUnitMain : HeroModelUnit
 
         // The blend factor depends on the frame rate. For example, a speed of 10 at a frame time
         // of 0.02 gives t = 0.2, so each frame closes 20% of the remaining gap.
-        var t = Consts.FvModeMoveLerpSpeed * Time.deltaTime;
+        var t = SConstValue.RATE_LERP * Time.deltaTime;
         var curDirForwardBack = Mathf.Lerp(m_curDirForwardBack, m_targetDirForwardBack, t);
         var curDirLeftRight = Mathf.Lerp(m_curDirLeftRight, m_targetDirLeftRight, t);
         aniCtrl.SetFloat("dirForwardBack", curDirForwardBack);
@@ -588,10 +594,10 @@ public class HeroModelUnitMain : HeroModelUnit
         {
             if (viewMode != EUnitViewMode.FV)
             {
-                return Consts.LayerPlayerTV;
+                return Constant.HeroLayer;
             }
 
-            return Consts.LayerPlayer;
+            return Constant.MainPlayerLayer;
         }
     }
 
@@ -848,7 +854,7 @@ public class HeroModelUnitMain : HeroModelUnit
         }
 
         // Re-enables collisions between other players and this player's first-person layer.
-        Physics.IgnoreLayerCollision(Consts.LayerOtherPlayer, Consts.LayerPlayer, false);
+        Physics.IgnoreLayerCollision(Constant.PlayerLayer, Constant.MainPlayerLayer, false);
 
         m_hero.UpdateBuffEffect(m_hero.modelUnit);
 
@@ -917,11 +923,11 @@ public class HeroModelUnitMain : HeroModelUnit
         var raycastHit = new RaycastHit();
         var spherePos = position + Vector3.up * radius;
         if (Physics.SphereCast(spherePos, radius, Vector3.down, out raycastHit,
-            Consts.MaxGroundDist,
-            Consts.LayerOnCarTouchGround))
+            MaxGroundDist,
+            Constant.CarMask))
         {
             var deltaDist = raycastHit.distance;
-            if (deltaDist <= Consts.HeroWalkableAngleY)
+            if (deltaDist <= HeroWalkableAngleY)
             {
                 return true;
             }

@@ -57,28 +57,28 @@ public class HeroServer : HeroBase
     #region skill
 
     /// <summary>
-    /// Packets with region -1 skip the staleness check. Otherwise an index lower than the last one
+    /// Packets with index -1 skip the staleness check. Otherwise an index lower than the last one
     /// tweened is dropped, unless nothing has been tweened yet (index 0).
     /// </summary>
     internal virtual void CachePos(HeroActParam a)
     {
-        if (a.region != -1)
+        if (a.index != -1)
         {
-            if (m_lastTweenIndex != 0 && a.region < m_lastTweenIndex)
+            if (m_lastTweenIndex != 0 && a.index < m_lastTweenIndex)
             {
-                Logger.Error("CachePos 忽略过期坐标 index = " + a.region + " lastIndex = " + m_lastTweenIndex + " pos = " + a.position + " prePos = " + (m_preMoveData == null ? "null" : m_preMoveData.pos.ToStrFloat()));
+                Logger.Error("CachePos 忽略过期坐标 index = " + a.index + " lastIndex = " + m_lastTweenIndex + " pos = " + a.pos + " prePos = " + (m_preMoveData == null ? "null" : m_preMoveData.pos.ToStrFloat()));
                 return;
             }
         }
 
         // noskill is set true only for AI heroes, so only they take positions from the server
         // queue.
-        a.noskill = isAI;//表现队列只给AI用服务器坐标
+        a.aiNTween = isAI;//表现队列只给AI用服务器坐标
         m_actQueue.Enqueue(a);
         // Starts the next step when idle, or interrupts a breakable tween when a packet with
         // moveState 1 arrives. The interrupted tween is first finished off without snapping, so
         // its action still fires.
-        if (!m_tweening || (m_curTweenPosData != null && m_curTweenPosData.canBreak && a.moveState == 1))
+        if (!m_tweening || (m_curTweenPosData != null && m_curTweenPosData.canBreak && a.moveState == MoveActionState.Walk))
         {
             if (m_curTweenPosData != null && m_curTweenPosData.canBreak)
             {
@@ -146,7 +146,7 @@ public class HeroServer : HeroBase
             // at the ground below, found by raycast, lands it. 4399 means the angles are left
             // unchanged.
             Logger.Warning("跳跃没包，手动加包 index = " + m_lastTweenIndex);
-            Vector3 pos = CSWIWBallistics.PosBlockRayCast(position);
+            Vector3 pos = global::졶.SceneManager.GetGround(position);
             a1 = new HeroTweenData()
             {
                 type = 1,
@@ -514,8 +514,8 @@ public class HeroServer : HeroBase
                 case 1:
                     break;
                 case 2:
-                    EventMgr.I.FireAction(tweenData.GetUnionHitParam());
-                    if (tweenData.cameraRot != CameraRot.NONE)
+                    Proto_Fire(tweenData.fireProto);
+                    if (tweenData.cameraRot != GameDefine.GameConst.INVALID_POSITION)
                     {
                         FireCameraRot(tweenData.cameraRot);
                     }
@@ -527,22 +527,22 @@ public class HeroServer : HeroBase
                     }
                     break;
                 case 6:
-                    EventMgr.I.FireAction(tweenData.GetUnionHitParam2());
+                    Proto_SwitchWeapon(tweenData.switchWeaponProto);
                     break;
                 case 3:
-                    EventMgr.I.FireAction(tweenData.GetUnionFireParam());
+                    Proto_Reload(tweenData.relodProto);
                     break;
                 case 4:
-                    EventMgr.I.FireAction(tweenData.GetBuffActParam());
+                    Proto_WeaponMotion(tweenData.weaponMotionProto);
                     break;
                 case 5:
-                    EventMgr.I.FireAction(tweenData.GetDodgeActParam());
+                    Proto_CancelSkill(tweenData.cancelSkillProto);
                     break;
                 case 7:
-                    EventMgr.I.FireAction(tweenData.GetSystemHitParam());
+                    Proto_AddMotion(tweenData.addMotionProto);
                     break;
                 case 8:
-                    EventMgr.I.FireAction(tweenData.GetLockActParam());
+                    Proto_DelMotion(tweenData.delMotionProto);
                     break;
             }
         }
@@ -719,7 +719,7 @@ public class HeroServer : HeroBase
     {
         // Raised 0.3 before the raycast so a hero slightly below the surface still finds the
         // ground.
-        position = CSWIWBallistics.PosBlockRayCast(position + new Vector3(0, 0.3f, 0));
+        position = global::졶.SceneManager.GetGround(position + new Vector3(0, 0.3f, 0));
     }
 
     protected virtual void PlayMoveOrStandAni(Vector3 targetPos, Vector3 prePos)

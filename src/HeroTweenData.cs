@@ -91,24 +91,24 @@ public class HeroTweenData
     {
         heroActParam = act;
         type = act.type;
-        cameraRot = act.cameraRot;
-        angleY = act.angleY;
-        anglePitch = act.anglePitch;
+        cameraRot = act.camRot;
+        angleY = act.yaw;
+        anglePitch = act.pitch;
         moveState = act.moveState;
         index = act.index;
         canBreak = false;
         // Only Walk stays non-breakable; every other move state can be cut off.
         if (act.moveState != MoveActionState.Walk)
             canBreak = true;  //其它都打断
-        noTween = act.fNoTween;
+        noTween = act.noTween;
 
         // A zero tweenPos with tweening on is logged and pos keeps its previous value; with
         // noTween set, pos is never touched.
-        if (act.tweenPos != Vector3.zero && !noTween)
+        if (act.pos != Vector3.zero && !noTween)
         {
-            pos = act.tweenPos;
+            pos = act.pos;
         }
-        else if (act.tweenPos == Vector3.zero && !noTween)
+        else if (act.pos == Vector3.zero && !noTween)
         {
             Logger.Error("TweenPos is null, type " + type);
         }
@@ -118,7 +118,7 @@ public class HeroTweenData
     {
         get
         {
-            return heroActParam.tocFire;
+            return heroActParam.fireAct;
         }
     }
 
@@ -126,7 +126,7 @@ public class HeroTweenData
     {
         get
         {
-            return heroActParam.tocRelod;
+            return heroActParam.reloadAct;
         }
     }
 
@@ -134,7 +134,7 @@ public class HeroTweenData
     {
         get
         {
-            return heroActParam.tocWeaponMotion;
+            return heroActParam.motionAct;
         }
     }
 
@@ -142,7 +142,7 @@ public class HeroTweenData
     {
         get
         {
-            return heroActParam.tocCancelSkill;
+            return heroActParam.cancelSkillAct;
         }
     }
 
@@ -150,7 +150,7 @@ public class HeroTweenData
     {
         get
         {
-            return heroActParam.tocSwitchWeapon;
+            return heroActParam.switchWeaponAct;
         }
     }
 
@@ -158,7 +158,7 @@ public class HeroTweenData
     {
         get
         {
-            return heroActParam.tocAddMotion;
+            return heroActParam.addMotionAct;
         }
     }
 
@@ -166,7 +166,7 @@ public class HeroTweenData
     {
         get
         {
-            return heroActParam.tocDelMotion;
+            return heroActParam.delMotionAct;
         }
     }
 }

@@ -164,7 +164,7 @@ class IosEnSdk : IosSdkBase
     public override void openCustomerServices(string serverId, string roleId)
     {
 #if UNITY_IPHONE
-        appOpenCustomerService(SdkManager.m_serverId, MainPlayer.RoleID.ToString());
+        appOpenCustomerService(SdkManager.m_serverId, Game.PlayerProxy.playerId.ToString());
 #endif
     }
 
@@ -178,7 +178,7 @@ class IosEnSdk : IosSdkBase
         SdkManager.appNSLog("InviteFriendVkOrFacebook");
         base.InviteFriendVkOrFacebook();
         appInviteFriendVkOrFacebook();
-        PlayerDataManager.GetInstance().ShowMessageTips("Friend List");
+        TipManager.Instance().ShowTip("Friend List");
 
     }
     #region 通过好友ID@他好友
@@ -248,7 +248,7 @@ class IosEnSdk : IosSdkBase
     public void IOS_pellador_PurchaseFailedEn(string param)
     {
         UIManager.HideMask();
-        PlayerDataManager.GetInstance().ShowMessageTips(param);
+        TipManager.Instance().ShowTip(param);
     }
     
     /// <summary>
@@ -258,8 +258,8 @@ class IosEnSdk : IosSdkBase
     public void SdkPaySuccessEn(string msg)
     {
         UIManager.HideMask();
-        PlayerDataManager.GetInstance().ShowMessageTips("Top-up successful!");
-        MainPlayer.logEnterGameSuccess();
+        TipManager.Instance().ShowTip("Top-up successful!");
+        Game.PlayerProxy.RequestRechargeInfo();
         UIManager.HideMask();
 
         int payID = 0;
@@ -274,7 +274,7 @@ class IosEnSdk : IosSdkBase
                     UIManager.PopPanel<PanelMemberEffect>(new object[] { r.Associator }, true, null);
                 }
                 SdkManager.payCallback = null;
-                PlayerDataManager.GetInstance().ShowMessageTips("You have received " + r.Name);
+                TipManager.Instance().ShowTip("You have received " + r.Name);
             }
         }
     }
@@ -296,7 +296,7 @@ class IosEnSdk : IosSdkBase
     /// <param name="msg"></param>
     public void IOS_pellador_FBFriendList(string msg)
     {
-        PlayerDataManager.GetInstance().ShowMessageTips("Successfully invited");
+        TipManager.Instance().ShowTip("Successfully invited");
         string[] frientInfo = msg.Split(new string[] { "#" }, System.StringSplitOptions.None);
         List<SDKFriendData> friendInfos = new List<SDKFriendData>();
         for (int i = 0; i < frientInfo.Length - 1; i++)
@@ -326,15 +326,15 @@ class IosEnSdk : IosSdkBase
         SdkManager.appNSLog("IOS_pellador_FBInviteCallback");
         if (param == "")
         {
-            PlayerDataManager.GetInstance().ShowMessageTips("Invitation error");
+            TipManager.Instance().ShowTip("Invitation error");
         }
         else if (param == "not_except")
         {
-            PlayerDataManager.GetInstance().ShowMessageTips("Failed invited");
+            TipManager.Instance().ShowTip("Failed invited");
         }
         else if (param == "except")
         {
-            PlayerDataManager.GetInstance().ShowMessageTips("Successfully invited");
+            TipManager.Instance().ShowTip("Successfully invited");
             if (PanelInviteSDKFriend.m_friendName.Length > 0)
             {
                 NetClient.Send(new tos_player_social_invite_friends()
@@ -365,7 +365,7 @@ class IosEnSdk : IosSdkBase
             {
                 friendJsonData = CJsonHelper.Load(frientInfo[i]) as CDict;
             }
-            if (friendJsonData != null && !localFriendDatas.ContainsKey(friendJsonData.Str("user_id", "")))
+            if (friendJsonData != null && !m_sdkFriendDataDic.ContainsKey(friendJsonData.Str("user_id", "")))
             {
                 SDKFriendData friendData = new SDKFriendData();
                 friendData.headicon = friendJsonData.Str("imageURL", "");
@@ -373,7 +373,7 @@ class IosEnSdk : IosSdkBase
                 friendData.friendIdStr = friendJsonData.Str("id", "");
                 friendData.friendSuid = friendJsonData.Str("user_id", "");
                 friendData.hasInvite = false;
-                localFriendDatas.Add(friendJsonData.Str("user_id", ""), friendData);
+                m_sdkFriendDataDic.Add(friendJsonData.Str("user_id", ""), friendData);
 #if UNITY_ANDROID
                 friendInfos.Add(friendData);
 #endif
@@ -384,7 +384,7 @@ class IosEnSdk : IosSdkBase
 #elif UNITY_IPHONE
         NetClient.Send(new tos_player_social_friends_info()
         {
-            plat_uids = localFriendDatas.Keys.ToArray()
+            plat_uids = m_sdkFriendDataDic.Keys.ToArray()
         });
 #endif
     }
@@ -412,7 +412,7 @@ class IosEnSdk : IosSdkBase
         {
             action = 2
         });
-        PlayerDataManager.GetInstance().ShowMessageTips("Shared");
+        TipManager.Instance().ShowTip("Shared");
     }
     public override void LogSelectServer(string roleLevel, string userName, string serverId)
     {
@@ -451,9 +451,9 @@ class IosEnSdk : IosSdkBase
         builder.Append("&desc=");
         builder.Append(WWW.EscapeURL(desc));
         builder.Append("&invite_code=");
-        builder.Append(MainPlayer.RoleID);
+        builder.Append(Game.PlayerProxy.playerId);
         builder.Append("&role_name=");
-        builder.Append(WWW.EscapeURL(MainPlayer.RoleDetail.name));
+        builder.Append(WWW.EscapeURL(Game.PlayerProxy.roleData.name));
         builder.Append("&server=");
         builder.Append(WWW.EscapeURL(SdkManager.m_serverName));
         builder.Append("&share_type=");

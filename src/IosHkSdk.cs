@@ -95,7 +95,7 @@ class IosHkSdk : IosSdkBase
     public override void openCustomerServices(string serverId, string roleId)
     {
 #if UNITY_IPHONE
-        appOpenCustomerService(SdkManager.m_serverId, MainPlayer.RoleID.ToString());
+        appOpenCustomerService(SdkManager.m_serverId, Game.PlayerProxy.playerId.ToString());
 #endif
     }
 
@@ -109,7 +109,7 @@ class IosHkSdk : IosSdkBase
         SdkManager.appNSLog("InviteFriendVkOrFacebook");
         base.InviteFriendVkOrFacebook();
         appInviteFriendVkOrFacebook();
-        PlayerDataManager.GetInstance().ShowMessageTips("Friend List");
+        TipManager.Instance().ShowTip("Friend List");
 
     }
     #region 通过好友ID@他好友
@@ -165,7 +165,7 @@ class IosHkSdk : IosSdkBase
     public void IOS_pellador_PurchaseFailedHk(string param)
     {
         UIManager.HideMask();
-        PlayerDataManager.GetInstance().ShowMessageTips(param);
+        TipManager.Instance().ShowTip(param);
     }
     /// <summary>
     /// 充值回调 
@@ -174,8 +174,8 @@ class IosHkSdk : IosSdkBase
     public void SdkPaySuccessHk(string msg)
     {
         UIManager.HideMask();
-        PlayerDataManager.GetInstance().ShowMessageTips("Top-up successful!");
-        MainPlayer.logEnterGameSuccess();
+        TipManager.Instance().ShowTip("Top-up successful!");
+        Game.PlayerProxy.RequestRechargeInfo();
         UIManager.HideMask();
 
         int payID = 0;
@@ -190,7 +190,7 @@ class IosHkSdk : IosSdkBase
                     UIManager.PopPanel<PanelMemberEffect>(new object[] { r.Associator }, true, null);
                 }
                 SdkManager.payCallback = null;
-                PlayerDataManager.GetInstance().ShowMessageTips("You have received " + r.Name);
+                TipManager.Instance().ShowTip("You have received " + r.Name);
             }
         }
     }
@@ -213,7 +213,7 @@ class IosHkSdk : IosSdkBase
     /// <param name="msg"></param>
     public void IOS_pellador_FBFriendList(string msg)
     {
-        PlayerDataManager.GetInstance().ShowMessageTips("Successfully invited");
+        TipManager.Instance().ShowTip("Successfully invited");
         UnityEngine.Debug.Log("ffffffuxck:::" + msg);
         string[] frientInfo = msg.Split(new string[] { "#" }, System.StringSplitOptions.None);
         List<SDKFriendData> friendInfos = new List<SDKFriendData>();
@@ -244,15 +244,15 @@ class IosHkSdk : IosSdkBase
         SdkManager.appNSLog("IOS_pellador_FBInviteCallback");
         if (param == "")
         {
-            PlayerDataManager.GetInstance().ShowMessageTips("Invitation error");
+            TipManager.Instance().ShowTip("Invitation error");
         }
         else if (param == "not_except")
         {
-            PlayerDataManager.GetInstance().ShowMessageTips("Failed invited");
+            TipManager.Instance().ShowTip("Failed invited");
         }
         else if (param == "except")
         {
-            PlayerDataManager.GetInstance().ShowMessageTips("Successfully invited");
+            TipManager.Instance().ShowTip("Successfully invited");
             if (PanelInviteSDKFriend.m_friendName.Length > 0)
             {
                 NetClient.Send(new tos_player_social_invite_friends()
@@ -286,7 +286,7 @@ class IosHkSdk : IosSdkBase
         {
             action = 2
         });
-        PlayerDataManager.GetInstance().ShowMessageTips("Shared");
+        TipManager.Instance().ShowTip("Shared");
     }
     public override void LogSelectServer(string roleLevel, string userName, string serverId)
     {
@@ -325,9 +325,9 @@ class IosHkSdk : IosSdkBase
         builder.Append("&desc=");
         builder.Append(WWW.EscapeURL(desc));
         builder.Append("&invite_code=");
-        builder.Append(MainPlayer.RoleID);
+        builder.Append(Game.PlayerProxy.playerId);
         builder.Append("&role_name=");
-        builder.Append(WWW.EscapeURL(MainPlayer.RoleDetail.name));
+        builder.Append(WWW.EscapeURL(Game.PlayerProxy.roleData.name));
         builder.Append("&server=");
         builder.Append(WWW.EscapeURL(SdkManager.m_serverName));
         builder.Append("&share_type=");
@@ -336,7 +336,7 @@ class IosHkSdk : IosSdkBase
     public override void LogRoleLevel(string roleLevel, string serverId)
     {
         roleLevelLogWithRoleLevel(roleLevel);
-        if (MainPlayer.RoleDetail.level >= ShowAssistantLevel)
+        if (Game.PlayerProxy.roleData.level >= ShowAssistantLevel)
         {
             appOpenAssistant();
         }

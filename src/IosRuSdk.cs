@@ -115,7 +115,7 @@ class IosRuSdk : IosSdkBase
     public static void openCustomerService()
     {
         //客服中心
-        appOpenCustomerService(SdkManager.m_serverId, Role.playerSelf.ID.ToString());
+        appOpenCustomerService(SdkManager.m_serverId, Game.PlayerProxy.playerId.ToString());
     }
     public override void JoinVkOrFacebook()
     {
@@ -126,7 +126,7 @@ class IosRuSdk : IosSdkBase
     {
         base.InviteFriendVkOrFacebook();
         appInviteFriendVkOrFacebook();
-        ALAdapter.Instance.ShowNoDepositActiveCoin("Friend List", new Vector4(), new Vector2(), 3, 1);
+        TipManager.Instance().ShowTip("Friend List", new Vector4(), new Vector2(), 3, 1);
     }
 
     public override void inviteToVK(int friendId)
@@ -152,8 +152,8 @@ class IosRuSdk : IosSdkBase
         SdkManager.m_userName = json.Str("username", "");
         SdkManager.m_uid = json.Str("suid", "");
         SdkManager.m_ext = json.Str("suidSignStr", "");
-        SdkManager.m_pid = (int)SdkManager.Platform.YKKY_IOS;
-        SdkManager.m_platform_id = (int)SdkManager.Platform.YKKY_IOS;
+        SdkManager.m_pid = 2;
+        SdkManager.m_platform_id = 2;
         IosSdkBase.appNSLog("IOSengineCallBack" + param);
         UIManager.HideMask();
 
@@ -169,15 +169,15 @@ class IosRuSdk : IosSdkBase
     public void IOS_4399_PurchaseFailedRu(string param)
     {
         UIManager.HideMask();
-        ALAdapter.Instance.ShowNoDepositActiveCoin(param, new Vector4(), new Vector2(), 3, 1);
+        TipManager.Instance().ShowTip(param, new Vector4(), new Vector2(), 3, 1);
         
     }
     //支付成功
     public void SdkPaySuccessRu(string msg)
     {
         UIManager.HideMask();
-        ALAdapter.Instance.ShowNoDepositActiveCoin("Top-up successful!", new Vector4(), new Vector2(), 3, 1);
-        AppReview.ShowPayReview();
+        TipManager.Instance().ShowTip("Top-up successful!", new Vector4(), new Vector2(), 3, 1);
+        SdkManager.ShowStorePraiseGo();
         UIManager.HideMask();
         int recordId = 0;
         string[] strs = msg.Split('|');
@@ -201,7 +201,7 @@ class IosRuSdk : IosSdkBase
     //VK好友列表
     public void IOS_4399_VkFriendList(string msg)
     {
-        ALAdapter.Instance.ShowNoDepositActiveCoin("Your friend received ", new Vector4(), new Vector2(), 3, 1);
+        TipManager.Instance().ShowTip("Your friend received ", new Vector4(), new Vector2(), 3, 1);
         Debug.Log("ffffffuxck:::" + msg);
         string[] strs = msg.Split(new string[] { "#" }, System.StringSplitOptions.None);
     }

@@ -170,7 +170,7 @@ class IosSdkBase : SdkBase
     public override void GetShareData(string type, string info = null)
     {
 #if UNITY_IPHONE && !UNITY_EDITOR
-        getIOSShareData(GameComponent.m_playerId.ToString(), GameComponent.m_player.name, SdkManager.m_serverName, GameComponent.m_player.level.ToString());
+        getIOSShareData(Game.PlayerProxy.playerId.ToString(), Game.PlayerProxy.roleData.name, SdkManager.m_serverName, Game.PlayerProxy.roleData.level.ToString());
 #else
         base.GetShareData(type);
 #endif
@@ -206,7 +206,7 @@ class IosSdkBase : SdkBase
 
     public void ExchangeStatistic(string exchangeCode)
     {
-        String roleName = GameComponent.m_player.name;
+        String roleName = Game.PlayerProxy.roleData.name;
 #if UNITY_IPHONE && !UNITY_EDITOR
         appExchangeStatistic(exchangeCode, roleName);
 #else
@@ -238,7 +238,7 @@ class IosSdkBase : SdkBase
     public void IOSShareLogin()
     {
 #if UNITY_IPHONE && !UNITY_EDITOR
-        appIOSShareLogin(GameComponent.m_playerId.ToString(), GameComponent.m_player.name, SdkManager.m_serverName, GameComponent.m_player.level.ToString());
+        appIOSShareLogin(Game.PlayerProxy.playerId.ToString(), Game.PlayerProxy.roleData.name, SdkManager.m_serverName, Game.PlayerProxy.roleData.level.ToString());
 #endif
     }
 
@@ -257,7 +257,7 @@ class IosSdkBase : SdkBase
     public override void ShowSpeaker(bool builtin_ui = false, String url = null)
     {
 #if UNITY_IPHONE && !UNITY_EDITOR
-        appShowSpeaker(builtin_ui.ToString(), !string.IsNullOrEmpty(url) ? url : SpeechManager.SPEECH_RECOG_RECORD_FILE);
+        appShowSpeaker(builtin_ui.ToString(), !string.IsNullOrEmpty(url) ? url : global::졶.ChatHandler.recordAudioSpeechFile);
 #endif
     }
 
@@ -275,12 +275,12 @@ class IosSdkBase : SdkBase
 
     public override void PlaySpeech(byte[] data)
     {
-        var file = File.Open(SpeechManager.SPEECH_SYNTH_PLAY_FILE, FileMode.Create);
+        var file = File.Open(global::졶.ChatHandler.sendAudioSpeechFile, FileMode.Create);
         file.Write(data, 0, data.Length);
         file.Flush();
         file.Close();
 #if UNITY_IPHONE && !UNITY_EDITOR
-        appPlaySpeech(SpeechManager.SPEECH_SYNTH_PLAY_FILE);
+        appPlaySpeech(global::졶.ChatHandler.sendAudioSpeechFile);
 #endif
     }
 
@@ -509,7 +509,7 @@ class IosSdkBase : SdkBase
 
     public void IOS_4399_SdkPaySuccess(string msg)
     {
-		GameComponent.UnLockUI ();
+		UIManager.HideMask();
         SdkManager.payCallback = msg;
     }
 
@@ -517,10 +517,10 @@ class IosSdkBase : SdkBase
     {
         appNSLog("IOS_4399_SpeechSuccess");
         byte[] data = null;
-        if (File.Exists(SpeechManager.SPEECH_RECOG_RECORD_FILE))
+        if (File.Exists(global::졶.ChatHandler.recordAudioSpeechFile))
         {
             appNSLog("IOS_4399_SpeechSuccess11");
-            data = File.ReadAllBytes(SpeechManager.SPEECH_RECOG_RECORD_FILE);
+            data = File.ReadAllBytes(global::졶.ChatHandler.recordAudioSpeechFile);
             string dataString = string.Empty;
             foreach (byte b in data)
             {
@@ -528,7 +528,7 @@ class IosSdkBase : SdkBase
             }
             appNSLog("dataString:" + dataString);
         }
-        SpeechManager.RecogBackData(data);
+        global::졶.ChatHandler.SetRecordAudioCache(data);
         GameDispatcher.Dispatch<int, String>("sdk_speech_complete", 1, msg);
     }
     public void IOS_4399_SpeechError(string msg)
@@ -562,7 +562,7 @@ class IosSdkBase : SdkBase
 
     public void SdkPaySuccess(string msg)
     {
-		GameComponent.UnLockUI ();
+		UIManager.HideMask();
 		UIManager.HideMask ();
         int index = 0;
         String[] args = msg.Split('|');
@@ -593,9 +593,9 @@ class IosSdkBase : SdkBase
         String url2 = table.Str("iconurl", "");
         if (come.Equals("come"))
         {
-            Singleton<WXShareManager>.Instance.qr_code = qrcode;
-            Singleton<WXShareManager>.Instance.url = url;
-            Singleton<WXShareManager>.Instance.iconUrl = url2;
+            Singleton<proxy_share>.Instance.qrcode_img = qrcode;
+            Singleton<proxy_share>.Instance.link = url;
+            Singleton<proxy_share>.Instance.iconUrl = url2;
 
             GameDispatcher.Dispatch("proxy_event_share_data_updated");
         }

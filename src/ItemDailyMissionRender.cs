@@ -281,7 +281,7 @@ class ItemDailyMissionRender : ItemRender
         {
             // Slots past the end of the reward list, unknown items and Supply items are hidden.
             ConfigItemLine line = iteminfos.Length > i ? ItemDataManager.GetItem(iteminfos[i].ID) : null;
-            if(line != null && line.Type != Global.EItemType.Supply)
+            if(line != null && line.Type != EItemType.Supply)
             {
                 if(i < 3)
                 {

@@ -44,6 +44,10 @@ public class PanelHeroSkin : BasePanel
     /// next show.
     /// </summary>
     public static ConfigItemHeroSkinLine selectData;
+    /// <summary>
+    /// Whether the skin view shows a weapon copy; the item and weapon panels clear it when they show.
+    /// </summary>
+    public static bool IsCopyWeapon;
     private float target;
     private bool isMove;
 

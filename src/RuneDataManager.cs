@@ -636,7 +636,7 @@ public class RuneDataManager {
 
         // The player's level is used as the count of freely opened slots, so at level 5 slots 1 to
         // 5 are open without gold.
-        int openIndex = PlayerSystem.roleData.roleInfo.level;
+        int openIndex = PlayerSystem.roleData.level;
         // A slot counts as open if it is within the level or has been opened with gold; an open
         // slot is EQUIP when some rune on the page has that idx, otherwise EMPTY.
         if (index <= openIndex || GoldOpenIndex.Contains(index))

@@ -94,7 +94,7 @@ public class SDropBase
         if (m_loadingFlag == true)
             return;
         // No load outside a game or after release.
-        if (!FloatCastleBattleManager.singleton.IsInGame() || m_released)
+        if (!졶.SceneManager.singleton.m_isInitBattleScene || m_released)
             return;
         m_loadingFlag = true;
         ResourceManager.LoadBattlePrefab(m_modePath, _OnLoadModelComplet, EResType.Battle);
@@ -103,7 +103,7 @@ public class SDropBase
     void _OnInitDropObjectTransform()
     {
         m_transform.parent = null;
-        m_transform.position = FloatCastleBattleManager.GetTargetPosition(m_scene_pos);
+        m_transform.position = m_scene_pos;
         m_transform.localPosition += new Vector3(0, m_dropItemConfigLine.Height, 0);
         // Rotation is applied only when all three Euler angles are configured.
         if (m_dropItemConfigLine.EulerAngles.Length >= 3)
@@ -172,9 +172,9 @@ public class SDropBase
 
     void _OnReseDropTransform()
     {
-        if (m_gameObject != null && FloatCastleBattleManager.singleton!=null)
+        if (m_gameObject != null && 졶.SceneManager.singleton!=null)
         {
-            m_transform.localPosition = FloatCastleBattleManager.singleton.GetTargetPosition();
+            m_transform.localPosition = 졶.SceneManager.singleton.m_bornAreaHiddenPos;
         }
     }
 
@@ -231,7 +231,7 @@ public class SDropBase
                 },
                 starLevel = m_dropItemConfigLine.LogoStarLevel,
                 starPos = new Vector2(0, -22),
-                distance = GameHelper.jsonfactory.getPlayModel(GameMode.Ow).getOtherParseEx().MapIconVisibleRange <= 0 ? float.MaxValue : GameHelper.jsonfactory.getPlayModel(GameMode.Ow).getOtherParseEx().MapIconVisibleRange,
+                distance = SGlobalConfig.gameSetting.MapIconVisibleRange <= 0 ? float.MaxValue : SGlobalConfig.gameSetting.MapIconVisibleRange,
             };
             // A zero LogoOffSet in config falls back to 1.2 units above the item.
             m_throughTheWall.play("Battle", modelPath, m_gameObject.transform, 

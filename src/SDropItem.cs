@@ -130,7 +130,7 @@ public class SDropItem
     /// </summary>
     void Init()
     {
-        if (m_loadStart || !battleMain.IsBattleStart() || m_released)
+        if (m_loadStart || !졶.SceneManager.singleton.m_isInitBattleScene || m_released)
         {
             return;
         }
@@ -169,9 +169,9 @@ public class SDropItem
     void SetTransform()
     {
         m_transform.parent = null;
-        // ChangePos maps the server position into scene space; the config height is then added on
+        // The server position is the scene position; the config height is then added on
         // top.
-        m_transform.position = fightMap.ChangePos(m_pos);
+        m_transform.position = m_pos;
         m_transform.localPosition += new Vector3(0, dropItemConfigLine.Height, 0);
         // Rotation is applied only when config gives all three angles; otherwise the model keeps
         // its prefab rotation.
@@ -264,9 +264,9 @@ public class SDropItem
 
     void RefreshModel()
     {
-        if (m_go != null && battleMain.mainPlayer != null)
+        if (m_go != null && HeroMain.singleton != null)
         {
-            m_transform.localPosition = battleMain.mainPlayer.GetModelOffset();
+            m_transform.localPosition = HeroMain.singleton.modelUnit.transform.localPosition;
         }
     }
     //存活时间控制
@@ -311,7 +311,7 @@ public class SDropItem
             {
                 m_throughTheWall = UIThroughTheWall.createUI();
             }
-            float visibleRange = battleMisc.GetBattleConfig().MapIconVisibleRange;
+            float visibleRange = SGlobalConfig.gameSetting.MapIconVisibleRange;
             ThroughTheWallProp prop = new ThroughTheWallProp()
             {
                 imgProp = new RectTransformProp()

@@ -214,6 +214,31 @@ public partial class SDropItemManager
     }
     #endregion
     #region 掉落物品
+    /// <summary>
+    /// Shows a drop the server announced: a pooled item for its drop ID, with the first model of
+    /// its config row. A uid already shown or a drop ID missing from the table is ignored.
+    /// </summary>
+    internal void DropItems(int uid, int dropID, Vector3 pos, float disappearCd)
+    {
+        if (m_activeDropItemDic.ContainsKey(uid))
+        {
+            return;
+        }
+        if (m_dropItemConfig == null)
+        {
+            m_dropItemConfig = ConfigManager.GetConfig<ConfigDropItem>();
+        }
+        ConfigDropItemLine line = m_dropItemConfig.GetLine(dropID);
+        if (line == null || line.ModePath == null || line.ModePath.Length == 0)
+        {
+            Logger.Error("DropItems: no drop config " + dropID);
+            return;
+        }
+        SDropBase dropItem = AddDropItem(dropID);
+        dropItem.Init(uid, dropID, pos, line.ModePath[0], line);
+        m_activeDropItemDic.Add(uid, dropItem);
+    }
+
     internal void DelDropItem(toc_fight_del_drop_item toc)
     {
         int uid = toc.uid;
@@ -241,7 +266,7 @@ public partial class SDropItemManager
         // A bomb picked up by an actor (from is non-zero) records that actor as the bomb holder.
         if (dropItem.dropID == (int)GlobalConst.DropType.Bomb && toc.from != 0)
         {
-            BombController.Instance.bombHolder = toc.from;
+            Lanratix.FightManager.Instance.bombHolder = toc.from;
             Logger.Log("PickUpDropItem bombHolder = {0}", toc.from);
         }
     }
@@ -324,7 +349,7 @@ public partial class SDropItemManager
                 bag.UpdateCD(toc.cd);
                 m_sceneItems.Add(toc.uid, bag);
 
-                var actor = battleMisc.GetHeroById(toc.take_actor);
+                var actor = 졶.WorldManager.singleton.GetHero(toc.take_actor);
                 if (actor != null && actor.isHeroMain == true)
                 {
                     actor.PlaySoundFx("background/system/hpbag", false);
@@ -348,7 +373,7 @@ public partial class SDropItemManager
                     sceneCdItem.UpdateCD(toc.cd);
                 }
 
-                var actor = battleMisc.GetHeroById(toc.take_actor);
+                var actor = 졶.WorldManager.singleton.GetHero(toc.take_actor);
                 if (actor != null && actor.isHeroMain == true)
                 {
                     actor.PlaySoundFx("background/system/hpbag", false);

@@ -87,7 +87,7 @@ public class SEffect
 		}
 	}
 
-	public virtual void Init(Transform parent, Vector3 pos, Space space, int layer)
+	public virtual void Init(Transform parent, Vector3 pos, Space space, int layer = 0)
 	{
 		// Without a name there is no prefab path, so nothing loads and the init values are kept
 		// but unused.

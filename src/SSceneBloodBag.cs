@@ -53,7 +53,7 @@ public class SSceneBloodBag : SSceneItemBase
 
     void Init()
     {
-        if (!battleMain.IsBattleStart() || m_released)
+        if (!졶.SceneManager.singleton.m_isInitBattleScene || m_released)
         {
             return;
         }
@@ -120,8 +120,8 @@ public class SSceneBloodBag : SSceneItemBase
             m_cdGo = go;
             m_cdTran = go.transform;
             //进入到equip的sceneCamera scene下跟随相机
-            m_cdTran.SetParent(battleMain.mainPlayer.GetSceneCameraTran());
-            m_cdTran.position = fightMap.ChangePos(m_worldPos);
+            m_cdTran.SetParent(HeroMain.singleton.modelUnit.sceneCameraTarget);
+            m_cdTran.position = m_worldPos;
 
             // A child named huan02, if present, gets a billboard so it faces the camera.
             Transform trans = m_cdTran.Find("huan02");

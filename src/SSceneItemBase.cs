@@ -58,7 +58,7 @@ public class SSceneItemBase
 
     void Init()
     {
-        if (m_startLoad || !battleMain.IsBattleStart() || m_released)
+        if (m_startLoad || !졶.SceneManager.singleton.m_isInitBattleScene || m_released)
         {
             return;
         }
@@ -84,7 +84,7 @@ public class SSceneItemBase
         m_transform = go.transform;
         // Parented under the main player's scene camera transform, so mainPlayer must already
         // exist when the load finishes.
-        m_transform.SetParent(battleMain.mainPlayer.GetSceneCameraTran());
+        m_transform.SetParent(HeroMain.singleton.modelUnit.sceneCameraTarget);
         if (m_released)
         {
             Release();
@@ -137,7 +137,7 @@ public class SSceneItemBase
     }
     void SetTransform()
     {
-        m_transform.position = fightMap.ChangePos(m_worldPos);
+        m_transform.position = m_worldPos;
     }
     public Transform transform
     {

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -13,17 +14,31 @@ public abstract class SdkBase : MonoBehaviour
     /// </summary>
     public bool IsEnableGoogleService;
 
-    /// <summary>
-    /// Role level from which the customer assistant is shown.
-    /// </summary>
-    public int ShowAssistantLevel;
+    // Set by each channel's InitSdkParam: role levels from which the pay assistant flag and the
+    // customer assistant are shown, and the Google leaderboard ids.
+    protected int m_showMcLvl;
+    protected int m_showAssistantLvl;
+    protected string m_googleRankLvlKey = "";
+    protected string m_googleRankHeroCntKey = "";
+    protected string m_googleRankHonorKey = "";
+
+    public int ShowMcLevel { get { return m_showMcLvl; } }
+    public int ShowAssistantLevel { get { return m_showAssistantLvl; } }
+    public string GoogleServerLvlRank { get { return m_googleRankLvlKey; } }
+    public string GoogleServerHeroCntRank { get { return m_googleRankHeroCntKey; } }
+    public string GoogleServerHonorRank { get { return m_googleRankHonorKey; } }
 
     /// <summary>
-    /// Leaderboard of role levels on this server.
+    /// The platform friends the SDK reported, by platform uid; FriendModel fills in their game data.
     /// </summary>
-    public string GoogleServerLvlRank = "";
+    protected Dictionary<string, SDKFriendData> m_sdkFriendDataDic = new Dictionary<string, SDKFriendData>();
+    public Dictionary<string, SDKFriendData> SdkFriendDataList { get { return m_sdkFriendDataDic; } }
 
-    protected bool m_speechInitialized;
+    protected EnumSpeechStatus _speech_status = EnumSpeechStatus.NONE;
+    // Time.time when the running speech request started; 0 once the plugin answered.
+    protected float _speech_run_time;
+    // Seconds a speech request may run without an answer from the plugin.
+    private const float SPEECH_TIMEOUT = 60f;
 
     protected void DebugLog(string msg)
     {
@@ -40,6 +55,54 @@ public abstract class SdkBase : MonoBehaviour
         DebugLog(name + " is not supported");
     }
 
+    protected void SdkLogger(string title, string msg)
+    {
+        DebugLog(title + ": " + msg);
+    }
+
+    /// <summary>
+    /// Reports a WeChat share to the server: where it was opened from (SdkManager.m_logFrom) and
+    /// the target (0 friends, 1 moments).
+    /// </summary>
+    protected void sendWeixinShareLog(int shareType)
+    {
+        NetClient.Send(new tos_player_log_misc
+        {
+            log_typ = SdkManager.m_logFrom,
+            log_n1 = shareType,
+            log_s1 = Driver.m_platform.ToString()
+        });
+    }
+
+    /// <summary>
+    /// (Re)starts the check that ends a speech request the plugin never answered.
+    /// </summary>
+    protected void WakeupSpeechTimer()
+    {
+        CancelInvoke("CheckSpeechTimeout");
+        Invoke("CheckSpeechTimeout", SPEECH_TIMEOUT);
+    }
+
+    private void CheckSpeechTimeout()
+    {
+        if (_speech_run_time <= 0f)
+        {
+            return;
+        }
+        float left = _speech_run_time + SPEECH_TIMEOUT - Time.time;
+        if (left > 0f)
+        {
+            Invoke("CheckSpeechTimeout", left);
+            return;
+        }
+        _speech_run_time = 0f;
+        if (_speech_status == EnumSpeechStatus.INITIALIZING)
+        {
+            _speech_status = EnumSpeechStatus.NONE;
+        }
+        GameDispatcher.Dispatch<int, string>("sdk_speech_complete", 0, "Speech timed out");
+    }
+
     public virtual void Init() { NotSupported("Init"); }
     public virtual void BeforLogin() { NotSupported("BeforLogin"); }
     public virtual void Login() { NotSupported("Login"); }
@@ -47,6 +110,7 @@ public abstract class SdkBase : MonoBehaviour
     public virtual void BindTmpAccount() { NotSupported("BindTmpAccount"); }
     public virtual void JmAccountSetting() { NotSupported("JmAccountSetting"); }
     public virtual void Pay(PayMentInfo info) { NotSupported("Pay"); }
+    public virtual void ExchangeStatistic(string exchangeCode) { NotSupported("ExchangeStatistic"); }
 
     public virtual string GetRecentLoginServer() { return ""; }
     public virtual void SetRecentLoginServer(string serverlistStr) { NotSupported("SetRecentLoginServer"); }
@@ -87,7 +151,7 @@ public abstract class SdkBase : MonoBehaviour
     public virtual void OpenFacebook() { NotSupported("OpenFacebook"); }
     public virtual void GetFbFriendsWithAppInstall() { NotSupported("GetFbFriendsWithAppInstall"); }
 
-    public virtual bool IsSpeechInitialized() { return m_speechInitialized; }
+    public virtual bool IsSpeechInitialized() { return _speech_status == EnumSpeechStatus.INITIALIZED; }
     public virtual void InitSpeaker(string config) { NotSupported("InitSpeaker"); }
     public virtual void ShowSpeaker(bool builtin_ui = false, string url = null) { NotSupported("ShowSpeaker"); }
     public virtual void CloseSpeaker(bool keep_recog = false) { NotSupported("CloseSpeaker"); }

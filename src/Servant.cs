@@ -33,7 +33,7 @@ public partial class Servant : HeroBase
 		AddEvent();
 
 		m_servantData = new ServantData();
-		m_servantData.UpdateData(param.protoServant);
+		m_servantData.Init(param.protoServant);
 
 		m_im = new InterfaceManager();
 		m_unitMgr = new HeroModelUnitManager(this);
@@ -46,7 +46,7 @@ public partial class Servant : HeroBase
 
 	public void AttachMaster()
 	{
-		var master = ObjectManagementReferee.GetHeroData(m_servantData.info.owner);
+		var master = global::졶.WorldManager.singleton.GetHero(m_servantData.actorBase.owner);
 		AttachMaster(master);
 	}
 
@@ -60,7 +60,7 @@ public partial class Servant : HeroBase
 		}
 		else
 		{
-            Logger.Error("Servant id:" + m_servantData.info.id + "    owner:" + m_servantData.info.owner + "   is null");
+            Logger.Error("Servant id:" + m_servantData.actorBase.id + "    owner:" + m_servantData.actorBase.owner + "   is null");
 		}
 	}
 
@@ -176,14 +176,14 @@ public partial class Servant : HeroBase
 
 	internal virtual void OnServantInfo(p_special_actor_toc shift)
 	{
-		m_servantData.UpdateData(shift);
+		m_servantData.Init(shift);
 	}
 
 	public override void Proto_Behit(HeroBeHitParam param)
 	{
 		// The incoming value is the servant's new life, so the damage is the old life minus that
 		// value. It can be zero or negative.
-		float Damage = servantData.CurLife - param.配置.life;
+		float Damage = servantData.CurLife - param.hitInfo.life;
 		servantData.Damage(Damage);
 		
 		if (Damage > 0f)
@@ -208,13 +208,13 @@ public partial class Servant : HeroBase
 		{
 			// Damage dealt by the local player is added to their per-target harm record. A new
 			// record is made the first time a target is hit.
-			var harm = param.attacker.heroData.needCreatInfo(param.配置.actorId);
+			var harm = param.attacker.heroData.needCreatInfo(param.hitInfo.actorId);
 			if (harm == null)
 			{
 				harm = new HarmInfo();
 				param.attacker.heroData.m_BeAttckHarmList.Add(harm);
 			}
-			harm.beActorId = param.配置.actorId;
+			harm.beActorId = param.hitInfo.actorId;
 			harm.harm += (int)Damage;
 			harm.nearestHarm += (int)Damage;
 			harm.beActorName = "";
@@ -227,9 +227,9 @@ public partial class Servant : HeroBase
 
 	}
 
-	internal override void OnBloodInfo(p_life_info[] infos)
+	internal override void Proto_BuffLiftFactorChange(p_life_info[] infos)
 	{
-		servantData.UpdateData(infos);
+		servantData.SetLifeInfo(infos);
 		if (isHeroMainServant)
 		{
 			ChangeLife();

@@ -38,7 +38,7 @@ public class ServantReinhardt : Servant
 		if (skBarrierFiled != null)
 		{
 			skBarrierFiled.SetServant(this);
-			SetCustomState(m_servantData.info.custom_state);
+			SetCustomState(m_servantData.actorBase.custom_state);
 		}
 	}
 

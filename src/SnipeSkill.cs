@@ -14,6 +14,12 @@ class SnipeSkill : SkillBase
         }
     }
 
+    // AimSightOpened under the name the rifle unit calls it by.
+    internal bool 졶()
+    {
+        return AimSightOpened;
+    }
+
     /// <summary>
     /// Looked up from weapon unit 0 on first use and cached once found; a null result is retried on
     /// the next access.

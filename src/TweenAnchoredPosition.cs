@@ -8,7 +8,7 @@ public class TweenAnchoredPosition : UITweener
     public Vector2 from;
     public Vector2 to;
 
-    protected override void Sample(float factor)
+    protected override void OnUpdate(float factor, bool isFinished)
     {
         RectTransform rect = transform as RectTransform;
         if (rect != null)

@@ -9,7 +9,7 @@ public class TweenPanelAlpha : UITweener
     public float from;
     public float to = 1f;
 
-    protected override void Sample(float factor)
+    protected override void OnUpdate(float factor, bool isFinished)
     {
         if (panel != null)
         {

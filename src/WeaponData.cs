@@ -62,6 +62,12 @@ public class WeaponData
         protected set { m_tempAmmo = value; }
     }
 
+    // The ammo under the name some weapon units read it by.
+    internal int 젭()
+    {
+        return ammo;
+    }
+
     //初始载入的数据
     protected ConfigWeaponLine m_cfgWeapon;
     //创建来的数据:数据复活时需要重置

@@ -6,7 +6,7 @@ using UnityEngine;
 /// ray; this class keeps cooldown, fire-slot index and input state. Only the main hero reads input
 /// in Update; other heroes fire through FireToClient and NoticeHit.
 /// </summary>
-public abstract class WeaponUnit : IManager
+public abstract partial class WeaponUnit : IManager
 {
     #region Api
     public virtual void Init(SWeaponBase weapon, int bulletID, int weaponIndex)
@@ -271,8 +271,17 @@ public abstract class WeaponUnit : IManager
         m_action.status = EActionStatus.Casting;
         AfterFireInternal();
         UpdatePosIndex();
-        GetWeaponPkg().UnitFire(this, -1);
+        GunFire();
         SetFireTime(Time.timeSinceLevelLoad);
+    }
+
+    /// <summary>
+    /// Plays the shot on the weapon (model, fire animation and effect); a unit that plays it per
+    /// missile overrides this.
+    /// </summary>
+    protected virtual void GunFire()
+    {
+        GetWeaponPkg().UnitFire(this, -1);
     }
 
     public virtual void Fire3P()
@@ -621,6 +630,22 @@ public abstract class WeaponUnit : IManager
     }
 
     public virtual void SetBulletEffectFrequency(int value)
+    {
+    }
+
+    /// <summary>
+    /// A weapon motion from the server (scope open or close, a burst's start or end) for this
+    /// unit; units without motions ignore it.
+    /// </summary>
+    public virtual void SetMotion(int motion)
+    {
+    }
+
+    /// <summary>
+    /// The weapon's material was switched (material id, and whether for the main hero); units that
+    /// show it override this.
+    /// </summary>
+    public virtual void MPSwitchOn(int matId, bool isMainHero)
     {
     }
 

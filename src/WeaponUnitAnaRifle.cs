@@ -61,7 +61,7 @@ internal class WeaponUnitAnaRifle : WeaponUnitGun
             젠젮.weaponMgr.curWeapon.spread.ClearRecoilAndSpread();
         }
     }
-    public override void 졶()
+    public override void EffectMuzzleFlash()
     {
         if (졫() == null)
         {
@@ -86,9 +86,9 @@ internal class WeaponUnitAnaRifle : WeaponUnitGun
             m_scope.졃();
         }
     }
-    protected override void 정()
+    protected override void InitInternal()
     {
-        base.정();
+        base.InitInternal();
         if (젠젮.isHeroMain)
         {
             // Only the local hero exposes the scope and listens for wall climbing, death and
@@ -100,9 +100,9 @@ internal class WeaponUnitAnaRifle : WeaponUnitGun
         }
         GameDispatcher.AddOrRemoveEventListener<int>("game_show_gunscope", new EventCallback<int>(OnShowGunScope), true);
     }
-    protected override void 젣()
+    protected override void ReleaseInternal()
     {
-        base.젣();
+        base.ReleaseInternal();
         if (젠젮.isHeroMain)
         {
             // Each listener is removed with the same event name and callback type used when it was
@@ -114,7 +114,7 @@ internal class WeaponUnitAnaRifle : WeaponUnitGun
         }
         GameDispatcher.AddOrRemoveEventListener<int>("game_show_gunscope", new EventCallback<int>(OnShowGunScope), false);
     }
-    protected override void 졑()
+    protected override void OnMouseContinuous()
     {
         // A dead local hero cannot fire.
         if (젠젮.isHeroMain && !젠젮.heroData.alive)
@@ -264,7 +264,7 @@ internal class WeaponUnitAnaRifle : WeaponUnitGun
             this.ForceCloseScope();
         }
     }
-    public override void 졶(int state)
+    public override void SetMotion(int state)
     {
         // Stored first so a later reactivation can replay it.
         m_scopeState = state;
@@ -306,15 +306,15 @@ internal class WeaponUnitAnaRifle : WeaponUnitGun
         // Switching away closes the scope at once, without the close animation.
         this.졶(true);
     }
-    public override void 졟()
+    public override void ChangeWeapon()
     {
-        base.졟();
+        base.ChangeWeapon();
         if (!젠젮.isHeroMain)
         {
             this.졶(m_scopeState);
         }
     }
-    protected override void 졶(WeaponHitData[][] hits, int bulletId, Vector3 firePos)
+    protected override void UploadHit(WeaponHitData[][] hits, int bulletId, Vector3 firePos)
     {
         List<p_hitg_info_toc> list = new List<p_hitg_info_toc>();
         for (int i = 0; i < hits.Length; i++)

@@ -8,7 +8,7 @@ using UnityEngine;
 internal class WeaponUnitAnaSniper : WeaponUnitGun
 {
     protected int 젥졌;
-    public override void 졶()
+    public override void EffectMuzzleFlash()
     {
         if (졫() == null)
         {
@@ -23,10 +23,10 @@ internal class WeaponUnitAnaSniper : WeaponUnitGun
             SEffectManager.singleton.Reclaim(effect);
         }
     }
-    protected override void 졑()
+    protected override void OnMouseContinuous()
     {
     }
-    protected override void 졶(Vector3 target, EUnitViewMode viewMode)
+    protected override void PlayBulletFire(Vector3 target, EUnitViewMode viewMode)
     {
         if (ExtendFuncHelper.IsNullOrEmpty(졫().Model))
         {
@@ -62,7 +62,7 @@ internal class WeaponUnitAnaSniper : WeaponUnitGun
         effect.Init(null, startPos, vector, new Vector3(1f, 1f, magnitude), Space.World, global::졶.젎.젭젝, 1f);
         effect.Play();
     }
-    protected override void 졶(WeaponHitData[][] hits, int bulletId, Vector3 firePos)
+    protected override void UploadHit(WeaponHitData[][] hits, int bulletId, Vector3 firePos)
     {
         List<p_hitg_info_toc> list = new List<p_hitg_info_toc>();
         for (int i = 0; i < hits.Length; i++)
@@ -105,9 +105,9 @@ internal class WeaponUnitAnaSniper : WeaponUnitGun
             time = Time.realtimeSinceStartup - global::졶.젗.졒졆.젛()
         });
     }
-    internal override void 졶(toc_fight_atk attack)
+    internal override void NoticeHit(toc_fight_atk attack)
     {
-        base.졶(attack);
+        base.NoticeHit(attack);
         // One tracer and one impact trace are drawn per shrapnel; a shrapnel count of 0 draws
         // nothing.
         this.졗졨 = 0;

@@ -5,11 +5,11 @@ using UnityEngine;
 /// </summary>
 class WeaponUnitBoomArrowBow : WeaponUnitMissile
 {
-    protected override void 졑()
+    protected override void OnMouseContinuous()
     {
     }
 
-    protected override void 졟(int firePose)
+    protected override void OneMissleFire(int firePose)
     {
         base.졭();
 

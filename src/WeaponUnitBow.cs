@@ -15,11 +15,11 @@ class WeaponUnitBow : WeaponUnitMissile
         m_skillMgr = 젠젮.skillMgr as SHanzoSkillManager;
     }
 
-    protected override void 졑()
+    protected override void OnMouseContinuous()
     {
     }
 
-    protected override void 졟(int firePose)
+    protected override void OneMissleFire(int firePose)
     {
         base.졭();
 
@@ -50,7 +50,7 @@ class WeaponUnitBow : WeaponUnitMissile
         bullet.Fire(config);
     }
 
-    internal override void 졶(toc_fight_atk msg)
+    internal override void NoticeHit(toc_fight_atk msg)
     {
         // When 졘() holds, -1 is passed as the index to UnitFire.
         int index = 졘() ? -1 : msg.index;

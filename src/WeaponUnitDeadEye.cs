@@ -300,13 +300,13 @@ public class WeaponUnitDeadEye : WeaponUnitGun
         }, this.졫().ID, hitpos);
     }
 
-    internal override void 졶(toc_fight_fire fire)
+    internal override void FireToClient(toc_fight_fire fire)
     {
         // remoteFireId stays 1 until a burst message arrives; until then the base fire handling is
         // used.
         if (this.remoteFireId == 1)
         {
-            base.졶(fire);
+            base.FireToClient(fire);
         }
         else
         {
@@ -499,7 +499,7 @@ public class WeaponUnitDeadEye : WeaponUnitGun
         });
     }
 
-    protected override void 졶(UnityEngine.Vector3 hitPos, EUnitViewMode viewMode)
+    protected override void PlayBulletFire(UnityEngine.Vector3 hitPos, EUnitViewMode viewMode)
     {
         if (ExtendFuncHelper.IsNullOrEmpty(this.졫().Model))
         {
@@ -553,7 +553,7 @@ public class WeaponUnitDeadEye : WeaponUnitGun
         }
     }
 
-    public override void 졶(int fireId)
+    public override void SetMotion(int fireId)
     {
         // A fire id of 0 marks the end of a burst. Remote copies of the hero store the next id so
         // that later fire messages take the burst path.

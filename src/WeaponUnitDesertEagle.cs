@@ -8,40 +8,40 @@ class WeaponUnitDesertEagle:WeaponUnitGun
 	/// <summary>
 	/// 火焰
 	/// </summary>
-	public override void ShowMuzzle()
+	public override void EffectMuzzleFlash()
 	{
-		if (wCfg() == null)
+		if (GetBulletData() == null)
 			return;
 
-		if (!wCfg().Model.IsNullOrEmpty())
+		if (!GetBulletData().Model.IsNullOrEmpty())
 		{
-			string muzzleName = SEffectManager.GetEffectName(wCfg().Model, ownerHero().isEnemy);
+			string muzzleName = SEffectManager.GetEffectName(GetBulletData().Model, GetHero().isEnemy);
 			SEffectTimeout muzzle = SEffectManager.singleton.GetEffect<SEffectTimeout>(muzzleName);
 			// The muzzle effect is set up at the first-view root and stopped, then handed back to
 			// the pool right away.
-			muzzle.Init(global::졶.젻.ZoomController.GetFpRoot(), hero.position, Space.World, global::졶.GameConst.EFFECT_LIFETIME, 1f, "");
+			muzzle.Init(global::졶.젻.ZoomController.GetFpRoot(), m_hero.position, Space.World, SGameSetting.LAYER_VALUE_REFRACT, 1f, "");
 			muzzle.Stop(false);
 			SEffectManager.singleton.Reclaim(muzzle);
 		}
 	}
 
-	public override void SwitchOn()
+	public override void ChangeWeapon()
 	{
-		base.SwitchOn();
+		base.ChangeWeapon();
 		// Turns the pistol animation layer on and the aim layer off for this unit.
-		hero.modelUnit.aniCtrl.SetLayerWeight("pistol", true);
-		hero.modelUnit.aniCtrl.SetLayerWeight("aim", false);
+		m_hero.modelUnit.aniCtrl.SetLayerWeight("pistol", true);
+		m_hero.modelUnit.aniCtrl.SetLayerWeight("aim", false);
 
-		if (weapon.modelUnitMgr.modelLoaded)
+		if (m_weapon.modelUnitMgr.modelLoaded)
 		{
 			// The sniper switches the effect_1 slot on, so it is hidden here while the pistol is
 			// in use.
-			Transform slot = weapon.modelUnitMgr.GetSlot("effect_1");
+			Transform slot = m_weapon.modelUnitMgr.GetSlot("effect_1");
 			if (slot != null)
 				slot.gameObject.TrySetActive(false);
 		}
-		if (heroState() != null)
-			heroState().m_speedModify = false;
+		if (GetMainHeroPkg() != null)
+			GetMainHeroPkg().m_speedModify = false;
 
 	}
 }

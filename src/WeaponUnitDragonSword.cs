@@ -18,12 +18,12 @@ class WeaponUnitDragonSword : WeaponUnitFight
 
 	public override void Update()
 	{
-		if (!isActive)
+		if (!m_isHeroMain)
 		{
 			return;
 		}
 		// The status machine advances every frame even while input is ignored below.
-		fightStatusMachine.UpdateStatus();
+		m_action.UpdateStatus();
 		// While the cursor is unlocked on a non-touch device, a click only relocks the cursor and
 		// enters full screen, and any held fire is released instead of firing.
 		if (Cursor.lockState != CursorLockMode.Locked&&!UIManager.isTouch)
@@ -39,33 +39,33 @@ class WeaponUnitDragonSword : WeaponUnitFight
 					UIManager.fullScreen = true;
 				}
 			}
-			if (isOnMouse)
+			if (m_isMouseDown)
 			{
 				OnMouseUp();
 			}
 			return;
 		}
 
-		CheckAccuracy();
-		LerpRecoil();
-		if (isOnMouse)
+		CheckKeyInput();
+		OnWeaponSwitch();
+		if (m_isMouseDown)
 		{
-			ContinueFire();
+			OnMouseContinuous();
 		}
 		else
 		{
 			// Reload only when idle, cooled down, out of ammo and no skill is running, so a reload
 			// never cuts into a skill.
-			if (!IsCD() && IsNoAmmo()&&hero.skillMgr.NoSkillRuning()) 
+			if (!OnCoolDown() && OutOfAmmo()&&m_hero.skillMgr.NoSkillRuning()) 
 			{
-				Reload();
+				ReloadAmmo();
 			}
 		}
 	}
 
-	protected override void ContinueFire()
+	protected override void OnMouseContinuous()
 	{
-		TryFire();
+		TryFireWeapon();
 	}
 
 	protected override void OnMouseUp()
@@ -77,31 +77,31 @@ class WeaponUnitDragonSword : WeaponUnitFight
 	protected override void Fire()
 	{
 		// Reset before setting Casting so a previous strike's state does not carry over.
-		fightStatusMachine.Reset();
-		fightStatusMachine.status = EActionStatus.Casting;
-		GunFire();
-		RecordTime();
-		BattleSceneMgr.singleton.UnitFire(this, -1);
+		m_action.Reset();
+		m_action.status = EActionStatus.Casting;
+		AfterFireInternal();
+		UpdatePosIndex();
+		m_weapon.UnitFire(this, -1);
 		SetFireTime(Time.timeSinceLevelLoad);
 
 		int index = SBulletBase.GetMissleIndex();
 		// firePose -1 and a zero direction mark a melee strike with no aim point; time is measured
 		// from battle start.
-		NetClient.Send(new tos_fight_atk { firePose = -1, fireDir = Vector3.zero, index = index, bullet_id = GetBulletID(), action = GetActionCode(), time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime });
+		NetClient.Send(new tos_fight_atk { firePose = -1, fireDir = Vector3.zero, index = index, bullet_id = GetBulletID(), action = FirePositionCnt(), time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime });
 		Logger.Log("Fight Fire index = {0}", index);
 
-		// DelayTime is in milliseconds; 250 becomes 0.25 seconds before FireFly applies the hit.
-		float hurttime = GetBulletCfg().DelayTime * 0.001f;
-		TimerManager.SetTimeOut(hurttime, FireFly);
+		// DelayTime is in milliseconds; 250 becomes 0.25 seconds before the delayed hit scan applies the hit.
+		float hurttime = GetBulletData().DelayTime * 0.001f;
+		TimerManager.SetTimeOut(hurttime, 졨);
 	}
 
-	public override void TryFire()
+	public override void TryFireWeapon()
 	{
-		if (BattleSceneMgr.singleton.heroMain.status.switchWeapon||!BattleSceneMgr.singleton.heroMain.heroData.alive)
+		if (m_weapon.heroMain.status.switchWeapon||!m_weapon.heroMain.heroData.alive)
 		{
 			return;
 		}
-		EWeaponCheck fireable = CanDoAction();
+		EWeaponCheck fireable = CanFireWeapon();
 		if (fireable == EWeaponCheck.CanFire)
 		{
 			// Even counts fire this unit, odd counts fire the second unit, so strikes alternate
@@ -112,7 +112,7 @@ class WeaponUnitDragonSword : WeaponUnitFight
 			}
 			else
 			{
-				hero.weaponMgr.curWeapon.m_secondUnit.DoFire();
+				m_hero.weaponMgr.curWeapon.m_secondUnit.Fire3P();
 			}
 			// The counter only advances on a successful strike, so a blocked attempt does not skip
 			// a side.
@@ -122,28 +122,28 @@ class WeaponUnitDragonSword : WeaponUnitFight
 		// Every result except CannotStart starts a reload; NoAmmo also calls Reload right away.
 		if (fireable != EWeaponCheck.CannotStart)
 		{ 
-			StartReload();
+			OnCannotFireWeapon();
 		}
 		if (fireable == EWeaponCheck.NoAmmo)
 		{
-			Reload();
+			ReloadAmmo();
 		}
 	}
 
-	public override EWeaponCheck CanDoAction()
+	public override EWeaponCheck CanFireWeapon()
 	{
 		// Both units must be off cooldown and loaded, because either may take the next strike.
-		if (IsCD() || hero.weaponMgr.curWeapon.m_secondUnit.IsCD())
+		if (OnCoolDown() || m_hero.weaponMgr.curWeapon.m_secondUnit.OnCoolDown())
 		{
 			return EWeaponCheck.NeedCD;
 		}
-		if (IsNoAmmo()||hero.weaponMgr.curWeapon.m_secondUnit.IsNoAmmo())
+		if (OutOfAmmo()||m_hero.weaponMgr.curWeapon.m_secondUnit.OutOfAmmo())
 		{
 			return EWeaponCheck.NoAmmo;
 		}
-		if (hero is HeroMain)
+		if (m_hero is HeroMain)
 		{
-			HeroMain tmp = hero as HeroMain;
+			HeroMain tmp = m_hero as HeroMain;
 			if (tmp.ForbidFire)
 			{
 				return EWeaponCheck.CannotBreakNonParallelActions;

@@ -19,7 +19,7 @@ public class WeaponUnitFight : WeaponUnit
 		m_ctrlMode = ctrlMode;
 	}
 
-	protected override void 졃()
+	protected override void OnWeaponSwitch()
 	{
 		// In KeyF mode, the fight key sets the fire flag only on the frame it is pressed.
 		// Forbidden fire leaves the flag unchanged.
@@ -40,11 +40,11 @@ public class WeaponUnitFight : WeaponUnit
 		}
 	}
 
-	protected override void 젭()
+	protected override void CheckKeyInput()
 	{
 		if (m_ctrlMode == default(FightCtrlMode))
 		{
-			base.젭();
+			base.CheckKeyInput();
 		}
 	}
 
@@ -67,9 +67,9 @@ public class WeaponUnitFight : WeaponUnit
 		TimerManager.SetTimeOut(timeOut, 졨);
 	}
 
-	internal override void 졶(toc_fight_atk a)
+	internal override void NoticeHit(toc_fight_atk a)
 	{
-		base.졶(a);
+		base.NoticeHit(a);
 		// Remote heroes seen in first-person view scan right away when the attack message arrives.
 		if (젠젮.isFV)
 		{
@@ -77,7 +77,7 @@ public class WeaponUnitFight : WeaponUnit
 		}
 	}
 
-	internal override void 졶(toc_fight_fire a)
+	internal override void FireToClient(toc_fight_fire a)
 	{
 	}
 

@@ -5,15 +5,15 @@ using UnityEngine;
 /// </summary>
 class WeaponUnitForceSniper : WeaponUnitGun
 {
-	public override void ShowMuzzle()
+	public override void EffectMuzzleFlash()
 	{
-		if (wCfg() == null)
+		if (GetBulletData() == null)
 			return;
-		if (!wCfg().Model.IsNullOrEmpty())
+		if (!GetBulletData().Model.IsNullOrEmpty())
 		{
-			string muzzleName = SEffectManager.GetEffectName(wCfg().Model, ownerHero().isEnemy);
+			string muzzleName = SEffectManager.GetEffectName(GetBulletData().Model, GetHero().isEnemy);
 			SEffectTimeout muzzle = SEffectManager.singleton.GetEffect<SEffectTimeout>(muzzleName);
-			muzzle.Init(global::졶.젻.ZoomController.GetFpRoot(), hero.position, Space.World, global::졶.GameConst.EFFECT_LIFETIME, 1f, "");
+			muzzle.Init(global::졶.젻.ZoomController.GetFpRoot(), m_hero.position, Space.World, SGameSetting.LAYER_VALUE_REFRACT, 1f, "");
 			muzzle.Stop(false);
 			SEffectManager.singleton.Reclaim(muzzle);
 		}
@@ -23,7 +23,7 @@ class WeaponUnitForceSniper : WeaponUnitGun
 	/// <summary>
 	/// Left-button hits do nothing for this unit.
 	/// </summary>
-	protected override void LeftMouseButtonHit()
+	protected override void OnMouseContinuous()
 	{
 	}
 
@@ -31,37 +31,37 @@ class WeaponUnitForceSniper : WeaponUnitGun
 	///枪从fv射向3p
 	/// </summary>
 	/// <param name="hitPos"></param>
-	protected override void ShowBulletEffect(Vector3 hitPos, EUnitViewMode unitViewMode)
+	protected override void PlayBulletFire(Vector3 hitPos, EUnitViewMode unitViewMode)
 	{
-		if (ExtendFuncHelper.IsNullOrEmpty(wCfg().Model))
+		if (ExtendFuncHelper.IsNullOrEmpty(GetBulletData().Model))
 			return;
-		BulletEffectIndex++;
+		bulletEffectTotalCount++;
 		// With a frequency N above 0, a tracer shows only on every Nth shot. Example: N = 3 draws
 		// on shots 3, 6 and 9.
-		if (wCfg().BulletEffectFrequency > 0 && BulletEffectIndex < wCfg().BulletEffectFrequency )
+		if (GetBulletData().BulletEffectFrequency > 0 && bulletEffectTotalCount < GetBulletData().BulletEffectFrequency )
 			return;
-		BulletEffectIndex = 0;
+		bulletEffectTotalCount = 0;
 
-		Vector3 startPos = GetBulletEffectStartPos(unitViewMode);
+		Vector3 startPos = GetFirePosition(unitViewMode);
 		Vector3 offset = hitPos - startPos ;
 
 		string Effect;
 		if (unitViewMode == EUnitViewMode.FV)
 		{
-			Effect = wCfg().Model;
+			Effect = GetBulletData().Model;
 		}
 		else
 		{
-			Effect = wCfg().Model2;
+			Effect = GetBulletData().Model2;
 			// Tracers seen from third view get a random jitter of up to 0.3 on each axis.
 			offset += new Vector3(Random.Range(-0.3f, 0.3f), Random.Range(-0.3f, 0.3f), Random.Range(-0.3f, 0.3f));
 		}
 		float d = Vector3.Distance(startPos, hitPos);
 
-		string effectName = SEffectManager.GetEffectName(Effect, ownerHero().isEnemy);
+		string effectName = SEffectManager.GetEffectName(Effect, GetHero().isEnemy);
 		SEffectTimeout trail = SEffectManager.singleton.GetEffect<SEffectTimeout>(effectName);
 		// The trail is stretched along z by the distance to the hit point.
-		trail.Init(null, startPos, offset, new Vector3(1f, 1f, d), Space.World, global::졶.GameConst.EFFECT_LIFETIME, 1f);
+		trail.Init(null, startPos, offset, new Vector3(1f, 1f, d), Space.World, SGameSetting.LAYER_VALUE_REFRACT, 1f);
 		trail.Play();
 	}
 }

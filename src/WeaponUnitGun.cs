@@ -404,4 +404,15 @@ public class WeaponUnitGun : WeaponUnit
     {
         return CameraManager.singleton.GetPoint(100);
     }
+
+    // The members above under the names some gun units call them by.
+    internal int 졗졍 { get { return bulletEffectTotalCount; } set { bulletEffectTotalCount = value; } }
+
+    internal int 졗졨 { get { return effectHitCount; } set { effectHitCount = value; } }
+
+    internal List<WeaponHitData> 졶(Ray ray, int bullet, out Vector3 endPos) { return Fire(ray, bullet, out endPos); }
+
+    internal void 졶(Vector3 target, EUnitViewMode mode) { PlayBulletFire(target, mode); }
+
+    internal void 졶(Vector3 pos, Vector3 dir, string materialType) { PlayHitEffect(pos, dir, materialType); }
 }

@@ -3,35 +3,35 @@ using UnityEngine;
 
 public class WeaponUnitGun76 : WeaponUnitGun
 {
-	protected override void 졶(WeaponHitData[][] a, int b, Vector3 c)
+	protected override void UploadHit(WeaponHitData[][] a, int b, Vector3 c)
 	{
 		if (this.졈() != null && (this.졈() as SWeaponGun76).UsingUltimateSkill)
 		{
 			// The ultimate bullet id replaces the id passed in, so hits count as the ultimate
 			// bullet.
-			base.졶(a, AutoAimSkill.bulletId, c);
+			base.UploadHit(a, AutoAimSkill.bulletId, c);
 		}
 		else
 		{
-			base.졶(a, b, c);
+			base.UploadHit(a, b, c);
 		}
 	}
 
-    public override ConfigBulletLine 졫()
+    public override ConfigBulletLine GetBulletData()
     {
         if (this.졈() != null && (this.졈() as SWeaponGun76).UsingUltimateSkill)
         {
             return ConfigManager.GetConfig<ConfigBullet>().GetLine(AutoAimSkill.bulletId);
         }
-        return base.졫();
+        return base.GetBulletData();
     }
 
-    public override void 졶(ConfigBulletLine a)
+    public override void SetBulletData(ConfigBulletLine a)
     {
-        base.졶(a);
+        base.SetBulletData(a);
     }
 
-    public override int 졅()
+    public override int GetBulletID()
     {
         if (this.졈() != null && (this.졈() as SWeaponGun76).UsingUltimateSkill)
         {
@@ -40,7 +40,7 @@ public class WeaponUnitGun76 : WeaponUnitGun
         return this.졫().ID;
     }
 
-    public override string 젮()
+    public override string GetSlotPath()
     {
         string text = string.Empty;
         if (this.젝() < this.졫().GunFireSlot.Length)

@@ -36,12 +36,12 @@ public class WeaponUnitGunZarya : WeaponUnitGun
     /// The beam draws its fire effect only in line mode; the missile unit keeps the opposite
     /// condition, so exactly one of the two plays.
     /// </summary>
-    protected override void FV_GunFireEff()
+    protected override void GunFire()
     {
         //不再做视角区分，以英雄控制结果为准
         if (PanelZarya.IsLine)
         {
-            base.FV_GunFireEff();
+            base.GunFire();
         }
     }
 
@@ -49,20 +49,20 @@ public class WeaponUnitGunZarya : WeaponUnitGun
     /// Keeps one looping hit effect on the surface the beam touches, reusing it while the effect
     /// name is unchanged instead of spawning one per shot.
     /// </summary>
-    protected override void LoadRecoverHitEffect(Vector3 from, Vector3 to, int matId, int bodyID, string effStr, float oldEffTime = 0f)
+    protected override void RenderHitMaterial(Vector3 from, Vector3 to, int matId, int bodyID, string effStr, float oldEffTime = 0f)
     {
-        if (!guiLoadEnable || (!owner.isFV && !QualityManager.enableOPDanHeng))
+        if (!SGameSetting.EnableMaterialEffect || (!m_hero.isFV && !QualityManager.enableOPDanHeng))
             return;
         ConfigBulletHitMaterialEffLine material = ConfigManager.GetConfig<ConfigBulletHitMaterialEff>().GetLine(matId);
         if (material == null)
             return;
 
         //击中目标太近 不播放持续击中特效  
-        if (owner.isHeroMain)
+        if (m_hero.isHeroMain)
         {
             // The main hero's start point equal to the fixed 16-unit camera point means nothing
             // closer was hit, so both hit effects are stopped.
-            if (from == CheckHitEffPos())
+            if (from == GetTargetHitPos())
             {
                 if (m_pEffect != null)
                     m_pEffect.Stop(false);
@@ -75,8 +75,8 @@ public class WeaponUnitGunZarya : WeaponUnitGun
         {
             // Other heroes compare the distance from the backup muzzle; 15 units or more of the
             // 16-unit range counts as hitting nothing.
-            var dis = from - GetBackupShootFrom(owner.isFV ? EUnitViewMode.FV : EUnitViewMode.OP);
-            if (dis.magnitude >= CheckHitEffDistance() - 1f)
+            var dis = from - GetFirePosition(m_hero.isFV ? EUnitViewMode.FV : EUnitViewMode.OP);
+            if (dis.magnitude >= GetWeaponUnitRange() - 1f)
             {
                 if (m_pEffect != null)
                     m_pEffect.Stop(false);
@@ -94,11 +94,11 @@ public class WeaponUnitGunZarya : WeaponUnitGun
                     // Body IDs are 1-based while the effect tables are 0-based; an out-of-range
                     // index leaves the name empty and the effect stops.
                     int idx = bodyID - 1;
-                    if (owner.isFV && idx >= 0 && idx < material.HitEffect.Length)
+                    if (m_hero.isFV && idx >= 0 && idx < material.HitEffect.Length)
                     {
                         effName = material.HitEffect[idx];
                     }
-                    else if (!owner.isFV && idx >= 0 && idx < material.HitEffectOP.Length)
+                    else if (!m_hero.isFV && idx >= 0 && idx < material.HitEffectOP.Length)
                     {
                         effName = material.HitEffectOP[idx];
                     }
@@ -125,14 +125,14 @@ public class WeaponUnitGunZarya : WeaponUnitGun
             return;
         }
 
-        var effect = SEffectManager.singleton.GetEffect<SEffectTimeAndScale>(StringEx.ExGetCampEffect(effName, owner));
+        var effect = SEffectManager.singleton.GetEffect<SEffectTimeAndScale>(StringEx.ExGetCampEffect(effName, m_hero));
         m_pEffect = effect;
 
         m_sLineEffStr = effName;
 
         if (m_pEffect != null)
         {
-            m_pEffect.Init(ResourceManager.SceneRoot, from, to, Space.World);
+            m_pEffect.Init(global::졶.SceneManager.singleton.m_effectsParent, from, to, Space.World, 0);
             m_pEffect.Play();
             // A bodyID below 1 falls back to row 1 so the config lookup always gets a valid key.
             var config = ConfigManager.GetConfig<ConfigMaterial>().GetLine(bodyID < 1 ? 1 : bodyID);
@@ -140,8 +140,8 @@ public class WeaponUnitGunZarya : WeaponUnitGun
             {
                 // Distance-based rescaling applies only for first-person views without a model
                 // unit and a range that is neither 0 nor 1.
-                if(owner != null && !owner.released && owner.modelUnit == null && owner.isFV && config != null && config.HitEffectRange != 0 && config.HitEffectRange != 1)
-                    effect.transform.localScale = SEffectManager.getHitScale(Vector3.Distance(owner.centerPos, effect.transform.position), config.HitEffectMin,config.HitEffectMax,config.HitEffectRange);
+                if(m_hero != null && !m_hero.released && m_hero.modelUnit == null && m_hero.isFV && config != null && config.HitEffectRange != 0 && config.HitEffectRange != 1)
+                    effect.transform.localScale = SEffectManager.getHitScale(Vector3.Distance(m_hero.centerPos, effect.transform.position), config.HitEffectMin,config.HitEffectMax,config.HitEffectRange);
             });
         }
     }
@@ -150,7 +150,7 @@ public class WeaponUnitGunZarya : WeaponUnitGun
     /// Hero hits replace the surface effect, so the surface one is stopped first even when no hero
     /// is given.
     /// </summary>
-    protected override void LoadRecoverHitEffect(HeroBase hero, Vector3 from, Vector3 to, int matId, int bodyID, string effStr)
+    protected override void RenderHitMaterial(HeroBase hero, Vector3 from, Vector3 to, int matId, int bodyID, string effStr)
     {
         if (m_pEffect != null)
         {
@@ -159,13 +159,13 @@ public class WeaponUnitGunZarya : WeaponUnitGun
 
         if (hero == null)
             return;
-        if (owner.isFV)
+        if (m_hero.isFV)
         {
-            var dis = Vector3.Distance(owner.position, from);
-            GameUtil.ShowHitTipsAndSound(owner, bodyID, matId, dis, 0.0f);
+            var dis = Vector3.Distance(m_hero.position, from);
+            GameUtil.ShowHitTipsAndSound(m_hero, bodyID, matId, dis, 0.0f);
         }
 
-        string strEffect = SEffectManager.GetHitEffect(matId, HeroBase.GetMaterialBodyPartId(bodyID), owner.isFV);//从弹道表查询
+        string strEffect = SEffectManager.GetHitEffect(matId, HeroBase.GetMaterialBodyPartId(bodyID), m_hero.isFV);//从弹道表查询
         if (ExtendFuncHelper.IsNullOrEmpty(strEffect))
         {
             if(m_pHitEffect != null)
@@ -190,19 +190,19 @@ public class WeaponUnitGunZarya : WeaponUnitGun
             m_pHitEffect.Release();
         }
         m_sHitEffStr = strEffect;
-        var effect = SEffectManager.singleton.GetEffect<SEffectTimeAndScale>(StringEx.ExGetCampEffect(m_sHitEffStr, owner));
+        var effect = SEffectManager.singleton.GetEffect<SEffectTimeAndScale>(StringEx.ExGetCampEffect(m_sHitEffStr, m_hero));
         m_pHitEffect = effect;
 
         if (m_pHitEffect != null)
         {
             var config = ConfigManager.GetConfig<ConfigMaterial>().GetLine(bodyID);
             // Attached under the hit hero's model so the effect moves with that hero.
-            m_pHitEffect.Init(hero.modelUnit.transform, from, to, Space.World);
+            m_pHitEffect.Init(hero.modelUnit.transform, from, to, Space.World, 0);
             m_pHitEffect.Play();
             m_pHitEffect.SetCallBack((o) =>
             {
-                if(owner != null && !owner.released && owner.modelUnit == null && owner.isFV  && config != null && config.HitEffectRange != 0 && config.HitEffectRange != 1)
-                    effect.transform.localScale = SEffectManager.getHitScale(Vector3.Distance(owner.centerPos, effect.transform.position), config.HitEffectMin, config.HitEffectMax, config.HitEffectRange);
+                if(m_hero != null && !m_hero.released && m_hero.modelUnit == null && m_hero.isFV  && config != null && config.HitEffectRange != 0 && config.HitEffectRange != 1)
+                    effect.transform.localScale = SEffectManager.getHitScale(Vector3.Distance(m_hero.centerPos, effect.transform.position), config.HitEffectMin, config.HitEffectMax, config.HitEffectRange);
             });
         }
     }
@@ -227,14 +227,14 @@ public class WeaponUnitGunZarya : WeaponUnitGun
         }
     }
 
-    protected override void FV_GunFireEffUpdate(Vector3 pos, EUnitViewMode mode)
+    protected override void PlayBulletFire(Vector3 pos, EUnitViewMode mode)
     {
-        owner.modelUnit.aniCtrl.SetAni("fireon", true);
-        if (ExtendFuncHelper.IsNullOrEmpty(m_Config.Model))
+        m_hero.modelUnit.aniCtrl.SetAni("fireon", true);
+        if (ExtendFuncHelper.IsNullOrEmpty(m_cfgBullet.Model))
             return;
         //发射子弹时
-        m_iBulletEffectCount++;
-        if (m_Config.BulletEffectFrequency > 0 && m_iBulletEffectCount < m_Config.BulletEffectFrequency)//间歇性发射子弹
+        bulletEffectTotalCount++;
+        if (m_cfgBullet.BulletEffectFrequency > 0 && bulletEffectTotalCount < m_cfgBullet.BulletEffectFrequency)//间歇性发射子弹
         {
             return;
         }
@@ -249,7 +249,7 @@ public class WeaponUnitGunZarya : WeaponUnitGun
             m_pLine.Show(pos);
             // Width goes linearly from 1 at zero energy to m_Line_Width at Max_Energy, e.g. width
             // 3 at energy 50 gives 1 + 2 * 50 / 100 = 2; integer energy is promoted to float here.
-            m_pLine.SetWidth(1 + (m_Line_Width - 1) * owner.heroData.Energy / Max_Energy);
+            m_pLine.SetWidth(1 + (m_Line_Width - 1) * m_hero.heroData.Energy / Max_Energy);
         }
     }
 
@@ -258,14 +258,14 @@ public class WeaponUnitGunZarya : WeaponUnitGun
         string sourceName;
         if (mode == EUnitViewMode.FV)
         {
-            sourceName = m_Config.Model;
+            sourceName = m_cfgBullet.Model;
         }
         else
         {
-            sourceName = m_Config.Model2;
+            sourceName = m_cfgBullet.Model2;
         }
         //创建光柱特效
-        string effstr = SEffectManager.GetEffectName(sourceName, owner.isEnemy);
+        string effstr = SEffectManager.GetEffectName(sourceName, m_hero.isEnemy);
         string preStr = PathHelper.GetEffectPrefabPath(effstr);
         ResourceManager.LoadBattlePrefab(preStr, LoadEffectLine1, EResType.Battle, false, false);
     }
@@ -280,16 +280,16 @@ public class WeaponUnitGunZarya : WeaponUnitGun
         string slotName = string.Empty;
         // A stale index past the slot list wraps to 0; with no slots at all the slot name stays
         // empty.
-        if (m_iBulletFxIdx < m_Config.GunFireSlot.Length)
-            slotName = m_Config.GunFireSlot[m_iBulletFxIdx];
-        else if (m_Config.GunFireSlot.Length > 0)
+        if (m_firePositionIndex < m_cfgBullet.GunFireSlot.Length)
+            slotName = m_cfgBullet.GunFireSlot[m_firePositionIndex];
+        else if (m_cfgBullet.GunFireSlot.Length > 0)
         {
             //index超过了 修正子弹索引
-            m_iBulletFxIdx = 0;
-            slotName = m_Config.GunFireSlot[m_iBulletFxIdx];
+            m_firePositionIndex = 0;
+            slotName = m_cfgBullet.GunFireSlot[m_firePositionIndex];
         }
 
-        Transform slot = owner.unitMgr.modelUnitMgr.GetSlot(slotName);
+        Transform slot = m_weapon.modelUnitMgr.GetSlot(slotName);
         Transform node = asset.transform;
         node.SetParent(slot);
         node.localPosition = Vector3.zero;
@@ -298,13 +298,13 @@ public class WeaponUnitGunZarya : WeaponUnitGun
         m_pLine = ExtendFuncHelper.AddMissingComponent<global::졶.WeaponLine>(asset);
         m_pLine.followTarget = slot;
         m_pLine.weapon = this;
-        m_pLine.GetRay = GetRay;
+        m_pLine.GetRay = GetFireRay;
         m_pLine.PositionUpdate = UpdateEffectAndTargetPos;
         m_pLine.StopCallBack = LineStopCallBack;
     }
 
     //获取最保险的攻击方式
-    protected override Ray GetRay()
+    protected override Ray GetFireRay()
     {
         Ray ray;
         //判断是否可以锁定
@@ -312,7 +312,7 @@ public class WeaponUnitGunZarya : WeaponUnitGun
         {
             return ray;
         }
-        return base.GetRay();
+        return base.GetFireRay();
     }
 
     //获取自动锁定数据
@@ -322,8 +322,8 @@ public class WeaponUnitGunZarya : WeaponUnitGun
         Vector3 enemyPos = Vector3.zero;
         float lastDis = float.MaxValue;
 
-        Dictionary<int, HeroBase> heroes = OrchestraManager.OrchestraMgr.GetHeros();
-        var farthestDistance = CheckHitEffDistance();
+        Dictionary<int, HeroBase> heroes = global::졶.WorldManager.singleton.GetHeroDict();
+        var farthestDistance = GetWeaponUnitRange();
         //遍历所有英雄，找最靠近屏幕中心的敌人
         foreach (var hero in heroes)
         {
@@ -334,10 +334,10 @@ public class WeaponUnitGunZarya : WeaponUnitGun
                 Vector3 p = Vector3.zero;
                 p = enemy.centerPos;
                    
-                var ray = base.GetRay();
+                var ray = base.GetFireRay();
                 // The same center ray is cast for every enemy; when it hits, the aim point takes
                 // that hit height instead of the enemy's center.
-                if (Physics.Raycast(ray, out var hit, farthestDistance, LayerMask.enemy | LayerMask.enemyBullet))
+                if (Physics.Raycast(ray, out var hit, farthestDistance, SGameSetting.LAYER_MASK_OTHER_PLAYER_ENEMY | SGameSetting.LAYER_MASK_OTHER_PLAYER_ENEMY_SHIELD))
                 {
                     p.y = hit.point.y;
                 }
@@ -383,10 +383,10 @@ public class WeaponUnitGunZarya : WeaponUnitGun
         Vector3 pos = CameraManager.singleton.positionSlot;
         Vector3 dir = del - pos;
         RaycastHit raycastHit;
-        int layMask = LayerMask.camerablehero | LayerMask.enemy;
+        int layMask = SGameSetting.LAYER_MASK_AUTOTARGET | SGameSetting.LAYER_MASK_OTHER_PLAYER_ENEMY;
         // A thin ray is tried first and a 0.5-radius sphere cast second, so near misses on thin
         // parts still register.
-        if (!Physics.Raycast(pos, dir, out raycastHit, CheckHitEffDistance(), layMask) && !Physics.SphereCast(pos, 0.5f, dir, out raycastHit, CheckHitEffDistance(), layMask))
+        if (!Physics.Raycast(pos, dir, out raycastHit, GetWeaponUnitRange(), layMask) && !Physics.SphereCast(pos, 0.5f, dir, out raycastHit, GetWeaponUnitRange(), layMask))
             return false;
         Transform transform = raycastHit.collider.gameObject.transform;
         while (transform != null)
@@ -413,19 +413,19 @@ public class WeaponUnitGunZarya : WeaponUnitGun
         return ret;
     }
 
-    protected override float CheckHitEffDistance()
+    protected override float GetWeaponUnitRange()
     {
         return 16f;
     }
 
-    protected override Vector3 CheckHitEffPos()
+    protected override Vector3 GetTargetHitPos()
     {
         return CameraManager.singleton.GetPoint(16f);
     }
 
-    protected override int GetHitBodyID(string strBodyPart)
+    protected override int IPartName2BodyPart(string strBodyPart)
     {
-        var id = base.GetHitBodyID(strBodyPart);
+        var id = base.IPartName2BodyPart(strBodyPart);
 
         // Body ID 1 is always reported as 2, so whatever part maps to 1 gets the damage and
         // effects of 2.
@@ -469,14 +469,14 @@ public class WeaponUnitGunZarya : WeaponUnitGun
 
     private void LineStopCallBack()
     {
-        if (owner.unitMgr != null && owner.unitMgr.modelUnitMgr != null)
+        if (m_weapon != null && m_weapon.modelUnitMgr != null)
         {
-            Transform transform = owner.unitMgr.modelUnitMgr.GetSlot(m_Config.BulletFxSlot.ToLower());
+            Transform transform = m_weapon.modelUnitMgr.GetSlot(m_cfgBullet.BulletFxSlot.ToLower());
             if (transform != null)
             {
                 SoundManager.Instance.StopSoundFx(transform.gameObject);
             }
         }
-        owner.modelUnit.aniCtrl.SetAni("fireon", false);
+        m_hero.modelUnit.aniCtrl.SetAni("fireon", false);
     }
 }

@@ -30,9 +30,9 @@ public class WeaponUnitMissile : WeaponUnit
 		base.Release();
 	}
 
-    public override void PreLoadActionRes()
+    public override void PreloadBulletEffect()
 	{
-        PreLoadUtil.PreLoadMissileBullet(GetBulletCfg(), m_bulletMgr, hero);
+        PreLoadUtil.PreLoadMissileBullet(GetBulletData(), m_bulletMgr, m_hero);
 	}
 
 	protected override void Fire()
@@ -41,13 +41,13 @@ public class WeaponUnitMissile : WeaponUnit
 		// Burst index wraps in 0..999 and is sent as firePose to group the shots of one trigger.
 		m_bulletIndex = (m_bulletIndex+1)%1000;
         currRepeatCount = 0;
-        if (subWeaponInfo.RepeatCount <= 1) {
+        if (GetBulletData().RepeatCount <= 1) {
             OneMissleFire(m_bulletIndex);
             return;
         }
-        // Burst length is capped by hero.aroundCount(); with RepeatCount 3 and a count of 2, two
+        // Burst length is capped by the rounds left in the clip; with RepeatCount 3 and 2 rounds, two
         // shots fire.
-        toRepeatCount = (hero.aroundCount() >= subWeaponInfo.RepeatCount) ? subWeaponInfo.RepeatCount : hero.aroundCount();
+        toRepeatCount = (GetWeaponData().ammo >= GetBulletData().RepeatCount) ? GetBulletData().RepeatCount : GetWeaponData().ammo;
         RepeateFire(m_bulletIndex);
 	}
 
@@ -77,13 +77,13 @@ public class WeaponUnitMissile : WeaponUnit
 
     protected virtual void RepeateFire(int index) {
         // Stops the rest of a burst once the unit is released or the hero dies.
-        if (released || !hero.heroData.alive) return;
+        if (m_hasRelease || !m_hero.heroData.alive) return;
         OneMissleFire(index);
         // Each shot schedules the next after RepeatInterval until toRepeatCount shots are out,
         // then clears the burst state.
         if (++currRepeatCount < toRepeatCount)
         {
-            mRepeateTimerID = TimerManager.SetTimeOut(subWeaponInfo.RepeatInterval, ()=>{ RepeateFire(index); });
+            mRepeateTimerID = TimerManager.SetTimeOut(GetBulletData().RepeatInterval, ()=>{ RepeateFire(index); });
             return;
         }
         mRepeateTimerID = 0;
@@ -95,10 +95,10 @@ public class WeaponUnitMissile : WeaponUnit
 	{
 		base.GunFire();
 		int theIndex = SBulletBase.GetMissleIndex();
-		Vector3 castPos = GetBulletPos(EUnitViewMode.FV);
+		Vector3 castPos = GetFirePosition(EUnitViewMode.FV);
         FireDirParam dirParam = CalcRayCastDir(castPos);
         // seq carries the shot's place in the burst so the server can tell repeated shots apart.
-        NetClient.Send(new tos_fight_atk { firePose = index, fireDir = dirParam.hitPos, index = theIndex, bullet_id = GetBulletCfg().ID, action = GetActionCode(), time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime, seq = currRepeatCount });
+        NetClient.Send(new tos_fight_atk { firePose = index, fireDir = dirParam.hitPos, index = theIndex, bullet_id = GetBulletData().ID, action = FirePositionCnt(), time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime, seq = currRepeatCount });
 
         SBulletManager.BulletFireParam param = new SBulletManager.BulletFireParam()
         {
@@ -109,23 +109,23 @@ public class WeaponUnitMissile : WeaponUnit
             missleIndex = theIndex,
             rotateAxis = CameraManager.singleton.rightCamera
         };
-        SBulletBase bullet = GetBulletMgr().GetBullet(GetBulletCfg());
+        SBulletBase bullet = GetBulletMgr().GetBullet(GetBulletData());
 		bullet.Fire(param);
 	}
 
-	internal override void OnFire(toc_fight_atk msg)
+	internal override void NoticeHit(toc_fight_atk msg)
 	{
-		base.OnFire(msg);
+		base.NoticeHit(msg);
 		// Remote shots start from the third-person model, or the first-person one for a team pet.
-		Vector3 castPos = GetBulletPos(isTeamPet ? EUnitViewMode.FV : EUnitViewMode.TV);
+		Vector3 castPos = GetFirePosition(isFV() ? EUnitViewMode.FV : EUnitViewMode.TV);
 		Vector3 fireDir = msg.fireDir - castPos;
         SBulletManager.BulletFireParam param = new SBulletManager.BulletFireParam()
         {
             firePos = castPos,
             fireDir = fireDir,
-            rotateAxis = hero.modelUnit.transform.right
+            rotateAxis = m_hero.modelUnit.transform.right
         };
-        SBulletBase bullet = GetBulletMgr().GetBullet(GetBulletCfg());
+        SBulletBase bullet = GetBulletMgr().GetBullet(GetBulletData());
         bullet.Fire(param);
 	}
 
@@ -135,7 +135,7 @@ public class WeaponUnitMissile : WeaponUnit
 		FireDirParam result = new FireDirParam();
 
 		RaycastHit rayHit;
-		Ray ray = GetCenterRay();
+		Ray ray = GetFireRay();
 		// Only blocking and terrain layers stop the 1000-unit aim ray.
 		if (Physics.Raycast(ray, out rayHit, 1000, MapLayerMask.groundMask))
 		{
@@ -161,12 +161,17 @@ public class WeaponUnitMissile : WeaponUnit
         ResetRepeateMissile();
     }
 
-    public override bool IsCD()
+    public override bool OnCoolDown()
     {
-        return base.IsCD();
+        return base.OnCoolDown();
     }
 
     protected SBulletManager GetBulletMgr() {
         return m_bulletMgr;
     }
+
+    // The members above under the names some missile units call them by.
+    internal new SBulletManager 젬() { return GetBulletMgr(); }
+
+    internal FireDirParam 졶(Vector3 castPos) { return CalcRayCastDir(castPos); }
 }

@@ -2,11 +2,11 @@ using UnityEngine;
 
 internal class WeaponUnitMissile76 : WeaponUnitMissile
 {
-	protected override void 졑()
+	protected override void OnMouseContinuous()
 	{
 	}
 
-	protected override Ray 졛()
+	protected override Ray GetFireRay()
 	{
 		// The local hero's assist-selected enemy overrides the gun's normal fire ray.
 		if (this.젠젮.isHeroMain && (this.젠젮 as HeroMainSoldier76).AssistSelectEnemy != null)

@@ -13,12 +13,12 @@ public class WeaponUnitMissileZarya : WeaponUnitMissile
     /// <summary>
     /// Mirrors the beam unit: missile effects play only when not in line mode.
     /// </summary>
-    protected override void FV_GunFireEff()
+    protected override void GunFire()
     {
         //不再做视角区分，以英雄控制结果为准
         if (!PanelZarya.IsLine)
         {
-            base.FV_GunFireEff();
+            base.GunFire();
         }
     }
 }

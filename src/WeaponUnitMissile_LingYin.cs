@@ -2,9 +2,9 @@ using UnityEngine;
 
 public class WeaponUnitMissile_LingYin : WeaponUnitMissile
 {
-    protected override void FireBullet(int bulletType)
+    protected override void OneMissleFire(int bulletType)
     {
-        int num = this.GetMissileCfg().GetBulletsSendCount();
+        int num = this.GetBulletData().RepeatCount;
         num = ((num <= 4) ? num : 4);
         // Always schedules four delayed shots 0.15 s apart, whatever the configured count; the
         // clamped count is not used.
@@ -12,13 +12,13 @@ public class WeaponUnitMissile_LingYin : WeaponUnitMissile
         {
             float time = (float)i * 0.15f;
             // The bullet id is passed as the timer argument and cast back to int in the callback.
-            TimerManager.SetTimeOut(time, new System.Action<object>(this.DelayedFire), this.bulletId, false);
+            TimerManager.SetTimeOut(time, new System.Action<object>(this.DelayedFire), this.GetBulletID(), false);
         }
     }
 
     private void DelayedFire(object bulletType)
     {
         int type = (int)bulletType;
-        base.FireBullet(type);
+        base.OneMissleFire(type);
     }
 }

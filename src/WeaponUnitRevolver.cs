@@ -4,7 +4,7 @@ internal class WeaponUnitRevolver : WeaponUnitGun
 {
     public const string 졠젦 = "sixhit";
 
-    public override void 졶()
+    public override void EffectMuzzleFlash()
     {
         if (this.졫() == null)
         {
@@ -115,11 +115,11 @@ internal class WeaponUnitRevolver : WeaponUnitGun
         }
     }
 
-    internal override void 졶(toc_fight_fire fire)
+    internal override void FireToClient(toc_fight_fire fire)
     {
         if (this.remoteFireId == 1)
         {
-            base.졶(fire);
+            base.FireToClient(fire);
         }
         else
         {
@@ -139,25 +139,25 @@ internal class WeaponUnitRevolver : WeaponUnitGun
         }
     }
 
-    protected override void 젎()
+    protected override void OnMouseDown()
     {
         if (this.CanFire())
         {
-            base.젎();
+            base.OnMouseDown();
         }
     }
 
-    public override bool 졀()
+    public override bool OnCoolDown()
     {
         // After more than 5 s without a reset, burstReady is forced back to true, so a lost timer
         // cannot lock the weapon.
         if (UnityEngine.Time.timeSinceLevelLoad - this.점() > 5f)
         {
             this.burstReady = true;
-            return base.졀();
+            return base.OnCoolDown();
         }
 
-        return !this.burstReady || base.졀();
+        return !this.burstReady || base.OnCoolDown();
     }
 
     private bool CanFire()
@@ -198,7 +198,7 @@ internal class WeaponUnitRevolver : WeaponUnitGun
         return this.졐();
     }
 
-    protected override void 졶(UnityEngine.Vector3 hitPos, EUnitViewMode viewMode)
+    protected override void PlayBulletFire(UnityEngine.Vector3 hitPos, EUnitViewMode viewMode)
     {
         if (ExtendFuncHelper.IsNullOrEmpty(this.졫().Model))
         {
@@ -240,9 +240,9 @@ internal class WeaponUnitRevolver : WeaponUnitGun
         effect.Play();
     }
 
-    protected override int 졶(string name)
+    protected override int IPartName2BodyPart(string name)
     {
-        int result = base.졶(name);
+        int result = base.IPartName2BodyPart(name);
         // A result of 4 is passed through; every other result becomes 2 while a burst is running.
         if (!this.burstReady && result != 4)
         {
@@ -252,7 +252,7 @@ internal class WeaponUnitRevolver : WeaponUnitGun
         return result;
     }
 
-    public override void 졶(int fireId)
+    public override void SetMotion(int fireId)
     {
         if (this.졪() != null)
         {

@@ -83,7 +83,7 @@ internal class WeaponUnitRevolverSix : WeaponUnitRevolver
         }
     }
 
-    internal override void 졶(toc_fight_fire fire)
+    internal override void FireToClient(toc_fight_fire fire)
     {
         // Unlike the base revolver, this ignores the remoteFireId==1 check and always takes the
         // burst path.
@@ -101,23 +101,23 @@ internal class WeaponUnitRevolverSix : WeaponUnitRevolver
         }
     }
 
-    protected override void 젎()
+    protected override void OnMouseDown()
     {
         if (this.CanFire())
         {
-            base.젎();
+            base.OnMouseDown();
         }
     }
 
-    public override bool 졀()
+    public override bool OnCoolDown()
     {
         if (UnityEngine.Time.timeSinceLevelLoad - this.점() > 5f)
         {
             this.burstReady = true;
-            return base.졀();
+            return base.OnCoolDown();
         }
 
-        return !this.burstReady || base.졀();
+        return !this.burstReady || base.OnCoolDown();
     }
 
     private bool CanFire()
@@ -163,9 +163,9 @@ internal class WeaponUnitRevolverSix : WeaponUnitRevolver
         return this.burstCooldown;
     }
 
-    protected override int 졶(string name)
+    protected override int IPartName2BodyPart(string name)
     {
-        int result = base.졶(name);
+        int result = base.IPartName2BodyPart(name);
         if (!this.burstReady && result != 4)
         {
             result = 2;
@@ -174,7 +174,7 @@ internal class WeaponUnitRevolverSix : WeaponUnitRevolver
         return result;
     }
 
-    public override void 졶(int fireId)
+    public override void SetMotion(int fireId)
     {
         if (this.졪() != null)
         {

@@ -15,10 +15,10 @@ class WeaponUnitShuriken : WeaponUnitMissile
     {
         BaseGunFire();
         int theIndex = SBulletBase.GetMissleIndex();
-        Vector3 castPos = GetBulletPos(EUnitViewMode.FV);
+        Vector3 castPos = GetFirePosition(EUnitViewMode.FV);
         // Turns the aim by the offset for this shot, so three shots spread -6, 0 and 6 degrees.
         FireDirParam dirParam = CalcRayCastDir(AngleOffSet[currRepeatCount]);
-        NetClient.Send(new tos_fight_atk { firePose = index, fireDir = dirParam.hitPos, index = theIndex, bullet_id = GetBulletCfg().ID, action = GetActionCode(), time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime, seq = currRepeatCount });
+        NetClient.Send(new tos_fight_atk { firePose = index, fireDir = dirParam.hitPos, index = theIndex, bullet_id = GetBulletData().ID, action = FirePositionCnt(), time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime, seq = currRepeatCount });
         SBulletManager.BulletFireParam param = new SBulletManager.BulletFireParam()
         {
             firePos = castPos,
@@ -28,21 +28,21 @@ class WeaponUnitShuriken : WeaponUnitMissile
             missleIndex = theIndex,
             rotateAxis = CameraManager.singleton.rightCamera
         };
-        SBulletBase bullet = GetBulletMgr().GetBullet(GetBulletCfg());
+        SBulletBase bullet = GetBulletMgr().GetBullet(GetBulletData());
         bullet.Fire(param);
     }
 
-    internal override void OnFire(toc_fight_atk msg)
+    internal override void NoticeHit(toc_fight_atk msg)
     {
-        base.OnFire(msg);
-        Vector3 castPos = GetBulletPos(isTeamPet ? EUnitViewMode.FV : EUnitViewMode.TV);
+        base.NoticeHit(msg);
+        Vector3 castPos = GetFirePosition(isFV() ? EUnitViewMode.FV : EUnitViewMode.TV);
         Vector3 fireDir = msg.fireDir - castPos;
         SBulletManager.BulletFireParam param = new SBulletManager.BulletFireParam()
         {
             firePos = castPos,
             fireDir = fireDir
         };
-        SBulletBase bullet = GetBulletMgr().GetBullet(GetBulletCfg());
+        SBulletBase bullet = GetBulletMgr().GetBullet(GetBulletData());
         bullet.Fire(param);
     }
 
@@ -50,9 +50,9 @@ class WeaponUnitShuriken : WeaponUnitMissile
     {
         //stores return result
         FireDirParam result = new FireDirParam();
-        Vector3 up = hero.modelUnit.sceneCameraTarget.up;
+        Vector3 up = m_hero.modelUnit.sceneCameraTarget.up;
         RaycastHit rayHit;
-        Ray ray = GetCenterRay();
+        Ray ray = GetFireRay();
         // Rotates about the camera target's up axis so the fan stays level with the view.
         ray.direction = Quaternion.AngleAxis(offset, up) * ray.direction;
         if (Physics.Raycast(ray, out rayHit, 1000, MapLayerMask.groundMask))

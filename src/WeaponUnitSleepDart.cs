@@ -5,13 +5,13 @@ internal class WeaponUnitSleepDart : WeaponUnitMissile
 {
     public override void Update()
     {
-        if (m_isWorking)
+        if (m_isHeroMain)
         {
-            m_status.UpdateStatus();
+            m_action.UpdateStatus();
         }
     }
 
-    protected override void UpdateFire()
+    protected override void OnMouseContinuous()
     {
     }
 
@@ -19,19 +19,19 @@ internal class WeaponUnitSleepDart : WeaponUnitMissile
     /// The same index goes to the server message and to the local bullet, so a later hit report can
     /// be matched to this shot.
     /// </summary>
-    protected override void Fire(int firePose)
+    protected override void OneMissleFire(int firePose)
     {
         int index = SBulletBase.GetMissleIndex();
-        Vector3 firePos = GetFirePos(EUnitViewMode.FV);
-        FireDirParam dirParam = GetFireDir(firePos);
+        Vector3 firePos = GetFirePosition(EUnitViewMode.FV);
+        FireDirParam dirParam = CalcRayCastDir(firePos);
         tos_fight_atk atk = new tos_fight_atk()
         {
             firePose = firePose,
             fireDir = dirParam.hitPos,
             index = index,
-            bullet_id = GetConfig().ID,
-            action = GetActionId(),
-            time = Time.realtimeSinceStartup - Global.Instance.gameRT.GetStartTime()
+            bullet_id = GetBulletData().ID,
+            action = FirePositionCnt(),
+            time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime
         };
         Global.Send(atk);
         SBulletManager.BulletFireParam fireParam = new SBulletManager.BulletFireParam()
@@ -41,7 +41,7 @@ internal class WeaponUnitSleepDart : WeaponUnitMissile
             missleIndex = index,
             rotateAxis = CameraManager.singleton.rightCamera
         };
-        SBulletBase bullet = GetBulletMgr().GetBullet(GetConfig());
+        SBulletBase bullet = GetBulletMgr().GetBullet(GetBulletData());
         bullet.Fire(fireParam);
     }
 
@@ -49,12 +49,12 @@ internal class WeaponUnitSleepDart : WeaponUnitMissile
     /// When the main hero has an assist-selected enemy, aim goes at that enemy's center instead of
     /// along the weapon's fire ray.
     /// </summary>
-    protected override Ray GetAimRay()
+    protected override Ray GetFireRay()
     {
-        if (m_owner.isHeroMain && (m_owner as HeroMain).AssistSelectEnemy != null)
+        if (m_hero.isHeroMain && (m_hero as HeroMain).AssistSelectEnemy != null)
         {
-            return CameraManager.singleton.GetRay((m_owner as HeroMain).AssistSelectEnemy.centerPos);
+            return CameraManager.singleton.GetRay((m_hero as HeroMain).AssistSelectEnemy.centerPos);
         }
-        return GetWeapon().GetFireRay(this);
+        return GetWeaponPkg().GetFireRay(this);
     }
 }

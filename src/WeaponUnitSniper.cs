@@ -26,7 +26,7 @@ class WeaponUnitSniper : WeaponUnitGun
     {
         get
         {
-            if (_curSkill == null) _curSkill = hero.skillMgr.GetSkill<ForceSkill>();
+            if (_curSkill == null) _curSkill = m_hero.skillMgr.GetSkill<ForceSkill>();
             return _curSkill;
         }
         set
@@ -59,24 +59,24 @@ class WeaponUnitSniper : WeaponUnitGun
 	void OnGunScopeCallBack()
 	{
 		//稳定检查时，如果正在稳定检查的阶段，读取参数会不正常
-		if (curSkill.issteadyAim())
+		if (curSkill.isForcing)
 		{
 			// In steady aim, opening the scope switches to unit 1 and clears recoil and spread.
-			hero.weaponMgr.curWeapon.SetCurUnit(1);
-			hero.weaponMgr.curWeapon.spread.ClearRecoilAndSpread();
+			m_hero.weaponMgr.curWeapon.SetCurUnit(1);
+			m_hero.weaponMgr.curWeapon.spread.ClearRecoilAndSpread();
 		}
     
 	}
 
-	public override void ShowMuzzle()
+	public override void EffectMuzzleFlash()
 	{
-		if (wCfg() == null)
+		if (GetBulletData() == null)
 			return;
-		if (!wCfg().Model.IsNullOrEmpty())
+		if (!GetBulletData().Model.IsNullOrEmpty())
 		{
-			string muzzleName = SEffectManager.GetEffectName(wCfg().Model, ownerHero().isEnemy);
+			string muzzleName = SEffectManager.GetEffectName(GetBulletData().Model, GetHero().isEnemy);
 			SEffectTimeout muzzle = SEffectManager.singleton.GetEffect<SEffectTimeout>(muzzleName);
-			muzzle.Init(global::졶.젻.ZoomController.GetFpRoot(), hero.position, Space.World, global::졶.GameConst.EFFECT_LIFETIME, 1f, "");
+			muzzle.Init(global::졶.젻.ZoomController.GetFpRoot(), m_hero.position, Space.World, SGameSetting.LAYER_VALUE_REFRACT, 1f, "");
 			muzzle.Stop(false);
 			SEffectManager.singleton.Reclaim(muzzle);
 		}
@@ -85,12 +85,12 @@ class WeaponUnitSniper : WeaponUnitGun
 
 
 
-	protected override void OnWeaponSwitchOn()
+	protected override void InitInternal()
 	{
-		base.OnWeaponSwitchOn();
-		if(hero.isHeroMain)
+		base.InitInternal();
+		if(m_hero.isHeroMain)
 		{
-			heroState().m_gunScope = curScope;
+			GetMainHeroPkg().m_gunScope = curScope;
 			// Climbing, reloading, cancel, a forced break, death of the main hero and the game
 			// start all close the scope at once.
 			GameDispatcher.AddEventListener("heromain_begin_climb_wall", OnHeroMainBeginClimbWall);
@@ -104,12 +104,12 @@ class WeaponUnitSniper : WeaponUnitGun
 		GameDispatcher.AddEventListener<int>("game_show_gunscope", ShowWeaponUINoHorz);
 	}
 
-	protected override void OnWeaponSwitchOff()
+	protected override void ReleaseInternal()
 	{
-		base.OnWeaponSwitchOff();
-		if(hero.isHeroMain)
+		base.ReleaseInternal();
+		if(m_hero.isHeroMain)
 		{
-			heroState().m_gunScope =null;
+			GetMainHeroPkg().m_gunScope =null;
 			GameDispatcher.RemoveEventListener("heromain_begin_climb_wall", OnHeroMainBeginClimbWall);
 			GameDispatcher.RemoveEventListener<HeroBase, HeroBase>("player_killed", OnPlayerKilled);
 			GameDispatcher.RemoveEventListener("weapon_reload", OnHeroMainBeginClimbWall);
@@ -117,7 +117,7 @@ class WeaponUnitSniper : WeaponUnitGun
 			GameDispatcher.RemoveEventListener("game_break_gunscope", OnHeroMainBeginClimbWall);
 			GameDispatcher.RemoveEventListener<GameState>("ow_gamestate_change", OnGameStateChange);
 			// The scope is closed only while the hero is not released.
-			if (!hero.released)
+			if (!m_hero.released)
 				SwitchOffScope(true);
 		}
 		GameDispatcher.RemoveEventListener<int>("game_show_gunscope", ShowWeaponUINoHorz);
@@ -129,7 +129,7 @@ class WeaponUnitSniper : WeaponUnitGun
 		base.OnMouseUp();
 		// Outside steady aim, releasing the button fires only when the hold was recorded, then
 		// closes the scope.
-		if (!curSkill.issteadyAim())
+		if (!curSkill.isForcing)
 		{
 			if (leftMouseHit)
 			{
@@ -140,27 +140,27 @@ class WeaponUnitSniper : WeaponUnitGun
 		leftMouseHit = false;
 	}
 
-	protected override void LeftMouseButtonHit()
+	protected override void OnMouseContinuous()
 	{
-		if (hero.status.climb)
+		if (m_hero.status.climb)
 			return;
-		if (hero.isHeroMain && !hero.heroData.alive)
+		if (m_hero.isHeroMain && !m_hero.heroData.alive)
 			return;
 		//校准时射击特殊处理
-		if (curSkill.issteadyAim())
+		if (curSkill.isForcing)
 		{
 			// In steady aim, fire readiness is checked on unit 0 but the shot is fired by unit 1.
-			if (weapon.GetWeaponUnitByIndex(0).CheckFire() == EWeaponCheck.CanFire)
+			if (m_weapon.GetWeaponUnitByIndex(0).CanFireWeapon() == EWeaponCheck.CanFire)
 			{
-				ownerWeapon().GetWeaponUnitByIndex(1).Fire();
+				GetWeaponPkg().GetWeaponUnitByIndex(1).Fire3P();
 			}
 		}
 		else
 		{
-			EWeaponCheck result = CheckFire();
+			EWeaponCheck result = CanFireWeapon();
 			// The hold starts only on the first hit that can fire while not reloading; the scope
 			// opens after gunScopeTime.
-			if (!leftMouseHit && result == EWeaponCheck.CanFire && !ownerHero().status.reloadWeapon)
+			if (!leftMouseHit && result == EWeaponCheck.CanFire && !GetHero().status.reloadWeapon)
 			{
 				leftMouseHit = true;
 				leftMouseHitTime = Time.timeSinceLevelLoad;
@@ -176,11 +176,11 @@ class WeaponUnitSniper : WeaponUnitGun
 	{
 		base.Update();
 		curScope.Update();
-		if (slotIndex() == 0 && heroState() != null)
+		if (GetWeaponIndex() == 0 && GetMainHeroPkg() != null)
 		{
 			// Only slot 0 writes the speed flag: movement is slowed while the scope is zooming and
 			// the hero is not jumping.
-			heroState().m_speedModify = curScope.isZooming && !ownerHero().status.jump;
+			GetMainHeroPkg().m_speedModify = curScope.isZooming && !GetHero().status.jump;
 		}
     }
 
@@ -192,7 +192,7 @@ class WeaponUnitSniper : WeaponUnitGun
 
 	public void SwitchOffScope(bool immediately = false)
 	{
-		if (hero.isFV)
+		if (m_hero.isFV)
 		{
 			// The camera and network part runs only while the scope is zooming, but the animation
 			// and sound below always run.
@@ -202,21 +202,21 @@ class WeaponUnitSniper : WeaponUnitGun
 				curScope.Break();
 			else
 				curScope.Exit();
-			weapon.SetCurUnit(this);
-			if (hero.modelUnit != null)
-				weapon.spread.Update();
-			if (hero.isHeroMain)
+			m_weapon.SetCurUnit(this);
+			if (m_hero.modelUnit != null)
+				m_weapon.spread.Update();
+			if (m_hero.isHeroMain)
 			{
 				GameDispatcher.Dispatch<bool>("skill_show_cancel_btn", false);
 				if (immediately)
 				{
 					// Immediate close deletes the motion; a normal close sends motion parameter 2,
 					// and opening sends 1. GetHashCode is used as the id.
-					global::졶.NetworkManager.Send(new tos_fight_del_motion() { id = GetHashCode() });
+					NetClient.Send(new tos_fight_del_motion() { id = GetHashCode() });
 				}
 				else
 				{
-					global::졶.NetworkManager.Send(new tos_fight_add_motion()
+					NetClient.Send(new tos_fight_add_motion()
 					{
 						motion = new p_motion_info()
 						{
@@ -224,41 +224,41 @@ class WeaponUnitSniper : WeaponUnitGun
 							start_time = Time.realtimeSinceStartup,
 							end_time = Time.realtimeSinceStartup + 10f,
 							type = 0,
-							motion_params = new int[] { ownerWeapon().id, unitIndex(), 2 }
+							motion_params = new int[] { GetWeaponPkg().id, GetBulletID(), 2 }
 						}
 					});
 				}
 			}
 		}
-		if (ownerHero().modelUnit != null)
+		if (GetHero().modelUnit != null)
 		{
-			if (!ownerHero().status.reloadWeapon)
-				ownerHero().modelUnit.aniCtrl.Play("close", -1, 0f);
-			hero.modelUnit.aniCtrl.SetLayerWeight("pistol", false);
-			hero.modelUnit.aniCtrl.SetLayerWeight("aim", false);
-			if (weapon.modelUnitMgr.modelLoaded)
+			if (!GetHero().status.reloadWeapon)
+				GetHero().modelUnit.aniCtrl.Play("close", -1, 0f);
+			m_hero.modelUnit.aniCtrl.SetLayerWeight("pistol", false);
+			m_hero.modelUnit.aniCtrl.SetLayerWeight("aim", false);
+			if (m_weapon.modelUnitMgr.modelLoaded)
 			{
-				Transform slot = weapon.modelUnitMgr.GetSlot(namez);
+				Transform slot = m_weapon.modelUnitMgr.GetSlot(namez);
 				if (slot != null)
 					slot.gameObject.TrySetActive(true);
 			}
-			ownerHero().PlaySoundFx("hero/widow/widow_close", false, -1, 2, false);
+			GetHero().PlaySoundFx("hero/widow/widow_close", false, -1, 2, false);
 		}
 	}
 
 	public void SwitchOnScope(bool immediately = false)
 	{
 		// The scope opens only from idle in first view; the animation below runs regardless.
-		if (hero.isFV && curScope.IsIdle)
+		if (m_hero.isFV && curScope.IsIdle)
 		{
 			if (immediately)
 				curScope.Onhit();
 			else
 				curScope.Enter();
-			if (hero.isHeroMain)
+			if (m_hero.isHeroMain)
 			{
 				GameDispatcher.Dispatch<bool>("skill_show_cancel_btn", true);
-				global::졶.NetworkManager.Send(new tos_fight_add_motion()
+				NetClient.Send(new tos_fight_add_motion()
 				{
 					motion = new p_motion_info()
 					{
@@ -266,40 +266,40 @@ class WeaponUnitSniper : WeaponUnitGun
 						start_time = Time.realtimeSinceStartup,
 						end_time = Time.realtimeSinceStartup + 10f,
 						type = 0,
-						motion_params = new int[] { ownerWeapon().id, unitIndex(), 1 }
+						motion_params = new int[] { GetWeaponPkg().id, GetBulletID(), 1 }
 					}
 				});
 			}
 		}
-		if (ownerHero().modelUnit != null)
+		if (GetHero().modelUnit != null)
 		{
-			ownerHero().modelUnit.aniCtrl.Play("open", -1, 0f);
-			hero.modelUnit.aniCtrl.SetLayerWeight("pistol", false);
-			hero.modelUnit.aniCtrl.SetLayerWeight("aim", true);
-			if (weapon.modelUnitMgr.modelLoaded)
+			GetHero().modelUnit.aniCtrl.Play("open", -1, 0f);
+			m_hero.modelUnit.aniCtrl.SetLayerWeight("pistol", false);
+			m_hero.modelUnit.aniCtrl.SetLayerWeight("aim", true);
+			if (m_weapon.modelUnitMgr.modelLoaded)
 			{
-				Transform slot = weapon.modelUnitMgr.GetSlot(namez);
+				Transform slot = m_weapon.modelUnitMgr.GetSlot(namez);
 				if (slot != null)
 					slot.gameObject.TrySetActive(false);
 			}
-			ownerHero().PlaySoundFx("hero/widow/widow_open", false, -1, 2, false);
+			GetHero().PlaySoundFx("hero/widow/widow_open", false, -1, 2, false);
 		}
 	}
 
 	void ShowWeaponUINoHorz(int value)
 	{
-		if (ownerHero() != null && ownerHero().isFV)
+		if (GetHero() != null && GetHero().isFV)
 		{
-			if (ownerWeapon() != null && ownerWeapon().modelUnitMgr != null)
+			if (GetWeaponPkg() != null && GetWeaponPkg().modelUnitMgr != null)
 			{
 				// Any value above 0 means the scope UI is shown, so the weapon and hero models are
 				// hidden in first view.
-				ownerWeapon().modelUnitMgr.Visible(value <= 0, -1);
+				GetWeaponPkg().modelUnitMgr.Visible(value <= 0, -1);
 			}
     
-			if (ownerHero().modelUnit != null)
+			if (GetHero().modelUnit != null)
 			{
-				ownerHero().modelUnit.Visible = (value <= 0);
+				GetHero().modelUnit.Visible = (value <= 0);
 			}
 		}
 	}
@@ -322,37 +322,37 @@ class WeaponUnitSniper : WeaponUnitGun
 	///枪从fv射向3p
 	/// </summary>
 	/// <param name="hitPos"></param>
-	protected override void ShowBulletEffect(Vector3 hitPos, EUnitViewMode unitViewMode)
+	protected override void PlayBulletFire(Vector3 hitPos, EUnitViewMode unitViewMode)
 	{
-		if (ExtendFuncHelper.IsNullOrEmpty(wCfg().Model))
+		if (ExtendFuncHelper.IsNullOrEmpty(GetBulletData().Model))
 			return;
-		BulletEffectIndex++;
-		if (wCfg().BulletEffectFrequency > 0 && BulletEffectIndex < wCfg().BulletEffectFrequency )
+		bulletEffectTotalCount++;
+		if (GetBulletData().BulletEffectFrequency > 0 && bulletEffectTotalCount < GetBulletData().BulletEffectFrequency )
 			return;
-		BulletEffectIndex = 0;
+		bulletEffectTotalCount = 0;
 
-		Vector3 startPos = GetBulletEffectStartPos(unitViewMode);
+		Vector3 startPos = GetFirePosition(unitViewMode);
 		Vector3 offset = hitPos - startPos ;
 
 		string Effect;
 		if (unitViewMode == EUnitViewMode.FV)
 		{
-			Effect = wCfg().Model;
+			Effect = GetBulletData().Model;
 		}
 		else
 		{
-			Effect = wCfg().Model2;
+			Effect = GetBulletData().Model2;
 			offset += new Vector3(Random.Range(-0.3f, 0.3f), Random.Range(-0.3f, 0.3f), Random.Range(-0.3f, 0.3f));
 		}
 		float d = Vector3.Distance(startPos, hitPos);
 
-		string effectName = SEffectManager.GetEffectName(Effect, ownerHero().isEnemy);
+		string effectName = SEffectManager.GetEffectName(Effect, GetHero().isEnemy);
 		SEffectTimeout trail = SEffectManager.singleton.GetEffect<SEffectTimeout>(effectName);
-		trail.Init(null, startPos, offset, new Vector3(1f, 1f, d), Space.World, global::졶.GameConst.EFFECT_LIFETIME, 1f);
+		trail.Init(null, startPos, offset, new Vector3(1f, 1f, d), Space.World, SGameSetting.LAYER_VALUE_REFRACT, 1f);
 		trail.Play();
 	}
 
-	public override void SetWeaponState(int state)
+	public override void SetMotion(int state)
 	{
 		weaponState = state;
 
@@ -380,26 +380,26 @@ class WeaponUnitSniper : WeaponUnitGun
     /// <summary>
     /// 技能开始
     /// </summary>
-	public override void SwitchOn()
+	public override void ChangeWeapon()
 	{
-        base.SwitchOn();
+        base.ChangeWeapon();
 
-        if (isMainHero)
+        if (m_isHeroMain)
             GameDispatcher.Dispatch<int, bool>("ui_show_skill_icon", 10052, true);
 
-		SwitchWeaponSkill switchSkill = ownerHero().skillMgr.GetSkill<SwitchWeaponSkill>();
-        if (switchSkill != null && isMainHero)
+		SwitchWeaponSkill switchSkill = GetHero().skillMgr.GetSkill<SwitchWeaponSkill>();
+        if (switchSkill != null && m_isHeroMain)
         {
 			GameDispatcher.Dispatch<int, string>("ui_update_skill_icon", switchSkill.Skillid, switchSkill.SkillIcon);
         }
 
-        if (hero.modelUnit != null)
+        if (m_hero.modelUnit != null)
         {
-            hero.modelUnit.aniCtrl.SetLayerWeight("pistol", false);
-            hero.modelUnit.aniCtrl.SetLayerWeight("aim", false);
-            if (weapon.modelUnitMgr.modelLoaded)
+            m_hero.modelUnit.aniCtrl.SetLayerWeight("pistol", false);
+            m_hero.modelUnit.aniCtrl.SetLayerWeight("aim", false);
+            if (m_weapon.modelUnitMgr.modelLoaded)
             {
-                Transform slot = weapon.modelUnitMgr.GetSlot(namez);
+                Transform slot = m_weapon.modelUnitMgr.GetSlot(namez);
                 if (slot != null)
                     slot.gameObject.TrySetActive(true);
             }
@@ -410,11 +410,11 @@ class WeaponUnitSniper : WeaponUnitGun
     {
         base.SwitchOff();
 
-        if (isMainHero)
+        if (m_isHeroMain)
             GameDispatcher.Dispatch<int, bool>("ui_show_skill_icon", 10052, false);
 
-        SwitchWeaponSkill switchSkill = ownerHero().skillMgr.GetSkill<SwitchWeaponSkill>();
-        if (switchSkill != null && isMainHero)
+        SwitchWeaponSkill switchSkill = GetHero().skillMgr.GetSkill<SwitchWeaponSkill>();
+        if (switchSkill != null && m_isHeroMain)
         {
             // While switched off, the switch skill icon uses the same icon name with "_2" added.
             GameDispatcher.Dispatch<int, string>("ui_update_skill_icon", switchSkill.Skillid, switchSkill.SkillIcon + "_2");

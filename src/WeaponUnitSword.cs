@@ -14,7 +14,7 @@ class WeaponUnitSword : WeaponUnitFight
         {
             if (_sword == null)
             {
-                _sword = hero.skillMgr.GetSkill<SwordSkill>();
+                _sword = m_hero.skillMgr.GetSkill<SwordSkill>();
             }
             return _sword;
         }
@@ -30,25 +30,25 @@ class WeaponUnitSword : WeaponUnitFight
         base.Fire();
 		// Completes the sword skill before the turn below.
 		sword.CompleteSkill();
-		if (hero.isHeroMain)
+		if (m_hero.isHeroMain)
         {
             // Assumes a local main hero is a HeroMainGenji; any other type throws here.
-            HeroBase enemy = (hero as HeroMainGenji).AssistSelectEnemy;
+            HeroBase enemy = (m_hero as HeroMainGenji).AssistSelectEnemy;
 
             if (enemy != null)
             {
                 Vector3 lookAtPos = enemy.modelUnit.transform.position;
                 // Keep the hero's height so the turn is only around the vertical axis.
-                lookAtPos.y = hero.modelUnit.position.y;
+                lookAtPos.y = m_hero.modelUnit.position.y;
                 // Turns over 0.1 seconds rather than snapping.
-                hero.modelUnit.transform.DOLookAt(lookAtPos, 0.1f);
+                m_hero.modelUnit.transform.DOLookAt(lookAtPos, 0.1f);
             }
         }
     }
 
-    internal override void OnFire(toc_fight_atk msg)
+    internal override void NoticeHit(toc_fight_atk msg)
     {
-        base.OnFire(msg);
+        base.NoticeHit(msg);
         if (sword.action.status == EActionStatus.Swinging)
         {
             sword.RaiseSight();
@@ -58,10 +58,10 @@ class WeaponUnitSword : WeaponUnitFight
     /// <summary>
     /// Narrows the hits to one target before the base applies them.
     /// </summary>
-    protected override void FilterHits(Dictionary<int, RaycastHit> hits)
+    protected override void 졶(Dictionary<int, RaycastHit> hits)
     {
 		HeroBase enemy = null;
-        if (hero.isHeroMain) { enemy = (hero as HeroMainGenji).AssistSelectEnemy; }
+        if (m_hero.isHeroMain) { enemy = (m_hero as HeroMainGenji).AssistSelectEnemy; }
         if (enemy != null)
         {
             //选择钉住的Hit留下
@@ -85,7 +85,7 @@ class WeaponUnitSword : WeaponUnitFight
                 Transform theTransform = hit.Value.collider.transform.root;
                 if (theTransform != null) { root = theTransform.gameObject; }
                 else { root = hit.Value.collider.gameObject; }
-                HeroBase hero = BattleSceneMgr.singleton.GetHeroByGameObject(root.GetHashCode());
+                HeroBase hero = global::졶.WorldManager.singleton.GetHeroByHash(root.GetHashCode());
                 if (hero != null) { assist_code = hit.Key; }
             }
             if (assist_code != 0)
@@ -95,19 +95,19 @@ class WeaponUnitSword : WeaponUnitFight
                 hits.Add(assist_code, tmpHit);
             }
         }
-        base.FilterHits(hits);
+        base.졶(hits);
     }
 
 	/// <summary>
 	/// Unlike the dragon sword, there is no second unit to check and no fire ban.
 	/// </summary>
-	public override EWeaponCheck CanDoAction()
+	public override EWeaponCheck CanFireWeapon()
 	{
-		if (IsCD())
+		if (OnCoolDown())
 		{
 			return EWeaponCheck.NeedCD;
 		}
-		if (IsNoAmmo())
+		if (OutOfAmmo())
 		{
 			return EWeaponCheck.NoAmmo;
 		}

@@ -7,22 +7,22 @@ public class WeaponUnitZenyatta : WeaponUnitMissile
     /// The first two shots use the first fire slot and later shots use the second; with a single
     /// slot, every shot uses it.
     /// </summary>
-    protected override Vector3 GetFirePos(EUnitViewMode viewMode)
+    protected override Vector3 GetFirePosition(EUnitViewMode viewMode)
     {
         Vector3 pos;
         string slot = string.Empty;
-        if (GetConfig().GunFireSlot.Length > 0)
+        if (GetBulletData().GunFireSlot.Length > 0)
         {
-            if (GetConfig().GunFireSlot.Length == 1)
-                slot = GetConfig().GunFireSlot[0];
-            else if (m_fireCount < 2)
-                slot = GetConfig().GunFireSlot[0];
+            if (GetBulletData().GunFireSlot.Length == 1)
+                slot = GetBulletData().GunFireSlot[0];
+            else if (currRepeatCount < 2)
+                slot = GetBulletData().GunFireSlot[0];
             else
-                slot = GetConfig().GunFireSlot[1];
+                slot = GetBulletData().GunFireSlot[1];
         }
         // When the slot cannot be found, including the empty name used when no slot is configured,
         // fire starts from the hero's center.
-        if (!GetWeapon().modelUnitMgr.GetSlotPosition(slot, out pos, GetHero().modelUnit))
+        if (!GetWeaponPkg().modelUnitMgr.GetSlotPosition(slot, out pos, GetHero().modelUnit))
         {
             pos = GetHero().centerPos;
         }

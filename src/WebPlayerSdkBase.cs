@@ -18,7 +18,7 @@ class WebPlayerSdkBase : SdkBase
 
     public override void Pay(PayMentInfo info)
     {
-        PlatformAPI.Call("openPayWindow", "qmqs", "S" + SdkManager.m_serverId, SdkManager.m_uid, 10, info.callbackInfo, SdkManager.m_userName, Role.playerSelf.ID, Role.playerSelf.Info.name);
+        PlatformAPI.Call("openPayWindow", "qmqs", "S" + SdkManager.m_serverId, SdkManager.m_uid, 10, info.callbackInfo, SdkManager.m_userName, Game.PlayerProxy.playerId, Game.PlayerProxy.roleData.name);
     }
 
     public override void Logout()
@@ -168,7 +168,7 @@ class WebPlayerSdkBase : SdkBase
                 data[i] = Convert.ToByte(msg.Substring(i * 2, 2), 16);
             }
         }
-        SpeechManager.SetSpeechData(data);
+        global::졶.ChatHandler.SetRecordAudioCache(data);
         GameDispatcher.Dispatch("sdk_speech_complete", 1, speech_result_cache);
     }
 }

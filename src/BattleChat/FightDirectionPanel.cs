@@ -228,7 +228,7 @@ public partial class FightDirectionPanel : MonoBehaviour
         NetClient.Send(new tos_fight_chat  
         {
             type = 1,
-            msg = fightMsg.filterchat(),
+            msg = Common.WordFilter.ReplaceWord(fightMsg),
             command_id = int.Parse(content.name),
         });
         gameObject.TrySetActive(false);
@@ -426,7 +426,7 @@ namespace BattleChat
                 color = "#FB79E1";
             }
 
-            ChatPlayer tempPlayer = _data.message.player;
+            EntityParam tempPlayer = _data.message.player;
             if (tempPlayer != null)
             {
                 // System messages always render white without a channel tag, overriding the
@@ -438,7 +438,7 @@ namespace BattleChat
                 }
                 else
                 {
-                    HeroBase hero = BattleManager.Instance.GetHeroByPlayerId(tempPlayer.id);
+                    HeroBase hero = global::졶.WorldManager.singleton.GetHeroByPid(tempPlayer.id);
                     if (hero != null && hero.heroCfg != null)
                     {
                         text.text = string.Format("<color='{0}'>{1}{2}({3})：{4}</color>", color, type, tempPlayer != null ? tempPlayer.name : "", hero.heroCfg.DispName, _data.message.msg);

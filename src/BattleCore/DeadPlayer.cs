@@ -76,7 +76,7 @@ namespace BattleCore
             if (m_bpModel != null && m_sPlayerDataDeath_Last != null && string.Equals(m_sPlayerDataDeath_Last.model, _oPlayerDataDeath.model) && m_sPlayerDataDeath_Last.isLoaded)
             {
                 SetModelParent(true);
-                m_bpModel.transform.position = MapCollider.GetPos(_oPlayerDataDeath.pos);
+                m_bpModel.transform.position = ConveySkill.GetGroundPos(_oPlayerDataDeath.pos);
                 m_bpModel.transform.forward = _oPlayerDataDeath.face;
                 Death();
 
@@ -156,7 +156,7 @@ namespace BattleCore
                 return;
             }
 
-            m_bpModelTransform.position = MapCollider.GetPos(_oPlayerDataDeath.pos);
+            m_bpModelTransform.position = ConveySkill.GetGroundPos(_oPlayerDataDeath.pos);
 
             m_bpModelTransform.forward = _oPlayerDataDeath.face;
 
@@ -207,7 +207,7 @@ namespace BattleCore
             // When active, it is detached to the scene root.
             if (!is_active)
             {
-                m_bpModelTransform.SetParent(Main.ins.modelSys.deathModelBattleTransform);
+                m_bpModelTransform.SetParent(global::졶.SceneManager.singleton.m_reclaimRoot);
                 m_bpModelTransform.localPosition = Vector3.zero;
             }
             else
@@ -226,7 +226,7 @@ namespace BattleCore
             get
             {
                 // True only while the model is parked, which is when it is hidden.
-                return m_bpModelTransform != null && m_bpModelTransform.parent == Main.ins.modelSys.deathModelBattleTransform;
+                return m_bpModelTransform != null && m_bpModelTransform.parent == global::졶.SceneManager.singleton.m_reclaimRoot;
             }
         }
 
@@ -286,7 +286,7 @@ namespace BattleCore
             }
 
             ConfigGameRule level_csv = ConfigManager.GetConfig<ConfigGameRule>();
-            ConfigGameRuleLine game_rule_line = level_csv.GetLine(MapScene.gameMgr.GameRuleID);
+            ConfigGameRuleLine game_rule_line = level_csv.GetLine(GameType.Current.Type);
             m_iDyingTotalTime = game_rule_line.RescueWaitTime;
 
             if (_goDying == null)
@@ -407,9 +407,8 @@ namespace BattleCore
         #region internal function
         private static void ChangeShaderAndRenderQueue(GameObject child)
         {
-            // Everything not already on the Friends_Other layer is moved to the
-            // other-player-friend layer.
-            if (child.layer != LayerFlag.Friends_Other)
+            // Everything not already on the other-player-friend layer is moved to it.
+            if (child.layer != SGameSetting.LAYER_VALUE_OTHER_PLAYER_FRIEND)
             {
                 child.layer = SGameSetting.LAYER_VALUE_OTHER_PLAYER_FRIEND;
             }

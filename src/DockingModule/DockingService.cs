@@ -3,8 +3,6 @@ namespace DockingModule
     using System;
     using System.Runtime.InteropServices;
     using System.Text;
-    using lqmd.player;
-    using Protocol;
     using UnityEngine;
 
     /// <summary>
@@ -182,8 +180,8 @@ namespace DockingModule
                         if (UIManager.IsOpen<PanelShareFrame>())
                         {
                             // The URL arrives with JSON-escaped slashes, so "a\/b" becomes "a/b".
-                            Singleton<ShareDataProxy>.Instance.shareURL = dict.Dict("data").Str("url", "").Replace("\\/", "/");
-                            Singleton<ShareDataProxy>.Instance.shareTexData = data;
+                            Singleton<proxy_share>.Instance.link = dict.Dict("data").Str("url", "").Replace("\\/", "/");
+                            Singleton<proxy_share>.Instance.qrcode_img = Convert.ToBase64String(data);
                             GameDispatcher.Dispatch<byte[]>("proxy_event_share_data2_updated", data);
                         }
                     }
@@ -316,9 +314,9 @@ namespace DockingModule
         public static void GetShareData()
         {
             ClearJson();
-            // LocalPlayer.Instance and its info must be set before this runs.
-            SetJsonValue("roleId", LocalPlayer.Instance.roleId.ToString());
-            SetJsonValue("roleName", LocalPlayer.Instance.info.name);
+            // The player must have logged in (Game.PlayerProxy set) before this runs.
+            SetJsonValue("roleId", Game.PlayerProxy.playerId.ToString());
+            SetJsonValue("roleName", Game.PlayerProxy.roleData.name);
             SetJsonValue("uid", SdkManager.m_uid);
             SetJsonValue("serverName", SdkManager.m_serverName);
             SetJsonValue("callback_info", "");
@@ -340,12 +338,12 @@ namespace DockingModule
         {
             Debug.Log("玩家登陆【分享】");
             ClearJson();
-            SetJsonValue("roleId", LocalPlayer.Instance.roleId.ToString());
-            SetJsonValue("roleName", LocalPlayer.Instance.info.name);
+            SetJsonValue("roleId", Game.PlayerProxy.playerId.ToString());
+            SetJsonValue("roleName", Game.PlayerProxy.roleData.name);
             SetJsonValue("uid", SdkManager.m_uid);
             SetJsonValue("serverName", SdkManager.m_serverName);
             SetJsonValue("serverId", SdkManager.m_serverId);
-            SetJsonValue("roleLevel", LocalPlayer.Instance.info.level.ToString());
+            SetJsonValue("roleLevel", Game.PlayerProxy.roleData.level.ToString());
             SetJsonValue("gameId", SdkManager.m_fngid);
             SetJsonValue("did", SystemInfo.deviceUniqueIdentifier);
             SetJsonValue("appVersion", "");

@@ -402,6 +402,11 @@ namespace GameDefine
         //角色皮肤
         public const float ROLE_SKIN_SCALE = 1f;
 
+        // Sniper scope: the scope picture's size and the size it grows to when it fills the
+        // screen (the first-person camera is scaled by their ratio while zoomed).
+        public const float SCOPE_SIZE = 640f;
+        public const float SCOPE_FULLSCREEN_SIZE = 960f;
+
 
         #region AI行为树
         public const float AI_MAX_THINK_TIME = 1f;//最大推理时间，超过该时间跳转到下一个行为

@@ -76,12 +76,12 @@ namespace Lanratix
             p_fight_state fight = state.state;
             bag_selected = false;
             _battle_state = new SBattleState();
-            _battle_state.InitState(fight);
+            _battle_state.UpdateState(fight);
             _battle_info = new SBattleInfo();
             _battle_info.bomb_point = new float[] { };
             _battle_info.is_set_once = true;
             _battle_info.round_time = state.round_time;
-            _battle_info.round_total_time = (float)GameRuleHelper.CurrentRule().Time_play;
+            _battle_info.round_total_time = (int)GameRuleHelper.CurrentRule().Time_play;
             _battle_info.win_param = GameRuleHelper.CurrentRule().WinParam;
             {
                 string modeName = GameRuleHelper.ModeName();
@@ -100,7 +100,7 @@ namespace Lanratix
             }
             // The info is filled before players and spectators are added, since NewPlayer skips
             // them while _battle_info is null.
-            _battle_info.init(state);
+            _battle_info.SetGameInfo(state);
 
             for (int i = 0; i < state.list.Length; i++)
             {
@@ -108,7 +108,7 @@ namespace Lanratix
             }
             for (int i = 0; i < state.spectator_list.Length; i++)
             {
-                this._battle_info.SpectateorEnter(state.spectator_list[i],true);
+                this._battle_info.AddSpectator(state.spectator_list[i],true);
             }
             GameDispatcher.Dispatch("proxy_player_fight_state",FightManager.Instance.battle_state);
         }
@@ -126,7 +126,7 @@ namespace Lanratix
             }
             if (_battle_info != null)
             {
-                _battle_info.UpdateFightState(cards);
+                _battle_info.UpdateCampWin(cards);
             }
             var fightState = cards.state;
         }
@@ -177,8 +177,8 @@ namespace Lanratix
                         dataList.Add(new KillNumRankData());
                     }
                     KillNumRankData data = dataList[j];
-                    data.id = (int)campInfo.players[j].roleID;
-                    data.name = campInfo.players[j].name;
+                    data.id = (int)campInfo.players[j].GetPid();
+                    data.name = campInfo.players[j].GetName();
                 }
 
                 for (int j = playersCount; j < dataList.Count;j++)
@@ -425,7 +425,7 @@ namespace Lanratix
         {
             if(_battle_info != null)
             {
-                this._battle_info.NewPlayer(data);
+                this._battle_info.AddPlayer(data);
             }
         }
 

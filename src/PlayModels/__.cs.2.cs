@@ -1,6 +1,5 @@
 namespace PlayModels
 {
-    using proto;
 
     /// <summary>
     /// Marker type: team modes need no members beyond BasePlayModel; the scoreboard identifies them

@@ -1,7 +1,5 @@
 namespace PlayModels
 {
-    using data;
-    using proto;
     using System.Collections.Generic;
 
     /// <summary>

@@ -67,7 +67,7 @@ namespace 졶
 			zoomInFov = (EptFloat)(1 / factor);
 			// Scale of the first-view camera while zoomed, taken from the full-screen scope size
 			// over the normal scope size.
-			zoomInFov2 = (EptFloat)(GameConst.SCOPE_FULLSCREEN_SIZE / GameConst.SCOPE_SIZE);
+			zoomInFov2 = (EptFloat)(GameDefine.GameConst.SCOPE_FULLSCREEN_SIZE / GameDefine.GameConst.SCOPE_SIZE);
 			// Each step runs from 1 to its zoomed value over ZoomInTime; the out steps run the
 			// same range backwards over ZoomOutTime.
 			zoomInStep.SetData2(1, (float)zoomInFov, curParams.ZoomInTime);
@@ -127,7 +127,7 @@ namespace 졶
 			if ((int)status != STATUS_IDLE) return;
 			if (weapon.hero != null)
 			{
-                global::졟.MainCameraController.singleton.SetFOV((float)zoomInFov);
+                CameraManager.singleton.SetFOV((float)zoomInFov);
 				if (weapon.hero.isFV) weapon.hero.fvCamera.SetFOV((float)zoomInFov);
 			}
 
@@ -147,7 +147,7 @@ namespace 졶
 			GameDispatcher.Dispatch<int>("game_show_gunscope", 0);
 			if (weapon.hero != null)
 			{
-				global::졟.MainCameraController.singleton.SetFOV(1);
+				CameraManager.singleton.SetFOV(1);
 				if (weapon.hero.isFV && weapon.hero.fvCamera != null)
 					weapon.hero.fvCamera.SetFOV(1);
 			}
@@ -208,7 +208,7 @@ namespace 졶
 		{
 			if (weapon.hero != null)
 			{
-                global::졟.MainCameraController.singleton.SetFOV(fov);
+                CameraManager.singleton.SetFOV(fov);
 			}
 		}
 

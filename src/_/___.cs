@@ -67,12 +67,12 @@ namespace 졶
         private static int fallbackPingTime;
         private static float pingStartTime;
         private static float fallbackPingStartTime;
-        private static Dictionary<string, List<ag>> handlers;
+        private static Dictionary<string, List<MethodHandler>> handlers;
         /// <summary>
         /// Creates an empty packet object from its numeric id.
         /// </summary>
         private static Dictionary<int, Func<toc_base>> packetFactories;
-        private static List<ah> pendingCallbacks;
-        private static Dictionary<string, ai> requests;
+        private static List<ErrorCallback> pendingCallbacks;
+        private static Dictionary<string, MessageTime> requests;
     }
 }

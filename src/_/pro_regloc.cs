@@ -11,7 +11,7 @@ namespace 졶
         /// Pairs a reflected method with the instance to invoke it on; target stays null when the
         /// method is static.
         /// </summary>
-        private class MethodHandler
+        private partial class MethodHandler
         {
             public MethodInfo method;
 
@@ -36,14 +36,28 @@ namespace 졶
             SendFailed,
             ReceiveFailed,
             RemoteClosed,
-            Unknown
+            Unknown,
+            // The same outcomes under the names the connection code uses.
+            졺젴 = Success,
+            졺젉 = SocketCreateFailed,
+            졺졷 = ConnectTimeout,
+            졺젞 = ReceiveFailed,
+            졺졆 = ReceiveFailed,
+            졺젙 = ConnectRefused,
+            졺졡 = SendFailed,
+            졺졌 = SendFailed,
+            졺젡 = RemoteClosed,
+            졺젹 = HostUnreachable,
+            졺졼 = ConnectFailed,
+            졺졂 = Unknown,
+            졺졢 = Unknown
         }
 
         /// <summary>
         /// Error-report subscription: the callback gets the toc_player_err_msg, and sid ties it to
         /// the request whose reply failed.
         /// </summary>
-        private class ErrorCallback
+        private partial class ErrorCallback
         {
             public string name;
 
@@ -55,7 +69,7 @@ namespace 졶
         /// <summary>
         /// Records a message id together with a time value as a long.
         /// </summary>
-        private class MessageTime
+        private partial class MessageTime
         {
             public int id;
 
@@ -66,7 +80,7 @@ namespace 졶
         /// Holds the socket produced by Connect so the caller can read it after the attempt; socket
         /// stays null until Connect has run.
         /// </summary>
-        private sealed class ConnectContext
+        private sealed partial class ConnectContext
         {
             public Socket socket;
 

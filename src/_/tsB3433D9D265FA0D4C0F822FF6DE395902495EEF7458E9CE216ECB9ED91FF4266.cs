@@ -2,13 +2,13 @@ namespace 졶 {
     internal static partial class 점 {
         private static void CountProto(string name, long size) {
             if (젲젢.ContainsKey(name)) {
-                ai c = 젲젢[name];
+                MessageTime c = 젲젢[name];
                 c.졺졧++;
                 c.졺젔 += size;
                 젲젢[name] = c;
                 return;
             }
-            ai entry = new ai();
+            MessageTime entry = new MessageTime();
             entry.졺졧 = 1;
             entry.졺젔 = size;
             젲젢[name] = entry;
@@ -22,7 +22,7 @@ namespace 졶 {
             System.Text.StringBuilder builder = new System.Text.StringBuilder();
             builder.AppendLine("name\tcount\tsize");
             foreach (string key in 젲젢.Keys) {
-                ai val = 젲젢[key];
+                MessageTime val = 젲젢[key];
                 builder.AppendFormat("{0}\t{1}\t{2}\r\n", key, val.졺졧, val.졺젔);
             }
             try {
@@ -142,7 +142,7 @@ namespace 졶 {
         private static bool ConnectTcp() {
             Close();
             float realtimeSinceStartup = UnityEngine.Time.realtimeSinceStartup;
-            aj connector = new aj();
+            ConnectContext connector = new ConnectContext();
             connector.졺졤 = null;
             System.Threading.Thread thread = new System.Threading.Thread(connector.졶);
             thread.Start();
@@ -786,7 +786,7 @@ namespace 졶 {
                 bool flag4 = !flag2;
                 if (flag4)
                 {
-                    젲젤.Add(new ah
+                    젲젤.Add(new ErrorCallback
                     {
                         졺젼 = proto.Name,
                         졺졿 = proto.sid,
@@ -981,7 +981,7 @@ namespace 졶 {
         }
 
         public static bool 졶(string name, object proto, bool unused = false) {
-            System.Collections.Generic.List<ag> list;
+            System.Collections.Generic.List<MethodHandler> list;
             bool flag = !젲졖.TryGetValue(name, out list);
             bool result;
             if (flag)
@@ -1052,9 +1052,9 @@ namespace 졶 {
                         bool flag5 = !젲졖.ContainsKey(text);
                         if (flag5)
                         {
-                            젲졖[text] = new System.Collections.Generic.List<ag>();
+                            젲졖[text] = new System.Collections.Generic.List<MethodHandler>();
                         }
-                        System.Collections.Generic.List<ag> list = 젲졖[text];
+                        System.Collections.Generic.List<MethodHandler> list = 젲졖[text];
                         bool flag6 = false;
                         for (int num2 = 0; num2 < list.Count; num2++)
                         {
@@ -1068,7 +1068,7 @@ namespace 졶 {
                         bool flag8 = !flag6;
                         if (flag8)
                         {
-                            젲졖[text].Add(new ag
+                            젲졖[text].Add(new MethodHandler
                             {
                                 졺졓 = target,
                                 졺졄 = methodInfo

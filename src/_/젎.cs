@@ -25,5 +25,8 @@ namespace 졶
 
         /// <summary>The layer of muzzle effects (refracting effects).</summary>
         public static int 젭젝 { get { return SGameSetting.LAYER_VALUE_REFRACT; } }
+
+        /// <summary>The gravity a hero falls with when its config gives none.</summary>
+        public static float 젣() { return 20f; }
     }
 }

@@ -62,7 +62,7 @@ namespace esCameraThirdPersonCpuAction
         {
             if (m_isTranslate == false) return;
             m_watchRadioTime += Time.deltaTime;
-            if (m_watchRadioTime >= GlobalConfig.WatchDeadCameraFollowKillerTime)
+            if (m_watchRadioTime >= SGlobalConfig.gameSetting.WatchDeadCameraFollowKillerTime)
             {
                 m_watchRadioTime = -1f;
                 m_isTranslate = false;

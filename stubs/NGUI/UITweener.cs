@@ -10,7 +10,7 @@ public class EventDelegate
 
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Method { Linear, EaseIn, EaseOut }
+    public enum Method { Linear, EaseIn, EaseOut, EaseInOut }
     public enum Style { Once, Loop, PingPong }
 
     public Method method = Method.Linear;
@@ -23,6 +23,13 @@ public abstract class UITweener : MonoBehaviour
     float mStartTime, mFactor, mAmountPerDelta = 1000f;
 
     public void SetOnFinished(EventDelegate.Callback del) { mOnFinished = del; }
+
+    public void ResetToBeginning()
+    {
+        mStarted = false;
+        mFactor = mAmountPerDelta < 0f ? 1f : 0f;
+        Sample(mFactor, false);
+    }
 
     void Update()
     {
@@ -48,7 +55,7 @@ public abstract class UITweener : MonoBehaviour
         if (style == Style.Once && (duration == 0f || mFactor > 1f || mFactor < 0f))
         {
             mFactor = Mathf.Clamp01(mFactor);
-            Sample(mFactor);
+            Sample(mFactor, true);
             enabled = false;
             if (mOnFinished != null)
             {
@@ -57,18 +64,19 @@ public abstract class UITweener : MonoBehaviour
                 finished();
             }
         }
-        else Sample(mFactor);
+        else Sample(mFactor, false);
     }
 
-    void Sample(float factor)
+    public void Sample(float factor, bool isFinished)
     {
         float val = Mathf.Clamp01(factor);
         if (method == Method.EaseIn) val = 1f - Mathf.Sin(0.5f * Mathf.PI * (1f - val));
         else if (method == Method.EaseOut) val = Mathf.Sin(0.5f * Mathf.PI * val);
-        OnUpdate(val);
+        else if (method == Method.EaseInOut) val = val - Mathf.Sin(val * 2f * Mathf.PI) / (2f * Mathf.PI);
+        OnUpdate(val, isFinished);
     }
 
-    protected abstract void OnUpdate(float factor);
+    protected abstract void OnUpdate(float factor, bool isFinished);
 
     public static T Begin<T>(GameObject go, float duration) where T : UITweener
     {
@@ -91,14 +99,14 @@ public class TweenPosition : UITweener
 {
     public Vector3 from, to;
 
-    protected override void OnUpdate(float factor) { transform.localPosition = from * (1f - factor) + to * factor; }
+    protected override void OnUpdate(float factor, bool isFinished) { transform.localPosition = from * (1f - factor) + to * factor; }
 
     public static TweenPosition Begin(GameObject go, float duration, Vector3 pos)
     {
         TweenPosition comp = Begin<TweenPosition>(go, duration);
         comp.from = go.transform.localPosition;
         comp.to = pos;
-        if (duration <= 0f) { comp.OnUpdate(1f); comp.enabled = false; }
+        if (duration <= 0f) { comp.OnUpdate(1f, true); comp.enabled = false; }
         return comp;
     }
 }
@@ -107,14 +115,14 @@ public class TweenScale : UITweener
 {
     public Vector3 from = Vector3.one, to = Vector3.one;
 
-    protected override void OnUpdate(float factor) { transform.localScale = from * (1f - factor) + to * factor; }
+    protected override void OnUpdate(float factor, bool isFinished) { transform.localScale = from * (1f - factor) + to * factor; }
 
     public static TweenScale Begin(GameObject go, float duration, Vector3 scale)
     {
         TweenScale comp = Begin<TweenScale>(go, duration);
         comp.from = go.transform.localScale;
         comp.to = scale;
-        if (duration <= 0f) { comp.OnUpdate(1f); comp.enabled = false; }
+        if (duration <= 0f) { comp.OnUpdate(1f, true); comp.enabled = false; }
         return comp;
     }
 }

@@ -257,7 +257,7 @@ namespace UnityEngine
 		public static void SetResolution(int width, int height, bool fullscreen, int preferredRefreshRate) { SetResolution(width, height, fullscreen); }
 	}
 
-	public static class SystemInfo
+	public sealed class SystemInfo
 	{
 		public static string deviceModel { get { return "StandIn"; } }
 		public static string deviceUniqueIdentifier { get { return "standin-" + Environment.MachineName.ToLowerInvariant(); } }

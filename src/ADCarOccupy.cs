@@ -67,7 +67,7 @@ public class ADCarOccupy : MonoBehaviour
 		Transform parent=transform.Find("checkPointObjs");
 		// Null when the current rule is not an OwPlayModel; Update checks for that, but InitBar
 		// does not.
-		m_playModel = GameRuleEngine.singleton.currentGameRule as OwPlayModel;
+		m_playModel = global::졶.WorldManager.singleton.GetPlayModel() as OwPlayModel;
 		for (int i = 0; i < parent.childCount; i++) {
 			m_points.Add (parent.GetChild (i).GetComponent<Image > ());
 		}
@@ -90,10 +90,10 @@ public class ADCarOccupy : MonoBehaviour
 		// Only animates while the active point is a car point and before the round is done, so the
 		// bar freezes at round end.
 		if (m_playModel != null && m_Mask != null  && m_playModel.GetCurPointType()==ADPointType.car && BattleDataCenter.singleton.gameState < GameState.Done) {
-			m_PointData = MapDataCenter.singleton.occuPointDataMap [m_playModel.targetId];
+			m_PointData = global::졶.SceneManager.singleton.m_pointDic [m_playModel.targetId];
 			// Fraction = distance already passed plus the current segment scaled by occupyRate;
 			// e.g. passed 200 of 1000, segment 300 at 50% gives 0.2 + 0.5 * 0.3 = 0.35.
-			m_TargetRate = (float)m_PointData.passedMails /MapDataCenter.singleton.C_CAR_ALLMAIL + (m_playModel.occupyRate / 100f) * (m_PointData.countDistance / MapDataCenter.singleton.C_CAR_ALLMAIL);
+			m_TargetRate = (float)m_PointData.passedMails /global::졶.SceneManager.singleton.m_raceZonePathDis + (m_playModel.occupyRate / 100f) * (m_PointData.countDistance / global::졶.SceneManager.singleton.m_raceZonePathDis);
 			// Exact float comparison works because the clamps below land exactly on m_TargetRate.
 			if (m_Mask.fillAmount != m_TargetRate) 
 			{
@@ -199,7 +199,7 @@ public class ADCarOccupy : MonoBehaviour
 
 			var _eff = SEffectManager.singleton.GetEffect<SEffect> ("yunzaimubiaodian_tingchewei");
 			RoutePoint _rp = RoadDataManager.singleton.GetRoutePoint (BattleDataCenter.singleton.lastRoundMaxTargertRate / 100f, BattleDataCenter.singleton.lastRoundMaxTargertId);
-			_eff.Init (null, _rp.position, _rp.direction, Space.World, ResourceType.GAME_EFFECT);
+			_eff.Init (null, _rp.position, _rp.direction, Space.World, SGameSetting.LAYER_VALUE_DEFAULT);
 		} else 
 		{
 			ExtendFuncHelper.TrySetActive (m_endPoint.gameObject, false);
@@ -232,8 +232,8 @@ public class ADCarOccupy : MonoBehaviour
 	public bool IsCarPoint()
 	{
 		// Guards the lookup so an id missing from the map simply hides the end marker.
-		if (MapDataCenter.singleton.occuPointDataMap.ContainsKey (BattleDataCenter.singleton.lastRoundMaxTargertId)
-			&& MapDataCenter.singleton.occuPointDataMap [BattleDataCenter.singleton.lastRoundMaxTargertId].pointType == ADPointType.car)
+		if (global::졶.SceneManager.singleton.m_pointDic.ContainsKey (BattleDataCenter.singleton.lastRoundMaxTargertId)
+			&& global::졶.SceneManager.singleton.m_pointDic [BattleDataCenter.singleton.lastRoundMaxTargertId].pointType == ADPointType.car)
 			return true;
 		return false;
 	}
@@ -241,7 +241,7 @@ public class ADCarOccupy : MonoBehaviour
 	private int InitData()
 	{
 		int _count = 0;
-		foreach (PointData pd in MapDataCenter.singleton.occuPointList) 
+		foreach (PointData pd in global::졶.SceneManager.singleton.m_pointList) 
 		{
 			if (pd.pointType == ADPointType.car) {
 				_count++;
@@ -253,7 +253,7 @@ public class ADCarOccupy : MonoBehaviour
 	private void InitLeftPoint()
 	{
 		m_realPoints.Clear ();
-		foreach (PointData pd in MapDataCenter.singleton.occuPointList) 
+		foreach (PointData pd in global::졶.SceneManager.singleton.m_pointList) 
 		{
 			if (pd.pointType == ADPointType.car) {
 				m_realPoints.Add (pd);
@@ -267,14 +267,14 @@ public class ADCarOccupy : MonoBehaviour
 	private float GetTargetPointX(int targetId, float pro)
 	{
 		// Throws if targetId is not in the map.
-		PointData _pd= MapDataCenter.singleton.occuPointDataMap[targetId];
+		PointData _pd= global::졶.SceneManager.singleton.m_pointDic[targetId];
 		if (_pd.pointType == ADPointType.none) 
 		{
 			Logger.Log ("This point not a car ---------------------------------");
 			// Non-car points fall back to x = 0, the bar centre, not its left edge.
 			return 0;
 		}
-		return Rate_real_left + ((float)Rate_Right* ((float)_pd.passedMails /MapDataCenter.singleton.C_CAR_ALLMAIL + (float)_pd.countDistance *pro / MapDataCenter.singleton.C_CAR_ALLMAIL)) ;
+		return Rate_real_left + ((float)Rate_Right* ((float)_pd.passedMails /global::졶.SceneManager.singleton.m_raceZonePathDis + (float)_pd.countDistance *pro / global::졶.SceneManager.singleton.m_raceZonePathDis)) ;
 	}
 
 
@@ -299,7 +299,7 @@ public class ADCarOccupy : MonoBehaviour
 
 	private void OnOccupyPointChange(int id)
 	{
-		m_PointData = MapDataCenter.singleton.occuPointDataMap [id];
+		m_PointData = global::졶.SceneManager.singleton.m_pointDic [id];
 		// Marker index i matches m_realPoints index i, both following occuPointList order.
 		for(int i = 0; i < m_realPoints.Count; i++)
 		{

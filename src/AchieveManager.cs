@@ -331,9 +331,9 @@ public partial class AchieveManager
         // 根据更新的成就更新当前的成就界面的数据
         UpdateAchievement(achieve);
 
-        PanelAchievement panelAchievement = UIManager.GetPanel<PanelAchievement>();
+        PanelAchievement2 panelAchievement = UIManager.GetPanel<PanelAchievement2>();
         if (panelAchievement != null && panelAchievement.IsOpen())
-            panelAchievement.UpdateView();
+            panelAchievement.UpdateStageView();
         if (achieve.stat == (int)Achieve_Stat.AS_REWARDED)
         {
             ConfigAchievementLine declore = ConfigManager.GetConfig<ConfigAchievement>().GetLine(achieve.id);
@@ -382,9 +382,9 @@ public partial class AchieveManager
             }
         }
 
-        PanelAchievement panelAchievement = UIManager.GetPanel<PanelAchievement>();
+        PanelAchievement2 panelAchievement = UIManager.GetPanel<PanelAchievement2>();
         if (panelAchievement != null && panelAchievement.IsOpen())
-            panelAchievement.UpdateView();
+            panelAchievement.UpdateStageView();
     }
 
     private static void Toc_player_get_achieve_reward(toc_player_get_achieve_reward proto)

@@ -51,7 +51,7 @@ public static class AutoAim
 
         autoTarget.SetParent(parent.transform);
         autoTarget.localPosition = Vector3.zero;
-        autoTarget.gameObject.layer = (int)LayerFlag.AutoAim;
+        autoTarget.gameObject.layer = (int)SGameSetting.LAYER_VALUE_AUTOTARGET;
         CapsuleCollider col = ExtendFuncHelper.AddMissingComponent<CapsuleCollider>(autoTarget.gameObject);
         col.isTrigger = true;
         (modelUnit as HeroModelUnitOther).AddCollider(col);
@@ -196,7 +196,7 @@ public static class AutoAim
     /// </summary>
     public static void Init()
     {
-        m_bMainCamera = global::CameraSystem.singleton.camera;
+        m_bMainCamera = global::CameraManager.singleton.camera;
         sBattle_Psl = UIManager.GetPanel<PanelSBattle>();
         SetAimPos(Vector2.zero);
     }
@@ -261,7 +261,7 @@ public static class AutoAim
     {
         get
         {
-            return CameraSystem.singleton.camera.ScreenPointToRay(m_vAimPos);
+            return CameraManager.singleton.camera.ScreenPointToRay(m_vAimPos);
         }
     }
 
@@ -450,7 +450,7 @@ public static class AutoAim
     /// <returns></returns>
     public static bool IsAutoAimTarget(HeroBase bpTarget)
     {
-        Vector3 v = CameraSystem.singleton.positionSlot;
+        Vector3 v = CameraManager.singleton.positionSlot;
         if (bpTarget != null && bpTarget.canBeAttacked && bpTarget.isVisible)
         {
             // Allies also pass when the player's hero config ID is 1011.
@@ -458,8 +458,8 @@ public static class AutoAim
             {
                 // The target counts as visible if either the face or the centre point has a clear
                 // line through static scene objects.
-                bool no_collide = !Physics.Linecast(v, bpTarget.face, LayerFlag.SceneStaticObj)
-                    || !Physics.Linecast(v, bpTarget.centerPos, LayerFlag.SceneStaticObj);
+                bool no_collide = !Physics.Linecast(v, bpTarget.face, SGameSetting.LAYER_MASK_BUILDING)
+                    || !Physics.Linecast(v, bpTarget.centerPos, SGameSetting.LAYER_MASK_BUILDING);
                 return no_collide;
             }
         }
@@ -471,8 +471,8 @@ public static class AutoAim
     {
         if (bpTarget != null && bpTarget.canBeAttacked && bpTarget.isVisible)
         {         
-            bool no_collide = !Physics.Linecast(centerPos, bpTarget.face, LayerFlag.SceneStaticObj)
-                || !Physics.Linecast(centerPos, bpTarget.centerPos, LayerFlag.SceneStaticObj);
+            bool no_collide = !Physics.Linecast(centerPos, bpTarget.face, SGameSetting.LAYER_MASK_BUILDING)
+                || !Physics.Linecast(centerPos, bpTarget.centerPos, SGameSetting.LAYER_MASK_BUILDING);
             return no_collide;
         }
 
@@ -488,7 +488,7 @@ public static class AutoAim
         if (IsCanAutoAim)
         {
             // Casts from the screen centre, not from m_vAimPos.
-            rays = Physics.RaycastAll(ScreenCenterRay, 1000f, LayerFlag.AutoAimMask);
+            rays = Physics.RaycastAll(ScreenCenterRay, 1000f, SGameSetting.LAYER_MASK_AUTOTARGET);
         }
         if (rays != null && rays.Length > 0)
         {
@@ -624,7 +624,7 @@ public static class AutoAim
               
                 // Auto-battle aims from the camera slot straight at the hips bone. It relies on
                 // m_bpAutoBattleHips, which the AutoBattleTarget setter fills.
-                aimAngle = Quaternion.LookRotation((m_bpAutoBattleHips.position - CameraSystem.singleton.positionSlot).normalized).eulerAngles;
+                aimAngle = Quaternion.LookRotation((m_bpAutoBattleHips.position - CameraManager.singleton.positionSlot).normalized).eulerAngles;
                 dirRight = hero.eulerAngles;
                 qForward = Quaternion.Euler(dirRight);
                 player_forward = hero.modelUnit.sceneCameraTarget;

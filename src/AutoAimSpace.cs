@@ -28,7 +28,7 @@ public class AutoAimSpace : MonoBehaviour
         _ColliderHeightMin = ConfigManager.GetConfig<ConfigRoleConst>().m_dataArr[0].autoAimColliderHeight;
         // This is tan(half the vertical field of view) times the configured target height. It
         // grows the collider with distance, so a distant enemy keeps a hittable size on screen.
-        _Ratio = Mathf.Tan((CameraSystem.singleton.camera.fieldOfView * 0.5f) * Mathf.PI / 180f) * targetheight;
+        _Ratio = Mathf.Tan((CameraManager.singleton.camera.fieldOfView * 0.5f) * Mathf.PI / 180f) * targetheight;
         _screenHeight = UIManager.m_resolution.y * 0.5f;
         _Target = base.transform.parent;
         m_bpCol = base.GetComponent<CapsuleCollider>();
@@ -52,7 +52,7 @@ public class AutoAimSpace : MonoBehaviour
         m_fLastTimer = Time.timeSinceLevelLoad;
 
         if (_Target == null || m_bpCol == null ||
-            CameraSystem.singleton == null || _Player == null ||
+            CameraManager.singleton == null || _Player == null ||
             !_Player.heroData.alive || !_Player.isVisible ||
             HeroMain.singleton == null || !HeroMain.singleton.heroData.alive)
         {
@@ -61,7 +61,7 @@ public class AutoAimSpace : MonoBehaviour
 
         // This scaled distance is measured from the camera and divided by half the UI resolution
         // height. Values above 1000 leave the collider unchanged.
-        float distance = (_Ratio * (_Target.position - CameraSystem.singleton.position).magnitude) / _screenHeight;
+        float distance = (_Ratio * (_Target.position - CameraManager.singleton.position).magnitude) / _screenHeight;
         if (distance > 1000f)
             return;
         // The config minimums are the lower limit on radius and height, so near targets never

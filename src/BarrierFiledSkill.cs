@@ -99,7 +99,7 @@ public class BarrierFiledSkill : SkillBase
         }
         else
         {
-            if (GuideManager.singleton.isInNewbieBattleState)
+            if (GuideManager.IsGuiding())
             {
                 m_barrierFiledSkillUI = new BarrierFiledSkillUI();
                 m_barrierFiledSkillUI.Init("UI/SkillUI/BarrierFiledSkillUI");
@@ -353,7 +353,7 @@ public class BarrierFiledSkill : SkillBase
             }
             // The view is switched only for a first-person hero or one being watched from the
             // death camera.
-            if (m_hero.isFV || WatchManager.singleton.watchHero == m_hero && CameraManager.singleton.cameraCtrl.curMode is DeadTVCamera)
+            if (m_hero.isFV || WatchManager.singleton.watchHero == m_hero && CameraManager.singleton.cameraCtrl.curMode is SceneCameraMode_HeroMainDie)
             {
                 if (Time.realtimeSinceStartup - lastTime >= 5f)
                 {
@@ -438,7 +438,7 @@ public class BarrierFiledSkill : SkillBase
                 TimerManager.RemoveTimeOut(skillDelayUpdateTimer);
                 skillDelayUpdateTimer = -1;
             }
-            if (WatchManager.singleton.watchHero == m_hero && CameraManager.singleton.cameraCtrl.curMode is DeadTVCamera)
+            if (WatchManager.singleton.watchHero == m_hero && CameraManager.singleton.cameraCtrl.curMode is SceneCameraMode_HeroMainDie)
             {
                 (m_hero as HeroOtherReinhardt).SwitchSkillFV();
             }
@@ -514,7 +514,7 @@ public class BarrierFiledSkill : SkillBase
     private void OnWatchHeroChanged(HeroBase hero)
     {
         // Outside the newbie battle the watched hero change is ignored here.
-        if (GuideManager.singleton.isInNewbieBattleState && m_barrierFiledSkillUI != null)
+        if (GuideManager.IsGuiding() && m_barrierFiledSkillUI != null)
         {
             if (m_hero == hero && WatchManager.singleton.watchHero != null && hero.id == WatchManager.singleton.watchHero.id)
             {

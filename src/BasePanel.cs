@@ -26,6 +26,11 @@ public abstract class BasePanel
     /// </summary>
     protected bool m_isCreateRayCaster = true;
 
+    /// <summary>
+    /// Whether the panel's own canvas, where its prefab holds one, draws pixel-perfect.
+    /// </summary>
+    protected bool m_pixelPrefect = true;
+
     private string m_panelPrefabPath;
     private List<ResourceItem> m_preLoadRes = new List<ResourceItem>();
     private List<Type> m_preLoadPanels = new List<Type>();
@@ -130,6 +135,12 @@ public abstract class BasePanel
             }
         }
         m_preLoadRes.Add(new ResourceItem(path, type, tags));
+    }
+
+    /// <summary>The resources the panel loads before it opens.</summary>
+    public List<ResourceItem> GetPreloadRes()
+    {
+        return m_preLoadRes;
     }
 
     /// <summary>
@@ -506,6 +517,10 @@ public abstract class BasePanel
         if (m_isCreateRayCaster && go.GetComponent<GraphicRaycaster>() == null)
         {
             go.AddComponent<GraphicRaycaster>();
+        }
+        foreach (Component canvas in go.GetComponents(typeof(Canvas)))
+        {
+            ((Canvas)canvas).pixelPerfect = m_pixelPrefect;
         }
         if (!m_enableMouseEvent)
         {

@@ -28,7 +28,7 @@ public partial class BattleDataCenter
                 {
                     // The ground weapon list is cleared only when the state changes to Begin.
                     if(mGameState == GameState.Begin)
-                        PlayerInput.Instance.dropWeaponL.Clear();
+                        SDropItemManager.singleton.ClearDropItems();
                 }
                 GameDispatcher.Dispatch<GameState>(GameEvent.OW_GAMESTATE_CHANGE, mGameState);
             }
@@ -262,6 +262,11 @@ public partial class BattleDataCenter
     public Dictionary<long, GameRoleData> playerDic;
 
     /// <summary>
+    /// The role data of the hero a spectator watches; null while none is picked.
+    /// </summary>
+    internal p_fight_role watchTarget;
+
+    /// <summary>
     /// 英雄数据
     /// </summary>
     public GameRoleData mainRoleData
@@ -469,7 +474,7 @@ public partial class BattleDataCenter
             HeroMain.singleton.heroData.fightContribute = 0.0f;
         }
         
-        ADPointModel.singleton.SetPointState(proto);
+        (Facade.Instance.GamePlayModel as OwPlayModel)?.Toc_fight_state(proto);
         GameDispatcher.Dispatch<GameState>(GameEvent.OW_GAMESTATE_CHANGE, singleton.gameState);
     }
 
@@ -521,7 +526,7 @@ public partial class BattleDataCenter
     {
         // Outside attack/defence mode this returns the real camp. In that mode it returns 1 for
         // attackers and 2 for defenders.
-        if (PlayerModel.singleton.mPlayMethod != RuleModel.AD)
+        if (global::졶.WorldManager.singleton.GetRuleModel() != RuleModel.AD)
         {
             return singleton.heroMainCamp;
         }
@@ -534,10 +539,10 @@ public partial class BattleDataCenter
     /// <returns></returns>
     public int GetAttackHomeZone()
     {
-        if (GameMeta.Instance.mGameCfg.ad_mode.Count == 0) return 0;
+        if (global::졶.SceneManager.singleton.m_pointList.Count == 0) return 0;
         // targertId starts at 1, and a value of 0 or below falls back to the first entry. For
         // example, targertId 3 reads ad_mode[2].
-        return GameMeta.Instance.mGameCfg.ad_mode[targertId - 1 < 0 ? 0 : targertId - 1].atkBornArea;
+        return global::졶.SceneManager.singleton.m_pointList[targertId - 1 < 0 ? 0 : targertId - 1].atkBornArea;
     }
 
     /// <summary>
@@ -546,8 +551,8 @@ public partial class BattleDataCenter
     /// <returns></returns>
     public int GetDefHomeZone()
     {
-        if (GameMeta.Instance.mGameCfg.ad_mode.Count == 0) return 0;
-        return GameMeta.Instance.mGameCfg.ad_mode[targertId - 1 < 0 ? 0 : targertId - 1].defBornArea;
+        if (global::졶.SceneManager.singleton.m_pointList.Count == 0) return 0;
+        return global::졶.SceneManager.singleton.m_pointList[targertId - 1 < 0 ? 0 : targertId - 1].defBornArea;
     }
 
     /// <summary>
@@ -556,8 +561,8 @@ public partial class BattleDataCenter
     /// <returns></returns>
     public ADPointType GetADTargertType()
     {
-        if (GameMeta.Instance.mGameCfg.ad_mode.Count == 0) return ADPointType.point;
-        return GameMeta.Instance.mGameCfg.ad_mode[targertId - 1 < 0 ? 0 : targertId - 1].pointType;
+        if (global::졶.SceneManager.singleton.m_pointList.Count == 0) return ADPointType.point;
+        return global::졶.SceneManager.singleton.m_pointList[targertId - 1 < 0 ? 0 : targertId - 1].pointType;
     }
 
     internal void Toc_fight_game_info(toc_fight_game_info proto)

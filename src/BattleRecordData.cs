@@ -38,9 +38,9 @@ public class BattleRecordData
     /// <summary>
     /// Copies the message, as the receive buffer is reused.
     /// </summary>
-    public void AddProto(byte[] protoBuf, int protoBufLen, int msgId)
+    public void AddProto(byte[] protoBuf, int protoBufLen, uint msgId)
     {
-        lstProto.Add(NewProto(protoBuf, protoBufLen, msgId));
+        lstProto.Add(NewProto(protoBuf, protoBufLen, (int)msgId));
     }
 
     public void AddCustomParam(string customParam)

@@ -71,9 +71,9 @@ public class BattleRecordWriter
     public virtual void EndRecord()
     {
         m_batteRecordData.timeStamp = TimeUtil.GetNowTimeStamp();
-        m_batteRecordData.battleInfo.modeId = BattleManager.singleton.GetModeId();
-        m_batteRecordData.battleInfo.roomId = BattleManager.singleton.GetRoomId();
-        m_batteRecordData.battleInfo.mapId = BattleManager.singleton.GetMapId();
+        m_batteRecordData.battleInfo.modeId = (int)global::졶.WorldManager.singleton.GetRuleModel();
+        m_batteRecordData.battleInfo.roomId = global::졶.WorldManager.singleton.GetRoomId();
+        m_batteRecordData.battleInfo.mapId = global::졶.WorldManager.singleton.GetMapId();
         SaveRecordToFile();
     }
 

@@ -97,19 +97,18 @@ public class BioticGrenadeSkill : SkillBase
             index = missleIndex,
             bullet_id = BulletId,
             action = 0,
-            time = Time.realtimeSinceStartup - MonoSingleton<net.TimerSynchronizer>.Singleton.GetSynTime(),
+            time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime,
             type = 1,
         };
-        net.NetManager.SendPacket(send);
+        NetClient.Send(send);
 
 
         // The local grenade is fired straight away without waiting for the server reply.
-        SBulletBase.FireParams param = new SBulletBase.FireParams();
-        param.m_ff_pos = pos_96;
-        param.m_ff_dir = fireParm.fireDir;
-        param.m_missleIndex = missleIndex;
-        param.m_isEnemy = m_hero.isEnemy;
-        param.m_skillid = m_skillid;
+        SBulletManager.BulletFireParam param = new SBulletManager.BulletFireParam();
+        param.firePos = pos_96;
+        param.fireDir = fireParm.fireDir;
+        param.missleIndex = missleIndex;
+        param.skillId = m_skillid;
 
         SBulletBase bullet = m_BulletMgrEx.GetBullet(m_BulletinfoEx);
         bullet.Fire(param);
@@ -119,11 +118,11 @@ public class BioticGrenadeSkill : SkillBase
     {
         var fireParm = GetFireDir(startPos, dir);
         var missleIndex = SBulletBase.GetMissleIndex();
-        SBulletBase.FireParams param = new SBulletBase.FireParams();
-        param.m_ff_pos = startPos;
-        param.m_ff_dir = fireParm.fireDir;
-        param.m_missleIndex = missleIndex;
-        param.m_skillid = Skillid;
+        SBulletManager.BulletFireParam param = new SBulletManager.BulletFireParam();
+        param.firePos = startPos;
+        param.fireDir = fireParm.fireDir;
+        param.missleIndex = missleIndex;
+        param.skillId = Skillid;
         SBulletBase bullet = m_BulletMgrEx.GetBullet(m_BulletinfoEx);
         bullet.Fire(param);
     }
@@ -138,7 +137,7 @@ public class BioticGrenadeSkill : SkillBase
         RaycastHit raycastHit;
         var ray = CameraManager.singleton.ray;
         if (Physics.Raycast(ray, out raycastHit, 1000,
-          SLayer.LayerMask_Wall | SLayer.LayerMask_Terrain))
+          MapLayerMask.groundMask))
         {
             param.rayHit = true;
             param.hitPos = raycastHit.point;
@@ -169,7 +168,7 @@ public class BioticGrenadeSkill : SkillBase
         FireDirParam param = new FireDirParam();
         RaycastHit raycastHit;
         if (Physics.Raycast(startPos, dir, out raycastHit, 1000,
-            SLayer.LayerMask_Wall | SLayer.LayerMask_Terrain | SLayer.LayerMask_Hero | SLayer.LayerMask_Mount | SLayer.LayerMask_Projectile))
+            MapLayerMask.groundMask | MapLayerMask.heroModelMask | 1 << SGameSetting.LAYER_VALUE_BULLET))
         {
             param.rayHit = true;
             param.hitPos = raycastHit.point;

@@ -41,7 +41,34 @@ public class CameraManager
 
     public Vector3 position { get { return m_camera.transform.position; } }
 
-    public Vector3 positionSlot { get { return m_camera.transform.position; } }
+    /// <summary>Where the camera stands; setting it moves the rig there.</summary>
+    public Vector3 positionSlot
+    {
+        get { return m_camera.transform.position; }
+        set
+        {
+            m_root.position = value;
+            m_camera.transform.localPosition = Vector3.zero;
+        }
+    }
+
+    /// <summary>The camera's facing in euler angles; setting it turns the rig so.</summary>
+    public Vector3 angleSlot
+    {
+        get { return m_camera.transform.eulerAngles; }
+        set
+        {
+            m_root.eulerAngles = value;
+            m_camera.transform.localRotation = Quaternion.identity;
+        }
+    }
+
+    /// <summary>Whether the scene camera's rig is shown.</summary>
+    public bool active
+    {
+        get { return m_root.gameObject.activeSelf; }
+        set { m_root.gameObject.SetActive(value); }
+    }
 
     public Vector3 forwardCamera { get { return m_camera.transform.forward; } }
 

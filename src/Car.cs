@@ -270,6 +270,6 @@ public class Car : EventDispatcher
 
 	private static void SetObstacleLayer(GameObject go)
 	{
-		go.layer = EUnitLayer.Obstacle;
+		go.layer = SGameSetting.LAYER_VALUE_BUILDING;
 	}
 }

@@ -22,7 +22,7 @@ public class CarPostion : MonoBehaviour
 
 	private void Start()
 	{
-		m_playModel = EntryPoint.Instance.GetCurPlayMode() as OwPlayModel;
+		m_playModel = global::졶.WorldManager.singleton.GetPlayModel() as OwPlayModel;
 	}
 
 	private void Update()

@@ -42,7 +42,7 @@ internal class CardArraySkill : SkillBase
         m_hero.modelUnit.aniCtrl.Play("ultimate1", -1, 0);
         // The hash code identifies this motion so OnEnded can delete it; params carry the skill id
         // and play type 1, which SetMotion reads back as TV mode.
-        Send(new tos_fight_add_motion() { motion = new p_motion_info() { id = GetHashCode(), start_time = Time.realtimeSinceStartup, end_time = Time.realtimeSinceStartup + 20f, type = 1,  motion_params = new int[] { Skillid, 1 }}});
+        NetClient.Send(new tos_fight_add_motion() { motion = new p_motion_info() { id = GetHashCode(), start_time = Time.realtimeSinceStartup, end_time = Time.realtimeSinceStartup + 20f, type = 1,  motion_params = new int[] { Skillid, 1 }}});
         base.MPUseSkill(pos, target_ids);
     }
     public override void OPUseSkill(float[] pos, int[] target_ids)
@@ -79,7 +79,7 @@ internal class CardArraySkill : SkillBase
          if (!m_hero.heroData.alive)
             return;
         //切换视角
-        if (m_hero.isFV || (WatchManager.singleton.watchHero == m_hero && CameraManager.singleton.cameraCtrl.curMode is CameraMode.CameraModeHeat))
+        if (m_hero.isFV || (WatchManager.singleton.watchHero == m_hero && CameraManager.singleton.cameraCtrl.curMode is SceneCameraOtherSkillMode))
         {
             (m_hero as HeroOtherAngel).SwitchSkillTV();
         }
@@ -103,7 +103,7 @@ internal class CardArraySkill : SkillBase
         if (!m_hero.heroData.alive)
             return;
         //切换视角
-        if (WatchManager.singleton.watchHero == m_hero && CameraManager.singleton.cameraCtrl.curMode is CameraMode.CameraModeHeat)
+        if (WatchManager.singleton.watchHero == m_hero && CameraManager.singleton.cameraCtrl.curMode is SceneCameraOtherSkillMode)
         {
             (m_hero as HeroOtherAngel).SwitchSkillFV();
         }
@@ -138,7 +138,7 @@ internal class CardArraySkill : SkillBase
                 (m_hero as HeroMainAngel).is_TVmode = false; 
             }
             // Removes the motion added in MPUseSkill, matched by the same hash code.
-            Send(new tos_fight_del_motion() { id = GetHashCode() });
+            NetClient.Send(new tos_fight_del_motion() { id = GetHashCode() });
         }
         else
         {
@@ -169,7 +169,7 @@ internal class CardArraySkill : SkillBase
         // callback.
         if (!heroModelUnit.modelLoaded)
         {
-            heroModelUnit.AddResLoadedCallBack(OnModelLoaded);
+            heroModelUnit.AddResLoadedCallBack(OnModelResLoaded);
         }
         else
         {

@@ -86,7 +86,7 @@ public class ChangeSongSkill : SkillBase
             }
 
             this.hpSongQieHuan = SEffectManager.singleton.GetEffect<SEffectTimeout>(changeEffect);
-            this.hpSongQieHuan.Init(handPt, Vector3.zero, Space.Self, SGameRule.EffectLayer, 1, "");
+            this.hpSongQieHuan.Init(handPt, Vector3.zero, Space.Self, SGameSetting.LAYER_VALUE_DEFAULT, 1, "");
             this.hpSongQieHuan.Play();
         }
     }
@@ -114,7 +114,7 @@ public class ChangeSongSkill : SkillBase
         if (m_hero.modelUnit == null) return;
         Vector3 offset = new Vector3(0, m_hero.modelUnit.height * 0.7f, 0);
         this.hitSong = SEffectManager.singleton.GetEffect<SEffectTimeout>(woundSong);
-        this.hitSong.Init(m_hero.modelUnit.transform, offset, Space.Self, SGameRule.GetUniqueLayer(), this.TimeCD, "");
+        this.hitSong.Init(m_hero.modelUnit.transform, offset, Space.Self, SGameSetting.LAYER_VALUE_DEFAULT, this.TimeCD, "");
         this.hitSong.Play();
     }
 
@@ -145,7 +145,7 @@ public class ChangeSongSkill : SkillBase
             hitSongExplode = SEffectManager.singleton.GetEffect<SEffectTimeout>(woundSong);
             // Lasts 60 * 60 = 3600 seconds, so in practice it stays until the next switch releases
             // it.
-            hitSongExplode.Init(m_hero.modelUnit.transform, Vector3.zero, Space.Self, SGameRule.GetUniqueLayer(), 60 * 60, "");
+            hitSongExplode.Init(m_hero.modelUnit.transform, Vector3.zero, Space.Self, SGameSetting.LAYER_VALUE_DEFAULT, 60 * 60, "");
             hitSongExplode.Play();
         }
     }
@@ -169,10 +169,10 @@ public class ChangeSongSkill : SkillBase
                 this.instRightFootHit.Release();
             }
             this.instLeftFootHit = SEffectManager.singleton.GetEffect<SEffectTimeout>(woundSong);
-            this.instLeftFootHit.Init(leftFoot, Vector3.zero, rotation, Space.Self, SGameRule.GetUniqueLayer(), 60 * 60);
+            this.instLeftFootHit.Init(leftFoot, Vector3.zero, rotation, Space.Self, SGameSetting.LAYER_VALUE_DEFAULT, 60 * 60);
             this.instLeftFootHit.Play();
             this.instRightFootHit = SEffectManager.singleton.GetEffect<SEffectTimeout>(woundSong);
-            this.instRightFootHit.Init(rightFoot, Vector3.zero, rotation, Space.Self, SGameRule.GetUniqueLayer(), 60 * 60);
+            this.instRightFootHit.Init(rightFoot, Vector3.zero, rotation, Space.Self, SGameSetting.LAYER_VALUE_DEFAULT, 60 * 60);
             this.instRightFootHit.Play();
         }
     }

@@ -169,15 +169,15 @@ public class ChargeSkill : SkillBase
             m_ray.origin = m_hero.position + new Vector3(0, heroModelUnitMain.ColliderStepOffset);
             m_ray.direction = m_hero.face + heroModelUnit.transform.TransformVector(m_direction);
             RaycastHit hit;
-            if (Physics.Raycast(m_ray, out hit, m_speed, GlobeVar.stageLayerMask))
+            if (Physics.Raycast(m_ray, out hit, m_speed, MapLayerMask.groundMask))
             {
-                m_forewardPoint = HeroHelper.PointToHeroPos(hit.point);
+                m_forewardPoint = global::졶.SceneManager.GetGround(hit.point);
             }
             else
             {
                 //向前发射
                 m_forewardPoint = m_hero.position + m_hero.face * m_speed;
-                m_forewardPoint = HeroHelper.PointToHeroPos(m_forewardPoint);
+                m_forewardPoint = global::졶.SceneManager.GetGround(m_forewardPoint);
                 if (m_forewardPoint.y < m_hero.position.y)
                 {
                     //前方没有障碍，计算落点时间
@@ -189,14 +189,14 @@ public class ChargeSkill : SkillBase
                     float displacement = (hitTime + flowTime) * m_slope;
                     m_ray.origin = m_hero.position + new Vector3(0, heroModelUnitMain.ColliderStepOffset);
                     m_ray.direction = m_hero.face;
-                    if (Physics.Raycast(m_ray, out hit, displacement, GlobeVar.stageLayerMask))
+                    if (Physics.Raycast(m_ray, out hit, displacement, MapLayerMask.groundMask))
                     {
-                        m_forewardPoint = HeroHelper.PointToHeroPos(hit.point);
+                        m_forewardPoint = global::졶.SceneManager.GetGround(hit.point);
                     }
                     else
                     {
                         m_forewardPoint = m_hero.position + m_hero.face * displacement;
-                        m_forewardPoint = HeroHelper.PointToHeroPos(m_forewardPoint);
+                        m_forewardPoint = global::졶.SceneManager.GetGround(m_forewardPoint);
                     }
                 }
                 else
@@ -205,9 +205,9 @@ public class ChargeSkill : SkillBase
                     // nothing is hit, the earlier forward point is kept.
                     m_ray.origin = m_hero.position;
                     m_ray.direction = m_hero.face + heroModelUnit.transform.TransformVector(m_direction);
-                    if (Physics.Raycast(m_ray, out hit, m_speed, GlobeVar.stageLayerMask))
+                    if (Physics.Raycast(m_ray, out hit, m_speed, MapLayerMask.groundMask))
                     {
-                        m_forewardPoint = HeroHelper.PointToHeroPos(hit.point);
+                        m_forewardPoint = global::졶.SceneManager.GetGround(hit.point);
                     }
                 }
             }
@@ -251,7 +251,7 @@ public class ChargeSkill : SkillBase
         // used.
         if (m_bulletLineCfg.GunFireSlot.Length > 0 && m_hero.weaponMgr.curWeapon.modelUnitMgr.GetSlotPosition(m_bulletLineCfg.GunFireSlot[0], out pos))
         {
-            pos = HeroHelper.PointToHeroPos(pos);
+            pos = global::졶.SceneManager.GetGround(pos);
         }
         else
         {
@@ -271,8 +271,8 @@ public class ChargeSkill : SkillBase
                 index = index,
                 bullet_id = m_bulletID,
                 action = 0,
-                time = Time.realtimeSinceStartup - GameLogic.Hold.BattleStatisticsMgr.GetStartTime(),
-                type = (int)GameCommon.EAttackType.Disposable
+                time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime,
+                type = 1
             };
             NetClient.Send(msg);
         }

@@ -144,6 +144,11 @@ public class ChatModel
         }
     }
 
+    public static bool SendChatMsg(int channel, long pid, string msg, byte[] audioData, int audioDuration, int logType, string costType)
+    {
+        return global::졶.ChatHandler.sendChatMsg(channel, pid, msg, audioData, audioDuration, logType, costType);
+    }
+
     public static readonly Dictionary<MessageType, ChannelType> message2Channel = new Dictionary<MessageType, ChannelType>()
     {
         {MessageType.World,ChannelType.World},

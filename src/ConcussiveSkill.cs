@@ -84,7 +84,7 @@ public class ConcussiveSkill : SkillBase
 			index = fireIndex,
 			bullet_id = m_idBullet,
 			action = 0, 
-			time = Time.realtimeSinceStartup - SGameRootMng.singleton.GetFirePrepareBeginTime(),
+			time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime,
 			type = 1
 		};
 		// The attack message is sent before the local bullet is spawned, with the hit point rather
@@ -137,7 +137,7 @@ public class ConcussiveSkill : SkillBase
 
 		Ray ray = CameraManager.singleton.ray;
 		// 射线击中物体
-		if (Physics.Raycast(ray, out hit, 1000f, LayerMask.Instance.Fps_Heros | LayerMask.Instance.Fps_Scenes))
+		if (Physics.Raycast(ray, out hit, 1000f, MapLayerMask.heroModelMask | MapLayerMask.groundMask))
 		{
 			result.rayHit = true;
 			result.hitPos = hit.point;
@@ -165,8 +165,8 @@ public class ConcussiveSkill : SkillBase
 		FireDirParam result = new FireDirParam();
 		RaycastHit hit;
 
-		if (Physics.Raycast(startPos, dir, out hit, 1000f, LayerMask.Instance.Fps_Heros 
-			| LayerMask.Instance.Fps_Scenes))
+		if (Physics.Raycast(startPos, dir, out hit, 1000f, MapLayerMask.heroModelMask 
+			| MapLayerMask.groundMask))
 		{
 			result.rayHit = true;
 			result.hitPos = hit.point;

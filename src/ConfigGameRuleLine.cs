@@ -21,6 +21,10 @@ public class ConfigGameRuleLine
     public float Time_ready;
     public float Time_begin;
     public float Time_done;
+    /// <summary>Seconds the settlement screen lets players rate each other.</summary>
+    public float Time_praise;
+    /// <summary>Seconds the settlement screen shows the results after the rating.</summary>
+    public float Time_settlement;
     /// <summary>Seconds a round is played.</summary>
     public float Time_play;
     /// <summary>How the battle is won ("playerkill": by one player's kills; otherwise by the camp).</summary>
@@ -29,6 +33,10 @@ public class ConfigGameRuleLine
     public int RescueWaitTime;
     /// <summary>Seconds without input before the player is kicked; 0 turns the check off.</summary>
     public float KickOutTime;
+    /// <summary>Seconds the killer's info stays on screen after the main hero dies.</summary>
+    public float WatchTime;
+    /// <summary>Milliseconds a revived hero is protected from damage.</summary>
+    public float GodTime;
     public string[] Music;
     public string[] PreloadRes;
 

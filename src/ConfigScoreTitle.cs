@@ -56,6 +56,10 @@ class ConfigScoreTitle : ConfigBase<TDScoreTitle>
 
     internal TDScoreTitle 졶(int score) { return GetTitle(score); }
 
+    public TDScoreTitle GetTDScoreTitle(int score) { return GetTitle(score); }
+
+    public TDScoreTitle GetScoreTitleById(int id) { return GetLine(id); }
+
     /// <summary>
     /// Returns the distinct range values in the order they first appear.
     /// </summary>

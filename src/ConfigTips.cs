@@ -16,7 +16,7 @@ public class ConfigTips : ConfigBase<ConfigTipsLine>
 
         int level = 0;
         RoleData roleData = PlayerSystem.roleData;
-        string stageName = GameLogic.SelectedStageName();
+        string stageName = GameLogic.GameWorld.SelectedStageName();
         // Only the first call that has a selected stage uses the "FirstBattle" tips; later calls
         // use the stage's own tips.
         if (!stageName.IsNullOrEmpty() && m_firstBattle)

@@ -32,6 +32,9 @@ public static class Constant
     public static readonly int AnimUnitLayer = LayerMask.NameToLayer("AnimUnit");
     public static readonly int AnimUnitShadowLayer = LayerMask.NameToLayer("AnimUnit_Shadow");
     public static readonly int AnimUnitShadowRoleLayer = LayerMask.NameToLayer("AnimUnit_Shadow_Role");
+    public static readonly int WaistLayer = LayerMask.NameToLayer("Waist");
+    public static readonly int HeadLayer = LayerMask.NameToLayer("Head");
+    public static readonly int ChestLayer = LayerMask.NameToLayer("Chest");
     public static readonly int CarMask = LayerMask.GetMask("Car");
     public static readonly int GroundMask = LayerMask.GetMask("Default", "Building");
     public const float CastHeight = 2f;

@@ -79,7 +79,7 @@ public class ConveySkill : SkillBase
         if (eff == null)
         {
             eff = SEffectManager.singleton.GetEffect<SEffect>("biotic_field");
-            eff.Init(EffectConfig.Instance.GroupId, mainUnit.position, Space.World);
+            eff.Init(null, mainUnit.position, Space.World);
         }
         // The effect is reused between casts, so it is moved to the current position every time.
         if (eff.transform != null)
@@ -93,7 +93,7 @@ public class ConveySkill : SkillBase
         if (eff == null)
         {
             eff = SEffectManager.singleton.GetEffect<SEffect>("biotic_field");
-            eff.Init(EffectConfig.Instance.GroupId, m_hero.modelUnit.transform.position, Space.World);
+            eff.Init(null, m_hero.modelUnit.transform.position, Space.World);
         }
         eff.Play();
     }
@@ -122,7 +122,7 @@ public class ConveySkill : SkillBase
             mainUnit.gravity.SetGravity(0);
             mainUnit.heroModelTv.PlayAction("jumpStart", "", true);
             mainUnit.SetFvCamActive(false);
-            CameraManager.singleton.cameraCtrl.SwitchMode<FreeMode>();
+            CameraManager.singleton.cameraCtrl.SwitchMode<ET.Client.SceneCameraMode_HeroMain>();
 
             // The field effect starts after a 0.2 second delay, while the jump-start animation
             // plays.
@@ -132,7 +132,7 @@ public class ConveySkill : SkillBase
         {
             if (m_hero != null && m_hero.modelUnit != null && m_hero.modelUnit.modelLoaded)
             {
-                if (m_hero.isFV|| (WatchManager.singleton.watchHero == m_hero && CameraManager.singleton.cameraCtrl.curMode is ThirdMode))
+                if (m_hero.isFV|| (WatchManager.singleton.watchHero == m_hero && CameraManager.singleton.cameraCtrl.curMode is ET.Client.SceneCameraMode_HeroMain))
                 {
                     (m_hero as HeroOther).weaponMgr.StopAni();
                 }
@@ -168,7 +168,7 @@ public class ConveySkill : SkillBase
         {
             if (m_hero != null && m_hero.modelUnit != null && m_hero.modelUnit.modelLoaded)
             {
-                if (m_hero.isFV || (WatchManager.singleton.watchHero == m_hero && CameraManager.singleton.cameraCtrl.curMode is ThirdMode))
+                if (m_hero.isFV || (WatchManager.singleton.watchHero == m_hero && CameraManager.singleton.cameraCtrl.curMode is ET.Client.SceneCameraMode_HeroMain))
                 {
                     m_hero.modelUnit.Visible = false;
                     m_hero.weaponMgr.curWeapon.modelUnitMgr.SetActive(false);
@@ -187,7 +187,7 @@ public class ConveySkill : SkillBase
         base.UpdateSwing();
         // Each press of the Skill5 key switches high mode on or off; in high mode the view is
         // turned to a pitch of 90 and looking up and down is locked.
-        if ( mainUnit!=null&&InputController.GetMouseButtonDown(SGameSetting.KeyCode_Skill5))
+        if ( mainUnit!=null&&InputController.GetMouseButtonDown((int)SGameSetting.KeyCode_Skill5))
         {
             isHigh = !isHigh;
             if (isHigh)
@@ -255,10 +255,10 @@ public class ConveySkill : SkillBase
         float radius = 0.3f;
         var hitPos = position + Vector3.up * radius;
         RaycastHit hitInfo;
-        if (Physics.SphereCast(hitPos, radius, Vector3.down, out hitInfo, 100, GameLayer.ColliderMask))
+        if (Physics.SphereCast(hitPos, radius, Vector3.down, out hitInfo, 100, MapLayerMask.groundMask | SGameSetting.LAYER_MASK_WATER))
         {
             //根据地面hit.point到带有水面位置进行调整点的位置!!!
-            if (hitInfo.collider.gameObject.layer == GameLayer.water)
+            if (hitInfo.collider.gameObject.layer == LayerMask.NameToLayer("Water"))
             {
                 // When the hit is on water, the result is lifted by 1, but never lower than a
                 // height of -5.
@@ -283,7 +283,7 @@ public class ConveySkill : SkillBase
         float radius = 0.3f;
         var hitPos = pos;
         RaycastHit hitInfo;
-        if (Physics.SphereCast(hitPos, radius, Vector3.up, out hitInfo, 100, GameLayer.noneCollision | GameLayer.Map | GameLayer.Builds))
+        if (Physics.SphereCast(hitPos, radius, Vector3.up, out hitInfo, 100, MapLayerMask.groundMask))
         {
             return hitInfo.point.y;
         }
@@ -338,7 +338,7 @@ public class ConveySkill : SkillBase
         {
             if (m_hero != null && m_hero.modelUnit != null)
             {
-                if (WatchManager.singleton.watchHero == m_hero && CameraManager.singleton.cameraCtrl.curMode is ThirdMode)
+                if (WatchManager.singleton.watchHero == m_hero && CameraManager.singleton.cameraCtrl.curMode is ET.Client.SceneCameraMode_HeroMain)
                 {
                     m_hero.weaponMgr.curWeapon.modelUnitMgr.SetActive(true);
                     m_hero.modelUnit.aniCtrl.Play("jumpEnd");

@@ -33,7 +33,7 @@ public class CrossWallUIBase : MonoBehaviour
         {
             crossWallParent = new GameObject("crossWallParent");
             crossWallParent.AddComponent<Canvas>().worldCamera = UIManager.m_uiCamera;
-            crossWallParent.layer = ECrossWallLayer.Layer;
+            crossWallParent.layer = SGameSetting.LAYER_VALUE_UI;
         }
         return crossWallParent;
     }
@@ -44,7 +44,7 @@ public class CrossWallUIBase : MonoBehaviour
 		m_offset =  offset;
 		m_tran.SetParent(GetCrossWallParent().transform);
 		m_tran.localPosition = m_offset;
-		m_tran.gameObject.layer = ECrossWallLayer.Layer;
+		m_tran.gameObject.layer = SGameSetting.LAYER_VALUE_UI;
 		// Markers use a 0.02 local scale on this parent.
 		m_tran.localScale = new Vector3 (0.02f, 0.02f, 0.02f);
 		m_tran.localRotation = Quaternion.identity;

@@ -57,7 +57,7 @@ public class DeadEyeSkill : SkillBase
             m_mainCtrl = heroModelUnitCtrlMain as HeroModelUnitCtrlMainMccree;
             return;
         }
-        else if (GameLogic.singleton.IsInWatch)
+        else if (global::졶.WorldManager.singleton.IsWatch())
         {
             m_skillUI = new DeadEyeSkillUI();
             m_skillUI.Init("UI/SkillUI/DeadEyeSkillUI");
@@ -77,7 +77,7 @@ public class DeadEyeSkill : SkillBase
                 return;
             if (m_weaponUnit != null && m_skillUI != null)
             {
-                m_skillUI.SetTargets(m_weaponUnit.CheckTargets());
+                m_skillUI.SetTargets(m_weaponUnit.졊());
             }
             m_timer = 0;
         }
@@ -85,7 +85,7 @@ public class DeadEyeSkill : SkillBase
     public override void MPUseSkill(float[] pos, int[] target_ids)
     {
         // A completed action is not replayed.
-        if (m_action.status == EActionStatus.Complete)
+        if (m_action.status == EActionStatus.BackSwinging)
             return;
         base.MPUseSkill(pos, target_ids);
         m_hero.weaponMgr.curWeapon.ReloadAmmoComplete(true);
@@ -96,7 +96,7 @@ public class DeadEyeSkill : SkillBase
         m_timer = float.MaxValue;
         if (m_weaponUnit != null)
         {
-            m_weaponUnit.UseSkill();
+            m_weaponUnit.젬();
         }
         if (m_skillUI != null)
         {
@@ -108,12 +108,12 @@ public class DeadEyeSkill : SkillBase
     {
         base.OPUseSkill(pos, target_ids);
 
-        if (GameLogic.singleton.IsInWatch)
+        if (global::졶.WorldManager.singleton.IsWatch())
         {
             m_timer = float.MaxValue;
             if (m_weaponUnit != null)
             {
-                m_weaponUnit.UseSkill();
+                m_weaponUnit.젬();
             }
             if (m_skillUI != null)
             {
@@ -133,7 +133,7 @@ public class DeadEyeSkill : SkillBase
         // The shot goes out only if the skill is not released and the hero is alive at back swing.
         if (!m_released && m_weaponUnit != null && m_hero.heroData.alive)
         {
-            m_weaponUnit.OnUseSkill();
+            m_weaponUnit.졾();
         }
     }
     public override void MPCancelSkill()
@@ -147,7 +147,7 @@ public class DeadEyeSkill : SkillBase
         // Only the main hero owns the weapon unit's break handling.
         if (m_hero.isHeroMain)
         {
-            m_weaponUnit.OnBreakSkill();
+            m_weaponUnit.젛();
         }
 
         m_hero.modelUnit.aniCtrl.SetTrigger("breakSkill");

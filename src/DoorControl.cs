@@ -59,7 +59,7 @@ public class DoorControl : MonoBehaviour {
 	/// </summary>
 	void Update () {
 		// Point type 9999 suppresses door handling entirely.
-		if(FloatCastleBattleManager.singleton.GetCurPointType()==9999)
+		if((int)(Facade.Instance.GamePlayModel as OwPlayModel).GetCurPointType()==9999)
 			return;
 		
 		if (BattleDataCenter.singleton != null)

@@ -228,7 +228,7 @@ public class FireStrikeSkill : SkillBase
             index = index,
             bullet_id = kBULLET_BASE_ID,
             action = 0,
-            time = Time.realtimeSinceStartup - DefineHelper.fightingStartTime,
+            time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime,
             type = 1
         };
         // The hit point is sent instead of the local direction because the start position differs
@@ -268,10 +268,10 @@ public class FireStrikeSkill : SkillBase
     {
         FireDirParam fireDir = new FireDirParam();
         RaycastHit rayHit;
-        Ray ray = PanelManager.Instance.GetPerspCamera().ScreenPointToRay(InputProxy.touchPosition);
+        Ray ray = CameraManager.singleton.ray;
         // Only Default and Building layers stop the aim ray, up to 1000 units; otherwise the aim
         // point is 50 units in front of the camera.
-        if (Physics.Raycast(ray, out rayHit, 1000, 1 << GameHelper.LayerID.Default | 1 << GameHelper.LayerID.Building))
+        if (Physics.Raycast(ray, out rayHit, 1000, MapLayerMask.groundMask))
         {
             fireDir.rayHit = true;
             fireDir.hitPos = rayHit.point;
@@ -280,7 +280,7 @@ public class FireStrikeSkill : SkillBase
         else
         {
             fireDir.rayHit = false;
-            fireDir.hitPos = PanelManager.Instance.GetPerspCamera().transform.position + PanelManager.Instance.GetPerspCamera().transform.forward * 50;
+            fireDir.hitPos = CameraManager.singleton.camera.transform.position + CameraManager.singleton.camera.transform.forward * 50;
             fireDir.fireDir = ray.direction;
         }
 
@@ -291,7 +291,7 @@ public class FireStrikeSkill : SkillBase
     {
         FireDirParam fireDir = new FireDirParam();
         RaycastHit rayHit;
-        if (Physics.Raycast(startPos, dir, out rayHit, 1000, 1 << GameHelper.LayerID.Default | 1 << GameHelper.LayerID.Building))
+        if (Physics.Raycast(startPos, dir, out rayHit, 1000, MapLayerMask.groundMask))
         {
             fireDir.rayHit = true;
             fireDir.hitPos = rayHit.point;
@@ -300,7 +300,7 @@ public class FireStrikeSkill : SkillBase
         else
         {
             fireDir.rayHit = false;
-            fireDir.hitPos = PanelManager.Instance.GetPerspCamera().transform.position + PanelManager.Instance.GetPerspCamera().transform.forward * 50;
+            fireDir.hitPos = CameraManager.singleton.camera.transform.position + CameraManager.singleton.camera.transform.forward * 50;
             fireDir.fireDir = dir;
         }
         return fireDir;
@@ -327,7 +327,7 @@ public class FireStrikeSkill : SkillBase
         if (viewModel == EUnitViewMode.FV)
         {
             Vector3 tempPos = m_hero.fvCamera.WorldToScreenPoint(missleFirePos);
-            missleFirePos = PanelManager.Instance.GetPerspCamera().ScreenToWorldPoint(tempPos);
+            missleFirePos = CameraManager.singleton.camera.ScreenToWorldPoint(tempPos);
         }
         return missleFirePos;
     }

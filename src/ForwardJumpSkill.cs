@@ -50,13 +50,13 @@ public class ForwardJumpSkill : SkillBase
         if (this.jumpBullet != null)
         {
             SEffectTimeout effectTimeout = SEffectManager.singleton.GetEffect<SEffectTimeout>(SEffectManager.GetEffectName(this.jumpBullet.HitEffect, base.m_hero.isEnemy));
-            effectTimeout.Init(base.m_hero.attackPositonEffect.targetPoint, Vector3.zero, Space.Self, 0, -1f, "");
+            effectTimeout.Init(HeroHelper.GetChargeCenterPoint(base.m_hero), Vector3.zero, Space.Self, 0, -1f, "");
             SEffectManager.singleton.Reclaim(effectTimeout);
         }
         if (base.m_hero.isHeroMain)
         {
             SEffect effect = SEffectManager.singleton.GetEffect<SEffect>(SEffectManager.GetEffectName(ForwardJumpSkill.unableMove, base.m_hero.isEnemy));
-            effect.Init(base.m_hero.attackPositonEffect.startPoint, Vector3.zero, Space.Self, 0);
+            effect.Init(HeroHelper.GetBulletStartTransform(base.m_hero), Vector3.zero, Space.Self, 0);
             SEffectManager.singleton.Reclaim(effect);
         }
     }
@@ -71,7 +71,7 @@ public class ForwardJumpSkill : SkillBase
         {
             // Only the main hero gets the landing marker; it starts stopped until the key is held.
             holdInd = SEffectManager.singleton.GetEffect<SEffect>(SEffectManager.GetEffectName(ForwardJumpSkill.unableMove, base.m_hero.isEnemy));
-            holdInd.Init(base.m_hero.attackPositonEffect.startPoint, Vector3.zero, Space.Self, 0);
+            holdInd.Init(HeroHelper.GetBulletStartTransform(base.m_hero), Vector3.zero, Space.Self, 0);
             this.holdInd.Stop(false);
             CalHoldLine();
         }
@@ -99,7 +99,7 @@ public class ForwardJumpSkill : SkillBase
                 {
                     castStatus = true;
                     startCastTime = Time.timeSinceLevelLoad;
-                    holdInd.SetPostion(base.m_hero.attackPositonEffect.targetPoint.position, Vector3.zero);
+                    holdInd.SetPostion(HeroHelper.GetChargeCenterPoint(base.m_hero).position, Vector3.zero);
                     CalHoldLine();
                     JudgeIndicator();
                 }
@@ -166,14 +166,14 @@ public class ForwardJumpSkill : SkillBase
             this.ray.origin = base.m_hero.position + new Vector3(0f, this.heroModelUnitMain.ColliderStepOffset);
             this.ray.direction = base.m_hero.face + base.heroModelUnit.transform.TransformVector(this.posTag);
             RaycastHit hit;
-            if (Physics.Raycast(this.ray, out hit, this.holdHeight, SGameLayer.MASK_MOVE))
+            if (Physics.Raycast(this.ray, out hit, this.holdHeight, MapLayerMask.groundMask))
             {
-                this.endpos = SRayHelper.AlignToHorizon(hit.point);
+                this.endpos = global::졶.SceneManager.GetGround(hit.point);
             }
             else
             {
                 this.endpos = base.m_hero.position + base.m_hero.face * this.holdHeight;
-                this.endpos = SRayHelper.AlignToHorizon(this.endpos);
+                this.endpos = global::졶.SceneManager.GetGround(this.endpos);
                 // The target ground lies lower, so reach grows by the fall time sqrt(2h/g) on top
                 // of the rise time.
                 if (this.endpos.y < base.m_hero.position.y)
@@ -183,14 +183,14 @@ public class ForwardJumpSkill : SkillBase
                     float maxDistance = (num + num2) * this.jumpDistance;
                     this.ray.origin = base.m_hero.position + new Vector3(0f, this.heroModelUnitMain.ColliderStepOffset);
                     this.ray.direction = base.m_hero.face;
-                    if (Physics.Raycast(this.ray, out hit, maxDistance, SGameLayer.MASK_MOVE))
+                    if (Physics.Raycast(this.ray, out hit, maxDistance, MapLayerMask.groundMask))
                     {
-                        this.endpos = SRayHelper.AlignToHorizon(hit.point);
+                        this.endpos = global::졶.SceneManager.GetGround(hit.point);
                     }
                     else
                     {
                         this.endpos = base.m_hero.position + base.m_hero.face * maxDistance;
-                        this.endpos = SRayHelper.AlignToHorizon(endpos);
+                        this.endpos = global::졶.SceneManager.GetGround(endpos);
                     }
                 }
                 else
@@ -199,9 +199,9 @@ public class ForwardJumpSkill : SkillBase
                     // stays.
                     this.ray.origin = base.m_hero.position;
                     this.ray.direction = base.m_hero.face + base.heroModelUnit.transform.TransformVector(this.posTag);
-                    if (Physics.Raycast(this.ray, out hit, this.holdHeight, SGameLayer.MASK_MOVE))
+                    if (Physics.Raycast(this.ray, out hit, this.holdHeight, MapLayerMask.groundMask))
                     {
-                        this.endpos = SRayHelper.AlignToHorizon(hit.point);
+                        this.endpos = global::졶.SceneManager.GetGround(hit.point);
                     }
                 }
             }
@@ -265,7 +265,7 @@ public class ForwardJumpSkill : SkillBase
         // hero's position is used.
         if (this.jumpBullet.GunFireSlot.Length == 0 || m_hero.weaponMgr.curWeapon.modelUnitMgr.GetSlotPosition(this.jumpBullet.GunFireSlot[0], out endpos))
         {
-            endpos = SRayHelper.AlignToHorizon(endpos);
+            endpos = global::졶.SceneManager.GetGround(endpos);
         }
         else
         {
@@ -286,14 +286,14 @@ public class ForwardJumpSkill : SkillBase
                 index = index,
                 bullet_id = this.bulletID,
                 action = 0,
-                time = Time.realtimeSinceStartup - HeroMoveCommand.AttackLeaveTime,
+                time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime,
                 type = 1
             };
             NetClient.Send(Send);
         }
         {
             SBulletBase bullet = this.bulletMgr.GetBullet(this.jumpBullet);
-            bullet.SkillExplode(vector3);
+            bullet.SkillExplode(vector3, Vector3.zero);
             if (this.heroModelUnitCtrlMain.dragCtrl.IsDrag)
             {
                 base.heroModelUnitMain.gravity.SetGravity(0f);
@@ -313,7 +313,7 @@ public class ForwardJumpSkill : SkillBase
         SBulletBase.GetMissleIndex();
         Vector3 tagPos = curPos;
         SBulletBase bullet = this.bulletMgr.GetBullet(this.jumpBullet);
-        bullet.SkillExplode(tagPos);
+        bullet.SkillExplode(tagPos, Vector3.zero);
     }
 
     internal override void OnFightMultiAtk(toc_fight_multi_atk a)

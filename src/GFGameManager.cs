@@ -6,6 +6,11 @@ public class GFGameManager
     public static readonly GFGameManager Instance = new GFGameManager();
 
     /// <summary>
+    /// Time stamp that item deadlines are also checked against (TimeUtil.CheckItemRemainTime); -1 while not set.
+    /// </summary>
+    public int Curtime = -1;
+
+    /// <summary>
     /// Logged in to the game server.
     /// </summary>
     public bool _IsServerInit()

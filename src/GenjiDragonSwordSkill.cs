@@ -46,7 +46,7 @@ internal class GenjiDragonSwordSkill : SkillBase
         }
         else
         {
-            if (SBattleData.GetInstance().isVSBattle)
+            if (global::졶.WorldManager.singleton.IsWatch())
             {
                 ui = new SwordSkillUI();
                 ui.Init("UI/SkillUI/DragonSwordSkillUI");
@@ -83,7 +83,7 @@ internal class GenjiDragonSwordSkill : SkillBase
             type = 1,
             motion_params = new[] { Skillid, 1, 0, 0 }
         };
-        CNetManager.GetInstance().Send(addMotion);
+        NetClient.Send(addMotion);
 
 
         startTime = Time.realtimeSinceStartup;
@@ -140,7 +140,7 @@ internal class GenjiDragonSwordSkill : SkillBase
             type = 1,
             motion_params = new[] { Skillid, 2 }
         };
-        CNetManager.GetInstance().Send(addMotion);
+        NetClient.Send(addMotion);
 
         SWeaponBase weapon = m_hero.weaponMgr.GetWeapon(3);
 
@@ -204,7 +204,7 @@ internal class GenjiDragonSwordSkill : SkillBase
                 type = 1,
                 motion_params = new[] { Skillid, 3 }
             };
-            CNetManager.GetInstance().Send(addMotion);
+            NetClient.Send(addMotion);
         }
 
     }
@@ -237,7 +237,7 @@ internal class GenjiDragonSwordSkill : SkillBase
 
         tos_fight_del_motion delMotion = new tos_fight_del_motion();
         delMotion.id = GetHashCode();
-        CNetManager.GetInstance().Send(delMotion);
+        NetClient.Send(delMotion);
 
         SWeaponBase weapon = m_hero.weaponMgr.curWeapon;
 

@@ -51,6 +51,14 @@ public static class Global
     /// </summary>
     public static readonly GameClient g_GameClient = new GameClient();
 
+    /// <summary>
+    /// ConfigItem ids of the items the screens look up by name.
+    /// </summary>
+    public enum EItemId
+    {
+        WARFARE_SUPPLY = 6001,
+    }
+
     public static void Send(tos_base msg)
     {
         NetClient.Send(msg);

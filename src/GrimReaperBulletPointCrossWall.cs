@@ -129,7 +129,7 @@ public class GrimReaperBulletPointCrossWall : CrossWallUIBase {
             tranPos = tempPos;
         }
 		
-		tranPos = CrossWallCommon.singleton.WorldToScreenPoint (tranPos);
+		tranPos = CameraManager.singleton.WorldToScreenPoint (tranPos);
 		groudOffset = UIManager.m_uiCamera.ScreenToWorldPoint (tranPos) - m_tran.position;
 		groudOffset.z = 0;
 		groudOffset.Normalize ();
@@ -177,7 +177,7 @@ public class GrimReaperBulletPointCrossWall : CrossWallUIBase {
 
         /// 判断是否显示，在视线内则隐藏箭头
         bool show = false;
-        Vector3 dstPos = CrossWallCommon.singleton.WorldToScreenPoint(m_target.position + m_offset);
+        Vector3 dstPos = CameraManager.singleton.WorldToScreenPoint(m_target.position + m_offset);
         int height = Screen.height;
         int width = Screen.width;
         if (dstPos.x >= 0 && dstPos.x <= width && dstPos.y >= 0 &&

@@ -35,13 +35,13 @@ public class GrimReaperBulletPos : CrossWallUIBase {
 
 		// bulletMotion is not checked here, so SetBulletMotion must be called before the first
 		// on-screen update.
-		if (m_target == null || m_image == null || CrossWallCommon.singleton == null) 
+		if (m_target == null || m_image == null || CameraManager.singleton == null) 
 		{
 			return;
 		}
-        float dis = Vector3.Distance(CrossWallCommon.singleton.transform.position, m_target.position + m_offset);
+        float dis = Vector3.Distance(CameraManager.singleton.transform.position, m_target.position + m_offset);
 
-        Vector3 screenPos = CrossWallCommon.singleton.WorldToScreenPoint (m_target.position + m_offset);
+        Vector3 screenPos = CameraManager.singleton.WorldToScreenPoint (m_target.position + m_offset);
 		int height = Screen.height;
 		int width = Screen.width;
         //-- 屏幕之内 && 弹道显示点  && 子弹存活
@@ -51,7 +51,7 @@ public class GrimReaperBulletPos : CrossWallUIBase {
 		{
 			screenPos.z = 0;
 
-			Vector3 pos = CrossWallCommon.singleton.WorldToScreenPoint(m_target.position + m_offset);
+			Vector3 pos = CameraManager.singleton.WorldToScreenPoint(m_target.position + m_offset);
 			pos.z = 0;
 			m_tran.position = UIManager.m_uiCamera.ScreenToWorldPoint (pos);
 

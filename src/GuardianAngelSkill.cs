@@ -44,8 +44,8 @@ public class GuardianAngelSkill : SkillBase
             // Rate per second for the UI countdown: 1 / 8 gives 0.125, emptying over the
             // eight-second hover.
             mRefreshSkillCD = 1 / mSuspendTime;
-            AngelSkillUI.setLeftCDPercent(mLeftCdPercent);
-            AngelSkillUI.SetOreCd(mRefreshSkillCD);
+            AngelSkillUI.SetTargetValue(mLeftCdPercent);
+            AngelSkillUI.SetLerpRateBack(mRefreshSkillCD);
         }
         else
         {
@@ -102,11 +102,11 @@ public class GuardianAngelSkill : SkillBase
         if (mFlyState == FlyState.Flying)
         {
             SEffectManager.PlayEffect(fxTuoWei, true);
-            SEffectManager.PlayEffect(fxFeiXiang);
+            SEffectManager.PlayEffect(fxFeiXiang, false);
         }
         else if (mFlyState == FlyState.Suspend)
         {
-            SEffectManager.PlayEffect(fxTuoWei);
+            SEffectManager.PlayEffect(fxTuoWei, false);
             SEffectManager.PlayEffect(fxFeiXiang, true);
         }
 
@@ -157,7 +157,7 @@ public class GuardianAngelSkill : SkillBase
         base.MPUseSkill(pos, target_ids);
         if (target_ids != null && target_ids.Length > 0)
         {
-            HeroBase actor = WorldManager.singleton.GetHeroByID(target_ids[0]);
+            HeroBase actor = global::졶.WorldManager.singleton.GetHero(target_ids[0]);
             if (actor != null)
             {
                 mFlyState = FlyState.Flying;
@@ -176,7 +176,7 @@ public class GuardianAngelSkill : SkillBase
             return;
         }
 
-        var actor = WorldManager.singleton.GetHeroByID(target_ids[0]);
+        var actor = global::졶.WorldManager.singleton.GetHero(target_ids[0]);
         if (actor == null)
         {
             return;
@@ -192,7 +192,7 @@ public class GuardianAngelSkill : SkillBase
             (m_hero.modelUnit.heroCtrl as HeroModelUnitCtrlOtherAngel).angelFlyCtrl.FlyToTarget(actor.centerPos);
         }
         SEffectManager.PlayEffect(fxTuoWei, true);
-        SEffectManager.PlayEffect(fxFeiXiang);
+        SEffectManager.PlayEffect(fxFeiXiang, false);
     }
     private void DelfIsfvhide(bool flag)
     {
@@ -203,14 +203,14 @@ public class GuardianAngelSkill : SkillBase
             {
                 // A zero rate freezes the countdown while the first-person view is frozen in
                 // place.
-                AngelSkillUI.SetOreCd(0);
+                AngelSkillUI.SetLerpRateBack(0);
             }
         }
         else
         {
             if (mFlyState != FlyState.None)
             {
-                AngelSkillUI.SetOreCd(mRefreshSkillCD);
+                AngelSkillUI.SetLerpRateBack(mRefreshSkillCD);
             }
         }
     }
@@ -275,8 +275,8 @@ public class GuardianAngelSkill : SkillBase
 
         if (m_hero.isFV && AngelSkillUI != null)
         {
-            AngelSkillUI.SetOreCd(mRefreshSkillCD);
-            AngelSkillUI.SetRealCd(1f, 0);
+            AngelSkillUI.SetLerpRateBack(mRefreshSkillCD);
+            AngelSkillUI.Init(1f, 0);
             AngelSkillUI.Show(true);
         }
         else if (heroModelUnit.modelLoaded)
@@ -307,8 +307,8 @@ public class GuardianAngelSkill : SkillBase
         }
         else if (!m_hero.isFV) //非自己、非主角
         {
-            SEffectManager.PlayEffect(fxTuoWei);
-            SEffectManager.PlayEffect(fxFeiXiang);
+            SEffectManager.PlayEffect(fxTuoWei, false);
+            SEffectManager.PlayEffect(fxFeiXiang, false);
         }
     }
 
@@ -326,8 +326,8 @@ public class GuardianAngelSkill : SkillBase
             if (mFlyState == FlyState.Suspend)
             {
                 // A rate 100 times the normal one empties the countdown almost at once.
-                AngelSkillUI.SetOreCd(mRefreshSkillCD * 100);
-                AngelSkillUI.SetRealCd(0f);
+                AngelSkillUI.SetLerpRateBack(mRefreshSkillCD * 100);
+                AngelSkillUI.SetTargetValue(0f);
             }
             mFlyState = FlyState.None;
             isfvhide = false;

@@ -37,10 +37,10 @@ public class HeadBase : MonoBehaviour {
 
     public void HideGoByTime()
 	{
-        // Enemy markers hide 2 seconds after the last hit unless AutoPilot.IsGhost is set;
+        // Enemy markers hide 2 seconds after the last hit unless the client plays by itself;
         // friendly ones stay shown.
         if (Time.timeSinceLevelLoad - m_lastHitTime >= 2 && m_hero != null && BattleDataCenter.singleton != null &&
-	        m_hero.heroData.camp != BattleDataCenter.singleton.heroMainCamp && !AutoPilot.IsGhost && m_tran != null)
+	        m_hero.heroData.camp != BattleDataCenter.singleton.heroMainCamp && !AutoPlayerMgr.Instance.isPlay() && m_tran != null)
 		{
 			m_tran.gameObject.TrySetActive (false);
 		}
@@ -88,19 +88,18 @@ public class HeadBase : MonoBehaviour {
         m_tran.SetParent(headParent.transform);
         m_tran.localPosition = m_offset;
 		
-        // The "UIHead" key must exist in LayerManager.layerNumbers, or the lookup throws.
-        m_tran.gameObject.layer = LayerManager.layerNumbers["UIHead"];
+        m_tran.gameObject.layer = SGameSetting.LAYER_VALUE_UI;
         m_tran.localScale = new Vector3 (0.01f, 0.01f, 0.01f);
 		m_tran.localRotation = Quaternion.identity;
 	}
 
 	protected virtual void Update()
 	{
-		if (m_target == null || CrossWallCommon.singleton == null) 
+		if (m_target == null || CameraManager.singleton == null) 
 		{
 			return;
 		}
-		float dis = Vector3.Distance (CrossWallCommon.singleton.transform.position, m_target.position);
+		float dis = Vector3.Distance (CameraManager.singleton.transform.position, m_target.position);
 		// The distance is clamped to between 3 and 600 before scaling.
 		if (dis > max_dis) 
 		{
@@ -114,13 +113,13 @@ public class HeadBase : MonoBehaviour {
 		float scale = dis / factor;
 
         // 宽高比缩放
-        scale = scale * CrossWallCommon.singleton.fieldOfView / SGlobalConfig.gameSetting.SceneCameraFOV;
+        scale = scale * CameraManager.singleton.fieldOfView / SGlobalConfig.gameSetting.SceneCameraFOV;
 
         // A dead hero's marker follows m_hero.position instead of the target; m_hero must be set
         // before updates.
         m_tran.position = (m_hero.heroData.alive ? m_target.position : m_hero.position) + m_offset
 			+ new Vector3 (0, scale * 43, 0) + m_deathOffet;
-		m_tran.rotation = CrossWallCommon.singleton.camera.transform.rotation;
+		m_tran.rotation = CameraManager.singleton.camera.transform.rotation;
 
 		m_tran.localScale = new Vector3 (scale, scale, scale);
 	}

@@ -47,7 +47,7 @@ public class HeadChat : CrossWallUIBase {
         if (GMPanel.singleton != null && !GMPanel.singleton.EnableScriptCrossWallUpdate)
             return;
 
-		if (m_target == null || m_image == null || CrossWallCommon.singleton == null || !Visible) 
+		if (m_target == null || m_image == null || CameraManager.singleton == null || !Visible) 
 		{
 			return;
 		}
@@ -61,7 +61,7 @@ public class HeadChat : CrossWallUIBase {
             return;
         }
 
-		Vector3 screenPos = CrossWallCommon.singleton.WorldToScreenPoint (m_target.position + m_offset);
+		Vector3 screenPos = CameraManager.singleton.WorldToScreenPoint (m_target.position + m_offset);
 		int height = Screen.height;
 		int width = Screen.width;
 		// Positive z means the point is in front of the camera; a dead or unset hero hides the
@@ -69,7 +69,7 @@ public class HeadChat : CrossWallUIBase {
 		if (screenPos.x >= 0 && screenPos.x <= width && screenPos.y >= 0 &&
 			screenPos.y <= height && screenPos.z >= 0 && m_hero!=null && m_hero.heroData.alive) 
 		{
-            Vector3 pos = CrossWallCommon.singleton.WorldToScreenPoint(m_target.position + m_offset);
+            Vector3 pos = CameraManager.singleton.WorldToScreenPoint(m_target.position + m_offset);
 			pos.z = 0;
 			// The scene camera's screen point is mapped into UI camera space with z set to 0.
 			m_tran.position = UIManager.m_uiCamera.ScreenToWorldPoint (pos);

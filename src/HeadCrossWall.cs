@@ -60,13 +60,13 @@ public class HeadCrossWall : CrossWallUIBase
         {
             return;
         }
-        if (m_target == null || m_killerIcon == null || WorldCamera.singleton == null)
+        if (m_target == null || m_killerIcon == null || CameraManager.singleton == null)
         {
             return;
         }
         // The visibility test uses the target transform even when the hero is dead, so the overlay
         // hides whenever the target point leaves the screen.
-        Vector3 screen = WorldCamera.singleton.WorldToScreenPoint(m_target.position + m_offset);
+        Vector3 screen = CameraManager.singleton.WorldToScreenPoint(m_target.position + m_offset);
         int screenH = Screen.height;
         int screenW = Screen.width;
         // A negative screen z means the point is behind the camera; without that check its
@@ -87,7 +87,7 @@ public class HeadCrossWall : CrossWallUIBase
             }
             // This reads m_hero without a null check, so the block assumes SetHeroData has run
             // before the target is on screen.
-            Vector3 screen2 = WorldCamera.singleton.WorldToScreenPoint(((m_hero.heroData.alive) ? m_target.position : m_hero.position) + m_offset + m_deathOffset);
+            Vector3 screen2 = CameraManager.singleton.WorldToScreenPoint(((m_hero.heroData.alive) ? m_target.position : m_hero.position) + m_offset + m_deathOffset);
             screen2.z = 0;
             m_tran.position = UIManager.m_uiCamera.ScreenToWorldPoint(screen2);
             m_crosswallObj.TrySetActive(true);
@@ -223,7 +223,7 @@ public class HeadCrossWall : CrossWallUIBase
             var friends = FriendModel.GetCloseFriend(m_hero.heroData.getPlayerInfo().pid);
             if (friends != null)
             {
-                ConfigCloseFriendLine cfg = ConfigManager.GetConfig<ConfigCloseFriend>().FindByrelation_idvalue(friends.relation_id, friends.value);
+                ConfigCloseFriendLine cfg = ConfigManager.GetConfig<ConfigCloseFriend>().GetCurrentLine(friends.relation_id, friends.value);
                 m_mark.SetSprite(ResourceManager.LoadSprite("Icon", cfg.Icon));
                 m_txtmark.text = "";
             }

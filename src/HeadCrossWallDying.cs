@@ -28,17 +28,17 @@ public class HeadCrossWallDying : CrossWallUIBase
 
     protected override void Update()
     {
-        if (m_target == null || m_killerIcon == null || m_hero == null || WorldCamera.singleton == null)
+        if (m_target == null || m_killerIcon == null || m_hero == null || CameraManager.singleton == null)
         {
             return;
         }
 
         // The distance is computed but never read in this method.
         float distance = Vector3.Distance(
-                    WorldCamera.singleton.transform.position,
+                    CameraManager.singleton.transform.position,
                     m_target.position + m_offset);
 
-        Vector3 screen = WorldCamera.singleton.WorldToScreenPoint(m_target.position + m_offset);
+        Vector3 screen = CameraManager.singleton.WorldToScreenPoint(m_target.position + m_offset);
         int screenH = Screen.height;
         int screenW = Screen.width;
         if (screen.x >= 0 
@@ -55,7 +55,7 @@ public class HeadCrossWallDying : CrossWallUIBase
             )
         {
             screen.z = 0;
-            Vector3 screen2 = WorldCamera.singleton.WorldToScreenPoint(m_target.position + m_offset + m_deathOffset);
+            Vector3 screen2 = CameraManager.singleton.WorldToScreenPoint(m_target.position + m_offset + m_deathOffset);
             screen2.z = 0;
             m_tran.position = UIManager.m_uiCamera.ScreenToWorldPoint(screen2);
 

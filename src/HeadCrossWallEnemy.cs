@@ -32,20 +32,20 @@ public class HeadCrossWallEnemy : CrossWallUIBase
         {
             return;
         }
-        if (m_target == null || m_killerIcon == null || WorldCamera.singleton == null)
+        if (m_target == null || m_killerIcon == null || CameraManager.singleton == null)
         {
             return;
         }
 
 
-        Vector3 screen = WorldCamera.singleton.WorldToScreenPoint(m_target.position + m_offset);
+        Vector3 screen = CameraManager.singleton.WorldToScreenPoint(m_target.position + m_offset);
         int screenH = Screen.height;
         int screenW = Screen.width;
         if (m_visible && screen.x >= 0 && screen.x <= screenW && screen.y >= 0 && screen.y <= screenH && screen.z >= 0 && m_hero != null && m_hero.heroData.alive)
         {
             // This projects the same point again, so the overlay is placed at the projected target
             // without any death offset.
-            Vector3 screen2 = WorldCamera.singleton.WorldToScreenPoint(m_target.position + m_offset);
+            Vector3 screen2 = CameraManager.singleton.WorldToScreenPoint(m_target.position + m_offset);
             screen2.z = 0;
             m_tran.position = UIManager.m_uiCamera.ScreenToWorldPoint(screen2);
             m_killerIcon.gameObject.TrySetActive(true);

@@ -27,13 +27,13 @@ public class HeadKiller : CrossWallUIBase
 
     protected override void Update()
     {
-        if (m_target == null || m_killerIcon == null || WorldCamera.singleton == null)
+        if (m_target == null || m_killerIcon == null || CameraManager.singleton == null)
         {
             return;
         }
 
 
-        Vector3 screen = WorldCamera.singleton.WorldToScreenPoint(m_target.position + m_offset);
+        Vector3 screen = CameraManager.singleton.WorldToScreenPoint(m_target.position + m_offset);
         int screenH = Screen.height;
         int screenW = Screen.width;
         // This reads HeroMain.singleton without a null check, so it requires the local hero to
@@ -54,7 +54,7 @@ public class HeadKiller : CrossWallUIBase
             
             )
         {
-            Vector3 screen2 = WorldCamera.singleton.WorldToScreenPoint(m_target.position + m_offset);
+            Vector3 screen2 = CameraManager.singleton.WorldToScreenPoint(m_target.position + m_offset);
             screen2.z = 0;
             m_tran.position = UIManager.m_uiCamera.ScreenToWorldPoint(screen2);
             m_killerIcon.gameObject.TrySetActive(true);

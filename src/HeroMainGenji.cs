@@ -40,7 +40,6 @@ class HeroMainGenji : HeroMain, IBeDraggable, IClimbable
         // climbSkill.
         climbSkill = new GenjiClimbSkill(this);
         base.Init(param);
-        // Replaces whatever controller base.Init set up.
         rCtrl = new JitterController() { maxForce = 4f, curForce = 2 };
     }
 
@@ -59,6 +58,17 @@ class HeroMainGenji : HeroMain, IBeDraggable, IClimbable
     public bool Block = false;
 
     public bool isLaser = false;
+
+    private JitterController rCtrl;
+
+    /// <summary>The dragon sword, the sword (R) and the sword storm (Q) are running.</summary>
+    public bool isSwingingExSword = false;
+    public bool isR_Start = false;
+    public bool isQ_Start = false;
+    public bool 졠졉 { get { return isSwingingExSword; } set { isSwingingExSword = value; } }
+    public bool 졠졍 { get { return isR_Start; } set { isR_Start = value; } }
+    public bool 졠졨 { get { return isQ_Start; } set { isQ_Start = value; } }
+    public bool 졠졅 { get { return isQ_Start; } set { isQ_Start = value; } }
 
     public override void Update()
     {

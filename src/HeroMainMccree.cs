@@ -5,6 +5,7 @@
 public class HeroMainMccree : HeroMain
 {
     SMccreeSkillManager mccreeSkillMgr;
+    EffectOutLineMan effectOutLineMgr;
 
     public override void Init(HeroInitParam param)
     {

@@ -5,6 +5,8 @@
 public class HeroMainRoadHog : HeroMain
 {
 	private SRoadHogSkillManager skillMgrRoadHog;
+	private WeaponCDlet forwardWeaponCDlet;
+	private WeaponCDlet rightBtnWeaponCDlet;
 
     public override void Init(HeroInitParam param)
     {

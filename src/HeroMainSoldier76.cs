@@ -3,6 +3,7 @@ using UnityEngine;
 internal class HeroMainSoldier76 : HeroMain
 {
   private SLeienSkillManager leienSkillMgr;
+  private CombSkill m_CombSkillDic;
 
   public override void Init(HeroInitParam param)
   {

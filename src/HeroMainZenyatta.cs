@@ -1,6 +1,10 @@
 class HeroMainZenyatta : HeroMain
 {
     public bool m_writeFace;
+    /// <summary>Set while the ultimate (card array) runs.</summary>
+    public bool isUltimate;
+    private MPHeroInit.FLHarmony harmony_param;
+    private MPHeroInit.FLDartH DartH_param;
 
     private SZenyattaSkillManager zenyattaskillmanager;
 

@@ -249,15 +249,15 @@ public class HeroModelUnitOtherPharah : HeroModelUnitOtherTV
 			}
 
 			// The local player's hits with this bullet id show no hit effect.
-			if (param.attacker.isHeroMain && param.bulletId == WeaponUnitGunZarya.M_Bullet_ID) return;
+			if (param.attacker.isHeroMain && param.bulletId == WeaponUnitGunZarya.BULLET_ID) return;
 			// 受击特效
 			var hitPos = param.hitPos;
-			string effectName = SEffectManager.GetPlayerHitEffect(param.bulletId, param.hitBodyPart.bodyPart);
+			string effectName = SEffectManager.GetPlayerHitEffect(param.bulletId, param.hitInfo.bodyPart, true);
 			var effect = SEffectManager.singleton.GetEffect<SEffectTimeAndScale>(effectName);
 			if (effect != null)
 			{
-				ConfigMaterialLine line = ConfigManager.GetConfig<ConfigMaterial>().GetLine(param.hitBodyPart.bodyPart);
-				effect.Init(null, hitPos);
+				ConfigMaterialLine line = ConfigManager.GetConfig<ConfigMaterial>().GetLine(param.hitInfo.bodyPart);
+				effect.Init(null, hitPos, Space.World);
 				effect.Play();
 				effect.SetCallBack(_ =>
 				{
@@ -290,7 +290,7 @@ public class HeroModelUnitOtherPharah : HeroModelUnitOtherTV
 		}
 		// The ground point is computed before colliders are turned off; UpdateDiePos lowers the
 		// body to it.
-		dieGroundPos = HeroMove.GetGroundPosByGravity(position);
+		dieGroundPos = global::졶.SceneManager.GetGround(position);
 		m_lastIsMove = true;
 		m_lastIsJump = false;
 		aniCtrl.SetFloatValue("horizAngle", 0.5f);
@@ -307,12 +307,12 @@ public class HeroModelUnitOtherPharah : HeroModelUnitOtherTV
 			aniCtrl.SetBool("fly", false);
 		}
 		// 即死
-		bool isJustKill = param.killInfo.part == 1;
+		bool isJustKill = param.dieInfo.part == 1;
 		bool isUnderAtk = false;
 		if (!isFly)
 		{
 			// 地面死法
-			var aniName = DieFromGroundAni.GetDieAniName(this.transform.forward, position, param.killInfo.killerPos,isJustKill, isUnderAtk);
+			var aniName = DieFromGroundAni.GetDieAniName(this.transform.forward, position, param.killerPos,isJustKill, isUnderAtk);
 			ShowBanding(false, 0);
 			aniCtrl.PlayAni(aniName);
 		}

@@ -48,7 +48,7 @@ public class HeroModelTv
 
     public virtual void LoadRes()
     {
-        if(!BattleScene.IsLoaded()) {
+        if(!global::졶.SceneManager.singleton.m_isInitBattleScene) {
             return;
         }
         // Guards against a second load when the scene-loaded event fires while a request is
@@ -397,9 +397,9 @@ public class HeroModelTv
         {
             // Children on the waist, head and chest layers keep their layer; every other child
             // moves to the model layer.
-            if(child.layer != GameDefine.LayerWaist 
-                && child.layer != GameDefine.LayerHead
-                && child.layer != GameDefine.LayerChest) {
+            if(child.layer != Constant.WaistLayer 
+                && child.layer != Constant.HeadLayer
+                && child.layer != Constant.ChestLayer) {
                 child.layer = this.layer;
             }
             string name = child.name.ToLower();
@@ -499,7 +499,7 @@ public class HeroModelTv
     private void UpdateDir()
     {
         if(this.m_tmpForwardBack != this.m_dirForwardBack || this.m_tmpLeftRight != this.m_dirLeftRight) {
-            float t = GameDefine.DirLerpSpeed * Time.deltaTime;
+            float t = SConstValue.RATE_LERP * Time.deltaTime;
             float num = Mathf.Lerp(this.m_tmpForwardBack, this.m_dirForwardBack, t);
             float num2 = Mathf.Lerp(this.m_tmpLeftRight, this.m_dirLeftRight, t);
             // The Animator receives the target values, not the lerped ones; the lerped values only
@@ -571,7 +571,7 @@ public class HeroModelTv
     {
         get
         {
-            return GameDefine.LayerModel;
+            return Constant.PlayerLayer;
         }
     }
 

@@ -27,7 +27,7 @@ public class HeroModelTvReinhardt : HeroModelTv
         for (int i = 0, count = trans.childCount; i < count; ++i)
         {
             Transform child = trans.GetChild(i);
-            child.gameObject.layer = SConstValue.LAYER_BARRIER_EFFECT;
+            child.gameObject.layer = Constant.BlockFxRayLayer;
             if (child.name.StartsWith("shield_effect_friend"))
             {
                 goShieldFriendEffects.Add(child.gameObject);

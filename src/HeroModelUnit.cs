@@ -1288,8 +1288,8 @@ public class HeroModelUnit
         return IsOnCar() && moveState == MoveActionState.None;
     }
 
-    const float MAX_JET_DETECT_HEIGHT = 1f;
-    const float MIN_JET_DETECT_HEIGHT = 0.1f;
+    protected const float MAX_JET_DETECT_HEIGHT = 1f;
+    protected const float MIN_JET_DETECT_HEIGHT = 0.1f;
 
     public bool IsOnCar()
     {

@@ -9,6 +9,8 @@ public class HeroModelUnitCtrlMain : HeroModelUnitCtrl {
 
     protected Vector3 m_tmpAutoMoveDirOnAir = Vector3.zero;
     HeroModelUnitInputReceiver m_inputReceiver;
+    /// <summary>Seconds between two aim-target ray tests.</summary>
+    const float AutoScanTime = 0.2f;
     protected JumpCtrlMain m_jumpCtrl;
     protected EptFloat m_moveSpeed;
     protected EptFloat m_speedAppend;
@@ -46,9 +48,9 @@ public class HeroModelUnitCtrlMain : HeroModelUnitCtrl {
         m_im.Register(m_hookCtrl);
 
         m_inputReceiver = new HeroModelUnitInputReceiver();
-        m_inputReceiver.onLook = OnLook;
+        m_inputReceiver.onTurnToFace = OnLook;
         m_inputReceiver.onChangeAttackState = OnChangeAttackState;
-        m_inputReceiver.onJumpKey = OnJumpKey;
+        m_inputReceiver.onJumpOrStand = OnJumpKey;
         m_inputReceiver.onAimKey = OnAimDown;
         m_inputReceiver.onAimUpKey = OnAimUp;
 
@@ -96,9 +98,9 @@ public class HeroModelUnitCtrlMain : HeroModelUnitCtrl {
         if (AutoAim.Enable) {
             AutoAim.Update();
             m_judgeScanTimeCounter += Time.deltaTime;
-            // The ray test for an aim target runs once per GameConst.AutoScanTime, not every
+            // The ray test for an aim target runs once per AutoScanTime, not every
             // frame; LookFollow still runs every frame.
-            if (m_judgeScanTimeCounter >= GameConst.AutoScanTime) {
+            if (m_judgeScanTimeCounter >= AutoScanTime) {
                 m_judgeScanTimeCounter = 0;
                 AutoAim.AutoAimTargetRayTest();
             }
@@ -285,7 +287,7 @@ public class HeroModelUnitCtrlMain : HeroModelUnitCtrl {
             m_tmpAutoMoveDirOnAir = Vector3.zero;
         }
 
-        Vector3 moveDir = m_inputReceiver.CalculateMoveDir();
+        Vector3 moveDir = m_inputReceiver.GetTurnMove();
 
         // Input is ignored while being knocked back, and the hit-back controller moves the hero.
         if (modelUnitMain.status.hitBack)
@@ -370,7 +372,7 @@ public class HeroModelUnitCtrlMain : HeroModelUnitCtrl {
         if (heroMain.m_speedModify) {
             speed *= (float)heroMain.heroCfg.SpeedModify;
         }
-        speed = ((float)EnhanceUltimateSkill.singleton.GetBaseData().SpeedFactor + 1) * speed;
+        speed = ((float)global::졶.WorldManager.singleton.GetPlayModel().SpeedFactor + 1) * speed;
         return speed;
     }
 
@@ -416,7 +418,7 @@ public class HeroModelUnitCtrlMain : HeroModelUnitCtrl {
 
     public Vector3 moveDir {
         get {
-            return m_inputReceiver.CalculateMoveDir();
+            return m_inputReceiver.GetTurnMove();
         }
     }
 
@@ -487,7 +489,7 @@ public class HeroModelUnitCtrlMain : HeroModelUnitCtrl {
 
                 Ray ray = new Ray(m_hero.centerPos, t - m_hero.centerPos);
                 RaycastHit hit;
-                if (Physics.Raycast(ray, out hit, scale, GameConst.WorldCollideMask)) {
+                if (Physics.Raycast(ray, out hit, scale, Constant.GroundMask)) {
                     return hit.point;
                 }
 

@@ -18,6 +18,10 @@ internal class HeroModelUnitInputReceiver : IManager
     public System.Action<bool> onRun;
     public System.Action<float, float> onTurnToFace;
     public System.Action<int, bool> onFire;
+    /// <summary>Touch firing starts or stops; the right mouse button (aim) goes down or up.</summary>
+    public System.Action<bool> onChangeAttackState;
+    public System.Action onAimKey;
+    public System.Action onAimUpKey;
     private Vector3 TurnMove;
 
 
@@ -54,7 +58,12 @@ internal class HeroModelUnitInputReceiver : IManager
             // value.
             return;
         }
+        bool wasInFiring = _isInFiring;
         _isInFiring = IsInFiring();
+        if (wasInFiring != _isInFiring && onChangeAttackState != null)
+        {
+            onChangeAttackState(_isInFiring);
+        }
 
         //移动
         float h = UnityEngine.Input.GetAxisRaw("Horizontal");
@@ -168,6 +177,11 @@ internal class HeroModelUnitInputReceiver : IManager
         if (onFire != null)
         {
             onFire(mouseKey, pressed);
+        }
+        System.Action onAim = pressed ? onAimKey : onAimUpKey;
+        if (mouseKey == 1 && onAim != null)
+        {
+            onAim();
         }
     }
 

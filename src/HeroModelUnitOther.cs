@@ -48,7 +48,7 @@ public class HeroModelUnitOther : HeroModelUnit
 
     /// <summary>
     /// True when a downward sphere cast from just above the feet hits the car layer within
-    /// OnCarOffset, not merely within CarCheckDistance.
+    /// MIN_JET_DETECT_HEIGHT, not merely within MAX_JET_DETECT_HEIGHT.
     /// </summary>
     public bool IsOnCar()
     {
@@ -57,9 +57,9 @@ public class HeroModelUnitOther : HeroModelUnit
         // distance is measured from that raised start.
         var rad = 0.55f;
         Vector3 ori = position + Vector3.up * rad;
-        if (Physics.SphereCast(ori, rad, -Vector3.up, out hit, GameConst.CarCheckDistance, GameConst.CarLayerMask))
+        if (Physics.SphereCast(ori, rad, -Vector3.up, out hit, MAX_JET_DETECT_HEIGHT, Constant.CarMask))
         {
-            if (hit.distance <= GameConst.OnCarOffset) //注意offset有一定的偏差,和SphereCast的起始位置有关
+            if (hit.distance <= MIN_JET_DETECT_HEIGHT) //注意offset有一定的偏差,和SphereCast的起始位置有关
                 return true;
         }
         return false;

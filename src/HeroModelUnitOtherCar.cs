@@ -32,11 +32,11 @@ public class HeroModelUnitOtherCar : HeroModelUnitOther
     public override void PlayHitOtherSound(bool isHead, int bullutId)
     {
         // 节补子弹间隔音效放特殊情况
-        if (bullutId == WeaponUnitGunZarya.default_bulletId)
+        if (bullutId == WeaponUnitGunZarya.BULLET_ID)
         {
             // Uses real time, so the throttle holds even when time scale changes; other bullet ids
             // always play.
-            if (Time.realtimeSinceStartup - m_lastTimePlayHitOtherSound > WeaponUnitGunZarya.HitSoundInterval)
+            if (Time.realtimeSinceStartup - m_lastTimePlayHitOtherSound > WeaponUnitGunZarya.HIT_SOUND_INTERVAL)
             {
                 m_lastTimePlayHitOtherSound = Time.realtimeSinceStartup;
                 base.PlayHitOtherSound(isHead, bullutId);

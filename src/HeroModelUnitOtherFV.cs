@@ -240,7 +240,7 @@ public class HeroModelUnitOtherFV : HeroModelUnitOther
         {
             // Frame-rate-scaled lerp factor, so the blend eases out; a factor above 1 gives an
             // overshoot.
-            float blend = SHeroSetting.AniMoveBlendSpd * Time.deltaTime;
+            float blend = SConstValue.RATE_LERP * Time.deltaTime;
             float newDirForBack = Mathf.Lerp(m_curDirForwardBack, m_targetDirForwardBack, blend);
             float newDirLeftRight = Mathf.Lerp(m_curDirLeftRight, m_targetDirLeftRight, blend);
 
@@ -258,7 +258,7 @@ public class HeroModelUnitOtherFV : HeroModelUnitOther
         // stop the lerp.
         if (m_targetPitch != m_curPitch)
         {
-            float newPitch = Mathf.Lerp(m_curPitch, m_targetPitch, SHeroSetting.TweenPitchSpeed * Time.deltaTime);
+            float newPitch = Mathf.Lerp(m_curPitch, m_targetPitch, SConstValue.RATE_LERP * Time.deltaTime);
             m_curPitch = newPitch;
             sceneCameraTarget.localEulerAngles =
                 new Vector3(m_curPitch, 0, 0);
@@ -395,7 +395,7 @@ public class HeroModelUnitOtherFV : HeroModelUnitOther
     public override void Jump()
     {
         status.jump = true;
-        hero.PlaySoundFx(hero.heroCfg.JumpSoundFx);
+        hero.PlaySoundFx(hero.heroCfg.JumpSoundFx, false);
         aniCtrl.Set("jump");
         m_lastIsJump = true;
         m_lastHorizAngle = transform.eulerAngles.y;
@@ -497,7 +497,7 @@ public class HeroModelUnitOtherFV : HeroModelUnitOther
             {
                 // For this bullet fired by the local player, only the animation above plays and no
                 // hit effect is spawned.
-                if (param.bulletId == WeaponUnitGunZarya.CART_CLEAN_UP_HIT_RX)
+                if (param.bulletId == WeaponUnitGunZarya.BULLET_ID)
                 {
                     return;
                 }
@@ -505,12 +505,12 @@ public class HeroModelUnitOtherFV : HeroModelUnitOther
 
             Vector3 pos = param.hitPos;
             string playerHitEffect =
-                SEffectManager.GetPlayerHitEffect(param.bulletId, param.material.bodyPart, true);
+                SEffectManager.GetPlayerHitEffect(param.bulletId, param.hitInfo.bodyPart, true);
             SEffectTimeAndScale effect = SEffectManager.singleton.GetEffect<SEffectTimeAndScale>(playerHitEffect);
             if (effect != null)
             {
                 //根据子弹材质名字，从表格中获取配置
-                var materialLine = ConfigManager.GetConfig<ConfigMaterial>().GetLine(param.material.bodyPart);
+                var materialLine = ConfigManager.GetConfig<ConfigMaterial>().GetLine(param.hitInfo.bodyPart);
                 effect.Init(null, pos, Space.World, 0, -1f);
                 effect.Play();
 
@@ -629,7 +629,7 @@ public class HeroModelUnitOtherFV : HeroModelUnitOther
 
         // The ground point is stored before state is reset, because UpdateDiePos needs it while
         // the hero is dead.
-        Vector3 m_diePos = SpaceShootUtil.SearchStand(position);
+        Vector3 m_diePos = global::졶.SceneManager.GetGround(position);
         dieGroundPos = m_diePos;
         m_lastIsMove = true;
         m_lastIsJump = false;

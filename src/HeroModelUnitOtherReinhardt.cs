@@ -86,11 +86,11 @@ public class HeroModelUnitOtherReinhardt : HeroModelUnitOtherTV
 		//根据阵营，设置层级关系
 		if(m_hero.isEnemy)
 		{
-			m_goShield.ExSetLayerRecursively(eLayer.bulletEnemy);
+			m_goShield.ExSetLayerRecursively(SGameSetting.LAYER_VALUE_OTHER_PLAYER_ENEMY_SHIELD);
 		}
 		else
 		{
-			m_goShield.ExSetLayerRecursively(eLayer.bulletFriend);
+			m_goShield.ExSetLayerRecursively(Constant.HeroLayer);
 		}
 
 		//盾牌的碰撞器开关设置
@@ -179,7 +179,7 @@ public class HeroModelUnitOtherReinhardt : HeroModelUnitOtherTV
 		{
 			// The break effect is placed at the first friend effect, so this needs at least one
 			// child whose name starts with "shield_effect_friend", even on an enemy model.
-			highlightSEffect.Init(null, m_goShieldFriendEffects[0].transform.position);
+			highlightSEffect.Init(null, m_goShieldFriendEffects[0].transform.position, Space.World);
 			highlightSEffect.Play();
 		}
 	}
@@ -251,18 +251,18 @@ public class HeroModelUnitOtherReinhardt : HeroModelUnitOtherTV
 			}
 			// A beam hit from the local player's Zarya gun plays no hit effect, but it still
 			// counts toward the animation cooldown above.
-			if (param.attacker.isHeroMain && param.bulletId == WeaponUnitGunZarya.beamBulletId) 
+			if (param.attacker.isHeroMain && param.bulletId == WeaponUnitGunZarya.BULLET_ID) 
 			{
 				return;
 			}
 
 			var pos = param.hitPos;
-			string effectPath = SEffectManager.GetPlayerHitEffect(param.bulletId, param.配置.bodyPart, true);
+			string effectPath = SEffectManager.GetPlayerHitEffect(param.bulletId, param.hitInfo.bodyPart, true);
 			var hitEffect = SEffectManager.singleton.GetEffect<SEffectTimeAndScale>(effectPath);
 			if (hitEffect != null)
 			{
-				var configLine = ConfigManager.GetConfig<ConfigMaterial>().GetLine(param.配置.bodyPart);
-				hitEffect.Init(null, pos);
+				var configLine = ConfigManager.GetConfig<ConfigMaterial>().GetLine(param.hitInfo.bodyPart);
+				hitEffect.Init(null, pos, Space.World);
 				hitEffect.Play();
 				hitEffect.SetCallBack((object ob) => 
 				{

@@ -65,7 +65,7 @@ public class HeroModelUnitOtherTV : HeroModelUnitOther
 
     private void ChangeBanding(HeroBase heroBase)
     {
-        int[] skinBandingRaceArr = GameSetting.skinBandingRaceArr;
+        int[] skinBandingRaceArr = SGameSetting.skinBandingRaceArr;
         bool bIsSkinBanding = Util.ArrayContain(skinBandingRaceArr, BattleDataCenter.singleton.heroMainCfgID);
         if (bIsSkinBanding && !hero.isEnemy)
         {
@@ -107,7 +107,7 @@ public class HeroModelUnitOtherTV : HeroModelUnitOther
         m_rotTweener = ExtendFuncHelper.AddMissingComponent<global::졶.RotTweener>(go);
         m_rotTweener.AddOnUpdate(UpdateHorizAngle);
         AutoAim.AddAutoTargetObject(this);
-        HeroMove.SendCompleteMessage(this);
+        OnTweenPosFinished();
         m_outLineColor = m_orginOutLineColor;
         m_lastHorizAngle = transform.eulerAngles.y;
         if (m_isShowQuantumShieldCollider)
@@ -196,7 +196,7 @@ public class HeroModelUnitOtherTV : HeroModelUnitOther
                 shield = new GameObject("quantumShield").transform;
                 shield.SetParent(this.transform);
                 shield.localPosition = new Vector3(0, height / 2, 0);
-                shield.gameObject.layer = GameSetting.LAYER_VALUE_HEROMAIN_ENEMY;
+                shield.gameObject.layer = SGameSetting.LAYER_VALUE_MAIN_PLAYER_ENEMY;
             }
 
             if (m_shieldCollider == null)
@@ -623,7 +623,7 @@ public class HeroModelUnitOtherTV : HeroModelUnitOther
         {
             return;
         }
-        float lerpT = GameSetting.MOVE_DIR_SMOOTH_SPEED * Time.deltaTime;
+        float lerpT = SConstValue.RATE_LERP * Time.deltaTime;
         float tempForwardBack, tempForwardLeft;
         tempForwardBack = Mathf.Lerp(m_curForwardBack, m_targetForwardBack, lerpT);
         tempForwardLeft = Mathf.Lerp(m_curForwardLeft, m_targetForwardLeft, lerpT);
@@ -641,7 +641,7 @@ public class HeroModelUnitOtherTV : HeroModelUnitOther
         if (Mathf.Abs(m_targetPitchAngle - m_curPitchAngle) < 0.00001)
             return;
 
-        float angle = Mathf.Lerp(m_curPitchAngle, m_targetPitchAngle, GameSetting.PITCH_ANGLE_SMOOTH_SPEED * Time.deltaTime);
+        float angle = Mathf.Lerp(m_curPitchAngle, m_targetPitchAngle, SConstValue.RATE_LERP * Time.deltaTime);
         // This maps pitch from the range -90..90 onto the animator range 0..1. For example, -45
         // gives 0.25, 0 gives 0.5, and 90 gives 1.
         float aniNum = (angle + 90) / 180;
@@ -865,15 +865,15 @@ public class HeroModelUnitOtherTV : HeroModelUnitOther
             }
             // No world hit effect is spawned for hits from the main hero or for the HERO_BEAM_ID
             // bullet.
-            if(param.attacker.isHeroMain || param.bulletId == WeaponUnitGunZarya.HERO_BEAM_ID)
+            if(param.attacker.isHeroMain || param.bulletId == WeaponUnitGunZarya.BULLET_ID)
             {
                 return;
             }
             Vector3 hitPos = param.hitPos;
-            string effectName = SEffectManager.GetPlayerHitEffect(param.bulletId, param.hitPara.bodyPart, true);
+            string effectName = SEffectManager.GetPlayerHitEffect(param.bulletId, param.hitInfo.bodyPart, true);
            if(ExtendFuncHelper.IsNullOrEmpty(effectName))
             {
-                Logger.Error(string.Format("子弹击中特效配置没配，bullet:{0} bodyPart:{1}", param.bulletId,param.hitPara.bodyPart));
+                Logger.Error(string.Format("子弹击中特效配置没配，bullet:{0} bodyPart:{1}", param.bulletId,param.hitInfo.bodyPart));
             }
             SEffectTimeAndScale effect = SEffectManager.singleton.GetEffect<SEffectTimeAndScale>(effectName);
             if (effect != null)
@@ -881,7 +881,7 @@ public class HeroModelUnitOtherTV : HeroModelUnitOther
                 effect.Init(null, hitPos, UnityEngine.Space.World, 0, -1, "");
                 effect.Play();
                 // 动态改变特效大小
-                ConfigMaterialLine lineInfo = ConfigManager.GetConfig<ConfigMaterial>().GetLine(param.hitPara.bodyPart);
+                ConfigMaterialLine lineInfo = ConfigManager.GetConfig<ConfigMaterial>().GetLine(param.hitInfo.bodyPart);
                 effect.SetCallBack((object o) => {
                     if (HeroMain.singleton != null && HeroMain.singleton.modelUnit != null && lineInfo != null)
                     {
@@ -1039,7 +1039,7 @@ public class HeroModelUnitOtherTV : HeroModelUnitOther
         {
             HookFinished();
         }
-        Vector3 dieGroundPos = GameUtil.SearchGroundLayerToCheck(position);
+        Vector3 dieGroundPos = global::졶.SceneManager.GetGround(position);
         this.dieGroundPos = dieGroundPos;
         // m_lastIsMove is set to true, so turn-in-place is off while dead.
         m_lastIsMove = true;
@@ -1055,9 +1055,9 @@ public class HeroModelUnitOtherTV : HeroModelUnitOther
             aniCtrl.SetBool("fly", false);
         }
         // Part 1 is treated as a headshot when choosing the death animation.
-        bool isHead = param.hitPara.part == 1;
+        bool isHead = param.dieInfo.part == 1;
         bool isBack = false;
-        string dieAction = ActionStatusHelper.GetStrDie_Other(transform.forward, position, param.hitPara.killerPos, isHead, isBack);
+        string dieAction = DieFromGroundAni.GetDieAniName(transform.forward, position, param.killerPos, isHead, isBack);
         ShowBanding(false, 0);
         aniCtrl.Play(dieAction);
     }

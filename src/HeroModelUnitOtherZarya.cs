@@ -21,7 +21,7 @@ public class HeroModelUnitOtherZarya : HeroModelUnitOtherTV
 
         // Subscribed here and removed in Release; each SetGO call adds the listener again, so
         // Release must run before a model is discarded.
-        GameDispatcher.AddOrRemoveEventListener<GameState>("ow_gamestate_change", onGameStateChange);
+        GameDispatcher.AddOrRemoveEventListener<GameState>("ow_gamestate_change", onGameStateChange, true);
     }
 
     override public float Energy
@@ -65,17 +65,17 @@ public class HeroModelUnitOtherZarya : HeroModelUnitOtherTV
 
             // Line hits from the local player return before the hit effect, so the continuous beam
             // does not spawn an effect per tick; the animation above still runs.
-            if (param.attacker.isHeroMain && param.bulletId == WeaponUnitGunZarya.LineID)
+            if (param.attacker.isHeroMain && param.bulletId == WeaponUnitGunZarya.BULLET_ID)
             {
                 return;
             }
 
             Vector3 hitPos = param.hitPos;
-            string effectName = SEffectManager.GetPlayerHitEffect(param.bulletId, param.hitResullt.bodyPart, true);
+            string effectName = SEffectManager.GetPlayerHitEffect(param.bulletId, param.hitInfo.bodyPart, true);
             var ef = SEffectManager.singleton.GetEffect<SEffectTimeAndScale>(effectName);
             if (ef != null)
             {
-                var material = ConfigManager.GetConfig<ConfigMaterial>().GetLine(param.hitResullt.bodyPart);
+                var material = ConfigManager.GetConfig<ConfigMaterial>().GetLine(param.hitInfo.bodyPart);
                 ef.Init(null, hitPos, Space.World);
                 ef.Play();
                 // Scale is applied in the callback so it uses the camera distance at play time;
@@ -101,11 +101,11 @@ public class HeroModelUnitOtherZarya : HeroModelUnitOtherTV
 
     override public void PlayHitOtherSound(bool isHead, int bullutId)
     {
-        if (bullutId== WeaponUnitGunZarya.LineID)
+        if (bullutId== WeaponUnitGunZarya.BULLET_ID)
         {
             // Line bullets hit continuously, so the hit sound plays at most once per
-            // WeaponLienLength seconds; other bullets always play it.
-            if (Time.realtimeSinceStartup - m_oldHitOtherTime > WeaponUnitGunZarya.WeaponLienLength)
+            // HIT_SOUND_INTERVAL seconds; other bullets always play it.
+            if (Time.realtimeSinceStartup - m_oldHitOtherTime > WeaponUnitGunZarya.HIT_SOUND_INTERVAL)
             {
                 m_oldHitOtherTime = Time.realtimeSinceStartup;
 

@@ -44,10 +44,10 @@ public class HeroModelUnitOtherZaryaFV : HeroModelUnitOtherFV
 
     override public void PlayHitOtherSound(bool isHead, int bullutId)
     {
-        if (bullutId == WeaponUnitGunZarya.LineID)
+        if (bullutId == WeaponUnitGunZarya.BULLET_ID)
         {
-            // Throttles line-bullet hit sounds to once per WeaponLienLength seconds.
-            if (Time.realtimeSinceStartup - m_oldHitOtherTime > WeaponUnitGunZarya.WeaponLienLength)
+            // Throttles line-bullet hit sounds to once per HIT_SOUND_INTERVAL seconds.
+            if (Time.realtimeSinceStartup - m_oldHitOtherTime > WeaponUnitGunZarya.HIT_SOUND_INTERVAL)
             {
                 m_oldHitOtherTime = Time.realtimeSinceStartup;
 

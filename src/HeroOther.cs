@@ -371,7 +371,7 @@ public class HeroOther : HeroServer
     public override void Proto_Die(HeroDieParam param)
     {
         base.Proto_Die(param);
-        PlaySoundFx(ConfigManager.GetConfig<ConfigSSceneSound>().GetSound(heroData.heroCfgID, (int)ENHeroSound.FALL_DOWN));
+        PlaySoundFx(ConfigManager.GetConfig<ConfigSSceneSound>().GetSound(heroData.heroCfgID, (int)ENHeroSound.FALL_DOWN), true);
         weaponMgr.Die();
         if (weaponMgr.curWeapon != null)
         {

@@ -91,7 +91,7 @@ public class HeroOtherAngel : HeroOther
             SwitchTV();
         }
         
-        CameraSkillMode mode =CameraManager.singleton.cameraCtrl.SwitchMode<CameraSkillMode>();
+        SceneCameraOtherSkillMode mode =CameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraOtherSkillMode>();
         (modelUnit as HeroModelUnitOtherTVAngel).AttachSceneCameraShieldOpen();
         skillIngFvModle = true;
     }
@@ -105,15 +105,15 @@ public class HeroOtherAngel : HeroOther
             m_SwitchSkillFvTime = -1;
         }
         
-        if (CameraManager.singleton.cameraCtrl.curMode is CameraSkillMode)
+        if (CameraManager.singleton.cameraCtrl.curMode is SceneCameraOtherSkillMode)
         {
-            CameraSkillMode modeFV =CameraManager.singleton.cameraCtrl.curMode as CameraSkillMode;
-            modeFV.CloseSP();
+            SceneCameraOtherSkillMode modeFV =CameraManager.singleton.cameraCtrl.curMode as SceneCameraOtherSkillMode;
+            modeFV.PlayFadeOut();
             // The return waits 0.15 s after CloseSP, and only goes ahead if the skill camera is
             // still current when the timer fires.
             m_SwitchSkillFvTime = TimerManager.SetTimeOut(0.15f, ()=>
             {
-                if (CameraManager.singleton.cameraCtrl.curMode is CameraSkillMode)
+                if (CameraManager.singleton.cameraCtrl.curMode is SceneCameraOtherSkillMode)
                 {
                     var mode =CameraManager.singleton.cameraCtrl.curMode;
                     if (mode != null)
@@ -123,7 +123,7 @@ public class HeroOtherAngel : HeroOther
                     // Calls the base switch directly, so the pending timer is not cancelled while
                     // it is running.
                     base.SwitchFV();
-                    CameraManager.singleton.cameraCtrl.SwitchMode<CameraFVMode>();
+                    CameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainFV>();
                     modelUnit.AttachSceneCamera();
                 }          
             });

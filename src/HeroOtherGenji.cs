@@ -9,6 +9,16 @@ class HeroOtherGenji : HeroOther
     public bool isLaser = false;
     public bool isOpenShield = false;
     public bool Block = false;
+
+    /// <summary>The dragon sword, the sword (R) and the sword storm (Q) are running.</summary>
+    public bool isSwingingExSword = false;
+    public bool isR_Start = false;
+    public bool isQ_Start = false;
+    public bool 졠졂 { get { return isSwingingExSword; } set { isSwingingExSword = value; } }
+    public bool 졠졼 { get { return isR_Start; } set { isR_Start = value; } }
+    public bool 졠졢 { get { return isQ_Start; } set { isQ_Start = value; } }
+    public void 정() { Climb(); }
+    public void 젣() { FinishClimb(); }
     int mDelayUnlock = -1;
     public override void ShowModelUnitTV()
     {
@@ -64,7 +74,7 @@ class HeroOtherGenji : HeroOther
         {
             SwitchTV();
         }
-        CameraManager.singleton.cameraCtrl.SwitchMode<CameraMode_Climb>();
+        CameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraOtherSkillMode>();
         (modelUnit as HeroModelUnitOtherGenji).ToThirdCameraSwich();
         isDelayLocked = true;
     }
@@ -75,10 +85,10 @@ class HeroOtherGenji : HeroOther
             TimerManager.RemoveTimeOut(mDelayUnlock);
             mDelayUnlock = -1;
         }
-        if (CameraManager.singleton.cameraCtrl.curMode is CameraMode_Climb)
+        if (CameraManager.singleton.cameraCtrl.curMode is SceneCameraOtherSkillMode)
         {
-            CameraMode_Climb mode = CameraManager.singleton.cameraCtrl.curMode as CameraMode_Climb;
-            mode.DelayToResetSource();
+            SceneCameraOtherSkillMode mode = CameraManager.singleton.cameraCtrl.curMode as SceneCameraOtherSkillMode;
+            mode.PlayFadeOut();
             // After the climb mode resets its source, the return to first-person and the control
             // camera follows 0.15 s later.
             mDelayUnlock = TimerManager.SetTimeOut(0.15f, DelayToResetCamera);
@@ -89,7 +99,7 @@ class HeroOtherGenji : HeroOther
     void DelayToResetCamera()
     {
         // Skipped if the camera has already left climb mode.
-        if (CameraManager.singleton.cameraCtrl.curMode is CameraMode_Climb)
+        if (CameraManager.singleton.cameraCtrl.curMode is SceneCameraOtherSkillMode)
         {
             var cm = CameraManager.singleton.cameraCtrl.curMode;
             if (cm != null)
@@ -97,7 +107,7 @@ class HeroOtherGenji : HeroOther
             // Calls base.SwitchFV directly, which skips this class's override and its timer and
             // lock handling.
             base.SwitchFV();
-            CameraManager.singleton.cameraCtrl.SwitchMode<CameraMode_Control>();
+            CameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainFV>();
             modelUnit.AttachSceneCamera();
         }
     }

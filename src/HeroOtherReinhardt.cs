@@ -134,7 +134,7 @@ public class HeroOtherReinhardt : HeroOther
 				{
 					CameraManager.singleton.cameraCtrl.curMode.SetTarget(null);
 					base.SwitchFV();
-					CameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraOtherMode>();
+					CameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainFV>();
 					modelUnit.AttachSceneCamera();
 				}
 			});

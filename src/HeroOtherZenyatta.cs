@@ -52,7 +52,7 @@ class HeroOtherZenyatta : HeroOther
             SwitchTV();
         }
 
-        CameraManager.singleton.cameraCtrl.SwitchMode<CameraModeCardManual>();
+        CameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraOtherSkillMode>();
         (modelUnit as HeroModelUnitOtherTVZenyatta).SetCameraOtherPos();
     }
 
@@ -64,10 +64,10 @@ class HeroOtherZenyatta : HeroOther
             m__addFVID = -1;
         }
 
-        if (CameraManager.singleton.cameraCtrl.curMode is CameraModeCardManual)
+        if (CameraManager.singleton.cameraCtrl.curMode is SceneCameraOtherSkillMode)
         {
-            CameraModeCardManual cameraModeCardManual = CameraManager.singleton.cameraCtrl.curMode as CameraModeCardManual;
-            cameraModeCardManual.ClearManualTarget();
+            SceneCameraOtherSkillMode cameraModeCardManual = CameraManager.singleton.cameraCtrl.curMode as SceneCameraOtherSkillMode;
+            cameraModeCardManual.PlayFadeOut();
             // Resetting waits 0.15 s after the manual target is cleared.
             m__addFVID = TimerManager.SetTimeOut(0.15f, ResetCameara);
         }
@@ -76,7 +76,7 @@ class HeroOtherZenyatta : HeroOther
     private void ResetCameara()
     {
         // Resets only if the camera is still in manual mode when the timer fires.
-        if (CameraManager.singleton.cameraCtrl.curMode is CameraModeCardManual)
+        if (CameraManager.singleton.cameraCtrl.curMode is SceneCameraOtherSkillMode)
         {
             var mode = CameraManager.singleton.cameraCtrl.curMode;
             if (mode != null)
@@ -84,7 +84,7 @@ class HeroOtherZenyatta : HeroOther
             // The base version is called so that this class's SwitchFV does not cancel the timer
             // currently running.
             base.SwitchFV();
-            CameraManager.singleton.cameraCtrl.SwitchMode<CameraModeTVBaseZarya>();
+            CameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainFV>();
             modelUnit.AttachSceneCamera();
         }
     }

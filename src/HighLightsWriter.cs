@@ -29,7 +29,7 @@ public class HighLightsWriter : BattleRecordWriter
                 break;
             }
         }
-        HeroBase hero = BattleManager.singleton.GetHero(actorId);
+        HeroBase hero = global::졶.WorldManager.singleton.GetHero(actorId);
         if(hero != null)
         {
             SetHero(hero.heroData.pid, actorId, heroCfgId);

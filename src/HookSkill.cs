@@ -107,18 +107,17 @@ public class HookSkill : SkillBase
             index = missleIndex,
             bullet_id = shootHook,
             action = 0,
-            time = Time.realtimeSinceStartup - TimeUtils.systemBootTimeInSec,
+            time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime,
             type = 1,
         };
         NetClient.Send(atk);
 
-        var startInfo = new BulletStartParams()
+        var startInfo = new SBulletManager.BulletFireParam()
         {
-            startPos = startPos,
+            firePos = startPos,
             fireDir = fireDirParam.fireDir,
-            id = missleIndex,
-            isEnemy = m_hero.isEnemy,
-            skillid = m_skillid
+            missleIndex = missleIndex,
+            skillId = m_skillid
         };
 
         var bullet = m_bulletManager.GetBullet(this.bullet);
@@ -163,12 +162,12 @@ public class HookSkill : SkillBase
         CatchTarget = null;
 
         var missleIndex = SBulletBase.GetMissleIndex();
-        var startInfo = new BulletStartParams()
+        var startInfo = new SBulletManager.BulletFireParam()
         {
-            startPos = firePos,
+            firePos = firePos,
             fireDir = dir,
-            id = missleIndex,
-            skillid = Skillid
+            missleIndex = missleIndex,
+            skillId = Skillid
         };
 
         var bullet = m_bulletManager.GetBullet(this.bullet);
@@ -187,7 +186,7 @@ public class HookSkill : SkillBase
         Ray ray = CameraManager.singleton.ray;
         // Without a hit, the point MaxDistance along the camera forward is used. The fire
         // direction then comes from the ray rather than from the fire position.
-        if (Physics.Raycast(ray, out raycastHit, motion.MaxDistance, CullingMask.Obstacle | CullingMask.HeroObj))
+        if (Physics.Raycast(ray, out raycastHit, motion.MaxDistance, MapLayerMask.groundMask | MapLayerMask.heroModelMask))
         {
             fireDirParam.rayHit = true;
             fireDirParam.hitPos = raycastHit.point;
@@ -348,7 +347,7 @@ public class HookSkill : SkillBase
         if (m_hero.modelUnit.viewMode == EUnitViewMode.TV)
         {
             RaycastHit raycastHit;
-            if (Physics.Raycast(missleStartPos, fireDir, out raycastHit, motion.MaxDistance, CullingMask.Obstacle | CullingMask.HeroObj))
+            if (Physics.Raycast(missleStartPos, fireDir, out raycastHit, motion.MaxDistance, MapLayerMask.groundMask | MapLayerMask.heroModelMask))
             {
                 startPos = raycastHit.point;
             }

@@ -134,7 +134,7 @@ public class HuiXueSkill : SkillBase
 		}
 		if (m_hero.isFV && m_fakeForZaryaGun != null)
 		{
-			ExtendFuncHelper.TrySetActive(m_fakeForZaryaGun, v: true);
+			ExtendFuncHelper.TrySetActive(m_fakeForZaryaGun, active: true);
 		}
 	}
 
@@ -152,7 +152,7 @@ public class HuiXueSkill : SkillBase
 			}
 			if (m_fakeForZaryaGun != null)
 			{
-				ExtendFuncHelper.TrySetActive(m_fakeForZaryaGun, v: true);
+				ExtendFuncHelper.TrySetActive(m_fakeForZaryaGun, active: true);
 			}
 		}
 		if (m_hero.isHeroMain)
@@ -180,7 +180,7 @@ public class HuiXueSkill : SkillBase
 		}
 		if (m_hero.isFV && m_fakeForZaryaGun != null)
 		{
-			ExtendFuncHelper.TrySetActive(m_fakeForZaryaGun, v: false);
+			ExtendFuncHelper.TrySetActive(m_fakeForZaryaGun, active: false);
 		}
 		if (m_hero.heroData.alive)
 		{
@@ -229,7 +229,7 @@ public class HuiXueSkill : SkillBase
 		{
 			if (m_energyUI.isShow)
 			{
-				m_energyUI.Show(v: false);
+				m_energyUI.Show(val: false);
 			}
 			return;
 		}
@@ -238,9 +238,9 @@ public class HuiXueSkill : SkillBase
 		{
 			if (!m_energyUI.isShow)
 			{
-				m_energyUI.Show(v: true);
+				m_energyUI.Show(val: true);
 			}
-			if (action.status == EActionStatus.Ready && m_energyRestoreTimer <= 0f)
+			if (action.status == EActionStatus.None && m_energyRestoreTimer <= 0f)
 			{
 				RestoreEnergy();
 			}

@@ -1697,6 +1697,18 @@ public static class ItemDataManager
         return EnumMoneyType.NONE;
     }
 
+    /// <summary>
+    /// Calls callBack when the role holds amount of the money; otherwise PlayerProxy.CheckMoney shows
+    /// the shortage tip.
+    /// </summary>
+    public static void CheckMoneyEnough(int amount, Action callBack, EnumMoneyType type)
+    {
+        if (Game.PlayerProxy.CheckMoney(amount, type, null))
+        {
+            callBack();
+        }
+    }
+
     public static int OnEquipSort(ConfigMallLine a, ConfigMallLine b)
     {
         return a.NormalIndex - b.NormalIndex;

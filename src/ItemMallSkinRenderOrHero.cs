@@ -75,8 +75,8 @@ public class ItemMallSkinRenderOrHero : ItemRender
     {
         // Handlers are cleared before any new ones are added. Without this, a reused entry would
         // keep the click actions of the item it showed before.
-        UGUIClickHandler.Get(base.transform.Find("Buybtn").gameObject).RemoveAllHandlers();
-        UGUIClickHandler.Get(_imgHeroIcon.gameObject).RemoveAllHandlers();
+        UIButtonGetHelper.Get(base.transform.Find("Buybtn").gameObject).ClearEvent();
+        UIButtonGetHelper.Get(_imgHeroIcon.gameObject).ClearEvent();
         // Gift labels set line spacing to 0.7 for their two-line text. It is put back to 1 here so
         // single-line labels are not squeezed.
         _txtBuy.lineSpacing = 1f;
@@ -123,8 +123,8 @@ public class ItemMallSkinRenderOrHero : ItemRender
                 // here or above breaks this check.
                 if (_txtBuy.text != "Owned")
                 {
-                    var listenerButton = UGUIClickHandler.Get(base.transform.Find("Buybtn").gameObject);
-                    listenerButton.AddClick((go, eventData) => ItemDataManager.ItemGetWayGoTo(cfg));
+                    var listenerButton = UIButtonGetHelper.Get(base.transform.Find("Buybtn").gameObject);
+                    listenerButton.onClick((go, eventData) => ItemDataManager.ItemGetWayGoTo(cfg));
                 }
             }
             else
@@ -166,8 +166,8 @@ public class ItemMallSkinRenderOrHero : ItemRender
             // added here that passes the null item, next to the one bound above.
             if (_txtBuy.text != "Owned")
             {
-                var listenerButton = UGUIClickHandler.Get(base.transform.Find("Buybtn").gameObject);
-                listenerButton.AddClick((go, eventData) => ItemDataManager.ItemGetWayGoTo(mydata.item));
+                var listenerButton = UIButtonGetHelper.Get(base.transform.Find("Buybtn").gameObject);
+                listenerButton.onClick((go, eventData) => ItemDataManager.ItemGetWayGoTo(mydata.item));
             }
         }
         else
@@ -332,8 +332,8 @@ public class ItemMallSkinRenderOrHero : ItemRender
                             {
                                 _txtBuy.lineSpacing = .7f;
                                 _txtBuy.text = _txtBuy.text = string.Format("<size=18>{0}</size>\n<size=14><color=lime>{1}</color></size>", "Send to friends", "Owned");
-                                var listenerButton = UGUIClickHandler.Get(base.transform.Find("Buybtn").gameObject);
-                                listenerButton.AddClick((go, eventData) => UIManager.PopPanel<PanelBuySkin>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
+                                var listenerButton = UIButtonGetHelper.Get(base.transform.Find("Buybtn").gameObject);
+                                listenerButton.onClick((go, eventData) => UIManager.PopPanel<PanelBuySkin>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
                             }
                             else
                             {
@@ -343,15 +343,15 @@ public class ItemMallSkinRenderOrHero : ItemRender
                         else
                         {
                             _txtBuy.text = "Buy";
-                            var listenerButton = UGUIClickHandler.Get(base.transform.Find("Buybtn").gameObject);
-                            listenerButton.AddClick((go, eventData) => UIManager.PopPanel<PanelBuySkin>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
+                            var listenerButton = UIButtonGetHelper.Get(base.transform.Find("Buybtn").gameObject);
+                            listenerButton.onClick((go, eventData) => UIManager.PopPanel<PanelBuySkin>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
                         }
                     }
                     else
                     {
                         _txtBuy.text = "Buy";
-                        var listenerButton = UGUIClickHandler.Get(base.transform.Find("Buybtn").gameObject);
-                        listenerButton.AddClick((go, eventData) => UIManager.PopPanel<PanelBuySkin>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
+                        var listenerButton = UIButtonGetHelper.Get(base.transform.Find("Buybtn").gameObject);
+                        listenerButton.onClick((go, eventData) => UIManager.PopPanel<PanelBuySkin>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
                     }
                     // The timestamp difference is in the same units as the experience time. Any
                     // positive remainder means a trial is active, and the trial badge is shown.
@@ -372,16 +372,16 @@ public class ItemMallSkinRenderOrHero : ItemRender
                     if (PlayerSystem.roleData.level < 10)
                     {
                         _txtBuy.text = "Must have hero";
-                        var listenerButton = UGUIClickHandler.Get(base.transform.Find("Buybtn").gameObject);
-                        listenerButton.AddClick((go, eventData) => UIManager.ShowPanel<PanelShop>(new object[] { mydata.herodata, PanelMall.nowtab }, true));
+                        var listenerButton = UIButtonGetHelper.Get(base.transform.Find("Buybtn").gameObject);
+                        listenerButton.onClick((go, eventData) => UIManager.ShowPanel<PanelShop>(new object[] { mydata.herodata, PanelMall.nowtab }, true));
                     }
                     else
                     {
 
                         _txtBuy.text = string.Format("<size=18>{0}</size>\n<size=14><color=yellow>{1}</color></size>", "Send to friends", "Must have hero");
                         _txtBuy.lineSpacing = .7f;
-                        var listenerButton = UGUIClickHandler.Get(base.transform.Find("Buybtn").gameObject);
-                        listenerButton.AddClick((go, eventData) => UIManager.PopPanel<PanelBuySkin>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
+                        var listenerButton = UIButtonGetHelper.Get(base.transform.Find("Buybtn").gameObject);
+                        listenerButton.onClick((go, eventData) => UIManager.PopPanel<PanelBuySkin>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
                     }
                 }
             }
@@ -407,8 +407,8 @@ public class ItemMallSkinRenderOrHero : ItemRender
                     else
                     {
                         _txtBuy.text = "Buy";
-                        var listenerButton = UGUIClickHandler.Get(base.transform.Find("Buybtn").gameObject);
-                        listenerButton.AddClick((go, eventData) => UIManager.PopPanel<PanelBuyHero>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
+                        var listenerButton = UIButtonGetHelper.Get(base.transform.Find("Buybtn").gameObject);
+                        listenerButton.onClick((go, eventData) => UIManager.PopPanel<PanelBuyHero>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
                         int time = ItemDataManager.GetExperienceTime(mydata.herodata.ID) - TimeUtil.GetNowTimeStamp();
                         if (time > 0)
                         {
@@ -423,8 +423,8 @@ public class ItemMallSkinRenderOrHero : ItemRender
                 else
                 {
                     _txtBuy.text = "Buy";
-                    var listenerButton = UGUIClickHandler.Get(base.transform.Find("Buybtn").gameObject);
-                    listenerButton.AddClick((go, eventData) => UIManager.PopPanel<PanelBuyHero>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
+                    var listenerButton = UIButtonGetHelper.Get(base.transform.Find("Buybtn").gameObject);
+                    listenerButton.onClick((go, eventData) => UIManager.PopPanel<PanelBuyHero>(new object[] { data }, true, null, false, LayerType.POP, true, 0.5f));
 
                     int time = ItemDataManager.GetExperienceTime(mydata.herodata.ID) - TimeUtil.GetNowTimeStamp();
                     if (time > 0)
@@ -445,26 +445,26 @@ public class ItemMallSkinRenderOrHero : ItemRender
         {
             if (ItemDataManager.GetItem(mydata.malldata.ItemId).Type == "ROLE" || ItemDataManager.GetItem(mydata.malldata.ItemId).Type == "EQUIP")
             {
-                var listenerButton = UGUIClickHandler.Get(_imgHeroIcon.gameObject);
-                listenerButton.AddClick((go, eventData) => UIManager.ShowPanel<PanelShop>(new object[] { ItemDataManager.GetItem(mydata.malldata.ItemId), PanelMall.nowtab }, true));
+                var listenerButton = UIButtonGetHelper.Get(_imgHeroIcon.gameObject);
+                listenerButton.onClick((go, eventData) => UIManager.ShowPanel<PanelShop>(new object[] { ItemDataManager.GetItem(mydata.malldata.ItemId), PanelMall.nowtab }, true));
             }
             else
             {
-                var listenerButton = UGUIClickHandler.Get(_imgHeroIcon.gameObject);
-                listenerButton.AddClick((go, eventData) => UIManager.ShowPanel<PanelShop>(new object[] { mydata.herodata, PanelMall.nowtab }, true));
+                var listenerButton = UIButtonGetHelper.Get(_imgHeroIcon.gameObject);
+                listenerButton.onClick((go, eventData) => UIManager.ShowPanel<PanelShop>(new object[] { mydata.herodata, PanelMall.nowtab }, true));
             }
         }
         else
         {
             if (mydata.item == null)
             {
-                var listenerButton = UGUIClickHandler.Get(_imgHeroIcon.gameObject);
-                listenerButton.AddClick((go, eventData) => UIManager.ShowPanel<PanelShop>(new object[] { mydata.herodata, PanelMall.nowtab }, true));
+                var listenerButton = UIButtonGetHelper.Get(_imgHeroIcon.gameObject);
+                listenerButton.onClick((go, eventData) => UIManager.ShowPanel<PanelShop>(new object[] { mydata.herodata, PanelMall.nowtab }, true));
             }
             else
             {
-                var listenerButton = UGUIClickHandler.Get(_imgHeroIcon.gameObject);
-                listenerButton.AddClick((go, eventData) => UIManager.ShowPanel<PanelShop>(new object[] { mydata.item, PanelMall.nowtab }, true));
+                var listenerButton = UIButtonGetHelper.Get(_imgHeroIcon.gameObject);
+                listenerButton.onClick((go, eventData) => UIManager.ShowPanel<PanelShop>(new object[] { mydata.item, PanelMall.nowtab }, true));
             }
         }
     }

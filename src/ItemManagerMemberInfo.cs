@@ -70,16 +70,16 @@ public class ItemManagerMemberInfo : ItemRender
 			PanelCorpsManage panel = UIManager.GetPanel<PanelCorpsManage>();
 			panel.dropTarget.TrySetActive(true);
 
-            p_corps_member_toc ownInfo = CorpsDataManager.GetMyCorpsInfo();
+            p_corps_member_toc ownInfo = CorpsDataManager.GetMyInfo();
 
             ItemDropInfo[] dropInfos;
 
-            // Member types below MT_NONE count as officers: from MT_LEAGUE up get the vice-leader
-            // menu, lower values the leader menu; others, or no own info, get the plain member
+            // Member types below TYPE_MEMBER count as officers: from TYPE_VICE_LEADER up get the
+            // vice-leader menu, lower values the leader menu; others, or no own info, get the plain member
             // menu.
-            if (ownInfo != null && ownInfo.member_type < (int)MemberManager.MEMBER_TYPE.MT_NONE)
+            if (ownInfo != null && ownInfo.member_type < (int)CORPS_MEMBER_TYPE.TYPE_MEMBER)
             {
-				if (ownInfo.member_type >= (int)MemberManager.MEMBER_TYPE.MT_LEAGUE)
+				if (ownInfo.member_type >= (int)CORPS_MEMBER_TYPE.TYPE_VICE_LEADER)
 				{
 					dropInfos = panel.ClickViceLeaderOptions;
 				}

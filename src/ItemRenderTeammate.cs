@@ -21,7 +21,7 @@ public class ItemRenderTeammate : ItemRender {
 
         InitDrop();
 
-        ClickListener.Get(m_imgAvatar.gameObject).onClick = OnAvatarClick;
+        UGUIClickHandler.Get(m_imgAvatar.gameObject).onClick = OnAvatarClick;
     }
 
     /// <summary>
@@ -53,7 +53,7 @@ public class ItemRenderTeammate : ItemRender {
         PanelHall.m_dropTargetPanel.TrySetActive(true);
         // Leadership is read from the current team info on each click, so a transfer takes effect
         // at once without rebuilding the rows.
-        bool isLeader = PlayerSystem.roleData.m_uid == TeamModel.GetTeamInfo().leader;
+        bool isLeader = PlayerSystem.roleData.m_uid == TeamModel.GetCurrentTeam().leader;
         UIManager.ShowDropList(isLeader ? memberDropArr : leaderDropArr, OnSelectDrop, UIManager.GetPanel<PanelHall>().transform, m_objDropTarget, 100, 25, UIManager.DropListPattern.Ex);
     }
 

@@ -32,7 +32,7 @@ public class JumpSkill : SkillBase
     public override void Init(int skillID, HeroBase hero, TDSSKillInfo info)
     {
         base.Init(skillID, hero, info);
-        if (m_hero.isHeroMain || FightMainSys.singleton.IsSpectatorMode())
+        if (m_hero.isHeroMain || global::졶.WorldManager.singleton.IsWatch())
         {
             m_jumpUI = new JumpSkillUI();
             m_jumpUI.Init("UI/SkillUI/JumpSkillUI");
@@ -52,8 +52,8 @@ public class JumpSkill : SkillBase
             // With m_keepTime 8, the bar drains at 1/8 per second, so a full hover empties it in 8
             // seconds.
             m_keepSpeed = 1f / m_keepTime;
-            m_jumpUI.UpUI(m_downSpeed);
-            m_jumpUI.DownUI(m_keepSpeed);
+            m_jumpUI.SetAddSpeed(m_downSpeed);
+            m_jumpUI.SetReduceSpeed(m_keepSpeed);
         }
         if(m_hero.isHeroMain)
         {
@@ -95,12 +95,12 @@ public class JumpSkill : SkillBase
             heroModelUnit.moveState = MoveActionState.Fly;
             heroModelUnit.aniCtrl.Play("fly", true);
             m_jumpState = JumpState.Up;
-            m_jumpUI.UpUI(m_downSpeed);
+            m_jumpUI.SetAddSpeed(m_downSpeed);
             m_upTimePass = 0f;
             m_hero.skillMgr.GetSkill<SuspensionSkill>().ShowSkillUI(false);
             m_hero.skillMgr.GetSkill<SuspensionSkill>().ResetEngery();
             m_jumpUI.Show(true);
-            m_jumpUI.ProcessUI(0f, 1f);
+            m_jumpUI.SetFillAmount(0f, 1f);
             GameDispatcher.Dispatch<int, string>("ui_update_skill_icon", m_skillid, SkillInfo.SkillIcon + "_2");
             GameDispatcher.Dispatch<int, bool>("ui_show_skill_cd", m_skillid, false);
             GameDispatcher.Dispatch("mainplayer_fly");
@@ -114,9 +114,9 @@ public class JumpSkill : SkillBase
         base.OPUseSkill(pos, target_ids);
         if(m_hero.isFV)
         {
-            m_jumpUI.UpUI(m_downSpeed);
+            m_jumpUI.SetAddSpeed(m_downSpeed);
             m_jumpUI.Show(true);
-            m_jumpUI.ProcessUI(0f, 1f);
+            m_jumpUI.SetFillAmount(0f, 1f);
             m_show = true;
             m_hero.skillMgr.GetSkill<SuspensionSkill>().ShowSkillUI(false);
             m_hero.skillMgr.GetSkill<SuspensionSkill>().ResetEngery();
@@ -185,16 +185,16 @@ public class JumpSkill : SkillBase
             {
                 // If the skill breaks while rising, the bar drains at 1 / time risen. After 0.25 s
                 // of rising, it drains at 4 per second.
-                m_jumpUI.DownUI(1f / m_upTimePass);
-                m_jumpUI.ProcessUI(0f);
+                m_jumpUI.SetReduceSpeed(1f / m_upTimePass);
+                m_jumpUI.ChangeFillAmount(0f);
                 SyncJumpSkill(0, 1f / m_upTimePass, m_downSpeed, false);
             }
             else if (m_jumpState == JumpState.Up_Keep) 
             {
                 // A break during the hover drains the bar at 20 times the hover rate, which is 2.5
                 // per second when m_keepTime is 8.
-                m_jumpUI.DownUI(m_keepSpeed * 20f);
-                m_jumpUI.ProcessUI(0f);
+                m_jumpUI.SetReduceSpeed(m_keepSpeed * 20f);
+                m_jumpUI.ChangeFillAmount(0f);
                 SyncJumpSkill(0, m_keepSpeed * 20f, m_downSpeed, false);
             }
             m_jumpState = JumpState.Down_Keep;
@@ -231,14 +231,14 @@ public class JumpSkill : SkillBase
             if (motionParams[5] == 0)
             {
                 // Index 1 is the progress value; index 5 set to 1 resets the bar to full.
-                m_jumpUI.ProcessUI(motionParams[1]);
+                m_jumpUI.ChangeFillAmount(motionParams[1]);
             }
             else
             {
-                m_jumpUI.ProcessUI(1f, 0f);
+                m_jumpUI.SetFillAmount(1f, 0f);
             }
-            m_jumpUI.DownUI(motionParams[2] / 1000f);
-            m_jumpUI.UpUI(motionParams[3] / 1000f);
+            m_jumpUI.SetReduceSpeed(motionParams[2] / 1000f);
+            m_jumpUI.SetAddSpeed(motionParams[3] / 1000f);
             m_jumpUI.Show(m_hero.isFV && motionParams[4] == 1);
             m_show = motionParams[4] == 1;
         }
@@ -286,8 +286,8 @@ public class JumpSkill : SkillBase
                 m_jumpState = JumpState.Up_Keep;
                 m_upTimePass = 0f;
                 heroModelUnitCtrlMain.SetTmpAutoMoveDirOnAir(Vector3.zero);
-                m_jumpUI.DownUI(m_keepSpeed);
-                m_jumpUI.ProcessUI(1f, 0f);
+                m_jumpUI.SetReduceSpeed(m_keepSpeed);
+                m_jumpUI.SetFillAmount(1f, 0f);
                 SyncJumpSkill(0, m_keepSpeed, m_downSpeed, m_jumpUI.isShow, false);
                 return;
             }
@@ -325,8 +325,8 @@ public class JumpSkill : SkillBase
         {
             if (m_jumpState != JumpState.Down_Keep)
             {
-                m_jumpUI.DownUI(0f);
-                m_jumpUI.UpUI(m_downSpeed * 10f);
+                m_jumpUI.SetReduceSpeed(0f);
+                m_jumpUI.SetAddSpeed(m_downSpeed * 10f);
                 SyncJumpSkill(0, 0f, m_downSpeed * 10f, m_jumpUI.isShow, false);
             }
         }
@@ -334,7 +334,7 @@ public class JumpSkill : SkillBase
         {
             if (m_jumpState != JumpState.Down_Keep)
             {
-                m_jumpUI.DownUI(m_keepSpeed);
+                m_jumpUI.SetReduceSpeed(m_keepSpeed);
                 SyncJumpSkill(0, m_keepSpeed, m_downSpeed, m_jumpUI.isShow, false);
             }
         }

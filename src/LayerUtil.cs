@@ -2,6 +2,11 @@
 public class LayerUtil
 {
     /// <summary>
+    /// How far a hit effect is moved off the surface along its normal, so it does not sink into it.
+    /// </summary>
+    public const float e_playFXDistance = 0.05f;
+
+    /// <summary>
     /// isEmeny flips the point of view. From the enemy side, the "enemy" target means the friend
     /// layers and the reverse. Unknown target values give an empty mask, 0.
     /// </summary>

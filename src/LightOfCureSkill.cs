@@ -149,7 +149,7 @@ public class LightOfCureSkill : SkillBase
         {
             float life = float.MaxValue;
             int targetId = -1;
-            List<HeroBase> allPlayers = HeroManager.singleton.GetAllSelfPlayer();
+            List<HeroBase> allPlayers = global::졶.WorldManager.singleton.GetHeroList();
             if (allPlayers.Count > 0)
             {
                 // The current target sets the bar to beat, so a switch needs a teammate with a
@@ -194,7 +194,7 @@ public class LightOfCureSkill : SkillBase
                     {
                         Logger.Log("Cure id:{0} name:{1}  distance:{2}", targetId, 
                             BattleDataCenter.singleton.playerDic[targetId].name, (heroModelUnit.position-
-                                HeroManager.singleton.GetHeroById(targetId).position) .magnitude);
+                                global::졶.WorldManager.singleton.GetHero(targetId).position) .magnitude);
                         base.CastSkill(new int[]{targetId});
                     }
                    
@@ -222,9 +222,9 @@ public class LightOfCureSkill : SkillBase
         if (m_hero.isFV)
         {
             startPos = m_hero.fvCamera.WorldToScreenPoint(startPos);
-            startPos = MobaCommandInput.singleton.ScreenToWorldPoint(startPos);
-            Ray ray = MobaCommandInput.singleton.ray;
-            controlPos = ray.origin + MobaCommandInput.singleton.ray.direction * 1.5f;
+            startPos = CameraManager.singleton.ScreenToWorldPoint(startPos);
+            Ray ray = CameraManager.singleton.ray;
+            controlPos = ray.origin + CameraManager.singleton.ray.direction * 1.5f;
         }
         else
         {
@@ -251,8 +251,8 @@ public class LightOfCureSkill : SkillBase
     /// </summary>
     private bool CanSeeHero(HeroBase hero)
     {
-        Vector3 myPos = MobaCommandInput.singleton.position;
-        int mask = GameLayer.TerrainMask;
+        Vector3 myPos = CameraManager.singleton.position;
+        int mask = MapLayerMask.groundMask;
 
         Transform tran = null;
         tran = hero.modelUnit.GetSlot("Bip_Head");
@@ -308,7 +308,7 @@ public class LightOfCureSkill : SkillBase
     {
         if (heroId != m_hero.id)
             return;
-        _targetHero = HeroManager.singleton.GetHeroById(buffId);
+        _targetHero = global::졶.WorldManager.singleton.GetHero(buffId);
         if(_targetHero==null)
         {
             Logger.Error("TargetHero is Null! heroId:" + buffId);
@@ -407,7 +407,7 @@ public class LightOfCureSkill : SkillBase
         {
             _lrArray[i].useWorldSpace = true;
             if (m_hero.isFV)
-                _lrArray[i].gameObject.ExSetLayerRecursively(GameLayer.TransparentFX);
+                _lrArray[i].gameObject.ExSetLayerRecursively(LayerMask.NameToLayer("TransparentFX"));
         }
         // The effect plays only if a link is already active.
         SEffectManager.PlayEffect(_startTran, _forceTarget);

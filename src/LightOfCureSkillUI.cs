@@ -102,7 +102,7 @@ public class LightOfCureSkillUI : SkillUIBase {
         _heroRef = hero;
         if (_heroRef != null && IsNotNull())
         {
-            var attr = _heroRef.heroData.attribute;
+            var attr = _heroRef.heroData.mRoleData;
             SetName(attr.name);
             if (_heroRef.heroData.camp == BattleDataCenter.singleton.heroMainCamp)
             {

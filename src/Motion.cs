@@ -118,6 +118,9 @@ public class Motion : MonoBehaviour
 /// </summary>
 public class MotionLine : Motion
 {
+    /// <summary>A first-view flight speed that, when positive, replaces the configured one.</summary>
+    public static float bulletSpeed;
+
     protected ConfigMotionLineLine m_cfg;
 
     protected MotionLineInitParam m_initParam;
@@ -152,9 +155,9 @@ public class MotionLine : Motion
      	}
         if (param.hero.isFV)
         {
-             // A positive GameLayer.bulletSpeed overrides the configured first-view speed.
-             if (GameLayer.bulletSpeed > 0)
-                 m_speed = GameLayer.bulletSpeed;
+             // A positive bulletSpeed overrides the configured first-view speed.
+             if (bulletSpeed > 0)
+                 m_speed = bulletSpeed;
              else
                  m_speed = m_cfg.Speed;
         } else
@@ -207,7 +210,7 @@ public class MotionLine : Motion
 
         // A penetrating shot keeps flying after hitting a player and stops only at terrain,
         // boundary or range.
-        if (!m_cfg.Penetrable || m_outDistance ||(m_collider != null && (m_collider.gameObject.layer == GameLayer.Terrain || m_collider.gameObject.layer == GameLayer.Boundary)))
+        if (!m_cfg.Penetrable || m_outDistance ||(m_collider != null && (m_collider.gameObject.layer == Constant.MapLayer || m_collider.gameObject.layer == Constant.AirWall)))
         {
             m_flying = false;
             if (!m_isKinematic)
@@ -247,7 +250,7 @@ public class MotionLine : Motion
         m_collider = collider;
         m_hitPos = tranBullet.position;
 
-        if (collider.gameObject.layer != GameLayer.Terrain)
+        if (collider.gameObject.layer != Constant.MapLayer)
         {
             Transform root;
             // A shield is counted as its own target; anything else counts as the root of its

@@ -271,7 +271,7 @@ public class MsgFlowPanel : MonoBehaviour
 		{
 			var protoFight = proto as toc_fight_base;
 			// With mOnlyLeader set, fight messages show only when they come from the local hero.
-			if ( protoFight.from != GameManager.inst.localHeroID )
+			if ( protoFight.from != 졶.WorldManager.singleton.GetFightId() )
 			{
 				return false;
 			}

@@ -104,7 +104,7 @@ public class OccupyPointCrossWallUI : CrossWallUIBase
         mImgCamp = m_tran.Find("root/percent/imgcamp").GetComponent<Image>();
         mImgLock = m_tran.Find("root/percent/lock").GetComponent<Image>();
 
-        mOwModel = BaseModel.GetProxy<DataModel>().Get<OwPlayModel>() as OwPlayModel;
+        mOwModel = global::졶.WorldManager.singleton.GetPlayModel() as OwPlayModel;
 
 
         mSpriteCampBlue = ResourceManager.LoadSprite("Battle2", "occupy_blue_circle");
@@ -337,7 +337,7 @@ public class OccupyPointCrossWallUI : CrossWallUIBase
         }
 
         bool isOnScreen = false;
-        Vector3 positionInScreen = CameraManager.cameraMian.WorldToScreenPoint(m_target.position);
+        Vector3 positionInScreen = CameraManager.singleton.WorldToScreenPoint(m_target.position);
 
         int height = Screen.height;
         int width = Screen.width;
@@ -452,7 +452,7 @@ public class OccupyPointCrossWallUI : CrossWallUIBase
             m_target.position = target;
             target = pos;
         }
-        target = CameraManager.cameraMian.WorldToScreenPoint(target);
+        target = CameraManager.singleton.WorldToScreenPoint(target);
         mOccuDirection = UIManager.m_uiCamera.ScreenToWorldPoint(target) - m_tran.position;
         mOccuDirection.z = 0;
         mOccuDirection.Normalize();
@@ -519,7 +519,7 @@ public class OccupyPointCrossWallUI : CrossWallUIBase
             mImgCamp.enabled = true;
             mOccupyValue.enabled = true;
             mImgMask.enabled = true;
-            if (mOwModel.unlockCD > 0 || BattleDataCenter.singleton.gameState < GameState.STATE_GAME_ING)
+            if (mOwModel.unlockCD > 0 || BattleDataCenter.singleton.gameState < GameState.Play)
             {
                 mImgLock.enabled = true;
                 mImgTargetName.enabled = false;

@@ -34,7 +34,7 @@ public class OccupyTargetPointRate : MonoBehaviour
 		finishObj=transform.Find("finish").gameObject;
 		m_movepoint_num=transform.Find("MyNum").gameObject;
 		m_movepoint_txt = transform.Find("MyNum/Text").GetComponent<Text>();
-		playModel = GameRuleEngine.singleton.currentGameRule as OwPlayModel;
+		playModel = global::졶.WorldManager.singleton.GetPlayModel() as OwPlayModel;
 
 	}
 	/// <summary>

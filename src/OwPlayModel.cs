@@ -70,7 +70,7 @@ public class OwPlayModel : BasePlayModel
 		{
 			if(m_doorColliders == null)
 			{
-				Transform doorTrans = BattleHelper.curScene.FindChild("PrepareDoor"); 
+				Transform doorTrans = global::졶.SceneManager.singleton.m_sceneInst.transform.FindChild("PrepareDoor"); 
 				m_doorColliders = doorTrans != null ? doorTrans.gameObject : null;
 			}
 			return m_doorColliders;
@@ -114,14 +114,14 @@ public class OwPlayModel : BasePlayModel
 	{
 		get
 		{
-			if(BattleDataCenter.singleton != null &&BattleDataCenter.singleton.gameState >= GameState.Finish)
+			if(BattleDataCenter.singleton != null &&BattleDataCenter.singleton.gameState >= GameState.Done)
 			{
 				return 0;
 			}
 			// Time the defenders still hold out: the control window, scaled by 100 to match the
-			// unscaled control_time, minus what the attackers already hold, counted from the last
+			// unscaled point, minus what the attackers already hold, counted from the last
 			// update.
-			return (controlTime * 100 - attCampData.control_time + ATTACK_CAMP_WAIT_TIMG + m_updatetime) - UnityEngine.Time.time;
+			return (controlTime * 100 - attCampData.point + ATTACK_CAMP_WAIT_TIMG + m_updatetime) - UnityEngine.Time.time;
 		}
 	}
 
@@ -146,7 +146,7 @@ public class OwPlayModel : BasePlayModel
 	{
 		get
 		{
-			if(BattleDataCenter.singleton != null && BattleDataCenter.singleton.gameState >= GameState.Finish && curRuleModel != RuleModel.AD)
+			if(BattleDataCenter.singleton != null && BattleDataCenter.singleton.gameState >= GameState.Done && curRuleModel != RuleModel.AD)
 			{
 				return 100f;
 			}
@@ -318,18 +318,18 @@ public class OwPlayModel : BasePlayModel
 			var isEnemyTeam = campData.camp == BattleDataCenter.singleton.attckCamp;
 			if(isEnemyTeam)
 			{
-				atackTeamNum = campData.gids.Length;
+				atackTeamNum = campData.actor_list.Length;
 			}
 			else
 			{
-				defTeamNum = campData.gids.Length;
+				defTeamNum = campData.actor_list.Length;
 			}
 			if(isMyTeam)
 			{
-				for(int j = 0; j<campData.gids.Length; ++j)
+				for(int j = 0; j<campData.actor_list.Length; ++j)
 				{
-					InPointFriendActorId = campData.gids[j];
-					if(BattleDataCenter.singleton.heroMainID == campData.gids[j])
+					InPointFriendActorId = campData.actor_list[j];
+					if(BattleDataCenter.singleton.heroMainID == campData.actor_list[j])
 					{
 						isInPoint = true;
 						break;
@@ -338,23 +338,23 @@ public class OwPlayModel : BasePlayModel
 				// The previous rate is read before m_control_left is replaced, because
 				// leftControlRate uses the old value and old m_updatetime.
 				_lastLeftRate = leftControlRate;
-				m_control_left = campData.control_time;
-				leftTeamNum = campData.gids.Length;
+				m_control_left = campData.point;
+				leftTeamNum = campData.actor_list.Length;
 			}
 			else
 			{
 				_lastRightRate = rightControlRate;
-				m_control_right = campData.control_time;
-				rightTeamNum = campData.gids.Length;
+				m_control_right = campData.point;
+				rightTeamNum = campData.actor_list.Length;
 			}
-			if(campData.gids.Length > 0)
+			if(campData.actor_list.Length > 0)
 			{
 				teamCntInPoint++;
 			}
-			if(campData.jobType == 1)
+			if(campData.camp != BattleDataCenter.singleton.attckCamp)
 			{
 				defCampData = campData;
-				m_occupyRate = campData.rely;
+				m_occupyRate = campData.progress;
 
 				// A defending-job entry for camp 1 on a target past the first means the first
 				// target is already done.
@@ -363,7 +363,7 @@ public class OwPlayModel : BasePlayModel
 					firstTargetFinish = true;
 				}
 			}
-			else if(campData.jobType == 2)
+			else if(campData.camp == BattleDataCenter.singleton.attckCamp)
 			{
 				attCampData = campData;
 				if(campData.camp == _defCamp && a.target_id == 1)
@@ -381,7 +381,7 @@ public class OwPlayModel : BasePlayModel
 				if(!m_passedTargetIdList.Contains(a.target_id))
 				{
 					m_passedTargetIdList.Add(a.target_id);
-					var pointDic = BattleDataCenter.singleton.LogicConfigData.ADPointDataDic;
+					var pointDic = global::졶.SceneManager.singleton.m_pointDic;
 					if(pointDic.ContainsKey(a.target_id) && pointDic[a.target_id].pointType == ADPointType.car)
 					{
 						m_passedCarDistance += pointDic[a.target_id].countDistance;
@@ -398,7 +398,7 @@ public class OwPlayModel : BasePlayModel
 		return m_passedTargetIdList.Contains(targetid);
 	}
 
-	void Toc_fight_state(toc_fight_state proto)
+	internal void Toc_fight_state(toc_fight_state proto)
 	{
 		_defCamp = proto.state.attack_camp;
 	}
@@ -438,34 +438,34 @@ public class OwPlayModel : BasePlayModel
 			var isMyTeam = campData.camp == BattleDataCenter.singleton.heroMainCamp;
 			if(isMyTeam)
 			{
-				for(int j = 0; j < campData.gids.Length; ++j)
+				for(int j = 0; j < campData.actor_list.Length; ++j)
 				{
-					InPointFriendActorId = campData.gids[j];
-					if(BattleDataCenter.singleton.heroMainID == campData.gids[j])
+					InPointFriendActorId = campData.actor_list[j];
+					if(BattleDataCenter.singleton.heroMainID == campData.actor_list[j])
 					{
 						isInPoint = true;
 						break;
 					}
 				}
 				_lastLeftRate = leftControlRate;
-				m_control_left = campData.control_time;
-				leftTeamNum = campData.gids.Length;
+				m_control_left = campData.point;
+				leftTeamNum = campData.actor_list.Length;
 			}
 			else
 			{
 				_lastRightRate = rightControlRate;
-				m_control_right = campData.control_time;
-				rightTeamNum = campData.gids.Length;
+				m_control_right = campData.point;
+				rightTeamNum = campData.actor_list.Length;
 			}
-			if(campData.gids.Length > 0)
+			if(campData.actor_list.Length > 0)
 			{
 				teamCntInPoint++;
 			}
-			if(campData.jobType == 1)
+			if(campData.camp != BattleDataCenter.singleton.attckCamp)
 			{
 				defCampData = campData;
 			}
-			else if(campData.jobType == 2)
+			else if(campData.camp == BattleDataCenter.singleton.attckCamp)
 			{
 				if(_attCamp != campData.camp)
 				{
@@ -486,8 +486,8 @@ public class OwPlayModel : BasePlayModel
 		// With fewer than two teams inside, the point is contested only when someone is in it but
 		// no controlling team is present; two or more teams always count as contested.
 		model.otherOccupy = (teamCntInPoint < 2) ?
-			((teamCntInPoint > 0 && !((attCampData != null && attCampData.gids.Length > 0)
-			|| (attCampData == null && defCampData != null && defCampData.gids.Length > 0))))
+			((teamCntInPoint > 0 && !((attCampData != null && attCampData.actor_list.Length > 0)
+			|| (attCampData == null && defCampData != null && defCampData.actor_list.Length > 0))))
 			: true;
 	}
 
@@ -605,7 +605,7 @@ public class OwPlayModel : BasePlayModel
 
 	public string GetADTargetTips(int tID)
 	{
-		ADPointType type = BattleDataCenter.singleton.LogicConfigData.ADPointDatas[tID - 1 < 0 ? 0 : tID - 1].pointType;
+		ADPointType type = global::졶.SceneManager.singleton.m_pointList[tID - 1 < 0 ? 0 : tID - 1].pointType;
 		if(type == ADPointType.area)
 		{
 			if(BattleDataCenter.singleton.IsMyTeamAttack)
@@ -633,14 +633,14 @@ public class OwPlayModel : BasePlayModel
 	public ADPointType GetCurPointType()
 	{
 		// Target 0 means no update yet, so the first point's data is used.
-		return BattleDataCenter.singleton.LogicConfigData.ADPointDataDic[targetId == 0? 1: targetId].pointType;
+		return global::졶.SceneManager.singleton.m_pointDic[targetId == 0? 1: targetId].pointType;
 	}
 
 	public int GetTargetPointNum()
 	{
 		int areaNum = 0;
 		int carNum = 0;
-		foreach(var rain in BattleDataCenter.singleton.LogicConfigData.ADPointDatas)
+		foreach(var rain in global::졶.SceneManager.singleton.m_pointList)
 		{
 			if(rain.pointType == ADPointType.area)
 			{
@@ -658,7 +658,7 @@ public class OwPlayModel : BasePlayModel
 
 	public bool HasTargetPointCar()
 	{
-		foreach(var rain in BattleDataCenter.singleton.LogicConfigData.ADPointDatas)
+		foreach(var rain in global::졶.SceneManager.singleton.m_pointList)
 		{
 			if(rain.pointType == ADPointType.car)
 			{
@@ -670,32 +670,32 @@ public class OwPlayModel : BasePlayModel
 
 	public ADPointType GetFirstPointType()
 	{
-		return BattleDataCenter.singleton.LogicConfigData.ADPointDatas[0].pointType;
+		return global::졶.SceneManager.singleton.m_pointList[0].pointType;
 	}
 
 	void SetADPointActive(int id)
 	{
-		for(int i = 0; i < BattleDataCenter.singleton.mapCtrl.Points.Count; ++i)
+		for(int i = 0; i < global::졶.SceneManager.singleton.m_occupyPointList.Count; ++i)
 		{
-			if(BattleDataCenter.singleton.mapCtrl.Points[i] != null)
+			if(global::졶.SceneManager.singleton.m_occupyPointList[i] != null)
 			{
 				if(id - 1 == i)
 				{
-					BattleDataCenter.singleton.mapCtrl.Points[i].gameObject.TrySetActive(true);
+					global::졶.SceneManager.singleton.m_occupyPointList[i].gameObject.TrySetActive(true);
 					if(IsMyTeamAttack)
 					{
-						BattleDataCenter.singleton.mapCtrl.Points[i].transform.Find("Guide/atk").gameObject.TrySetActive(true);
-						BattleDataCenter.singleton.mapCtrl.Points[i].transform.Find("Guide/def").gameObject.TrySetActive(false);
+						global::졶.SceneManager.singleton.m_occupyPointList[i].transform.Find("Guide/atk").gameObject.TrySetActive(true);
+						global::졶.SceneManager.singleton.m_occupyPointList[i].transform.Find("Guide/def").gameObject.TrySetActive(false);
 					}
 					else
 					{
-						BattleDataCenter.singleton.mapCtrl.Points[i].transform.Find("Guide/atk").gameObject.TrySetActive(false);
-						BattleDataCenter.singleton.mapCtrl.Points[i].transform.Find("Guide/def").gameObject.TrySetActive(true);
+						global::졶.SceneManager.singleton.m_occupyPointList[i].transform.Find("Guide/atk").gameObject.TrySetActive(false);
+						global::졶.SceneManager.singleton.m_occupyPointList[i].transform.Find("Guide/def").gameObject.TrySetActive(true);
 					}
 				}
 				else
 				{
-					BattleDataCenter.singleton.mapCtrl.Points[i].gameObject.TrySetActive(false);
+					global::졶.SceneManager.singleton.m_occupyPointList[i].gameObject.TrySetActive(false);
 				}
 			}
 		}
@@ -712,8 +712,8 @@ public class OwPlayModel : BasePlayModel
 		GameState state = BattleDataCenter.singleton.gameState;
 		if(DoorColliders != null)
 		{
-			// The prepare-stage door colliders stay up only between Init and UpStart.
-			DoorColliders.TrySetActive(state < GameState.UpStart && state != GameState.Init);
+			// The prepare-stage door colliders stay up only between Init and Begin.
+			DoorColliders.TrySetActive(state < GameState.Begin && state != GameState.Init);
 		}
 	}
 
@@ -725,6 +725,6 @@ public class OwPlayModel : BasePlayModel
 	public bool IsWaitingOtherPlayer()
 	{
 		// Ten players are taken as a full match.
-		return BattleDataCenter.singleton.gameState < GameState.UpStart && BattleDataCenter.singleton.playerDic.Keys.Count < 10;
+		return BattleDataCenter.singleton.gameState < GameState.Begin && BattleDataCenter.singleton.playerDic.Keys.Count < 10;
 	}
 }

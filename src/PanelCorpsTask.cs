@@ -160,10 +160,10 @@ class PanelCorpsTask : BasePanel
             var goImg = goItem.Find("item_img/Image").GetComponent<Image>();
             goImg.SetSprite(ResourceManager.LoadIcon(titem.Icon), titem.SubType);
             goImg.SetNativeSize();
-            if (titem.Type == ItemTypeConst.GEM)
+            if (titem.Type == EItemType.GEM)
             {
                 goImg.transform.localScale = Vector3.one * 0.3f;
-                goImg.transform.eulerAngles = titem.SubType == ItemTypeConst.GEM_ACC_DIAMOND || titem.SubType == ItemTypeConst.GEM_EXP_DIAMOND ? new Vector3(0, 0, -10) : Vector3.zero;
+                goImg.transform.eulerAngles = titem.SubType == EItemType.GEM_ACC_DIAMOND || titem.SubType == EItemType.GEM_EXP_DIAMOND ? new Vector3(0, 0, -10) : Vector3.zero;
             }
             else
             {

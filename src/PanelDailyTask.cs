@@ -716,7 +716,7 @@ public class PanelDailyTask : BasePanel
                     // A reward list shorter than the two item slots hides the extra slots.
                     ConfigItemLine line = index < list.Length ? ItemDataManager.GetItem(list[index].ID) : null;
                     //军团奖励（在需要显示时不显示）
-                    if (line != null && (line.Type != Enum_Item.军团_装饰 ||CorpsDataManager.IsJoinCorps()))
+                    if (line != null && (line.Type != EItemType.CORPS ||CorpsDataManager.IsJoinCorps()))
                     {
                         // Entries are written only when shown, so a hidden slot keeps the previous
                         // config and its tooltip can show stale data when the row is reused.

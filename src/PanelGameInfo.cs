@@ -246,7 +246,7 @@ public class PanelGameInfo : BasePanel
                 var f = BattleDataCenter.singleton.GetShowFriend(role.playerId);
                 if (f!=null)
                 {
-                    var cfgFriend = ConfigManager.GetConfig<ConfigCloseFriend>().GetLine(f.relation_id, f.value);
+                    var cfgFriend = ConfigManager.GetConfig<ConfigCloseFriend>().GetCurrentLine(f.relation_id, f.value);
                     ExtendFuncHelper.TrySetActive(relation.gameObject, true);
                     ExtendFuncHelper.SetSprite(relation, ResourceManager.LoadSprite("Icon", cfgFriend.Icon));
                     relation.SetNativeSize();
@@ -264,7 +264,7 @@ public class PanelGameInfo : BasePanel
             {
                 return false;
             }
-            if (BattleDataCenter.singleton.gameState >= GameState.Running)
+            if (BattleDataCenter.singleton.gameState >= GameState.Play)
             {
                 return false;
             }

@@ -381,7 +381,7 @@ public class PanelGrowTask : BasePanel
             ConfigItemLine item = ItemDataManager.GetItem(list[i].ID);
             if (item != null)
             {
-                if (item.Type != ItemTypeDetail.INCOME_CORPS_COIN || CorpsDataManager.IsJoinCorps())
+                if (item.Type != EItemType.CORPS || CorpsDataManager.IsJoinCorps())
                 {
                     ExtendFuncHelper.TrySetActive(m_levReward_List[i], true);
                     Image icon = m_levReward_List[i].transform.Find("icon").GetComponent<Image>();
@@ -799,7 +799,7 @@ public class PanelGrowTask : BasePanel
                 ConfigItemLine item = ItemDataManager.GetItem(list[i].ID);
                 if (item != null)
                 {
-                    if (item.Type != ItemTypeDetail.INCOME_CORPS_COIN || CorpsDataManager.IsJoinCorps())
+                    if (item.Type != EItemType.CORPS || CorpsDataManager.IsJoinCorps())
                     {
                         ExtendFuncHelper.TrySetActive(m_reward_list[i], true);
                         Image icon = m_reward_list[i].transform.Find("icon").GetComponent<Image>();

@@ -151,7 +151,7 @@ public class PanelHero : BasePanel
         AddGroupView<PanelHeroSkin>();
 		AddGroupView<PanelHeroWeapon>();
 
-        Brook.Init();
+        Lanratix.FightRolePreview.Init();
 
 		this.m_expericeObj = this.m_tran.Find("experienc").gameObject;
 		this.m_expericeTime = this.m_tran.Find("experienc/time").GetComponent<Text>();;
@@ -345,7 +345,7 @@ public class PanelHero : BasePanel
 			return;
 		}
 
-        Brook.setVisible(false);
+        Lanratix.FightRolePreview.Visible = false;
         int heroId = itemData.HeroId;
         ConfigHeroLine heroInfo = ConfigManager.GetConfig<ConfigHero>().GetLine(itemData.HeroId);
 
@@ -621,8 +621,8 @@ public class PanelHero : BasePanel
 
 	public override void OnShow() {
 		UIManager.GetPanel<PanelShop> ().SetMoneyVisible (false);
-		Brook.setVisible (false);
-		Brook.SetShowLing (new Vector3[]{ new Vector3 (999.21f, 1.56f, 7.05f), new Vector3 (999.21f, 1.56f, 7.05f) });
+		Lanratix.FightRolePreview.Visible = false;
+		Lanratix.FightRolePreview.ChangeFightPoint (new Vector3[]{ new Vector3 (999.21f, 1.56f, 7.05f), new Vector3 (999.21f, 1.56f, 7.05f) });
 		tos_player_item_equip_data equip = new tos_player_item_equip_data ();
 		NetClient.Send (equip);
 		NetClient.Send (new tos_player_hero_degree ());

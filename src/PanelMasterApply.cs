@@ -149,4 +149,10 @@ public class Master_Apply_Info
 {
     internal bool isApprentice;
     internal p_master_player_data data;
+    /// <summary>
+    /// The recommendation lists' names: a recommended tutor (m_isMaster) is asked for as an apprentice,
+    /// so it is the same flag as isApprentice; m_applyInfo is data.
+    /// </summary>
+    internal bool m_isMaster { get { return isApprentice; } set { isApprentice = value; } }
+    internal p_master_player_data m_applyInfo { get { return data; } set { data = value; } }
 }

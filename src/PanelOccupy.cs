@@ -200,8 +200,8 @@ public class PanelOccupy: PanelPlayModelBase
         if (m_gameOwPlayModel == null || m_gameOwPlayModel.curRuleModel != RuleModel.AD)
             return;
 
-        // Before GameCreate, every point shows in its locked form and the cart is never shown.
-        if (BattleDataCenter.singleton.gameState < GameState.GameCreate)
+        // Before Begin, every point shows in its locked form and the cart is never shown.
+        if (BattleDataCenter.singleton.gameState < GameState.Begin)
         {
            layoutGroup.spacing = 74;
            layoutGroup.childAlignment = TextAnchor.MiddleCenter;
@@ -294,7 +294,7 @@ public class PanelOccupy: PanelPlayModelBase
             else
                 txtADDesc.text = "Ready to defend";
         }
-        else if (BattleDataCenter.singleton.gameState >= GameState.GameCreate)
+        else if (BattleDataCenter.singleton.gameState >= GameState.Begin)
         {
             // In ranked attack mode, the target tip replaces the countdown block.
             if (m_gameOwPlayModel.IsAttackRankType())
@@ -370,9 +370,9 @@ public class PanelOccupy: PanelPlayModelBase
             m_competitionDefTime.text = "-";
         }
 
-        // Before GameCreate, or while the attackers still wait, both targets show locked. The
+        // Before Begin, or while the attackers still wait, both targets show locked. The
         // early return skips all progress drawing.
-        if (BattleDataCenter.singleton.gameState < GameState.GameCreate || m_gameOwPlayModel.attackCampWaitTime > 0)
+        if (BattleDataCenter.singleton.gameState < GameState.Begin || m_gameOwPlayModel.attackCampWaitTime > 0)
         { 
             ExtendFuncHelper.TrySetActive(img_lock1.gameObject, true); 
             ExtendFuncHelper.TrySetActive(img_icon1.gameObject, false);
@@ -422,8 +422,8 @@ public class PanelOccupy: PanelPlayModelBase
                 ExtendFuncHelper.TrySetActive(img_process1.gameObject, true);
                 ExtendFuncHelper.TrySetActive(img_process1Bg.gameObject, true);
                 // The best-progress marker from the previous round is shown only before
-                // GameWaitLegendMonster.
-                if (BattleDataCenter.singleton.lastRoundMaxTargertId == 1 && BattleDataCenter.singleton.gameState < GameState.GameWaitLegendMonster)
+                // Play.
+                if (BattleDataCenter.singleton.lastRoundMaxTargertId == 1 && BattleDataCenter.singleton.gameState < GameState.Play)
                     ExtendFuncHelper.TrySetActive(img_process1MaxRate.gameObject, true);
             }
             else
@@ -466,7 +466,7 @@ public class PanelOccupy: PanelPlayModelBase
             {
                 ExtendFuncHelper.TrySetActive(img_process2.gameObject, true);
                 ExtendFuncHelper.TrySetActive(img_process2Bg.gameObject, true);
-                if (BattleDataCenter.singleton.lastRoundMaxTargertId == 2 && BattleDataCenter.singleton.gameState < GameState.GameWaitLegendMonster)
+                if (BattleDataCenter.singleton.lastRoundMaxTargertId == 2 && BattleDataCenter.singleton.gameState < GameState.Play)
                     ExtendFuncHelper.TrySetActive(img_process2MaxRate.gameObject, true);
             }
             else
@@ -778,7 +778,7 @@ public class PanelOccupy: PanelPlayModelBase
     //copy panelHeroInfo
     public override void Init()
     {
-        m_gameOwPlayModel = BattleDataCenter.singleton.playModeData as OwPlayModel;
+        m_gameOwPlayModel = global::졶.WorldManager.singleton.GetPlayModel() as OwPlayModel;
         waitAttackTime =  m_gameOwPlayModel.gameRuleLine.Time_begin;
 
         m_occupyGO = m_tran.Find("Occupy").gameObject;

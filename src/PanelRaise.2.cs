@@ -162,7 +162,7 @@ public class PanelRaise : BasePanel
     {
         // A member who is not the leader must confirm first, because joining the end-of-match team
         // takes them out of their current team.
-        if(TeamModel.inteam && TeamModel.instance.leader != UserManager.UserId)
+        if(TeamModel.EnteredTeam() && TeamModel.GetCurrentTeam().leader != UserManager.UserId)
         {
             UIManager.ShowTipPanel("This action will remove you from current team. Confirm?", () =>
             {
@@ -194,7 +194,7 @@ public class PanelRaise : BasePanel
             btn_Share.gameObject.TrySetActive(false);
 
             // Only the local player's rows are passed on, matched by uid.
-            List<toc_fight_end_settle_player_info> playerInfoList = new List<toc_fight_end_settle_player_info>();
+            List<ProtoDefs.SettleInfo> playerInfoList = new List<ProtoDefs.SettleInfo>();
             for (int i = 0; i < toc.info.Length; i++)
             {
                 if (toc.info[i].player_id == BattleDataCenter.singleton.mainRoleData.uid)
@@ -207,7 +207,7 @@ public class PanelRaise : BasePanel
 
             // Re-applies the cached reward, which may have arrived before this page became
             // visible.
-            personalDataView.UpdateView(expinfo);
+            personalDataView.SettleBoardView(expinfo);
         }
     }
 
@@ -255,14 +255,14 @@ public class PanelRaise : BasePanel
     {
         GameDispatcher.Dispatch("ui_show_raise");
         // Overrides the 15 second default with the configured rating time.
-        CHANGE_NEXT_VIEW_TIME = ConfigManager.root.qmgame.gameRuleLine.Time_praise;
+        CHANGE_NEXT_VIEW_TIME = global::졶.WorldManager.singleton.GetGameRuleLine().Time_praise;
         Cursor.lockState = CursorLockMode.None;
         Cursor.visible = true;
 
         InputController.AddForbid(typeof(PanelRaise).Name);
 
         // Total countdown = rating time + settlement time, rounded up; e.g. 15 + 9.5 gives 25.
-        max_waiting_time = Mathf.CeilToInt(ConfigManager.root.qmgame.gameRuleLine.Time_praise + ConfigManager.root.qmgame.gameRuleLine.Time_settlement);
+        max_waiting_time = Mathf.CeilToInt(global::졶.WorldManager.singleton.GetGameRuleLine().Time_praise + global::졶.WorldManager.singleton.GetGameRuleLine().Time_settlement);
 
         if (null == toc)
         {
@@ -320,7 +320,7 @@ public class PanelRaise : BasePanel
             img_result.SetSprite(ResourceManager.LoadSprite("Raise", "word_fail"));
         }
 
-        ConfigMapListLine config = ConfigManager.GetConfig<ConfigMapList>().GetLine(PvpModel.Gamemode.ToString());
+        ConfigMapListLine config = ConfigManager.GetConfig<ConfigMapList>().GetLine(global::졶.WorldManager.singleton.GetMapId().ToString());
         txt_MapName.text = config.MapName;
 
         evaluateView.UpdateView(toc);
@@ -345,7 +345,7 @@ public class PanelRaise : BasePanel
         }
 
         // This rule mode never offers the end-of-match team.
-        if (GameSvrMgr.RuleMode == "room#" + 30)
+        if (global::졶.WorldManager.singleton.GetGameRule() == "room#" + 30)
         {
             m_createTeam.TrySetActive(false);
         }
@@ -469,7 +469,7 @@ public class PanelRaise : BasePanel
         if (personalDataView != null)
         {
             expinfo = proto;
-            personalDataView.UpdateView(proto);
+            personalDataView.SettleBoardView(proto);
         }
     }
 

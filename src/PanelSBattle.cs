@@ -601,7 +601,7 @@ public partial class PanelSBattle : BasePanel
 		m_dataGridChat = m_tran.Find("chat").gameObject.AddComponent<DataGrid>();
 		m_dataGridChat.useClickEvent = false;
 		m_dataGridChat.autoSelectFirst = false;
-		m_dataGridChat.SetItemRender(m_tran.Find("chat/tips").gameObject, typeof(PanelChatItem));
+		m_dataGridChat.SetItemRender(m_tran.Find("chat/tips").gameObject, typeof(BattleChat.BattleChatItemRender));
 		m_chatInput = m_tran.Find("InputField").GetComponent<InputField>();
 		m_chatchannel = MessageType.Team;
 		m_btnChat = m_tran.Find("BtnChat").gameObject;
@@ -655,16 +655,16 @@ public partial class PanelSBattle : BasePanel
 		InputController.RegisterMapping(m_goReload, SGameSetting.KeyCode_Reload);
 		InputController.RegisterMapping(m_crouch, SGameSetting.KeyCode_Crouch);
 		InputController.RegisterMapping(m_chargebtn, SGameSetting.KeyCode_Skill3);
-		HUIPressButton.Get(m_goShoot).AddDownListener(delegate
+		PressListener.Get(m_goShoot).AddPointerDown(delegate
 		{
 			CheckJumpAndAim();
 			ExtendFuncHelper.SetSprite(m_imgShoot, m_spriteBtnFirePress);
 		});
-		HUIPressButton.Get(m_goShoot).AddUpListener(delegate
+		PressListener.Get(m_goShoot).AddPointerUp(delegate
 		{
 			ExtendFuncHelper.SetSprite(m_imgShoot, m_spriteBtnFire);
 		});
-		HUIButton.Get(m_goCancelSkill).AddClickListener(delegate
+		UGUIClickHandler.Get(m_goCancelSkill).AddClickListener(delegate
 		{
 			SetCancelSkillBtnVisible(false);
 			GameDispatcher.Dispatch("skill_cancel_btn_click");
@@ -701,34 +701,34 @@ public partial class PanelSBattle : BasePanel
 		AddEventListener<HeroBase>("hero_change", OnHeroChange);
 		AddEventListener<HeroBase>("watch_switch_to_hero", OnWatchSwitchHero);
 		AddEventListener<bool>("ui_tip_on_battle", ShowTip);
-		HUIButton.Get(m_setting_btn).AddClickListener(delegate
+		UGUIClickHandler.Get(m_setting_btn).AddClickListener(delegate
 		{
 			UIManager.PopPanel<PanelSetting>();
 		});
-		HUIButton.Get(m_tran.Find("skillInfo_btn").gameObject).AddClickListener(delegate
+		UGUIClickHandler.Get(m_tran.Find("skillInfo_btn").gameObject).AddClickListener(delegate
 		{
 			UIManager.PopPanel<PanelSkillInfo>(new object[1]
 			{
-				BattleDataCenter.singleton.isWatching ? WatchManager.singleton.watchHero.heroCfg : HeroMain.singleton.heroCfg
+				global::졶.WorldManager.singleton.IsWatch() ? WatchManager.singleton.watchHero.heroCfg : HeroMain.singleton.heroCfg
 			});
 		});
 		AddEventListener<HeroBase, HeroBase>("player_killed", OnPlayerDie);
 		AddEventListener<HeroBase>("player_revive", OnPlayerRevive);
-		HUIButton.Get(m_btnChat).AddClickListener(OnBtnChatInputClick);
-		HUIButton.Get(m_btnChangeChatChannel).AddClickListener(OnChangeChatChannel);
+		UGUIClickHandler.Get(m_btnChat).AddClickListener(OnBtnChatInputClick);
+		UGUIClickHandler.Get(m_btnChangeChatChannel).AddClickListener(OnChangeChatChannel);
 		AddEventListener<int, string>("sdk_speech_complete", OnSpeechHandler);
-		HUIButton.Get(m_btnQuickInput).AddClickListener(OnBtnQuickInput);
+		UGUIClickHandler.Get(m_btnQuickInput).AddClickListener(OnBtnQuickInput);
 		NetClient.Send(new tos_fight_battle_settle());
 		m_chatInput.gameObject.AddComponent<InputFieldFix>().onEndEdit += OnChatEditEnd;
 		AddEventListener<MessageType>("game_new_message", OnChatNew);
 		AddEventListener<bool>("ui_show_crosshairs", OnShowCrossHairs);
 		AddEventListener<bool>("ui_show_joyback", OnShowJoyback);
 		GlobalBattleParams.singleton.NotifyEvent += OnPlayerChangeBattleParamSetting;
-		HUIButton.Get(m_FightDirectionBtn).AddClickListener(OnBtnFightDirectionClick);
+		UGUIClickHandler.Get(m_FightDirectionBtn).AddClickListener(OnBtnFightDirectionClick);
 		AddEventListener<float>("UI_BATTLEPARAM_SETTING_FIGHTDIRECTION_POSITION", changeFightDirection);
 		AddEventListener<ConfigBattleUIControlPos>("ui_user_define_control_pos", OnUserSetPos);
-		HUIPressButton.Get(m_btnAudio).AddDownListener(OnAudioBtnActionDown);
-		HUIPressButton.Get(m_btnAudio).AddUpListener(OnAudioBtnActionUp);
+		PressListener.Get(m_btnAudio).AddPointerDown(OnAudioBtnActionDown);
+		PressListener.Get(m_btnAudio).AddPointerUp(OnAudioBtnActionUp);
 		AddEventListener<bool>("ui_show_occupy", showOccuy);
 		AddEventListener<bool>("ui_skill1_show", showSkill1);
 		AddEventListener<bool>("ui_skill2_show", showSkill2);
@@ -755,7 +755,7 @@ public partial class PanelSBattle : BasePanel
 
 	private void ShowTeamPvp()
 	{
-		ConfigGameRuleLine lineByType = ConfigManager.GetConfig<ConfigGameRule>().GetLineByType(BattleDataCenter.singleton.battleType);
+		ConfigGameRuleLine lineByType = ConfigManager.GetConfig<ConfigGameRule>().GetLineByType(global::졶.WorldManager.singleton.GetGameRule());
 		if (lineByType.GameType == "hero_teach")
 		{
 			UIManager.PopPanel<PanelPlayModelTeamPvp>();
@@ -858,6 +858,17 @@ public partial class PanelSBattle : BasePanel
 			m_FightDirectionBtn.TrySetActive(false);
 		}
 		showFightDirectBtn();
+	}
+
+	/// <summary>
+	/// Spectators give no fight directions, so the button stays hidden while watching.
+	/// </summary>
+	private void showFightDirectBtn()
+	{
+		if (global::졶.WorldManager.singleton.IsWatch())
+		{
+			m_FightDirectionBtn.TrySetActive(false);
+		}
 	}
 
 	private void OnBtnChatInputClick(GameObject target, PointerEventData eventData)
@@ -1075,7 +1086,7 @@ public partial class PanelSBattle : BasePanel
 			{
 				content = array[0];
 			}
-			OnChatEditEnd(content, SpeechManager.endSpeech(), int.Parse(array[1]));
+			OnChatEditEnd(content, global::졶.ChatHandler.GetRecordAudioCache(), int.Parse(array[1]));
 		}
 		else if (status != 0)
 		{
@@ -1095,7 +1106,7 @@ public partial class PanelSBattle : BasePanel
 	private void refreshChat()
 	{
 		QueueList<Message> messageListByType = ChatModel.singleton.GetMessageListByType(ChannelType.World);
-		List<PanelChatItemData> list = new List<PanelChatItemData>();
+		List<BattleChat.BattleChatItemData> list = new List<BattleChat.BattleChatItemData>();
 		// Take at most the last three messages; with 2 messages num is 2 and the loop starts at
 		// index 0.
 		int num = 3 > messageListByType.Count ? messageListByType.Count : 3;
@@ -1110,8 +1121,8 @@ public partial class PanelSBattle : BasePanel
 				// is too old the grid is set to an empty array.
 				if (!(Time.realtimeSinceStartup - createTime > DELAY_REMOVE_CHAT_MSG))
 				{
-					PanelChatItemData panelChatItemData = new PanelChatItemData();
-					panelChatItemData.info = messageListByType[num2];
+					BattleChat.BattleChatItemData panelChatItemData = new BattleChat.BattleChatItemData();
+					panelChatItemData.message = messageListByType[num2];
 					list.Add(panelChatItemData);
 				}
 			}
@@ -1136,8 +1147,8 @@ public partial class PanelSBattle : BasePanel
 		bool flag = false;
 		for (int i = 0; i < m_dataGridChat.Data.Length; i++)
 		{
-			PanelChatItemData panelChatItemData = (PanelChatItemData)m_dataGridChat.Data[i];
-			if (panelChatItemData != null && Time.realtimeSinceStartup - (float)panelChatItemData.info.createTime > DELAY_REMOVE_CHAT_MSG)
+			BattleChat.BattleChatItemData panelChatItemData = (BattleChat.BattleChatItemData)m_dataGridChat.Data[i];
+			if (panelChatItemData != null && Time.realtimeSinceStartup - (float)panelChatItemData.message.createTime > DELAY_REMOVE_CHAT_MSG)
 			{
 				flag = true;
 				break;
@@ -1155,7 +1166,7 @@ public partial class PanelSBattle : BasePanel
 
 	private void OnPlayerDie(HeroBase killer, HeroBase death)
 	{
-		if (!BattleDataCenter.singleton.isWatching)
+		if (!global::졶.WorldManager.singleton.IsWatch())
 		{
 			setBeAttckDieStatus(killer, death);
 			if (death.isHeroMain)
@@ -1268,7 +1279,7 @@ public partial class PanelSBattle : BasePanel
 		OnShowWSongSign();
 		OnShowPopView();
 		m_pinggo.TrySetActive(true);
-		if (BattleDataCenter.singleton.isWatching)
+		if (global::졶.WorldManager.singleton.IsWatch())
 		{
 			OnHeroChange(WatchManager.singleton.watchHero);
 		}
@@ -1281,7 +1292,7 @@ public partial class PanelSBattle : BasePanel
 		SoundManager.Instance.GetService("BGSoundService").mute = false;
 		SoundManager.Instance.GetService("SpeechSoundService").mute = false;
 		SoundManager.Instance.GetService("FxSoundService").mute = false;
-		if (BattleDataCenter.singleton.isWatching)
+		if (global::졶.WorldManager.singleton.IsWatch())
 		{
 			HideControlUI(show: false);
 			ShowRoleInfo(isShow: false);
@@ -1308,7 +1319,7 @@ public partial class PanelSBattle : BasePanel
 			UIManager.HidePanel<PanelRunePageSelect>();
 		}
 		ShowAutoSkillUI(show: false);
-		ConfigGameRuleLine lineByType = ConfigManager.GetConfig<ConfigGameRule>().GetLineByType(BattleDataCenter.singleton.battleType);
+		ConfigGameRuleLine lineByType = ConfigManager.GetConfig<ConfigGameRule>().GetLineByType(global::졶.WorldManager.singleton.GetGameRule());
 		// Teaching modes hide chat, voice and the kill feed.
 		if (lineByType.GameType == "hero_teach" || lineByType.GameType == "ow_teach")
 		{
@@ -1427,7 +1438,7 @@ public partial class PanelSBattle : BasePanel
 		UIManager.HidePanel<PanelQuickInput>();
 		_current_audio = 0;
 		_audio_play_list.Clear();
-		SpeechManager.stopSpeech(false);
+		global::졶.ChatHandler.stopSpeech(false);
 		InputController.TryReleasKeyDown();
 		foreach (UIEffect value in m_skillEffectDic.Values)
 		{
@@ -1448,7 +1459,7 @@ public partial class PanelSBattle : BasePanel
 		GlobalBattleParams.singleton.NotifyEvent -= OnPlayerChangeBattleParamSetting;
 		InputController.TryReleasKeyDown();
 		m_skillEffectDic.Clear();
-		SpeechManager.speechCallback = null;
+		global::졶.ChatHandler.speechCallback = null;
 	}
 
 	public override void Update()
@@ -1475,9 +1486,9 @@ public partial class PanelSBattle : BasePanel
 		}
 		// Broadcast comments are shown one at a time; the flag stays set until the panel is shown
 		// again.
-		if (!isShowBroadCast && BattleDataCenter.singleton.PlayerComments.Count > 0)
+		if (!isShowBroadCast && global::졶.WorldManager.singleton.GetBroadcastList().Count > 0)
 		{
-			ShowBroadCast(BattleDataCenter.singleton.PlayerComments[0]);
+			ShowBroadCast(global::졶.WorldManager.singleton.GetBroadcastList()[0]);
 		}
 	}
 
@@ -1490,7 +1501,7 @@ public partial class PanelSBattle : BasePanel
 		float battleParam = GlobalBattleParams.singleton.GetBattleParam("Sensity");
 		GlobalBattleParams.singleton.GetBattleParam("AimAccTimes");
 		bool flag = false;
-		if (BattleDataCenter.singleton.isWatching)
+		if (global::졶.WorldManager.singleton.IsWatch())
 		{
 			if (WatchManager.singleton.watchInputCtrl == null)
 			{
@@ -1675,7 +1686,7 @@ public partial class PanelSBattle : BasePanel
 		// and has point anchors. Stretched children and the Aim object are skipped.
 		foreach (Transform item in m_tran)
 		{
-			if (!(item == null) && !(item.name == "Aim") && item.gameObject.activeSelf && (!(item.GetComponent<Selectable>() == null) || !(item.GetComponent<HUIButton>() == null)))
+			if (!(item == null) && !(item.name == "Aim") && item.gameObject.activeSelf && (!(item.GetComponent<Selectable>() == null) || !(item.GetComponent<UGUIClickHandler>() == null)))
 			{
 				RectTransform component = item.GetComponent<RectTransform>();
 				if (!(component == null) && !(component.anchorMin != component.anchorMax))
@@ -1786,7 +1797,7 @@ public partial class PanelSBattle : BasePanel
 
 	protected void CreatePlayModelView()
 	{
-		ConfigGameRuleLine lineByType = ConfigManager.GetConfig<ConfigGameRule>().GetLineByType(BattleDataCenter.singleton.battleType);
+		ConfigGameRuleLine lineByType = ConfigManager.GetConfig<ConfigGameRule>().GetLineByType(global::졶.WorldManager.singleton.GetGameRule());
 		if (lineByType != null)
 		{
 			if (lineByType.GameType == "ow" || lineByType.GameType == "ow_teach" || lineByType.GameType == "attack")
@@ -1807,9 +1818,9 @@ public partial class PanelSBattle : BasePanel
 
 	private void OnShowSelectHeroPanel()
 	{
-		if (!BattleDataCenter.singleton.CanSelectHero())
+		if (!global::졶.WorldManager.singleton.CanChangeHero())
 		{
-			if (BattleDataCenter.singleton.ruleModel == RuleModel.TeamPVP)
+			if (global::졶.WorldManager.singleton.GetRuleModel() == RuleModel.TeamPVP)
 			{
 				TipsManager.GetInstance().ShowTip("Can't select a hero now");
 			}
@@ -1875,13 +1886,13 @@ public partial class PanelSBattle : BasePanel
 	{
 		m_TipGo = m_tran.Find("Center").gameObject;
 		m_TipText = m_tran.Find("Center/tip/desc/Text").GetComponent<Text>();
-		ConfigGameRuleLine lineByType = ConfigManager.GetConfig<ConfigGameRule>().GetLineByType(BattleDataCenter.singleton.battleType);
+		ConfigGameRuleLine lineByType = ConfigManager.GetConfig<ConfigGameRule>().GetLineByType(global::졶.WorldManager.singleton.GetGameRule());
 		if (lineByType.GameType != "hero_teach")
 		{
 			// The objective tip changes after 5 s and hides 5 s after that.
 			TimerManager.SetTimeOut(5f, delegate
 			{
-				if (BattleDataCenter.singleton.ruleModel != RuleModel.TeamPVP)
+				if (global::졶.WorldManager.singleton.GetRuleModel() != RuleModel.TeamPVP)
 				{
 					if (m_TipText != null)
 					{
@@ -1906,7 +1917,7 @@ public partial class PanelSBattle : BasePanel
 			m_TipGo.TrySetActive(false);
 		}
 		RectTransform rectTransform = new GameObject("RoomTip").AddComponent<RectTransform>();
-		rectTransform.gameObject.layer = GameConst.UILayer;
+		rectTransform.gameObject.layer = SGameSetting.LAYER_VALUE_UI;
 		rectTransform.gameObject.AddComponent<Canvas>();
 		rectTransform.SetParent(m_tran, worldPositionStays: false);
 		rectTransform.gameObject.AddComponent<BattleRoomTips>();
@@ -1914,7 +1925,7 @@ public partial class PanelSBattle : BasePanel
 
 	private void ShowTip(bool isShow)
 	{
-		if (BattleDataCenter.singleton.ruleModel != RuleModel.TeamPVP)
+		if (global::졶.WorldManager.singleton.GetRuleModel() != RuleModel.TeamPVP)
 		{
 			m_TipGo.TrySetActive(isShow);
 		}
@@ -2019,11 +2030,11 @@ public partial class PanelSBattle : BasePanel
 		{
 			ExtendFuncHelper.SetSprite(m_HeadIcon, ResourceManager.LoadSprite("Role", line.Icon));
 			m_LevelText.text = MainModel.singleton.mainRole.level.ToString();
-			m_imgBound.enabled = (MainModel.singleton.mainRole.head_frame_id != 0);
-			ConfigRoleIconBoxLine line2 = ConfigManager.GetConfig<ConfigRoleIconBox>().GetLine(MainModel.singleton.mainRole.head_frame_id);
+			m_imgBound.enabled = (PlayerSystem.roleData.head_frame_id != 0);
+			ConfigRoleIconBoxLine line2 = ConfigManager.GetConfig<ConfigRoleIconBox>().GetLine(PlayerSystem.roleData.head_frame_id);
 			ExtendFuncHelper.SetSprite(m_imgBound, ResourceManager.LoadSprite("Common2", line2.Icon));
-			m_vip.TrySetActive(MainModel.singleton.mainRole.vip_level != 0);
-			m_viplevel.text = MainModel.singleton.mainRole.vip_level.ToString();
+			m_vip.TrySetActive(PlayerSystem.roleData.vip_level != 0);
+			m_viplevel.text = PlayerSystem.roleData.vip_level.ToString();
 		}
 		InitHp();
 		SetBulletFull();
@@ -2105,8 +2116,8 @@ public partial class PanelSBattle : BasePanel
 			SetBarProgress(m_ChangeHpList[0], m_ChangeHpList[1], m_ChangeHpList[2], m_ChangeHpList[3], m_ChangeHpList[4], HeroMain.singleton.heroData.MaxLife);
 		}
 		// The low-health screen effect shows only when the hero is alive and at or below
-		// GameConst.LowHpRate of the maximum. The addyellowHp layer is not counted in this test.
-		if (whiteHp + yellowHp + blueHp + unknownHp <= totalHp * GameConst.LowHpRate && whiteHp + yellowHp + blueHp + unknownHp > 0f)
+		// GameConst.BattleUIDefine.LowHpRate of the maximum. The addyellowHp layer is not counted in this test.
+		if (whiteHp + yellowHp + blueHp + unknownHp <= totalHp * GameConst.BattleUIDefine.LowHpRate && whiteHp + yellowHp + blueHp + unknownHp > 0f)
 		{
 			ShowPinSiEffect();
 		}
@@ -2318,7 +2329,7 @@ public partial class PanelSBattle : BasePanel
 
 	private void OnMainHeroDead()
 	{
-		if (BattleDataCenter.singleton.ruleModel != RuleModel.TeamPVP)
+		if (global::졶.WorldManager.singleton.GetRuleModel() != RuleModel.TeamPVP)
 		{
 			m_tabtips.TrySetActive(true);
 		}
@@ -2558,7 +2569,7 @@ public partial class PanelSBattle : BasePanel
 			return;
 		}
 		_current_audio = _audio_play_list.Dequeue();
-		SpeechManager.playSpeech(_current_audio, PlayNextAudio);
+		global::졶.ChatHandler.playSpeech(_current_audio, PlayNextAudio);
 	}
 
 	private void Toc_player_notice(toc_player_notice data)
@@ -2621,7 +2632,7 @@ public partial class PanelSBattle : BasePanel
 		{
 			return;
 		}
-		Dictionary<int, HeroBase> heros = BattleDataCenter.singleton.GetHeros();
+		Dictionary<int, HeroBase> heros = global::졶.WorldManager.singleton.GetHeroDict();
 		if (!heros.ContainsKey(attackId))
 		{
 			return;
@@ -2770,12 +2781,12 @@ public partial class PanelSBattle : BasePanel
 		// the effect stays up while hits keep arriving. A missing key yields id 0.
 		effTimeUid.TryGetValue(dirType, out int value);
 		TimerManager.RemoveTimeOut(value);
-		value = TimerManager.SetTimeOut(GameConst.BeHitEffectDelay, delegate
+		value = TimerManager.SetTimeOut(GameConst.BattleUIDefine.BeHitEffectDelay, delegate
 		{
 			// The effect is destroyed only after the delay plus 0.92 s. The field is cleared right
 			// away so the next hit in that direction creates a new effect rather than reusing one
 			// that is fading.
-			TimerManager.SetTimeOut(GameConst.BeHitEffectDelay + 0.92f, delegate
+			TimerManager.SetTimeOut(GameConst.BattleUIDefine.BeHitEffectDelay + 0.92f, delegate
 			{
 				effect.Destroy();
 			});
@@ -3177,7 +3188,7 @@ public partial class PanelSBattle : BasePanel
 
 	private void showHarmPanel(HeroBase killer, HeroBase dier)
 	{
-		m_killerNameText.text = killer.heroData.roleInfo().name;
+		m_killerNameText.text = killer.heroData.mRoleData.name;
 		int defaultHeroSkin = killer.heroCfg.DefaultHeroSkin;
 		ConfigItemHeroSkinLine line = ConfigManager.GetConfig<ConfigItemHeroSkin>().GetLine(defaultHeroSkin);
 		ConfigItemWeaponSkinLine line2 = ConfigManager.GetConfig<ConfigItemWeaponSkin>().GetLine(line.WeaponSkin);
@@ -3190,7 +3201,7 @@ public partial class PanelSBattle : BasePanel
 		{
 			TimerManager.RemoveTimeOut(m_showTime);
 		}
-		m_showTime = TimerManager.SetTimeOut(BattleDataCenter.singleton.StatusCfg.WatchTime, delegate
+		m_showTime = TimerManager.SetTimeOut(global::졶.WorldManager.singleton.GetGameRuleLine().WatchTime, delegate
 		{
 			ShowHarmInfoListTip(isShow: false);
 			if (UIManager.IsOpen<PanelDeath>())
@@ -3214,7 +3225,7 @@ public partial class PanelSBattle : BasePanel
 		}
 		for (int i = 0; i < beAttckHarmList.Count; i++)
 		{
-			if (beAttckHarmList[i].beActorId != dier.heroData.roleInfo().id)
+			if (beAttckHarmList[i].beActorId != dier.heroData.mRoleData.id)
 			{
 				continue;
 			}
@@ -3256,7 +3267,7 @@ public partial class PanelSBattle : BasePanel
 			// Entries whose target is still a known hero are dropped; only the others are listed.
 			// The list belongs to the hero's data and is changed in place, then cleared after
 			// display.
-			if (BattleDataCenter.singleton.GetHero(list[i].beActorId) != null)
+			if (global::졶.WorldManager.singleton.GetHero(list[i].beActorId) != null)
 			{
 				list.RemoveAt(i);
 				i--;
@@ -3495,13 +3506,13 @@ public partial class PanelSBattle : BasePanel
 
 	private void Toc_fight_actor_die(toc_fight_actor_die proto)
 	{
-		if (!BattleDataCenter.singleton.GetHeros().ContainsKey(proto.killer) || !BattleDataCenter.singleton.GetHeros().ContainsKey(proto.actor_id))
+		if (!global::졶.WorldManager.singleton.GetHeroDict().ContainsKey(proto.killer) || !global::졶.WorldManager.singleton.GetHeroDict().ContainsKey(proto.actor_id))
 		{
 			return;
 		}
 		dieList.Add(proto);
 		ShowKillEnemyInfo(proto);
-		if (proto.actor_id == BattleDataCenter.singleton.mainRoleID)
+		if (proto.actor_id == BattleDataCenter.singleton.heroMainID)
 		{
 			string message;
 			if (proto.killer == proto.actor_id)
@@ -3510,19 +3521,19 @@ public partial class PanelSBattle : BasePanel
 			}
 			else
 			{
-				string name = BattleDataCenter.singleton.GetHeros()[proto.killer].heroData.roleInfo().name;
+				string name = global::졶.WorldManager.singleton.GetHeroDict()[proto.killer].heroData.mRoleData.name;
 				message = $"You have been killed by <color=#f64440>{name}</color>";
 			}
 			contributeStringList.Add(message);
 		}
 		else
 		{
-			if (proto.killer != BattleDataCenter.singleton.mainRoleID)
+			if (proto.killer != BattleDataCenter.singleton.heroMainID)
 			{
 				return;
 			}
 			ConfigManager.GetConfig<ConfigContribute>().GetLine(1);
-			HeroBase heroBase = BattleDataCenter.singleton.GetHeros()[proto.actor_id];
+			HeroBase heroBase = global::졶.WorldManager.singleton.GetHeroDict()[proto.actor_id];
 			List<HarmInfo> beAttckHarmList = HeroMain.singleton.heroData.m_BeAttckHarmList;
 			if (beAttckHarmList == null)
 			{
@@ -3530,13 +3541,13 @@ public partial class PanelSBattle : BasePanel
 			}
 			for (int i = 0; i < beAttckHarmList.Count; i++)
 			{
-				if (beAttckHarmList[i].beActorId == heroBase.heroData.roleInfo().id)
+				if (beAttckHarmList[i].beActorId == heroBase.heroData.mRoleData.id)
 				{
 					// When a contribution for this victim came first, the kill line is skipped and
 					// the name is used up.
-					if (m_ContributeName.Contains(heroBase.heroData.roleInfo().name))
+					if (m_ContributeName.Contains(heroBase.heroData.mRoleData.name))
 					{
-						m_ContributeName.Remove(heroBase.heroData.roleInfo().name);
+						m_ContributeName.Remove(heroBase.heroData.mRoleData.name);
 						break;
 					}
 					int nearestHarm = beAttckHarmList[i].nearestHarm;
@@ -3547,9 +3558,9 @@ public partial class PanelSBattle : BasePanel
 					{
 						num = 100;
 					}
-					string item = $"Killed <color=#f64440>{heroBase.heroData.roleInfo().name}</color> {num}";
+					string item = $"Killed <color=#f64440>{heroBase.heroData.mRoleData.name}</color> {num}";
 					contributeStringList.Add(item);
-					m_selfKillName.Add(heroBase.heroData.roleInfo().name);
+					m_selfKillName.Add(heroBase.heroData.mRoleData.name);
 					if (Time.timeSinceLevelLoad - lastUpdateContributeInfoTime >= 1f)
 					{
 						SoundManager.Instance.PlayUISound("background/system/killword");
@@ -3616,7 +3627,7 @@ public partial class PanelSBattle : BasePanel
 		{
 			if (!m_contributeInfoInfoList[i].IsComplete)
 			{
-				m_contributeInfoInfoList[i].MoveUp();
+				m_contributeInfoInfoList[i].Recovery();
 			}
 		}
 		m_contributeInfoCurrentIndex++;
@@ -3643,7 +3654,7 @@ public partial class PanelSBattle : BasePanel
 			ContributeInfo contrbuteInfoThenMove = GetContrbuteInfoThenMove();
 			if (contrbuteInfoThenMove != null)
 			{
-				contrbuteInfoThenMove.Initialize(item);
+				contrbuteInfoThenMove.SetInfo(item);
 				contributeDataList.Remove(item);
 			}
 		}
@@ -3653,7 +3664,7 @@ public partial class PanelSBattle : BasePanel
 			ContributeInfo contrbuteInfoThenMove2 = GetContrbuteInfoThenMove();
 			if (contrbuteInfoThenMove2 != null)
 			{
-				contrbuteInfoThenMove2.Initialize(item2, false);
+				contrbuteInfoThenMove2.SetInfo(item2, false);
 				contributeStringList.RemoveAt(0);
 			}
 		}
@@ -3735,7 +3746,7 @@ public partial class PanelSBattle : BasePanel
 			}
 			// godTime counts down in milliseconds, so the frame time is scaled by 1000; the bar
 			// drains from full to empty.
-			godTimeBar.fillAmount = godTime / BattleDataCenter.singleton.StatusCfg.GodTime;
+			godTimeBar.fillAmount = godTime / global::졶.WorldManager.singleton.GetGameRuleLine().GodTime;
 			godTime -= Time.smoothDeltaTime * 1000f;
 		}
 		else if (GodTimeObj != null)
@@ -3945,7 +3956,7 @@ public partial class PanelSBattle : BasePanel
 		UpdateSongSign(value: false);
 		ShowHarmInfoListTip(isShow: false);
 		InitJumpsp();
-		godTime = BattleDataCenter.singleton.StatusCfg.GodTime;
+		godTime = global::졶.WorldManager.singleton.GetGameRuleLine().GodTime;
 	}
 
 	private void InitJumpsp()
@@ -3985,7 +3996,7 @@ public partial class PanelSBattle : BasePanel
 
 	private void SetWeaponBulletInfo(int bulletNum)
 	{
-		if (!BattleDataCenter.singleton.isWatching)
+		if (!global::졶.WorldManager.singleton.IsWatch())
 		{
 			m_BulletInfo.gameObject.TrySetActive(true);
 			m_ReloadAmmoInfo.gameObject.TrySetActive(false);
@@ -4011,7 +4022,7 @@ public partial class PanelSBattle : BasePanel
 		m_ChargingPercent = m_tran.Find("ChargePower/ChargingPower/ChargingPowerFg/ChargingPercent").GetComponent<Text>();
 		m_btnChangeHero = m_tran.FindChild("ChangeBtn").gameObject;
 		m_ChagringDoneGo = m_tran.Find("ChargePower/ChargeDonePower").gameObject;
-		HUIButton.Get(m_btnChangeHero).AddClickListener(delegate
+		UGUIClickHandler.Get(m_btnChangeHero).AddClickListener(delegate
 		{
 			OnShowSelectHeroPanel();
 		});
@@ -4035,7 +4046,7 @@ public partial class PanelSBattle : BasePanel
 
 	public void SetChangeHeroBtnVisible(bool isVisible)
 	{
-		m_btnChangeHero.TrySetActive(isVisible && BattleDataCenter.singleton.CanSelectHero());
+		m_btnChangeHero.TrySetActive(isVisible && global::졶.WorldManager.singleton.CanChangeHero());
 	}
 
 	public void OnShowJoyback(bool isShow)
@@ -4048,7 +4059,7 @@ public partial class PanelSBattle : BasePanel
 
 	private void TriggerEnterBornArea(bool isEnter)
 	{
-		if (BattleDataCenter.singleton.ruleModel == RuleModel.TeamPVP)
+		if (global::졶.WorldManager.singleton.GetRuleModel() == RuleModel.TeamPVP)
 		{
 			m_tabtips.TrySetActive(false);
 		}
@@ -4400,7 +4411,7 @@ public partial class PanelSBattle : BasePanel
 				m_targetPos.GetComponent<Animator>().PlayInFixedTime("", -1);
 				lastId = id;
 			}
-			Vector3 position = GameObjectMgr.singleton.WorldToScreenPoint(pos);
+			Vector3 position = CameraManager.singleton.WorldToScreenPoint(pos);
 			position = UIManager.m_uiCamera.ScreenToWorldPoint(position);
 			position.z = 0f;
 			m_targetPos.transform.position = position;
@@ -4432,7 +4443,7 @@ public partial class PanelSBattle : BasePanel
 				gameObject.TrySetActive(true);
 				component.localScale = Vector2.one;
 				component.localEulerAngles = Vector2.zero;
-				Vector3 position = GameObjectMgr.singleton.WorldToScreenPoint(posList[i]);
+				Vector3 position = CameraManager.singleton.WorldToScreenPoint(posList[i]);
 				position = UIManager.m_uiCamera.ScreenToWorldPoint(position);
 				position.z = 0f;
 				component.position = position;
@@ -4446,7 +4457,7 @@ public partial class PanelSBattle : BasePanel
 				gameObject2.GetComponent<Animator>().PlayInFixedTime("", -1);
 			}
 			gameObject2.TrySetActive(true);
-			Vector3 position2 = GameObjectMgr.singleton.WorldToScreenPoint(posList[i]);
+			Vector3 position2 = CameraManager.singleton.WorldToScreenPoint(posList[i]);
 			position2 = UIManager.m_uiCamera.ScreenToWorldPoint(position2);
 			position2.z = 0f;
 			gameObject2.transform.position = position2;

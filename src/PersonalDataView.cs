@@ -159,7 +159,7 @@ public class PersonalDataView
         GameDispatcher.AddEventListener("mainplayer_info_change", OnRaiseInfoChange);
         ExtendFuncHelper.TrySetActive(newPersonalData, true);
         // Team PVP hides the newbie and time categories, together with their labels.
-        if (Battle.instance.rule == RuleModel.TeamPVP)
+        if (global::졶.WorldManager.singleton.GetRuleModel() == RuleModel.TeamPVP)
         {
             ExtendFuncHelper.TrySetActive(newbie_title, false);
             ExtendFuncHelper.TrySetActive(md2_lock, false);
@@ -179,16 +179,16 @@ public class PersonalDataView
         return newPersonalData && newPersonalData.activeSelf;
     }
 
-    internal void UpdateView(toc_fight_end_settle toc, List<toc_fight_end_settle_info> myHero)
+    internal void UpdateView(toc_fight_end_settle toc, List<ProtoDefs.SettleInfo> myHero)
     {
         MyNameText.text = BattleDataCenter.singleton.mainRoleData.name;
         MyLevelText.text = BattleDataCenter.singleton.mainRoleData.level.ToString();
 
-        toc_fight_end_settle_info myFighigInfo = null;
+        ProtoDefs.SettleInfo myFighigInfo = null;
         // If the main role appears more than once in toc.info, the last entry wins.
         foreach (var settel in toc.info)
         {
-            if (settel.role_id == BattleDataCenter.singleton.mainRoleData.uid)
+            if (settel.player_id == BattleDataCenter.singleton.mainRoleData.uid)
             {
                 myFighigInfo = settel;
             }
@@ -315,14 +315,14 @@ public class PersonalDataView
             MyExpAddText.text = "+" + reward.add_exp.ToString();
             MyExpWeekText.text = reward.week_exp.ToString() + "/" + ConfigManager.GetConfig<ConfigMisc>().GetLine("week_added_exp_max").ValueInt;
             MyGoldAddText.text = "+" + reward.add_coin.ToString();
-            var vipLine = ConfigManager.GetConfig<ConfigCreditLimit>().GetLimitLine(PlayerSystem.vipLevel);
+            var vipLine = ConfigManager.GetConfig<ConfigCreditLimit>().GetLimitLine(PlayerSystem.roleData.vip_level);
             // The weekly gold cap is the base config value plus the bonus for the player's VIP
             // level.
             int limitCoin = ConfigMisc.GetInt("week_added_coin_max") + vipLine.WeekCoinAdd;
             MyGoldWeekText.text = reward.week_coin.ToString() + "/" + limitCoin;
             // The score and rank panel shows only for the matches with id "match#4" and
             // "match#10". The rune panel stays hidden in both branches.
-            if (Battle.instance.GetMatchId() == "match#" + 4 || Battle.instance.GetMatchId() == "match#" + 10)
+            if (global::졶.WorldManager.singleton.GetFightType() == "match#" + 4 || global::졶.WorldManager.singleton.GetFightType() == "match#" + 10)
             {
                ExtendFuncHelper.TrySetActive(MyScoreObj, true);
                ExtendFuncHelper.TrySetActive(MyRuneObj, false);
@@ -330,7 +330,7 @@ public class PersonalDataView
                // The title and rank use the score after this match's change, while the text shows
                // the old score followed by the signed delta. The delta is yellow when it is zero
                // or positive and red when it is negative.
-               TDScoreTitle titleCfg = ConfigManager.GetConfig<ConfigScoreTitle>().GetConfigByScore(reward.honor_old + reward.honor2add);
+               TDScoreTitle titleCfg = ConfigManager.GetConfig<ConfigScoreTitle>().GetTitleByScore(reward.honor_old + reward.honor2add);
                MyScoreText.text = reward.honor_old.ToString() + (reward.honor2add >= 0 ? string.Format("<color='#FFE300'>+{0}</color>", reward.honor2add)
                   : string.Format("<color='#FF0000'>{0}</color>", reward.honor2add));
                MyScoreNameText.text = titleCfg.Name;

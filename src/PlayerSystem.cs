@@ -6,6 +6,7 @@ public static class PlayerSystem
 {
     public static RoleData roleData;
     public static long roleId;
+    public static long userId { get { return roleId; } }
 
     private static void Toc_login_select(toc_login_select proto)
     {

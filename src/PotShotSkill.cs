@@ -30,7 +30,7 @@ public class PotShotSkill : SkillBase
         if (m_hero.isFV)
         {
             m_heroModelMain.SwitchTV();
-            m_heroModelMain.heroModelTv.PlayAction("jumpStart");
+            m_heroModelMain.heroModelTv.PlayAction("jumpStart", null, false);
             m_heroModelMain.SetFvCamActive(false);
         }
     }
@@ -53,14 +53,14 @@ public class PotShotSkill : SkillBase
             m_heroMain.weaponMgr.StopAni();
             m_heroModelMain.SwitchTV();
             m_heroModelMain.gravity.SetGravity(0);
-            m_heroModelMain.heroModelTv.PlayAction("jumpStart");
+            m_heroModelMain.heroModelTv.PlayAction("jumpStart", null, false);
             m_heroModelMain.SetFvCamActive(false);
         }
         else
         {
             if (m_hero != null && m_hero.modelUnit != null && m_hero.modelUnit.modelLoaded)
             {
-                if (m_hero.isFV || (WatchManager.singleton.watchHero == m_hero && CameraManager.singleton.cameraCtrl.curMode is CamFV))
+                if (m_hero.isFV || (WatchManager.singleton.watchHero == m_hero && CameraManager.singleton.cameraCtrl.curMode is SceneCameraMode_HeroMainFV))
                 {
                     (m_hero as HeroOther).weaponMgr.StopAni();
                     (m_hero as HeroOther).SwitchTV();
@@ -96,7 +96,7 @@ public class PotShotSkill : SkillBase
         {
             if (m_hero != null && m_hero.modelUnit != null)
             {
-                if (WatchManager.singleton.watchHero == m_hero && CameraManager.singleton.cameraCtrl.curMode is CamFV)
+                if (WatchManager.singleton.watchHero == m_hero && CameraManager.singleton.cameraCtrl.curMode is SceneCameraMode_HeroMainFV)
                 {
                     m_hero.weaponMgr.curWeapon.modelUnitMgr.SetActive(true);
                     TimerManager.SetTimeOut(0.3f, delegate()

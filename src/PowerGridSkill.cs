@@ -52,13 +52,13 @@ public class PowerGridSkill : SkillBase
 	public override void MPUseSkill(float[] pos, int[] target_ids)
 	{
 		base.MPUseSkill(pos, target_ids);
-		ExtendFuncHelper.TrySetActive(m_fakeForZaryaGun, v: true);
+		ExtendFuncHelper.TrySetActive(m_fakeForZaryaGun, active: true);
 	}
 
 	public override void OPUseSkill(float[] pos, int[] target_ids)
 	{
 		SwitchView(m_hero.modelUnit.viewMode);
-		ExtendFuncHelper.TrySetActive(m_fakeForZaryaGun, v: true);
+		ExtendFuncHelper.TrySetActive(m_fakeForZaryaGun, active: true);
 		// Remote casts take the target from the first server id, so target_ids must hold at least
 		// one entry.
 		m_enemyPlayerId = target_ids[0];
@@ -87,7 +87,7 @@ public class PowerGridSkill : SkillBase
 		}
 		if (m_fakeForZaryaGun != null)
 		{
-			ExtendFuncHelper.TrySetActive(m_fakeForZaryaGun, v: false);
+			ExtendFuncHelper.TrySetActive(m_fakeForZaryaGun, active: false);
 		}
 		if (m_hero.heroData.alive)
 		{
@@ -101,7 +101,7 @@ public class PowerGridSkill : SkillBase
 		if (m_hero.isHeroMain)
 		{
 			// Only the local player's hero turns toward the target; others follow the server.
-			m_greyMan.LookAtSmooth(HeroManager.singleton.GetHeroByPlayerId(m_enemyPlayerId).modelUnit.centerPos);
+			m_greyMan.LookAtSmooth(global::졶.WorldManager.singleton.GetHero(m_enemyPlayerId).modelUnit.centerPos);
 		}
 		UpdateInput();
 		UpdateHook();
@@ -113,20 +113,20 @@ public class PowerGridSkill : SkillBase
 		// Every line renderer runs from the left hand to the enemy chest, refreshed each frame
 		// while casting or swinging.
 		Vector3 b = m_greyManLeftHand.position;
-		if (HeroManager.singleton.GetHeroByPlayerId(m_enemyPlayerId).isHeroMain)
+		if (global::졶.WorldManager.singleton.GetHero(m_enemyPlayerId).isHeroMain)
 		{
-			m_enemyHitPos = HeroManager.singleton.GetHeroByPlayerId(m_enemyPlayerId).modelUnit.chestPos;
+			m_enemyHitPos = global::졶.WorldManager.singleton.GetHero(m_enemyPlayerId).modelUnit.chestPos;
 		}
 		else
 		{
-			m_enemyHitPos = HeroManager.singleton.GetHeroByPlayerId(m_enemyPlayerId).modelUnit.chestPos;
+			m_enemyHitPos = global::졶.WorldManager.singleton.GetHero(m_enemyPlayerId).modelUnit.chestPos;
 		}
 		// In first-person the chest point is projected through the main camera to the screen and
 		// back through the first-person camera, so the line meets the target as drawn in that
 		// view.
 		if (m_hero.modelUnit.viewMode == EUnitViewMode.FV)
 		{
-			m_enemyHitPos = GameCore.CameraManager.singleton.WorldToScreenPoint(HeroManager.singleton.GetHeroByPlayerId(m_enemyPlayerId).modelUnit.chestPos);
+			m_enemyHitPos = CameraManager.singleton.WorldToScreenPoint(global::졶.WorldManager.singleton.GetHero(m_enemyPlayerId).modelUnit.chestPos);
 			m_enemyHitPos = m_hero.fvCamera.ScreenToWorldPoint(m_enemyHitPos);
 		}
 		m_greyManHookEffectRow.SetPosition(0, b);
@@ -140,7 +140,7 @@ public class PowerGridSkill : SkillBase
 	protected void UpdateInput()
 	{
 		// The ultimate ends when either the caster or the target dies.
-		if (!m_hero.heroData.alive || !HeroManager.singleton.GetHeroByPlayerId(m_enemyPlayerId).heroData.alive)
+		if (!m_hero.heroData.alive || !global::졶.WorldManager.singleton.GetHero(m_enemyPlayerId).heroData.alive)
 		{
 			action.status = EActionStatus.BackSwinging;
 		}
@@ -166,11 +166,11 @@ public class PowerGridSkill : SkillBase
 			m_greyManHookEffectAheadAll = m_hero.modelUnit.transform.Find("Bip_Hips/Bip_Spine/Bip_Chest/Bip_Neck/Bip_LeftShoulder/Bip_LeftUpperArm/Bip_LeftLowerArm/Bip_LeftHand/luba_dazhao_lei_enemy/line_shandian/line_xulie").GetComponent<LineRenderer>();
 			m_greyManLeftHand = m_hero.modelUnit.transform.Find("Bip_Hips/Bip_Spine/Bip_Chest/Bip_Neck/Bip_LeftShoulder/Bip_LeftUpperArm/Bip_LeftLowerArm/Bip_LeftHand");
 		}
-		ExtendFuncHelper.TrySetActive(m_greyManHookEffectRow.gameObject, v: true);
-		ExtendFuncHelper.TrySetActive(m_greyManHookEffectColumn.gameObject, v: true);
-		ExtendFuncHelper.TrySetActive(m_greyManHookEffectAheadAll.gameObject, v: true);
+		ExtendFuncHelper.TrySetActive(m_greyManHookEffectRow.gameObject, active: true);
+		ExtendFuncHelper.TrySetActive(m_greyManHookEffectColumn.gameObject, active: true);
+		ExtendFuncHelper.TrySetActive(m_greyManHookEffectAheadAll.gameObject, active: true);
 		// The hand object stays hidden until the skill actually fires.
-		ExtendFuncHelper.TrySetActive(m_fakeForZaryaGun, v: false);
+		ExtendFuncHelper.TrySetActive(m_fakeForZaryaGun, active: false);
 	}
 
 	public override void SwitchView()
@@ -180,7 +180,7 @@ public class PowerGridSkill : SkillBase
 			UpdateFPV();
 			return;
 		}
-		m_hero.modelUnit.AddResLoadedCallBack(OnHeroModelLoaded);
+		m_hero.modelUnit.AddResLoadedCallBack(OnModelResLoaded);
 	}
 
 	internal override void OnModelResLoaded(HeroModelUnit m)
@@ -199,18 +199,18 @@ public class PowerGridSkill : SkillBase
 		Debug.Log("m_action.status  =================================== " + m_action.status);
 		// A view switch while idle only tears the effects down; mid-skill it rebuilds the effects
 		// for the new view and restarts the animation.
-		if (m_action.status == EActionStatus.Ready)
+		if (m_action.status == EActionStatus.None)
 		{
 			if (effect != null)
 			{
-				effect.Stop(force: false);
+				effect.Stop(keepActive: false);
 			}
 			OnEnded();
 		}
 		else
 		{
 			SwitchView(m_hero.modelUnit.viewMode);
-			ExtendFuncHelper.TrySetActive(m_fakeForZaryaGun, v: true);
+			ExtendFuncHelper.TrySetActive(m_fakeForZaryaGun, active: true);
 			m_hero.modelUnit.aniCtrl.PlayAnim(SkillInfo.SkillAction);
 			m_hero.modelUnit.aniCtrl.SetMixingMode("ultimate", set: true);
 		}

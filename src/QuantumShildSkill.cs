@@ -53,7 +53,7 @@ public class QuantumShildSkill : SkillBase
         if (target_ids.Length > 0)
         {
             // Remote casts draw the beam to the first target id; a missing hero or servant throws.
-            PlayFireLine(FightManager.GetHeroOrServantById(target_ids[0]).modelUnit.centerPos, EUnitViewMode.TV);
+            PlayFireLine(global::졶.WorldManager.singleton.GetHero(target_ids[0]).modelUnit.centerPos, EUnitViewMode.TV);
         }
     }
 
@@ -102,7 +102,7 @@ public class QuantumShildSkill : SkillBase
         {
             string name = SEffectManager.GetEffectName(lineEffect, m_hero.isEnemy);
             var ef = SEffectManager.singleton.GetEffect<SEffectMove>(name);
-            ef.Init(null, weaponCenter, dir, Space.World, FX_Local_Match_Type.FX_Local_Match_Pitch);
+            ef.Init(null, weaponCenter, dir, Space.World, 0);
             if (FuncManager.singleton.focusMode > 0)
                 ef.PlayWithDaleyShow(p, FuncManager.singleton.focusMode);
             else
@@ -112,7 +112,7 @@ public class QuantumShildSkill : SkillBase
         {
             string name = SEffectManager.GetEffectName(lineEffect, m_hero.isEnemy);
             var ef = SEffectManager.singleton.GetEffect<SEffectMove>(name);
-            ef.Init(null, weaponCenter, dir, Space.World, FX_Local_Match_Type.FX_Local_Match_Pitch);
+            ef.Init(null, weaponCenter, dir, Space.World, 0);
             ef.Play(p);
         }
     }

@@ -81,7 +81,7 @@ public class RaiseBox : BaseGO
 
 		ExtendFuncHelper.TrySetActive(m_best, false);
 
-		UIEventListener.Get(likeBtn.gameObject).onClick(OnRaiseClick);
+		UIEventListener.Get(likeBtn.gameObject).AddClick(OnRaiseClick);
 		// The card index comes from the last character of the GameObject name, so names must end
 		// in a single digit; "Box10" would give 0, and a non-digit makes int.Parse throw.
 		string name = gameObject.name.Substring(gameObject.name.Length - 1);

@@ -70,7 +70,7 @@ internal class ReflectSkill : SkillBase
             type = 1,
             motion_params = new[] { Skillid, 1 }
         };
-        CNetManager.GetInstance().Send(addMotion);
+        NetClient.Send(addMotion);
     }
 
     protected override void OnBeginSwing()
@@ -92,7 +92,7 @@ internal class ReflectSkill : SkillBase
             type = 1,
             motion_params = new[] { Skillid, 2 }
         };
-        CNetManager.GetInstance().Send(addMotion);
+        NetClient.Send(addMotion);
     }
 
     protected override void OnBeginBackSwing()
@@ -117,7 +117,7 @@ internal class ReflectSkill : SkillBase
             type = 1,
             motion_params = new[] { Skillid, 3 }
         };
-        CNetManager.GetInstance().Send(addMotion);
+        NetClient.Send(addMotion);
     }
 
     protected override void OnEnded()
@@ -164,7 +164,7 @@ internal class ReflectSkill : SkillBase
 
         tos_fight_del_motion delMotion = new tos_fight_del_motion();
         delMotion.id = GetHashCode();
-        CNetManager.GetInstance().Send(delMotion);
+        NetClient.Send(delMotion);
     }
 
     protected override void OnBreaked()
@@ -208,7 +208,7 @@ internal class ReflectSkill : SkillBase
         if (mode == EUnitViewMode.FV)
         {
             Vector3 screenPos = m_hero.fvCamera.WorldToScreenPoint(pos);
-            pos = NGUITools.singleton.ScreenToWorldPoint(screenPos);
+            pos = CameraManager.singleton.ScreenToWorldPoint(screenPos);
         }
 
         return pos;

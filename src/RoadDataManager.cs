@@ -65,7 +65,7 @@ public class RoadDataManager
         startPos = Vector3.zero;
         dicWayPoints = new Dictionary<int, List<Vector3>>();
         dicWayPointsDistances = new Dictionary<int, List<float>>();
-        m_owPlayModel = GameHelper.jsonfactory.getPlayModel(GameMode.Ow) as OwPlayModel;
+        m_owPlayModel = Facade.Instance.GamePlayModel as OwPlayModel;
         wayPoints = new List<Vector3>();
         wayPointDistances = new List<float>();
         GameDispatcher.AddEventListener<int>(EventEnum.OCCUPY_POINT_CHANGE, _OnOccupyPointChange);
@@ -155,7 +155,7 @@ public class RoadDataManager
         dicWayPointsDistances.Clear();
         // startPos and carForward come from the first car point only, because later points see a
         // non-zero startPos.
-        foreach (PointData data in FloatCastleBattleManager.singleton.pointCastleInfos)
+        foreach (PointData data in global::졶.SceneManager.singleton.m_pointList)
         {
             PointData targetPoint = data;
             if (targetPoint == null || targetPoint.pointType != ADPointType.car) //Can't drive.
@@ -196,8 +196,8 @@ public class RoadDataManager
     {
         targetId = newTargetId;
         // Target ids are 1-based indexes into pointCastleInfos.
-        if (FloatCastleBattleManager.singleton == null || FloatCastleBattleManager.singleton.pointCastleInfos == null || FloatCastleBattleManager.singleton.pointCastleInfos.Count <= targetId - 1) return;
-        PointData targetPoint = FloatCastleBattleManager.singleton.pointCastleInfos[targetId - 1];
+        if (global::졶.SceneManager.singleton == null || global::졶.SceneManager.singleton.m_pointList == null || global::졶.SceneManager.singleton.m_pointList.Count <= targetId - 1) return;
+        PointData targetPoint = global::졶.SceneManager.singleton.m_pointList[targetId - 1];
         if (targetPoint == null || targetPoint.pointType != ADPointType.car) //Can't drive.
         {
             Logger.Error("targetPoint not car!");
@@ -238,7 +238,7 @@ public class RoadDataManager
         Vector3 dest;
         if (dist + prefetch > 1)
         {
-            if (FloatCastleBattleManager.singleton.dictPoints.ContainsKey(targetId + 1))
+            if (global::졶.SceneManager.singleton.m_pointDic.ContainsKey(targetId + 1))
             {
                 dest = GetMoveTargetPoint(dist + prefetch - 1, targetId + 1);
             }
@@ -265,7 +265,7 @@ public class RoadDataManager
         Vector3 dest;
         if (dist + prefetch > 1)
         {
-            if (FloatCastleBattleManager.singleton.dictPoints.ContainsKey(tId + 1))
+            if (global::졶.SceneManager.singleton.m_pointDic.ContainsKey(tId + 1))
             {
                 dest = GetMoveTargetPoint(dist + prefetch - 1, tId + 1);
             }

@@ -59,7 +59,7 @@ public class RocketSkill : SkillBase
     /// </summary>
     private void CreateAndFireBullet(int count)
     {
-        Quaternion cameraQuaternion = Quaternion.Euler(SingletonManager.Get<CameraManager>().localAngleSlot.x, SingletonManager.Get<CameraManager>().localAngleSlot.y, 0);
+        Quaternion cameraQuaternion = Quaternion.Euler(CameraManager.singleton.localAngleSlot.x, CameraManager.singleton.localAngleSlot.y, 0);
 
         Vector3 heroCenter = cameraQuaternion * (m_hero.centerPos - m_hero.position) + m_hero.position;
         int i = 0;
@@ -94,7 +94,7 @@ public class RocketSkill : SkillBase
 
         for (i = 0; i < fireRocketPosList.Count; i++)
         {
-            Vector3 fireDir = SingletonManager.Get<CameraManager>().forwardCamera.normalized * m_bulletParabola.MaxDistance;
+            Vector3 fireDir = CameraManager.singleton.forwardCamera.normalized * m_bulletParabola.MaxDistance;
 
             // The launch point's local offset is turned by the camera yaw and pitch around the
             // hero position, so the spread follows where the camera is looking.
@@ -125,7 +125,7 @@ public class RocketSkill : SkillBase
             if (m_hero is HeroMain)
             {
                 pos = m_hero.fvCamera.WorldToScreenPoint(pos);
-                pos = SingletonManager.Get<CameraManager>().ScreenToWorldPoint(pos);
+                pos = CameraManager.singleton.ScreenToWorldPoint(pos);
 
             }
             FireRocket(pos, speedDir.normalized, speedVec);
@@ -262,7 +262,7 @@ public class RocketSkill : SkillBase
         FireDirParam rst;
         rst = new FireDirParam();
         RaycastHit hit;
-        if (Physics.Raycast(startPos, dir, out hit, 1000, LayerManager.ColliderAndCharacterMask | LayerManager.SceneMask))
+        if (Physics.Raycast(startPos, dir, out hit, 1000, MapLayerMask.heroModelMask | MapLayerMask.groundMask))
         {
             rst.rayHit = true;
             rst.hitPos = hit.point;
@@ -271,7 +271,7 @@ public class RocketSkill : SkillBase
         else
         {
             rst.rayHit = false;
-            rst.hitPos = SingletonManager.Get<CameraManager>().positionSlot + SingletonManager.Get<CameraManager>().forwardCamera * 50;
+            rst.hitPos = CameraManager.singleton.positionSlot + CameraManager.singleton.forwardCamera * 50;
             rst.fireDir = dir;
         }
         return rst;
@@ -364,7 +364,7 @@ public class RocketSkill : SkillBase
                 index = mLastBulletModelIndex,
                 bullet_id = missleID, //子弹id
                 action = 0,
-                time = Time.realtimeSinceStartup - SocketManager.TimeSyncer.CurTime,
+                time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime,
                 type = 1  //1主动技能 2普通攻击
             };
             NetClient.Send(sendMsg);

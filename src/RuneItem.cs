@@ -57,12 +57,12 @@ public class RuneItem
             case RuneState.LOCK:
                 // Locked slots within two of the player's level show their unlock text; farther
                 // slots stay blank.
-                if (index <= PlayerSystem.roledata.level + 2)
+                if (index <= PlayerSystem.roleData.level + 2)
                 {
                     ExtendFuncHelper.TrySetActive(m_textDown.gameObject, true);
                     m_textDown.text = index + " Lv to open";
                 }
-                else if (index == PlayerSystem.roledata.level + 3 && RuneDataManager.GoldOpenIndex.Contains(PlayerSystem.roledata.level + 1) && RuneDataManager.GoldOpenIndex.Contains(PlayerSystem.roledata.level + 2))
+                else if (index == PlayerSystem.roleData.level + 3 && RuneDataManager.GoldOpenIndex.Contains(PlayerSystem.roleData.level + 1) && RuneDataManager.GoldOpenIndex.Contains(PlayerSystem.roleData.level + 2))
                 {
                     ExtendFuncHelper.TrySetActive(m_textDown.gameObject, true);
                     m_textDown.text = index + " Lv to open";

@@ -59,27 +59,27 @@ public abstract class SBulletBase
 			{
 				if (!isEnemy)
 				{
-					return LayerUtil.e_targetHeroGroup;
+					return SGameSetting.LAYER_VALUE_OTHER_PLAYER_FRIEND;
 				}
-				return LayerUtil.e_targetEnemyGroup;
+				return SGameSetting.LAYER_VALUE_OTHER_PLAYER_ENEMY;
 			}
 			if (bulletCfg.DamageTarget == 2)
 			{
-				return LayerUtil.e_targetAll;
+				return SGameSetting.LAYER_VALUE_OTHER_PLAYER;
 			}
 			if (bulletCfg.DamageTarget == 1)
 			{
 				if (!isEnemy)
 				{
-					return LayerUtil.e_targetEnemyGroup;
+					return SGameSetting.LAYER_VALUE_OTHER_PLAYER_ENEMY;
 				}
-				return LayerUtil.e_targetHeroGroup;
+				return SGameSetting.LAYER_VALUE_OTHER_PLAYER_FRIEND;
 			}
 			if (!isEnemy)
 			{
-				return LayerUtil.e_targetHeroGroup;
+				return SGameSetting.LAYER_VALUE_OTHER_PLAYER_FRIEND;
 			}
-			return LayerUtil.e_targetEnemyGroup;
+			return SGameSetting.LAYER_VALUE_OTHER_PLAYER_ENEMY;
 		}
 	}
 
@@ -383,7 +383,7 @@ public abstract class SBulletBase
 		{
 			vector = param.targetPos;
 			// Entity bullets only show impact effects against walls.
-			if (param.collision != null && (!param.isEntityBullet || param.collision.gameObject.layer == LayerUtil.e_targetWall))
+			if (param.collision != null && (!param.isEntityBullet || param.collision.gameObject.layer == SGameSetting.LAYER_VALUE_BUILDING))
 			{
 				if (bulletCfg.ID == 1009)
 				{
@@ -397,7 +397,7 @@ public abstract class SBulletBase
 				}
 				PlayHitEffect(param.collision.contacts[0].point, global::졶.SceneManager.GetMaterialEffect(param.collision.gameObject), param.collision.contacts[0].normal, bulletCfg.ExplodeSound, bulletCfg.timeOut);
 			}
-			else if (param.terrain != null && (!param.isEntityBullet || param.terrain.gameObject.layer == LayerUtil.e_targetWall))
+			else if (param.terrain != null && (!param.isEntityBullet || param.terrain.gameObject.layer == SGameSetting.LAYER_VALUE_BUILDING))
 			{
 				PlayHitEffect(param.targetPos, global::졶.SceneManager.GetMaterialEffect(param.terrain.gameObject), m_tran.forward, bulletCfg.ExplodeSound, bulletCfg.timeOut);
 			}
@@ -464,7 +464,7 @@ public abstract class SBulletBase
 			}
 			else
 			{
-				List<HeroBase> enemiesInRange = HeroManager.singleton.GetEnemiesInRange(vector, bulletCfg.DamageMinDis, bulletCfg.HurtSelf, bulletCfg.DamageTarget, heroBase2, bulletCfg.PenetrateWall);
+				List<HeroBase> enemiesInRange = global::졶.WorldManager.singleton.GetEnemiesInRange(vector, bulletCfg.DamageMinDis, bulletCfg.HurtSelf, bulletCfg.DamageTarget, heroBase2, bulletCfg.PenetrateWall != 0);
 				for (int j = 0; j < enemiesInRange.Count; j++)
 				{
 					HeroBase heroBase3 = enemiesInRange[j];
@@ -570,7 +570,7 @@ public abstract class SBulletBase
 				}
 				PlayHitEffect(point, materialType, normal);
 			}
-			else if (param.terrain != null && (!param.isEntityBullet || param.terrain.gameObject.layer == LayerUtil.e_targetWall || param.terrain.gameObject.layer == LayerUtil.e_targetIllusionWall))
+			else if (param.terrain != null && (!param.isEntityBullet || param.terrain.gameObject.layer == SGameSetting.LAYER_VALUE_BUILDING || param.terrain.gameObject.layer == SGameSetting.LAYER_VALUE_AIR_WALL))
 			{
 				PlayHitEffect(param.targetPos, global::졶.SceneManager.GetMaterialEffect(param.terrain.gameObject), m_tran.forward, bulletCfg.ExplodeSound);
 			}
@@ -703,11 +703,11 @@ public abstract class SBulletBase
 		// the branch.
 		if (bulletCfg.ID == PotShotSkill.m_bulletId)
 		{
-			enemiesInRange = HeroManager.singleton.GetEnemiesInRange(explodePos, bulletCfg.DamageMinDis, bulletCfg.HurtSelf, bulletCfg.DamageTarget, null, bulletCfg.ID == PotShotSkill.m_bulletId);
+			enemiesInRange = global::졶.WorldManager.singleton.GetEnemiesInRange(explodePos, bulletCfg.DamageMinDis, bulletCfg.HurtSelf, bulletCfg.DamageTarget, null, bulletCfg.ID == PotShotSkill.m_bulletId);
 		}
 		else
 		{
-			enemiesInRange = HeroManager.singleton.GetEnemiesInRange(explodePos, bulletCfg.DamageMinDis, bulletCfg.HurtSelf, bulletCfg.DamageTarget, null, true);
+			enemiesInRange = global::졶.WorldManager.singleton.GetEnemiesInRange(explodePos, bulletCfg.DamageMinDis, bulletCfg.HurtSelf, bulletCfg.DamageTarget, null, true);
 		}
 		for (int i = 0; i < enemiesInRange.Count; i++)
 		{
@@ -768,7 +768,7 @@ public abstract class SBulletBase
 			SEffectTimeout effect = SEffectManager.singleton.GetEffect<SEffectTimeout>(effectName);
 			if (effect != null)
 			{
-				effect.Init(global::졶.SceneManager.singleton.m_effectsParent, pos, normal, Space.World, LayerUtil.e_effect, timeout, soundName);
+				effect.Init(global::졶.SceneManager.singleton.m_effectsParent, pos, normal, Space.World, SGameSetting.LAYER_VALUE_DEFAULT, timeout, soundName);
 				effect.Play();
 				soundName = "";
 			}
@@ -787,7 +787,7 @@ public abstract class SBulletBase
 		SEffectTimeAndScale mdlBullet = SEffectManager.singleton.GetEffect<SEffectTimeAndScale>(hitEffect);
 		// A material type below 1 falls back to config line 1.
 		ConfigMaterialLine materialCfg = ConfigManager.GetConfig<ConfigMaterial>().GetLine((matType < 1) ? 1 : matType);
-		mdlBullet.Init(global::졶.SceneManager.singleton.m_effectsParent, pos, normal, Space.World, LayerUtil.e_effectHit, timeout, soundName);
+		mdlBullet.Init(global::졶.SceneManager.singleton.m_effectsParent, pos, normal, Space.World, SGameSetting.LAYER_VALUE_DEFAULT, timeout, soundName);
 		mdlBullet.Play();
 		mdlBullet.SetCallBack(delegate
 		{

@@ -20,6 +20,6 @@ public class SBulletConveyer : SBulletParabola
 		base.HandleGOChild(child);
 		// Overrides the target layer set by the base, since this layer is based on the owner's
 		// side.
-		child.layer = (isEnemy ? LayerUtil.e_enemyLeftBullet : LayerUtil.e_heroBullet);
+		child.layer = (isEnemy ? SGameSetting.LAYER_VALUE_BULLET : SGameSetting.LAYER_VALUE_BULLET);
 	}
 }

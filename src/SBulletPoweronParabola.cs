@@ -46,11 +46,11 @@ internal class SBulletPoweronParabola : SBulletBase
 			vector = contactInfo.targetPos;
 			if (contactInfo.collision != null)
 			{
-				PlayHitEffect(contactInfo.collision.contacts[0].point, GlobalLogic.DamageTypeToInt(contactInfo.collision.gameObject), contactInfo.collision.contacts[0].normal);
+				PlayHitEffect(contactInfo.collision.contacts[0].point, global::졶.SceneManager.GetMaterialEffect(contactInfo.collision.gameObject), contactInfo.collision.contacts[0].normal);
 			}
-			else if (contactInfo.terrain != null && (!contactInfo.isEntityBullet || contactInfo.terrain.gameObject.layer == EUnitLayer.Ground || contactInfo.terrain.gameObject.layer == EUnitLayer.Obstacle))
+			else if (contactInfo.terrain != null && (!contactInfo.isEntityBullet || contactInfo.terrain.gameObject.layer == SGameSetting.LAYER_VALUE_DEFAULT || contactInfo.terrain.gameObject.layer == SGameSetting.LAYER_VALUE_BUILDING))
 			{
-				PlayHitEffect(contactInfo.targetPos, GlobalLogic.DamageTypeToInt(contactInfo.terrain.gameObject), m_tran.forward, bulletCfg.ExplodeSound, -1f);
+				PlayHitEffect(contactInfo.targetPos, global::졶.SceneManager.GetMaterialEffect(contactInfo.terrain.gameObject), m_tran.forward, bulletCfg.ExplodeSound, -1f);
 			}
 		}
 		Collider hitFlag = ((contactInfo.collision != null) ? contactInfo.collision.collider : contactInfo.terrain);
@@ -59,9 +59,9 @@ internal class SBulletPoweronParabola : SBulletBase
 		if (m_bulletMgr.hero.isFV && contactInfo.secondaryLayer == 1 && hitFlag != null)
 		{
 			GameObject gameObject = hitFlag.transform.root.gameObject;
-			if (gameObject.layer == EUnitLayer.Enemy)
+			if (gameObject.layer == SGameSetting.LAYER_VALUE_OTHER_PLAYER_ENEMY)
 			{
-				HeroBase byWeaponUnitHashCode = EntryPoint.Instance.GetByWeaponUnitHashCode(gameObject.GetHashCode());
+				HeroBase byWeaponUnitHashCode = global::졶.WorldManager.singleton.GetHeroByHash(gameObject.GetHashCode());
 				if (byWeaponUnitHashCode == null)
 				{
 					return;

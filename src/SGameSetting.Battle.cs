@@ -12,6 +12,16 @@ public partial class SGameSetting
 
 	public static int LAYER_MASK_WATER { get { return LayerMask.GetMask("Water"); } }
 
+	/// <summary>Heroes whose friendly models show the skin banding (ConfigMisc "skin_banding_race", ids separated by commas).</summary>
+	public static int[] skinBandingRaceArr
+	{
+		get
+		{
+			string value = ConfigMisc.GetValue("skin_banding_race");
+			return string.IsNullOrEmpty(value) ? new int[0] : System.Array.ConvertAll(value.Split(','), int.Parse);
+		}
+	}
+
 	public static bool EnableMaterialEffect = true;
 
 	public static bool EnableHitEffect = true;

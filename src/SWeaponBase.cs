@@ -82,11 +82,11 @@ public class SWeaponBase : EventDispatcher
     {
         if (m_firstUnit != null)
         {
-            m_firstUnit.LoadView();
+            m_firstUnit.PreloadBulletEffect();
         }
         if (m_secondUnit != null)
         {
-            m_secondUnit.LoadView();
+            m_secondUnit.PreloadBulletEffect();
         }
     }
 
@@ -98,14 +98,14 @@ public class SWeaponBase : EventDispatcher
         m_reloadTimer = 0;
         if (hero.isHeroMain)
         {
-            Logger.Log("SB----ReloadAmmo heroMain.status.reloadWeapon = {0},data.isFull = {1}", hero.status.reloadWeapon, m_data.IsFull());
+            Logger.Log("SB----ReloadAmmo heroMain.status.reloadWeapon = {0},data.isFull = {1}", hero.status.reloadWeapon, m_data.NeedReload);
             // The main hero cannot reload while dead, frozen, already reloading, or with a full
             // clip.
             if (!hero.heroData.alive || hero.heroData.freeze || hero.status.reloadWeapon)
             {
                 return false;
             }
-            if (m_data.IsFull())
+            if (m_data.NeedReload)
             {
                 return false;
             }
@@ -196,7 +196,7 @@ public class SWeaponBase : EventDispatcher
         {
             m_lastRayEnemy = Time.timeSinceLevelLoad;
 
-            Ray ray = CrossHairController.singleton.ray;
+            Ray ray = CameraManager.singleton.ray;
             HeroBase heroBase = GameUtil.RayHero(ray, true);
             if (heroBase != null && heroBase.canBeAttacked && heroBase.isVisible && heroBase.isEnemy) // 只能射击到可见的敌人，也就是进入了视野
             {
@@ -278,15 +278,15 @@ public class SWeaponBase : EventDispatcher
         {
             return ParallelOrBreakReload(actionCodes);
         }
-        if (m_firstUnit != null && !m_firstUnit.GetView().CanParallelOrBreak(actionCodes))
+        if (m_firstUnit != null && !m_firstUnit.GetAction().CanParallelOrBreak(actionCodes))
         {
             return false;
         }
-        if (m_secondUnit != null && !m_secondUnit.GetView().CanParallelOrBreak(actionCodes))
+        if (m_secondUnit != null && !m_secondUnit.GetAction().CanParallelOrBreak(actionCodes))
         {
             return false;
         }
-        if (m_fightUnit != null && !m_fightUnit.GetView().CanParallelOrBreak(actionCodes))
+        if (m_fightUnit != null && !m_fightUnit.GetAction().CanParallelOrBreak(actionCodes))
         {
             return false;
         }
@@ -336,15 +336,15 @@ public class SWeaponBase : EventDispatcher
         // The second unit is switched only when a first unit exists.
         if (m_firstUnit != null)
         {
-            m_firstUnit.OnSwitch();
+            m_firstUnit.ChangeWeapon();
             if (m_secondUnit != null)
             {
-                m_secondUnit.OnSwitch();
+                m_secondUnit.ChangeWeapon();
             }
         }
         if (hero.isFV && m_spread != null)
         {
-            m_spread.SetSpreadCfg(m_firstUnit.spreadCfg);
+            m_spread.SetSpreadCfg(m_firstUnit.GetSpreadData());
         }
         if (hero.status != null && !hero.status.climb)
         {
@@ -390,7 +390,7 @@ public class SWeaponBase : EventDispatcher
         m_reloadTimer = -1;
         if (hero is HeroMain)
         {
-            GameDispatcher.Dispatch("weapon_ammo_change", m_data.GetClipAmmo());
+            GameDispatcher.Dispatch("weapon_ammo_change", m_data.ammo);
         }
     }
 
@@ -399,10 +399,10 @@ public class SWeaponBase : EventDispatcher
         // Finishing a reload ends the timer but not the one-second flag hold, since _outTimer is
         // left unchanged.
         m_reloadTimer = -1;
-        m_data.Reload();
+        m_data.Reset();
         if (hero is HeroMain)
         {
-            GameDispatcher.Dispatch("weapon_ammo_change", m_data.GetClipAmmo());
+            GameDispatcher.Dispatch("weapon_ammo_change", m_data.ammo);
         }
         if (needSendMsg)
         {
@@ -414,7 +414,7 @@ public class SWeaponBase : EventDispatcher
     #endregion
     public virtual Ray GetFireRay(WeaponUnit unit)
     {
-        return CrossHairController.singleton.ray;
+        return CameraManager.singleton.ray;
     }
     public virtual void UnitFire(WeaponUnit unit, int fireID = -1)
     {
@@ -426,11 +426,11 @@ public class SWeaponBase : EventDispatcher
 
         if (hero.isFV && m_spread != null)
         {
-            m_spread.SetSpreadCfg(curUnit.spreadCfg);
-            m_spread.SetCameraShake(curUnit.GetCameraAniPos());
+            m_spread.SetSpreadCfg(curUnit.GetSpreadData());
+            m_spread.SetCameraShake(curUnit.GetCameraShakeData());
             // The second shake tween from the bullet config is used only when the unit has a tween
             // ID and a bullet config has already been played.
-            m_spread.SetCameraTween(curUnit.cameraTweenID == 0 || m_curBulletCfg == null ? curUnit.returnTween : SGlobalConfig.cameraTween.GetLine(m_curBulletCfg.CameraShakeID2));
+            m_spread.SetCameraTween(curUnit.GetBulletData().CameraShakeID == 0 || m_curBulletCfg == null ? curUnit.GetCameraTweenData() : SGlobalConfig.cameraTween.GetLine(m_curBulletCfg.CameraShakeID2));
             m_spread.FireRecoil();
         }
     }
@@ -439,9 +439,9 @@ public class SWeaponBase : EventDispatcher
         curUnit = unit;
         if (hero.isFV && m_spread != null)
         {
-            m_spread.SetSpreadCfg(curUnit.spreadCfg);
-            m_spread.SetCameraShake(curUnit.GetCameraAniPos());
-            m_spread.SetCameraTween(curUnit.returnTween);
+            m_spread.SetSpreadCfg(curUnit.GetSpreadData());
+            m_spread.SetCameraShake(curUnit.GetCameraShakeData());
+            m_spread.SetCameraTween(curUnit.GetCameraTweenData());
         }
     }
     public void SetCurUnit(int index)
@@ -472,7 +472,7 @@ public class SWeaponBase : EventDispatcher
         WeaponUnit unit = GetWeaponUnit(msg.bullet_id);
         if (unit != null)
         {
-            unit.OnServerFire(msg);
+            unit.FireToClient(msg);
         }
     }
 
@@ -481,22 +481,22 @@ public class SWeaponBase : EventDispatcher
         WeaponUnit unit = GetWeaponUnit(msg.bullet_id);
         if (unit != null)
         {
-            unit.OnServerReceiveFire(msg);
+            unit.NoticeHit(msg);
         }
     }
 
     protected WeaponUnit GetWeaponUnit(int bulletID)
     {
         // Assumes the first unit exists; a weapon with no Bullet1 would throw here.
-        if (m_firstUnit.bulletID == bulletID)
+        if (m_firstUnit.GetBulletID() == bulletID)
         {
             return m_firstUnit;
         }
-        if (m_secondUnit != null && m_secondUnit.bulletID == bulletID)
+        if (m_secondUnit != null && m_secondUnit.GetBulletID() == bulletID)
         {
             return m_secondUnit;
         }
-        if (m_fightUnit != null && m_fightUnit.bulletID == bulletID)
+        if (m_fightUnit != null && m_fightUnit.GetBulletID() == bulletID)
         {
             return m_fightUnit;
         }
@@ -504,7 +504,7 @@ public class SWeaponBase : EventDispatcher
         {
             for (int i = 0, length = m_specialUnit.Count; i < length; i++)
             {
-                if (m_specialUnit[i].bulletID == bulletID)
+                if (m_specialUnit[i].GetBulletID() == bulletID)
                 {
                     return m_specialUnit[i];
                 }
@@ -516,7 +516,7 @@ public class SWeaponBase : EventDispatcher
     public virtual void SetSpecialUnit(WeaponUnit unit)
     {
         // Insert expects special units to arrive in index order, with no gaps, starting at 4.
-        m_specialUnit.Insert(unit.index - 4, unit);
+        m_specialUnit.Insert(unit.GetWeaponIndex() - 4, unit);
         m_im.Register(unit);
     }
     public virtual void SetMotion(int bulletId, int motion)

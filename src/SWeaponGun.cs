@@ -13,27 +13,27 @@ public class SWeaponGun : SWeaponBase
     public override void UnitFire(WeaponUnit unit, int fireID = -1)
     {
         base.UnitFire(unit, fireID);
-        PlayFire(unit.bulletCfg, fireID, unit.cameraTweenID);
+        PlayFire(unit.GetBulletData(), fireID, unit.FirePositionCnt());
         if (hero.isFV && m_spread != null)
         {
-            m_spread.SetSpreadCfg(curUnit.spreadCfg);
-            m_spread.SetCameraShake(curUnit.GetCameraAniPos());
-            m_spread.SetCameraTween(curUnit.returnTween);
+            m_spread.SetSpreadCfg(curUnit.GetSpreadData());
+            m_spread.SetCameraShake(curUnit.GetCameraShakeData());
+            m_spread.SetCameraTween(curUnit.GetCameraTweenData());
         }
     }
 
     public override void TryReloadAfterFire(WeaponUnit unit)
     {
-        if (isHeroMain && data.AutoReload())
+        if (isHeroMain && data.EmptyAmmo)
         {
-            float time = unit.GetFrame();
+            float time = unit.GetCDTime();
             // The auto-reload waits until the firing frame ends and gives up if the weapon was
             // released, the hero died, or the weapon was switched away in the meantime.
             TimerManager.SetTimeOut(time, () =>
             {
                 if (released == false)
                 {
-                    if (hero.heroData.alive == true && isCurWeapon == true && !unit.lastFrame())
+                    if (hero.heroData.alive == true && isCurWeapon == true && !unit.OnCoolDown())
                     {
                         weaponMgr.ReloadAmmo();
                     }
@@ -53,7 +53,7 @@ public class SWeaponGun : SWeaponBase
 
     public override Ray GetFireRay(WeaponUnit unit)
     {
-        return Fire(unit.spreadCfg);
+        return Fire(unit.GetSpreadData());
     }
 
     private Ray Fire(ConfigSpreadLine cfg)
@@ -66,7 +66,7 @@ public class SWeaponGun : SWeaponBase
         // 射线带上扩散
         float curSpread = spread.ApplySpread();
         // A zoomed sniper on the main hero fires with no spread.
-        if (hero.isHeroMain && curUnit is WeaponUnitSniper && (curUnit as WeaponUnitSniper).weaponFrame.Zoomed)
+        if (hero.isHeroMain && curUnit is WeaponUnitSniper && (curUnit as WeaponUnitSniper).gunScope.InZoomEnd)
         {
             curSpread = 0f;
         }
@@ -101,6 +101,6 @@ public class SWeaponGun : SWeaponBase
 
     protected Ray GetCrossHairRay()
     {
-        return CrossHairController.singleton.ray;
+        return CameraManager.singleton.ray;
     }
 }

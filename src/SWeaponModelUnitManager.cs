@@ -88,7 +88,7 @@ public class SWeaponModelUnitManager : IManager
         {
             for (int i = 0, count = lstModelUnit.Count; i < count; i++)
             {
-                lstModelUnit[i].SetXRayColor(color);
+                lstModelUnit[i].SetModelColor(color);
             }
         }
     }
@@ -100,18 +100,18 @@ public class SWeaponModelUnitManager : IManager
         {
             for (int i = 0, count = lstModelUnit.Count; i < count; i++)
             {
-                lstModelUnit[i].SetMatAlpha(alpha);
+                lstModelUnit[i].SetModelAlpha(alpha);
             }
         }
     }
 
-    public void ShowBanding(bool isShow, int type)
+    public void ShowBanding(bool isShow, int type = -1)
     {
         if (lstModelUnit != null)
         {
             for (int i = 0, count = lstModelUnit.Count; i < count; i++)
             {
-                lstModelUnit[i].ShowBanding(isShow, type);
+                lstModelUnit[i].OnHasSkillModelOutline(isShow, type);
             }
         }
     }
@@ -122,7 +122,7 @@ public class SWeaponModelUnitManager : IManager
         {
             for (int i = 0, count = lstModelUnit.Count; i < count; i++)
             {
-                lstModelUnit[i].OnHeroOutColorChange(color);
+                lstModelUnit[i].BindHeroModelUnit_(color);
             }
         }
     }
@@ -166,7 +166,7 @@ public class SWeaponModelUnitManager : IManager
         List<WeaponModelUnit> ls = lstModelUnit;
         foreach (var item in ls)
         {
-            item.Attach2Hero(hmu);
+            item.BindHeroModelUnit(hmu);
         }
     }
     public void StopAni()
@@ -174,7 +174,7 @@ public class SWeaponModelUnitManager : IManager
         List<WeaponModelUnit> ls = lstModelUnit;
         foreach (var item in ls)
         {
-            item.StopAni();
+            item.JumpAniToEnd();
         }
     }
     public void PlaySwitchAni()
@@ -182,7 +182,7 @@ public class SWeaponModelUnitManager : IManager
         List<WeaponModelUnit> ls = lstModelUnit;
         foreach (var item in ls)
         {
-            item.PlayAnim(m_wl.SwitchAni);
+            item.PlayAni(m_wl.SwitchAni);
         }
     }
     public void PlayAnim(string name)
@@ -190,7 +190,7 @@ public class SWeaponModelUnitManager : IManager
         List<WeaponModelUnit> ls = lstModelUnit;
         foreach (var item in ls)
         {
-            item.PlayAnim(name);
+            item.PlayAni(name);
         }
     }
     public virtual void PlayFire(ConfigBulletLine bulletCfg, int fireIndex, bool playAni = true)
@@ -277,7 +277,7 @@ public class SWeaponModelUnitManager : IManager
         List<WeaponModelUnit> ls = lstModelUnit;
         foreach (var item in ls)
         {
-            item.PlayAnim(reloadAni);
+            item.PlayAni(reloadAni);
         }
     }
     public void PlayReloadEffect(string reloadEffect, string slot)
@@ -312,9 +312,9 @@ public class SWeaponModelUnitManager : IManager
         foreach (var item in ls)
         {
             // Units still loading have no animation to stop.
-            if (item.isLoaded)
+            if (item.IsLoad())
             {
-                item.StopAni();
+                item.JumpAniToEnd();
             }
         }
     }
@@ -326,12 +326,12 @@ public class SWeaponModelUnitManager : IManager
         {
             foreach (var item in ls)
             {
-                item.WeaponPlayAni(bulletCfg, fireIndex);
+                item.PlayFire(bulletCfg, fireIndex);
             }
         }
         else
         {
-            ls[animIdx].WeaponPlayAni(bulletCfg, fireIndex);
+            ls[animIdx].PlayFire(bulletCfg, fireIndex);
         }
     }
     private string GetFireAni(HeroBase hero, ConfigBulletLine bulletCfg, int fireIndex)
@@ -356,7 +356,7 @@ public class SWeaponModelUnitManager : IManager
         pos = Vector3.zero;
         // All slot lookups use unit 0 of the active view.
         var wm = lstModelUnit[0];
-        var slot = wm.GetSlot(slotName);
+        var slot = wm.GetCacheGo(slotName);
         if (slot == null)
         {
             if (heroModelUnit != null)
@@ -374,19 +374,19 @@ public class SWeaponModelUnitManager : IManager
     public Transform GetSlot(string slotName)
     {
         var wm = lstModelUnit[0];
-        return wm.GetSlot(slotName);
+        return wm.GetCacheGo(slotName);
     }
     public Transform GetTran(string name)
     {
         var wm = lstModelUnit[0];
-        GameObject go = wm.GetGameObject();
+        GameObject go = wm.GetLoadedGO();
         if (go == null)
         {
             Logger.Error("WeaponModelUnitManager GetTran:" + name + "    Err, gameObject is null");
             return null;
         }
         // The path under b_root/b_body is fixed and must match the model's bone hierarchy.
-        return wm.GetGameObject().transform.Find(string.Format("{0}/{1}/{2}", "b_root", "b_body", name));//死的，注意底层属性
+        return wm.GetLoadedGO().transform.Find(string.Format("{0}/{1}/{2}", "b_root", "b_body", name));//死的，注意底层属性
     }
     protected GameObject GetSoundSlot(string slotName)
     {
@@ -414,7 +414,7 @@ public class SWeaponModelUnitManager : IManager
         {
             return null;
         }
-        return wm.GetGameObject();
+        return wm.GetLoadedGO();
     }
 
     public void Visible(bool value, int index = -1)
@@ -423,12 +423,12 @@ public class SWeaponModelUnitManager : IManager
         {
             foreach (var unit in lstModelUnit)
             {
-                unit.SetVisible(value);
+                unit.SetMeshRendererEnable(value);
             }
         }
         else
         {
-            lstModelUnit[index].SetVisible(value);
+            lstModelUnit[index].SetMeshRendererEnable(value);
         }
     }
 
@@ -442,7 +442,7 @@ public class SWeaponModelUnitManager : IManager
             bool loaded = true;
             for (int i = 0; i < lstModelUnit.Count; i++)
             {
-                loaded &= lstModelUnit[i].isLoaded;
+                loaded &= lstModelUnit[i].IsLoad();
             }
             return loaded;
         }

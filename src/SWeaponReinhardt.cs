@@ -13,9 +13,9 @@ public class SWeaponReinhardt : SWeaponBase
     public override void UnitFire(WeaponUnit unit, int fireID = -1)
     {
         base.UnitFire(unit, fireID);
-        PlayFire(unit.firstHitInfo, fireID, unit.weaponHit);
+        PlayFire(unit.GetBulletData(), fireID, unit.FirePositionCnt());
         // Picks the swing sound by weaponHit, with hit 0 as the first variant.
-        hero.PlaySoundFx(unit.weaponHit == 0 ? "dachui_pugong1" : "dachui_pugong2", hero.heroData.alive, -1, 0, false);
+        hero.PlaySoundFx(unit.FirePositionCnt() == 0 ? "dachui_pugong1" : "dachui_pugong2", hero.heroData.alive, -1, 0, false);
     }
 
     public override void Update()

@@ -53,7 +53,7 @@ public class WeaponModelUnitZarya : WeaponModelUnit
     protected int m_timeoutIndex;
 
     private bool hasInit = false;
-    protected override void PlayFireEffect(ConfigBulletLine a)
+    protected override void HandleGunFireEffect(ConfigBulletLine a)
     {
         if (a.GunFireEffect.Length <= 0)
             return;
@@ -77,13 +77,13 @@ public class WeaponModelUnitZarya : WeaponModelUnit
             m_timeoutIndex = TimerManager.SetTimeOut(m_connAfterTime, _DeadTimeCut, false);
             return;
         }
-        string en = SEffectManager.GetEffectName(a.GunFireEffect[0], hero.isEnemy);
+        string en = SEffectManager.GetEffectName(a.GunFireEffect[0], weapon.hero.isEnemy);
         // An empty slot name is passed when the bullet has no fire slot.
         string slot = a.GunFireSlot.Length > 0 ? a.GunFireSlot[0] : "";
 
         m_gunLoopFireEffect = SEffectManager.singleton.GetEffect<SEffect>(en);
-        var go = GetSlotGO(slot);
-        m_gunLoopFireEffect.Init(go, Vector3.zero, Space.Self, GetHitScale());
+        var go = GetCacheGo(slot);
+        m_gunLoopFireEffect.Init(go, Vector3.zero, Space.Self, GetFinalGOLayer());
         m_gunLoopFireEffect.Play();
         hasInit = true;
 

@@ -63,13 +63,13 @@ public class SZenyattaSkillManager : SSkillManager
             {
                 return;
             }
-            if (!mouseRightDown && m_hero.weaponMgr.curWeapon.GetWeaponUnitByIndex(0).WeaponCheckOneFire() == EWeaponCheck.CanFire)
+            if (!mouseRightDown && m_hero.weaponMgr.curWeapon.GetWeaponUnitByIndex(0).CanFireWeapon() == EWeaponCheck.CanFire)
             {
                 mouseRightDown = true;
                 GameDispatcher.Dispatch<bool>("skill_show_cancel_btn", true);
                 if (m_hero.isHeroMain)
                 {
-                    (m_hero as HeroMain).harmony_param.zenyattaCancelManual = UnityEngine.Time.timeSinceLevelLoad + 0.5f;
+                    (m_hero as HeroMain).m_mouseMoveCheck.startCheckTime = UnityEngine.Time.timeSinceLevelLoad + 0.5f;
                 }
             }
         }

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Base of the scene camera modes: holds the camera root the mode moves and the model transform
 /// it follows; the modes override the steps their controller calls.
 /// </summary>
-public class SceneCameraModeBase
+public class SceneCameraModeBase : 졟.졟젭
 {
     protected Transform m_cameraTransform;
 

@@ -15,7 +15,7 @@ public class SceneGuideLineControl : MonoBehaviour
     private void Update()
     {
         // 游戏结束也不再更新指引线
-        if (BattleDataCenter.singleton == null || (BattleDataCenter.singleton.gameState >= GameState.Finished && m_owPlayModel != null && m_owPlayModel.unlockCD <= 0))
+        if (BattleDataCenter.singleton == null || (BattleDataCenter.singleton.gameState >= GameState.Done && m_owPlayModel != null && m_owPlayModel.unlockCD <= 0))
         {
             ExtendFuncHelper.TrySetActive(gameObject, false);
             return;

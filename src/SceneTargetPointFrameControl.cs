@@ -29,7 +29,7 @@ public class SceneTargetPointFrameControl : MonoBehaviour
             return;
         }
         // 游戏结束时显示对应的队旗
-        if (BattleDataCenter.singleton != null && BattleDataCenter.singleton.gameState >= GameState.Finished &&
+        if (BattleDataCenter.singleton != null && BattleDataCenter.singleton.gameState >= GameState.Done &&
             m_owPlayModel != null && m_owPlayModel.unlockCD <= 0 && m_owPlayModel.curRuleModel != RuleModel.AD)
         {
             if (m_owPlayModel.winnerCamp == null)

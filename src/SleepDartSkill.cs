@@ -18,7 +18,7 @@ public class SleepDartSkill : SkillBase
     {
         base.Init(skillID, hero, info);
         m_LineConfig = SGlobalConfig.bullet.GetLine(s_skillId);
-        SWeaponBase weapon = m_hero.weaponMgr.GetWeapon((int)WeaponSlot.WpSlot_Skill);
+        SWeaponBase weapon = m_hero.weaponMgr.GetWeapon(3);
         if (weapon == null)
         {
             Logger.Error("Hero curWeapon is null");
@@ -73,6 +73,6 @@ public class SleepDartSkill : SkillBase
             return;
         }
         if (m_sleepdartskillunit != null)
-            m_sleepdartskillunit.MPUnitFire();
+            m_sleepdartskillunit.Fire3P();
     }
 }

@@ -75,7 +75,7 @@ public class SleepbangSkill : SkillBase
 
         if (m_specialUnit != null) 
         {
-            m_specialUnit.UseSkill();
+            m_specialUnit.Fire3P();
         }
     }
 

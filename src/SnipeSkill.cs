@@ -67,9 +67,9 @@ class SnipeSkill : SkillBase
 
     public override void CastSkill(int[] target = null, CDict param = null)
     {
-        // For the local hero the cast passes only to close an open scope or while the rifle is in
-        // the FLY stage; other heroes always pass.
-        if (!m_hero.isHeroMain || this.isOpenAimSight || curSnipe.stage == WeaponUnitAnaRifle.EStage.FLY)
+        // For the local hero the cast passes only to close an open scope or while the rifle's
+        // scope is idle; other heroes always pass.
+        if (!m_hero.isHeroMain || this.isOpenAimSight || curSnipe.졒().졭())
         {
             base.CastSkill(target, param);
         }
@@ -126,11 +126,11 @@ class SnipeSkill : SkillBase
         {
             if (isOpenAimSight)
             {
-                curSnipe.EnterAimSight(false);
+                curSnipe.졟(false);
             }
             else
             {
-                curSnipe.ExitAimSight(false);
+                curSnipe.졶(false);
             }
         }
     }

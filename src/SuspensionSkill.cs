@@ -39,7 +39,7 @@ public class SuspensionSkill : SkillBase
         // updates with 1 send nothing.
         this.UpdateAcitionValue(1);                             // 恢复于本地不为0
 
-        if (this.m_hero.isHeroMain || SingletonManager.Get<SceneManager>().IsMirrorScene())
+        if (this.m_hero.isHeroMain || global::졶.WorldManager.singleton.IsWatch())
         {
             // Private Props
             if (this.suspensionSpeed == 0f)
@@ -169,7 +169,7 @@ public class SuspensionSkill : SkillBase
         }
         else
         {
-            if (SingletonManager.Get<SceneManager>().IsMirrorScene())
+            if (global::졶.WorldManager.singleton.IsWatch())
             {
                 this.suspensionSkillUI.Show(false);
             }

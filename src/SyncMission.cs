@@ -13,6 +13,7 @@ public class SyncMission
     {
         CANNTDO = -1,
         ACCEPT = 0,
+        NONE = ACCEPT,
         DOING = 1,
         DONE = 2,
         GOTREWARD = 3

@@ -346,14 +346,14 @@ public static class TimeUtil
         if (GetRemainTime(deadlineStamp).TotalDays <= 0)
         {
             // A deadline before the player's last logout time returns false.
-            if(deadlineStamp < GameManager.Instance.MyPlayerData.last_logout_time)
+            if(deadlineStamp < PlayerSystem.roleData.last_logout_time)
             {  
                 return false;
             }
             // -1 in Curtime means it is not set. Then the logout check alone decides.
-            if(GameManager.Instance.Curtime != -1)
+            if(GFGameManager.Instance.Curtime != -1)
             {
-                if(deadlineStamp <  GameManager.Instance.Curtime)
+                if(deadlineStamp <  GFGameManager.Instance.Curtime)
                 {
                     return false;
                 }

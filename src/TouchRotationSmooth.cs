@@ -171,7 +171,7 @@ public class TouchRotationSmooth
         {
             var scope = HeroMain.singleton.m_gunScope;
             // With the scope open, turns are divided by its zoom factor.
-            zoomFactor = (HeroMain.singleton.m_gunScope.IsOpened()) ? 1 / scope.GetEquip().ZoomFactor : 1f;
+            zoomFactor = (HeroMain.singleton.m_gunScope.InZoomEnd) ? 1 / scope.CurParams.ZoomFactor : 1f;
         }
         xDelta *= m_fSensitivity * zoomFactor;
         yDelta *= m_fSensitivity * zoomFactor;

@@ -77,7 +77,7 @@ public class UIRescueTip : MonoBehaviour
             }
             return;
         }
-        if (HomeMainCamera.singleton == null)
+        if (CameraManager.singleton == null)
         {
             return;
         }
@@ -100,7 +100,7 @@ public class UIRescueTip : MonoBehaviour
             nImgDown.SetTime = nDownSec;
         }
        
-        Vector3 screenpos = HomeMainCamera.singleton.WorldToScreenPoint(transform.position + mOffsetVec);
+        Vector3 screenpos = CameraManager.singleton.WorldToScreenPoint(transform.position + mOffsetVec);
         int screenHeight = Screen.height;
         int screenWidth = Screen.width;
        

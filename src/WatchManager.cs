@@ -59,7 +59,7 @@ public class WatchManager
     //metas系统事件响应
     private void AddEvent(bool b)
     {
-        GameDispatcher.AddOrRemoveEventListener<CamViewMode>("scenecamera_controller_switch_mode", this.OnSceneCameraModeChanged, b);
+        GameDispatcher.AddOrRemoveEventListener<SceneCameraModeBase>("scenecamera_controller_switch_mode", this.OnSceneCameraModeChanged, b);
         GameDispatcher.AddOrRemoveEventListener("player_switch_next_player", SwitchNext, b);
         GameDispatcher.AddOrRemoveEventListener("player_switch_pre_player", SwitchPre, b);
         GameDispatcher.AddOrRemoveEventListener("watch_switch_next_view", NextViewMode, b);
@@ -123,9 +123,9 @@ public class WatchManager
         if (null != wh.modelUnit && wh.modelUnit.modelLoaded && wh.heroData.alive == true)
         {
             //摄像机在跟随，FV
-            if (!(m_sceneCameraMode is CamViewModeHeroFV))
+            if (!(m_sceneCameraMode is SceneCameraMode_HeroMainFV))
             {
-                m_sceneCameraMode = CameraController.singleton.cameraCtrl.SwitchMode<CamViewModeHeroFV>();
+                m_sceneCameraMode = CameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainFV>();
             }
 
             wh.modelUnit.AttachSceneCamera();
@@ -156,9 +156,9 @@ public class WatchManager
         if (null != newTarget.modelUnit && newTarget.modelUnit.modelLoaded && newTarget.heroData.alive == true)
         {
             //摄像机在跟随，TV
-            if (!(m_sceneCameraMode is CamViewModeHeroTV))
+            if (!(m_sceneCameraMode is ET.Client.SceneCameraMode_HeroMain))
             {
-                m_sceneCameraMode = CameraController.singleton.cameraCtrl.SwitchMode<CamViewModeHeroTV>();
+                m_sceneCameraMode = CameraManager.singleton.cameraCtrl.SwitchMode<ET.Client.SceneCameraMode_HeroMain>();
             }
 
             newTarget.modelUnit.AttachSceneCamera();
@@ -179,7 +179,7 @@ public class WatchManager
 
         Logger.Log("SwitchNext");
         // Pure watchers may cycle through every camp; a dead player only sees teammates.
-        HeroOther nextWatch = (FightDataManager.singleton.IsWatcher() == true) ? this.GetNextHeroAnyCamp(1) : this.GetNextHero(1);
+        HeroOther nextWatch = (global::졶.WorldManager.singleton.IsWatch() == true) ? this.GetNextHeroAnyCamp(1) : this.GetNextHero(1);
         this.SwitchWatchHero(nextWatch);
     }
 
@@ -192,7 +192,7 @@ public class WatchManager
         }
 
         Logger.Log("SwitchPre");
-        HeroOther preWatch = (FightDataManager.singleton.IsWatcher() == true) ? this.GetNextHeroAnyCamp(-1) : this.GetNextHero(-1);
+        HeroOther preWatch = (global::졶.WorldManager.singleton.IsWatch() == true) ? this.GetNextHeroAnyCamp(-1) : this.GetNextHero(-1);
         this.SwitchWatchHero(preWatch);
     }
 
@@ -246,7 +246,7 @@ public class WatchManager
     private HeroOther GetNextHero(int interval = 1)
     {
         List<HeroBase> heros = new List<HeroBase>();
-        List<HeroBase> heroList = FightDataManager.singleton.GetHeroDic();
+        List<HeroBase> heroList = global::졶.WorldManager.singleton.GetHeroList();
 
         for (int i = 0; i < heroList.Count; i++)
         {
@@ -266,7 +266,7 @@ public class WatchManager
     private HeroOther GetNextHeroAnyCamp(int interval = 1)
     {
         List<HeroBase> heros = new List<HeroBase>();
-        List<HeroBase> dic = FightDataManager.singleton.GetHeroDic();
+        List<HeroBase> dic = global::졶.WorldManager.singleton.GetHeroList();
 
         for (int i = 0; i < dic.Count; i++)
         {
@@ -326,14 +326,14 @@ public class WatchManager
     }
 
     //当观察模式改变时：（鼠标F键切换）
-    private void OnSceneCameraModeChanged(CamViewMode sceneCameraMode)
+    private void OnSceneCameraModeChanged(SceneCameraModeBase sceneCameraMode)
     {
         //在自由上帝视角滑动屏幕，不能切换到自由观战
-        if (FightDataManager.singleton.IsWatcher())
+        if (global::졶.WorldManager.singleton.IsWatch())
         {
             m_sceneCameraMode = sceneCameraMode;    
         }
-        else if (sceneCameraMode is CamViewModeFree)
+        else if (sceneCameraMode is SceneCameraMode_HeroMainFV)
         {
             m_sceneCameraMode = sceneCameraMode;
         }
@@ -359,13 +359,13 @@ public class WatchManager
             m_watchHero = null;
 
             //需要选下一个目标
-            if (FightDataManager.singleton.IsWatcher())
+            if (global::졶.WorldManager.singleton.IsWatch())
             {
                 BattleDataCenter.singleton.watchTarget = null;
             }
            
             //观察自己被杀的人,切换为使用自己的
-            if (FightDataManager.singleton.IsWatcher())
+            if (global::졶.WorldManager.singleton.IsWatch())
             {
                 m_followTargetId = 0;
             }
@@ -374,10 +374,10 @@ public class WatchManager
             // new target here.
             SwitchNext();
         }
-        else if (FightDataManager.singleton.IsWatcher() && m_followTargetId != 0)
+        else if (global::졶.WorldManager.singleton.IsWatch() && m_followTargetId != 0)
         {
             FightLeaveRole leaveRole = null;
-            if (FightDataManager.leaveRoleMap.TryGetValue(actorID, out leaveRole) && leaveRole.playerId == m_followTargetId)
+            if (global::졶.WorldManager.GetLeaveRoles().TryGetValue(actorID, out leaveRole) && leaveRole.playerId == m_followTargetId)
             {
                 m_followTargetId = 0;
                 m_followCamp = leaveRole.camp;
@@ -398,7 +398,7 @@ public class WatchManager
         HeroBase newHeroLoaded = heroModelUnit.hero;
 
         //重连的情况：
-        if (FightDataManager.singleton.IsWatcher() && watchHero == null)
+        if (global::졶.WorldManager.singleton.IsWatch() && watchHero == null)
         {
             //观察的目标加载出来的情况：
             if ((m_followTargetId != 0 && newHeroLoaded.heroData.id == m_followTargetId) || (m_followTargetId == 0 && (m_followCamp == 0 || newHeroLoaded.heroData.camp == m_followCamp)))
@@ -435,7 +435,7 @@ public class WatchManager
     public void SwitchFreeViewMode()
     {
         // Only pure watchers may use the free camera.
-        if (!FightDataManager.singleton.IsWatcher())
+        if (!global::졶.WorldManager.singleton.IsWatch())
         {
             return;
         }
@@ -469,9 +469,9 @@ public class WatchManager
         m_freeSpectator.ShowModelUnit();
 
         //摄像机在跟随，上帝视角
-        if (!(m_sceneCameraMode is CamViewModeHeroFree))
+        if (!(m_sceneCameraMode is SceneCameraMode_HeroMainFV))
         {
-            m_sceneCameraMode = CameraController.singleton.cameraCtrl.SwitchMode<CamViewModeHeroFree>();
+            m_sceneCameraMode = CameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainFV>();
         }
 
         // This assumes ShowModelUnit leaves modelUnit set.
@@ -532,7 +532,7 @@ public class WatchManager
         m_followCamp = followCamp;
         BattleDataCenter.singleton.heroMainCamp = m_followCamp;
 
-        List<HeroBase> dic = FightDataManager.singleton.GetHeroDic();
+        List<HeroBase> dic = global::졶.WorldManager.singleton.GetHeroList();
         bool follow = false;
  
         for (int i = 0, n = dic.Count; i < n; i++)
@@ -573,7 +573,7 @@ public class WatchManager
 
     private void SwitchNextHero(HeroBase hero)
     {
-        BattleDataCenter.singleton.watchTarget = hero.heroData.GetRoleData();
+        BattleDataCenter.singleton.watchTarget = hero.heroData.mRoleData;
         BattleDataCenter.singleton.heroMainID = hero.id;
         GameDispatcher.Dispatch("watch_change_role");
         // Once the followed hero is reached, following falls back to that hero's camp, so a later
@@ -591,7 +591,7 @@ public class WatchManager
     private void OnHeroRevive(HeroBase hero)
     {
         //设置过滤操作，过滤掉观战者
-        if (FightDataManager.singleton.IsWatcher())
+        if (global::졶.WorldManager.singleton.IsWatch())
         {
             //或者是watchHero原理切换，或者是watchHero重新初始化
             if (watchHero == null)
@@ -615,9 +615,9 @@ public class WatchManager
                     }
 
                     //C2018新的摄像机切换方式
-                    if (!(m_sceneCameraMode is CamViewModeHeroTV))
+                    if (!(m_sceneCameraMode is ET.Client.SceneCameraMode_HeroMain))
                     {
-                        m_sceneCameraMode = CameraController.singleton.cameraCtrl.SwitchMode<CamViewModeHeroTV>();
+                        m_sceneCameraMode = CameraManager.singleton.cameraCtrl.SwitchMode<ET.Client.SceneCameraMode_HeroMain>();
                     }
 
                     hero.modelUnit.AttachSceneCamera();
@@ -634,9 +634,9 @@ public class WatchManager
                     }
 
                     //C2018新的摄像机切换方式
-                    if (!(m_sceneCameraMode is CamViewModeHeroFV))
+                    if (!(m_sceneCameraMode is SceneCameraMode_HeroMainFV))
                     {
-                        m_sceneCameraMode = CameraController.singleton.cameraCtrl.SwitchMode<CamViewModeHeroFV>();
+                        m_sceneCameraMode = CameraManager.singleton.cameraCtrl.SwitchMode<SceneCameraMode_HeroMainFV>();
                     }
 
                     hero.modelUnit.AttachSceneCamera();
@@ -654,7 +654,7 @@ public class WatchManager
     //玩家复活
     private void PlayerRevive(HeroBase hero)
     {
-        if (FightDataManager.singleton.IsWatcher() && BattleDataCenter.singleton.mainRoleData == null)
+        if (global::졶.WorldManager.singleton.IsWatch() && BattleDataCenter.singleton.mainRoleData == null)
         {
             if ((m_followTargetId != 0 && hero.heroData.id == m_followTargetId) || (m_followTargetId == 0 && hero.heroData.camp == m_followCamp))
             {
@@ -711,7 +711,7 @@ public class WatchManager
         get { return m_ViewMode == EWatchViewMode.FREE; }
     }
 
-    public CamViewMode sceneCameraMode
+    public SceneCameraModeBase sceneCameraMode
     {
         get
         {
@@ -737,7 +737,7 @@ public class WatchManager
     //当前观察的英雄
     private HeroOther           m_watchHero;           
     //自己观察模式
-    private CamViewMode         m_sceneCameraMode;
+    private SceneCameraModeBase         m_sceneCameraMode;
     //设置观察的目标
     private long                m_followTargetId;   
     //设置观察的阵营

@@ -124,7 +124,7 @@ public class WeaponModelUnit
     /// </summary>
     protected virtual void OnSceneLoaded()
     {
-        if (!StageLoad.stageLoad.isProcessFinish)
+        if (!global::졶.SceneManager.singleton.m_isInitBattleScene)
         {
             return;
         }
@@ -469,11 +469,52 @@ public class WeaponModelUnit
             if (geBipRootTrans().parent != _hangWeaponPointTrans)
             {
                 geBipRootTrans().SetParent(_hangWeaponPointTrans);
-                ((_heroModelUnit.aniCtrl as HeroModelAniCtrl)).JumpState(true);
+                _heroModelUnit.aniCtrl.SetIsJump(true);
             }
             geBipRootTrans().localPosition = GetHangWeaponPos();
             geBipRootTrans().localEulerAngles = GetHangWeaponRot();
         }
+    }
+    /// <summary>
+    /// Hangs the weapon on another model (a third-person hero model shown instead of the bound
+    /// one); units that do so override this.
+    /// </summary>
+    protected virtual void Update3pmAttachInfo()
+    {
+    }
+    /// <summary>
+    /// Runs before the weapon leaves its mount point: when stopEffects, the fire effects playing on
+    /// its slots are stopped, as they would be left behind.
+    /// </summary>
+    protected void DoBeforeChangeMountPoint(bool stopEffects)
+    {
+        if (!stopEffects)
+        {
+            return;
+        }
+        foreach (SEffect effect in _weaponFireEffectCache.Values)
+        {
+            if (effect != null)
+            {
+                effect.Stop(false);
+            }
+        }
+    }
+    /// <summary>
+    /// Hangs the weapon on the mount point of the same name in another model, with the configured
+    /// offset; nothing happens when that model has no such point.
+    /// </summary>
+    protected void ChangeMountPoint(GameObject model)
+    {
+        Transform point = model != null ? model.transform.Find2(GetHangWeaponName(), true) : null;
+        if (point == null || geBipRootTrans() == null)
+        {
+            return;
+        }
+        _hangWeaponPointTrans = point;
+        geBipRootTrans().SetParent(point);
+        geBipRootTrans().localPosition = GetHangWeaponPos();
+        geBipRootTrans().localEulerAngles = GetHangWeaponRot();
     }
     public void BindHeroModelUnit_(Vector4 colorInHurting)
     {
@@ -841,7 +882,7 @@ public class WeaponModelUnit
         {
             return GetModelUnitGameLayer();
         }
-        return LayerUtil.LAYER_WEAPON_TV;
+        return SGameSetting.LAYER_VALUE_OTHER_PLAYER;
     }
     public bool IsLoad()
     {
@@ -862,4 +903,13 @@ public class WeaponModelUnit
     {
         return _configWeaponModel;
     }
+
+    // The members above under the names some weapon models call them by.
+    internal Dictionary<string, SEffect> 졵젯 { get { return _weaponFireEffectCache; } }
+
+    internal SWeaponBase 젮() { return GetWeapon(); }
+
+    internal Transform 졶(string name) { return GetCacheGo(name); }
+
+    internal int 졉() { return GetFinalGOLayer(); }
 }

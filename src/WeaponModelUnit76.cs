@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class WeaponModelUnit76 : WeaponModelUnit
 {
-	protected override void 졶(ConfigBulletLine a)
+	protected override void HandleGunFireEffect(ConfigBulletLine a)
 	{
 		if (a.GunFireEffect.Length <= 0)
 		{

@@ -2,13 +2,13 @@ using UnityEngine;
 
 public class WeaponModelUnitRevolver : WeaponModelUnit
 {
-    public override Transform GetSlot(string slotName)
+    public override Transform GetCacheGo(string slotName)
     {
-        Transform slot = base.GetSlot(slotName);
+        Transform slot = base.GetCacheGo(slotName);
         if (slot == null)
         {
             //从主角模型获得所有挂点
-            slot = m_hmum.GetSlot(slotName);
+            slot = _heroModelUnit.GetSlot(slotName);
         }
 
         return slot;

@@ -1,12 +1,15 @@
 public class WeaponModelUnitWindowMaker : WeaponModelUnit
 {
+	private UnityEngine.GameObject cur3pModel;
+	private bool attacheVInited;
+
 	/// <summary>
 	/// 已添加监听生 weapon_model_unit_loaded
 	/// </summary>
 	/// <param name="add"></param>
-	protected override void AddRemoveEvent(bool add)
+	protected override void AddEvent(bool add)
 	{
-		base.AddRemoveEvent(add);
+		base.AddEvent(add);
 		GameDispatcher.AddOrRemoveEventListener<WeaponModelUnit>("weapon_model_unit_loaded", Update3pmAttachInfo, add);
 	}
 
@@ -15,9 +18,9 @@ public class WeaponModelUnitWindowMaker : WeaponModelUnit
 	{
 		// Matches a loaded unit that has the same source, or, when this unit has no source, a unit
 		// owned by the same hero.
-		if(object.ReferenceEquals(wu.GetSource(), source) || (source == null && wu.owner().hero.id == owner().hero.id))
+		if(object.ReferenceEquals(wu.GetWeapon(), _weapon) || (_weapon == null && wu.GetWeapon().hero.id == GetWeapon().hero.id))
 		{
-			cur3pModel = wu.model3p();
+			cur3pModel = wu.GetLoadedGO();
 			Update3pmAttachInfo();
 		}
 	}
@@ -25,7 +28,7 @@ public class WeaponModelUnitWindowMaker : WeaponModelUnit
 	protected override void Update3pmAttachInfo()
 	{
 		if(!global::졶.젻.ZoomController.IsWindowMaker())return;
-		if(source == null || hero3pm == null)
+		if(_weapon == null || _heroModelUnit == null)
 		{
 			return;
 		}

@@ -13,6 +13,10 @@ public class WeaponUnitGunZarya : WeaponUnitGun
     public static int Max_Energy = 100;
     public static int EXIT_PLAYER = 1004;
     public static float s_Line_Duration = 0.3f;
+    /// <summary>The beam's bullet id; its hits play their sound at most once per HIT_SOUND_INTERVAL seconds.</summary>
+    public static int BULLET_ID { get { return ConfigMisc.GetInt("zarya_beam_bullet_id"); } }
+    public const float HIT_SOUND_INTERVAL = 0.2f;
+    public static int 졠좄 { get { return BULLET_ID; } }
 
     /// <summary>
     /// Read once when the class is first used; a missing or non-numeric config value makes

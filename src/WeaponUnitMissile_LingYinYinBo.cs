@@ -20,32 +20,32 @@ public class WeaponUnitMissile_LingYinYinBo : WeaponUnit
         {
             fireDir = Vector3.zero,
             index = mMissileIndex,
-            bullet_id = GetBulletId(),
-            action = GetAction(),
-            time = Time.realtimeSinceStartup - BattleMgr.instance.GetBattleStartTime()
+            bullet_id = GetBulletID(),
+            action = FirePositionCnt(),
+            time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime
         });
         Logger.Log("Fight Fire index = {0}", mMissileIndex);
         // Config delay is in milliseconds.
-        float delayTime = GetFireCfg().DelayTime * 0.001f;
+        float delayTime = GetBulletData().DelayTime * 0.001f;
         TimerManager.SetTimeOut(delayTime, new System.Action(OnDelayDamage), false);
     }
 
     private void OnDelayDamage()
     {
         //occor damage 发生伤害
-        if (GetOwner().released || !GetOwner().heroData.alive)
+        if (GetHero().released || !GetHero().heroData.alive)
         {
             return;
         }
-        Ray ray = AimRay();
-        float minDis = GetFireCfg().DamageMinDis;
+        Ray ray = GetFireRay();
+        float minDis = GetBulletData().DamageMinDis;
         Vector3 origin = ray.origin;
         Vector3 direction = ray.direction;
         Ray ray2 = default(Ray);
         Dictionary<int, RaycastHit> dictionary = new Dictionary<int, RaycastHit>();
         int num4 = 0;
         RaycastHit raycastHit;
-        int layerMask = WeaponSight.METAL_MESH_LAYER | WeaponSight.ALL_PLAYER_LAYER;
+        int layerMask = LayerUtil.GetBuildingLayerMask() | (LayerUtil.GetEnemyLayerMask() | LayerUtil.GetFriendLayerMask());
         ray2.origin = origin;
         float num5 = 0f;
         bool flag = true;
@@ -77,7 +77,7 @@ public class WeaponUnitMissile_LingYinYinBo : WeaponUnit
             {
                 continue;
             }
-            if (raycastHit.collider.gameObject.layer != WeaponSight.UI_LAYER)
+            if (raycastHit.collider.gameObject.layer != SGameSetting.LAYER_VALUE_UI)
             {
                 Transform transform = raycastHit.transform.root;
                 // Keyed by the root's instance id so several colliders of one body count as one
@@ -117,7 +117,7 @@ public class WeaponUnitMissile_LingYinYinBo : WeaponUnit
             }
             // Heroes are looked up by the root object's hash; roots that are not heroes are
             // dropped.
-            HeroBase heroBase = BattleMgr.instance.GetHeroByHash(gameObject.GetHashCode());
+            HeroBase heroBase = global::졶.WorldManager.singleton.GetHeroByHash(gameObject.GetHashCode());
             if (heroBase != null)
             {
                 int id = heroBase.id;
@@ -134,7 +134,7 @@ public class WeaponUnitMissile_LingYinYinBo : WeaponUnit
                     {
                         if (value.collider.gameObject.name.Equals("quantumShield"))
                         {
-                            foreach (Servant item in GetOwner().servants.Values)
+                            foreach (Servant item in GetHero().servants.Values)
                             {
                                 if (item is ServantZarya)
                                 {
@@ -161,7 +161,7 @@ public class WeaponUnitMissile_LingYinYinBo : WeaponUnit
         }
         if (list3.Count > 0)
         {
-            ConfigBulletLine line = ConfigManager.GetConfig<ConfigBullet>().GetLine(GetBulletId());
+            ConfigBulletLine line = ConfigManager.GetConfig<ConfigBullet>().GetLine(GetBulletID());
             NetClient.Send(new tos_fight_fireg
             {
                 fromPos = firePos,
@@ -170,7 +170,7 @@ public class WeaponUnitMissile_LingYinYinBo : WeaponUnit
                 firePos = firePos,
                 bullet_id = line.ID,
                 is_instance = line.is_instance,
-                time = Time.realtimeSinceStartup - BattleMgr.instance.GetBattleStartTime()
+                time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime
             });
             Logger.Log("Fight Hit {0}", list3.Count);
         }

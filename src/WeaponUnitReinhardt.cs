@@ -15,7 +15,7 @@ public class WeaponUnitReinhardt : WeaponUnitFight
     /// </summary>
     private FireStrikeSkill fireStrikeSkill
     {
-        get { return m_FireStrikeSkill ?? (m_FireStrikeSkill = hero.skillMgr.GetSkill<FireStrikeSkill>()); }
+        get { return m_FireStrikeSkill ?? (m_FireStrikeSkill = m_hero.skillMgr.GetSkill<FireStrikeSkill>()); }
     }
 
     private BarrierFiledSkill barrierFiledSkill
@@ -23,13 +23,13 @@ public class WeaponUnitReinhardt : WeaponUnitFight
         get
         {
             return m_barrierFiledSkill ??
-                   (m_barrierFiledSkill = hero.skillMgr.GetSkill<BarrierFiledSkill>());
+                   (m_barrierFiledSkill = m_hero.skillMgr.GetSkill<BarrierFiledSkill>());
         }
     }
 
     protected override void Fire()
     {
-        if(!weaponMgr.heroMain.heroData.alive)
+        if(!m_weapon.heroMain.heroData.alive)
         {
             return;
         }
@@ -60,14 +60,14 @@ public class WeaponUnitReinhardt : WeaponUnitFight
         // happens.
         if (fireStrikeSkill.TryToCast())
         {
-            curGateTime = Time.timeSinceLevelLoad;
+            SetFireTime(Time.timeSinceLevelLoad);
             return;
         }
 
         // A normal swing interrupts the shield cast, with the break time scaled by move speed.
-        barrierFiledSkill.BreakCast(moveSpeed*0.15f);
+        barrierFiledSkill.BreakCast(m_hero.heroProperty.MoveSpeedPro*0.15f);
 
-        EWeaponCheck error = CheckFire();
+        EWeaponCheck error = CanFireWeapon();
         if (error == EWeaponCheck.CanFire)
         {
             if (fireStrikeSkill != null)
@@ -80,12 +80,12 @@ public class WeaponUnitReinhardt : WeaponUnitFight
         {
             if (error != EWeaponCheck.NoFire)
             {
-                OnFireFailed();
+                OnCannotFireWeapon();
             }
 
             if (error == EWeaponCheck.NoAmmo)
             {
-                OnBulletEmpty();
+                ReloadAmmo();
             }
         }
     }

@@ -40,6 +40,22 @@ class WeaponUnitSniper : WeaponUnitGun
         get { return curScope; }
     }
 
+    // The scope, its opening and its closing under the names the force skill calls them by.
+    internal 졶.GunScope 졒()
+    {
+        return curScope;
+    }
+
+    internal void 졟(bool immediately)
+    {
+        SwitchOnScope(immediately);
+    }
+
+    internal void 졶(bool immediately)
+    {
+        SwitchOffScope(immediately);
+    }
+
 	public override void Init(SWeaponBase weapon, int bulletID, int weaponIndex)
 	{
 		base.Init(weapon, bulletID, weaponIndex);

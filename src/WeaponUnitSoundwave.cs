@@ -23,39 +23,39 @@ public class WeaponUnitSoundwave : WeaponUnit
                 
                 index = clientSoundwaveIndex,
                 bullet_id = GetBulletID(),
-                action = GetActType(),
-                time = Time.realtimeSinceStartup - GameLogicAPI.initBattleWorldTime()
+                action = FirePositionCnt(),
+                time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime
             });
         // DelayTime is in milliseconds, so 500 gives a 0.5 s delay.
-        float delayHitTime = GetBulletInfo().DelayTime * 0.001f;
+        float delayHitTime = GetBulletData().DelayTime * 0.001f;
 
         TimerManager.SetTimeOut(delayHitTime, OnFireHit);
     }
 
-    internal override void HandleFireMGAttk(toc_fight_atk msg)
+    internal override void NoticeHit(toc_fight_atk msg)
     {
-        base.HandleFireMGAttk(msg);
+        base.NoticeHit(msg);
     }
 
-    internal override void HandleFireMG(toc_fight_fire msg)
+    internal override void FireToClient(toc_fight_fire msg)
     {
     }
 
     void OnFireHit()
     {
         // The delayed hit is dropped if the hero was released or died in the meantime.
-        if (hero.released || !hero.heroData.alive) return;
+        if (m_hero.released || !m_hero.heroData.alive) return;
         Ray ray = GetFireRay();
-        float raylength = GetBulletInfo().DamageMaxDis;
+        float raylength = GetBulletData().DamageMaxDis;
         // Rays are cast only as far as DamageMinDis; DamageMaxDis is not used in the sweep.
-        float AOEDistance = GetBulletInfo().DamageMinDis;
+        float AOEDistance = GetBulletData().DamageMinDis;
         Vector3 origin = ray.origin;
         Vector3 direction = ray.direction;
         Ray fireRay = new Ray();
         Dictionary<int,RaycastHit> hitTargetCaches = new Dictionary<int, RaycastHit>();
         int currentCirCenum = 0;
         RaycastHit hit;
-        int hitLayMask =LayerUtil.GetWeaponUnitTargetLayerMask(GetBulletInfo().DamageTarget) | LayerUtil.GetBuildingLayerMask() | LayerMask.GetMask(LayerUtil.LAYER_SHELL_HOST);
+        int hitLayMask =LayerUtil.GetWeaponUnitTargetLayerMask(GetBulletData().DamageTarget) | LayerUtil.GetBuildingLayerMask() | LayerMask.GetMask(SGameSetting.LAYER_NAME_OTHER_PLAYER_ENEMY_SHIELD);
         fireRay.origin = origin;
         // Six fan planes, at 0, 30, ..., 150 degrees around the aim direction; each fan sweeps yaw
         // from 0 to -45 and then from 0 to 45 in steps of 2 degrees.
@@ -144,17 +144,17 @@ public class WeaponUnitSoundwave : WeaponUnit
 
             // Heroes are looked up by the root GameObject's hash code; roots that are not heroes
             // are skipped.
-            HeroBase hero = DynamicGameObjectManager.singleton.GetHero(gameObject.GetHashCode());
+            HeroBase hero = global::졶.WorldManager.singleton.GetHeroByHash(gameObject.GetHashCode());
 
             if (hero != null)
             {
                 int bodyPart = HeroBase.GetBodyPartID(hitPartGo.name);
-                int targetID = hero.id;
+                int targetID = m_hero.id;
                 // A shield hit is credited to the hero's first servant, if it has one, with body
                 // part 2.
                 if (LayerUtil.IsEnemyShieldLayer(hit.collider.gameObject.layer))
                 {
-                    var servant = hero.GetServant(0);
+                    var servant = m_hero.GetServant(0);
                     if (servant != null)
                     {
                         targetID = servant.id;
@@ -165,9 +165,9 @@ public class WeaponUnitSoundwave : WeaponUnit
                 var info = new p_hitg_info_toc
                 {
                     id = targetID,
-                    pos = hero.position,
+                    pos = m_hero.position,
                     bodyPart = bodyPart,
-                    timeStamp = hero.lastRecvUDPTime,
+                    timeStamp = m_hero.lastRecvUDPTime,
                 };
               
                 hitList.Add(info);

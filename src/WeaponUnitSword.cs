@@ -51,7 +51,7 @@ class WeaponUnitSword : WeaponUnitFight
         base.NoticeHit(msg);
         if (sword.action.status == EActionStatus.Swinging)
         {
-            sword.RaiseSight();
+            sword.CompleteSkill();
         }
     }
 

@@ -69,11 +69,11 @@ public class EvaluateView
         // Settlement entries are deduplicated by actor, and the first entry for an actor wins.
         // Later entries with the same actor are ignored here, but the board name lookup below
         // still scans the raw toc.info.
-        var dic = new Dictionary<int, toc_fight_end_settle.info_x>();
-        var myCampData = new List<toc_fight_end_settle.info_x>();
-        var enemyCampData = new List<toc_fight_end_settle.info_x>();
+        var dic = new Dictionary<int, ProtoDefs.SettleInfo>();
+        var myCampData = new List<ProtoDefs.SettleInfo>();
+        var enemyCampData = new List<ProtoDefs.SettleInfo>();
         //玩家数据排序
-        List<toc_fight_end_settle.info_x> dataList = new List<toc_fight_end_settle.info_x>();
+        List<ProtoDefs.SettleInfo> dataList = new List<ProtoDefs.SettleInfo>();
         List<int> actorList = new List<int>();
         int canUplikeCount = 0;
         for (int i = 0; i < toc.info.Length; i++)
@@ -88,8 +88,8 @@ public class EvaluateView
         // met below, so a spectator sees that player's camp as "my" side.
         int mainCamp = -1;
         int mainTeamId = 0;
-        Logger.Log("isWatch {0}", fight_watch_manager.singleton.GetWatchState());
-        if (!fight_watch_manager.singleton.IsWatch())
+        Logger.Log("isWatch {0}", global::졶.WorldManager.singleton.IsWatch());
+        if (!global::졶.WorldManager.singleton.IsWatch())
         {
             mainCamp = BattleDataCenter.singleton.mainRoleData.camp;
             mainTeamId = BattleDataCenter.singleton.mainRoleData.teamId;
@@ -99,7 +99,7 @@ public class EvaluateView
             actorList.Add(dataList[i].actor);
             if (BattleDataCenter.singleton.playerDic.ContainsKey(dataList[i].actor))
             {
-                if (fight_watch_manager.singleton.IsWatch() && mainCamp == -1)
+                if (global::졶.WorldManager.singleton.IsWatch() && mainCamp == -1)
                 {
                     mainCamp = BattleDataCenter.singleton.playerDic[dataList[i].actor].camp;
                     mainTeamId = BattleDataCenter.singleton.playerDic[dataList[i].actor].teamId;
@@ -129,7 +129,7 @@ public class EvaluateView
             Logger.Log("BattleDataCenter.singleton.mainRoleData.camp {0}___{1}", BattleDataCenter.singleton.mainRoleData.camp, BattleDataCenter.singleton.mainRoleData.name);
         }
         // Players in playerDic who never appear in the settlement still get a row. They get an
-        // empty info_x holding only their actor, so both teams show everyone who joined.
+        // empty SettleInfo holding only their actor, so both teams show everyone who joined.
         foreach (long k in BattleDataCenter.singleton.playerDic.Keys)
         {
             if (!actorList.Contains((int)k))
@@ -138,11 +138,11 @@ public class EvaluateView
                 {
                     Logger.Log("未进战斗的 {0}__{1}", k, BattleDataCenter.singleton.playerDic[k].name);
                 }
-                var noFightRole = new toc_fight_end_settle.info_x();
+                var noFightRole = new ProtoDefs.SettleInfo();
                 noFightRole.actor = (int)k;
                 if (BattleDataCenter.singleton.playerDic[k].heroId != HeroOtherReaperAvatar.HeroId)
                 {
-                    if (fight_watch_manager.singleton.IsWatch() && mainCamp == -1)
+                    if (global::졶.WorldManager.singleton.IsWatch() && mainCamp == -1)
                     {
                         mainCamp = BattleDataCenter.singleton.playerDic[k].camp;
                         mainTeamId = BattleDataCenter.singleton.playerDic[k].teamId;
@@ -173,7 +173,7 @@ public class EvaluateView
         }
         SortBoardInfo(myCampData, true, mainTeamId);
         SortBoardInfo(enemyCampData, false, mainTeamId);
-        toc_fight_end_settle.info_x preData = null;
+        ProtoDefs.SettleInfo preData = null;
         // A row is flagged when the row just above it in display order has the same non-zero team,
         // so it can draw the "joined with above" marker. preData carries over from the last
         // friendly row to the first enemy row, so that pair is compared too.
@@ -236,7 +236,7 @@ public class EvaluateView
             {
                 m_enemyGO[i].Reset(BattleDataCenter.singleton.playerDic[enemyCampData[i].actor], enemyCampData[i].teamName);
             }
-            else if (i < enemyCampData.Count && MonsterAI.dicAi.ContainsKey(enemyCampData[i].actor))
+            else if (i < enemyCampData.Count && global::졶.WorldManager.GetLeaveRoles().ContainsKey(enemyCampData[i].actor))
             {
                 m_enemyGO[i].Reset(enemyCampData[i].actor, enemyCampData[i].teamName);
             }
@@ -250,7 +250,7 @@ public class EvaluateView
         for (int i = 0; i < toc.board_list.Length; i++)
         {
             var endBoardInfoData = new EndBoardInfoData();
-            endBoardInfoData.EndBoard = toc.board_list[i];
+            endBoardInfoData.info = toc.board_list[i];
             list.Add(endBoardInfoData);
             for (int j = 0; j < toc.info.Length; j++)
             {
@@ -309,9 +309,9 @@ public class EvaluateView
         }
         for (int i = 0; i < list.Count; i++)
         {
-            if (BattleDataCenter.singleton.playerDic.ContainsKey(list[i].EndBoard.actor))
+            if (BattleDataCenter.singleton.playerDic.ContainsKey(list[i].info.actor))
             {
-                var gp = BattleDataCenter.singleton.playerDic[list[i].EndBoard.actor];
+                var gp = BattleDataCenter.singleton.playerDic[list[i].info.actor];
                 var effectName = string.Format("{0}01_{1}", "UI4_jiesuanjiemian",
                     gp.isEnemy ? "hong" : "lan");
 
@@ -353,7 +353,7 @@ public class EvaluateView
                 }, m_raiseBox[i]);
                 var d = new RaiseData();
                 d.playerId = gp.playerId;
-                d.actorId = list[i].EndBoard.actor;
+                d.actorId = list[i].info.actor;
                 d.hero_id = gp.heroId;
                 d.name = gp.name;
                 d.level = gp.level;
@@ -366,19 +366,19 @@ public class EvaluateView
                 // namelist.
                 m_raiseBox[i].ResetData(d, namelist[i]);
             }
-            else if (MonsterAI.dicAi.ContainsKey(list[i].EndBoard.actor))
+            else if (global::졶.WorldManager.GetLeaveRoles().ContainsKey(list[i].info.actor))
             {
                 Logger.Log("you should not enter here");
                 m_raiseBox[i].gameObject.TrySetActive(true);
                 var v = new RaiseData();
-                v.playerId = MonsterAI.dicAi[list[i].EndBoard.actor].playerId;
-                v.actorId = list[i].EndBoard.actor;
-                if (BattleDataCenter.singleton.playerDic.ContainsKey(list[i].EndBoard.actor))
+                v.playerId = global::졶.WorldManager.GetLeaveRoles()[list[i].info.actor].playerId;
+                v.actorId = list[i].info.actor;
+                if (BattleDataCenter.singleton.playerDic.ContainsKey(list[i].info.actor))
                 {
-                    v.hero_id = BattleDataCenter.singleton.playerDic[list[i].EndBoard.actor].heroId;
+                    v.hero_id = BattleDataCenter.singleton.playerDic[list[i].info.actor].heroId;
                 }
-                v.name = MonsterAI.dicAi[list[i].EndBoard.actor].playerName;
-                v.level = MonsterAI.dicAi[list[i].EndBoard.actor].lvl;
+                v.name = global::졶.WorldManager.GetLeaveRoles()[list[i].info.actor].playerName;
+                v.level = global::졶.WorldManager.GetLeaveRoles()[list[i].info.actor].lvl;
                 v.boardInfo = list[i];
                 m_raiseBox[i].ResetData(v, namelist[i]);
             }
@@ -421,15 +421,15 @@ public class EvaluateView
     /// Team comes from playerDic first, then from the AI table. 0 means no team, and callers treat
     /// 0 as "never grouped".
     /// </summary>
-    private int GetTeam(toc_fight_end_settle.info_x info)
+    private int GetTeam(ProtoDefs.SettleInfo info)
     {
         if (BattleDataCenter.singleton.playerDic.ContainsKey(info.actor))
         {
             return BattleDataCenter.singleton.playerDic[info.actor].teamId;
         }
-        if (MonsterAI.dicAi.ContainsKey(info.actor))
+        if (global::졶.WorldManager.GetLeaveRoles().ContainsKey(info.actor))
         {
-            return MonsterAI.dicAi[info.actor].teamId;
+            return global::졶.WorldManager.GetLeaveRoles()[info.actor].teamId;
         }
         return 0;
     }
@@ -440,7 +440,7 @@ public class EvaluateView
     /// side is ordered only by team id, then rank. It costs O(n²) GetTeam lookups, which is fine
     /// for a handful of rows.
     /// </summary>
-    void SortBoardInfo(List<toc_fight_end_settle.info_x> info, bool isMy, int mainTeam)
+    void SortBoardInfo(List<ProtoDefs.SettleInfo> info, bool isMy, int mainTeam)
     {
         for (int i = 0; i < info.Count; i++)
         {
@@ -572,7 +572,7 @@ public class RoleGameInfoBox : BaseGO
         {
             mGoUpHasTeam = goUpHasTeam.gameObject;
         }
-        mHeadIcon.Get().onClick(OnHeadIconClick);
+        mHeadIcon.Get().AddClick(OnHeadIconClick);
     }
 
     void OnHeadIconClick(GameObject obj, UnityEngine.EventSystems.PointerEventData eventData)
@@ -581,11 +581,11 @@ public class RoleGameInfoBox : BaseGO
         // The report option is shown only for other players. If the name is already on the
         // blacklist, an already-reported option is shown instead, and the local player gets
         // neither.
-        if (mGameRole.playerId != CtrlManager.playerUid && !fight_watch_manager.singleton.BlackName.Contains(mGameRole.name))
+        if (mGameRole.playerId != GlobalData.playerUid && !(PlayerInfoRelationship.otherIns != null && PlayerInfoRelationship.otherIns.recordId.Contains(mGameRole.name)))
         {
             PopMenu.ShowPopMenu(mGameRole.playerId, mGameRole.name, gameObject.transform.position, PopMenuItem.LookCareer, PopMenuItem.AddFriend, PopMenuItem.Report);
         }
-        else if (fight_watch_manager.singleton.BlackName.Contains(mGameRole.name) && mGameRole.playerId != CtrlManager.playerUid)
+        else if (PlayerInfoRelationship.otherIns != null && PlayerInfoRelationship.otherIns.recordId.Contains(mGameRole.name) && mGameRole.playerId != GlobalData.playerUid)
         {
             PopMenu.ShowPopMenu(mGameRole.playerId, mGameRole.name, gameObject.transform.position, PopMenuItem.LookCareer, PopMenuItem.AddFriend, PopMenuItem.Reported);
         }
@@ -613,7 +613,7 @@ public class RoleGameInfoBox : BaseGO
             mNameLbl.text = mGameRole.name;
             // The local player's name is tinted orange only when playing, never while watching.
             // mainRoleData is read only in that case.
-            if (!fight_watch_manager.singleton.IsWatch() && mGameRole.playerId == BattleDataCenter.singleton.mainRoleData.playerId)
+            if (!global::졶.WorldManager.singleton.IsWatch() && mGameRole.playerId == BattleDataCenter.singleton.mainRoleData.playerId)
             {
                 mNameLbl.color = new Color(0.973f, 0.58f, 0.11f);
             }
@@ -657,7 +657,7 @@ public class RoleGameInfoBox : BaseGO
             var friendInfo = BattleDataCenter.singleton.GetShowFriend(mGameRole.playerId);
             if (friendInfo != null)
             {
-                var closeFriendLine = ConfigManager.GetConfig<ConfigCloseFriend>().GetLine(friendInfo.relation_id, friendInfo.value);
+                var closeFriendLine = ConfigManager.GetConfig<ConfigCloseFriend>().GetCurrentLine(friendInfo.relation_id, friendInfo.value);
                 relation.gameObject.TrySetActive(true);
                 relation.SetSprite(ResourceManager.LoadSprite("Icon", closeFriendLine.Icon), "");
                 relation.SetNativeSize();
@@ -673,16 +673,16 @@ public class RoleGameInfoBox : BaseGO
     {
         m_vip.TrySetActive(false);
         mHeadBorder.SetSprite(ResourceManager.LoadSprite("Common2", "kuang"), "");
-        if (MonsterAI.dicAi.ContainsKey(actorId))
+        if (global::졶.WorldManager.GetLeaveRoles().ContainsKey(actorId))
         {
             mLevelBg.TrySetActive(true);
             mNameLbl.gameObject.TrySetActive(true);
             mHeadIcon.gameObject.TrySetActive(true);
             mTeamNameLbl.gameObject.TrySetActive(false);
-            mLevelTxt.text = MonsterAI.dicAi[actorId].lvl.ToString();
-            mNameLbl.text = MonsterAI.dicAi[actorId].playerName.ToString();
-            mHeadIcon.SetSprite(ResourceManager.LoadSprite("Role", MonsterAI.dicAi[actorId].heroIcon), "");
-            var headFrame = ConfigManager.GetConfig<ConfigRoleIconBox>().GetLine(MonsterAI.dicAi[actorId].head_frame_id);
+            mLevelTxt.text = global::졶.WorldManager.GetLeaveRoles()[actorId].lvl.ToString();
+            mNameLbl.text = global::졶.WorldManager.GetLeaveRoles()[actorId].playerName.ToString();
+            mHeadIcon.SetSprite(ResourceManager.LoadSprite("Role", global::졶.WorldManager.GetLeaveRoles()[actorId].heroIcon), "");
+            var headFrame = ConfigManager.GetConfig<ConfigRoleIconBox>().GetLine(global::졶.WorldManager.GetLeaveRoles()[actorId].head_frame_id);
             mHeadBorder.SetSprite(ResourceManager.LoadSprite("Common2", headFrame.Icon), "");
             m_vip.TrySetActive(mGameRole.vip_level != 0);
             m_viplevel.text = mGameRole.vip_level.ToString();

@@ -33,34 +33,34 @@ class toc_fight_end_settle : toc_base
             for (int i = 0; i < len; ++i)
             {
                 ProtoDefs.SettleInfo item = new ProtoDefs.SettleInfo();
-                // Each SettleInfo entry has a fixed layout of 38 numbered values, 7 extras and one
+                // Each SettleInfo entry has a fixed layout of 38 values, 7 extras and one
                 // trailing string. The Int32/Single mix is positional: reading a float slot as an
                 // int keeps the byte count the same but produces garbage, so the types must follow
                 // the sender exactly.
-                item.value1= br.ReadInt32();
-                item.value2= br.ReadInt32();
-                item.value3= br.ReadSingle();
-                item.value4= br.ReadInt32();
-                item.value5= br.ReadInt32();
-                item.value6= br.ReadInt32();
-                item.value7= br.ReadSingle();
-                item.value8= br.ReadInt32();
+                item.actor= br.ReadInt32();
+                item.player_id= br.ReadInt32();
+                item.life_time= br.ReadSingle();
+                item.hero_id= br.ReadInt32();
+                item.rank= br.ReadInt32();
+                item.score= br.ReadInt32();
+                item.used_seconds= br.ReadSingle();
+                item.score_rank= br.ReadInt32();
                 item.value9= br.ReadSingle();
-                item.value10= br.ReadInt32();
+                item.newbie= br.ReadInt32();
                 item.value11= br.ReadSingle();
-                item.value12= br.ReadInt32();
+                item.newbie_rank= br.ReadInt32();
                 item.value13= br.ReadSingle();
-                item.value14= br.ReadInt32();
+                item.head_kills= br.ReadInt32();
                 item.value15= br.ReadSingle();
                 item.value16= br.ReadSingle();
-                item.value17= br.ReadInt32();
-                item.value18= br.ReadInt32();
+                item.tower= br.ReadInt32();
+                item.tower_rank= br.ReadInt32();
                 item.value19= br.ReadSingle();
-                item.value20= br.ReadInt32();
-                item.value21= br.ReadInt32();
-                item.value22= br.ReadInt32();
-                item.value23= br.ReadInt32();
-                item.value24= br.ReadInt32();
+                item.headed= br.ReadInt32();
+                item.headed_rank= br.ReadInt32();
+                item.used_seconds_rank= br.ReadInt32();
+                item.add_degree= br.ReadInt32();
+                item.current_degree= br.ReadInt32();
                 item.value25= br.ReadInt32();
                 item.value26= br.ReadInt32();
                 item.value27= br.ReadInt32();
@@ -85,7 +85,7 @@ class toc_fight_end_settle : toc_base
                 // The string sits at the end of each entry; its length prefix is handled by
                 // toc_base.LoadString, so entries are variable-sized and cannot be skipped by a
                 // fixed stride.
-                item.extra_text=toc_base.LoadString(br);
+                item.teamName=toc_base.LoadString(br);
                 ary[i]=item;
             }
             this.info = ary;

@@ -1,10 +1,6 @@
-public class p_friend
+/// <summary>
+/// A player record built by the team screens for chat; the chat lists' record (졶.젘).
+/// </summary>
+public class p_friend : 졶.젘
 {
-    public long m_iPlayerId;
-    public string m_strName;
-    public int m_iSex;
-    public int m_iLevel;
-    public bool m_bOnline;
-    public bool m_isFriend;
-    public int m_iHead;
 }

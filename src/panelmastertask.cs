@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using GameConfig = global::졶.PlayerMissionData;
 
 /// <summary>
 /// Mentoring quest list; the last quest of the group is kept out of the list and shown on top with
@@ -218,8 +219,8 @@ public class PanelMasterTask : BasePanel
 				continue;
 			}
 
-			// Items of type TEMP_RESV leave their slot hidden when the player has no corps.
-			if( line.Type == ItemType.TEMP_RESV && !CorpsDataManager.IsJoinCorps() )
+			// Corps items leave their slot hidden when the player has no corps.
+			if( line.Type == EItemType.CORPS && !CorpsDataManager.IsJoinCorps() )
 			{
 				continue;	// 没有军团不显示军团贡献
 			}

@@ -87,7 +87,7 @@ public class PanelMasterVerify : BasePanel
 			MasterManager.Send_tos_master_apply_master(m_player_id, str);
 			// The tip is shown only for a tutor application, right after sending and without
 			// waiting for a reply.
-			TipsManager.Instance().ShowTips("Successfully apply for tutor", default(Vector4), default(Vector2), 3, 1f);
+			TipsManager.Instance.ShowTips("Successfully apply for tutor", default(Vector4), default(Vector2), 3, 1f);
 		}
 		else
 		{

@@ -323,7 +323,7 @@ namespace Battle
         {
             // The loop ends early when the hero camera disappears, and the done callback still
             // runs.
-            while (HeroCamera.singleton != null)
+            while (CameraManager.singleton != null)
             {
                 // 缩放动画
                 m_lastTime += Time.deltaTime;
@@ -343,7 +343,7 @@ namespace Battle
                 }
 
                 // 3d 转屏幕坐标
-                _screenPos = HeroCamera.singleton.WorldToScreenPoint(m_param.hurtPos);
+                _screenPos = CameraManager.singleton.WorldToScreenPoint(m_param.hurtPos);
 
                 // 负责向上偏移
                 transform.position = UIManager.m_uiCamera.ScreenToWorldPoint(_screenPos) + m_param.offset;

@@ -11,7 +11,7 @@ namespace Client
         protected override bool IsValidTarget(HeroBase a)
         {
             Vector3 b = ClientMain.singleton.positionSlot;
-            return a != null && a.canBeAttacked && a.isVisible && a.isEnemy && !Physics.Linecast(b, a.centerPos, Hotfix.LayerDefine.ObstacleMask);
+            return a != null && a.canBeAttacked && a.isVisible && a.isEnemy && !Physics.Linecast(b, a.centerPos, SGameSetting.LAYER_MASK_BUILDING);
         }
     }
 
@@ -21,7 +21,7 @@ namespace Client
         {
             Vector3 b = ClientMain.singleton.positionSlot;
             // Same as the base enemy check, but also rejects heroes carrying buff 10113.
-            return a != null && a.canBeAttacked && a.isVisible && a.isEnemy && !a.HasBuff(10113) && !Physics.Linecast(b, a.centerPos, Hotfix.LayerDefine.ObstacleMask);
+            return a != null && a.canBeAttacked && a.isVisible && a.isEnemy && !a.HasBuff(10113) && !Physics.Linecast(b, a.centerPos, SGameSetting.LAYER_MASK_BUILDING);
         }
     }
 
@@ -33,7 +33,7 @@ namespace Client
         protected override bool IsValidTarget(HeroBase a)
         {
             Vector3 b = ClientMain.singleton.positionSlot;
-            return a != null && !a.released && a.heroData.alive && a.isVisible && !a.isEnemy && !Physics.Linecast(b, a.centerPos, Hotfix.LayerDefine.ObstacleMask);
+            return a != null && !a.released && a.heroData.alive && a.isVisible && !a.isEnemy && !Physics.Linecast(b, a.centerPos, SGameSetting.LAYER_MASK_BUILDING);
         }
     }
 
@@ -43,7 +43,7 @@ namespace Client
         {
             Vector3 b = ClientMain.singleton.positionSlot;
             // Same as the base ally check, but also rejects heroes carrying buff 10114.
-            return a != null && !a.released && a.heroData.alive && a.isVisible && !a.isEnemy && !a.HasBuff(10114) && !Physics.Linecast(b, a.centerPos, Hotfix.LayerDefine.ObstacleMask);
+            return a != null && !a.released && a.heroData.alive && a.isVisible && !a.isEnemy && !a.HasBuff(10114) && !Physics.Linecast(b, a.centerPos, SGameSetting.LAYER_MASK_BUILDING);
         }
     }
 }

@@ -203,7 +203,7 @@ namespace Game
 		{
 			// The filtered text is both sent and cached, so the local nick always matches what the
 			// server received.
-			name = TextFilter.Filter(name);
+			name = Common.WordFilter.ReplaceWord(name);
 			NetClient.Send(new tos_player_change_nickname
 			{
 				nick = name
@@ -631,9 +631,9 @@ namespace Game
 		{
 			// The payload nests a dict under "val" that carries "key", "val" and, for money,
 			// "typ". The outer dict is replaced by that inner one.
-			data = data.Get("val") as CDict;
+			data = data.Get("val", null) as CDict;
 			string key = data.Str("key");
-			object val = data.Get("val");
+			object val = data.Get("val", null);
 			switch (key)
 			{
 				case "honor_joke":
@@ -675,7 +675,7 @@ namespace Game
 					break;
 				case "add_money":
 					// Every money update stores the absolute amount sent, not a delta.
-					string moneyType = data.Get("typ").ToString();
+					string moneyType = data.Get("typ", null).ToString();
 					switch (moneyType)
 					{
 						case "coin":
@@ -1003,11 +1003,11 @@ namespace Game
 			}
 			else
 			{
-				for (int i = 0; i < TeamModel.Instance().players.Length; i++)
+				for (int i = 0; i < TeamModel.TeamInfo.players.Length; i++)
 				{
-					if (TeamModel.Instance().players[i].id == toc.player_id)
+					if (TeamModel.TeamInfo.players[i].id == toc.player_id)
 					{
-						string msg = string.Format("Due to Credit problem, <color=#ffff00>{0}</color> in your team has been forbidden to join <color=#ffff00>{1}</color>. Pay attention to manners and <color=#ffff00>finish Quick Match</color> to restore Credit.", TeamModel.Instance().players[i].name, mode);
+						string msg = string.Format("Due to Credit problem, <color=#ffff00>{0}</color> in your team has been forbidden to join <color=#ffff00>{1}</color>. Pay attention to manners and <color=#ffff00>finish Quick Match</color> to restore Credit.", TeamModel.TeamInfo.players[i].name, mode);
 						UIManager.ShowTipPanel(msg, null, null, false);
 					}
 				}

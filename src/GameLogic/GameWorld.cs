@@ -12,6 +12,16 @@ namespace GameLogic
             get { return HeroMain.singleton; }
         }
 
+        /// <summary>
+        /// The map of the battle being entered (ConfigMapList's MapId, as the tips' Type names it);
+        /// empty before any battle.
+        /// </summary>
+        public static string SelectedStageName()
+        {
+            global::졶.WorldManager world = global::졶.WorldManager.singleton;
+            return world != null && world.GetMapId() != 0 ? world.GetMapId().ToString() : "";
+        }
+
         public static void ReconnectSvr()
         {
             NetClient.Reconnect();

@@ -77,7 +77,7 @@ namespace Hotfix
 
             // Cast from screen centre up to maxDistance, which already trims half a unit off the
             // configured range; only colliders on the assist-select layer are hit.
-            int num = Physics.RaycastNonAlloc(this.aimRay, m_hitCache, this.maxDistance, LayerDefine.AssistSelectMask);
+            int num = Physics.RaycastNonAlloc(this.aimRay, m_hitCache, this.maxDistance, SGameSetting.LAYER_MASK_AUTOTARGET);
 
             // RaycastNonAlloc never returns more hits than the buffer holds, so extra hits beyond
             // 50 are dropped silently.
@@ -167,7 +167,7 @@ namespace Hotfix
             }
             transform2.SetParent(transform.transform);
             transform2.localPosition = Vector3.zero;
-            transform2.gameObject.layer = LayerDefine.AssistSelectLayer;
+            transform2.gameObject.layer = SGameSetting.LAYER_VALUE_AUTOTARGET;
             CapsuleCollider capsuleCollider = transform2.gameObject.AddMissingComponent<CapsuleCollider>();
             capsuleCollider.isTrigger = true;
             (a as HeroModelUnitOther).AddCollider(capsuleCollider);

@@ -5,30 +5,30 @@ namespace ProtoDefs
     /// </summary>
     public class SettleInfo
     {
-        public int value1;
-        public int value2;
-        public float value3;
-        public int value4;
-        public int value5;
-        public int value6;
-        public float value7;
-        public int value8;
+        public int actor;
+        public int player_id;
+        public float life_time;
+        public int hero_id;
+        public int rank;
+        public int score;
+        public float used_seconds;
+        public int score_rank;
         public float value9;
-        public int value10;
+        public int newbie;
         public float value11;
-        public int value12;
+        public int newbie_rank;
         public float value13;
-        public int value14;
+        public int head_kills;
         public float value15;
         public float value16;
-        public int value17;
-        public int value18;
+        public int tower;
+        public int tower_rank;
         public float value19;
-        public int value20;
-        public int value21;
-        public int value22;
-        public int value23;
-        public int value24;
+        public int headed;
+        public int headed_rank;
+        public int used_seconds_rank;
+        public int add_degree;
+        public int current_degree;
         public int value25;
         public int value26;
         public int value27;
@@ -50,6 +50,6 @@ namespace ProtoDefs
         public int extra5;
         public int extra6;
         public int extra7;
-        public string extra_text;
+        public string teamName;
     }
 }

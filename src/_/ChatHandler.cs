@@ -61,7 +61,7 @@ namespace 졶
 		private static int worldLimit = 500;
 		private static int playerChatLimit = 300;
 
-		private static System.Action speechCallback = null;
+		public static System.Action speechCallback = null;
 
 		public static int newAllChatCount = 0;
 

@@ -13,7 +13,7 @@ namespace 졶
 	/// <summary>
 	/// 狙击镜
 	/// </summary>
-	public class GunScope
+	public partial class GunScope
 	{
 		protected const int STATUS_ZOOM_IN = 1;
 

@@ -200,11 +200,11 @@ namespace 졶 {
             // The release calls share one try block. A failure skips the remaining releases in the
             // block but still reaches the garbage collect below.
             try {
-                BattleMain.Release();
+                WorldManager.singleton.OnLeaveBattle();
                 SEffectManager.singleton.ReleaseAllRes();
                 BattleGOChche.Release();
-                if (GodlikeAI.singleton != null) {
-                    GodlikeAI.singleton.Release();
+                if (CameraManager.singleton != null) {
+                    CameraManager.singleton.Reset();
                 }
                 ResourceManager.Clear(EResType.Battle, true);
             }
@@ -458,10 +458,10 @@ namespace 졶 {
                 return;
             }
             ConfigMapListLine line = ConfigManager.GetConfig<ConfigMapList>().GetLine(_curBattleMapID.ToString());
-            if (line != null && GodlikeAI.singleton != null) {
-                GodlikeAI.singleton.active = true;
-                GodlikeAI.singleton.positionSlot = line.SightPos;
-                GodlikeAI.singleton.angleSlot = line.SightRot;
+            if (line != null && CameraManager.singleton != null) {
+                CameraManager.singleton.active = true;
+                CameraManager.singleton.positionSlot = line.SightPos;
+                CameraManager.singleton.angleSlot = line.SightRot;
             }
             _sceneInst = go;
             // StaticBatchingUtility.Combine merges the static meshes under Building. Those
@@ -489,8 +489,8 @@ namespace 졶 {
             LoadLightProbe(line != null ? line.LightProbe : "");
             InitializeClientSceneItem();
             QualityManager.OnLoadScenePrefab();
-            if (GodlikeAI.singleton != null && GodlikeAI.singleton.camera != null && !BattleMain.IsDemoPlaying() && !BattleMain.NeedPreview()) {
-                GodlikeAI.singleton.camera.enabled = false;
+            if (CameraManager.singleton != null && CameraManager.singleton.camera != null && !BattleRecordManager.singleton.isPlaying && WorldManager.singleton.IsHeroSelected()) {
+                CameraManager.singleton.camera.enabled = false;
             }
         }
 
@@ -580,7 +580,7 @@ namespace 졶 {
                     // GameRules entries list the game types separated by '|'. For example,
                     // "team_pvp|attack" includes the item in both modes.
                     string[] gameRules = configOfMap.GameRules[i].Split('|');
-                    if (ExtendFuncHelper.IndexOf(gameRules, BattleMain.GetBattleGameType()) != -1) {
+                    if (ExtendFuncHelper.IndexOf(gameRules, WorldManager.singleton.GetGameRule()) != -1) {
                         ConfigSceneItemLine itemLine = configClientSceneItem.GetLine(configOfMap.DMMItemID[i]);
                         ResourceItem resItem = new ResourceItem("SceneItem/" + itemLine.Model, false);
                         resItem.SetType(EResType.Battle);
@@ -589,12 +589,12 @@ namespace 졶 {
                 }
             }
             // The loading panel stays up until the batch callback below hides it.
-            PanelLoadingTemp loadingPanel = UIManager.PopPanel<PanelLoadingTemp>(null, false, null, false, LayerType.Loading, true, 0.5f);
+            PanelLoading loadingPanel = UIManager.PopPanel<PanelLoading>(null, false, null, false, LayerType.Loading, true, 0.5f);
             ResourceManager.LoadMulti(ExtendFuncHelper.ToArray(resHashSet), null, delegate () {
                 for (int i = 0; i < configOfMap.DMMItemID.Length; i++) {
                     if (i < configOfMap.GameRules.Length) {
                         string[] gameRules = configOfMap.GameRules[i].Split('|');
-                        if (ExtendFuncHelper.IndexOf(gameRules, BattleMain.GetBattleGameType()) != -1) {
+                        if (ExtendFuncHelper.IndexOf(gameRules, WorldManager.singleton.GetGameRule()) != -1) {
                             // The loop index is copied before the asynchronous prefab callbacks
                             // capture it. Each callback then reads its own position, rotation and
                             // scale row instead of the final loop value.
@@ -730,7 +730,7 @@ namespace 졶 {
             }
             // Spring setup depends on the rule for this map and game type. Springs are initialised
             // only when UseSpring is 1.
-            var config = ConfigManager.GetConfig<ConfigMapRule>().GetRule(SceneManager.singleton.m_curBattleMapID, BattleMain.GetBattleGameType());
+            var config = ConfigManager.GetConfig<ConfigMapRule>().GetRule(SceneManager.singleton.m_curBattleMapID, WorldManager.singleton.GetGameRule());
             if (config != null && config.UseSpring == 1) {
                 Transform spring = sceneTf.Find("ColliderGroup/spring");
                 if (spring != null) {
@@ -837,11 +837,11 @@ namespace 졶 {
                 }
                 // An exact "attack" selects race setup, and any name containing "team_pvp" selects
                 // team PVP. Every other type falls to team deathmatch.
-                if (BattleMain.GetRoomInfo().GameType.Equals("attack")) {
+                if (WorldManager.singleton.GetGameRuleLine().GameType.Equals("attack")) {
                     InitializeRaceData(null);
                     return;
                 }
-                if (BattleMain.GetRoomInfo().GameType.Contains("team_pvp")) {
+                if (WorldManager.singleton.GetGameRuleLine().GameType.Contains("team_pvp")) {
                     TeamPvpInitialization(null);
                     return;
                 }

@@ -1973,6 +1973,30 @@ public class WorldManager {
     return m_heroList;
   }
 
+  /// <summary>
+  /// Live heroes whose centre is within range of a blast at pos that hurts damageTarget (the enemy
+  /// side, the own side or all, seen from the local player); the local hero only when hurtSelf,
+  /// and never except. Unless penetrateWall, a building between the blast and a hero shields it.
+  /// </summary>
+  public List<HeroBase> GetEnemiesInRange(Vector3 pos, float range, bool hurtSelf, int damageTarget, HeroBase except, bool penetrateWall) {
+    List<HeroBase> result = new List<HeroBase>();
+    foreach (HeroBase hero in m_heroList) {
+      if (hero == null || hero == except || hero.released || hero.heroData == null || !hero.heroData.alive) {
+        continue;
+      }
+      bool hurt = hero.isHeroMain ? hurtSelf : (damageTarget == (int)ENUM_DAMAGE_TARGET.TARGET_All || hero.isEnemy == (damageTarget == (int)ENUM_DAMAGE_TARGET.TARGET_Emeny));
+      Vector3 offset = hero.centerPos - pos;
+      if (!hurt || offset.magnitude > range) {
+        continue;
+      }
+      if (!penetrateWall && Physics.Raycast(pos, offset, offset.magnitude, SGameSetting.LAYER_MASK_BUILDING)) {
+        continue;
+      }
+      result.Add(hero);
+    }
+    return result;
+  }
+
   public List<Servant> GetServantList() {
     return m_servantList;
   }
@@ -2015,6 +2039,10 @@ public class WorldManager {
 
   public string GetFightType() {
     return m_fightType;
+  }
+
+  public uint GetRoomId() {
+    return m_rid;
   }
 
   public int GetFightId() {

@@ -23,9 +23,9 @@ namespace 졶
 			return listener;
 		}
 
-		public static 젒 Get(Transform tran)
+		public static 젒 Get(Component component)
 		{
-			return Get(tran.gameObject);
+			return Get(component.gameObject);
 		}
 
 		public void 졶(ep handler)

@@ -17,6 +17,12 @@ namespace 졶
 			get { return PlayerSystem.roleId; }
 		}
 
+		/// <summary>The player's credit score (toc_player_credit_data).</summary>
+		public static int 젮졎
+		{
+			get { return Game.PlayerProxy.credit; }
+		}
+
 		/// <summary>Time stamp of the last entry into a battle from the hall.</summary>
 		public static int 젮젺;
 	}

@@ -21,6 +21,18 @@ namespace 졶
             return SceneManager.singleton != null ? SceneManager.singleton.m_bornAreaHiddenPos : new Vector3(4399f, 4399f, 4399f);
         }
 
+        /// <summary>Whether the battle scene is loaded and set up.</summary>
+        public bool 졛()
+        {
+            return SceneManager.singleton != null && SceneManager.singleton.m_isInitBattleScene;
+        }
+
+        /// <summary>Where inactive bodies are parked, out of the scene.</summary>
+        public Transform 졅()
+        {
+            return SceneManager.singleton.m_reclaimRoot;
+        }
+
         /// <summary>The current battle map id.</summary>
         public int 졨()
         {

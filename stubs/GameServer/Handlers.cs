@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace GameServer
 {
-    static class Handlers
+    static partial class Handlers
     {
         // ---- login ----
 

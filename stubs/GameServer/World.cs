@@ -15,6 +15,23 @@ namespace GameServer
         public List<long> blacks = new List<long>();
         public List<long> fans = new List<long>();
         public long corpsId;
+        // heroes, runes and settings: equip groups by hero id, rune pages, bought rune slots
+        public Dictionary<int, p_bag> bags = new Dictionary<int, p_bag>();
+        public List<p_rune_page> runePages = new List<p_rune_page>();
+        public List<int> runeSlots = new List<int>();
+        public Dictionary<int, int> heroRunePage = new Dictionary<int, int>();
+        public Dictionary<string, int> options = new Dictionary<string, int>();
+        public int heroSex;
+        // rewards and progress: mission and achievement state, taken reward keys ("event:3" ...)
+        public Dictionary<int, p_mission_data_toc> missions = new Dictionary<int, p_mission_data_toc>();
+        public HashSet<string> taken = new HashSet<string>();
+        public Dictionary<int, p_signin_data_toc> signins = new Dictionary<int, p_signin_data_toc>();
+        public List<p_quiz_info> quiz = new List<p_quiz_info>();
+        public List<p_match_record> history = new List<p_match_record>();
+        public int matchCount, winCount, lotteryPoints;
+        // play: the team, room and battle the player is in (0/null when none)
+        public int teamId, roomId;
+        public Fight fight;
     }
 
     public class Corps

@@ -8,7 +8,7 @@ namespace ET.Client
 	/// Main third-person camera. The root follows the offset model's position. Zoom runs in
 	/// LateUpdate so obstacle checks see this frame's final pivot pose.
 	/// </summary>
-	public class SceneCameraMode_HeroMain : SceneCameraModeBase
+	public class SceneCameraMode_HeroMain : global::졟.졟젱
 	{
 		public class RayHitComparer : IComparer
 		{

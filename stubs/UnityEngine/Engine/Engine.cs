@@ -225,7 +225,8 @@ namespace UnityEngine
 				}
 				object y = top.Current;
 				IEnumerator nested = y as IEnumerator;
-				if (nested != null) { c.m_Stack.Push(nested); continue; }
+				// A yielded instruction (WWW ...) is waited on, as in Unity: resumed on a later frame once done.
+				if (nested != null && !(y is CustomYieldInstruction)) { c.m_Stack.Push(nested); continue; }
 				Coroutine other = y as Coroutine;
 				if (other != null && other.m_Done) continue;
 				c.m_Wait = y;
@@ -273,6 +274,8 @@ namespace UnityEngine
 				if (other != null) { if (other.m_Done) Step(c); continue; }
 				if (Time.frameCount < c.m_ResumeFrame) continue;
 				if (w is WaitForSeconds && Time.time < c.m_WaitUntil) continue;
+				CustomYieldInstruction cy = w as CustomYieldInstruction;
+				if (cy != null && cy.keepWaiting) continue;
 				AsyncOperation op = w as AsyncOperation;
 				if (op != null && !op.isDone) continue;
 				Step(c);

@@ -344,6 +344,11 @@ namespace UnityEngine
 		public static LightmapData[] lightmaps { get; set; } = new LightmapData[0];
 		public static LightProbes lightProbes { get; set; }
 	}
+	public static class StaticBatchingUtility
+	{
+		// Batching is a draw-call saving; nothing is drawn here, so there is nothing to merge.
+		public static void Combine(GameObject staticBatchRoot) { }
+	}
 	public static class RenderSettings
 	{
 		public static bool fog { get; set; }

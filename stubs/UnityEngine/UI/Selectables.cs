@@ -156,7 +156,8 @@ namespace UnityEngine.UI
 	}
 
 	// Focused when selected; the edit ends (onEndEdit) when it loses the selection or is deactivated.
-	// Unlike Unity, ending the edit does not need a text component (a blank prefab has none).
+	// Unlike Unity, ending the edit does not need a text component. A blank prefab's field shows its text on a
+	// child "Text", as the prefab would hold it.
 	public class InputField : Selectable, IPointerClickHandler
 	{
 		public enum ContentType { Standard, Autocorrected, IntegerNumber, DecimalNumber, Alphanumeric, Name, EmailAddress, Password, Pin, Custom }
@@ -170,7 +171,12 @@ namespace UnityEngine.UI
 		private CharacterValidation m_CharacterValidation;
 		private bool m_SingleLine = true, m_Password, m_AllowInput;
 
-		public Text textComponent { get; set; }
+		private Text m_TextComponent;
+		public Text textComponent
+		{
+			get { if (m_TextComponent == null && gameObject.m_Blank) m_TextComponent = transform.Find("Text").GetComponent<Text>(); return m_TextComponent; }
+			set { m_TextComponent = value; }
+		}
 		public int characterLimit { get; set; }
 		public TouchScreenKeyboardType keyboardType { get; set; }
 		public SubmitEvent onEndEdit { get; set; } = new SubmitEvent();

@@ -56,7 +56,7 @@ public class AssistSelectSpace : MonoBehaviour
 
 		// Any missing object, dead character, hidden target or dead local hero leaves the collider
 		// at its last size.
-		if(tsf == null || colider == null || BattleMain.singleton == null || target == null || !target.heroData.alive || !target.isVisible || HeroMain.singleton == null || !HeroMain.singleton.heroData.alive || HeroMain.singleton.heroCfg == null)
+		if(tsf == null || colider == null || CameraManager.singleton == null || target == null || !target.heroData.alive || !target.isVisible || HeroMain.singleton == null || !HeroMain.singleton.heroData.alive || HeroMain.singleton.heroCfg == null)
 			return ;
 		if(target.isEnemy)
 		{
@@ -65,20 +65,20 @@ public class AssistSelectSpace : MonoBehaviour
 				lastSelectHeight = HeroMain.singleton.assistSelectEnemyHeight;
 				// The factor is recomputed only when the configured select height changes;
 				// fieldOfView is in degrees, halved and converted to radians.
-				colliderRadiusFactor = Mathf.Tan(BattleMain.singleton.camera.fieldOfView * 0.5f * Mathf.PI / 180) * lastSelectHeight;
+				colliderRadiusFactor = Mathf.Tan(CameraManager.singleton.camera.fieldOfView * 0.5f * Mathf.PI / 180) * lastSelectHeight;
 			}
 		}else
 		{
 			if(lastSelectHeight != HeroMain.singleton.assistSelectFriendHeight)
 			{
 				lastSelectHeight = HeroMain.singleton.assistSelectFriendHeight;
-				colliderRadiusFactor = Mathf.Tan(BattleMain.singleton.camera.fieldOfView * 0.5f * Mathf.PI / 180) * lastSelectHeight;
+				colliderRadiusFactor = Mathf.Tan(CameraManager.singleton.camera.fieldOfView * 0.5f * Mathf.PI / 180) * lastSelectHeight;
 			}
 		}
 
 		// Radius grows linearly with camera distance so the tap area keeps a roughly constant
 		// on-screen size; screenHeight is half the UI resolution height.
-		float radius = colliderRadiusFactor * (tsf.position - BattleMain.singleton.position).magnitude / screenHeight;
+		float radius = colliderRadiusFactor * (tsf.position - CameraManager.singleton.position).magnitude / screenHeight;
 
 		// Very large values are ignored and the previous size is kept.
 		if(radius > 1000)

@@ -437,7 +437,7 @@ public static class AutoAim
         GameObject target_go = target.gameObject;
         // Heroes are looked up by the GameObject's hash code, so a root that is not registered as
         // a hero gives null and fails the test.
-        HeroBase target_play = Main.ins.heroMgr.getHeroById(target_go.GetHashCode());
+        HeroBase target_play = global::졶.WorldManager.singleton.GetHeroByHash(target_go.GetHashCode());
         return IsAutoAimTarget(target_play);
     }
 

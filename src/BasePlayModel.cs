@@ -125,7 +125,7 @@ public class BasePlayModel
 				return true;
 			}
 
-			foreach(var rain in BattleDataCenter.singleton.businessList)
+			foreach(var rain in global::졶.WorldManager.singleton.GetHeroDict())
 			{
 				HeroBase hero = rain.Value;
 				if(hero is HeroOther && hero.heroCfg != null && !hero.isEnemy)

@@ -339,6 +339,8 @@ public partial class BattleDataCenter
         }
     }
 
+    /// <summary>Whether the point is in overtime, when capturing scores a bonus.</summary>
+    public bool isPointBonus;
     public int targertId;
     public ADPointType targertType;
     public int lastRoundMaxTargertId;

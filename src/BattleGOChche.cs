@@ -59,8 +59,8 @@ public class BattleGOChche
             Logger.Error("CacheHero go is null");
             return;
         }
-        // When effects are unavailable, objects are destroyed instead of cached.
-        if(!GameMeta.Instance.effectAvailable)
+        // On small-memory devices objects are destroyed instead of cached.
+        if(Util.IsSmallMem())
         {
             Object.Destroy(go);
             return;

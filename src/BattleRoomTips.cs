@@ -35,9 +35,9 @@ public partial class BattleRoomTips : MonoBehaviour
     void Start()
     {
         m_gameRuleCfg = ConfigManager.GetConfig<ConfigGameRule>();
-        // Deploy names containing "stage" load the PvE achievement table; all other names load the
+        // PvE modes load the PvE achievement table; all other modes load the
         // PvP table. Only one of the two fields is ever set.
-        if (ResModel.Room.GetDeployName().Contains("stage"))
+        if (global::졶.WorldManager.singleton.IsPveMode())
         {
             m_pveFightAchieveCfg = ConfigManager.GetConfig<ConfigPvEFightAchieve>();
         }
@@ -78,9 +78,9 @@ public partial class BattleRoomTips : MonoBehaviour
     /// <param name="round">Round.</param>
     void OnRoundStart(int round)
     {
-        if (ResModel.Room.HasRule("killall"))
+        if (global::졶.WorldManager.singleton.IsGameRule("killall"))
         {
-            ResModel.ShowTopMessage(string.Format("Round {0} started", round), Color.cyan, 18);
+            global::졶.WorldManager.ShowTip(string.Format("Round {0} started", round), Color.cyan, 18);
         }
     }
 
@@ -114,12 +114,12 @@ public partial class BattleRoomTips : MonoBehaviour
     private void OnPlayerFightAchieve(string[] achieveItems, int[] achieveValues)
     {
         // Spectators and competition matches get no achievement announcements.
-        if (ResModel.Room.IsWatcher())
+        if (global::졶.WorldManager.singleton.IsWatch())
         {
             return;
         }
       
-        if (ResModel.Room.IsCompetition())
+        if (global::졶.WorldManager.singleton.GetGameRuleLine().Type.Equals("attack_rank"))
         {
             return;
         }
@@ -191,6 +191,23 @@ public partial class BattleRoomTips : MonoBehaviour
         }
 
 
+    }
+
+    /// <summary>
+    /// The announcement row of an achievement, from the table Start loaded; null when it has none.
+    /// </summary>
+    ConfigFightAchieveLine GetAchieve(string type)
+    {
+        return m_pveFightAchieveCfg != null ? m_pveFightAchieveCfg.GetLine(type) : m_fightAchieveCfg.GetLine(type);
+    }
+
+    /// <summary>
+    /// A counted achievement (a kill streak, say) has a row per count, keyed by its type followed
+    /// by the count.
+    /// </summary>
+    ConfigFightAchieveLine GetAchieve(string type, int value)
+    {
+        return GetAchieve(type + value);
     }
 
     /// <summary>

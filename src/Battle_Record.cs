@@ -3,7 +3,7 @@
 /// </summary>
 public class Battle_Record
 {
-    public int m_iPlayerId;
+    public long m_iPlayerId;
 
     public string m_strName;
 

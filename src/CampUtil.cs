@@ -4,7 +4,7 @@ public class CampUtil
 {
     public static bool IsMyCamp(int heroId)
     {
-        var hero = B.I.hero_mgr.GetHeroById(heroId);
+        var hero = global::졶.WorldManager.singleton.GetHero(heroId);
         if (hero == null)
         {
             Logger.Error("错误：CampUtil, IsMyCamp, 获取不到 hero 对象");

@@ -160,7 +160,7 @@ public class Car : EventDispatcher
 	private void LoadRes()
 	{
 		// m_startLoad makes loading happen once; it is not cleared by Release.
-		if (m_startLoad || !GlobalLogic.battleState.IsInBattle() || m_released)
+		if (m_startLoad || !global::졶.WorldManager.singleton.IsInBattle() || m_released)
 		{
 			return;
 		}
@@ -218,7 +218,7 @@ public class Car : EventDispatcher
 			hasUpdate = false;
 			// Position set directly clears hasUpdate and resyncs m_lastPos, so the next move delta
 			// does not include the jump.
-			m_transform.position = GlobalLogic.SmoothFixY(m_Pos);
+			m_transform.position = global::졶.SceneManager.GetGround(m_Pos);
 			m_lastPos = m_transform.position;
 		}
 	}
@@ -236,7 +236,7 @@ public class Car : EventDispatcher
 		if (m_transform != null)
 		{
 			hasUpdate = false;
-			m_transform.position = GlobalLogic.SmoothFixY(pos);
+			m_transform.position = global::졶.SceneManager.GetGround(pos);
 			m_lastPos = m_transform.position;
 		}
 	}

@@ -9,6 +9,9 @@ public class ConfigBattleRecordLine
 	public string ProtoVersion;
 
 	public int MaxRecordCount;
+
+	/// <summary>Seconds a play-of-the-game video runs.</summary>
+	public float Time_video;
 }
 
 public class ConfigBattleRecord : ConfigBase<ConfigBattleRecordLine>

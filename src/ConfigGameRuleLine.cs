@@ -30,6 +30,8 @@ public class ConfigGameRuleLine
     /// <summary>How the battle is won ("playerkill": by one player's kills; otherwise by the camp).</summary>
     public string WinType;
     public float ReviveTime;
+    /// <summary>Seconds to revive in 6v6 matches.</summary>
+    public float OverReviveTime;
     public int RescueWaitTime;
     /// <summary>Seconds without input before the player is kicked; 0 turns the check off.</summary>
     public float KickOutTime;

@@ -60,6 +60,8 @@ class ConfigScoreTitle : ConfigBase<TDScoreTitle>
 
     public TDScoreTitle GetScoreTitleById(int id) { return GetLine(id); }
 
+    public TDScoreTitle GetLineByValue(int score) { return GetTitle(score); }
+
     /// <summary>
     /// Returns the distinct range values in the order they first appear.
     /// </summary>

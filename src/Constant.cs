@@ -8,6 +8,7 @@ public static class Constant
 {
     public static readonly int IgnoreRaycast = LayerMask.NameToLayer("Ignore Raycast");
     public static readonly int UILayer = LayerMask.NameToLayer("UI");
+    public static readonly int HideLayer = LayerMask.NameToLayer("Hide");
     public static readonly int MapLayer = LayerMask.NameToLayer("Building");
     public static readonly int AirWall = LayerMask.NameToLayer("AirWall");
     public static readonly int SkyboxLayer = LayerMask.NameToLayer("SkyBox");

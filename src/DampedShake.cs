@@ -70,7 +70,7 @@ public void UpdatePosState()
         m_isPosShaking = false;
     }
 
-    UIShootTouchController.singleton.localPosCamera2 = m_posOrigin + m_dirPos * delta;
+    CameraManager.singleton.camera.transform.localPosition = m_posOrigin + m_dirPos * delta;
 }
 
 void UpdateRotState()
@@ -88,7 +88,7 @@ void UpdateRotState()
         delta = 0;
         m_isRotShaking = false;
     }
-    UIShootTouchController.singleton.localRotCamera2 = m_rotOrigin + m_dirRot * delta;
+    CameraManager.singleton.camera.transform.localEulerAngles = m_rotOrigin + m_dirRot * delta;
 }
 
 void Update () {
@@ -127,8 +127,8 @@ public void Stop()
 {
     m_isPosShaking = false;
     m_isRotShaking = false;
-    UIShootTouchController.singleton.localPosCamera2 = m_posOrigin;
-    UIShootTouchController.singleton.localRotCamera2 = m_rotOrigin;
+    CameraManager.singleton.camera.transform.localPosition = m_posOrigin;
+    CameraManager.singleton.camera.transform.localEulerAngles = m_rotOrigin;
 }
 
 private Vector3 m_posOrigin;

@@ -303,6 +303,17 @@ public static class ExtendFuncHelper
     }
 
     /// <summary>
+    /// Makes callBack the only listener of the object for the pointer event (replacing earlier ones).
+    /// </summary>
+    public static void Once(this GameObject go, EnumTriggerEvent triggerEvent, UGUIClickHandler.PointerEventCallback callBack)
+    {
+        if (triggerEvent == EnumTriggerEvent.OnPointerClick)
+        {
+            UGUIClickHandler.Get(go).onPointerClick = callBack;
+        }
+    }
+
+    /// <summary>
     /// Makes callBack the click listener of the object (replacing the previous one).
     /// </summary>
     public static void SetOnClickListener(this GameObject go, UGUIClickHandler.PointerEventCallback callBack)

@@ -53,7 +53,7 @@ public class FixBugUtil
         // several renderers is refreshed once per use.
         for (int i = 0; i < rderLst.Length; i++)
         {
-            Material[] mats = rderLst[i].GetSharedMaterials();
+            Material[] mats = rderLst[i].sharedMaterials;
             if (mats != null)
             {
                 drityLst.AddRange(mats);

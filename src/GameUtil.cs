@@ -30,18 +30,18 @@ public partial class GameUtil
     /// </summary>
     public static HeroBase RayHero(Ray ray,bool enemy)
     {
-        int layer = FootStone.F.SceneManager.LAYER_MASK_HERO_CTRL | FootStone.F.SceneManager.LAYER_MASK_BUYOU_CTRL;
+        int layer = SGameSetting.LAYER_MASK_OTHER_PLAYER_ENEMY | SGameSetting.LAYER_MASK_OTHER_PLAYER_FRIEND;
         RaycastHit hitInfo;
         if (UnityEngine.Physics.Raycast(ray, out hitInfo, 1000F, layer))
         {
             GameObject obj = hitInfo.collider.transform.root.gameObject;
-            if (enemy && obj.layer == FootStone.F.SceneManager.LAYER_ENEMY_CTRL)
+            if (enemy && obj.layer == SGameSetting.LAYER_VALUE_OTHER_PLAYER_ENEMY)
             {
-                return B.I.hero_mgr.GetHeroHashCode(obj.GetHashCode());
+                return global::졶.WorldManager.singleton.GetHeroByHash(obj.GetHashCode());
             }
-            else if (!enemy &&  obj.layer == FootStone.F.SceneManager.LAYER_MY_CTRL)
+            else if (!enemy &&  obj.layer == SGameSetting.LAYER_VALUE_OTHER_PLAYER_FRIEND)
             {
-                return B.I.hero_mgr.GetHeroHashCode(obj.GetHashCode());
+                return global::졶.WorldManager.singleton.GetHeroByHash(obj.GetHashCode());
             }
         }
 

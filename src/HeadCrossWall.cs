@@ -181,15 +181,15 @@ public class HeadCrossWall : CrossWallUIBase
         // hidden.
         if (m_hero.heroData.camp == BattleDataCenter.singleton.heroMainCamp)
         {
-            if (TrainingLevelHelperModel.IsTrainingLevelHelperMode())
+            if (global::졶.WorldManager.singleton.IsWatch())
             {
-                // In training-helper mode the badge compares with the watched hero's corps instead
+                // While watching, the badge compares with the watched hero's corps instead
                 // of the local corps data, and friend status is ignored. A corps_id of 0 never
                 // counts as a match.
                 if (WatchManager.singleton.watchHero != null
                     && !WatchManager.singleton.watchHero.isFV
-                    && m_hero.heroData.getPlayerInfo().corps_id == WatchManager.singleton.watchHero.heroData.getPlayerInfo().corps_id
-                    && m_hero.heroData.getPlayerInfo().corps_id != 0)
+                    && m_hero.heroData.mRoleData.corps_id == WatchManager.singleton.watchHero.heroData.mRoleData.corps_id
+                    && m_hero.heroData.mRoleData.corps_id != 0)
                 {
                     m_mark.gameObject.TrySetActive(true);
                     m_mark.SetSprite(ResourceManager.LoadSprite("Battle2", "head_icon_tips_corp"));
@@ -200,13 +200,13 @@ public class HeadCrossWall : CrossWallUIBase
                     m_mark.gameObject.TrySetActive(false);
                 }
             }
-            else if (FriendModel.IsFriend(m_hero.heroData.getPlayerInfo().pid))
+            else if (FriendModel.IsFriend(m_hero.heroData.mRoleData.pid))
             {
                 m_mark.gameObject.TrySetActive(true);
                 m_mark.SetSprite(ResourceManager.LoadSprite("Battle2", "head_icon_tips_friend"));
                 m_txtmark.text = "Friend";
             }
-            else if (CorpsDataManager.m_corpsData != null && m_hero.heroData.getPlayerInfo().corps_id == CorpsDataManager.m_corpsData.corps_id && m_hero.heroData.getPlayerInfo().corps_id != 0)
+            else if (CorpsDataManager.m_corpsData != null && m_hero.heroData.mRoleData.corps_id == CorpsDataManager.m_corpsData.corps_id && m_hero.heroData.mRoleData.corps_id != 0)
             {
                 m_mark.gameObject.TrySetActive(true);
                 m_mark.SetSprite(ResourceManager.LoadSprite("Battle2", "head_icon_tips_corp"));
@@ -220,7 +220,7 @@ public class HeadCrossWall : CrossWallUIBase
             // A close-friend relation takes priority over the badge chosen above: the icon comes
             // from config and the label is cleared. The game object is not activated here, so the
             // icon stays hidden if the branch above hid it.
-            var friends = FriendModel.GetCloseFriend(m_hero.heroData.getPlayerInfo().pid);
+            var friends = FriendModel.GetCloseFriend(m_hero.heroData.mRoleData.pid);
             if (friends != null)
             {
                 ConfigCloseFriendLine cfg = ConfigManager.GetConfig<ConfigCloseFriend>().GetCurrentLine(friends.relation_id, friends.value);

@@ -77,7 +77,7 @@ public class HeadHp : HeadBase
         base.SetHeroData(hero);
         if(m_hero != null)
         {
-            SetName(m_hero.heroData.getPlayerInfo().name);
+            SetName(m_hero.heroData.mRoleData.name);
             // Allies get a cyan name and a translucent white bar; enemies get a red name and bar.
             if (m_hero.heroData.camp == BattleDataCenter.singleton.heroMainCamp)
             {

@@ -18,6 +18,11 @@ public class HeroMain : HeroBase
 
     public global::졶.GunScope m_gunScope = null;
 
+    /// <summary>The aim-assist markers on the selected enemy and friend.</summary>
+    public AssistAimMarker cha_eins = new AssistAimMarker();
+    public AssistAimMarker cha_electric = new AssistAimMarker();
+    internal AssistAimMarker 젌졖 { get { return cha_eins; } }
+
     bool m_ai_inBornArea = false;
 
     private UnOnlineCheck m_coolingTimeMgr;

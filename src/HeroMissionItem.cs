@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using MissionDataManager = global::졶.PlayerMissionData;
 
 /// <summary>
 /// Row for a group of exactly four chained missions, whose IDs are in the first four entries of

@@ -199,10 +199,10 @@ internal class HeroModelUnitInputReceiver : IManager
         {
             if (HeroMain.singleton.m_gunScope != null)
             {
-                HeroSniperScope hss = HeroMain.singleton.m_gunScope;
+                global::졶.GunScope hss = HeroMain.singleton.m_gunScope;
                 // When the scope is zoomed the turn is divided by its zoom factor, so a zoom of 4
                 // turns at a quarter speed.
-                float scale = hss.IsFocus() ? 1f / hss.GetScopeInfo().ZoomFactor : 1f;
+                float scale = hss.InZoomEnd ? 1f / hss.CurParams.ZoomFactor : 1f;
                 rotX *= scale;
                 rotY *= scale;
             }

@@ -24,7 +24,7 @@ public class HighLightsReplay : IReplay
 
         // The fade starts one second before the recording ends. For example, a 30 s recording
         // gives a timer at 29 s.
-        float endPlayerTime = BattleRecordManager.singleton.recordPlayer.GetTotalTime();
+        float endPlayerTime = BattleRecordManager.singleton.recordPlayer.totalTime;
         TimerManager.SetTimeOut(endPlayerTime - 1, () =>
         {
             // Finish destroys all panels, so after a stop or skip the battle panel is closed and
@@ -62,7 +62,7 @@ public class HighLightsReplay : IReplay
         if (proto == null){ return; }
 
         var heroID = proto.actor_id;
-        HeroBase hero = ProgressForm.singleton.FindHero(heroID);
+        HeroBase hero = global::졶.WorldManager.singleton.GetHero(heroID);
         if (hero != null)
         {
             WatchManager.singleton.EndWatch();
@@ -123,6 +123,6 @@ public class HighLightsReplay : IReplay
         UIManager.DestroyAllPanel();
 
         //退出战斗(观战之类一样需要通知服务器)
-        FightLogic.ExitCurFight();
+        NetClient.Send(new tos_fight_leave());
     }
 }

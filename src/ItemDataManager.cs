@@ -1698,6 +1698,22 @@ public static class ItemDataManager
     }
 
     /// <summary>
+    /// Puts the depot item uid (a skin, a weapon skin) on the hero.
+    /// </summary>
+    public static void RequestEquipUse(int heroId, int uid)
+    {
+        NetClient.Send(new tos_player_use_item() { item_uid = uid, hero_id = heroId });
+    }
+
+    /// <summary>
+    /// Equips the depot item uid in the first position.
+    /// </summary>
+    public static void RequestUse(int uid)
+    {
+        NetClient.Send(new tos_player_equip_item() { item_uid = uid, equip_pos = 0 });
+    }
+
+    /// <summary>
     /// Calls callBack when the role holds amount of the money; otherwise PlayerProxy.CheckMoney shows
     /// the shortage tip.
     /// </summary>

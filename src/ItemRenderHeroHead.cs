@@ -89,13 +89,13 @@ public class ItemRenderHeroHead : ItemRender
             m_imgHeroDegreeMax.fillAmount = 0f;
             m_obHeroDegreeBg.TrySetActive( false );
         } else {
-            ConfigHeroDegreeLine heroDegreeMaxLevelLine = ConfigManager.GetConfig<ConfigHeroDegree>().GetLineByLevel( heroId, heroDegree.degree );
-            ConfigHeroDegreeLine heroDegreeLine = ConfigManager.GetConfig<ConfigHeroDegree>().GetLine( heroId, heroDegree.degree );
+            ConfigHeroDegreeLine heroDegreeMaxLevelLine = ConfigManager.GetConfig<ConfigHeroDegree>().GetCfgHeroDegreeById( heroId, heroDegree.degree );
+            ConfigHeroDegreeLine heroDegreeLine = ConfigManager.GetConfig<ConfigHeroDegree>().GetCfgHeroDegreeByIdTest( heroId, heroDegree.degree );
             m_imgHeroDegreeMax.fillAmount = 0f;
             // A hero with no depot entry, or with a time limit, counts as time-limited and shows
             // "Locked" instead of progress.
             bool isLimitTime = (depotData == null || depotData.time_limit != 0);
-            int maxLevel = ConfigManager.GetConfig<ConfigHeroDegree>().GetMaxLevel();
+            int maxLevel = ConfigManager.GetConfig<ConfigHeroDegree>().GetHeroMaxLv();
             if (heroDegreeMaxLevelLine == null || heroDegreeLine == null) {
                 m_txtProgress.text = "Locked";
                 m_imgHeroDegreeMax.fillAmount = 0f;

@@ -81,7 +81,7 @@ public class ItemRenderShopSkin : ItemRender
         {
             return;
         }
-        p_item trialItem = ItemDataManager.GetItemExpericeByID(data.ID, (int)ItemType.SKIN);
+        p_item trialItem = ItemDataManager.GetItemExpericeByID(data.ID, 2);
         if (trialItem != null)
         {
             // The trial card is used only after the player confirms in the tip panel.
@@ -105,7 +105,7 @@ public class ItemRenderShopSkin : ItemRender
         else if (_buttonText.text == "Equip")
         {
             p_item item = ItemDataManager.GetDepotItem(info.ID);
-            CSEquipItem.Create(PanelHero.SelectedHeroId, item.uid);
+            ItemDataManager.RequestEquipUse(PanelHero.SelectedHeroId, item.uid);
         }
     }
 
@@ -337,7 +337,7 @@ public class ItemRenderShopSkin : ItemRender
         ExtendFuncHelper.TrySetActive(_goTrial, false);
         // The trial-card button appears when a trial card exists and the skin is either not owned
         // or its owned time is already negative.
-        p_item skinItem = ItemDataManager.GetItemExpericeByID(config.ID, (int)ItemType.SKIN);
+        p_item skinItem = ItemDataManager.GetItemExpericeByID(config.ID, 2);
         if (skinItem != null)
         {
             if (item == null)

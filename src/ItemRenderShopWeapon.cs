@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
 using UnityEngine.EventSystems;
+using 졶;
 
 public class ItemRenderShopWeapon : ItemRender
 {
@@ -92,7 +93,7 @@ public class ItemRenderShopWeapon : ItemRender
         else if(txt_BuyName.text == "Equip")
         {
             var item = ItemDataManager.GetDepotItem(heroDate.ID);
-            FormationManager.TakeOnEquipment(PanelHero.SelectedHeroId, item.uid);
+            ItemDataManager.RequestEquipUse(PanelHero.SelectedHeroId, item.uid);
         }
     }
     protected override void OnSetData(object data)

@@ -52,9 +52,9 @@ public class JumpCtrlMain : IManager
         }
         if (m_MUnit.status.onAir || m_MUnit.moveState == MoveActionState.Jump)
         {
-            // A second jump in the air is allowed only for CharactorSpy, once per jump, at twice
+            // A second jump in the air is allowed only for Genji, once per jump, at twice
             // the height.
-            if (m_MUnit.hero is CharactorSpy && !m_MUnit.status.doubleJump)
+            if (m_MUnit.hero is HeroMainGenji && !m_MUnit.status.doubleJump)
             {            
                 height *= 2;
                 m_MUnit.status.doubleJump = true;

@@ -126,14 +126,14 @@ public class KillInfo : BaseGO
         transform.localPosition = new Vector3(initLocalPos.x, initLocalPos.y + 50, initLocalPos.z);
         transform.localScale = Vector3.one * 0.1f;
         // If either hero is unknown the row stays in its reset state and IsComplete is unchanged.
-        if (!BattleDataCenter.singleton.heroDic.ContainsKey(killer) || !BattleDataCenter.singleton.heroDic.ContainsKey(bekiller))
+        if (!global::졶.WorldManager.singleton.GetHeroDict().ContainsKey(killer) || !global::졶.WorldManager.singleton.GetHeroDict().ContainsKey(bekiller))
         {
             return;
         }
         ExtendFuncHelper.TrySetActive(transform.gameObject,true);
         IsComplete = false;
-        text_left.text = BattleDataCenter.singleton.heroDic[killer].heroData.GetGameData().name;
-        text_right.text = BattleDataCenter.singleton.heroDic[bekiller].heroData.GetGameData().name;
+        text_left.text = global::졶.WorldManager.singleton.GetHeroDict()[killer].heroData.mRoleData.name;
+        text_right.text = global::졶.WorldManager.singleton.GetHeroDict()[bekiller].heroData.mRoleData.name;
         ConfigBulletLine bulletCfg = ConfigManager.GetConfig<ConfigBullet>().GetLine(atkType);
         // Skill kills use the skill icon at 39x39; other bullets use the generic kill icon at
         // 32x32. A missing skill line keeps the previous icon.
@@ -151,8 +151,8 @@ public class KillInfo : BaseGO
             img.rectTransform.sizeDelta = new Vector2(32, 32);
             ExtendFuncHelper.SetSprite(img, ResourceManager.LoadSprite("Battle2", "icon_kill_1"));
         }
-        ExtendFuncHelper.SetSprite(img_left_head, ResourceManager.LoadSprite("Role", BattleDataCenter.singleton.heroDic[killer].heroCfg.Icon));
-        ExtendFuncHelper.SetSprite(img_right_head, ResourceManager.LoadSprite("Role", BattleDataCenter.singleton.heroDic[bekiller].heroCfg.Icon));
+        ExtendFuncHelper.SetSprite(img_left_head, ResourceManager.LoadSprite("Role", global::졶.WorldManager.singleton.GetHeroDict()[killer].heroCfg.Icon));
+        ExtendFuncHelper.SetSprite(img_right_head, ResourceManager.LoadSprite("Role", global::졶.WorldManager.singleton.GetHeroDict()[bekiller].heroCfg.Icon));
         if (isHead)
         {
             img.color = RedColor;
@@ -173,7 +173,7 @@ public class KillInfo : BaseGO
 
 
         // The victim's side takes the local camp's blue, so a killed teammate shows a red killer.
-        if (BattleDataCenter.singleton.heroDic[bekiller].heroData.camp == BattleDataCenter.singleton.heroMainCamp)
+        if (global::졶.WorldManager.singleton.GetHeroDict()[bekiller].heroData.camp == BattleDataCenter.singleton.heroMainCamp)
         {
             //diff
             //red

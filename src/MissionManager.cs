@@ -8,4 +8,13 @@ public static class MissionManager
     {
         get { return 졶.PlayerMissionData.singleton; }
     }
+
+    /// <summary>
+    /// Makes the one PlayerMissionData before the login, so it hears main_player_join.
+    /// </summary>
+    public static void Init()
+    {
+        if (졶.PlayerMissionData.singleton == null)
+            new 졶.PlayerMissionData();
+    }
 }

@@ -52,11 +52,11 @@ public class MonoRunInfo : MonoBehaviour
                     Screen.height * 0.5f + 140, 40, 100), "IsLowMem: " + m_isLowMemory.ToString(), style);
 
         GUI.Label(new Rect(10,
-            Screen.height * 0.5f + 160, 40, 100), "SMR: " + RC.Engine.Utility.m_SkinMeshRendererCount + "/" + RC.Engine.Utility.m_cullSkinnedMeshRenderer.GetElems().Count, style);
+            Screen.height * 0.5f + 160, 40, 100), "SMR: " + FindObjectsOfType<SkinnedMeshRenderer>().Length + "/" + System.Array.FindAll(FindObjectsOfType<SkinnedMeshRenderer>(), r => !r.isVisible).Length, style);
 
-        // GetConnPing is multiplied by 1000 for display.
+        // curNetWorkDelay is already in milliseconds.
         GUI.Label(new Rect(10,
-                    Screen.height * 0.5f + 180, 40, 100), "Ping: " + (RC.Engine.TimeMgr.GetConnPing() * 1000), style);
+                    Screen.height * 0.5f + 180, 40, 100), "Ping: " + NetClient.curNetWorkDelay, style);
 
     }
 }

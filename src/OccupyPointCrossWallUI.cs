@@ -204,9 +204,9 @@ public class OccupyPointCrossWallUI : CrossWallUIBase
     /// </summary>
     void OnChanged(int point)
     {
-        if (battleLevelModule.curLevelControl != null)
+        if (global::졶.SceneManager.singleton.m_sceneInst != null)
         {
-            Transform target = battleLevelModule.curLevelControl.transform.Find("Config/TargetPoints/TargetPoint" + point);
+            Transform target = global::졶.SceneManager.singleton.m_sceneInst.transform.Find("Config/TargetPoints/TargetPoint" + point);
 
             if (mOwModel.curRuleModel == RuleModel.AD)
             {
@@ -279,7 +279,7 @@ public class OccupyPointCrossWallUI : CrossWallUIBase
         isPlayEffectFinished = true;
         if (effectShow == null)
         {
-            effectShow = UIEffect.ShowEffect(mGoShowIcons.transform, UIEffectShowType.Below, "UI_mubiaodian", 0f, false, Vector3.zero, true, OnEffectFinished);
+            effectShow = UIEffect.ShowEffect(mGoShowIcons.transform, UIEffectShowType.SiblingBefore, "UI_mubiaodian", 0f, false, Vector3.zero, true, OnEffectFinished);
         }
         else
         {
@@ -309,7 +309,7 @@ public class OccupyPointCrossWallUI : CrossWallUIBase
     {
         if (GMPanel.singleton != null && !GMPanel.singleton.EnableScriptCrossWallUpdate) return;
         HeroBase mainHero = null;
-        if (!mOwModel.IsWatch())
+        if (!global::졶.WorldManager.singleton.IsWatch())
         {
             mainHero = HeroMain.singleton;
         }
@@ -318,8 +318,6 @@ public class OccupyPointCrossWallUI : CrossWallUIBase
             mainHero = WatchManager.singleton.watchHero;
         }
 
-        // mOwModel is dereferenced by mOwModel.IsWatch() above before this null check, so the
-        // check does not guard that call.
         if (m_target == null || mainHero == null || mainHero.modelUnit == null || mainHero.modelUnit.transform == null || mWatchObject == null || mOwModel == null || mOwModel.occupyRate == 100 || (mOwModel.teamCntInPoint >= 2 && mOwModel.isInPoint == true))
         {
             mGoShowIcons.gameObject.TrySetActive(false);
@@ -542,7 +540,7 @@ public class OccupyPointCrossWallUI : CrossWallUIBase
             SetSprite(mImgPercent, mSpriteCampRed);
         }
 
-        if (mOwModel.ownerCamp == null)
+        if (mOwModel.defCampData == null)
         {
             SetSprite(mImgCamp, mSpriteBGWhite);
             SetSprite(mDirIMG, mDirRed);
@@ -564,7 +562,7 @@ public class OccupyPointCrossWallUI : CrossWallUIBase
 
         // Standing inside a point my camp controls hides the marker completely. Only off-screen
         // targets show the arrow, and only when no tween is running.
-        if (mOwModel.isInPoint == true && mOwModel.controlCamp != null && mOwModel.controlCamp.camp == BattleDataCenter.singleton.heroMainCamp)
+        if (mOwModel.isInPoint == true && mOwModel.attCampData != null && mOwModel.attCampData.camp == BattleDataCenter.singleton.heroMainCamp)
         {
             mGoShowIcons.gameObject.TrySetActive(false);
             mTxtDesc.gameObject.TrySetActive(false);
@@ -603,9 +601,9 @@ public class OccupyPointCrossWallUI : CrossWallUIBase
         }
         else
         {
-            if (mOwModel.ownerCamp != null)
+            if (mOwModel.defCampData != null)
             {
-                if (mOwModel.ownerCamp.camp == BattleDataCenter.singleton.heroMainCamp)
+                if (mOwModel.defCampData.camp == BattleDataCenter.singleton.heroMainCamp)
                 {
                     SetSprite(mImgDesc, mOwModel.occupyRate > 0 ? mSpriteTxtDefensive : mSpriteTxtBlueDefensive);
                 }

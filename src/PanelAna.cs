@@ -35,7 +35,7 @@ class PanelAna : BasePanel
         m_goTargetFriend.Add(m_tran.Find("imgTargetFriend2").gameObject);
         m_goTargetFriend.Add(m_tran.Find("imgTargetFriend3").gameObject);
         m_goTargetFriend.Add(m_tran.Find("imgTargetFriend4").gameObject);
-        if (FightDataManager.singleton.IsWatcher())
+        if (global::졶.WorldManager.singleton.IsWatch())
         {
             OnHeroChange(WatchManager.singleton.watchHero);
         }
@@ -89,8 +89,8 @@ class PanelAna : BasePanel
         }
 
         bool haveDiscordMode = false;
-        // While spectating, the heroes come from the watch list instead of the live hero list.
-        List<HeroBase> heros = FightDataManager.singleton.IsWatcher() ? WatchManager.singleton.allWatchHero : HeroManager.singleton.allHero;
+        // Spectating or playing, the heroes come from the live hero list.
+        List<HeroBase> heros = global::졶.WorldManager.singleton.GetHeroList();
         for (int i = 0; i < heros.Count; i++)
         {
             HeroBase tmp = heros[i];
@@ -120,7 +120,7 @@ class PanelAna : BasePanel
 
         // Ally markers show only for the local hero while skill 2 can be cast, never while
         // spectating.
-        if (!FightDataManager.singleton.IsWatcher() && m_hero.skillMgr != null && m_hero.skillMgr.CanCast(2))
+        if (!global::졶.WorldManager.singleton.IsWatch() && m_hero.skillMgr != null && m_hero.skillMgr.CanCast(2))
         {
             m_targerts = (m_hero as HeroMainAna).AssistSelectFriends();
             if (m_targerts != null)
@@ -209,7 +209,7 @@ class PanelAna : BasePanel
 	{
 		// While spectating, the panel follows a hero only if it is the watched hero and is an Ana;
 		// otherwise it clears the hero and stops listening for scope changes.
-		if (FightDataManager.singleton.IsWatcher())
+		if (global::졶.WorldManager.singleton.IsWatch())
         {
             if (WatchManager.singleton.watchHero != null && hero.id == WatchManager.singleton.watchHero.id
                 && (hero is HeroOtherAna)

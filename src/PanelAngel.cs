@@ -20,7 +20,7 @@ internal class PanelAngel : BasePanel
         m_goTargetFriend = m_tran.Find("imgTargetFriend").gameObject;
 
         // In spectator mode the panel follows the watched hero instead of the local main hero.
-        if (FightDataManager.singleton.IsWatcher())
+        if (global::졶.WorldManager.singleton.IsWatch())
             OnHeroChange(WatchManager.singleton.watchHero);
         else
             OnHeroChange(HeroMain.singleton);
@@ -62,7 +62,7 @@ internal class PanelAngel : BasePanel
         if ( !IsInited() || m_hero == null || CameraManager.singleton == null)
             return;
 
-        SkillForSelfBase _skill = m_hero.assistSkill;
+        AssistAimMarker _skill = m_hero.cha_electric;
         if (_skill != null)
         {
             if (m_hero.AssistSelectFriend2 == null || m_hero.AssistSelectFriend2.modelUnit == null)
@@ -71,7 +71,7 @@ internal class PanelAngel : BasePanel
                 return;
             }
 
-            float showTarget2Time = _skill.showTarget2Time;
+            float showTarget2Time = _skill.showAssistAimBeginTime;
 
             // While showTarget2Time is positive and not yet reached, the marker stays as it is;
             // once it passes, the value is set to -1 so the check is skipped from then on.
@@ -81,7 +81,7 @@ internal class PanelAngel : BasePanel
             }
             else if ( showTarget2Time > 0.0f)
             {
-                _skill.showTarget2Time = -1f;
+                _skill.showAssistAimBeginTime = -1f;
             }
 
             Vector3 hFriendPosV3 = CameraManager.singleton.WorldToScreenPoint(m_hero.AssistSelectFriend2.centerPos);
@@ -105,13 +105,12 @@ internal class PanelAngel : BasePanel
                 }
                 m_lastSelectFriend = m_hero.AssistSelectFriend2;
 
-                // The scale is applied once per request and then reset, so it is not set every
-                // frame.
-                if (_skill.needDisplayScale)
+                // The marker pulses along the friend marker's scale curve.
+                if (_skill.isValid())
                 {
-                    float scaleFactor = _skill.GetFriendScaleFactor();
+                    float scaleFactor = _skill.getValue();
                     m_goTargetFriend.GetComponent<RectTransform>().localScale = new Vector3(scaleFactor, scaleFactor, 1f);
-                    _skill.ResetDisplayScale();
+                    _skill.start();
                 }
             }
             else
@@ -125,12 +124,12 @@ internal class PanelAngel : BasePanel
     {
         // While spectating, only the watched hero that is a HeroOtherAngel is tracked; it is cast
         // to HeroMainAngel, so m_hero is null unless that type cast succeeds.
-        if (FightDataManager.singleton.IsWatcher() && WatchManager.singleton.watchHero != null && 
+        if (global::졶.WorldManager.singleton.IsWatch() && WatchManager.singleton.watchHero != null && 
             hero.id == WatchManager.singleton.watchHero.id && hero is HeroOtherAngel)
         {
             m_hero = hero as HeroMainAngel;
         }
-        else if ( !FightDataManager.singleton.IsWatcher() && hero is HeroMainAngel)
+        else if ( !global::졶.WorldManager.singleton.IsWatch() && hero is HeroMainAngel)
         {
             m_hero = hero as HeroMainAngel;
         }

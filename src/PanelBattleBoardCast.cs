@@ -84,7 +84,7 @@ public class PanelBattleBoardCast : BasePanel
     {
         PanelSBattle.isShowBroadCast = false;
         
-        BattleManager.Instance.ClearFightBoardCastQueue();
+        global::졶.WorldManager.singleton.ClearBroadcasts();
     }
 
     public override void OnShow()
@@ -117,9 +117,9 @@ public class PanelBattleBoardCast : BasePanel
 
         ConfigItemLine itemCfg = ItemDataManager.GetItem(broadCast.item_id);
 
-        HeroBase killerHero = BattleManager.Instance.GetHero(broadCast.actor_id);
+        HeroBase killerHero = global::졶.WorldManager.singleton.GetHero(broadCast.actor_id);
 
-        HeroBase dierHero = BattleManager.Instance.GetHero(broadCast.killed_actor_id);
+        HeroBase dierHero = global::졶.WorldManager.singleton.GetHero(broadCast.killed_actor_id);
 
         ExtendFuncHelper.SetSprite(m_bigIcon, ResourceManager.LoadSprite("Icon", itemCfg.BigIcon));
 
@@ -129,8 +129,8 @@ public class PanelBattleBoardCast : BasePanel
 
         title.text = ConfigManager.GetConfig<ConfigHeroBroadCast>().GetLine(broadCast.broadcast_key_name).title;
 
-        killerName.text = killerHero.heroData.FilterUseName().name;
-        dierName.text = dierHero.heroData.FilterUseName().name;
+        killerName.text = killerHero.heroData.mRoleData.name;
+        dierName.text = dierHero.heroData.mRoleData.name;
         killerName.gameObject.TrySetActive(true);
         dierName.gameObject.TrySetActive(true);
 

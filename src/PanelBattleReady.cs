@@ -44,11 +44,11 @@ public class PanelBattleReady : BasePanel
         {
             return;
         }
-        // Polled every frame until FightResultManager allows the start. Then it clears the
+        // Polled every frame until FightManager allows the start. Then it clears the
         // records, swaps ready for start, and hides the panel after 5 via the timer.
-        if (Singleton<FightResultManager>.Instance.canStart && m_needShowStart)
+        if (Singleton<Lanratix.FightManager>.Instance.canStart && m_needShowStart)
         {
-            Singleton<FightResultManager>.Instance.ClearBattleRecord();
+            Singleton<Lanratix.FightManager>.Instance.ClearBattleRecord();
 			ExtendFuncHelper.TrySetActive(m_ready, false);
             m_needShowStart = false;
 			ExtendFuncHelper.TrySetActive(m_start, true);

@@ -101,7 +101,7 @@ public class PanelBattleRecord : BasePanel {
         ExtendFuncHelper.TrySetActive(m_goFei, false);
         ExtendFuncHelper.TrySetActive(m_goSolo, false);
 
-        var spectators = Game.Instance.battle_info.spectators;
+        var spectators = Singleton<Lanratix.FightManager>.Instance.battle_info.spectators;
         int count = spectators.Count;
         // The shown capacity is always 50, whatever the real spectator limit is.
         m_spectatorInfoText.text= string.Format("{0}/50", count);
@@ -132,7 +132,7 @@ public class PanelBattleRecord : BasePanel {
 
         ExtendFuncHelper.TrySetActive(m_goSpectartor, false);
 
-        var camps = Game.Instance.battle_info.camps;
+        var camps = Singleton<Lanratix.FightManager>.Instance.battle_info.camps;
         for (int index = 0; index < camps.Count;index ++ ) {
             var camp = camps[index];
             int campType = camp.camp;
@@ -161,14 +161,14 @@ public class PanelBattleRecord : BasePanel {
             for (int i = 0; i < battleInfos.Count; i++) {
                 var info = battleInfos[i];
                 var data = new Battle_Record();
-                data.m_iPlayerId = info.playerId;
-                data.m_strName = info.name;
-                data.m_bAlive = info.alive;
-                data.m_level = info.level;
-                data.m_icon = info.icon;
+                data.m_iPlayerId = info.GetPid();
+                data.m_strName = info.GetName();
+                data.m_bAlive = info.IsReady(); // state 1: ready before the fight, alive in it
+                data.m_level = info.GetLevel();
+                data.m_icon = info.GetIcon();
                 data.m_iCamp = campType;
                 data.m_bMainRole = (data.m_iPlayerId == PlayerSystem.roleId);
-                data.m_eType = (MemberManager.MEMBER_TYPE)info.memberLevel;
+                data.m_eType = (MemberManager.MEMBER_TYPE)info.GetVipLevel();
                 datas.Add(data);
             }
             dataGrid.autoSelectFirst = false;
@@ -209,12 +209,12 @@ public class PanelBattleRecord : BasePanel {
         UGUIClickHandler.Get(m_tran.Find("exit_btn")).onPointerClick += (GameObject target, PointerEventData eventData) => {
 			// Channel type "match" changes only the warning text; the leave request sent is the
 			// same.
-			var text = Game.Instance.battle_info.channel_type == "match" ? "You will be deducted double Score if you quit midway. Do you want to quit now?" : "You won't be able to get any reward if you quit midway. Do you want to quit now?";
+			var text = Singleton<Lanratix.FightManager>.Instance.battle_info.channel_type == "match" ? "You will be deducted double Score if you quit midway. Do you want to quit now?" : "You won't be able to get any reward if you quit midway. Do you want to quit now?";
 			var title = "Quit";
 			var btnspt = "Back";
 			// Spectators, or a battle with no state or state 0, get a plain confirm with no
 			// penalty warning.
-			if (ModelManager.Player.isSpectator() || Game.Instance.battle_state==null || Game.Instance.battle_state.state == 0) {
+			if (global::졶.WorldManager.singleton.IsWatch() || Singleton<Lanratix.FightManager>.Instance.battle_state==null || Singleton<Lanratix.FightManager>.Instance.battle_state.state == 0) {
 				text = "Confirm to quit?";
 				title = "Quit";
 				btnspt = "Cancel";
@@ -244,7 +244,7 @@ public class PanelBattleRecord : BasePanel {
         if (data == null) {
             return;
         }
-        if (Game.Instance.CanVoteKick) {            
+        if (Singleton<Lanratix.FightManager>.Instance.CanVoteKick) {            
             Battle_Record info = data as Battle_Record;
             // Only teammates other than the local hero can be picked; the panel closes before the
             // kick-reason popup opens over it.

@@ -40,7 +40,7 @@ public class PanelDeath : BasePanel
         m_nextPlayer = m_tran.Find("Bottom/NextPlayer").gameObject;
         m_prePlayer = m_tran.Find("Bottom/PrePlayer").gameObject;
         m_switchViewer = m_tran.Find("Bottom/ViewChange").gameObject;
-        m_gameOwPlayModel = BattleDataCenter.singleton.playModel as OwPlayModel;
+        m_gameOwPlayModel = global::졶.WorldManager.singleton.GetPlayModel() as OwPlayModel;
     }
 
     public void SetBigGoActive(bool show)
@@ -65,7 +65,7 @@ public class PanelDeath : BasePanel
 
     void UpdateUI(HeroBase hero)
     {
-        m_playerName.text = hero.heroData.DictCfg().name;
+        m_playerName.text = hero.heroData.mRoleData.name;
         m_playerName.gameObject.TrySetActive(true);
         m_nextPlayer.TrySetActive(true);
         m_prePlayer.TrySetActive(true);
@@ -96,7 +96,7 @@ public class PanelDeath : BasePanel
 
         // With no parameters on the first show, toc is null and this line throws. An unknown
         // killer skips the tip, and also skips restoring the battle tip below.
-        if (!BattleMain.battleModel().playerControlMap.ContainsKey(toc.killer))
+        if (!global::졶.WorldManager.singleton.GetHeroDict().ContainsKey(toc.killer))
         {
             return;
         }
@@ -113,7 +113,7 @@ public class PanelDeath : BasePanel
         for (int i = 0; i < tipDataArr.m_dataArr.Length; i++)
         {
             if (tipDataArr.m_dataArr[i].BeKillHeroId == HeroMain.singleton.heroCfg.ID ||
-                BattleMain.battleModel().playerControlMap[toc.killer].heroCfg.ID == tipDataArr.m_dataArr[i].KillHeroId)
+                global::졶.WorldManager.singleton.GetHeroDict()[toc.killer].heroCfg.ID == tipDataArr.m_dataArr[i].KillHeroId)
             {
                 validLineList.Add(tipDataArr.m_dataArr[i]);
             }
@@ -125,7 +125,7 @@ public class PanelDeath : BasePanel
         }
 
         // In team PVP the fixed advice overrides the random tip.
-        if (BattleDataCenter.singleton.playResult == RuleModel.TeamPVP)
+        if (global::졶.WorldManager.singleton.GetRuleModel() == RuleModel.TeamPVP)
         {
             txt_tip.text = "Disengage from fighting when HP is low";
         }
@@ -167,10 +167,10 @@ public class PanelDeath : BasePanel
             txt_rebornTime.text = (rebornTime - (int)m_curTime).ToString();
         }
 
-        // Occupy percentage is shown only in OwPlayModel matches that have current team data.
-        if (m_gameOwPlayModel != null && m_gameOwPlayModel.CurTeamData != null)
+        // Occupy percentage (the local team's control rate) is shown only in OwPlayModel matches.
+        if (m_gameOwPlayModel != null)
         {
-            txt_occupyRate.text = m_gameOwPlayModel.CurTeamData.Percent + "%";
+            txt_occupyRate.text = (int)m_gameOwPlayModel.leftControlRate + "%";
         }
     }
 

@@ -125,7 +125,7 @@ public class PanelGameInfo : BasePanel
                 txt_Level.text = role.level.ToString();
                 txt_NickName.text = role.name + "";
                 // The local player's name is tinted orange, except in 1v1.
-                if (!DataExpand.battleData.is1V1() && role.playerId == BattleDataCenter.singleton.mainRoleData.playerId)
+                if (global::졶.WorldManager.singleton.GetGameRuleLine().CampPlayersMax != 1 && role.playerId == BattleDataCenter.singleton.mainRoleData.playerId)
                 {
                     txt_NickName.color = new Color(0.973f, 0.58f, 0.11f);
                 }
@@ -284,7 +284,7 @@ public class PanelGameInfo : BasePanel
                     // Fills from 0 toward 1 as the revive wait passes; 6v6 matches use the longer
                     // OverReviveTime. Example: 3 seconds dead with a 10 second revive time gives
                     // 0.3.
-                    img_DeadCD.fillAmount = (BattleDataCenter.singleton.gameTime - role.deadTime) / (DataExpand.battleData.is6v6() ? DataExpand.battleData.Config.OverReviveTime : DataExpand.battleData.Config.ReviveTime);
+                    img_DeadCD.fillAmount = (BattleDataCenter.singleton.gameTime - role.deadTime) / (global::졶.WorldManager.singleton.GetGameRuleLine().CampPlayersMax == 6 ? global::졶.WorldManager.singleton.GetGameRuleLine().OverReviveTime : global::졶.WorldManager.singleton.GetGameRuleLine().ReviveTime);
                     ExtendFuncHelper.TrySetActive(img_DeadX.gameObject, true);
                     ap_HeadIcon.SetAlpha(0.4f);
                     ap_NickName.SetAlpha(0.4f);
@@ -455,7 +455,7 @@ public class PanelGameInfo : BasePanel
         // fills the stat rows from the reply.
         NetClient.Send(req);
 
-        ConfigMapListLine mapConfig = ConfigManager.GetConfig<ConfigMapList>().GetLine(Rule_Base.MapID.ToString());
+        ConfigMapListLine mapConfig = ConfigManager.GetConfig<ConfigMapList>().GetLine(global::졶.WorldManager.singleton.GetMapId().ToString());
         txt_MapName.text = mapConfig.MapName;
 
         if (BattleDataCenter.singleton.mainRoleData != null)
@@ -470,9 +470,9 @@ public class PanelGameInfo : BasePanel
         InitPlayerInfo();
         isShow = true;
         // The bottom stats area is hidden in 1v1.
-        ExtendFuncHelper.TrySetActive(bottomGo, !DataExpand.battleData.is1V1());
+        ExtendFuncHelper.TrySetActive(bottomGo, global::졶.WorldManager.singleton.GetGameRuleLine().CampPlayersMax != 1);
         // Team PVP hides the two A&D stat rows.
-        if (DataExpand.battleData.GetRuleModel() == RuleModel.TeamPVP && commonDataList[1] != null && commonDataList[2] != null)
+        if (global::졶.WorldManager.singleton.GetRuleModel() == RuleModel.TeamPVP && commonDataList[1] != null && commonDataList[2] != null)
         {
             ExtendFuncHelper.TrySetActive(commonDataList[1].gameObject, false);
             ExtendFuncHelper.TrySetActive(commonDataList[2].gameObject, false);
@@ -658,7 +658,7 @@ public class PanelGameInfo : BasePanel
         {
             dataActorSettle = proto.actor_info[j];
             GameRoleData role;
-            if (playerDic.TryGetValue(dataActorSettle.id, out role))
+            if (playerDic.TryGetValue(dataActorSettle.actor_id, out role))
             {
                 // A settle score of 10000 or more marks the actor as powered.
                 role.SetPower(dataActorSettle.score >= 10000);

@@ -106,7 +106,7 @@ public class PanelGameResult : BasePanel
             // simply hides after 3 seconds.
             if (!isGameOver)
             {
-                timerId = TimerManager.SetTimeOut(Numeric.rule.gameRuleLine.Time_done - 0.35f, () => {
+                timerId = TimerManager.SetTimeOut(global::졶.WorldManager.singleton.GetGameRuleLine().Time_done - 0.35f, () => {
                     // The id is cleared before acting so that a later DoHide or OnHide does not
                     // remove an already-finished timer.
                     timerId = 0;

@@ -56,7 +56,7 @@ class PanelHanzoCrosshairs : BasePanel
 		}
 
 		// Charge is treated as 0 when not holding; the math assumes a 0..1 range.
-		float curHoldPower = m_skillManager.IsBowHolding()?m_skillManager.GetBowHoldingPower():0;
+		float curHoldPower = m_skillManager.IsPoweringOn()?m_skillManager.GetPowerOnProgress():0;
 
 		// Scale runs from 2 at no charge to 0 at full; at 0.5 it is 1.
 		m_tranCircle.localScale = Vector3.one * (1 - curHoldPower) * 2;

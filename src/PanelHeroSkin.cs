@@ -309,8 +309,8 @@ public class PanelHeroSkin : BasePanel
             m_txtTip.enabled = isNonSale;
         }
         m_txtTip.text = mallline.GetMethodDesc;
-        PanelHeroWeapon.ShowWeapon(selectData, PanelHeroWeapon.selectData);
-        PanelLobby.ShowHero();
+        Lanratix.FightRolePreview.UpdateSkin(selectData, PanelHeroWeapon.selectData);
+        Lanratix.FightRolePreview.Visible = true;
         WeaponDisplay.ShowWeapon(false);
         (ParentPanel as PanelHero).SetPropVisible(false);
         (ParentPanel as PanelHero).ShowPropTab(0);
@@ -383,7 +383,7 @@ public class PanelHeroSkin : BasePanel
    
     public override void OnShow()
     {
-        PanelLobby.ShowHero();
+        Lanratix.FightRolePreview.Visible = true;
         WeaponDisplay.ShowWeapon(false);
         m_propGo.TrySetActive(false);
         m_dataGrid.ClearSelectedData();

@@ -280,7 +280,7 @@ public class PanelHeroWeapon : BasePanel
 
         //选择武器时，同时选择阿尔法模型的 武器外观和涂装
         ConfigItemWeaponSkinLine skinLine = line;
-        PanelHeroSkin.UpdateSkinModel(PanelHeroSkin.selectData, line, false);
+        Lanratix.FightRolePreview.UpdateSkin(PanelHeroSkin.selectData, line, false);
         PanelHeroSkin.IsCopyWeapon = false;
         WeaponDisplay.IsPreview = true;
         WeaponDisplay.UpdateMode(ConfigManager.GetConfig<ConfigWeaponModel>().GetLine(skinLine.WeaponModelHall));

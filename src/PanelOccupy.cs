@@ -935,7 +935,7 @@ public class PanelOccupy: PanelPlayModelBase
         base.OnGameReady();
    
         // The hero picker opens at game ready, except in watch mode or when it is already open.
-        if (!gamecore.fieldBattle.dungeonOwBattle.IsWatchMode() && !UIManager.IsOpen<PanelSelectHero>())
+        if (!global::졶.WorldManager.singleton.IsWatch() && !UIManager.IsOpen<PanelSelectHero>())
         {
             UIManager.ShowPanel<PanelSelectHero>(new object[] { true });
         }
@@ -1139,7 +1139,7 @@ public class PanelOccupy: PanelPlayModelBase
                     // The timestamp is updated even when the friend hero is not found, so lookups
                     // are also throttled.
                     lastCheackOccupyToFriendSoundTime = Time.realtimeSinceStartup;
-                    HeroBase hero = gamecore.fieldBattle.dungeonOwBattle.GetHero(m_gameOwPlayModel.InPointFriendActorId);
+                    HeroBase hero = global::졶.WorldManager.singleton.GetHero(m_gameOwPlayModel.InPointFriendActorId);
                     if (hero != null)
                     {
                         HeroMain.singleton.PlaySoundFx(hero.heroCfg.OccupySoundToFriend, HeroMain.singleton.heroData.alive);
@@ -1159,9 +1159,9 @@ public class PanelOccupy: PanelPlayModelBase
     void ShowOccupyInfo()
     {
         // Null means nobody is capturing. Both fills are cleared and the capture loop is stopped.
-        if (m_gameOwPlayModel.occupy_camp_data != null)
+        if (m_gameOwPlayModel.attCampData != null)
         {
-            occupyTeam = m_gameOwPlayModel.occupy_camp_data.team;
+            occupyTeam = m_gameOwPlayModel.attCampData.camp;
             bool is_mine = occupyTeam == BattleDataCenter.singleton.heroMainCamp;
 
             ExtendFuncHelper.TrySetActive(img_MyNum.gameObject, is_mine && m_gameOwPlayModel.leftTeamNum > 0);
@@ -1203,12 +1203,12 @@ public class PanelOccupy: PanelPlayModelBase
                     if(HeroMain.singleton != null)
                     {
                         lastCheackEnamyTime = Time.realtimeSinceStartup;
-                        foreach (int roleId in m_gameOwPlayModel.occupy_camp_data.occupy_role_list)
+                        foreach (int roleId in m_gameOwPlayModel.attCampData.actor_list)
                         {
-                            HeroBase hero = gamecore.fieldBattle.dungeonOwBattle.GetHero(roleId);
+                            HeroBase hero = global::졶.WorldManager.singleton.GetHero(roleId);
                             if (hero.isVisible)
                             {
-                                foreach (HeroBase te in gamecore.fieldBattle.dungeonOwBattle.GetEnamys().Values)
+                                foreach (HeroBase te in global::졶.WorldManager.singleton.GetHeroDict().Values)
                                 {
                                     // Each enemy listed as a capturer is checked against heroes of
                                     // the local camp that are near it.
@@ -1299,18 +1299,18 @@ public class PanelOccupy: PanelPlayModelBase
 
     void CheckControlRate()
     {
-        target_camp_data target_camp = m_gameOwPlayModel.targetCampData;
+        target_camp_data target_camp = m_gameOwPlayModel.defCampData;
         if (target_camp != null)
         {
             // ShowOccupyInfo runs earlier in the same Update and sets occupyTeam to the team
             // capturing. A match with the controlling team means the capture has completed.
             // Resetting to -1 keeps this check from firing again until occupyTeam is set anew.
-            if (occupyTeam != -1 && occupyTeam == target_camp.team)
+            if (occupyTeam != -1 && occupyTeam == target_camp.camp)
             {
                 occupyTeam = -1;
                 SoundManager.Instance.PlayUISound("OccupyComplete", AudioManager.FightSoundVolume);
             }
-            bool is_mine = target_camp.team == BattleDataCenter.singleton.heroMainCamp;
+            bool is_mine = target_camp.camp == BattleDataCenter.singleton.heroMainCamp;
 
             ExtendFuncHelper.TrySetActive(img_MyBg.gameObject, is_mine);
             if (is_mine)
@@ -1328,9 +1328,9 @@ public class PanelOccupy: PanelPlayModelBase
             ExtendFuncHelper.TrySetActive(img_OtherBg.gameObject, !is_mine);
             txt_OtherRate.color = is_mine ? Color.red : Color.black;
 
-            // A point counts as fully held when target time reaches 100 times controlTime.
+            // A point counts as fully held when the target points reach 100 times controlTime.
             // Approximately also catches float values just under that product.
-            if (Mathf.Approximately(target_camp.time, 100 * m_gameOwPlayModel.controlTime) || target_camp.time >= 100 * m_gameOwPlayModel.controlTime)
+            if (Mathf.Approximately(target_camp.point, 100 * m_gameOwPlayModel.controlTime) || target_camp.point >= 100 * m_gameOwPlayModel.controlTime)
             {
                 if (is_mine)
                 {

@@ -22,7 +22,7 @@ public class PlayOfTheGameReplay : IReplay
         // These are saved before ForceStop so Finish can restore the time scale state and look up
         // this hero again.
         chs = ProgressForm.singleton.GetTimeScaleState();
-        pid = ProgressForm.singleton.GetPid();
+        pid = BattleDataCenter.singleton.heroMainID;
 
         ProgressForm.singleton.ForceStop();
 
@@ -65,11 +65,11 @@ public class PlayOfTheGameReplay : IReplay
         // 0.
         if (BattleRecordManager.singleton.isPlaying)
         {
-            toStopTime = BattleRecordManager.singleton.recordPlayer.GetTotalTime();
+            toStopTime = BattleRecordManager.singleton.recordPlayer.totalTime;
         }
         else
         {
-            var actionData = ProgressForm.singleton.GetActionRecordData();
+            var actionData = BattleRecordManager.singleton.battleRecordCfg;
             if (actionData != null)
             {
                 toStopTime = actionData.Time_video - DelayTime;
@@ -120,14 +120,14 @@ public class PlayOfTheGameReplay : IReplay
             timeID = 0;
         }
 
-        // This restores the time scale state saved in Prepare, then the main camp and fetter data
+        // This restores the time scale state saved in Prepare, then the main camp and main hero
         // from the hero saved as pid.
         ProgressForm.singleton.SetTimeScaleState(chs);
-        HeroBase heroBase = ProgressForm.singleton.FindHero(pid);
+        HeroBase heroBase = global::졶.WorldManager.singleton.GetHero(pid);
         if (heroBase != null)
         {
             BattleDataCenter.singleton.heroMainCamp = heroBase.heroData.camp;
-            BattleDataCenter.singleton.SetFetterData(heroBase.heroData.GetFetterData());
+            BattleDataCenter.singleton.heroMainID = heroBase.id;
         }
 
         AudioManager.StopBgMusic();
@@ -135,7 +135,7 @@ public class PlayOfTheGameReplay : IReplay
         UIManager.DestroyAllPanel();
 
         //退出战斗(观战之类一样需要通知服务器)
-        FightLogic.ExitCurFight();
+        NetClient.Send(new tos_fight_leave());
         // The settlement panel follows only a live match, and only when a settle result is cached.
         if (!BattleRecordManager.singleton.isPlaying)
         {
@@ -155,7 +155,7 @@ public class PlayOfTheGameReplay : IReplay
         {
             return;
         }
-        HeroBase hero = ProgressForm.singleton.FindHero(proto.actor_id);
+        HeroBase hero = global::졶.WorldManager.singleton.GetHero(proto.actor_id);
         if (hero != null)
         {
             WatchManager.singleton.EndWatch();

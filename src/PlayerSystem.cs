@@ -8,10 +8,24 @@ public static class PlayerSystem
     public static long roleId;
     public static long userId { get { return roleId; } }
 
-    private static void Toc_login_select(toc_login_select proto)
+    /// <summary>
+    /// The role is taken from main_player_join, which the login sends before login_sucess opens
+    /// the screens that read it (whatever order the reply's handlers run in).
+    /// </summary>
+    public static void Init()
+    {
+        GameDispatcher.AddEventListener<toc_login_select>("main_player_join", OnMainPlayerJoin);
+    }
+
+    private static void OnMainPlayerJoin(toc_login_select proto)
     {
         roleId = proto.id;
         roleData = proto.data;
+    }
+
+    public static hero_degree GetHeroDegree(int heroId)
+    {
+        return Game.PlayerProxy.GetHeroDegree(heroId);
     }
 
     public static void LogEvent(int id)

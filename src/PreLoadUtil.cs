@@ -19,7 +19,7 @@ public class PreLoadUtil
             // once. hero is read only when HitEffect is set.
             string effectResPath = SEffectManager.GetEffectName(bulletCfg.HitEffect, hero.isEnemy);
             SEffectTimeout effect = SEffectManager.singleton.GetEffect<SEffectTimeout>(effectResPath);
-            effect.Init(AirManager.singleton.fight_scene, hero.position, UnityEngine.Space.World, F.SceneManager.LAYER_NONE);
+            effect.Init(global::졶.SceneManager.singleton.m_effectsParent, hero.position, UnityEngine.Space.World, SGameSetting.LAYER_VALUE_DEFAULT);
             effect.Stop(false);
             SEffectManager.singleton.Reclaim(effect);
         }

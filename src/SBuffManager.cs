@@ -21,7 +21,7 @@ public class SBuffManager
   public SBuffManager(HeroBase player)
   {
     this.m_hero = player;
-    this.m_isMainPlayer = (UnityEngine.Object) player is HeroMain;
+    this.m_isMainPlayer = player is HeroMain;
     this.m_buffEffects = new Dictionary<string, SBuffManager.BuffEffect>();
     this.m_buffDataList = new Dictionary<int, SBuffManager.BuffData>();
   }
@@ -147,7 +147,7 @@ public class SBuffManager
         this.m_hero.heroProperty.SetBuffProperty(buff.buff_id, true);
         return;
       }
-      Logger.Error("m_hero.heroProperty is null, hero not init! heroId:" + (object) this.m_hero.id + "   cfgId:" + (object) (this.m_hero.heroData == null ? 0 : this.m_hero.heroData.heroCfgID), (System.Exception) null);
+      Logger.Error("m_hero.heroProperty is null, hero not init! heroId:" + (object) this.m_hero.id + "   cfgId:" + (object) (this.m_hero.heroData == null ? 0 : this.m_hero.heroData.heroCfgID));
     }
     else
     {
@@ -156,7 +156,7 @@ public class SBuffManager
       data = ConfigManager.GetConfig<ConfigBuff>().GetLine(buffId);
       if (data == null)
       {
-        Logger.Error("Buff Config id = " + (object) buffId + " is null!!", (System.Exception) null);
+        Logger.Error("Buff Config id = " + (object) buffId + " is null!!");
       }
       else
       {
@@ -213,7 +213,7 @@ public class SBuffManager
         // Remaining seconds = server end time (ms) / 1000 minus local seconds since the server
         // start reference. For example, end 65000 ms at local 60 s gives 5 s. A buff that has
         // already expired stays in the list but gets no effect.
-        float num = (float) buff.end_time / 1000f - (Time.realtimeSinceStartup - ServerTime.GetLocalStartTime());
+        float num = (float) buff.end_time / 1000f - (Time.realtimeSinceStartup - global::졶.WorldManager.singleton.GetServerTimeDelta());
         if ((double) num <= 0.0)
           return;
         SBuffManager.BuffData buffData = this.m_buffDataList[buffId];
@@ -474,13 +474,13 @@ public class SBuffManager
         data = ConfigManager.GetConfig<ConfigBuff>().GetLine(buffData.id);
         if (data == null)
         {
-          Logger.Error("Buff Config id = " + (object) buffData.id + " is null!!", (System.Exception) null);
+          Logger.Error("Buff Config id = " + (object) buffData.id + " is null!!");
           break;
         }
-        float num1 = (float) buffData.endTime / 1000f - (Time.realtimeSinceStartup - ServerTime.GetLocalStartTime());
+        float num1 = (float) buffData.endTime / 1000f - (Time.realtimeSinceStartup - global::졶.WorldManager.singleton.GetServerTimeDelta());
         if ((double) num1 <= 0.0)
         {
-          Logger.Error("Buff Config id = " + buffData.effectName + " is over!!", (System.Exception) null);
+          Logger.Error("Buff Config id = " + buffData.effectName + " is over!!");
           break;
         }
         SBuffManager.BuffData buffData1 = this.m_buffDataList[buffData.id];
@@ -509,30 +509,30 @@ public class SBuffManager
             Transform transform2 = (Transform) null;
             transform2 = !data.IsRotateByPlayer ? (heroModelTv == null ? this.m_hero.modelUnit.transform.parent : heroModelTv.transform.parent) : (heroModelTv == null ? this.m_hero.modelUnit.GetSlot(data.OPEffectSlot.ToLower()) : heroModelTv.GetSlot(data.OPEffectSlot.ToLower()));
             if (tran != null && tran is HeroModelTv)
-              Logger.Error("tran is HeroModelTv============================ " + (tran as HeroModelTv).transform.name, (System.Exception) null);
+              Logger.Error("tran is HeroModelTv============================ " + (tran as HeroModelTv).transform.name);
             else if (flag)
-              Logger.Error("tran is HeroModelTv============================ " + str, (System.Exception) null);
+              Logger.Error("tran is HeroModelTv============================ " + str);
             else
-              Logger.Error(" m_hero.modelUnit.viewMode============================ " + (object) this.m_hero.modelUnit.viewMode, (System.Exception) null);
+              Logger.Error(" m_hero.modelUnit.viewMode============================ " + (object) this.m_hero.modelUnit.viewMode);
             if ((UnityEngine.Object) transform1 != (UnityEngine.Object) null)
             {
-              Logger.Error("pos:" + transform1.name, (System.Exception) null);
+              Logger.Error("pos:" + transform1.name);
               this.AttachEffect(buffData1, transform1, (SBuffManager.PosType) data.BuffPosType);
               continue;
             }
             if ((UnityEngine.Object) transform2 != (UnityEngine.Object) null && !flag)
             {
-              Logger.Error("opPos:" + transform2.name, (System.Exception) null);
+              Logger.Error("opPos:" + transform2.name);
               this.AttachEffect(buffData1, transform2, SBuffManager.PosType.Foot);
               continue;
             }
             if ((UnityEngine.Object) transform2 == (UnityEngine.Object) null && !data.IsRotateByPlayer)
             {
-              Logger.Error("opPos is null   buffConfig.IsRotateByPlayer:" + (object) data.IsRotateByPlayer, (System.Exception) null);
+              Logger.Error("opPos is null   buffConfig.IsRotateByPlayer:" + (object) data.IsRotateByPlayer);
               this.AttachEffect(buffData1, transform2, SBuffManager.PosType.Foot);
               continue;
             }
-            Logger.Error("opPos transform:" + (heroModelTv == null ? this.m_hero.modelUnit.transform : heroModelTv.transform).name, (System.Exception) null);
+            Logger.Error("opPos transform:" + (heroModelTv == null ? this.m_hero.modelUnit.transform : heroModelTv.transform).name);
             this.AttachEffect(buffData1, heroModelTv == null ? this.m_hero.modelUnit.transform : heroModelTv.transform, (SBuffManager.PosType) data.BuffPosType);
             continue;
           case SBuffManager.BuffType.EffectOther:
@@ -692,7 +692,7 @@ public class SBuffManager
     /// </summary>
     private void AttachFxEffect(string effect, Transform attachParent, Vector3 attachPos, float time, System.Action<object> callBack = null, object param = null)
     {
-      if (!(bool) UIManager.GetBattlePanel())
+      if (UIManager.GetBattlePanel() == null)
         return;
       this.m_fxEffect = UIEffect.ShowEffect(UIManager.GetBattlePanel().transform, effect, time, callBack, param);
     }
@@ -700,7 +700,7 @@ public class SBuffManager
     private void AttachUIEffect(string effect, Transform attachParent, Vector3 attachPos, float time, System.Action<object> callBack = null, object param = null)
     {
       this.m_uiEffect = SEffectManager.singleton.GetEffect<SEffectTimeout>(effect);
-      this.m_uiEffect.Init(attachParent, attachPos, Space.Self, EffectDefaults.playMode, time, "");
+      this.m_uiEffect.Init(attachParent, attachPos, Space.Self, SGameSetting.LAYER_VALUE_UI, time, "");
       this.m_uiEffect.Play();
       this.m_uiEffect.SetCompleteCallBack(param, callBack);
     }

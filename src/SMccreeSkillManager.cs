@@ -49,7 +49,7 @@ public class SMccreeSkillManager : SSkillManager
                     GameDispatcher.Dispatch("skill_show_cancel_btn", true);
                     if (m_hero.isHeroMain)
                     {
-                        ((HeroMain)m_hero).m_mouseMoveCheck.startCheckTime = UnityEngine.Time.timeSinceLevelLoad + 0.5f;
+                        ((HeroMain)m_hero).cha_eins.showAssistAimBeginTime = UnityEngine.Time.timeSinceLevelLoad + 0.5f;
                     }
                 }
             }

@@ -69,7 +69,7 @@ public class SZenyattaSkillManager : SSkillManager
                 GameDispatcher.Dispatch<bool>("skill_show_cancel_btn", true);
                 if (m_hero.isHeroMain)
                 {
-                    (m_hero as HeroMain).m_mouseMoveCheck.startCheckTime = UnityEngine.Time.timeSinceLevelLoad + 0.5f;
+                    (m_hero as HeroMain).cha_eins.showAssistAimBeginTime = UnityEngine.Time.timeSinceLevelLoad + 0.5f;
                 }
             }
         }

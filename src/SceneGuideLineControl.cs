@@ -9,7 +9,7 @@ public class SceneGuideLineControl : MonoBehaviour
 
     private void Awake()
     {
-        m_owPlayModel = BattleKernel.curPlayingModel as OwPlayModel;
+        m_owPlayModel = global::졶.WorldManager.singleton.GetPlayModel() as OwPlayModel;
     }
 
     private void Update()

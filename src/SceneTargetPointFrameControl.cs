@@ -13,15 +13,15 @@ public class SceneTargetPointFrameControl : MonoBehaviour
     
     private void Awake()
     {
-        m_owPlayModel = BattleKernel.curPlayingModel as OwPlayModel;
+        m_owPlayModel = global::졶.WorldManager.singleton.GetPlayModel() as OwPlayModel;
     }
 
     private void Update()
     {
         // Only the ow, ow_teach and attack game types show flags.
-        if (!BattleKernel.curPlayingModel.GameType.Equals("ow") 
-            && !BattleKernel.curPlayingModel.GameType.Equals("ow_teach")
-            && !BattleKernel.curPlayingModel.GameType.Equals("attack"))
+        if (!global::졶.WorldManager.singleton.GetPlayModel().gameRuleLine.GameType.Equals("ow") 
+            && !global::졶.WorldManager.singleton.GetPlayModel().gameRuleLine.GameType.Equals("ow_teach")
+            && !global::졶.WorldManager.singleton.GetPlayModel().gameRuleLine.GameType.Equals("attack"))
         {
             ActivehField(OrangeFlagGo, false);
             ActivehField(RedFlagGo, false);
@@ -32,7 +32,7 @@ public class SceneTargetPointFrameControl : MonoBehaviour
         if (BattleDataCenter.singleton != null && BattleDataCenter.singleton.gameState >= GameState.Done &&
             m_owPlayModel != null && m_owPlayModel.unlockCD <= 0 && m_owPlayModel.curRuleModel != RuleModel.AD)
         {
-            if (m_owPlayModel.winnerCamp == null)
+            if (m_owPlayModel.defCampData == null)
             {
                 ActivehField(OrangeFlagGo, false);
                 ActivehField(RedFlagGo, true);
@@ -40,7 +40,7 @@ public class SceneTargetPointFrameControl : MonoBehaviour
                 return;
             }
 
-            if (m_owPlayModel.winnerCamp.campType == BattleDataCenter.singleton.heroMainCamp)
+            if (m_owPlayModel.defCampData.camp == BattleDataCenter.singleton.heroMainCamp)
             {
                 ActivehField(OrangeFlagGo, false);
                 ActivehField(RedFlagGo, false);

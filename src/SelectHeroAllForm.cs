@@ -77,7 +77,7 @@ public class HeroItem
         imgWeekFree.enabled = isWeekFree;
         // Players at or below the newcomer score threshold see the newcomer-free badge instead of
         // the weekly-free one; the badge itself shows only when the hero is week-free.
-        if (PlayerInfoModel.honor_quick_game <= ConfigMisc.GetInt("free_hero_newer_score"))
+        if (PlayerSystem.roleData.honor_quick_game <= ConfigMisc.GetInt("free_hero_newer_score"))
         {
             imgWeekFree.SetSprite(ResourceManager.LoadSprite("Common2", "iconNewFree"));
         }
@@ -95,7 +95,7 @@ public class HeroItem
     /// </summary>
     public void UpdateExperice()
     {
-        bool isWeekFree = HeroSelectHelper.IsWeekFreeHero(config.ID);
+        bool isWeekFree = ItemDataManager.IsWeekFree(config.ID);
         bool inExperice = false;
         //玩家没有永久拥有这个英雄 并且 玩家有英雄的体验卡道具
         p_item p = ItemDataManager.GetItemHeroByID(config.ID);
@@ -153,9 +153,9 @@ public class HeroItem
 
     private LockState GetHeroLockState(int heroId)
     {
-        BasePlayModel playModel = HeroSelectHelper.GetPlayModel();
+        BasePlayModel playModel = global::졶.WorldManager.singleton.GetPlayModel();
 
-        bool isWeekFree = HeroSelectHelper.IsWeekFreeHero(config.ID);
+        bool isWeekFree = ItemDataManager.IsWeekFree(config.ID);
         bool inExperice = false;
         p_item p = ItemDataManager.GetItemHeroByID(config.ID);
         if (p == null || p.time_limit != 0)

@@ -35,7 +35,7 @@ public class SpringEvent : MonoBehaviour {
     {
         // Only the player's CharacterController triggers, so other colliders on the player layer
         // are ignored.
-        if (ExtendFuncHelper.IsInLayerMask(other.gameObject, GlobalVars.RENTEZA_PLAYER_MASK) && other is CharacterController)
+        if (ExtendFuncHelper.IsInLayerMask(other.gameObject, SGameSetting.LAYER_MASK_MAIN_PLAYER) && other is CharacterController)
         {
             GameDispatcher.Dispatch("mainplayer_bounce", true, jumpHeight, forceMove, moveDir, forceSpeed);
         }
@@ -43,7 +43,7 @@ public class SpringEvent : MonoBehaviour {
 
     void OnTriggerExit(Collider other)
     {
-        if (ExtendFuncHelper.IsInLayerMask(other.gameObject, GlobalVars.RENTEZA_PLAYER_MASK) && other is CharacterController)
+        if (ExtendFuncHelper.IsInLayerMask(other.gameObject, SGameSetting.LAYER_MASK_MAIN_PLAYER) && other is CharacterController)
         {
             // Leaving the pad sends a bounce-off event with zeroed parameters.
             GameDispatcher.Dispatch("mainplayer_bounce", false, 0f, false, Vector3.zero, 0f);

@@ -298,7 +298,7 @@ internal class SwordSkill : SkillBase
 				}
 				else
 				{
-					heroOther.modelUnitTV.ShowBanding(false);
+					heroOther.modelUnitTV.ShowBanding(false, 0);
 				}
 			}
 			if (stealth)

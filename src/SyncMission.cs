@@ -16,7 +16,8 @@ public class SyncMission
         NONE = ACCEPT,
         DOING = 1,
         DONE = 2,
-        GOTREWARD = 3
+        GOTREWARD = 3,
+        CLOSE = 4
     }
     public MISSION_STATE m_status;
 

@@ -247,7 +247,7 @@ public class Tabbar : MonoBehaviour {
 			return;
 		}
 		if(!tab.toggle.interactable){
-			Tips.instance.Show(string.IsNullOrEmpty(tab.unEnableTip)?"Not available yet":tab.unEnableTip);
+			TipsManager.Instance.Show(string.IsNullOrEmpty(tab.unEnableTip)?"Not available yet":tab.unEnableTip);
 			return;
 		}
 		OnTabClick(go.name);

@@ -56,7 +56,7 @@ public class TeamDefine
     {
         if (allScoreTitleList == null)
         {
-            List<TDScoreTitle> tds = ConfigManager.GetConfig<ConfigScoreTitle>().Init();
+            List<TDScoreTitle> tds = new List<TDScoreTitle>(ConfigManager.GetConfig<ConfigScoreTitle>().m_dataArr);
             allScoreTitleList = new string[tds.Count];
             for (int i = 0; i < tds.Count; i++)
             {

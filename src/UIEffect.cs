@@ -83,7 +83,7 @@ public class UIEffect
 	/// <summary>
 	/// 特效加载完成回调
 	/// </summary>
-	public static UIEffect ShowEffect(Transform target, string name, float liveTime, Action<GameObject, object> m_onLoadedCallBack, object m_onLoadedParam)
+	public static UIEffect ShowEffect(Transform target, string name, float liveTime, Action<GameObject, object> m_onLoadedCallBack, object m_onLoadedParam = null)
 	{
 		return ShowEffect(target, UIEffectShowType.Parent, name, liveTime, false, Vector3.zero, true, onLoadedCallBack: m_onLoadedCallBack, onLoadedParam: m_onLoadedParam);
 	}

@@ -310,7 +310,7 @@ public class UIQueueObj : MonoBehaviour
 
         // Moving the object to the hidden layer stands in for deactivating it; MoveGameObj puts it
         // back on the GUI layer.
-        item.m_gameObj.layer = GameConst.LayerHide;
+        item.m_gameObj.layer = Constant.HideLayer;
 
         ItemRender render = item.m_gameObj.GetComponent<ItemRender>();
         if(render != null)
@@ -351,7 +351,7 @@ public class UIQueueObj : MonoBehaviour
                 var item = m_stayTimeList[i];
 
                 GameObject newGameObj = item.m_gameObj;
-                newGameObj.layer = GameConst.LayerGUI;
+                newGameObj.layer = Constant.UILayer;
                 if (!newGameObj.activeSelf)
                 {
                     newGameObj.TrySetActive(true);
@@ -385,7 +385,7 @@ public class UIQueueObj : MonoBehaviour
             PosRecord posRecord = m_posRecordSet[posIndex];
             var newGameObj = newObjInfo.m_gameObj;
 
-            newGameObj.layer = GameConst.LayerGUI;
+            newGameObj.layer = Constant.UILayer;
             if (!newGameObj.activeSelf)
             {
                 newGameObj.TrySetActive(true);

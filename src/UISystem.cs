@@ -32,7 +32,7 @@ public static class UISystem
         Logger.Log("UISystem OnLoadBattleScene");
         // Nothing runs until the battle data reports the scene ready, so an early load event
         // leaves the previous UI untouched.
-        if (BattleDataCenter.instance.IsBattleSceneReady())
+        if (global::졶.SceneManager.singleton.m_isInitBattleScene)
         {
             if (!Driver.isMobilePlatform)
             {
@@ -45,7 +45,7 @@ public static class UISystem
             GameDispatcher.Dispatch("guideGameIn");
             // Mode 10000 requests hero 1001 and locks hero switching; it never shows hero
             // selection, battle music or the settlement check below.
-            if (ClientMain.m_proxy.GetModeID() == 10000)
+            if (global::졶.WorldManager.singleton.GetMapId() == 10000)
             {
                 NetClient.Send(new tos_fight_change_hero { hero_id = 1001 });
                 if (HeroMain.singleton != null)
@@ -53,16 +53,16 @@ public static class UISystem
             }
             else
             {
-                if (!BattleDataCenter.instance.IsSpectator() && !BattleRecordManager.singleton.isPlaying)
+                if (!global::졶.WorldManager.singleton.IsWatch() && !BattleRecordManager.singleton.isPlaying)
                     AudioManager.PlayBattleBgm(0f);
-                if (BattleDataCenter.instance.isInCorps())
+                if (global::졶.WorldManager.singleton.GetFightType().Contains("corps"))
                 {
                     UIManager.ShowPanel<PanelSBattle>();
                 }
-                else if (!BattleDataCenter.instance.IsSpectator())
+                else if (!global::졶.WorldManager.singleton.IsWatch())
                 {
                     // Random-hero modes skip hero selection and go straight to the battle panel.
-                    if (BattleDataCenter.instance.GetGameInfo().Type.Contains("heroramdom"))
+                    if (global::졶.WorldManager.singleton.GetGameRuleLine().Type.Contains("heroramdom"))
                     {
                         UIManager.ShowPanel<PanelSBattle>();
                         Logger.Log("<color=#66FF33>[Arcade Mode]Hero Selection interface should not be shown for random hero capture objective: p_fight_role.hero_id为0</color>");
@@ -76,11 +76,11 @@ public static class UISystem
                 {
                     UIManager.ShowPanel<PanelSBattle>();
                     UIManager.PopPanel<PanelWatch>(null, true, null, false);
-                    SceneCamera.singleton.camera.enabled = true;
+                    CameraManager.singleton.camera.enabled = true;
                 }
                 else
                 {
-                    SceneCamera.singleton.camera.enabled = true;
+                    CameraManager.singleton.camera.enabled = true;
                 }
                 // Runs in every non-10000 branch, including spectators and replays, so a match-end
                 // tip left over from before the load is always popped.
@@ -89,7 +89,7 @@ public static class UISystem
                 // scene finished loading; it is shown now instead of being lost.
                 if (PanelRaise.cache_fight_end_settle != null)
                 {
-                    if (BattleDataCenter.instance.GetGameInfo().GameType != "hero_teach")
+                    if (global::졶.WorldManager.singleton.GetGameRuleLine().GameType != "hero_teach")
                     {
                         // In hero_teach the panels opened above are kept and the settlement panel
                         // opens on top of them.
@@ -97,7 +97,7 @@ public static class UISystem
                     }
                     UIManager.ShowPanel<PanelRaise>(new object[] { PanelRaise.cache_fight_end_settle });
                 }
-                else if (BattleDataCenter.singleton == null || BattleDataCenter.singleton.gameState >= EnumGameState.Result)
+                else if (BattleDataCenter.singleton == null || BattleDataCenter.singleton.gameState >= GameState.Over)
                 {
                     // With no cached settlement but the game already at or past Result, or no
                     // battle data at all, the client asks to leave.
@@ -126,10 +126,10 @@ public static class UISystem
 
     static void OnSwitchHero()
     {
-        if (ClientMain.m_proxy.IsInBattle())
+        if (global::졶.WorldManager.singleton?.IsInBattle() == true)
         {
             // Mode 10000 shows the guide battle panel instead of the normal battle panel.
-            if (ClientMain.m_proxy.GetModeID() == 10000)
+            if (global::졶.WorldManager.singleton.GetMapId() == 10000)
             {
                 UIManager.ShowPanel<PanelGuideBattle>();
                 return;
@@ -147,11 +147,11 @@ public static class UISystem
         UIManager.PopPanel<PanelHall>(null, false, null, true, LayerType.Chat, false);
         // Hero data left over from the last battle is destroyed once the hall is up; the
         // hero_teach check must run first because it reads the game info.
-        if (BattleDataCenter.instance != null && BattleDataCenter.instance.getHeroData() != null)
+        if (BattleDataCenter.singleton != null && HeroMain.singleton != null)
         {
-            if (BattleDataCenter.instance.GetGameInfo().GameType == "hero_teach")
+            if (global::졶.WorldManager.singleton.GetGameRuleLine().GameType == "hero_teach")
                 UIManager.PopPanel<PanelHeroTrain>(null, true);
-            BattleDataCenter.instance.getHeroData().Destroy();
+            HeroMain.singleton.Release(false);
         }
     }
 
@@ -188,7 +188,7 @@ public static class UISystem
         StreetModel.InitStreetModel();
 
         //賽季
-        ClientMain.m_proxy.RanLvlReq();
+        NetClient.Send(new tos_player_season_reward());
         QuizManager.Send_tos_player_quiz_update();
         NetClient.Send(new tos_corps_get_data());
         NetClient.Send(new tos_player_experience_card_data());
@@ -196,24 +196,24 @@ public static class UISystem
 
         //等级重置开启
         {
-            ClientMain.m_proxy.AskWillReSeasonState();
+            Game.PlayerProxy.SendAttribute("reset_honor");
         }
 
         //检测是否有将要重置的上赛季Cache
         {
             // The cached last-season rank info is shown once, then cleared so a later login does
             // not show it again.
-            if (ClientMain.m_proxy.LastSeasonRankLevelDinfo != null)
+            if (Game.PlayerProxy.resetHonorData != null)
             {
-                UIManager.PopPanel<PanelRankLevelLastSeason>(new object[] { ClientMain.m_proxy.LastSeasonRankLevelDinfo }, true);
-                ClientMain.m_proxy.LastSeasonRankLevelDinfo = null;
+                UIManager.PopPanel<PanelRankLevelLastSeason>(new object[] { Game.PlayerProxy.resetHonorData }, true);
+                Game.PlayerProxy.resetHonorData = null;
             }
         }
 
         TimerBoxProto.send_view_crown_box_info();
         TimerBoxProto.send_view_win_box_info();
 
-        AchievementModel.instance.RequestAchievement();
+        AchieveManager.RequestAchievement();
     }
 
     static void Toc_player_err_msg(toc_player_err_msg proto)
@@ -233,7 +233,7 @@ public static class UISystem
                 UIManager.HidePanel<PanelMatchingTips>();
             }
         }
-        else if (ClientMain.m_proxy.IsInBattle())
+        else if (global::졶.WorldManager.singleton?.IsInBattle() == true)
         {
             UIManager.PopChatOrMsg(proto.err_msg);
         }
@@ -296,7 +296,7 @@ public static class UISystem
             GameDispatcher.Dispatch("ui_update_ban_time");
 
         // Every error is forwarded to Lua at the end, whatever branch handled it above.
-        ClientMain.m_proxy.NotifyLua(proto);
+        global::졶.점.졶(proto);
     }
 
     static void Toc_player_critical_msg(toc_player_critical_msg proto)
@@ -306,22 +306,22 @@ public static class UISystem
 
     static void Toc_fight_join_spectator(toc_fight_join_spectator proto)
     {
-        BattleTipManager.PopLocalizeTip(proto.spectator.name + "Observe", Color.blue, 18);
+        global::졶.WorldManager.ShowTip(proto.spectator.name + "Observe", Color.blue, 18);
     }
 
     static void Toc_fight_end_settle(toc_fight_end_settle proto)
     {
         // hero_teach never caches a settlement, so a later battle scene load does not open the
         // settlement panel for it.
-        if (BattleDataCenter.instance != null && BattleDataCenter.instance.GetGameInfo().GameType == "hero_teach")
+        if (BattleDataCenter.singleton != null && global::졶.WorldManager.singleton.GetGameRuleLine().GameType == "hero_teach")
             PanelRaise.cache_fight_end_settle = null;
         else
             PanelRaise.cache_fight_end_settle = proto;
 
         // Experience and level are saved before the reward message can update them, so the
         // settlement panel can show the change from the old values.
-        PanelRaise.cache_old_exp = ClientMain.m_proxy.curExpwrap.exp;
-        PanelRaise.cache_old_lvl = ClientMain.m_proxy.curExpwrap.level;
+        PanelRaise.cache_old_exp = PlayerSystem.roleData.exp;
+        PanelRaise.cache_old_lvl = PlayerSystem.roleData.level;
 
         // 停止技能持续音效
         if (HeroMain.singleton != null && HeroMain.singleton.modelUnit != null && HeroMain.singleton.modelUnit.skillSoundFxTarget != null)
@@ -334,8 +334,8 @@ public static class UISystem
         if (ReplayManager.singleton != null && ReplayManager.singleton.replayStage != ReplayStageEnum.Prepare)
         {
             UIManager.DestroyAllPanel();
-            ClientMain.m_proxy.ClearCacheBattleInfo();
-            if (BattleDataCenter.instance != null && BattleDataCenter.instance.GetGameInfo().GameType == "hero_teach")
+            Lanratix.FightManager.Instance.Release();
+            if (BattleDataCenter.singleton != null && global::졶.WorldManager.singleton.GetGameRuleLine().GameType == "hero_teach")
                 return; //体验课种不显示结算
             UIManager.ShowPanel<PanelRaise>(new object[] { proto });
         }
@@ -344,7 +344,7 @@ public static class UISystem
     static void Toc_fight_actor_die(toc_fight_actor_die proto)
     {
         // Spectators never get the death panel.
-        if (BattleDataCenter.instance.IsSpectator())
+        if (global::졶.WorldManager.singleton.IsWatch())
         {
             return;
         }
@@ -389,7 +389,7 @@ public static class UISystem
                 {
                     Logger.Log("段位提升");
                     // The rank-up panel is only shown for the "match#4" and "match#10" game types.
-                    if (BattleDataCenter.instance.GetGameType() == "match#" + 4 || BattleDataCenter.instance.GetGameType() == "match#" + 10)
+                    if (global::졶.WorldManager.singleton.GetFightType() == "match#" + 4 || global::졶.WorldManager.singleton.GetFightType() == "match#" + 10)
                         UIManager.PopPanel<PanelScoreUp>(new object[] { proto.honor_old + proto.honor2add, newTitle }, true, null, false, LayerType.POP, false);
                 }
             }
@@ -427,8 +427,8 @@ public static class UISystem
             bShowAntiGameTip = true;
         }
 
-        ClientMain.m_proxy.game_time = proto.game_time;
-        ClientMain.m_proxy.anti_addiction = proto.anti_addiction;
+        AntiAddictionManager.Instance.gameTime = proto.game_time;
+        AntiAddictionManager.Instance.state = (AntiAddictionState)proto.anti_addiction;
     }
 
     static void Toc_player_send_mail_gift(toc_player_send_mail_gift data)

@@ -62,7 +62,7 @@ class UITeocard : ItemRender
         mark_ico.enabled = m_recharge.Recommend == 1;
         // The bonus icon shows only while the first-purchase bonus is still available for this
         // offer.
-        extra_ico.enabled = m_recharge.FirstbuyAdd > 0 && RechargeManager.IsFirstTeocard(m_recharge.ID);
+        extra_ico.enabled = m_recharge.FirstbuyAdd > 0 && Game.PlayerProxy.HasNotRecharged(m_recharge.ID);
         name_txt.text = m_recharge.Name;
         ExtendFuncHelper.SetSprite(item_img, ResourceManager.LoadIcon(m_recharge.Icon));
         item_img.SetNativeSize();

@@ -88,9 +88,8 @@ namespace Battle
             _myGameObject.transform.localPosition = Vector3.zero;
             SortingOrderRenderer.RebuildAll();
 
-            // The pool size is fixed here from the room setting. A later change to the setting
-            // does not resize the pool.
-            maxTipCount = DamageShowTypes.GetTipCount(ResModel.Room.GetSetting().DamgeShowType);
+            // The pool size is fixed here from the tips' show type.
+            maxTipCount = DamageShowTypes.GetTipCount(PopTipsData.damage_show_type);
 
             InitProcessBar();
 
@@ -333,7 +332,7 @@ namespace Battle
                 if (m_lastTime <= m_param.animationTime)
                 {
                     Vector3 scale = Vector3.one;
-                    scale.y = scale.x = MathUtility.Ease(m_lastTime, m_param.animationTime,
+                    scale.y = scale.x = EaseHelper.Ease(m_lastTime, m_param.animationTime,
                         m_param.maxSize, m_param.targetSize, 3.14f);  //PI 方法可以弹性放大
                     transform.localScale = scale;
                 }

@@ -12,7 +12,7 @@ namespace CameraSystem
         {
             Vector3 eyePos = MainCamera.singleton.positionSlot;
             return hero != null && !hero.released && hero.heroData.alive && hero.isVisible && !hero.isEnemy
-                && !hero.HasBuff(10091) && !Physics.Linecast(eyePos, hero.centerPos, GameLayer.BlockMask);
+                && !hero.HasBuff(10091) && !Physics.Linecast(eyePos, hero.centerPos, MapLayerMask.groundMask);
         }
     }
 }

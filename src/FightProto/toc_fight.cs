@@ -651,6 +651,7 @@ namespace FightProto
 		public int actor_id;
 		public int hero_id;
 		public float score;
+		public float revive_time;
 	}
 };
 
@@ -697,6 +698,7 @@ class toc_fight_battle_settle : toc_base
               tmp1.actor_id = br.ReadInt32();
               tmp1.hero_id = br.ReadInt32();
               tmp1.score = br.ReadSingle();
+              tmp1.revive_time = br.ReadSingle();
               
               tmp3[i9] = tmp1;
            }

@@ -299,6 +299,28 @@ public static class AudioManager
     }
 
     /// <summary>
+    /// Plays one of the battle's tracks (the game rule's Music), at random, after the delay in
+    /// seconds; a rule without music leaves the music as it is.
+    /// </summary>
+    public static void PlayBattleBgm(float delay)
+    {
+        string[] music = global::졶.WorldManager.singleton != null ? global::졶.WorldManager.singleton.GetMusic() : null;
+        if (music == null || music.Length == 0)
+        {
+            return;
+        }
+        string clipName = music[UnityEngine.Random.Range(0, music.Length)];
+        if (delay > 0f)
+        {
+            TimerManager.SetTimeOut(delay, () => PlayBgMusic(clipName));
+        }
+        else
+        {
+            PlayBgMusic(clipName);
+        }
+    }
+
+    /// <summary>
     /// With no name, picks a random title track; if none are configured, the music is stopped
     /// instead.
     /// </summary>

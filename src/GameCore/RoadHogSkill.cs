@@ -124,7 +124,7 @@ public class SRoadHogSkillManager : SSkillManager
 				GameDispatcher.Dispatch<bool>("skill_show_cancel_btn", true);
 				if (m_hero.isHeroMain)
 				{
-					(m_hero as HeroMain).m_mouseMoveCheck.startCheckTime = Time.timeSinceLevelLoad + 0.5f;
+					(m_hero as HeroMain).cha_eins.showAssistAimBeginTime = Time.timeSinceLevelLoad + 0.5f;
 				}
 			}
 		}

@@ -33,7 +33,7 @@ namespace GameModules
                 return;
             }
             m_nextCheckTime += CheckInterval;
-            if (SceneCamera.singleton == null || SceneCamera.singleton.camera == null)
+            if (CameraManager.singleton == null || CameraManager.singleton.camera == null)
             {
                 return;
             }

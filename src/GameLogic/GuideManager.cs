@@ -500,11 +500,11 @@ namespace GameModules
             // The next check time is advanced by a fixed step rather than from the current time,
             // so after a stall several checks follow one per frame until it catches up.
             m_nextCheckTime += CheckInterval;
-            if (SceneCamera.singleton == null)
+            if (CameraManager.singleton == null)
             {
                 return;
             }
-            if (SceneCamera.singleton.camera == null)
+            if (CameraManager.singleton.camera == null)
             {
                 return;
             }

@@ -102,7 +102,7 @@ namespace Hotfix
                 // than 20 valid hits would overflow it.
                 for (i = 0; i < num; i++)
                 {
-                    HeroBase heroBase = FightManager.singleton.GetHeroByObjectHash(m_hitCache[i].transform.root.gameObject.GetHashCode());
+                    HeroBase heroBase = global::졶.WorldManager.singleton.GetHeroByHash(m_hitCache[i].transform.root.gameObject.GetHashCode());
 
                     // Heroes nearer than minDistance are skipped; squared lengths avoid a square
                     // root. With minDistance 2, a hero 1.5 away gives 2.25 < 4 and is rejected.

@@ -557,7 +557,7 @@ public class DynamicStack : MonoBehaviour
 
     private void RegisterClick(GameObject itemObject)
     {
-        UIKit.EventListener.Get(itemObject).AddPointerHandler(new UIKit.EventListener.PointerHandler(this.OnItemClick));
+        UGUIClickHandler.Get(itemObject).onPointerClick += this.OnItemClick;
     }
 
     private void OnItemClick(GameObject itemObject, UnityEngine.EventSystems.PointerEventData eventData)

@@ -26,6 +26,9 @@ namespace 졶
         /// <summary>The layer of muzzle effects (refracting effects).</summary>
         public static int 젭젝 { get { return SGameSetting.LAYER_VALUE_REFRACT; } }
 
+        /// <summary>The main player, whose controller climbs ladders.</summary>
+        public static int 젭좀 { get { return SGameSetting.LAYER_MASK_MAIN_PLAYER; } }
+
         /// <summary>The gravity a hero falls with when its config gives none.</summary>
         public static float 젣() { return 20f; }
     }

@@ -45,7 +45,11 @@ namespace GameServer
             if (p == null || p.account != s.Account)
                 return;
             s.Player = p;
+            p.loginTime = World.Now();
             s.Send(new toc_login_select { id = p.id, data = p.data, times = World.Now() });
+            SendOptions(s);
+            if (p.fight != null && !p.fight.over)
+                s.Send(new toc_player_match_state { is_gaming = true });
         }
 
         // ---- role ----
@@ -90,13 +94,19 @@ namespace GameServer
         {
             if (s.Player == null)
                 return;
-            s.Send(new toc_player_item_equip_data { item_bag = s.Player.items.ToArray() });
+            RunePage(s.Player, 1);
+            s.Send(new toc_player_item_equip_data
+            {
+                item_bag = s.Player.items.ToArray(), equip_groups = new List<p_bag>(s.Player.bags.Values).ToArray(),
+                rune_pages = s.Player.runePages.ToArray(), buy_rune_idxs = s.Player.runeSlots.ToArray(),
+                hero_broadcast_uid = s.Player.options.ContainsKey("hero_broadcast") ? s.Player.options["hero_broadcast"] : 0
+            });
         }
 
         static void On(Session s, tos_player_use_item req)
         {
             p_item item = s.Player?.items.Find(i => i.uid == req.item_uid);
-            if (item == null)
+            if (item == null || UseOnHero(s, item, req.hero_id))
                 return;
             int cnt = Math.Max(1, Math.Min(req.item_cnt, item.item_cnt));
             s.Send(new toc_player_use_item { item_uid = item.uid, item_id = item.item_id, item_cnt = cnt });
@@ -292,6 +302,11 @@ namespace GameServer
             Player me = s.Player;
             if (me == null)
                 return;
+            if (me.banUntil > World.Now())
+            {
+                Err(s, "player", "chat", "You are banned from chat.");
+                return;
+            }
             toc_player_chat_msg msg = new toc_player_chat_msg
             {
                 channel = req.channel, from = me.id, msg = req.msg, icon = me.data.icon, name = me.data.name, sex = me.data.sex,

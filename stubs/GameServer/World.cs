@@ -1,4 +1,4 @@
-// Stand-in for the game's server: the in-memory players and corps (no storage; all is lost on exit).
+// Stand-in for the game's server: the in-memory players, corps, teams, rooms and battles (no storage; all is lost on exit).
 using System;
 using System.Collections.Generic;
 
@@ -21,7 +21,10 @@ namespace GameServer
         public List<int> runeSlots = new List<int>();
         public Dictionary<int, int> heroRunePage = new Dictionary<int, int>();
         public Dictionary<string, int> options = new Dictionary<string, int>();
-        public int heroSex;
+        public int heroSex, loginTime, banUntil;
+        public p_view_card_info card;
+        public List<p_zone_info_item> zone = new List<p_zone_info_item>();
+        public Dictionary<string, object> clientValues = new Dictionary<string, object>();
         // rewards and progress: mission and achievement state, taken reward keys ("event:3" ...)
         public Dictionary<int, p_mission_data_toc> missions = new Dictionary<int, p_mission_data_toc>();
         public HashSet<string> taken = new HashSet<string>();
@@ -29,9 +32,10 @@ namespace GameServer
         public List<p_quiz_info> quiz = new List<p_quiz_info>();
         public List<p_match_record> history = new List<p_match_record>();
         public int matchCount, winCount, lotteryPoints;
+        public p_timer_box_win_box_data[] winBoxes;
         // play: the team, room and battle the player is in (0/null when none)
         public int teamId, roomId;
-        public Fight fight;
+        internal Fight fight;
     }
 
     public class Corps
@@ -40,8 +44,50 @@ namespace GameServer
         public List<long> members = new List<long>();
     }
 
+    public class Team
+    {
+        public int id;
+        public long leader;
+        public string name;
+        public bool open;
+        public byte verify_join, type;
+        public int verify_range, create_time;
+        public List<long> members = new List<long>();
+    }
+
+    public class Room
+    {
+        public int id;
+        public long leader;
+        public string rule = "ow";
+        public int map, max_player = 12;
+        public Dictionary<long, int> pos = new Dictionary<long, int>();
+        public List<long> spectators = new List<long>();
+    }
+
+    /// <summary>
+    /// A battle: actor id and camp of each player, picked heroes; it ends after roundTime seconds.
+    /// </summary>
+    internal class Fight
+    {
+        public uint rid;
+        public string type, rule;
+        public int map, start, stage;
+        public float roundTime = 300f;
+        public Dictionary<long, p_fight_role> roles = new Dictionary<long, p_fight_role>();
+        public System.Threading.Timer timer;
+        public bool over;
+        public Dictionary<long, bool> kickVote;
+        public long kicked;
+    }
+
     public class World
     {
+        public readonly Dictionary<int, Team> teams = new Dictionary<int, Team>();
+        public readonly Dictionary<int, Room> rooms = new Dictionary<int, Room>();
+        public readonly List<p_recruit> recruits = new List<p_recruit>();
+        public int nextTeamId = 1, nextRoomId = 1;
+        public uint nextFightId = 1;
         /// <summary>
         /// Every new role holds one of each of these (the default items the client equips).
         /// </summary>

@@ -417,6 +417,13 @@ namespace UnityEngine
 		public void Set(float x, float y, float w, float h) { m_XMin = x; m_YMin = y; m_Width = w; m_Height = h; }
 		public bool Contains(Vector2 p) { return p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax; }
 		public bool Contains(Vector3 p) { return Contains((Vector2)p); }
+		public bool Contains(Vector3 p, bool allowInverse)
+		{
+			if (!allowInverse) return Contains(p);
+			bool xIn = width < 0f ? (p.x <= xMin && p.x > xMax) : (p.x >= xMin && p.x < xMax);
+			bool yIn = height < 0f ? (p.y <= yMin && p.y > yMax) : (p.y >= yMin && p.y < yMax);
+			return xIn && yIn;
+		}
 		public static bool operator ==(Rect a, Rect b) { return a.Equals(b); }
 		public static bool operator !=(Rect a, Rect b) { return !a.Equals(b); }
 		public bool Equals(Rect o) { return m_XMin.Equals(o.m_XMin) && m_YMin.Equals(o.m_YMin) && m_Width.Equals(o.m_Width) && m_Height.Equals(o.m_Height); }

@@ -1,0 +1,449 @@
+// Stand-in for the game's server: jobs 20-28 that read or set the player's profile: rank lists and
+// seasons, career and cards, quiz, settings, report, chat ban, anti-addiction, vote kick, GM commands.
+using System;
+using System.Collections.Generic;
+
+namespace GameServer
+{
+    static partial class Handlers
+    {
+        // ---- rank and seasons ----
+
+        /// <summary>
+        /// A rank list's value: the RoleData field its DataName names, else the level.
+        /// </summary>
+        static int RankValue(Player p, string list)
+        {
+            string data = Cell(Tables.Row("ConfigRanklist", "Name", list), "DataName").ToLower();
+            System.Reflection.FieldInfo f = typeof(RoleData).GetField(data);
+            return f != null && f.FieldType == typeof(int) ? (int)f.GetValue(p.data) : p.data.level;
+        }
+
+        static List<Player> Ranked(Session s, string list)
+        {
+            List<Player> all = new List<Player>(s.World.All);
+            all.Sort((a, b) => RankValue(b, list) != RankValue(a, list) ? RankValue(b, list) - RankValue(a, list) : a.id.CompareTo(b.id));
+            return all;
+        }
+
+        static void On(Session s, tos_player_rank_list req)
+        {
+            List<Player> all = Ranked(s, req.name);
+            int page = Math.Max(1, req.page), start = (page - 1) * 30;
+            List<toc_player_rank_list.RankData> list = new List<toc_player_rank_list.RankData>();
+            for (int i = start; i < Math.Min(all.Count, start + 30); i++)
+            {
+                Player p = all[i];
+                Corps c;
+                s.World.corps.TryGetValue(p.corpsId, out c);
+                list.Add(new toc_player_rank_list.RankData { id = p.id, name = p.data.name, corps_name = c?.data.name ?? "", val = RankValue(p, req.name), ext = p.data.level, icon = p.data.icon });
+            }
+            s.Send(new toc_player_rank_list { name = req.name, page = page, start = start + 1, size = all.Count, list = list.ToArray() });
+        }
+
+        static toc_player_my_ranks.rank_info[] Ranks(Session s, Player p, string name)
+        {
+            List<toc_player_my_ranks.rank_info> ranks = new List<toc_player_my_ranks.rank_info>();
+            foreach (Dictionary<string, string> row in Tables.Rows("ConfigRanklist"))
+            {
+                string list = Cell(row, "Name");
+                if (p != null && (string.IsNullOrEmpty(name) || name == list))
+                    ranks.Add(new toc_player_my_ranks.rank_info { name = list, rank = Ranked(s, list).IndexOf(p) + 1, val = RankValue(p, list), ext = p.data.level });
+            }
+            return ranks.ToArray();
+        }
+
+        static void On(Session s, tos_player_my_ranks req)
+        {
+            s.Send(new toc_player_my_ranks { ranks = Ranks(s, s.Player, req.name) });
+        }
+
+        static void On(Session s, tos_player_view_ranks req)
+        {
+            Player p = s.World.Get(req.player_id) ?? s.World.FindByName(req.name);
+            s.Send(new toc_player_view_ranks { ranks = Array.ConvertAll(Ranks(s, p, null), r => new toc_player_view_ranks.rank_info { name = r.name, rank = r.rank, val = r.val, ext = r.ext }) });
+        }
+
+        static int TimeCell(Dictionary<string, string> row, string key)
+        {
+            int t;
+            DateTime d;
+            if (int.TryParse(Cell(row, key), out t))
+                return t;
+            return DateTime.TryParse(Cell(row, key), System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.AssumeUniversal, out d) ? (int)new DateTimeOffset(d).ToUnixTimeSeconds() : 0;
+        }
+
+        /// <summary>
+        /// The first ended season (ConfigRankSeason) whose reward the player has not taken.
+        /// </summary>
+        static Dictionary<string, string> EndedSeason(Player p)
+        {
+            return Tables.Rows("ConfigRankSeason").Find(r => TimeCell(r, "EndTime") > 0 && TimeCell(r, "EndTime") < World.Now() && !p.taken.Contains("season:" + Cell(r, "Season")));
+        }
+
+        static void On(Session s, tos_player_season_reward req)
+        {
+            Dictionary<string, string> row = s.Player == null ? null : EndedSeason(s.Player);
+            if (row != null)
+                s.Send(new toc_player_season_reward { season = (byte)IntCell(row, "Season"), honor_max = s.Player.data.honor_max });
+        }
+
+        /// <summary>
+        /// The season reward is the ConfigRanklistReward row of the player's place in the list it names.
+        /// </summary>
+        static void On(Session s, tos_player_get_season_reward req)
+        {
+            Dictionary<string, string> season = s.Player == null ? null : EndedSeason(s.Player);
+            if (season == null || !Take(s.Player, "season:" + Cell(season, "Season")))
+            {
+                Err(s, "player", "get_season_reward", "No season reward to take.");
+                return;
+            }
+            foreach (Dictionary<string, string> row in Tables.Rows("ConfigRanklistReward"))
+            {
+                int rank = Ranked(s, Cell(row, "Name")).IndexOf(s.Player) + 1;
+                if (rank >= IntCell(row, "BeginRank") && rank <= IntCell(row, "EndRank"))
+                {
+                    GiveAny(s, Cell(row, "RewardList"));
+                    break;
+                }
+            }
+        }
+
+        // ---- career and profile ----
+
+        static void SendCareer(Session s, Player p)
+        {
+            if (p == null)
+            {
+                Err(s, "player", "view_career_data", "No such player.");
+                return;
+            }
+            Dictionary<string, p_view_career_data> modes = new Dictionary<string, p_view_career_data>();
+            foreach (p_match_record r in p.history)
+            {
+                p_view_career_data d;
+                if (!modes.TryGetValue(r.game_mode, out d))
+                    modes[r.game_mode] = d = new p_view_career_data { game_mode_name = r.game_mode, current_honor = p.data.honor, max_honor = p.data.honor_max };
+                d.battle_count++;
+                if (r.is_win)
+                    d.battle_win_count++;
+            }
+            s.Send(new toc_player_view_career_data
+            {
+                view_career_data = new List<p_view_career_data>(modes.Values).ToArray(), player_id = p.id, cur_exp = p.data.exp, total_exp = p.data.exp, sex = p.data.sex,
+                level = p.data.level, name = p.data.name, icon = p.data.icon, forever_hero_count = p.items.FindAll(i => Cell(ItemRow(i.item_id), "SubType") == "HERO").Count,
+                match_count = p.matchCount, win_count = p.winCount, vip_level = p.data.vip_level, head_frame_id = p.data.head_frame_id
+            });
+        }
+
+        static void On(Session s, tos_player_view_career_data req)
+        {
+            SendCareer(s, s.World.Get(req.player_id != 0 ? req.player_id : s.Player?.id ?? 0));
+        }
+
+        static void On(Session s, tos_player_view_career_data_by_name req)
+        {
+            SendCareer(s, s.World.FindByName(req.player_name));
+        }
+
+        static void On(Session s, tos_player_view_hero_career_data req)
+        {
+            Player p = s.World.Get(req.player_id);
+            if (p == null)
+                return;
+            Dictionary<string, Dictionary<int, p_view_hero_career_data_hero_data>> modes = new Dictionary<string, Dictionary<int, p_view_hero_career_data_hero_data>>();
+            foreach (p_match_record r in p.history)
+            {
+                if (!modes.ContainsKey(r.game_mode))
+                    modes[r.game_mode] = new Dictionary<int, p_view_hero_career_data_hero_data>();
+                p_view_hero_career_data_hero_data h;
+                if (!modes[r.game_mode].TryGetValue(r.hero_id, out h))
+                    modes[r.game_mode][r.hero_id] = h = new p_view_hero_career_data_hero_data { hero_name = Cell(Tables.Row("ConfigHero", "ID", r.hero_id.ToString()), "DispName") };
+                h.hero_battle_count++;
+                if (r.is_win)
+                    h.hero_win_battle_count++;
+                h.hero_degree++;
+            }
+            List<p_view_hero_career_data_game_mode_data> data = new List<p_view_hero_career_data_game_mode_data>();
+            foreach (KeyValuePair<string, Dictionary<int, p_view_hero_career_data_hero_data>> kv in modes)
+                data.Add(new p_view_hero_career_data_game_mode_data { game_mode_name = kv.Key, hero_data = new List<p_view_hero_career_data_hero_data>(kv.Value.Values).ToArray() });
+            s.Send(new toc_player_view_hero_career_data { mode_data = data.ToArray(), player_id = p.id });
+        }
+
+        static void On(Session s, tos_player_view_match_history req)
+        {
+            Player p = s.World.Get(req.player_id);
+            if (p != null)
+                s.Send(new toc_player_view_match_history { player_id = p.id, records = p.history.GetRange(0, Math.Min(20, p.history.Count)).ToArray() });
+        }
+
+        static void On(Session s, tos_player_view_honor_badge req)
+        {
+            s.Send(new toc_player_view_honor_badge { infos = new p_honor_badge_info[0] });
+        }
+
+        /// <summary>
+        /// Every player keeps the full credit of 100: the stand-in records no misconduct.
+        /// </summary>
+        static void On(Session s, tos_player_view_credit_data req)
+        {
+            s.Send(new toc_player_view_credit_data { player_id = req.player_id, credit = 100, total_credit = 100, infos = new p_credit_info[0] });
+        }
+
+        static void On(Session s, tos_player_credit_history req)
+        {
+            s.Send(new toc_player_credit_history { infos = new p_credit_info[0] });
+        }
+
+        static void On(Session s, tos_player_view_card_info req)
+        {
+            Player p = s.World.Get(req.player_id);
+            if (p == null)
+                return;
+            Corps c;
+            s.World.corps.TryGetValue(p.corpsId, out c);
+            s.Send(new toc_player_view_card_info
+            {
+                player_id = p.id, name = p.data.name, icon = p.data.icon, level = p.data.level, corps_name = c?.data.name ?? "", vip_level = p.data.vip_level,
+                head_frame_id = p.data.head_frame_id, card_info = p.card ?? new p_view_card_info { tag = new string[0], need_mate = new string[0], hero_of_expertise = new string[0], online_day = new string[0], online_time = new string[0], signature = new string[0] }
+            });
+        }
+
+        static void On(Session s, tos_player_edit_card_info req)
+        {
+            if (s.Player == null)
+                return;
+            s.Player.card = req.card_info;
+            s.Send(new toc_player_edit_card_info());
+        }
+
+        static void On(Session s, tos_player_get_zone_info req)
+        {
+            Player p = s.World.Get(req.owner_id);
+            if (p != null)
+                s.Send(new toc_player_get_zone_info { p_zone_info = p.zone.ToArray() });
+        }
+
+        static void On(Session s, tos_player_edit_zone req)
+        {
+            if (s.Player == null)
+                return;
+            foreach (p_zone_info_item item in req.p_zone_info ?? new p_zone_info_item[0])
+            {
+                s.Player.zone.RemoveAll(z => z.key == item.key);
+                s.Player.zone.Add(item);
+            }
+            s.Send(new toc_player_edit_zone());
+        }
+
+        static void On(Session s, tos_player_view_master_info req)
+        {
+            s.Send(new toc_player_view_master_info { master_name = "" });
+        }
+
+        /// <summary>
+        /// Head frames are ConfigRoleIconBox rows; op_type 0 takes the frame off.
+        /// </summary>
+        static void On(Session s, tos_player_equip_frame_head_data req)
+        {
+            bool ok = s.Player != null && (req.op_type == 0 || Tables.Row("ConfigRoleIconBox", "ID", req.id.ToString()) != null);
+            if (ok)
+                s.Player.data.head_frame_id = req.op_type == 0 ? 0 : req.id;
+            s.Send(new toc_player_equip_frame_head_data { id = req.id, result = ok ? 0 : 1 });
+        }
+
+        static void On(Session s, tos_player_view_sharedcoin_data req)
+        {
+            if (s.Player != null)
+                s.Send(new toc_player_view_sharedcoin_data { daily_inc_cnt = 0, accumulate_cnt = s.Player.data.sharedcoin });
+        }
+
+        // ---- quiz: bets are kept; the stand-in decides no matches, so no bet wins ----
+
+        static void On(Session s, tos_player_quiz_select req)
+        {
+            if (s.Player == null || req.amount <= 0 || !Charge(s, "QUIZ#" + req.amount, 1, "player", "quiz_select"))
+                return;
+            s.Player.quiz.Add(new p_quiz_info { id = s.Player.quiz.Count + 1, season_id = req.season_id, stage_id = req.stage_id, team_id = req.team_id, amount = req.amount });
+            s.Send(new toc_player_quiz_select());
+        }
+
+        static void On(Session s, tos_player_quiz_his req)
+        {
+            if (s.Player != null)
+                s.Send(new toc_player_quiz_his { infos = s.Player.quiz.ToArray() });
+        }
+
+        static void On(Session s, tos_player_quiz_update req)
+        {
+            s.Send(new toc_player_quiz_update { have_reward = false });
+        }
+
+        static void On(Session s, tos_player_quiz_reward req)
+        {
+            s.Send(new toc_player_quiz_reward { reward_amount = 0 });
+        }
+
+        // ---- settings ----
+
+        static void SendOptions(Session s)
+        {
+            List<option> list = new List<option>();
+            foreach (KeyValuePair<string, int> kv in s.Player.options)
+                if (kv.Key.StartsWith("opt:"))
+                    list.Add(new option { option_type = kv.Key.Substring(4), option_val = kv.Value });
+            s.Send(new toc_player_options { options = list.ToArray() });
+        }
+
+        static void On(Session s, tos_player_set_option req)
+        {
+            if (s.Player == null || string.IsNullOrEmpty(req.option_type))
+                return;
+            s.Player.options["opt:" + req.option_type] = req.option_val;
+            SendOptions(s);
+        }
+
+        static void On(Session s, tos_player_client_value_update req)
+        {
+            if (s.Player != null && req.dict != null)
+                foreach (KeyValuePair<string, object> kv in req.dict)
+                    s.Player.clientValues[kv.Key] = kv.Value;
+        }
+
+        // ---- report, advice, chat ban, anti-addiction ----
+
+        static void On(Session s, tos_player_complain req)
+        {
+            Console.WriteLine("[server] complaint from {0} (type {1}): {2}", s.Player?.data.name, req.complain_type, req.content);
+        }
+
+        /// <summary>
+        /// One ConfigMisc cost entry "seconds#money type index#amount#name" of a list split by ';'.
+        /// </summary>
+        static string[] BanCost(string key, int cfg)
+        {
+            string[] entries = Cell(Tables.Row("ConfigMisc", "Key", key), "ValueStr").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+            return cfg >= 0 && cfg < entries.Length ? entries[cfg].Split('#') : entries.Length > 0 ? entries[0].Split('#') : null;
+        }
+
+        static bool ChargeBan(Session s, string[] cost, string key)
+        {
+            return cost != null && cost.Length > 2 && Charge(s, Enum.GetName(typeof(EnumMoneyType), int.Parse(cost[1])) + "#" + cost[2], 1, "player", key);
+        }
+
+        static void On(Session s, tos_player_ban_chat req)
+        {
+            Player p = s.World.Get(req.player_id);
+            string[] cost = BanCost("ban_chat_cost", req.cfg_id - 1);
+            if (s.Player == null || p == null || !ChargeBan(s, cost, "ban_chat"))
+                return;
+            p.banUntil = World.Now() + int.Parse(cost[0]);
+            s.Send(new toc_player_ban_chat { player_id = req.player_id, cfg_id = req.cfg_id });
+        }
+
+        static void On(Session s, tos_player_unban_chat req)
+        {
+            Player p = s.World.Get(req.player_id);
+            if (s.Player == null || p == null || p.banUntil <= World.Now())
+                return;
+            if (!ChargeBan(s, BanCost(p == s.Player ? "unban_my_chat_cost" : "unban_others_chat_cost", 0), "unban_chat"))
+                return;
+            p.banUntil = 0;
+            s.Send(new toc_player_unban_chat { player_id = req.player_id, cfg_id = req.cfg_id });
+        }
+
+        static void On(Session s, tos_player_query_ban_chat_data req)
+        {
+            Player p = s.World.Get(req.player_id);
+            s.Send(new toc_player_query_ban_chat_data { player_id = req.player_id, ban_timestamp = p != null && p.banUntil > World.Now() ? (uint)p.banUntil : 0 });
+        }
+
+        /// <summary>
+        /// The stand-in has no identity service: a name and an id number pass.
+        /// </summary>
+        static void On(Session s, tos_player_anti_addiction req)
+        {
+            s.Send(new toc_player_anti_addiction { anti_addiction = !string.IsNullOrEmpty(req.player_name) && !string.IsNullOrEmpty(req.id) ? 1 : 0 });
+        }
+
+        static void On(Session s, tos_player_set_anti_addiction_rate req)
+        {
+        }
+
+        // ---- vote kick: a majority of the other players in the battle kicks ----
+
+        static void On(Session s, tos_fight_can_vote_kick req)
+        {
+            s.Send(new toc_fight_can_vote_kick { can_vote = s.Player?.fight != null && s.Player.fight.roles.Count > 2 && s.Player.fight.kickVote == null });
+        }
+
+        static void On(Session s, tos_fight_begin_vote_kick req)
+        {
+            Fight f = s.Player?.fight;
+            p_fight_role me, kicked;
+            if (f == null || f.kickVote != null || !f.roles.TryGetValue(s.Player.id, out me) || !f.roles.TryGetValue(req.kicked_player_id, out kicked))
+                return;
+            f.kickVote = new Dictionary<long, bool> { { s.Player.id, true } };
+            f.kicked = req.kicked_player_id;
+            FightSend(s, f, new toc_fight_begin_vote_kick { sponsor_name = me.name, sponsor_id = me.id, kicked_player_name = kicked.name, kicked_player_id = kicked.id, reason = req.reason });
+        }
+
+        static void On(Session s, tos_fight_vote_kick req)
+        {
+            Fight f = s.Player?.fight;
+            p_fight_role me;
+            if (f == null || f.kickVote == null || s.Player.id == f.kicked || !f.roles.TryGetValue(s.Player.id, out me))
+                return;
+            f.kickVote[s.Player.id] = req.pro_or_con != 0;
+            FightSend(s, f, new toc_fight_vote_kick { from = me.id });
+            int voters = f.roles.Count - 1, pro = 0;
+            foreach (bool v in f.kickVote.Values)
+                pro += v ? 1 : 0;
+            if (pro * 2 <= voters && f.kickVote.Count < voters)
+                return;
+            long kicked = f.kicked;
+            f.kickVote = null;
+            Session target = s.Server.Find(kicked);
+            if (pro * 2 > voters && target != null)
+            {
+                uint sid = s.ReplySid;
+                target.ReplySid = 0;
+                On(target, new tos_fight_leave { is_kick_out = true });
+                s.ReplySid = sid;
+            }
+        }
+
+        // ---- GM commands: "add_money TYPE n", "add_item ID n", "level n", "vip n", "end_fight" ----
+
+        static void On(Session s, tos_player_gm req)
+        {
+            Player p = s.Player;
+            if (p == null)
+                return;
+            string[] args = (req.cmd ?? "").Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            int n = args.Length > 2 ? int.Parse(args[2]) : args.Length > 1 && int.TryParse(args[1], out n) ? n : 1;
+            switch (args.Length > 0 ? args[0] : "")
+            {
+                case "add_money": Give(s, args[1].ToUpper(), n); break;
+                case "add_item": Give(s, args[1], n); break;
+                case "level": p.data.level = n; SendMoney(s, "level", n); break;
+                case "vip": p.data.vip_level = n; SendMoney(s, "vip_level", n); break;
+                case "end_fight": if (p.fight != null) EndFight(s.Server, p.fight, p.fight.roles[p.id].camp); break;
+            }
+            List<string> items = new List<string>();
+            foreach (Dictionary<string, string> row in Tables.Rows("ConfigMall"))
+                items.Add("add_item " + Cell(row, "ItemId") + " 1");
+            s.Send(new toc_player_gm
+            {
+                list = new[]
+                {
+                    new toc_player_gm.gm_def { name = "money", cmds = new[] { "add_money COIN 10000", "add_money DIAMOND 1000", "add_money RUNE_CHIP 1000" } },
+                    new toc_player_gm.gm_def { name = "item", cmds = items.ToArray() },
+                    new toc_player_gm.gm_def { name = "role", cmds = new[] { "level " + (p.data.level + 1), "vip " + (p.data.vip_level + 1) } },
+                    new toc_player_gm.gm_def { name = "fight", cmds = new[] { "end_fight" } }
+                }
+            });
+        }
+    }
+}

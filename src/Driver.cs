@@ -272,6 +272,7 @@ public class Driver : MonoBehaviour
             gameObject.AddComponent<UIGmPanel>();
 
         gameObject.AddComponent<ClientSession>();
+        gameObject.AddComponent<졶.SceneManager>();
         gameObject.AddComponent<GameInputReceiver>();
         UIImageManager.Init();
         TextureManager.Init();
@@ -283,6 +284,7 @@ public class Driver : MonoBehaviour
         PopMenu.Init();
         new GameInput();
         new GameNetManager();
+        new 졶.WorldManager();
         new BattleRecordManager();
         new BattleEventManager();
         new SDropItemManager();

@@ -19,7 +19,9 @@ public class SdkManager : MonoBehaviour
     static SdkFactory _factory;
     static SdkBase _currentSdk;
 
-    private static bool m_enable = true;
+    // The channel SDKs answer only on the device (PlatformAPI calls Java on Android alone), so the editor runs
+    // without one and logs in through the hall's simulated login.
+    private static bool m_enable = !Application.isEditor;
 
     //海外渠道/国内渠道
     public static bool IsOverSea = true;

@@ -234,6 +234,20 @@ namespace GameServer
             }
         }
 
+        /// <summary>
+        /// A like on a player's settlement counts once per liker and battle; all in the battle see the count.
+        /// </summary>
+        static void On(Session s, tos_player_end_settle_like req)
+        {
+            Fight f = s.Player?.fight;
+            Player p = s.World.Get(req.player_id);
+            if (f == null || p == null || p == s.Player || !f.roles.ContainsKey(p.id) || !Take(s.Player, "like:" + f.rid + ":" + p.id))
+                return;
+            p.likes++;
+            f.roles[p.id].praised++;
+            FightSend(s, f, new toc_player_end_settle_like { actor = req.actor, player_id = p.id, settle_like = f.roles[p.id].praised });
+        }
+
         static void Record(Player p, Fight f, p_fight_role r, bool win, bool leave)
         {
             p.history.Insert(0, new p_match_record { time = World.Now(), is_leave = leave, is_win = win, hero_id = r.hero_id, game_mode = f.rule, gold_keys = new string[0], silver_keys = new string[0], copper_keys = new string[0] });

@@ -133,7 +133,7 @@ namespace GameServer
             {
                 view_career_data = new List<p_view_career_data>(modes.Values).ToArray(), player_id = p.id, cur_exp = p.data.exp, total_exp = p.data.exp, sex = p.data.sex,
                 level = p.data.level, name = p.data.name, icon = p.data.icon, forever_hero_count = p.items.FindAll(i => Cell(ItemRow(i.item_id), "SubType") == "HERO").Count,
-                match_count = p.matchCount, win_count = p.winCount, vip_level = p.data.vip_level, head_frame_id = p.data.head_frame_id
+                match_count = p.matchCount, like_count = p.likes, win_count = p.winCount, vip_level = p.data.vip_level, head_frame_id = p.data.head_frame_id
             });
         }
 

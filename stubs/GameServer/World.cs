@@ -31,7 +31,7 @@ namespace GameServer
         public Dictionary<int, p_signin_data_toc> signins = new Dictionary<int, p_signin_data_toc>();
         public List<p_quiz_info> quiz = new List<p_quiz_info>();
         public List<p_match_record> history = new List<p_match_record>();
-        public int matchCount, winCount, lotteryPoints;
+        public int matchCount, winCount, lotteryPoints, likes;
         public p_timer_box_win_box_data[] winBoxes;
         // play: the team, room and battle the player is in (0/null when none)
         public int teamId, roomId;

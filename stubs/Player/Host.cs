@@ -70,7 +70,7 @@ namespace Player
                 case "quit":
                     return false;
                 case "frames":
-                    EngineHost.Frames(int.Parse(rest));
+                    Frames(int.Parse(rest));
                     break;
                 case "screen":
                     output.Write(Screen());
@@ -91,6 +91,17 @@ namespace Player
                     break;
             }
             return true;
+        }
+
+        /// <summary>Runs frames with a little wall-clock time between them, as a device does, so that the
+        /// server's answers arrive while they run.</summary>
+        public static void Frames(int n)
+        {
+            for (int i = 0; i < n; i++)
+            {
+                EngineHost.Frame();
+                System.Threading.Thread.Sleep(10);
+            }
         }
 
         /// <summary>The active UI tree under each canvas, with the values a player reads.</summary>

@@ -1,0 +1,61 @@
+extern alias server;
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>The running program, once for the whole run: the game-server stand-in on the port that the
+    /// client's server list names, and Driver booted by the player host as the engine boots it.</summary>
+    public sealed class Session : IDisposable
+    {
+        public readonly server::GameServer.Server Server;
+        public readonly StringWriter Output = new StringWriter();
+        /// <summary>The screen after the boot chain ran, before anyone logged in.</summary>
+        public readonly string BootScreen;
+        bool m_loggedIn;
+
+        public Session()
+        {
+            string port = Environment.GetEnvironmentVariable("GAMESERVER_PORT");
+            Server = new server::GameServer.Server(string.IsNullOrEmpty(port) ? server::GameServer.Program.DefaultPort : int.Parse(port));
+            Server.Start();
+            Assert.NotNull(Player.Host.Boot(Output));
+            Frames(60);
+            BootScreen = Screen();
+        }
+
+        /// <summary>Logs in from the hall as a player does: a name, the login button, then frames.</summary>
+        public string LogIn()
+        {
+            if (!m_loggedIn)
+            {
+                Type("PanelHall/simulateLogin/inputAccount", "tester");
+                Click("PanelHall/simulateLogin/btnLogin");
+                Frames(60);
+                m_loggedIn = true;
+            }
+            return Screen();
+        }
+
+        public void Frames(int n) { Player.Host.Frames(n); }
+
+        public string Screen() { return Player.Host.Screen(); }
+
+        public void Click(string path) { Assert.True(Player.Host.Click(path, Output), Output.ToString()); }
+
+        public void Type(string path, string text) { Assert.True(Player.Host.TypeText(path, text, Output), Output.ToString()); }
+
+        public void Dispose()
+        {
+            EngineHost.Reset();
+            Server.Stop();
+        }
+    }
+
+    [CollectionDefinition("game")]
+    public class GameCollection : ICollectionFixture<Session> { }
+}

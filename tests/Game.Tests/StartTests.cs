@@ -1,0 +1,32 @@
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("game")]
+    public class StartTests
+    {
+        readonly Session m_session;
+
+        public StartTests(Session session) { m_session = session; }
+
+        // Job 1: boot, configs and resources loaded, the hall's login screen shown.
+        [Fact]
+        public void BootShowsTheHallLoginScreen()
+        {
+            Assert.Contains("PanelHall", m_session.BootScreen);
+            Assert.Contains("btnLogin [button]", m_session.BootScreen);
+            Assert.Contains("btnServerlist [button]", m_session.BootScreen);
+            Assert.Contains("\"Local\"", m_session.BootScreen);
+        }
+
+        // Job 2: server list, connect, verify, create the role and reach the main hall with the role's data.
+        [Fact]
+        public void LoginReachesTheMainHall()
+        {
+            string screen = m_session.LogIn();
+            Assert.Contains("PanelMain2", screen);
+            Assert.Contains("Lv.1", screen);
+            Assert.DoesNotContain("simulateLogin", screen);
+        }
+    }
+}

@@ -35,6 +35,10 @@ public abstract class BasePanel
     private List<ResourceItem> m_preLoadRes = new List<ResourceItem>();
     private List<Type> m_preLoadPanels = new List<Type>();
     private List<BasePanel> m_views = new List<BasePanel>();
+    /// <summary>
+    /// The views that were open when the panel hid; they show again with it.
+    /// </summary>
+    private List<BasePanel> m_hiddenViews = new List<BasePanel>();
     private List<BasePanel> m_childPanels = new List<BasePanel>();
     private List<Action> m_removeListeners = new List<Action>();
     private BasePanel m_parentPanel;
@@ -249,6 +253,10 @@ public abstract class BasePanel
         }
         for (int i = 0; i < m_views.Count; i++)
         {
+            if (m_views[i].IsOpenLogic())
+            {
+                m_hiddenViews.Add(m_views[i]);
+            }
             m_views[i].HidePanel();
         }
         if (!m_inited)
@@ -271,6 +279,7 @@ public abstract class BasePanel
             m_views[i].DestroyPanel();
         }
         m_views.Clear();
+        m_hiddenViews.Clear();
         m_viewList.Clear();
         m_childPanels.Clear();
         for (int i = 0; i < m_removeListeners.Count; i++)
@@ -559,6 +568,11 @@ public abstract class BasePanel
         }
         m_go.SetActive(true);
         m_tran.SetAsLastSibling();
+        for (int i = 0; i < m_hiddenViews.Count; i++)
+        {
+            m_hiddenViews[i].ShowPanel();
+        }
+        m_hiddenViews.Clear();
         OnShow();
         if (m_onShown != null)
         {

@@ -1,12 +1,14 @@
 using UnityEngine.UI;
 
 /// <summary>
-/// An instruction page (it may open during battle). Params: [0] title, [1] text.
+/// An instruction page (it may open during battle), opened by the GuidePanel step (params: [0]
+/// that step): shows the step's title and content; closing it completes the step.
 /// </summary>
 public class PanelGuide : BasePanel
 {
     private Text m_txtTitle;
     private Text m_txtContent;
+    private GameLogic.GuideStep m_step;
 
     public PanelGuide()
     {
@@ -22,13 +24,21 @@ public class PanelGuide : BasePanel
 
     public override void InitEvent()
     {
-        m_tran.Find("frame/btnClose").SetOnClickListener((target, eventData) => HidePanel());
+        m_tran.Find("frame/btnClose").SetOnClickListener((target, eventData) =>
+        {
+            if (m_step != null)
+            {
+                m_step.Complete();
+            }
+        });
     }
 
     public override void OnShow()
     {
-        m_txtTitle.text = HasParams(1) && m_params[0] != null ? m_params[0].ToString() : "";
-        m_txtContent.text = HasParams(2) && m_params[1] != null ? m_params[1].ToString() : "";
+        m_step = HasParams() ? m_params[0] as GameLogic.GuideStep : null;
+        ConfigGuideLine line = m_step != null ? m_step.Line : null;
+        m_txtTitle.text = line != null ? line.Title : "";
+        m_txtContent.text = line != null ? line.Content : "";
     }
 
     public override void OnHide()

@@ -48,6 +48,7 @@ namespace GameServer
             p.loginTime = World.Now();
             s.Send(new toc_login_select { id = p.id, data = p.data, times = World.Now() });
             SendOptions(s);
+            SendGmList(s);
             if (p.fight != null && !p.fight.over)
                 s.Send(new toc_player_match_state { is_gaming = true });
         }

@@ -31,8 +31,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// time 0 asks for the state; else time draws from the ConfigNewLottery rows of this type
-        /// (MoneyType), each drawn item given, for the ConfigLotteryCost price. Each draw is a point.
+        /// time 0 asks for the state; else time draws from the ConfigLottery rows of this type (the
+        /// prizes PanelLottery shows), each drawn item given, for the ConfigLotteryCost price. Each draw is a point.
         /// </summary>
         static void On(Session s, tos_player_new_lottery req)
         {
@@ -46,7 +46,7 @@ namespace GameServer
             List<int> rewardIds = new List<int>();
             if (req.time > 0)
             {
-                List<Dictionary<string, string>> pool = Tables.Rows("ConfigNewLottery").FindAll(r => IntCell(r, "MoneyType") == req.lottery_type);
+                List<Dictionary<string, string>> pool = Tables.Rows("ConfigLottery").FindAll(r => IntCell(r, "Type") == req.lottery_type);
                 Dictionary<string, string> cost = LotteryCost(req.lottery_type, req.time);
                 if (pool.Count == 0 || cost == null)
                 {

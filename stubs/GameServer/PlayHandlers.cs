@@ -300,7 +300,7 @@ namespace GameServer
                     camp_info = new[] { new p_camp_result { camp = 1, win = winCamp == 1 ? 1 : 0 }, new p_camp_result { camp = 2, win = winCamp == 2 ? 1 : 0 } }
                 });
                 target.Send(new toc_fight_end_settle { win_camp = winCamp, level = p.data.level, info = info.ToArray(), board_list = new p_end_board_info[0], scene_type = f.rule });
-                SendMissions(target);
+                UpdateMissions(target);
             }
         }
 

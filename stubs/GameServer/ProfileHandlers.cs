@@ -119,7 +119,10 @@ namespace GameServer
                 Err(s, "player", "view_career_data", "No such player.");
                 return;
             }
+            // Every mode the career screen lists has an entry, played or not.
             Dictionary<string, p_view_career_data> modes = new Dictionary<string, p_view_career_data>();
+            foreach (string m in new[] { "quick_fight", "ladder_fight", "street_fight" })
+                modes[m] = new p_view_career_data { game_mode_name = m, current_honor = p.data.honor, max_honor = p.data.honor_max };
             foreach (p_match_record r in p.history)
             {
                 p_view_career_data d;
@@ -316,10 +319,11 @@ namespace GameServer
         static void On(Session s, tos_player_complain req)
         {
             Console.WriteLine("[server] complaint from {0} (type {1}): {2}", s.Player?.data.name, req.complain_type, req.content);
+            s.Player?.complaints.Add(req.complain_type + ":" + req.content);
         }
 
         /// <summary>
-        /// One ConfigMisc cost entry "seconds#money type index#amount#name" of a list split by ';'.
+        /// One ConfigMisc cost entry "seconds#money item id#amount#icon" of a list split by ';'.
         /// </summary>
         static string[] BanCost(string key, int cfg)
         {
@@ -327,9 +331,19 @@ namespace GameServer
             return cfg >= 0 && cfg < entries.Length ? entries[cfg].Split('#') : entries.Length > 0 ? entries[0].Split('#') : null;
         }
 
+        /// <summary>
+        /// The money item ids the client's ItemDataManager.GetMoneyType knows.
+        /// </summary>
+        static readonly Dictionary<int, string> MoneyItems = new Dictionary<int, string> { { 5002, "COIN" }, { 5003, "DIAMOND" }, { 5010, "VOUNCH" } };
+
         static bool ChargeBan(Session s, string[] cost, string key)
         {
-            return cost != null && cost.Length > 2 && Charge(s, Enum.GetName(typeof(EnumMoneyType), int.Parse(cost[1])) + "#" + cost[2], 1, "player", key);
+            string money;
+            if (cost == null || cost.Length < 3)
+                return false;
+            if (cost[1] == "0")
+                return true;
+            return MoneyItems.TryGetValue(int.Parse(cost[1]), out money) && Charge(s, money + "#" + cost[2], 1, "player", key);
         }
 
         static void On(Session s, tos_player_ban_chat req)
@@ -427,10 +441,30 @@ namespace GameServer
             {
                 case "add_money": Give(s, args[1].ToUpper(), n); break;
                 case "add_item": Give(s, args[1], n); break;
-                case "level": p.data.level = n; SendMoney(s, "level", n); break;
-                case "vip": p.data.vip_level = n; SendMoney(s, "vip_level", n); break;
+                case "level": p.data.level = n; SendAttr(s, "level_up", n); break;
+                case "vip": p.data.vip_level = n; SendAttr(s, "vip_level", n); break;
                 case "end_fight": if (p.fight != null) EndFight(s.Server, p.fight, p.fight.roles[p.id].camp); break;
             }
+            SendGmList(s);
+        }
+
+        /// <summary>
+        /// A player attribute push ("level_up", "vip_level") in the form the client's attribute handler reads.
+        /// </summary>
+        static void SendAttr(Session s, string key, int val)
+        {
+            CDict v = new CDict();
+            v["key"] = key;
+            v["val"] = val;
+            s.SendJson("player", "attribute", v);
+        }
+
+        /// <summary>
+        /// The GM command list for the client's GM panel; the stand-in gives it to every role at login.
+        /// </summary>
+        static void SendGmList(Session s)
+        {
+            Player p = s.Player;
             List<string> items = new List<string>();
             foreach (Dictionary<string, string> row in Tables.Rows("ConfigMall"))
                 items.Add("add_item " + Cell(row, "ItemId") + " 1");

@@ -52,6 +52,15 @@ namespace GameServer
             s.Send(new toc_player_mission_data { missions = list.ToArray() });
         }
 
+        /// <summary>
+        /// Later progress goes as updates: the client takes the full list only for missions it doesn't know yet.
+        /// </summary>
+        static void UpdateMissions(Session s)
+        {
+            foreach (Dictionary<string, string> row in Tables.Rows("ConfigMission"))
+                s.Send(new toc_player_modify_mission { type = "update", mission = Mission(s.Player, row) });
+        }
+
         static void On(Session s, tos_player_mission_data req)
         {
             if (s.Player != null)

@@ -25,6 +25,7 @@ namespace GameServer
         public p_view_card_info card;
         public List<p_zone_info_item> zone = new List<p_zone_info_item>();
         public Dictionary<string, object> clientValues = new Dictionary<string, object>();
+        public List<string> complaints = new List<string>();
         // rewards and progress: mission and achievement state, taken reward keys ("event:3" ...)
         public Dictionary<int, p_mission_data_toc> missions = new Dictionary<int, p_mission_data_toc>();
         public HashSet<string> taken = new HashSet<string>();

@@ -82,6 +82,10 @@ namespace Player
                     int cut = rest.IndexOf(' ');
                     TypeText(cut < 0 ? rest : rest.Substring(0, cut), cut < 0 ? "" : rest.Substring(cut + 1), output);
                     break;
+                case "gui":
+                    if (!EngineHost.ClickGui(rest))
+                        output.WriteLine("no GUI button: " + rest);
+                    break;
                 case "key":
                     EngineHost.HoldKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
                     EngineHost.Frame();

@@ -569,6 +569,7 @@ namespace UnityEngine
 				RunInvokes();
 				s_Phase = Phase.Late;
 				ForEach("LateUpdate");
+				ForEach("OnGUI");
 				s_Phase = Phase.EndOfFrame;
 				ResumeCoroutines(Phase.EndOfFrame);
 				ProcessDestroys();

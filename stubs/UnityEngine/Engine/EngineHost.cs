@@ -33,7 +33,7 @@ namespace UnityEngine
 			return null;
 		}
 
-		// One frame: time, Start, FixedUpdate, Update, coroutines and invokes, LateUpdate, end of frame, destroys.
+		// One frame: time, Start, FixedUpdate, Update, coroutines and invokes, LateUpdate, OnGUI, end of frame, destroys.
 		public static void Frame() { Engine.Frame(); }
 		public static void Frames(int n) { for (int i = 0; i < n; i++) Engine.Frame(); }
 		// The key counts as held during the next frame only.
@@ -47,6 +47,8 @@ namespace UnityEngine
 			Resources.Reset();
 			Application.ResetCallbacks();
 		}
+		// Presses the immediate-mode GUI button with this label during the next frame; false when none drew it.
+		public static bool ClickGui(string label) { GUI.s_Press = label; Engine.Frame(); bool taken = GUI.s_Press == null; GUI.s_Press = null; return taken; }
 		public static IList<GameObject> Roots() { return Engine.Roots(); }
 	}
 }

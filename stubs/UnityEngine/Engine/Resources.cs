@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): only the members this project calls.
-// Loading from the repo's assets/ folder: a text file (path, path.txt, path.bytes) is a TextAsset; anything else
-// is a blank placeholder of the asked type (a GameObject placeholder prefab when no type is asked).
+// Loading from the repo's assets/ folder: a text file (path, path.txt, path.bytes) is a TextAsset, a sound file
+// (path.wav, path.ogg) an AudioClip; anything else is a blank placeholder of the asked type (a GameObject placeholder prefab when no type is asked).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -33,6 +33,14 @@ namespace UnityEngine
 				if (File.Exists(p)) return p;
 			return null;
 		}
+		// The clip standing for a sound file at this path, or null.
+		internal static AudioClip LoadAudio(string path)
+		{
+			foreach (string p in new[] { path + ".wav", path + ".ogg" })
+				if (File.Exists(p)) return new AudioClip { name = Path.GetFileNameWithoutExtension(p) };
+			return null;
+		}
+
 		internal static TextAsset LoadText(string path)
 		{
 			string f = FindTextFile(path);
@@ -64,6 +72,14 @@ namespace UnityEngine
 				{
 					TextAsset t = LoadText(Path.Combine(root, path));
 					if (t != null) return t;
+				}
+			}
+			if (type == null || type.IsAssignableFrom(typeof(AudioClip)))
+			{
+				foreach (string root in Roots())
+				{
+					AudioClip c = LoadAudio(Path.Combine(root, path));
+					if (c != null) return c;
 				}
 			}
 			return Placeholder(type, name);
@@ -139,7 +155,7 @@ namespace UnityEngine
 	}
 
 	// A bundle stands for one file: its text (the file itself, or the path without ".assetbundle" plus .txt/.bytes)
-	// is its main asset as a TextAsset; without text the main asset is a blank placeholder prefab.
+	// is its main asset as a TextAsset, else a sound file there (.wav/.ogg) as an AudioClip; else a blank placeholder prefab.
 	public sealed class AssetBundle : Object
 	{
 		string m_Path;
@@ -153,6 +169,7 @@ namespace UnityEngine
 			m_Name = Path.GetFileName(m_Path);
 			m_Bytes = bytes != null && bytes.Length > 0 ? bytes : null;
 		}
+		string Bare { get { return m_Path.EndsWith(".assetbundle", StringComparison.OrdinalIgnoreCase) ? m_Path.Substring(0, m_Path.Length - ".assetbundle".Length) : m_Path; } }
 		string Stem { get { string n = Path.GetFileName(m_Path); int i = n.IndexOf('.'); return i > 0 ? n.Substring(0, i) : n; } }
 
 		TextAsset Text()
@@ -167,7 +184,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (m_MainAsset == null) m_MainAsset = (Object)Text() ?? Engine.MakeBlank(Stem, true);
+				if (m_MainAsset == null) m_MainAsset = (Object)Text() ?? (Object)Assets.LoadAudio(Bare) ?? Engine.MakeBlank(Stem, true);
 				return m_MainAsset;
 			}
 		}

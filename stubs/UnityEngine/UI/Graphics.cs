@@ -129,7 +129,9 @@ namespace UnityEngine.UI
 			set { m_Material = value; }
 		}
 		public virtual Material materialForRendering { get { return material; } }
-		public virtual Texture mainTexture { get { return null; } }
+		static Texture2D s_WhiteTexture;
+		// Unity falls back to its white texture when a graphic has none.
+		public virtual Texture mainTexture { get { return s_WhiteTexture ?? (s_WhiteTexture = new Texture2D(4, 4) { name = "UnityWhite" }); } }
 		public RectTransform rectTransform { get { return m_RectTransform ?? (m_RectTransform = GetComponent<RectTransform>()); } }
 		public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
 		public CanvasRenderer canvasRenderer { get { return m_CanvasRenderer ?? (m_CanvasRenderer = GetComponent<CanvasRenderer>()); } }
@@ -194,7 +196,7 @@ namespace UnityEngine.UI
 		public FillMethod fillMethod { get; set; }
 		public int fillOrigin { get; set; }
 		public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
-		public override Texture mainTexture { get { return sprite != null ? sprite.texture : null; } }
+		public override Texture mainTexture { get { return sprite != null && sprite.texture != null ? sprite.texture : base.mainTexture; } }
 
 		public override void SetNativeSize()
 		{
@@ -207,7 +209,7 @@ namespace UnityEngine.UI
 	public class RawImage : MaskableGraphic
 	{
 		public Texture texture { get; set; }
-		public override Texture mainTexture { get { return texture; } }
+		public override Texture mainTexture { get { return texture != null ? texture : base.mainTexture; } }
 
 		public override void SetNativeSize()
 		{

@@ -1,5 +1,6 @@
 // Stand-in for Unity's UI (immediate-mode GUI, GUILayout, GUIStyle, GUISkin, GUIUtility, TextEditor): only the members this project calls.
-// Nothing is drawn and no control is ever pressed or edited: controls return the value they were given.
+// Nothing is drawn and no control is edited: controls return the value they were given; a button returns true once
+// when the host presses the label it draws (EngineHost.ClickGui).
 namespace UnityEngine
 {
 	public sealed class GUILayoutOption
@@ -58,6 +59,9 @@ namespace UnityEngine
 		public static Color contentColor { get; set; } = Color.white;
 		public static bool changed { get; set; }
 		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
+		// The label the host presses during the next OnGUI pass; the first button drawn with it takes the press.
+		internal static string s_Press;
+		internal static bool Pressed(string text) { if (s_Press == null || s_Press != text) return false; s_Press = null; return true; }
 		public static GUISkin skin { get; } = ScriptableObject.CreateInstance<GUISkin>();
 
 		public static void Label(Rect position, string text) { }
@@ -72,7 +76,7 @@ namespace UnityEngine
 		public static void Label(string text, params GUILayoutOption[] options) { }
 		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { }
 		public static void Box(string text, params GUILayoutOption[] options) { }
-		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
+		public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Pressed(text); }
 		public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return value; }
 		public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] options) { return value; }
 		public static string TextField(string text, params GUILayoutOption[] options) { return text; }

@@ -1,0 +1,41 @@
+extern alias server;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("game")]
+    public class CareerTests
+    {
+        readonly Session m_session;
+
+        public CareerTests(Session session) { m_session = session; }
+
+        // Job 21: the hall's head opens the career overview with the role's name, id and level from
+        // the server; its portrait opens the icon picker, and the chosen icon is saved on the server.
+        [Fact]
+        public void CareerShowsTheRoleAndChangesItsIcon()
+        {
+            m_session.LogIn();
+            server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
+            m_session.Click("PanelHall/head");
+            m_session.Frames(30);
+            string screen = m_session.Screen();
+            Assert.Contains("Name \"" + me.data.name + "\"", screen);
+            Assert.Contains("Text \"" + me.id + "\"", screen);
+            Assert.Contains("Level \"Level" + me.data.level + "\"", screen);
+
+            int icon = me.data.icon == 3 ? 2 : 3;
+            m_session.Click("PanelCareerOverall/Left/Overall/Icon");
+            m_session.Frames(20);
+            m_session.Click("PanelChangeRoleIcon/background/HeadIconGo/icon_list/content/" + icon);
+            m_session.Click("PanelChangeRoleIcon/background/HeadIconGo/btnOk");
+            m_session.Frames(20);
+            Assert.Equal(icon, me.data.icon);
+            Assert.Equal(icon, PlayerSystem.roleData.icon);
+
+            m_session.Click("PanelCareerInfo/btnback");
+            m_session.Frames(10);
+            Assert.DoesNotContain("PanelCareerInfo", m_session.Screen());
+        }
+    }
+}

@@ -1,0 +1,48 @@
+extern alias server;
+using Xunit;
+using Srv = server::GameServer;
+
+namespace Game.Tests
+{
+    // Job 18: corps, through PanelCorpsList, PanelCorpsCreate, PanelCorps and CorpsDataManager.
+    [Collection("game")]
+    public class CorpsTests
+    {
+        readonly Session m_session;
+
+        public CorpsTests(Session session) { m_session = session; }
+
+        [Fact]
+        public void CreatedCorpsOpensWithThePlayerAsLeader()
+        {
+            m_session.LogIn();
+            Srv.World world = m_session.Server.World;
+            Srv.Player me;
+            lock (world)
+                me = world.Roles("tester")[0];
+            Assert.Equal(0L, me.corpsId);
+            NetClient.Send(new tos_player_gm { cmd = "level 10" });
+            m_session.Frames(10);
+            m_session.Click("btnCorps");
+            m_session.Frames(20);
+            m_session.Click("my_corps");
+            m_session.Frames(10);
+            m_session.Type("PanelCorpsCreate/name_txt", "T4Wolves");
+            m_session.Click("PanelCorpsCreate/confirm_btn");
+            m_session.Frames(30);
+            string screen = m_session.Screen();
+            m_session.Click("PanelTip/background/btnOk");
+            m_session.Click("PanelLevelOpenTip/btnClose");
+            m_session.Click("PanelCorps/back");
+            m_session.Frames(10);
+            Srv.Corps corps;
+            lock (world)
+                corps = world.corps[me.corpsId];
+            Assert.Equal("T4Wolves", corps.data.name);
+            Assert.Equal(me.id, corps.data.leader_id);
+            Assert.Contains("PanelCorps", screen);
+            Assert.Contains("name \"T4Wolves\"", screen);
+            Assert.Contains("Your Corps is successfully created!", screen);
+        }
+    }
+}

@@ -1,0 +1,37 @@
+extern alias server;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Job 28: the editor's GM panel (UIGmPanel on Driver, drawn with OnGUI) runs the server's GM commands.
+    [Collection("game")]
+    public class GmTests
+    {
+        readonly Session m_session;
+
+        public GmTests(Session session) { m_session = session; }
+
+        /// <summary>Opens the GM panel, picks a section of the server's list, presses a command, closes the panel.</summary>
+        public static void Run(Session session, string section, string cmd)
+        {
+            Assert.True(EngineHost.ClickGui("GM"));
+            bool picked = EngineHost.ClickGui(section), pressed = picked && EngineHost.ClickGui(cmd);
+            session.Frames(20);
+            Assert.True(EngineHost.ClickGui("GM"));
+            Assert.True(pressed, "no GM command " + section + "/" + cmd);
+        }
+
+        [Fact]
+        public void GmPanelAddsMoney()
+        {
+            m_session.LogIn();
+            Assert.NotNull(Driver.singleton.gameObject.GetComponent<UIGmPanel>());
+            server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
+            int coin = me.data.coin;
+            Run(m_session, "money", "add_money COIN 10000");
+            Assert.Equal(coin + 10000, me.data.coin);
+            Assert.Equal(coin + 10000, PlayerSystem.roleData.coin);
+        }
+    }
+}

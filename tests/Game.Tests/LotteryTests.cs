@@ -1,0 +1,52 @@
+extern alias server;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("game")]
+    public class LotteryTests
+    {
+        readonly Session m_session;
+
+        public LotteryTests(Session session) { m_session = session; }
+
+        // Job 8: the mall's lottery (open from level 8): one gold draw is paid, its prize given and shown.
+        [Fact]
+        public void GoldDrawPaysAndGivesAPrize()
+        {
+            m_session.LogIn();
+            server::GameServer.Player me = MissionTests.Me(m_session);
+            int level = me.data.level;
+            NetClient.Send(new tos_player_gm { cmd = "level 8" });
+            NetClient.Send(new tos_player_gm { cmd = "add_money COIN 100" });
+            m_session.Frames(10);
+            m_session.Click("count/downBarContent/btnMall");
+            m_session.Frames(30);
+            try
+            {
+                m_session.Click("mallbg/malltabgroup/content/tabChoujiang");
+                m_session.Frames(30);
+                Assert.Contains("textName \"Upgrade Stone x14\"", m_session.Screen());
+                int coin = me.data.coin, points = me.lotteryPoints, stones = MissionTests.Count(m_session, 5002);
+                m_session.Click("Sprize_1/BtnBuyOne");
+                m_session.Frames(10);
+                m_session.Click("PanelTip/background/btnOk");
+                m_session.Frames(300);
+
+                Assert.Equal(coin - 100, me.data.coin);
+                Assert.Equal(points + 1, me.lotteryPoints);
+                Assert.True(MissionTests.Count(m_session, 5002) > stones);
+                Assert.Contains("PanelLotterShowReward", m_session.Screen());
+                m_session.Click("PanelLotterShowReward/close");
+                m_session.Frames(10);
+            }
+            finally
+            {
+                UIManager.HidePanel<PanelLottery>();
+                m_session.Click("PanelMall/back");
+                NetClient.Send(new tos_player_gm { cmd = "level " + level });
+                m_session.Frames(10);
+            }
+        }
+    }
+}

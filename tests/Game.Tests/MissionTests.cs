@@ -1,0 +1,63 @@
+extern alias server;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("game")]
+    public class MissionTests
+    {
+        readonly Session m_session;
+
+        public MissionTests(Session session) { m_session = session; }
+
+        internal static server::GameServer.Player Me(Session session)
+        {
+            return session.Server.World.Get(PlayerSystem.roleId);
+        }
+
+        internal static int Count(Session session, int itemId)
+        {
+            int n = 0;
+            lock (session.Server.World)
+                foreach (server::p_item item in Me(session).items)
+                    if (item.item_id == itemId)
+                        n += item.item_cnt;
+            return n;
+        }
+
+        // Job 9: the daily missions list; a mission finished in battle is shown done and its reward taken from its row.
+        [Fact]
+        public void FinishedDailyMissionGivesItsReward()
+        {
+            m_session.LogIn();
+            m_session.Click("count/downBarContent/btnDailyTask");
+            m_session.Frames(30);
+            try
+            {
+                Assert.Contains("missioindesc \"Finish 3 games\"", m_session.Screen());
+
+                // Three games played; the server pushes the progress as it does at a battle's end.
+                lock (m_session.Server.World)
+                {
+                    Me(m_session).matchCount += 3;
+                    typeof(server::GameServer.Server).Assembly.GetType("GameServer.Handlers")
+                        .GetMethod("UpdateMissions", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)
+                        .Invoke(null, new object[] { m_session.Server.Find(PlayerSystem.roleId) });
+                }
+                m_session.Frames(30);
+                int before = Count(m_session, 5002);
+                m_session.Click("missionitem0/gainreward");
+                m_session.Frames(30);
+
+                Assert.Equal(3, Me(m_session).missions[1].status);
+                Assert.Equal(before + 5, Count(m_session, 5002));
+                Assert.Contains("donetips", m_session.Screen());
+            }
+            finally
+            {
+                m_session.Click("PanelMissionAndAchieve/btnback");
+                m_session.Frames(10);
+            }
+        }
+    }
+}

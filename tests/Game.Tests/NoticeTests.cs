@@ -1,0 +1,48 @@
+extern alias server;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Job 27: notices and tips: the update bulletin and the tip that a level opens a feature.
+    [Collection("game")]
+    public class NoticeTests
+    {
+        readonly Session m_session;
+
+        public NoticeTests(Session session) { m_session = session; }
+
+        // Reaching a level that ConfigUIOpen names pops the level-open tip with that row's text.
+        [Fact]
+        public void LevelUpShowsTheLevelOpenTip()
+        {
+            m_session.LogIn();
+            server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
+            int level = me.data.level;
+            me.data.level = PlayerSystem.roleData.level = 4;
+            // Any GM command sends the list again, now offering "level 5".
+            GmTests.Run(m_session, "money", "add_money COIN 10000");
+            GmTests.Run(m_session, "role", "level 5");
+            Assert.Equal(5, PlayerSystem.roleData.level);
+            Assert.True(UIManager.IsOpen<PanelLevelOpenTip>());
+            Assert.Contains("txt_des \"Ranked match opens at Lv.5\"", m_session.Screen());
+            m_session.Click("PanelLevelOpenTip/btnClose");
+            m_session.Frames(2);
+            Assert.False(UIManager.IsOpen<PanelLevelOpenTip>());
+            me.data.level = PlayerSystem.roleData.level = System.Math.Max(level, 5);
+        }
+
+        // The bulletin shows announcement 1 with its escaped line breaks made real.
+        [Fact]
+        public void BulletinShowsTheAnnouncement()
+        {
+            m_session.LogIn();
+            UIManager.PopPanel<PanelUpdateBulitin>();
+            m_session.Frames(5);
+            string screen = m_session.Screen();
+            Assert.Contains("title \"Update notes\"", screen);
+            Assert.Equal("New heroes\nNew maps", UnityEngine.GameObject.Find("PanelUpdateBulitin/scroll/content").GetComponent<UnityEngine.UI.Text>().text);
+            UIManager.HidePanel<PanelUpdateBulitin>();
+            m_session.Frames(2);
+        }
+    }
+}

@@ -1,0 +1,54 @@
+extern alias server;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("game")]
+    public class RuneTests
+    {
+        readonly Session m_session;
+
+        public RuneTests(Session session) { m_session = session; }
+
+        static int Chips(Session session)
+        {
+            return MissionTests.Count(session, 7001) + MissionTests.Count(session, 7002) + MissionTests.Count(session, 7003);
+        }
+
+        // Job 7: the chip shop's gold draw (chips open at level 10): paid, a chip given and shown.
+        [Fact]
+        public void GoldChipDrawPaysAndGivesAChip()
+        {
+            m_session.LogIn();
+            server::GameServer.Player me = MissionTests.Me(m_session);
+            int level = me.data.level;
+            NetClient.Send(new tos_player_gm { cmd = "level 10" });
+            NetClient.Send(new tos_player_gm { cmd = "add_money COIN 2000" });
+            m_session.Frames(10);
+            m_session.Click("count/downBarContent/btnRune");
+            m_session.Frames(30);
+            try
+            {
+                m_session.Click("frame/group/content/RuneShop");
+                m_session.Frames(30);
+                m_session.Click("bottomObj/btnchouqu");
+                m_session.Frames(30);
+                int coin = me.data.coin, chips = Chips(m_session);
+                m_session.Click("PanelRuneLottery/btnGlodOneTimes");
+                m_session.Frames(150);
+
+                Assert.Equal(coin - 2000, me.data.coin);
+                Assert.Equal(chips + 1, Chips(m_session));
+                Assert.Contains("PanelGetItemSimple", m_session.Screen());
+            }
+            finally
+            {
+                UIManager.HidePanel("PanelGetItemSimple");
+                UIManager.HidePanel<PanelLevelOpenTip>();
+                UIManager.ShowPanel<PanelMain2>();
+                NetClient.Send(new tos_player_gm { cmd = "level " + level });
+                m_session.Frames(10);
+            }
+        }
+    }
+}

@@ -307,7 +307,7 @@ public class PanelHero : BasePanel
 	void OnBtnSkill(GameObject target, PointerEventData eventdata)
 	{
 		ConfigHeroLine data = ConfigManager.GetConfig<ConfigHero> ().GetLine (SelectedHeroId);
-		UIManager.PopPanel<PanelSkillInfo>(new object[]{ m_skillListInfo.ToArray (),data.DispName,data.TypeDes,"heroTypeSmall_"+data.Type});
+		UIManager.PopPanel<PanelSkillInfo>(new object[]{ data });
 
 	}
 
@@ -691,7 +691,8 @@ public class PanelHero : BasePanel
         // params.
         SelectedHeroId = 0;
         m_params = null;
-        UIManager.GetPanel<PanelHeroList>().ClearParam();
+        // The list is PanelShop's view, not a panel of its own, unless it was opened as one.
+        UIManager.GetPanel<PanelHeroList>()?.ClearParam();
 
     }
     

@@ -308,6 +308,17 @@ namespace GameServer
                 Err(s, "player", "chat", "You are banned from chat.");
                 return;
             }
+            // a loudspeaker message (channel 8, or 11 for the small one) uses up one loudspeaker item
+            if (req.channel == 8 || req.channel == 11)
+            {
+                p_item laba = me.items.Find(i => i.item_id == (req.channel == 8 ? 5208 : 5209) && i.item_cnt > 0);
+                if (laba == null)
+                {
+                    Err(s, "player", "chat", "No loudspeaker.");
+                    return;
+                }
+                TakeItem(s, laba, 1);
+            }
             toc_player_chat_msg msg = new toc_player_chat_msg
             {
                 channel = req.channel, from = me.id, msg = req.msg, icon = me.data.icon, name = me.data.name, sex = me.data.sex,

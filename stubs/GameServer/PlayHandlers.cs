@@ -97,7 +97,7 @@ namespace GameServer
             int actor = 1;
             foreach (Player p in players)
             {
-                int camp = room != null && room.pos.ContainsKey(p.id) && room.pos[p.id] >= room.max_player / 2 ? 2 : 1;
+                int camp = room != null && room.pos.ContainsKey(p.id) && room.pos[p.id] % 2 == 0 ? 2 : 1;
                 f.roles[p.id] = new p_fight_role
                 {
                     id = actor++, pid = p.id, camp = camp, name = p.data.name, icon = p.data.icon, level = p.data.level, honor = p.data.honor,
@@ -326,9 +326,12 @@ namespace GameServer
             return s.Player != null && s.World.rooms.TryGetValue(s.Player.roomId, out room) ? room : null;
         }
 
-        static int FreePos(Room room, int from, int to)
+        /// <summary>
+        /// Seats run from 1 to max_player as the client reads them: odd seats are side 1, even seats side 2.
+        /// </summary>
+        static int FreePos(Room room, int from, int to, int step = 1)
         {
-            for (int i = from; i < to; i++)
+            for (int i = from; i < to; i += step)
                 if (!room.pos.ContainsValue(i))
                     return i;
             return -1;
@@ -336,7 +339,7 @@ namespace GameServer
 
         static void JoinRoom(Session s, Room room, Player p)
         {
-            int pos = FreePos(room, 0, room.max_player);
+            int pos = FreePos(room, 1, room.max_player + 1);
             if (pos < 0)
             {
                 Err(s, "room", "join", "The room is full.");
@@ -380,8 +383,7 @@ namespace GameServer
             Room room = MyRoom(s);
             if (room == null || !room.pos.ContainsKey(s.Player.id))
                 return;
-            int half = room.max_player / 2;
-            int pos = room.pos[s.Player.id] < half ? FreePos(room, half, room.max_player) : FreePos(room, 0, half);
+            int pos = FreePos(room, room.pos[s.Player.id] % 2 == 1 ? 2 : 1, room.max_player + 1, 2);
             if (pos >= 0)
                 room.pos[s.Player.id] = pos;
             SendRoom(s, room);

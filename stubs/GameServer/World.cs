@@ -15,6 +15,8 @@ namespace GameServer
         public List<long> blacks = new List<long>();
         public List<long> fans = new List<long>();
         public long corpsId;
+        // master and apprentice: players who asked this one to be their master
+        public List<long> masterApplies = new List<long>();
         // heroes, runes and settings: equip groups by hero id, rune pages, bought rune slots
         public Dictionary<int, p_bag> bags = new Dictionary<int, p_bag>();
         public List<p_rune_page> runePages = new List<p_rune_page>();

@@ -10,8 +10,9 @@ namespace Game.Tests
 
         public CareerTests(Session session) { m_session = session; }
 
-        // Job 21: the hall's head opens the career overview with the role's name, id and level from
-        // the server; its portrait opens the icon picker, and the chosen icon is saved on the server.
+        // Job 21: the hall's head opens the career overview with the role's name, id, level and
+        // battle count from the server; its portrait opens the icon picker, and the chosen icon is
+        // saved on the server.
         [Fact]
         public void CareerShowsTheRoleAndChangesItsIcon()
         {
@@ -23,6 +24,7 @@ namespace Game.Tests
             Assert.Contains("Name \"" + me.data.name + "\"", screen);
             Assert.Contains("Text \"" + me.id + "\"", screen);
             Assert.Contains("Level \"Level" + me.data.level + "\"", screen);
+            Assert.Matches("ItemFightTimes\\s+Val \"" + me.matchCount + "\"", screen);
 
             int icon = me.data.icon == 3 ? 2 : 3;
             m_session.Click("PanelCareerOverall/Left/Overall/Icon");

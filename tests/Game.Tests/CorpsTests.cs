@@ -21,8 +21,11 @@ namespace Game.Tests
             lock (world)
                 me = world.Roles("tester")[0];
             Assert.Equal(0L, me.corpsId);
-            NetClient.Send(new tos_player_gm { cmd = "level 10" });
+            if (me.data.level < 10)
+                NetClient.Send(new tos_player_gm { cmd = "level 10" });
             m_session.Frames(10);
+            if (m_session.Screen().Contains("PanelLevelOpenTip"))
+                m_session.Click("PanelLevelOpenTip/btnClose");
             m_session.Click("btnCorps");
             m_session.Frames(20);
             m_session.Click("my_corps");
@@ -32,7 +35,6 @@ namespace Game.Tests
             m_session.Frames(30);
             string screen = m_session.Screen();
             m_session.Click("PanelTip/background/btnOk");
-            m_session.Click("PanelLevelOpenTip/btnClose");
             m_session.Click("PanelCorps/back");
             m_session.Frames(10);
             Srv.Corps corps;

@@ -59,5 +59,35 @@ namespace Game.Tests
                 m_session.Frames(10);
             }
         }
+
+        // Job 9: an achievement stage reached by games played is claimed from its module's stage view.
+        [Fact]
+        public void ReachedAchievementStageGivesItsReward()
+        {
+            m_session.LogIn();
+            lock (m_session.Server.World)
+                Me(m_session).matchCount++;
+            AchieveManager.RequestAchievement();
+            m_session.Frames(10);
+            m_session.Click("count/downBarContent/btnAchieve");
+            m_session.Frames(30);
+            try
+            {
+                m_session.Click("TitleList/Title/render1/Background");
+                m_session.Frames(10);
+                Assert.Contains("txt_name \"Bronze Veteran\"", m_session.Screen());
+                int before = Count(m_session, 5002);
+                m_session.Click("stage/btnRecive");
+                m_session.Frames(30);
+
+                Assert.Contains("achieve:101", Me(m_session).taken);
+                Assert.Equal(before + 5, Count(m_session, 5002));
+            }
+            finally
+            {
+                m_session.Click("PanelAchievement2/btnback");
+                m_session.Frames(10);
+            }
+        }
     }
 }

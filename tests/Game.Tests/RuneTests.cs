@@ -50,5 +50,42 @@ namespace Game.Tests
                 m_session.Frames(10);
             }
         }
+
+        // Job 7: batch sell of the level-1 chips from the chip shop: each sold for its SellPrice in chip dust.
+        [Fact]
+        public void BatchSellTurnsChipsIntoDust()
+        {
+            m_session.LogIn();
+            server::GameServer.Player me = MissionTests.Me(m_session);
+            int level = me.data.level;
+            NetClient.Send(new tos_player_gm { cmd = "level 10" });
+            NetClient.Send(new tos_player_gm { cmd = "add_item 7001 2" });
+            m_session.Frames(10);
+            m_session.Click("count/downBarContent/btnRune");
+            m_session.Frames(30);
+            try
+            {
+                m_session.Click("frame/group/content/RuneShop");
+                m_session.Frames(30);
+                m_session.Click("bottomObj/btnSell");
+                m_session.Frames(30);
+                int dust = me.data.rune_chip, chips = Chips(m_session);
+                m_session.Click("itemCount/levelItem0");
+                m_session.Click("selectLevelObj/btnSell");
+                m_session.Frames(30);
+
+                Assert.Equal(0, Chips(m_session));
+                Assert.Equal(dust + 10 * chips, me.data.rune_chip);
+                Assert.Contains("Text \"Chip Dust\"", m_session.Screen());
+            }
+            finally
+            {
+                UIManager.HidePanel("PanelGetItemSimple");
+                UIManager.HidePanel<PanelLevelOpenTip>();
+                UIManager.ShowPanel<PanelMain2>();
+                NetClient.Send(new tos_player_gm { cmd = "level " + level });
+                m_session.Frames(10);
+            }
+        }
     }
 }

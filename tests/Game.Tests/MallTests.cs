@@ -1,0 +1,107 @@
+extern alias server;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Job 4: the mall's hero tab, buying a hero with game money through the buy panel and its confirm tip.
+    [Collection("game")]
+    public class MallTests
+    {
+        readonly Session m_session;
+
+        public MallTests(Session session) { m_session = session; }
+
+        internal static server::GameServer.Player Me(Session session)
+        {
+            return session.Server.World.Get(PlayerSystem.roleId);
+        }
+
+        /// <summary>How many of an item the player holds on the server.</summary>
+        internal static int Count(Session session, int itemId)
+        {
+            lock (session.Server.World)
+            {
+                server::p_item item = Me(session).items.Find(i => i.item_id == itemId);
+                return item == null ? 0 : item.item_cnt;
+            }
+        }
+
+        /// <summary>The path of the hero tab's card that shows this name.</summary>
+        internal static string Card(string screen, string name)
+        {
+            Match m = Regex.Match(screen, "(ItemHeroOrSkin\\d+)\\s+HeroIcon\\s+Text \"" + name + "\"");
+            Assert.True(m.Success, screen);
+            return m.Groups[1].Value;
+        }
+
+        void OpenHeroTab()
+        {
+            m_session.LogIn();
+            m_session.Click("count/downBarContent/btnMall");
+            m_session.Frames(30);
+            m_session.Click("malltabgroup/content/tabHero");
+            m_session.Frames(20);
+        }
+
+        void Close()
+        {
+            m_session.Click("PanelMall/back");
+            m_session.Frames(20);
+        }
+
+        [Fact]
+        public void BuyingAHeroWithGoldTakesThePriceAndGivesTheHero()
+        {
+            OpenHeroTab();
+            server::GameServer.Player me = Me(m_session);
+            int coin = me.data.coin;
+            Assert.Equal(0, Count(m_session, 12));
+            m_session.Click(Card(m_session.Screen(), "Sniper") + "/Buybtn");
+            m_session.Frames(20);
+            Assert.Contains("cost \"3000\"", m_session.Screen());
+            m_session.Click("PanelBuyHero/btnGrid/content/itemBuy0");
+            m_session.Frames(20);
+            Assert.Contains("to buy the hero <color=cyan>Sniper</color>", m_session.Screen());
+            m_session.Click("PanelTip/background/btnOk");
+            m_session.Frames(30);
+
+            Assert.Equal(coin - 3000, me.data.coin);
+            Assert.Equal(coin - 3000, PlayerSystem.roleData.coin);
+            Assert.Equal(1, Count(m_session, 12));
+            string screen = m_session.Screen();
+            Assert.Contains("Successfully bought", screen);
+            Assert.Matches(Card(screen, "Sniper") + "\\s+HeroIcon\\s+Text \"Sniper\"\\s+Buybtn\\s+Text \"Owned\"", screen);
+            if (screen.Contains("PanelNewHeroSkinShare"))
+                m_session.Click("PanelNewHeroSkinShare/btnObj/btnOk");
+            Close();
+        }
+
+        [Fact]
+        public void BuyingWithoutEnoughDiamondsIsRefusedAndTakesNothing()
+        {
+            OpenHeroTab();
+            server::GameServer.Player me = Me(m_session);
+            int diamond = me.data.diamond;
+            lock (m_session.Server.World)
+                me.data.diamond = 100;
+            PlayerSystem.roleData.diamond = 100;
+            m_session.Click(Card(m_session.Screen(), "Medic") + "/Buybtn");
+            m_session.Frames(20);
+            m_session.Click("PanelBuyHero/btnGrid/content/itemBuy1");
+            m_session.Frames(20);
+            m_session.Click("PanelTip/background/btnOk");
+            m_session.Frames(30);
+            Assert.Contains("Top up now?", m_session.Screen());
+            m_session.Click("PanelTip/background/btnClose");
+            m_session.Frames(10);
+
+            Assert.Equal(100, me.data.diamond);
+            Assert.Equal(0, Count(m_session, 13));
+            lock (m_session.Server.World)
+                me.data.diamond = diamond;
+            PlayerSystem.roleData.diamond = diamond;
+            Close();
+        }
+    }
+}

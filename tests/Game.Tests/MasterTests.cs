@@ -1,0 +1,55 @@
+extern alias server;
+using Xunit;
+using Srv = server::GameServer;
+
+namespace Game.Tests
+{
+    // Job 19: master and apprentice, through PanelFriend's master tab, PanelMaster, PanelMasterRecommend,
+    // PanelMasterVerify and MasterManager.
+    [Collection("game")]
+    public class MasterTests
+    {
+        readonly Session m_session;
+
+        public MasterTests(Session session) { m_session = session; }
+
+        [Fact]
+        public void ApplyingToARecommendedMasterReachesHim()
+        {
+            m_session.LogIn();
+            Srv.World world = m_session.Server.World;
+            Srv.Player me, master;
+            lock (world)
+            {
+                me = world.Roles("tester")[0];
+                master = world.FindByName("T4Master") ?? world.Create("acct_T4Master", "T4Master");
+                master.data.level = 99;
+            }
+            if (me.data.level < 10)
+                NetClient.Send(new tos_player_gm { cmd = "level 10" });
+            m_session.Frames(10);
+            if (m_session.Screen().Contains("PanelLevelOpenTip"))
+                m_session.Click("PanelLevelOpenTip/btnClose");
+            m_session.Click("btnRelation");
+            m_session.Frames(20);
+            m_session.Click("frame/left/tabs/ToggleMaster");
+            m_session.Frames(10);
+            m_session.Click("btns/find_master");
+            m_session.Frames(20);
+            string list = m_session.Screen();
+            Assert.Contains("name \"T4Master\"", list);
+            m_session.Click("PanelMasterRecommend/ScrollRect/content/line0/btn_accept");
+            m_session.Frames(10);
+            m_session.Type("PanelMasterVerify/InputField", "teach me");
+            m_session.Click("PanelMasterVerify/btnOK");
+            m_session.Frames(20);
+            string sent = m_session.Screen();
+            m_session.Click("PanelMasterRecommend/btnClose");
+            m_session.Click("PanelFriend/btnback");
+            m_session.Frames(10);
+            Assert.Contains("Successfully apply for tutor", sent);
+            lock (world)
+                Assert.Contains(me.id, master.masterApplies);
+        }
+    }
+}

@@ -25,6 +25,8 @@ public class CameraManager
             m_camera = go.AddComponent<Camera>();
         }
         GameObject root = new GameObject("SceneCameraRoot");
+        // The rig is made before the battle scene loads and holds the camera through it.
+        Object.DontDestroyOnLoad(root);
         m_root = root.transform;
         m_root.position = m_camera.transform.position;
         m_root.rotation = m_camera.transform.rotation;

@@ -119,8 +119,13 @@ namespace GameServer
             p_item item = s.Player?.items.Find(i => i.uid == req.uid);
             bool ok = item != null && req.number > 0 && req.number <= item.item_cnt;
             s.Send(new toc_player_sell_item { result = ok });
-            if (ok)
-                TakeItem(s, item, req.number);
+            if (!ok)
+                return;
+            // each one sold gives the item row's SellGet ("COIN#100")
+            string sellGet = Cell(ItemRow(item.item_id), "SellGet");
+            for (int i = 0; i < req.number; i++)
+                GiveList(s, sellGet);
+            TakeItem(s, item, req.number);
         }
 
         static void On(Session s, tos_player_del_item req)

@@ -101,7 +101,7 @@ namespace GameServer
                 f.roles[p.id] = new p_fight_role
                 {
                     id = actor++, pid = p.id, camp = camp, name = p.data.name, icon = p.data.icon, level = p.data.level, honor = p.data.honor,
-                    team_id = p.teamId, corps_id = p.corpsId, vip_level = p.data.vip_level, head_frame_id = p.data.head_frame_id, pos = new float[3]
+                    team_id = p.teamId, corps_id = p.corpsId, vip_level = p.data.vip_level, head_frame_id = p.data.head_frame_id, pos = new float[5], state = 1
                 };
                 p.fight = f;
             }
@@ -109,16 +109,19 @@ namespace GameServer
             foreach (Dictionary<string, string> row in Tables.Rows("ConfigHero"))
                 heroes.Add(IntCell(row, "ID"));
             p_fight_role[] list = new List<p_fight_role>(f.roles.Values).ToArray();
+            Server server = s.Server;
             foreach (p_fight_role r in list)
             {
                 Push(s, r.pid, new toc_fight_enter { type = type, rid = f.rid, map = map, rule = rule, myid = r.id, round_time = f.roundTime, server_addr = "", server_port = 0 });
-                Push(s, r.pid, new toc_fight_game_info
+                toc_fight_game_info info = new toc_fight_game_info
                 {
                     now = 0, list = list, state = new p_fight_state { state = 3, round = 1 }, round_time = f.roundTime, free_heros = heroes.ToArray(),
                     camps = new[] { new p_camp_info { camp = 1 }, new p_camp_info { camp = 2 } }
-                });
+                };
+                // The client loads the battle scene on enter; the game info follows once it is in.
+                long pid = r.pid;
+                System.Threading.Tasks.Task.Delay(1000).ContinueWith(t => { lock (server.World) { Session target = server.Find(pid); if (target != null && !f.over) target.Send(info); } });
             }
-            Server server = s.Server;
             f.timer = new Timer(o => { lock (server.World) EndFight(server, f, 0); }, null, (int)(f.roundTime * 1000), Timeout.Infinite);
             return f;
         }

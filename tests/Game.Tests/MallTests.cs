@@ -78,6 +78,34 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void BuyingTwoItemsTakesTwiceThePrice()
+        {
+            m_session.LogIn();
+            m_session.Click("count/downBarContent/btnMall");
+            m_session.Frames(30);
+            m_session.Click("malltabgroup/content/tabOff");
+            m_session.Frames(20);
+            server::GameServer.Player me = Me(m_session);
+            int coin = me.data.coin, stones = Count(m_session, 5002);
+            Assert.Contains("name \"Upgrade Stone\"", m_session.Screen());
+            m_session.Click("ItemMallItem0/Button");
+            m_session.Frames(20);
+            m_session.Click("PanelBuyItem/plus");
+            m_session.Frames(5);
+            Assert.Contains("Text \"Buy 400\"", m_session.Screen());
+            m_session.Click("PanelBuyItem/buybtn");
+            m_session.Frames(20);
+            m_session.Click("PanelTip/background/btnOk");
+            m_session.Frames(30);
+
+            Assert.Equal(coin - 400, me.data.coin);
+            Assert.Equal(stones + 2, Count(m_session, 5002));
+            if (m_session.Screen().Contains("PanelBuyItem"))
+                m_session.Click("PanelBuyItem/close");
+            Close();
+        }
+
+        [Fact]
         public void BuyingWithoutEnoughDiamondsIsRefusedAndTakesNothing()
         {
             OpenHeroTab();

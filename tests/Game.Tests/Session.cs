@@ -20,6 +20,8 @@ namespace Game.Tests
 
         public Session()
         {
+            // A fresh device: nothing kept from an earlier run (PlayerPrefs, saved files).
+            EngineHost.DataRoot = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
             string port = Environment.GetEnvironmentVariable("GAMESERVER_PORT");
             Server = new server::GameServer.Server(string.IsNullOrEmpty(port) ? server::GameServer.Program.DefaultPort : int.Parse(port));
             Server.Start();

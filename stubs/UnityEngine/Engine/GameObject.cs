@@ -120,13 +120,13 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
 		public T GetComponentInChildren<T>(bool includeInactive) { object c = GetComponentInChildren(typeof(T), includeInactive); return c == null ? default(T) : (T)c; }
 		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { List<Component> r = new List<Component>(); CollectChildren(type, includeInactive, r); return r.ToArray(); }
+		public Component[] GetComponentsInChildren(Type type, bool includeInactive) { List<Component> r = new List<Component>(); CollectChildrenOrBlank(type, includeInactive, r); return r.ToArray(); }
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive) { List<T> r = new List<T>(); GetComponentsInChildren<T>(includeInactive, r); return r.ToArray(); }
 		public void GetComponentsInChildren<T>(List<T> results) { GetComponentsInChildren<T>(false, results); }
 		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
 		{
-			List<Component> r = new List<Component>(); CollectChildren(typeof(T), includeInactive, r);
+			List<Component> r = new List<Component>(); CollectChildrenOrBlank(typeof(T), includeInactive, r);
 			results.Clear(); foreach (Component c in r) results.Add((T)(object)c);
 		}
 		void CollectChildren(Type type, bool includeInactive, List<Component> r)
@@ -134,6 +134,12 @@ namespace UnityEngine
 			if (!includeInactive && !activeInHierarchy) return;
 			foreach (Component c in m_Components) if (type.IsInstanceOfType(c)) r.Add(c);
 			foreach (Transform ch in m_Transform.m_Children.ToArray()) ch.m_GameObject.CollectChildren(type, includeInactive, r);
+		}
+		// a blank placeholder holds what is asked of it: when its tree has none, one on itself
+		void CollectChildrenOrBlank(Type type, bool includeInactive, List<Component> r)
+		{
+			CollectChildren(type, includeInactive, r);
+			if (r.Count == 0 && m_Blank && (includeInactive || activeInHierarchy)) { Component c = GetComponent(type); if (c != null) r.Add(c); }
 		}
 		public Component GetComponentInParent(Type type)
 		{

@@ -13,7 +13,7 @@ namespace Game.Tests
         public CorpsTests(Session session) { m_session = session; }
 
         [Fact]
-        public void CreatedCorpsOpensWithThePlayerAsLeader()
+        public void CreatedCorpsOpensAndItsLeaderEditsTheNotice()
         {
             m_session.LogIn();
             Srv.World world = m_session.Server.World;
@@ -35,6 +35,13 @@ namespace Game.Tests
             m_session.Frames(30);
             string screen = m_session.Screen();
             m_session.Click("PanelTip/background/btnOk");
+            // the leader edits the announcement
+            m_session.Click("annouce/edit_btn");
+            m_session.Frames(10);
+            m_session.Type("PanelBulitin/notice_txt", "T4 meets at nine");
+            m_session.Click("PanelBulitin/confirm_btn");
+            m_session.Frames(20);
+            string edited = m_session.Screen();
             m_session.Click("PanelCorps/back");
             m_session.Frames(10);
             Srv.Corps corps;
@@ -42,9 +49,11 @@ namespace Game.Tests
                 corps = world.corps[me.corpsId];
             Assert.Equal("T4Wolves", corps.data.name);
             Assert.Equal(me.id, corps.data.leader_id);
+            Assert.Equal("T4 meets at nine", corps.data.notice);
             Assert.Contains("PanelCorps", screen);
             Assert.Contains("name \"T4Wolves\"", screen);
             Assert.Contains("Your Corps is successfully created!", screen);
+            Assert.Contains("notice \"T4 meets at nine\"", edited);
         }
     }
 }

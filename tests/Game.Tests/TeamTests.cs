@@ -1,0 +1,35 @@
+extern alias server;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Job 12: creating a team from the create-team screen makes the player its leader on the server.
+    [Collection("game")]
+    public class TeamTests
+    {
+        readonly Session m_session;
+
+        public TeamTests(Session session) { m_session = session; }
+
+        [Fact]
+        public void CreateTeamMakesPlayerLeader()
+        {
+            m_session.LogIn();
+            server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
+            PanelCreateTeam.open();
+            m_session.Frames(20);
+            // The name field's text shows what the player typed (the blank prefab holds no InputField there).
+            Player.Host.Find("PanelCreateTeam/root/msg/line_1/txt_input/txt_name").GetComponent<UnityEngine.UI.Text>().text = "t3team";
+            m_session.Click("PanelCreateTeam/root/btn_ok");
+            m_session.Frames(60);
+            Assert.NotEqual(0, me.teamId);
+            server::GameServer.Team team = m_session.Server.World.teams[me.teamId];
+            Assert.Equal("t3team", team.name);
+            Assert.Equal(me.id, team.leader);
+            Assert.True(TeamModel.EnteredTeam());
+            TeamModel.LeaveTeam();
+            m_session.Frames(60);
+            Assert.Equal(0, me.teamId);
+        }
+    }
+}

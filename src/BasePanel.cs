@@ -462,7 +462,9 @@ public abstract class BasePanel
     private void LoadPanel()
     {
         m_loading = true;
-        ResourceManager.LoadMulti(m_preLoadRes.ToArray(), null, () =>
+        List<ResourceItem> items = new List<ResourceItem>(m_preLoadRes);
+        items.AddRange(PreLoadPanels());
+        ResourceManager.LoadMulti(items.ToArray(), null, () =>
         {
             // The panel may have been destroyed while its resources loaded.
             if (!m_loading)
@@ -474,9 +476,10 @@ public abstract class BasePanel
     }
 
     /// <summary>
-    /// Loads the resources of the panels named by AddPreLoadPanel, after this one is up.
+    /// The resources and prefabs of the panels named by AddPreLoadPanel, loaded with this one's, so that those
+    /// views are up at once when this panel's OnShow shows them.
     /// </summary>
-    private void PreLoadPanels()
+    private List<ResourceItem> PreLoadPanels()
     {
         List<ResourceItem> items = new List<ResourceItem>();
         for (int i = 0; i < m_preLoadPanels.Count; i++)
@@ -487,11 +490,12 @@ public abstract class BasePanel
                 other = (BasePanel)Activator.CreateInstance(m_preLoadPanels[i]);
             }
             items.AddRange(other.m_preLoadRes);
+            if (!string.IsNullOrEmpty(other.m_panelPrefabPath))
+            {
+                items.Add(new ResourceItem(other.m_panelPrefabPath, EResType.UI));
+            }
         }
-        if (items.Count > 0)
-        {
-            ResourceManager.LoadMulti(items.ToArray(), null, null);
-        }
+        return items;
     }
 
     private void OnPrefabLoaded(GameObject go)
@@ -545,7 +549,6 @@ public abstract class BasePanel
         {
             m_parentPanel.m_viewList.Add(this);
         }
-        PreLoadPanels();
         if (m_showing)
         {
             DoShow();

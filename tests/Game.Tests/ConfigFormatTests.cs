@@ -29,7 +29,7 @@ namespace Game.Tests
         public void TablesLoadedAtStartAreReadByKey()
         {
             ConfigMallLine offer = ConfigManager.GetConfig<ConfigMall>().GetLine(1);
-            Assert.Equal(12, offer.ItemId);
+            Assert.Equal(2, offer.ItemId);
             Assert.Equal(EnumMoneyType.COIN, offer.MoneyType);
             Assert.Equal(5, ConfigManager.GetConfig<ConfigMisc>().GetLine("min_match_level").ValueInt);
             Assert.Null(ConfigManager.GetConfig<ConfigMisc>().GetLine("no such key"));

@@ -56,7 +56,7 @@ namespace Game.Tests
             OpenHeroTab();
             server::GameServer.Player me = Me(m_session);
             int coin = me.data.coin;
-            Assert.Equal(0, Count(m_session, 12));
+            Assert.Equal(0, Count(m_session, 2));
             m_session.Click(Card(m_session.Screen(), "Sniper") + "/Buybtn");
             m_session.Frames(20);
             Assert.Contains("cost \"3000\"", m_session.Screen());
@@ -68,7 +68,7 @@ namespace Game.Tests
 
             Assert.Equal(coin - 3000, me.data.coin);
             Assert.Equal(coin - 3000, PlayerSystem.roleData.coin);
-            Assert.Equal(1, Count(m_session, 12));
+            Assert.Equal(1, Count(m_session, 2));
             string screen = m_session.Screen();
             Assert.Contains("Successfully bought", screen);
             Assert.Matches(Card(screen, "Sniper") + "\\s+HeroIcon\\s+Text \"Sniper\"\\s+Buybtn\\s+Text \"Owned\"", screen);
@@ -125,7 +125,7 @@ namespace Game.Tests
             m_session.Frames(10);
 
             Assert.Equal(100, me.data.diamond);
-            Assert.Equal(0, Count(m_session, 13));
+            Assert.Equal(0, Count(m_session, 3));
             lock (m_session.Server.World)
                 me.data.diamond = diamond;
             PlayerSystem.roleData.diamond = diamond;

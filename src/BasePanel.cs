@@ -242,6 +242,11 @@ public abstract class BasePanel
 
     public virtual void HidePanel()
     {
+        // A view hidden while its panel is hidden stays hidden when the panel shows again.
+        if (m_parentPanel != null)
+        {
+            m_parentPanel.m_hiddenViews.Remove(this);
+        }
         if (!m_showing)
         {
             return;
@@ -253,11 +258,12 @@ public abstract class BasePanel
         }
         for (int i = 0; i < m_views.Count; i++)
         {
-            if (m_views[i].IsOpenLogic())
+            bool open = m_views[i].IsOpenLogic();
+            m_views[i].HidePanel();
+            if (open)
             {
                 m_hiddenViews.Add(m_views[i]);
             }
-            m_views[i].HidePanel();
         }
         if (!m_inited)
         {
@@ -440,7 +446,7 @@ public abstract class BasePanel
     }
 
     /// <summary>
-    /// Shows this panel's view of type T and hides its other views; null when it has none.
+    /// Shows this panel's view of type T and hides the other views of its group; null when it has none.
     /// </summary>
     public BasePanel ShowGroupView<T>(object[] @params = null, bool reShow = false) where T : BasePanel
     {
@@ -449,7 +455,7 @@ public abstract class BasePanel
         {
             if (m_views[i].GetType() == typeof(T))
                 target = m_views[i];
-            else
+            else if (m_groupViewList.Contains(m_views[i]))
                 m_views[i].HidePanel();
         }
         if (target != null)

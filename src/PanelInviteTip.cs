@@ -159,8 +159,9 @@ public class PanelInviteTip : BasePanel
         m_txtInviteType.text = TeamModel.GetInviteTypeName(inviteType);
         m_rankLevel.Show(honor, false);
         m_txtLevel.text = level.ToString();
-        // The score title line is looked up by honor and its Name is read with no null check.
-        TDScoreTitle tdScoreTitle = ConfigManager.GetConfig<ConfigScoreTitle>().GetLine(honor);
+        // honor is a rank score, as m_rankLevel.Show reads it above; its title's Name is read with no
+        // null check.
+        TDScoreTitle tdScoreTitle = ConfigManager.GetConfig<ConfigScoreTitle>().GetTitle(honor);
         m_txtDuanWei.text = tdScoreTitle.Name;
 
         setWaiMsgCnt();

@@ -1,6 +1,6 @@
 /// <summary>
-/// Corps record of toc_corps_data and toc_corps_create_corps, fields in their wire order; the
-/// last six are not on that wire and stay at their defaults unless filled locally.
+/// Corps record of toc_corps_data and toc_corps_create_corps, fields in their wire order (the
+/// order their Load reads).
 /// </summary>
 public class p_corps_data_toc
 {
@@ -16,16 +16,16 @@ public class p_corps_data_toc
     public string leader_name;
     public p_corps_member_toc[] member_list;
     public p_corps_apply_toc[] apply_list;
+    public int max_member;
+    public int fighting;
+    public int logo_pannel;
+    public int logo_icon;
+    public int logo_color;
+    public int enter_level;
     public p_corps_log_toc[] log_list;
     public int score;
     public bool is_preparing;
     public int rank;
     public int total_member_count;
     public int total_apply_count;
-    public int fighting;
-    public int logo_pannel;
-    public int logo_icon;
-    public int logo_color;
-    public int max_member;
-    public int enter_level;
 }

@@ -1741,14 +1741,14 @@ public class WorldManager {
   public HeroBase GetHeroByHash(int GOHashCode) {
     HeroHashData hashData = null;
     for (int i = 0; i < m_heroHashList.Count; i++) {
-      if (m_heroHashList[i].젬졪.Contains(GOHashCode)) {
+      if (m_heroHashList[i].젬졵 == GOHashCode) {
         hashData = m_heroHashList[i];
         break;
       }
     }
     HeroBase val = null;
-    if (hashData != null) {
-      val = GetHero(hashData.젬졵);
+    if (hashData != null && hashData.젬졪.Count > 0) {
+      val = GetHero(hashData.젬졪[0]);
     }
     return val;
   }

@@ -1,5 +1,7 @@
 // Stand-in for the game's server: job 18, corps management (announcement, positions, applications,
 // donations) for the player's own corps.
+using System.Collections.Generic;
+
 namespace GameServer
 {
     static partial class Handlers
@@ -8,6 +10,19 @@ namespace GameServer
         {
             Corps c;
             return s.Player != null && s.World.corps.TryGetValue(s.Player.corpsId, out c) ? c : null;
+        }
+
+        /// <summary>
+        /// The ConfigScoreTitle ID that a rank score reaches (the last row whose ScoreLower it is at or
+        /// above): the corps view's manager rows carry it, and ItemViewMemberInfo reads it as an ID.
+        /// </summary>
+        static int ScoreTitleId(int score)
+        {
+            int id = 0;
+            foreach (Dictionary<string, string> row in Tables.Rows("ConfigScoreTitle"))
+                if (score >= IntCell(row, "ScoreLower"))
+                    id = IntCell(row, "ID");
+            return id;
         }
 
         static void On(Session s, tos_corps_update_notice req)

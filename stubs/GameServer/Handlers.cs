@@ -121,8 +121,8 @@ namespace GameServer
             s.Send(new toc_player_sell_item { result = ok });
             if (!ok)
                 return;
-            // each one sold gives the item row's SellGet ("COIN#100")
-            string sellGet = Cell(ItemRow(item.item_id), "SellGet");
+            // each one sold gives the item row's SellGet ("COIN;100": money, then the price)
+            string sellGet = Cell(ItemRow(item.item_id), "SellGet").Replace(';', '#');
             for (int i = 0; i < req.number; i++)
                 GiveList(s, sellGet);
             TakeItem(s, item, req.number);
@@ -433,7 +433,7 @@ namespace GameServer
             List<toc_corps_view_info.manager> managers = new List<toc_corps_view_info.manager>();
             foreach (p_corps_member_toc m in d.member_list)
                 if (m.member_type <= 2)
-                    managers.Add(new toc_corps_view_info.manager { id = m.id, member_name = m.name, level = m.level, honor = m.honor, icon = m.icon, member_type = m.member_type, sex = m.sex });
+                    managers.Add(new toc_corps_view_info.manager { id = m.id, member_name = m.name, level = m.level, honor = ScoreTitleId(m.honor), icon = m.icon, member_type = m.member_type, sex = m.sex });
             s.Send(new toc_corps_view_info
             {
                 corps_id = d.corps_id, corps_name = d.name, level = d.level, tribute = d.tribute, member_cnt = c.members.Count, max_member = d.max_member,

@@ -200,7 +200,7 @@ namespace GameServer
                         return;
                     }
                 }
-            GiveList(s, Cell(ItemRow(item.item_id), "SellGet"));
+            GiveList(s, Cell(ItemRow(item.item_id), "SellGet").Replace(';', '#'));
             TakeItem(s, item, item.item_cnt);
         }
 

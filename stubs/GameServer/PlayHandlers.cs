@@ -311,16 +311,27 @@ namespace GameServer
 
         static void SendRoom(Session s, Room room)
         {
-            List<p_player_info> players = new List<p_player_info>(), spectators = new List<p_player_info>();
+            List<p_player_info> players = new List<p_player_info>(), spectators = new List<p_player_info>(), referees = new List<p_player_info>();
             foreach (KeyValuePair<long, int> kv in room.pos)
                 players.Add(PlayerInfo(s.World.Get(kv.Key), kv.Value));
             foreach (long id in room.spectators)
                 spectators.Add(PlayerInfo(s.World.Get(id), -1));
-            toc_room_info info = new toc_room_info { leader = room.leader, players = players.ToArray(), referees = new p_player_info[0], spectators = spectators.ToArray(), rule = room.rule, map = room.map, max_player = room.max_player };
-            foreach (long id in room.pos.Keys)
+            foreach (long id in room.referees)
+                referees.Add(PlayerInfo(s.World.Get(id), -1));
+            toc_room_info info = new toc_room_info { leader = room.leader, players = players.ToArray(), referees = referees.ToArray(), spectators = spectators.ToArray(), rule = room.rule, map = room.map, max_player = room.max_player };
+            foreach (long id in Members(room))
                 Push(s, id, info);
-            foreach (long id in room.spectators)
-                Push(s, id, info);
+        }
+
+        /// <summary>
+        /// Everyone in the room: players, then referees, then spectators.
+        /// </summary>
+        static List<long> Members(Room room)
+        {
+            List<long> ids = new List<long>(room.pos.Keys);
+            ids.AddRange(room.referees);
+            ids.AddRange(room.spectators);
+            return ids;
         }
 
         static Room MyRoom(Session s)
@@ -340,9 +351,12 @@ namespace GameServer
             return -1;
         }
 
-        static void JoinRoom(Session s, Room room, Player p)
+        /// <summary>
+        /// Side 1 takes an odd seat, side 2 an even one, side 0 the first free seat.
+        /// </summary>
+        static void JoinRoom(Session s, Room room, Player p, int side = 0)
         {
-            int pos = FreePos(room, 1, room.max_player + 1);
+            int pos = side == 0 ? FreePos(room, 1, room.max_player + 1) : FreePos(room, side, room.max_player + 1, 2);
             if (pos < 0)
             {
                 Err(s, "room", "join", "The room is full.");
@@ -393,7 +407,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Identity 0 plays, any other watches.
+        /// Identity 0 plays on the side asked for, 1 referees (PanelPersonRoom's referee seats), any other watches.
         /// </summary>
         static void On(Session s, tos_room_change_identity req)
         {
@@ -402,11 +416,12 @@ namespace GameServer
                 return;
             room.pos.Remove(s.Player.id);
             room.spectators.Remove(s.Player.id);
+            room.referees.Remove(s.Player.id);
             if (req.identity == 0)
-                JoinRoom(s, room, s.Player);
+                JoinRoom(s, room, s.Player, req.side);
             else
             {
-                room.spectators.Add(s.Player.id);
+                (req.identity == 1 ? room.referees : room.spectators).Add(s.Player.id);
                 SendRoom(s, room);
             }
         }
@@ -414,18 +429,21 @@ namespace GameServer
         static void LeaveRoom(Session s, Room room, Player p, string reason)
         {
             toc_room_leave_room msg = new toc_room_leave_room { player = p.id, reason = reason };
-            foreach (long id in new List<long>(room.pos.Keys))
+            List<long> members = Members(room);
+            foreach (long id in members)
                 Push(s, id, msg);
             room.pos.Remove(p.id);
             room.spectators.Remove(p.id);
+            room.referees.Remove(p.id);
             p.roomId = 0;
-            if (room.pos.Count == 0)
+            members.Remove(p.id);
+            if (members.Count == 0)
             {
                 s.World.rooms.Remove(room.id);
                 return;
             }
             if (room.leader == p.id)
-                room.leader = new List<long>(room.pos.Keys)[0];
+                room.leader = members[0];
             SendRoom(s, room);
         }
 
@@ -441,7 +459,7 @@ namespace GameServer
             Room room = MyRoom(s);
             Player p = s.World.Get(req.player_id);
             if (room != null && p != null && room.leader == s.Player.id && p.roomId == room.id && p != s.Player)
-                LeaveRoom(s, room, p, "kick");
+                LeaveRoom(s, room, p, "kicked");
         }
 
         static void On(Session s, tos_room_invite req)
@@ -473,9 +491,7 @@ namespace GameServer
             if (room == null)
                 return;
             toc_room_chat msg = new toc_room_chat { player = PlayerInfo(s.Player, room.pos.ContainsKey(s.Player.id) ? room.pos[s.Player.id] : -1), msg = req.msg };
-            foreach (long id in room.pos.Keys)
-                Push(s, id, msg);
-            foreach (long id in room.spectators)
+            foreach (long id in Members(room))
                 Push(s, id, msg);
         }
 

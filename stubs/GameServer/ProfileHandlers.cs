@@ -156,6 +156,9 @@ namespace GameServer
             if (p == null)
                 return;
             Dictionary<string, Dictionary<int, p_view_hero_career_data_hero_data>> modes = new Dictionary<string, Dictionary<int, p_view_hero_career_data_hero_data>>();
+            // Every mode the hero stats screen lists has an entry, played or not.
+            foreach (string m in new[] { "quick_fight", "ladder_fight", "street_fight" })
+                modes[m] = new Dictionary<int, p_view_hero_career_data_hero_data>();
             foreach (p_match_record r in p.history)
             {
                 if (!modes.ContainsKey(r.game_mode))

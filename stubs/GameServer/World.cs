@@ -65,7 +65,7 @@ namespace GameServer
         public string rule = "ow";
         public int map, max_player = 12;
         public Dictionary<long, int> pos = new Dictionary<long, int>();
-        public List<long> spectators = new List<long>();
+        public List<long> spectators = new List<long>(), referees = new List<long>();
     }
 
     /// <summary>

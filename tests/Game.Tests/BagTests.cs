@@ -30,6 +30,7 @@ namespace Game.Tests
             screen = m_session.Screen();
             Assert.Contains("itemName_txt \"Rename Card\"", screen);
             Assert.Contains("itemNum_txt \"" + cards + "\"", screen);
+            Assert.Contains("itemPrice_txt \"100\"", screen);
 
             m_session.Click("itemGo/btn/btnSell");
             m_session.Frames(20);

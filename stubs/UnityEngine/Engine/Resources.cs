@@ -121,11 +121,13 @@ namespace UnityEngine
 		}
 		public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
 		public static T[] LoadAll<T>(string path) where T : Object { Object[] a = LoadAll(path, typeof(T)); T[] r = new T[a.Length]; Array.Copy(a, r, a.Length); return r; }
-		// Every text file in the folder (and below) as a TextAsset; other types have no files here.
+		// Every text file in the folder (and below) as a TextAsset, a blank placeholder image (.png, missing art)
+		// as a blank Sprite of its name; other types have no files here.
 		public static Object[] LoadAll(string path, Type systemTypeInstance)
 		{
 			List<Object> r = new List<Object>();
-			if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) return r.ToArray();
+			bool sprites = systemTypeInstance.IsAssignableFrom(typeof(Sprite));
+			if (!systemTypeInstance.IsAssignableFrom(typeof(TextAsset)) && !sprites) return r.ToArray();
 			foreach (string root in Assets.Roots())
 			{
 				string dir = Path.Combine(root, path);
@@ -133,7 +135,9 @@ namespace UnityEngine
 				{
 					List<string> files = new List<string>(Directory.GetFiles(dir, "*", SearchOption.AllDirectories));
 					files.Sort(StringComparer.Ordinal);
-					foreach (string f in files) r.Add(new TextAsset(Path.GetFileNameWithoutExtension(f), File.ReadAllBytes(f)));
+					foreach (string f in files)
+						if (f.EndsWith(".png", StringComparison.OrdinalIgnoreCase)) { if (sprites) r.Add(Assets.Placeholder(typeof(Sprite), Path.GetFileNameWithoutExtension(f))); }
+						else if (systemTypeInstance.IsAssignableFrom(typeof(TextAsset))) r.Add(new TextAsset(Path.GetFileNameWithoutExtension(f), File.ReadAllBytes(f)));
 					break;
 				}
 				TextAsset t = Assets.LoadText(dir);

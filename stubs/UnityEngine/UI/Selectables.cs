@@ -359,7 +359,8 @@ namespace UnityEngine.UI
 		}
 	}
 
-	// No list is drawn: the value is picked by setting it.
+	// No list is drawn: the value is picked by setting it. A blank prefab's dropdown shows its caption on a child
+	// "Label", as the prefab would hold it.
 	public class Dropdown : Selectable
 	{
 		[Serializable]
@@ -374,7 +375,12 @@ namespace UnityEngine.UI
 		[SerializeField] private List<OptionData> m_Options = new List<OptionData>();
 		private int m_Value;
 
-		public Text captionText { get; set; }
+		private Text m_CaptionText;
+		public Text captionText
+		{
+			get { if (m_CaptionText == null && gameObject.m_Blank) m_CaptionText = transform.Find("Label").GetComponent<Text>(); return m_CaptionText; }
+			set { m_CaptionText = value; }
+		}
 		public DropdownEvent onValueChanged { get; set; } = new DropdownEvent();
 		public List<OptionData> options { get { return m_Options; } set { m_Options = value; RefreshShownValue(); } }
 

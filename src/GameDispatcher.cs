@@ -81,9 +81,17 @@ public static class GameDispatcher
             return;
         for (int i = 0; i < listeners.Length; i++)
         {
-            EventCallback callBack = listeners[i] as EventCallback;
-            if (callBack != null)
-                callBack();
+            try
+            {
+                EventCallback callBack = listeners[i] as EventCallback;
+                if (callBack != null)
+                    callBack();
+            }
+            catch (Exception e)
+            {
+                // one listener's fault is logged; the others still hear the event
+                UnityEngine.Debug.LogException(e);
+            }
         }
     }
 
@@ -112,11 +120,19 @@ public static class GameDispatcher
             return;
         for (int i = 0; i < listeners.Length; i++)
         {
-            EventCallback<T> callBack = listeners[i] as EventCallback<T>;
-            if (callBack != null)
-                callBack(arg1);
-            else if (listeners[i] is EventCallback)
-                ((EventCallback)listeners[i])();
+            try
+            {
+                EventCallback<T> callBack = listeners[i] as EventCallback<T>;
+                if (callBack != null)
+                    callBack(arg1);
+                else if (listeners[i] is EventCallback)
+                    ((EventCallback)listeners[i])();
+            }
+            catch (Exception e)
+            {
+                // one listener's fault is logged; the others still hear the event
+                UnityEngine.Debug.LogException(e);
+            }
         }
     }
 
@@ -145,11 +161,19 @@ public static class GameDispatcher
             return;
         for (int i = 0; i < listeners.Length; i++)
         {
-            EventCallback<T1, T2> callBack = listeners[i] as EventCallback<T1, T2>;
-            if (callBack != null)
-                callBack(arg1, arg2);
-            else if (listeners[i] is EventCallback)
-                ((EventCallback)listeners[i])();
+            try
+            {
+                EventCallback<T1, T2> callBack = listeners[i] as EventCallback<T1, T2>;
+                if (callBack != null)
+                    callBack(arg1, arg2);
+                else if (listeners[i] is EventCallback)
+                    ((EventCallback)listeners[i])();
+            }
+            catch (Exception e)
+            {
+                // one listener's fault is logged; the others still hear the event
+                UnityEngine.Debug.LogException(e);
+            }
         }
     }
 
@@ -178,11 +202,19 @@ public static class GameDispatcher
             return;
         for (int i = 0; i < listeners.Length; i++)
         {
-            EventCallback<T1, T2, T3> callBack = listeners[i] as EventCallback<T1, T2, T3>;
-            if (callBack != null)
-                callBack(arg1, arg2, arg3);
-            else if (listeners[i] is EventCallback)
-                ((EventCallback)listeners[i])();
+            try
+            {
+                EventCallback<T1, T2, T3> callBack = listeners[i] as EventCallback<T1, T2, T3>;
+                if (callBack != null)
+                    callBack(arg1, arg2, arg3);
+                else if (listeners[i] is EventCallback)
+                    ((EventCallback)listeners[i])();
+            }
+            catch (Exception e)
+            {
+                // one listener's fault is logged; the others still hear the event
+                UnityEngine.Debug.LogException(e);
+            }
         }
     }
 
@@ -211,11 +243,19 @@ public static class GameDispatcher
             return;
         for (int i = 0; i < listeners.Length; i++)
         {
-            EventCallback<T1, T2, T3, T4> callBack = listeners[i] as EventCallback<T1, T2, T3, T4>;
-            if (callBack != null)
-                callBack(arg1, arg2, arg3, arg4);
-            else if (listeners[i] is EventCallback)
-                ((EventCallback)listeners[i])();
+            try
+            {
+                EventCallback<T1, T2, T3, T4> callBack = listeners[i] as EventCallback<T1, T2, T3, T4>;
+                if (callBack != null)
+                    callBack(arg1, arg2, arg3, arg4);
+                else if (listeners[i] is EventCallback)
+                    ((EventCallback)listeners[i])();
+            }
+            catch (Exception e)
+            {
+                // one listener's fault is logged; the others still hear the event
+                UnityEngine.Debug.LogException(e);
+            }
         }
     }
 
@@ -244,11 +284,19 @@ public static class GameDispatcher
             return;
         for (int i = 0; i < listeners.Length; i++)
         {
-            EventCallback<T1, T2, T3, T4, T5> callBack = listeners[i] as EventCallback<T1, T2, T3, T4, T5>;
-            if (callBack != null)
-                callBack(arg1, arg2, arg3, arg4, arg5);
-            else if (listeners[i] is EventCallback)
-                ((EventCallback)listeners[i])();
+            try
+            {
+                EventCallback<T1, T2, T3, T4, T5> callBack = listeners[i] as EventCallback<T1, T2, T3, T4, T5>;
+                if (callBack != null)
+                    callBack(arg1, arg2, arg3, arg4, arg5);
+                else if (listeners[i] is EventCallback)
+                    ((EventCallback)listeners[i])();
+            }
+            catch (Exception e)
+            {
+                // one listener's fault is logged; the others still hear the event
+                UnityEngine.Debug.LogException(e);
+            }
         }
     }
 
@@ -277,11 +325,19 @@ public static class GameDispatcher
             return;
         for (int i = 0; i < listeners.Length; i++)
         {
-            EventCallback<T1, T2, T3, T4, T5, T6> callBack = listeners[i] as EventCallback<T1, T2, T3, T4, T5, T6>;
-            if (callBack != null)
-                callBack(arg1, arg2, arg3, arg4, arg5, arg6);
-            else if (listeners[i] is EventCallback)
-                ((EventCallback)listeners[i])();
+            try
+            {
+                EventCallback<T1, T2, T3, T4, T5, T6> callBack = listeners[i] as EventCallback<T1, T2, T3, T4, T5, T6>;
+                if (callBack != null)
+                    callBack(arg1, arg2, arg3, arg4, arg5, arg6);
+                else if (listeners[i] is EventCallback)
+                    ((EventCallback)listeners[i])();
+            }
+            catch (Exception e)
+            {
+                // one listener's fault is logged; the others still hear the event
+                UnityEngine.Debug.LogException(e);
+            }
         }
     }
 }

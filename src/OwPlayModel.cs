@@ -70,7 +70,8 @@ public class OwPlayModel : BasePlayModel
 		{
 			if(m_doorColliders == null)
 			{
-				Transform doorTrans = global::졶.SceneManager.singleton.m_sceneInst.transform.FindChild("PrepareDoor"); 
+				// The game info comes while the map loads: no door until the map is in (its loaded event looks again).
+				Transform doorTrans = global::졶.SceneManager.singleton.m_sceneInst ? global::졶.SceneManager.singleton.m_sceneInst.transform.FindChild("PrepareDoor") : null;
 				m_doorColliders = doorTrans != null ? doorTrans.gameObject : null;
 			}
 			return m_doorColliders;

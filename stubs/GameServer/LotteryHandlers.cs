@@ -32,7 +32,7 @@ namespace GameServer
 
         /// <summary>
         /// time 0 asks for the state; else time draws from the ConfigLottery rows of this type (the
-        /// prizes PanelLottery shows), each drawn item given, for the ConfigLotteryCost price. Each draw is a point.
+        /// prizes PanelLottery shows), each drawn item given, for the ConfigLotteryCost price, which buys that row's Items. Each draw is a point.
         /// </summary>
         static void On(Session s, tos_player_new_lottery req)
         {
@@ -55,6 +55,8 @@ namespace GameServer
                 }
                 if (!Charge(s, Cell(cost, "MoneyType") + "#" + IntCell(cost, "Cost"), 1, "player", "new_lottery"))
                     return;
+                // the price buys the cost row's Items (hero broadcast cards); the draws come with them
+                GiveList(s, Cell(cost, "Items"));
                 for (int i = 0; i < req.time; i++)
                 {
                     Dictionary<string, string> row = Pick(pool);

@@ -118,9 +118,8 @@ namespace GameServer
                     now = 0, list = list, state = new p_fight_state { state = 3, round = 1 }, round_time = f.roundTime, free_heros = heroes.ToArray(),
                     camps = new[] { new p_camp_info { camp = 1 }, new p_camp_info { camp = 2 } }
                 };
-                // The client loads the battle scene on enter; the game info follows once it is in.
-                long pid = r.pid;
-                System.Threading.Tasks.Task.Delay(1000).ContinueWith(t => { lock (server.World) { Session target = server.Find(pid); if (target != null && !f.over) target.Send(info); } });
+                // The game info follows enter at once, as on a reconnect: the client keeps it while it loads the map.
+                Push(s, r.pid, info);
             }
             f.timer = new Timer(o => { lock (server.World) EndFight(server, f, 0); }, null, (int)(f.roundTime * 1000), Timeout.Infinite);
             return f;

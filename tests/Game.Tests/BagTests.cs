@@ -23,7 +23,7 @@ namespace Game.Tests
             m_session.Click("count/downBarContent/btnBag");
             m_session.Frames(30);
             string screen = m_session.Screen();
-            Match cell = Regex.Match(screen, "(Render\\d*)\\s[^\\n]*\\n(?:\\s+[^\\n]*\\n)*?\\s+\\w+ \"Rename Card\"");
+            Match cell = Regex.Match(screen, "(Render\\d*)\\s[^\\n]*\\n(?:\\s+(?!Render)\\S[^\\n]*\\n)*?\\s+\\w+ \"Rename Card\"");
             Assert.True(cell.Success, screen);
             m_session.Click("itemScroll/itemContent/" + cell.Groups[1].Value);
             m_session.Frames(10);

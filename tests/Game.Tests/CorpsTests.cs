@@ -49,6 +49,7 @@ namespace Game.Tests
                 corps = world.corps[me.corpsId];
             Assert.Equal("T4Wolves", corps.data.name);
             Assert.Equal(me.id, corps.data.leader_id);
+            Assert.Equal(corps.data.max_member, CorpsDataManager.m_corpsData.max_member);
             Assert.Equal("T4 meets at nine", corps.data.notice);
             Assert.Contains("PanelCorps", screen);
             Assert.Contains("name \"T4Wolves\"", screen);

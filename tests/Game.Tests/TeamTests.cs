@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 12: creating a team from the create-team screen makes the player its leader on the server.
+    // Job 12: creating a team from the create-team screen makes the player its leader on the server; an invite shows its tip.
     [Collection("game")]
     public class TeamTests
     {
@@ -27,6 +27,11 @@ namespace Game.Tests
             Assert.Equal("t3team", team.name);
             Assert.Equal(me.id, team.leader);
             Assert.True(TeamModel.EnteredTeam());
+            // an invite (here to the player's own id) pops the invite tip with the inviter's rank title
+            TeamModel.InvitePlayer(me.id);
+            m_session.Frames(20);
+            Assert.Matches("txtDuanWei \"[A-Za-z]+\\d*\"", m_session.Screen());
+            UIManager.HidePanel<PanelInviteTip>();
             TeamModel.LeaveTeam();
             m_session.Frames(60);
             Assert.Equal(0, me.teamId);

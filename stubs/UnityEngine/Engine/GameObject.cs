@@ -135,11 +135,12 @@ namespace UnityEngine
 			foreach (Component c in m_Components) if (type.IsInstanceOfType(c)) r.Add(c);
 			foreach (Transform ch in m_Transform.m_Children.ToArray()) ch.m_GameObject.CollectChildren(type, includeInactive, r);
 		}
-		// a blank placeholder holds what is asked of it: when its tree has none, one on itself
+		// a blank placeholder's tree holds only what was asked of it; asked for its controls (a screen's tabs, buttons)
+		// when it has none, it holds one on itself, so the screen can be driven
 		void CollectChildrenOrBlank(Type type, bool includeInactive, List<Component> r)
 		{
 			CollectChildren(type, includeInactive, r);
-			if (r.Count == 0 && m_Blank && (includeInactive || activeInHierarchy)) { Component c = GetComponent(type); if (c != null) r.Add(c); }
+			if (r.Count == 0 && m_Blank && (includeInactive || activeInHierarchy) && typeof(UI.Selectable).IsAssignableFrom(type)) { Component c = GetComponent(type); if (c != null) r.Add(c); }
 		}
 		public Component GetComponentInParent(Type type)
 		{

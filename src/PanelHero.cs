@@ -150,6 +150,9 @@ public class PanelHero : BasePanel
 
         AddGroupView<PanelHeroSkin>();
 		AddGroupView<PanelHeroWeapon>();
+		AddGroupView<PanelHeroEffect>();
+		AddGroupView<PanelHeroSkill>();
+		AddGroupView<PanelHeroChip>();
 
         Lanratix.FightRolePreview.Init();
 

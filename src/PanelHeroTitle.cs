@@ -34,6 +34,9 @@ public class PanelHeroTitle : BasePanel
         m_tabbar.AddTab("info");
         m_tabbar.AddTab("skin");
         m_tabbar.AddTab("weapon");
+        m_tabbar.AddTab("effect");
+        m_tabbar.AddTab("skill");
+        m_tabbar.AddTab("chip");
 
         m_tranGroup = m_tran.Find("group").GetComponent<RectTransform>();
         m_txtSkinCount = m_tran.Find("group/titles/skin/txtCount").GetComponent<Text>();

@@ -43,6 +43,10 @@ namespace Game.Tests
             Assert.Contains("Dash of " + next, screen);
             m_session.Click("PanelSkillInfo/btnOk");
             m_session.Frames(10);
+            // the title's chip tab shows the hero's chips
+            m_session.Click("titles/chip");
+            m_session.Frames(20);
+            Assert.Contains("PanelHeroChip", m_session.Screen());
             // The detail view has no back button on a blank prefab; back to the hall as PanelHero's own back does.
             UIManager.ShowPanel<PanelMain2>();
             m_session.Frames(20);

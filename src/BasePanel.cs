@@ -468,6 +468,12 @@ public abstract class BasePanel
     private void LoadPanel()
     {
         m_loading = true;
+        // A view its panel preloaded is loaded already: its prefab comes at once, not queued behind other panels' loads.
+        if (m_parentPanel != null && m_parentPanel.m_preLoadPanels.Contains(GetType()))
+        {
+            ResourceManager.LoadUI(m_panelPrefabPath, OnPrefabLoaded);
+            return;
+        }
         List<ResourceItem> items = new List<ResourceItem>(m_preLoadRes);
         items.AddRange(PreLoadPanels());
         ResourceManager.LoadMulti(items.ToArray(), null, () =>

@@ -9,6 +9,20 @@ public partial class AchieveManager
     /// </summary>
     static void InitAchieveData()
     {
+        BuildAchieveData(GetSyncAchieve, GetTeamTitle, AddTeamTitle, GetModuleData, m_dicAchievementData, m_dicAchieveTeamTitle, m_dicModuleData,
+            m_dicSumModulePoint, m_dicSumModuleGetPoint, m_dicChenghaoByModule, ref m_sumAchievePoint, ref m_sumGetAchievePoint);
+    }
+
+    /// <summary>
+    /// The rebuild on one player's data (own here, another player's in logic.AchieveManager_2): the lookups and the
+    /// tables it fills are that player's.
+    /// </summary>
+    internal static void BuildAchieveData(System.Func<int, p_achievement> GetSyncAchieve, System.Func<int, int, AchiveTeamTitle> GetTeamTitle,
+        System.Action<int, AchiveTeamTitle> AddTeamTitle, System.Func<int, AchieveModuleData> GetModuleData,
+        Dictionary<int, Dictionary<int, List<AchivementData>>> m_dicAchievementData, Dictionary<int, List<AchiveTeamTitle>> m_dicAchieveTeamTitle,
+        Dictionary<int, AchieveModuleData> m_dicModuleData, Dictionary<int, int> m_dicSumModulePoint, Dictionary<int, int> m_dicSumModuleGetPoint,
+        Dictionary<int, List<int>> m_dicChenghaoByModule, ref int m_sumAchievePoint, ref int m_sumGetAchievePoint)
+    {
         m_dicAchievementData.Clear();
         m_dicAchieveTeamTitle.Clear();
         m_dicModuleData.Clear();

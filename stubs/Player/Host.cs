@@ -78,6 +78,13 @@ namespace Player
                 case "click":
                     Click(rest, output);
                     break;
+                case "hold":
+                    string[] h = Words(rest);
+                    Hold(h[0], h.Length > 1 ? int.Parse(h[1]) : 1, output);
+                    break;
+                case "drag":
+                    Drag(Words(rest), output);
+                    break;
                 case "type":
                     int cut = rest.IndexOf(' ');
                     TypeText(cut < 0 ? rest : rest.Substring(0, cut), cut < 0 ? "" : rest.Substring(cut + 1), output);
@@ -87,8 +94,8 @@ namespace Player
                         output.WriteLine("no GUI button: " + rest);
                     break;
                 case "key":
-                    EngineHost.HoldKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true));
-                    EngineHost.Frame();
+                    string[] k = Words(rest);
+                    Key(k[0], k.Length > 1 ? int.Parse(k[1]) : 1);
                     break;
                 default:
                     output.WriteLine("unknown command: " + cmd);
@@ -185,8 +192,14 @@ namespace Player
             return null;
         }
 
-        /// <summary>A click as a finger makes it: pointer down, up, then click.</summary>
+        /// <summary>A click as a finger makes it: pointer down in one frame, up and click in the next.</summary>
         public static bool Click(string path, TextWriter output)
+        {
+            return Hold(path, 1, output);
+        }
+
+        /// <summary>A press held for n frames: pointer down in the first, up and click in the frame after the last.</summary>
+        public static bool Hold(string path, int n, TextWriter output)
         {
             GameObject go = Find(path);
             if (go == null)
@@ -195,10 +208,104 @@ namespace Player
                 return false;
             }
             PointerEventData data = new PointerEventData(EventSystem.current);
-            ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);
-            ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
-            ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler);
+            data.position = data.pressPosition = ScreenPoint(go);
+            Step(() => ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler));
+            Frames(n - 1);
+            Step(() =>
+            {
+                ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
+                ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler);
+            });
             return true;
+        }
+
+        /// <summary>A drag with the mouse: words are PATH DX DY N [X Y] [KEY+KEY...]. The button goes down on the object
+        /// (at its screen point, or at X Y), the pointer moves DX DY pixels in N even steps, one a frame, with drag
+        /// events and the mouse's move (Mouse X/Y), then it goes up; the keys are held with the button.</summary>
+        public static bool Drag(string[] words, TextWriter output)
+        {
+            GameObject go = Find(words[0]);
+            if (go == null)
+            {
+                output.WriteLine("no active object at " + words[0]);
+                return false;
+            }
+            Vector2 move = new Vector2(float.Parse(words[1]), float.Parse(words[2]));
+            int n = Math.Max(1, int.Parse(words[3]));
+            float x;
+            int next = 4;
+            Vector2 start = ScreenPoint(go);
+            if (words.Length > 5 && float.TryParse(words[4], out x))
+            {
+                start = new Vector2(x, float.Parse(words[5]));
+                next = 6;
+            }
+            List<KeyCode> keys = new List<KeyCode> { KeyCode.Mouse0 };
+            if (words.Length > next)
+                keys.AddRange(KeyCodes(words[next]));
+            foreach (KeyCode key in keys)
+                EngineHost.HoldKey(key, n + 1);
+            GameObject target = ExecuteEvents.GetEventHandler<IDragHandler>(go);
+            PointerEventData data = new PointerEventData(EventSystem.current);
+            data.position = data.pressPosition = start;
+            data.pointerDrag = target;
+            EngineHost.MoveMouse(start);
+            Step(() => ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler));
+            for (int i = 1; i <= n; i++)
+            {
+                Vector2 at = start + move * ((float)i / n);
+                EngineHost.MoveMouse(at);
+                bool first = i == 1;
+                Step(() =>
+                {
+                    data.delta = at - data.position;
+                    data.position = at;
+                    if (first)
+                        ExecuteEvents.Execute(target, data, ExecuteEvents.beginDragHandler);
+                    ExecuteEvents.Execute(target, data, ExecuteEvents.dragHandler);
+                });
+            }
+            Step(() =>
+            {
+                data.delta = Vector2.zero;
+                ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
+                ExecuteEvents.Execute(target, data, ExecuteEvents.endDragHandler);
+            });
+            return true;
+        }
+
+        /// <summary>Holds the keys (NAME or NAME+NAME...) together for n frames and runs those frames.</summary>
+        public static void Key(string names, int n)
+        {
+            foreach (KeyCode key in KeyCodes(names))
+                EngineHost.HoldKey(key, n);
+            Frames(n);
+        }
+
+        static IEnumerable<KeyCode> KeyCodes(string names)
+        {
+            foreach (string name in names.Split('+'))
+                yield return (KeyCode)Enum.Parse(typeof(KeyCode), name, true);
+        }
+
+        static string[] Words(string rest)
+        {
+            return rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        /// <summary>One frame whose pointer events are sent by `input`, then the device's pause.</summary>
+        static void Step(Action input)
+        {
+            EngineHost.Frame(input);
+            System.Threading.Thread.Sleep(10);
+        }
+
+        /// <summary>Where the object stands on the screen, through the camera of its canvas.</summary>
+        static Vector2 ScreenPoint(GameObject go)
+        {
+            Canvas canvas = go.GetComponentInParent<Canvas>();
+            Camera cam = canvas != null && canvas.renderMode != RenderMode.ScreenSpaceOverlay ? canvas.worldCamera : null;
+            return RectTransformUtility.WorldToScreenPoint(cam, go.transform.position);
         }
 
         public static bool TypeText(string path, string text, TextWriter output)

@@ -542,7 +542,8 @@ namespace UnityEngine
 		}
 
 		// ---- the frame ----
-		internal static void Frame()
+		// input: the frame's pointer events, sent when the event system sends them (first in Update).
+		internal static void Frame(System.Action input = null)
 		{
 			if (s_InFrame) return;
 			s_InFrame = true;
@@ -564,6 +565,7 @@ namespace UnityEngine
 				}
 				RunStarts();
 				s_Phase = Phase.Update;
+				if (input != null) input();
 				ForEach("Update");
 				ResumeCoroutines(Phase.Update);
 				RunInvokes();

@@ -35,9 +35,13 @@ namespace UnityEngine
 
 		// One frame: time, Start, FixedUpdate, Update, coroutines and invokes, LateUpdate, OnGUI, end of frame, destroys.
 		public static void Frame() { Engine.Frame(); }
+		// One frame in which the event system sends what `input` sends (pointer events), before any Update runs.
+		public static void Frame(Action input) { Engine.Frame(input); }
 		public static void Frames(int n) { for (int i = 0; i < n; i++) Engine.Frame(); }
-		// The key counts as held during the next frame only.
-		public static void HoldKey(KeyCode key) { Input.Hold(key); }
+		// The key counts as held during the next `frames` frames.
+		public static void HoldKey(KeyCode key, int frames = 1) { Input.Hold(key, frames); }
+		// The mouse stands at this screen point from the next frame on (its move feeds Mouse X/Y).
+		public static void MoveMouse(Vector2 position) { Input.MoveMouse(position); }
 		// Destroys every object and clears scheduled work, time, input, log callbacks and loaded assets.
 		public static void Reset()
 		{

@@ -1,5 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): only the members this project calls.
-// Input: keys held through EngineHost.HoldKey count for one frame; no axes, mouse at (0,0), no touches.
+// Input: keys held through EngineHost.HoldKey count for the frames asked; the axes follow Unity's default input
+// settings (Horizontal/Vertical from the arrows and WASD, Mouse X/Y from the mouse's move); the mouse is where the
+// host puts it; no touches.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -35,14 +37,51 @@ namespace UnityEngine
 
 	public static class Input
 	{
-		static HashSet<KeyCode> s_Pending = new HashSet<KeyCode>(), s_Held = new HashSet<KeyCode>(), s_Previous = new HashSet<KeyCode>();
+		static Dictionary<KeyCode, int> s_Pending = new Dictionary<KeyCode, int>();
+		static HashSet<KeyCode> s_Held = new HashSet<KeyCode>(), s_Previous = new HashSet<KeyCode>();
+		static Vector3 s_Mouse, s_MouseNext, s_MouseDelta;
+		static float s_Horizontal, s_Vertical;
 
-		internal static void Hold(KeyCode key) { s_Pending.Add(key); }
+		// The key is held during the next `frames` frames (a later hold of the same key lengthens it).
+		internal static void Hold(KeyCode key, int frames)
+		{
+			int left;
+			s_Pending.TryGetValue(key, out left);
+			if (frames > left) s_Pending[key] = frames;
+		}
+		// The mouse moves to this screen point at the start of the next frame.
+		internal static void MoveMouse(Vector2 position) { s_MouseNext = position; }
 		internal static void BeginFrame()
 		{
-			HashSet<KeyCode> t = s_Previous; s_Previous = s_Held; s_Held = s_Pending; s_Pending = t; s_Pending.Clear();
+			HashSet<KeyCode> t = s_Previous; s_Previous = s_Held; s_Held = t; s_Held.Clear();
+			foreach (KeyCode k in new List<KeyCode>(s_Pending.Keys))
+			{
+				s_Held.Add(k);
+				if (--s_Pending[k] <= 0) s_Pending.Remove(k);
+			}
+			s_MouseDelta = s_MouseNext - s_Mouse;
+			s_Mouse = s_MouseNext;
+			s_Horizontal = Smooth(s_Horizontal, Raw(KeyCode.RightArrow, KeyCode.D, KeyCode.LeftArrow, KeyCode.A));
+			s_Vertical = Smooth(s_Vertical, Raw(KeyCode.UpArrow, KeyCode.W, KeyCode.DownArrow, KeyCode.S));
 		}
-		internal static void Reset() { s_Pending.Clear(); s_Held.Clear(); s_Previous.Clear(); }
+		internal static void Reset()
+		{
+			s_Pending.Clear(); s_Held.Clear(); s_Previous.Clear();
+			s_Mouse = s_MouseNext = s_MouseDelta = Vector3.zero;
+			s_Horizontal = s_Vertical = 0f;
+		}
+
+		static float Raw(KeyCode pos, KeyCode altPos, KeyCode neg, KeyCode altNeg)
+		{
+			return (GetKey(pos) || GetKey(altPos) ? 1f : 0f) - (GetKey(neg) || GetKey(altNeg) ? 1f : 0f);
+		}
+		// Unity's default key axes: sensitivity 3 towards the pressed side, gravity 3 back to 0, snap on reversal.
+		static float Smooth(float value, float target)
+		{
+			if (target != 0f && value * target < 0f) value = 0f;
+			float step = 3f * Time.unscaledDeltaTime;
+			return target == 0f ? Mathf.MoveTowards(value, 0f, step) : Mathf.MoveTowards(value, target, step);
+		}
 
 		public static bool GetKey(KeyCode key) { return s_Held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return s_Held.Contains(key) && !s_Previous.Contains(key); }
@@ -52,10 +91,32 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return GetKeyUp(KeyCode.Mouse0 + button); }
 		public static bool anyKey { get { return s_Held.Count > 0; } }
 		public static bool anyKeyDown { get { foreach (KeyCode k in s_Held) if (!s_Previous.Contains(k)) return true; return false; } }
-		public static float GetAxis(string axisName) { return 0f; }
-		public static float GetAxisRaw(string axisName) { return 0f; }
-		public static bool GetButton(string buttonName) { return false; }
-		public static Vector3 mousePosition { get { return Vector3.zero; } }
+		// Mouse X/Y: the mouse's move this frame in pixels times the default sensitivity 0.1.
+		public static float GetAxis(string axisName)
+		{
+			switch (axisName)
+			{
+				case "Horizontal": return s_Horizontal;
+				case "Vertical": return s_Vertical;
+				case "Mouse X": return s_MouseDelta.x * 0.1f;
+				case "Mouse Y": return s_MouseDelta.y * 0.1f;
+				default: return GetAxisRaw(axisName);
+			}
+		}
+		public static float GetAxisRaw(string axisName)
+		{
+			switch (axisName)
+			{
+				case "Horizontal": return Raw(KeyCode.RightArrow, KeyCode.D, KeyCode.LeftArrow, KeyCode.A);
+				case "Vertical": return Raw(KeyCode.UpArrow, KeyCode.W, KeyCode.DownArrow, KeyCode.S);
+				case "Mouse X": return s_MouseDelta.x * 0.1f;
+				case "Mouse Y": return s_MouseDelta.y * 0.1f;
+				default: return 0f;
+			}
+		}
+		// Unity's default "Jump" button is the space bar.
+		public static bool GetButton(string buttonName) { return buttonName == "Jump" && GetKey(KeyCode.Space); }
+		public static Vector3 mousePosition { get { return s_Mouse; } }
 		public static int touchCount { get { return 0; } }
 		public static Touch[] touches { get { return new Touch[0]; } }
 		public static Touch GetTouch(int index) { throw new System.ArgumentException("Index out of bounds."); }

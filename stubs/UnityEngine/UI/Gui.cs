@@ -1,6 +1,7 @@
 // Stand-in for Unity's UI (immediate-mode GUI, GUILayout, GUIStyle, GUISkin, GUIUtility, TextEditor): only the members this project calls.
-// Nothing is drawn and no control is edited: controls return the value they were given; a button returns true once
-// when the host presses the label it draws (EngineHost.ClickGui).
+// Nothing is drawn and no text is edited: controls return the value they were given; a window draws its controls by
+// calling its window function; a button returns true, and a toggle its other value, once when the host presses the
+// label it draws (EngineHost.ClickGui).
 namespace UnityEngine
 {
 	public sealed class GUILayoutOption
@@ -61,7 +62,7 @@ namespace UnityEngine
 		public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
 		// The label the host presses during the next OnGUI pass; the first button drawn with it takes the press.
 		internal static string s_Press;
-		internal static bool Pressed(string text) { if (s_Press == null || s_Press != text) return false; s_Press = null; return true; }
+		internal static bool Pressed(string text) { if (s_Press == null || text == null || s_Press != text.Trim()) return false; s_Press = null; return true; }
 		public static GUISkin skin { get; } = ScriptableObject.CreateInstance<GUISkin>();
 
 		public static void Label(Rect position, string text) { }
@@ -72,13 +73,13 @@ namespace UnityEngine
 
 	public class GUILayout
 	{
-		public static Rect Window(int id, Rect screenRect, GUI.WindowFunction func, string text, params GUILayoutOption[] options) { return screenRect; }
+		public static Rect Window(int id, Rect screenRect, GUI.WindowFunction func, string text, params GUILayoutOption[] options) { func(id); return screenRect; }
 		public static void Label(string text, params GUILayoutOption[] options) { }
 		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options) { }
 		public static void Box(string text, params GUILayoutOption[] options) { }
 		public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Pressed(text); }
-		public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return value; }
-		public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] options) { return value; }
+		public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return GUI.Pressed(text) ? !value : value; }
+		public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] options) { return GUI.Pressed(text) ? !value : value; }
 		public static string TextField(string text, params GUILayoutOption[] options) { return text; }
 		public static string TextArea(string text, params GUILayoutOption[] options) { return text; }
 		public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options) { return value; }

@@ -308,6 +308,8 @@ namespace Player
             return RectTransformUtility.WorldToScreenPoint(cam, go.transform.position);
         }
 
+        /// <summary>Typing as a user does: a tap on the field, the text in the next frame, and the edit ended
+        /// (the keyboard's Done) a few frames later.</summary>
         public static bool TypeText(string path, string text, TextWriter output)
         {
             GameObject go = Find(path);
@@ -317,8 +319,15 @@ namespace Player
                 output.WriteLine("no input field at " + path);
                 return false;
             }
-            field.text = text;
-            field.onEndEdit.Invoke(text);
+            Click(path, output);
+            if (!field.isFocused)
+            {
+                output.WriteLine("the input field at " + path + " takes no input");
+                return false;
+            }
+            Step(() => field.text = text);
+            Frames(5);
+            Step(() => field.DeactivateInputField());
             return true;
         }
     }

@@ -93,6 +93,10 @@ namespace Player
                     if (!EngineHost.ClickGui(rest))
                         output.WriteLine("no GUI button: " + rest);
                     break;
+                case "slide":
+                    string[] sl = Words(rest);
+                    Slide(sl[0], float.Parse(sl[1], System.Globalization.CultureInfo.InvariantCulture), output);
+                    break;
                 case "key":
                     string[] k = Words(rest);
                     Key(k[0], k.Length > 1 ? int.Parse(k[1]) : 1);
@@ -271,6 +275,28 @@ namespace Player
                 ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
                 ExecuteEvents.Execute(target, data, ExecuteEvents.endDragHandler);
             });
+            return true;
+        }
+
+        /// <summary>Moves a Slider's handle to a value as a finger does: down on it, the value (its onValueChanged
+        /// runs) in that frame, up in the next.</summary>
+        public static bool Slide(string path, float value, TextWriter output)
+        {
+            GameObject go = Find(path);
+            Slider slider = go != null ? First<Slider>(go) : null;
+            if (slider == null)
+            {
+                output.WriteLine("no slider at " + path);
+                return false;
+            }
+            PointerEventData data = new PointerEventData(EventSystem.current);
+            data.position = data.pressPosition = ScreenPoint(go);
+            Step(() =>
+            {
+                ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);
+                slider.value = value;
+            });
+            Step(() => ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler));
             return true;
         }
 

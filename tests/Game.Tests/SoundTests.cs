@@ -26,12 +26,11 @@ namespace Game.Tests
             UIManager.PopPanel<PanelParamSetting>(new object[] { true }, false);
             m_session.Frames(5);
             float before = AudioManager.MusicVolume;
-            Slider slider = GameObject.Find("PanelParamSetting/frame/ScrollDataGrid/content/offen/Music/MusicSlider").GetComponent<Slider>();
-            slider.value = 0.25f;
-            m_session.Frames(2);
+            const string slider = "PanelParamSetting/frame/ScrollDataGrid/content/offen/Music/MusicSlider";
+            Assert.True(Player.Host.Slide(slider, 0.25f, m_session.Output), m_session.Output.ToString());
             Assert.Equal(0.25f, music.volume);
             Assert.Contains("Text \"25\"", m_session.Screen());
-            slider.value = before;
+            Player.Host.Slide(slider, before, m_session.Output);
             UIManager.HidePanel<PanelParamSetting>();
             m_session.Frames(2);
         }

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): only the members this project calls.
-// Audio and particles are plain: they keep their settings; a clip "plays" for its length, a particle system until stopped.
+// Audio and particles are plain: they keep their settings; a clip "plays" for its length (a one-shot too), a particle
+// system until stopped.
 using System;
 
 namespace UnityEngine
@@ -25,7 +26,7 @@ namespace UnityEngine
 
 	public sealed class AudioSource : Behaviour
 	{
-		bool m_Playing; float m_Start;
+		bool m_Playing; float m_Start, m_OneShotEnd = -1f;
 		public AudioClip clip { get; set; }
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
@@ -42,12 +43,12 @@ namespace UnityEngine
 		public float reverbZoneMix { get; set; } = 1f;
 		public void SetCustomCurve(AudioSourceCurveType type, AnimationCurve curve) { }
 		public float time { get { return m_Playing ? Time.time - m_Start : 0f; } set { m_Start = Time.time - value; } }
-		public bool isPlaying { get { return m_Playing && clip != null && (loop || Time.time - m_Start < clip.length / Math.Max(0.01f, Math.Abs(pitch))); } }
+		public bool isPlaying { get { return (m_Playing && clip != null && (loop || Time.time - m_Start < clip.length / Math.Max(0.01f, Math.Abs(pitch)))) || Time.time < m_OneShotEnd; } }
 		public void Play() { m_Playing = true; m_Start = Time.time; }
 		public void Play(ulong delay) { Play(); }
-		public void PlayOneShot(AudioClip clip) { }
-		public void PlayOneShot(AudioClip clip, float volumeScale) { }
-		public void Stop() { m_Playing = false; }
+		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
+		public void PlayOneShot(AudioClip clip, float volumeScale) { if (clip != null) m_OneShotEnd = Math.Max(m_OneShotEnd, Time.time + clip.length / Math.Max(0.01f, Math.Abs(pitch))); }
+		public void Stop() { m_Playing = false; m_OneShotEnd = -1f; }
 		public void Pause() { m_Playing = false; }
 		public void UnPause() { m_Playing = true; }
 	}

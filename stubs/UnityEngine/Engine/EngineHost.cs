@@ -49,6 +49,7 @@ namespace UnityEngine
 			Time.Reset();
 			Input.Reset();
 			Resources.Reset();
+			Assets.ResetSoundFolders();
 			Application.ResetCallbacks();
 		}
 		// Presses the immediate-mode GUI button with this label during the next frame; false when none drew it.

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): only the members this project calls.
 // Loading from the repo's assets/ folder: a text file (path, path.txt, path.bytes) is a TextAsset, a sound file
-// (path.wav, path.ogg) an AudioClip; anything else is a blank placeholder of the asked type (a GameObject placeholder prefab when no type is asked).
+// (path.wav, path.ogg) an AudioClip; anything else is a blank placeholder of the asked type (when no type is asked, a
+// silent AudioClip in a folder that assets/SoundFolders.txt names, else a GameObject placeholder prefab).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -41,15 +42,38 @@ namespace UnityEngine
 			return null;
 		}
 
+		// The folders (under assets/, one a line) whose assets are sounds, as the project names them.
+		static string[] s_SoundFolders;
+		internal static void ResetSoundFolders() { s_SoundFolders = null; }
+		static bool IsSound(string path)
+		{
+			if (s_SoundFolders == null)
+			{
+				string f = Path.Combine(EngineHost.AssetsRoot, "SoundFolders.txt");
+				s_SoundFolders = File.Exists(f) ? File.ReadAllLines(f) : new string[0];
+			}
+			string rel = Path.GetRelativePath(EngineHost.AssetsRoot, Path.GetFullPath(Path.Combine(EngineHost.AssetsRoot, path))).Replace('\\', '/');
+			foreach (string folder in s_SoundFolders)
+				if (folder.Trim().Length > 0 && rel.StartsWith(folder.Trim().TrimEnd('/') + "/", StringComparison.OrdinalIgnoreCase)) return true;
+			return false;
+		}
+		// The blank main asset at a path (under assets/) when no type is asked: a silent clip for a sound, else a placeholder prefab.
+		internal static Object Blank(string path, string name)
+		{
+			if (IsSound(path)) return new AudioClip { name = name };
+			return Engine.MakeBlank(name, true);
+		}
+
 		internal static TextAsset LoadText(string path)
 		{
 			string f = FindTextFile(path);
 			return f == null ? null : new TextAsset(Path.GetFileNameWithoutExtension(f), File.ReadAllBytes(f));
 		}
 
-		internal static Object Placeholder(Type type, string name)
+		internal static Object Placeholder(Type type, string name, string path = "")
 		{
-			if (type == null || type == typeof(Object) || type == typeof(GameObject)) return Engine.MakeBlank(name, true);
+			if (type == typeof(GameObject)) return Engine.MakeBlank(name, true);
+			if (type == null || type == typeof(Object)) return Blank(path, name);
 			if (typeof(Component).IsAssignableFrom(type)) return Engine.MakeBlank(name, true).GetComponent(type);
 			if (type == typeof(TextAsset) || type.IsAbstract || !typeof(Object).IsAssignableFrom(type)) return null;
 			if (typeof(ScriptableObject).IsAssignableFrom(type)) { Object so = ScriptableObject.CreateInstance(type); so.name = name; return so; }
@@ -82,7 +106,7 @@ namespace UnityEngine
 					if (c != null) return c;
 				}
 			}
-			return Placeholder(type, name);
+			return Placeholder(type, name, path);
 		}
 		internal static IEnumerable<string> Roots()
 		{
@@ -188,7 +212,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (m_MainAsset == null) m_MainAsset = (Object)Text() ?? (Object)Assets.LoadAudio(Bare) ?? Engine.MakeBlank(Stem, true);
+				if (m_MainAsset == null) m_MainAsset = (Object)Text() ?? (Object)Assets.LoadAudio(Bare) ?? Assets.Blank(Bare, Stem);
 				return m_MainAsset;
 			}
 		}
@@ -211,7 +235,7 @@ namespace UnityEngine
 			{
 				o = null;
 				if (type.IsAssignableFrom(typeof(TextAsset))) o = Assets.LoadText(Path.Combine(Path.GetDirectoryName(m_Path) ?? "", n));
-				if (o == null) o = Assets.Placeholder(type == typeof(Object) ? null : type, n);
+				if (o == null) o = Assets.Placeholder(type == typeof(Object) ? null : type, n, Path.Combine(Path.GetDirectoryName(m_Path) ?? "", n));
 				m_Loaded[key] = o;
 			}
 			return o;

@@ -500,6 +500,11 @@ public class Driver : MonoBehaviour
         {
 			GameNetManager.singleton.Update();
         }
+		// The battle's heroes update each frame (WorldManager.Update checks it is in battle).
+		if (global::졶.WorldManager.singleton != null)
+		{
+			global::졶.WorldManager.singleton.Update();
+		}
 
 		ResourceManager.Update();
 

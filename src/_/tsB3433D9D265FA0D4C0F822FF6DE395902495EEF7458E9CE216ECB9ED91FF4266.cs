@@ -741,10 +741,7 @@ namespace 졶 {
         }
 
         public static void 졟(CDict pack) {
-            pack["sid"] = (젲젶 += 1);
-            string value = CJsonHelper.Save(pack);
-            string name = "toc_" + pack.Str("typ", "") + "_" + pack.Str("key", "");
-            SendRaw(name, value);
+            NetClient.SendData(pack);
         }
 
         public static void 졶(string typ, string key, object val = null) {
@@ -759,14 +756,13 @@ namespace 졶 {
             졟(cDict);
         }
 
+        // The TCP link is NetClient's (it connects and logs in): requests go through it.
         public static void Send(tos_base proto) {
-            proto.sid = (젲졚 += 1u);
-            SendRaw(proto.Name, proto);
+            NetClient.Send(proto);
         }
 
         public static void Send(tos_base proto, System.Action<toc_player_err_msg> uniqueCallBack) {
-            proto.sid = (젲졚 += 1u);
-            SendRaw(proto.Name, proto);
+            NetClient.Send(proto);
             bool flag = uniqueCallBack != null;
             if (flag)
             {
@@ -1160,7 +1156,7 @@ namespace 졶 {
 
         [System.Runtime.CompilerServices.SpecialName]
         public static bool 졀() {
-            return 젲종 != null && 젲종.졶();
+            return NetClient.IsConnected();
         }
 
         [System.Runtime.CompilerServices.SpecialName]

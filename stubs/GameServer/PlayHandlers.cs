@@ -1,6 +1,6 @@
 // Stand-in for the game's server: jobs 11-14, play modes and matchmaking (a match starts at once
 // with whoever is in the team or room), rooms, teams, and the battle entry and end (enter, game
-// info, hero pick, settlement, result). The battle itself (moves, shots) is not simulated here.
+// info, hero pick, settlement, result). The battle itself (moves, shots, robots) is in Battle.cs.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -94,6 +94,8 @@ namespace GameServer
             int roundTime = IntCell(ruleRow, "GameTime");
             if (roundTime > 0)
                 f.roundTime = roundTime;
+            f.reviveTime = FloatCell(ruleRow, "ReviveTime");
+            s.Server.Fights[f.rid] = f;
             int actor = 1;
             foreach (Player p in players)
             {
@@ -103,16 +105,19 @@ namespace GameServer
                     id = actor++, pid = p.id, camp = camp, name = p.data.name, icon = p.data.icon, level = p.data.level, honor = p.data.honor,
                     team_id = p.teamId, corps_id = p.corpsId, vip_level = p.data.vip_level, head_frame_id = p.data.head_frame_id, pos = new float[5], state = 1
                 };
+                AddActor(f, f.roles[p.id], false);
                 p.fight = f;
             }
+            AddRobots(f, room);
             List<int> heroes = new List<int>();
             foreach (Dictionary<string, string> row in Tables.Rows("ConfigHero"))
                 heroes.Add(IntCell(row, "ID"));
-            p_fight_role[] list = new List<p_fight_role>(f.roles.Values).ToArray();
+            p_fight_role[] list = Array.ConvertAll(new List<Actor>(f.actors.Values).ToArray(), a => a.role);
             Server server = s.Server;
-            foreach (p_fight_role r in list)
+            foreach (p_fight_role r in f.roles.Values)
             {
-                Push(s, r.pid, new toc_fight_enter { type = type, rid = f.rid, map = map, rule = rule, myid = r.id, round_time = f.roundTime, server_addr = "", server_port = 0 });
+                // The fight link is the stand-in's own address; the handle (rhd) names the actor.
+                Push(s, r.pid, new toc_fight_enter { type = type, rid = f.rid, map = map, rule = rule, myid = r.id, round_time = f.roundTime, server_addr = server.Battle.Address.Address.ToString(), server_port = server.Battle.Address.Port, rhd = (uint)r.id });
                 toc_fight_game_info info = new toc_fight_game_info
                 {
                     now = 0, list = list, state = new p_fight_state { state = 3, round = 1 }, round_time = f.roundTime, free_heros = heroes.ToArray(),
@@ -126,13 +131,13 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The skins the hero shows: the ones equipped on it, else its default skins.
+        /// The skins the hero shows: the ones equipped on it, else its default skins (a robot's: p null).
         /// </summary>
         static string[] DispPart(Player p, int heroId)
         {
             List<string> parts = new List<string>();
-            p_bag bag;
-            p.bags.TryGetValue(heroId, out bag);
+            p_bag bag = null;
+            p?.bags.TryGetValue(heroId, out bag);
             int[] equipped = bag == null ? new int[0] : new[] { bag.equip_list.ROLE, bag.equip_list.WEAPON1 };
             string[] tables = { "ConfigItemHeroSkin", "ConfigItemWeaponSkin" };
             for (int i = 0; i < tables.Length; i++)
@@ -169,8 +174,8 @@ namespace GameServer
             p_fight_role r;
             if (f == null || f.over || !f.roles.TryGetValue(s.Player.id, out r))
                 return;
-            p_fight_role[] list = new List<p_fight_role>(f.roles.Values).ToArray();
-            s.Send(new toc_fight_enter { type = f.type, rid = f.rid, map = f.map, rule = f.rule, myid = r.id, round_time = f.roundTime, server_addr = "", server_port = 0 });
+            p_fight_role[] list = Array.ConvertAll(new List<Actor>(f.actors.Values).ToArray(), a => a.role);
+            s.Send(new toc_fight_enter { type = f.type, rid = f.rid, map = f.map, rule = f.rule, myid = r.id, round_time = f.roundTime, server_addr = s.Server.Battle.Address.Address.ToString(), server_port = s.Server.Battle.Address.Port, rhd = (uint)r.id });
             s.Send(new toc_fight_game_info
             {
                 now = Environment.TickCount - f.start, list = list, state = new p_fight_state { state = 3, round = 1 }, round_time = f.roundTime,
@@ -201,9 +206,10 @@ namespace GameServer
             r.hero_id = req.hero_id;
             r.select_hero_id = req.hero_id;
             r.disp_part = DispPart(s.Player, req.hero_id);
-            r.life = IntCell(Tables.Row("ConfigHero", "ID", req.hero_id.ToString()), "MaxHP");
+            SetHero(f.actors[r.id], req.hero_id);
             FightSend(s, f, new toc_fight_change_hero { from = r.id, hero_id = req.hero_id });
             FightSend(s, f, new toc_fight_disppart { from = r.id, disp_part = r.disp_part });
+            Spawn(s.Server, f, f.actors[r.id]);
         }
 
         static void On(Session s, tos_fight_battle_settle req)
@@ -312,7 +318,7 @@ namespace GameServer
         {
             List<p_player_info> players = new List<p_player_info>(), spectators = new List<p_player_info>(), referees = new List<p_player_info>();
             foreach (KeyValuePair<long, int> kv in room.pos)
-                players.Add(PlayerInfo(s.World.Get(kv.Key), kv.Value));
+                players.Add(kv.Key < 0 ? new p_player_info { player_id = kv.Key, name = room.robots[kv.Key], level = 1, room_pos = kv.Value } : PlayerInfo(s.World.Get(kv.Key), kv.Value));
             foreach (long id in room.spectators)
                 spectators.Add(PlayerInfo(s.World.Get(id), -1));
             foreach (long id in room.referees)
@@ -436,6 +442,7 @@ namespace GameServer
             room.referees.Remove(p.id);
             p.roomId = 0;
             members.Remove(p.id);
+            members.RemoveAll(id => id < 0);
             if (members.Count == 0)
             {
                 s.World.rooms.Remove(room.id);
@@ -494,14 +501,6 @@ namespace GameServer
                 Push(s, id, msg);
         }
 
-        /// <summary>
-        /// Robots are not simulated: the stand-in refuses them.
-        /// </summary>
-        static void On(Session s, tos_room_add_robot req)
-        {
-            Err(s, "room", "add_robot", "Robots are not available.");
-        }
-
         static void On(Session s, tos_room_start_game req)
         {
             Room room = MyRoom(s);
@@ -509,7 +508,8 @@ namespace GameServer
                 return;
             List<Player> players = new List<Player>();
             foreach (long id in room.pos.Keys)
-                players.Add(s.World.Get(id));
+                if (id > 0)
+                    players.Add(s.World.Get(id));
             foreach (long id in room.pos.Keys)
                 Push(s, id, new toc_room_start_game());
             StartFight(s, players, "room", room.rule, room.map != 0 ? room.map : MapFor(room.rule), room);

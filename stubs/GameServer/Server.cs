@@ -51,6 +51,7 @@ namespace GameServer
         public void Start()
         {
             m_listener.Start();
+            Battle.Start();
             m_running = true;
             m_acceptThread = new Thread(AcceptLoop) { IsBackground = true, Name = "accept" };
             m_acceptThread.Start();
@@ -61,6 +62,7 @@ namespace GameServer
         {
             m_running = false;
             m_listener.Stop();
+            Battle.Stop();
             lock (m_sessions)
             {
                 foreach (Session s in m_sessions)

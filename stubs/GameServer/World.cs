@@ -58,7 +58,7 @@ namespace GameServer
         public List<long> members = new List<long>();
     }
 
-    public class Room
+    public partial class Room
     {
         public int id;
         public long leader;
@@ -71,7 +71,7 @@ namespace GameServer
     /// <summary>
     /// A battle: actor id and camp of each player, picked heroes; it ends after roundTime seconds.
     /// </summary>
-    internal class Fight
+    internal partial class Fight
     {
         public uint rid;
         public string type, rule;

@@ -1,0 +1,464 @@
+// Stand-in for the game's battle server: the fight link the client opens (UDP, on the game-server
+// stand-in's own address and port) and the battle itself as a plain server runs it: life, shots and
+// their hits, damage from the weapon's bullet row (ConfigBullet), death with kill counts, revive after
+// the rule's ReviveTime (ConfigGameRule), ammo by the weapon's ClipSize (ConfigWeapon) and reload.
+// Answers go to the player's session. Robots stand still as heroes on their side.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+
+namespace GameServer
+{
+    /// <summary>
+    /// One hero in a battle, player or robot: what the server keeps beside its p_fight_role.
+    /// </summary>
+    internal class Actor
+    {
+        public p_fight_role role;
+        public bool robot;
+        public int maxLife, ammo, clip, kills, deaths;
+        public Timer revive;
+    }
+
+    partial class Fight
+    {
+        /// <summary>
+        /// Every hero by actor id, players and robots.
+        /// </summary>
+        public Dictionary<int, Actor> actors = new Dictionary<int, Actor>();
+        public float reviveTime = 5f;
+        public int[] campKills = new int[3];
+    }
+
+    partial class Room
+    {
+        /// <summary>
+        /// Robots by their (negative) id, as seated in pos.
+        /// </summary>
+        public Dictionary<long, string> robots = new Dictionary<long, string>();
+    }
+
+    /// <summary>
+    /// The fight link: UDP datagrams [UInt32 sid][UInt32 checksum][UInt32 handle][UInt32 battle id]
+    /// [Int32 message id][message], all after the sid masked as the client's 점 masks them. The handle
+    /// is the actor id toc_fight_enter gave (rhd), the battle id its rid.
+    /// </summary>
+    public class BattleLink
+    {
+        readonly Server m_server;
+        readonly UdpClient m_udp;
+        volatile bool m_running;
+
+        public IPEndPoint Address { get { return (IPEndPoint)m_udp.Client.LocalEndPoint; } }
+
+        public BattleLink(Server server, IPEndPoint address)
+        {
+            m_server = server;
+            m_udp = new UdpClient(address);
+        }
+
+        public void Start()
+        {
+            m_running = true;
+            new Thread(ReadLoop) { IsBackground = true, Name = "fight link" }.Start();
+        }
+
+        public void Stop()
+        {
+            m_running = false;
+            m_udp.Close();
+        }
+
+        void ReadLoop()
+        {
+            IPEndPoint from = new IPEndPoint(IPAddress.Any, 0);
+            while (m_running)
+            {
+                byte[] data;
+                try
+                {
+                    data = m_udp.Receive(ref from);
+                }
+                catch (Exception)
+                {
+                    if (!m_running)
+                        return;
+                    continue;
+                }
+                if (data.Length < 20)
+                    continue;
+                uint sid = BitConverter.ToUInt32(data, 0);
+                Xor(data, sid ^ (uint)data.Length, 4, data.Length - 4);
+                if (BitConverter.ToUInt32(data, 4) != Checksum(data, 8, data.Length))
+                {
+                    Console.Error.WriteLine("[fight] bad checksum from {0}", from);
+                    continue;
+                }
+                m_server.HandleFight(BitConverter.ToUInt32(data, 8), BitConverter.ToUInt32(data, 12), sid, data, 16);
+            }
+        }
+
+        static void Xor(byte[] data, uint seed, int offset, int count)
+        {
+            uint key = seed * 2882356121u ^ 305419896u;
+            for (int i = 0; i < count; i++)
+                data[offset + i] ^= (byte)(key >> 8 * (i & 3));
+        }
+
+        static uint Checksum(byte[] data, int start, int end)
+        {
+            uint a = 1u, b = 0u;
+            for (int i = start; i < end; i++)
+            {
+                a = (a + data[i]) % 65521u;
+                b = (b + a) % 65521u;
+            }
+            return (b << 16) + a;
+        }
+    }
+
+    partial class Server
+    {
+        BattleLink m_battle;
+        /// <summary>
+        /// Battles by id, for the fight link.
+        /// </summary>
+        internal readonly Dictionary<uint, Fight> Fights = new Dictionary<uint, Fight>();
+
+        /// <summary>
+        /// The fight link listens on the game server's own address and port (UDP).
+        /// </summary>
+        public BattleLink Battle { get { return m_battle ?? (m_battle = new BattleLink(this, (IPEndPoint)m_listener.LocalEndpoint)); } }
+
+        /// <summary>
+        /// A request read from the fight link: handled as from the session of the player who owns
+        /// the actor, the reply carrying the datagram's sid.
+        /// </summary>
+        internal void HandleFight(uint actorId, uint rid, uint sid, byte[] data, int offset)
+        {
+            Type type;
+            MethodInfo handler;
+            int id = BitConverter.ToInt32(data, offset);
+            if (!m_requests.TryGetValue(id, out type) || !m_handlers.TryGetValue(type, out handler))
+            {
+                Console.WriteLine("[fight] request id {0}: no handler", id);
+                return;
+            }
+            tos_base req;
+            try
+            {
+                req = (tos_base)Codec.Read(new BinaryReader(new MemoryStream(data, offset + 4, data.Length - offset - 4)), type);
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine("[fight] bad {0}: {1}", type.Name, e.Message);
+                return;
+            }
+            req.sid = sid;
+            lock (World)
+            {
+                Fight f;
+                Actor a;
+                Session s;
+                if (!Fights.TryGetValue(rid, out f) || !f.actors.TryGetValue((int)actorId, out a) || a.robot || (s = Find(a.role.pid)) == null)
+                    return;
+                if (!(req is tos_fight_move))
+                    Console.WriteLine("[fight] {0}", type.Name);
+                s.ReplySid = sid;
+                try
+                {
+                    handler.Invoke(null, new object[] { s, req });
+                }
+                catch (TargetInvocationException e)
+                {
+                    Console.Error.WriteLine("[fight] {0} failed: {1}", type.Name, e.InnerException);
+                }
+                s.ReplySid = 0;
+            }
+        }
+    }
+
+    static partial class Handlers
+    {
+        /// <summary>
+        /// Where each side stands: side 1 about the origin facing +z, side 2 twelve metres ahead
+        /// facing it; the n-th hero of a side two metres aside.
+        /// </summary>
+        static float[] SpawnPos(Fight f, Actor a)
+        {
+            int n = 0;
+            foreach (Actor o in f.actors.Values)
+                if (o.role.camp == a.role.camp && o.role.id < a.role.id)
+                    n++;
+            float x = (n % 2 == 0 ? 1 : -1) * 2f * ((n + 1) / 2);
+            return a.role.camp == 2 ? new float[] { x, 0f, 12f, 0f, 180f, 0f } : new float[] { x, 0f, 0f, 0f, 0f, 0f };
+        }
+
+        /// <summary>
+        /// Takes a hero (player or robot) into the battle's actors.
+        /// </summary>
+        static Actor AddActor(Fight f, p_fight_role role, bool robot)
+        {
+            Actor a = new Actor { role = role, robot = robot };
+            f.actors[role.id] = a;
+            role.pos = SpawnPos(f, a);
+            if (role.hero_id != 0)
+                SetHero(a, role.hero_id);
+            return a;
+        }
+
+        /// <summary>
+        /// The hero's full life (ConfigHero MaxHP) and a full clip of its weapon (ConfigWeapon ClipSize).
+        /// </summary>
+        static void SetHero(Actor a, int heroId)
+        {
+            a.maxLife = IntCell(Tables.Row("ConfigHero", "ID", heroId.ToString()), "MaxHP");
+            a.clip = IntCell(Tables.Row("ConfigWeapon", "HeroID", heroId.ToString()), "ClipSize");
+            a.ammo = a.clip;
+            a.role.life = a.maxLife;
+            a.role.state = 1;
+        }
+
+        static p_life_info[] LifeInfo(Actor a)
+        {
+            return new[] { new p_life_info { life = a.role.life, life_max = a.maxLife } };
+        }
+
+        /// <summary>
+        /// A hero stands up at its side's place with full life: revive and life to everyone.
+        /// </summary>
+        static void Spawn(Server server, Fight f, Actor a)
+        {
+            if (f.over)
+                return;
+            a.role.life = a.maxLife;
+            a.role.state = 1;
+            a.role.pos = SpawnPos(f, a);
+            FightSend(server, f, new toc_fight_revive { actor = a.role.id, pos = a.role.pos });
+            FightSend(server, f, new toc_fight_actor_life { from = a.role.id, life = a.role.life, life_info = LifeInfo(a) });
+        }
+
+        static float FloatCell(Dictionary<string, string> row, string key)
+        {
+            float v;
+            return float.TryParse(Cell(row, key), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out v) ? v : 0f;
+        }
+
+        /// <summary>
+        /// To every player of the battle, as a push (timers send without a request).
+        /// </summary>
+        static void FightSend(Server server, Fight f, toc_base msg)
+        {
+            foreach (long id in new List<long>(f.roles.Keys))
+            {
+                Session target = server.Find(id);
+                if (target == null)
+                    continue;
+                target.ReplySid = 0;
+                target.Send(msg);
+            }
+        }
+
+        static Actor MyActor(Session s)
+        {
+            Fight f = s.Player?.fight;
+            p_fight_role r;
+            Actor a;
+            return f != null && f.roles.TryGetValue(s.Player.id, out r) && f.actors.TryGetValue(r.id, out a) ? a : null;
+        }
+
+        /// <summary>
+        /// The first message on the fight link: the link is up, nothing to answer.
+        /// </summary>
+        static void On(Session s, tos_fight_spectate req)
+        {
+        }
+
+        /// <summary>
+        /// A move is kept and sent to everyone (to the mover too: its echo, with the move's sid,
+        /// closes the client's link ping).
+        /// </summary>
+        static void On(Session s, tos_fight_move req)
+        {
+            Actor a = MyActor(s);
+            if (a == null || req.pos == null || req.pos.Length < 3)
+                return;
+            a.role.pos = new float[] { req.pos[0] / 100f, req.pos[1] / 100f, req.pos[2] / 100f, req.anglePitch / 50f, req.angleY / 50f, 0f };
+            FightSend(s, s.Player.fight, new toc_fight_move { from = a.role.id, pos = req.pos, angleY = req.angleY, anglePitch = req.anglePitch, time = req.time, moveState = req.moveState, moveSpeed = req.clientSpeed });
+        }
+
+        /// <summary>
+        /// A shot: it takes ammo (none left, no shot), and hits the live enemies the client reports
+        /// and those its aim (cameraRot: pitch and yaw times 50, from the eye above firePos) passes
+        /// within half a metre of.
+        /// </summary>
+        static void On(Session s, tos_fight_fire req)
+        {
+            Actor a = MyActor(s);
+            if (a == null || a.role.state != 1)
+                return;
+            Dictionary<string, string> bullet = Tables.Row("ConfigBullet", "ID", req.bullet_id.ToString());
+            if (bullet == null)
+                return;
+            if (a.clip > 0)
+            {
+                if (a.ammo <= 0)
+                    return;
+                a.ammo -= Math.Max(1, IntCell(bullet, "UseClipCount"));
+            }
+            Fight f = s.Player.fight;
+            List<Actor> hits = new List<Actor>();
+            foreach (p_hit_info[] group in req.hitList ?? new p_hit_info[0][])
+                foreach (p_hit_info h in group)
+                {
+                    Actor t;
+                    if (f.actors.TryGetValue(h.actorId, out t) && !hits.Contains(t))
+                        hits.Add(t);
+                }
+            if (req.cameraRot != null && req.cameraRot.Length >= 2)
+            {
+                float pitch = req.cameraRot[0] / 50f * Mathf.Deg2Rad, yaw = req.cameraRot[1] / 50f * Mathf.Deg2Rad;
+                Vector3 dir = new Vector3(Mathf.Sin(yaw) * Mathf.Cos(pitch), -Mathf.Sin(pitch), Mathf.Cos(yaw) * Mathf.Cos(pitch));
+                Vector3 eye = req.firePos + new Vector3(0f, 0.9f * HeroHeight(a), 0f);
+                foreach (Actor t in f.actors.Values)
+                    if (!hits.Contains(t) && InLine(eye, dir, t, FloatCell(bullet, "DamageMinDis")))
+                        hits.Add(t);
+            }
+            List<p_hit_info_toc> list = new List<p_hit_info_toc>();
+            List<Actor> killed = new List<Actor>();
+            foreach (Actor t in hits)
+            {
+                if (t == a || t.role.camp == a.role.camp || t.role.state != 1)
+                    continue;
+                Vector3 at = new Vector3(t.role.pos[0], t.role.pos[1], t.role.pos[2]);
+                t.role.life = Math.Max(0, t.role.life - Damage(bullet, Vector3.Distance(req.firePos, at)));
+                list.Add(new p_hit_info_toc { actorId = t.role.id, bodyPart = 2, life = t.role.life, die = t.role.life == 0 });
+                if (t.role.life == 0)
+                    killed.Add(t);
+            }
+            Console.WriteLine("[fight] shot by {0}: ammo {1}/{2}, {3} hit", a.role.id, a.ammo, a.clip, list.Count);
+            FightSend(s, f, new toc_fight_fire
+            {
+                from = a.role.id, hitList = list.ToArray(), cameraRot = req.cameraRot, hitPos = req.hitPos, bullet_id = req.bullet_id,
+                firePos = new[] { (short)(100f * req.firePos.x), (short)(100f * req.firePos.y), (short)(100f * req.firePos.z) }
+            });
+            foreach (Actor t in killed)
+                Die(s.Server, f, t, a, req.bullet_id);
+        }
+
+        static float HeroHeight(Actor a)
+        {
+            float h = FloatCell(Tables.Row("ConfigHero", "ID", a.role.hero_id.ToString()), "StandHeight");
+            return h > 0f ? h : 1.8f;
+        }
+
+        /// <summary>
+        /// Whether the line from eye along dir, within range, passes within half a metre of the
+        /// hero's upright body (from its feet to its height).
+        /// </summary>
+        static bool InLine(Vector3 eye, Vector3 dir, Actor t, float range)
+        {
+            if (t.role.pos == null || t.role.pos.Length < 3)
+                return false;
+            Vector3 feet = new Vector3(t.role.pos[0], t.role.pos[1], t.role.pos[2]);
+            Vector2 flat = new Vector2(dir.x, dir.z);
+            Vector2 to = new Vector2(feet.x - eye.x, feet.z - eye.z);
+            if (flat.sqrMagnitude < 1e-6f)
+                return false;
+            // nearest approach to the body's axis, seen from above
+            float tAxis = Vector2.Dot(to, flat) / flat.sqrMagnitude;
+            if (tAxis <= 0f || (range > 0f && tAxis > range))
+                return false;
+            Vector2 near = new Vector2(eye.x + dir.x * tAxis, eye.z + dir.z * tAxis);
+            float y = eye.y + dir.y * tAxis;
+            return Vector2.Distance(near, new Vector2(feet.x, feet.z)) <= 0.5f && y >= feet.y && y <= feet.y + HeroHeight(t);
+        }
+
+        /// <summary>
+        /// DamageMax up to DamageMaxDis, DamageMin from DamageMinDis, in a line between.
+        /// </summary>
+        static int Damage(Dictionary<string, string> bullet, float dist)
+        {
+            float max = FloatCell(bullet, "DamageMax"), min = FloatCell(bullet, "DamageMin");
+            float near = FloatCell(bullet, "DamageMaxDis"), far = FloatCell(bullet, "DamageMinDis");
+            if (dist <= near || far <= near)
+                return (int)max;
+            if (dist >= far)
+                return (int)min;
+            return (int)Mathf.Lerp(max, min, (dist - near) / (far - near));
+        }
+
+        /// <summary>
+        /// A hero at 0 life dies: the killer's kill and the dead hero's death count, the sides'
+        /// kills go to everyone, and the hero revives after the rule's revive time.
+        /// </summary>
+        static void Die(Server server, Fight f, Actor dead, Actor killer, int weapon)
+        {
+            dead.role.state = 2;
+            dead.deaths++;
+            killer.kills++;
+            f.campKills[killer.role.camp]++;
+            FightSend(server, f, new toc_fight_actor_die { actor_id = dead.role.id, killer = killer.role.id, part = 2, weapon = weapon, timeStamp = (Environment.TickCount - f.start) / 1000f, revive_time = (int)f.reviveTime });
+            FightSend(server, f, new toc_fight_game_score { camps = new[] { new p_camp_info { camp = 1, kill = f.campKills[1] }, new p_camp_info { camp = 2, kill = f.campKills[2] } } });
+            if (dead.revive != null)
+                dead.revive.Dispose();
+            dead.revive = new Timer(o => { lock (server.World) Spawn(server, f, dead); }, null, (int)(f.reviveTime * 1000), Timeout.Infinite);
+        }
+
+        /// <summary>
+        /// A reload fills the clip; the others see it.
+        /// </summary>
+        static void On(Session s, tos_fight_reload req)
+        {
+            Actor a = MyActor(s);
+            if (a == null || a.role.state != 1)
+                return;
+            a.ammo = a.clip;
+            FightSend(s, s.Player.fight, new toc_fight_reload { from = a.role.id });
+        }
+
+        /// <summary>
+        /// A robot takes a seat on the side the seat asks for (odd seats side 1, even side 2).
+        /// </summary>
+        static void On(Session s, tos_room_add_robot req)
+        {
+            Room room = MyRoom(s);
+            if (room == null || room.leader != s.Player.id)
+                return;
+            int pos = req.pos > 0 && req.pos <= room.max_player && !room.pos.ContainsValue(req.pos) ? req.pos : FreePos(room, req.pos % 2 == 0 ? 2 : 1, room.max_player + 1, 2);
+            if (pos < 0)
+            {
+                Err(s, "room", "add_robot", "The room is full.");
+                return;
+            }
+            long id = -(room.robots.Count + 1);
+            while (room.robots.ContainsKey(id))
+                id--;
+            room.robots[id] = "Robot " + (-id);
+            room.pos[id] = pos;
+            SendRoom(s, room);
+        }
+
+        /// <summary>
+        /// Robots of a room as battle roles, each with the first hero, on its seat's side.
+        /// </summary>
+        static void AddRobots(Fight f, Room room)
+        {
+            if (room == null)
+                return;
+            int hero = IntCell(Tables.Rows("ConfigHero")[0], "ID");
+            foreach (KeyValuePair<long, string> kv in room.robots)
+            {
+                p_fight_role r = new p_fight_role { id = f.actors.Count + f.roles.Count + 1, pid = kv.Key, camp = room.pos[kv.Key] % 2 == 0 ? 2 : 1, name = kv.Value, level = 1, hero_id = hero, select_hero_id = hero, state = 1, disp_part = DispPart(null, hero) };
+                while (f.actors.ContainsKey(r.id))
+                    r.id++;
+                AddActor(f, r, true);
+            }
+        }
+    }
+}

@@ -101,7 +101,8 @@ public class PanelMatchingTips : BasePanel
 		else
 		{
 			NetClient.Send(new tos_player_stop_match());
-			removeTimeOutWait(m_timeOutId);
+			// The search waits on the match timer PlayerProxy set, which sends the match request.
+			removeTimeOutWait(global::Game.PlayerProxy.matchTimerId);
 		}
 		// Cleared after every cancel, so a hook set for one match never fires for a later one.
 		CanCleFun = null;

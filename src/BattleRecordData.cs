@@ -14,13 +14,14 @@ public class BattleRecordData
         public int modeId;
         public uint roomId;
         public int mapId;
+        public string rule;
 
         /// <summary>
         /// The enter message a replay starts with, built from the recorded battle.
         /// </summary>
         internal toc_fight_enter ToFightEnter()
         {
-            return new toc_fight_enter { rid = roomId, map = mapId };
+            return new toc_fight_enter { rid = roomId, map = mapId, rule = rule };
         }
     }
 

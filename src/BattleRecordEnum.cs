@@ -4,7 +4,8 @@
 public enum BattleRecordEnum
 {
     None = 0,
-    NormalMatch = 1,
     HighLights = 2,
     PlayOfTheGame = 3,
+    // the play of the game recorded in a normal match: the writer and player are chosen under this name
+    NormalMatch = PlayOfTheGame,
 }

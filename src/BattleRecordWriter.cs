@@ -74,6 +74,7 @@ public class BattleRecordWriter
         m_batteRecordData.battleInfo.modeId = (int)global::졶.WorldManager.singleton.GetRuleModel();
         m_batteRecordData.battleInfo.roomId = global::졶.WorldManager.singleton.GetRoomId();
         m_batteRecordData.battleInfo.mapId = global::졶.WorldManager.singleton.GetMapId();
+        m_batteRecordData.battleInfo.rule = global::졶.WorldManager.singleton.GetGameRule();
         SaveRecordToFile();
     }
 

@@ -262,8 +262,8 @@ public class PanelBattleRecord : BasePanel {
         if(this.m_params != null && this.m_params.Length > 0){
             SwitchRecord((int)this.m_params[0]);
         }
-        // The kick button is always hidden when the panel opens.
-        ExtendFuncHelper.TrySetActive(m_goKick, false);
+        // The kick button shows with the players of the battle, not with its spectators.
+        ExtendFuncHelper.TrySetActive(m_goKick, m_recordType == Battle_Record_Type.battle);
     }
 
     public override void OnHide() {

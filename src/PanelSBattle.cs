@@ -698,6 +698,7 @@ public partial class PanelSBattle : BasePanel
 		AddEventListener("heromain_die", OnMainHeroDead);
 		AddEventListener("battle_input_tab_down", ShowGameInfoPanelDown);
 		GameDispatcher.AddEventListener("battle_input_tab_up", ShowGameInfoPanelUp);
+		AddEventListener("battle_input_z", ShowBattleRecord);
 		AddEventListener<HeroBase>("hero_change", OnHeroChange);
 		AddEventListener<HeroBase>("watch_switch_to_hero", OnWatchSwitchHero);
 		AddEventListener<bool>("ui_tip_on_battle", ShowTip);
@@ -1880,6 +1881,14 @@ public partial class PanelSBattle : BasePanel
 	private void ShowGameInfoPanelUp()
 	{
 		UIManager.HidePanel<PanelGameInfo>();
+	}
+
+	/// <summary>
+	/// Z opens the scoreboard of the battle's players (quit, return, vote kick).
+	/// </summary>
+	private void ShowBattleRecord()
+	{
+		UIManager.PopPanel<PanelBattleRecord>(new object[] { Battle_Record_Type.battle }, true, null, false, LayerType.POP);
 	}
 
 	private void InitTipsInfoUI()

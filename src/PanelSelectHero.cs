@@ -469,7 +469,8 @@ public class PanelSelectHero : PanelPlayModelBase
             UnityEngine.Cursor.visible = false;
             GameDispatcher.Dispatch("occupy_state_change");
         }
-        UIManager.ShowMiniTipPanel(null, Vector2.zero);
+        // Hides the mini tip without creating it: this runs inside UIManager.DestroyAllPanel's loop too.
+        UIManager.HidePanel<PanelMiniTip>();
 
         GameDispatcher.Dispatch("ui_occupy_point_show", true);
 

@@ -545,7 +545,8 @@ public class WatchManager
                 {
                     if (hero.modelUnit != null && hero.modelUnit.modelLoaded && hero.heroData.alive)
                     {
-                        this.SwitchNextHero(hero as HeroOther);
+                        // the actor asked for may be the player's own hero (the play of the game)
+                        this.SwitchNextHero(hero);
                         follow = true;
                         break;
                     }

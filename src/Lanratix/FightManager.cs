@@ -22,6 +22,9 @@ namespace Lanratix
         private bool _canVoteKick = false;
         public bool hasBlockVotePanel = false;
         private toc_fight_begin_vote_kick _VoteKickInfo;
+        private const int VOTE_KICK_SECONDS = 30;
+        private int _voteKickPro;
+        private float _voteKickEnd;
         private Dictionary<int, List<KillNumRankData>> _campKillNumRankDic;
         private float _stageTimer;
         #endregion PRIVATE_FIELD
@@ -266,6 +269,22 @@ namespace Lanratix
         public void ShowKickOutVotePanel(int pro, int con, int sec)
         {
             var kickInfo = FightManager.Instance._VoteKickInfo;
+            if (kickInfo == null || HeroMain.singleton == null)
+            {
+                return;
+            }
+            // The sponsor and the player voted on take no part in the vote.
+            bool canVote = HeroMain.singleton.id != kickInfo.sponsor_id && HeroMain.singleton.id != kickInfo.kicked_player_id;
+            object[] param = new object[] { kickInfo.kicked_player_name, kickInfo.reason, kickInfo.sponsor_name, pro, con, sec, canVote };
+            PanelBattleKickInfo panel = UIManager.GetPanel<PanelBattleKickInfo>();
+            if (panel != null && panel.IsOpen())
+            {
+                panel.refresh(param);
+            }
+            else
+            {
+                UIManager.PopPanel<PanelBattleKickInfo>(param, false, null, false, LayerType.POP);
+            }
         }
 
         public bool isShowMVPAndACE
@@ -437,6 +456,73 @@ namespace Lanratix
             }
         }
         #region SOCKET_RESPONSE
+
+        static void Toc_fight_game_info(toc_fight_game_info proto)
+        {
+            Instance.InitState(proto);
+        }
+
+        static void Toc_fight_join(toc_fight_join proto)
+        {
+            Instance.NewPlayer(proto.role);
+        }
+
+        static void Toc_fight_leave(toc_fight_leave proto)
+        {
+            Instance.RemovePlayer(proto.val);
+        }
+
+        /// <summary>
+        /// The answer to the scoreboard's kick button: the vote buttons show on the teammates one may vote on.
+        /// </summary>
+        static void Toc_fight_can_vote_kick(toc_fight_can_vote_kick proto)
+        {
+            Instance._canVoteKick = proto.can_vote;
+            PanelBattleRecord panel = UIManager.GetPanel<PanelBattleRecord>();
+            if (panel != null && panel.IsOpen())
+            {
+                panel.ShowVoteBtn(proto.can_vote);
+            }
+        }
+
+        /// <summary>
+        /// A vote runs VOTE_KICK_SECONDS; the sponsor's own vote is the first accept, and each vote the battle
+        /// passes on is one more.
+        /// </summary>
+        static void Toc_fight_begin_vote_kick(toc_fight_begin_vote_kick proto)
+        {
+            Instance._VoteKickInfo = proto;
+            Instance._canVoteKick = false;
+            Instance._voteKickPro = 1;
+            Instance._voteKickEnd = UnityEngine.Time.realtimeSinceStartup + VOTE_KICK_SECONDS;
+            Instance.ShowKickOutVotePanel(Instance._voteKickPro, 0, VOTE_KICK_SECONDS);
+        }
+
+        static void Toc_fight_vote_kick(toc_fight_vote_kick proto)
+        {
+            if (Instance._VoteKickInfo == null)
+            {
+                return;
+            }
+            Instance._voteKickPro++;
+            Instance.ShowKickOutVotePanel(Instance._voteKickPro, 0, Math.Max(0, (int)(Instance._voteKickEnd - UnityEngine.Time.realtimeSinceStartup)));
+        }
+
+        /// <summary>
+        /// from is the actor kicked out, 0 when the vote failed.
+        /// </summary>
+        static void Toc_fight_vote_kick_result(toc_fight_vote_kick_result proto)
+        {
+            var kickInfo = Instance._VoteKickInfo;
+            Instance._VoteKickInfo = null;
+            UIManager.HidePanel<PanelBattleKickInfo>();
+            if (kickInfo == null)
+            {
+                return;
+            }
+            string result = proto.from == kickInfo.kicked_player_id ? kickInfo.kicked_player_name + " was kicked out." : kickInfo.kicked_player_name + " stays: the vote failed.";
+            UIManager.PopPanel<PanelTransparentTip>(new object[] { 2, "Vote kick", result }, false, null, false, LayerType.POP);
+        }
 
         static void Toc_fight_achieve(toc_fight_achieve proto)
         {

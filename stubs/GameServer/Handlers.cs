@@ -198,7 +198,8 @@ namespace GameServer
             {
                 player_id = p.id, name = p.data.name, sex = p.data.sex, icon = p.data.icon, honor = p.data.honor, level = p.data.level,
                 logout_time = s.Server.Find(p.id) != null ? 0 : Math.Max(1, p.data.last_logout_time), nick_name = p.data.nick_name,
-                vip_level = p.data.vip_level, head_frame_id = p.data.head_frame_id
+                vip_level = p.data.vip_level, head_frame_id = p.data.head_frame_id,
+                handle = s.Server.Find(p.id) != null ? 1 : 0, fight = p.fight != null && !p.fight.over
             };
         }
 

@@ -157,6 +157,8 @@ namespace GameServer
         {
             foreach (long id in new List<long>(f.roles.Keys))
                 Push(s, id, msg);
+            foreach (long id in f.watchers.ToArray())
+                Push(s, id, msg);
         }
 
         /// <summary>
@@ -221,6 +223,12 @@ namespace GameServer
         {
             Fight f = s.Player?.fight;
             if (f == null)
+            {
+                LeaveWatch(s);
+                return;
+            }
+            // the play of the game's end leaves an ended battle too; the settlement's leave button is what leaves it
+            if (f.over && !req.is_kick_out)
                 return;
             p_fight_role r = f.roles[s.Player.id];
             if (!f.over)
@@ -279,8 +287,12 @@ namespace GameServer
             foreach (p_fight_role r in f.roles.Values)
             {
                 players.Add(new p_result_player { name = r.name, player_id = r.pid, game_time = time, actor_id = r.id, level = r.level, camp = r.camp, icon = r.icon, hero_type = r.hero_id, vip_level = r.vip_level, head_frame_id = r.head_frame_id });
-                info.Add(new ProtoDefs.SettleInfo { actor = r.id, player_id = (int)r.pid, hero_id = r.hero_id, rank = info.Count + 1, used_seconds = time });
+                info.Add(SettleOf(f, r, time, winCamp));
             }
+            RankSettle(info);
+            ProtoDefs.SettleInfo best = info.Count > 0 ? info[0] : null;
+            AddVideo(server.World, f, best);
+            Dictionary<long, List<toc_base>> held = new Dictionary<long, List<toc_base>>();
             foreach (p_fight_role r in f.roles.Values)
             {
                 Session target = server.Find(r.pid);
@@ -293,17 +305,20 @@ namespace GameServer
                     AddWinBox(target, p);
                     p.data.stage = Math.Max(p.data.stage, f.stage);
                 }
+                toc_fight_end_settle_reward reward = SettleReward(target, p, f, r, r.camp == winCamp, time);
                 if (target == null)
                     continue;
-                target.Send(new toc_fight_state { state = new p_fight_state { state = 5, round = 1, final_win = winCamp } });
+                SendRoundResult(target, f, winCamp, best);
                 target.Send(new toc_fight_game_result
                 {
                     players = players.ToArray(), game_time = time, win_camp = winCamp, game_type = f.rule, win_type = "normal", game_round = 1,
                     camp_info = new[] { new p_camp_result { camp = 1, win = winCamp == 1 ? 1 : 0 }, new p_camp_result { camp = 2, win = winCamp == 2 ? 1 : 0 } }
                 });
-                target.Send(new toc_fight_end_settle { win_camp = winCamp, level = p.data.level, info = info.ToArray(), board_list = new p_end_board_info[0], scene_type = f.rule });
+                held[r.pid] = new List<toc_base> { new toc_fight_end_settle { win_camp = winCamp, level = p.data.level, info = info.ToArray(), board_list = new p_end_board_info[0], scene_type = f.rule }, reward };
                 UpdateMissions(target);
             }
+            RunPlayOfTheGame(server, f, winCamp, best, held);
+            EndWatch(server, f);
         }
 
         // ---- rooms ----

@@ -388,47 +388,93 @@ namespace GameServer
         {
         }
 
-        // ---- vote kick: a majority of the other players in the battle kicks ----
+        // ---- vote kick: the kicked player's camp votes; a majority of its other players kicks ----
+
+        const int VoteKickSeconds = 30;
+
+        static bool HasTeammate(Fight f, long pid)
+        {
+            p_fight_role me;
+            if (!f.roles.TryGetValue(pid, out me))
+                return false;
+            foreach (p_fight_role r in f.roles.Values)
+                if (r.pid != pid && r.camp == me.camp)
+                    return true;
+            return false;
+        }
 
         static void On(Session s, tos_fight_can_vote_kick req)
         {
-            s.Send(new toc_fight_can_vote_kick { can_vote = s.Player?.fight != null && s.Player.fight.roles.Count > 2 && s.Player.fight.kickVote == null });
+            Fight f = s.Player?.fight;
+            s.Send(new toc_fight_can_vote_kick { can_vote = f != null && !f.over && f.kickVote == null && HasTeammate(f, s.Player.id) });
         }
 
         static void On(Session s, tos_fight_begin_vote_kick req)
         {
             Fight f = s.Player?.fight;
             p_fight_role me, kicked;
-            if (f == null || f.kickVote != null || !f.roles.TryGetValue(s.Player.id, out me) || !f.roles.TryGetValue(req.kicked_player_id, out kicked))
+            if (f == null || f.over || f.kickVote != null || !f.roles.TryGetValue(s.Player.id, out me) || !f.roles.TryGetValue(req.kicked_player_id, out kicked) || kicked == me || kicked.camp != me.camp)
                 return;
             f.kickVote = new Dictionary<long, bool> { { s.Player.id, true } };
             f.kicked = req.kicked_player_id;
             FightSend(s, f, new toc_fight_begin_vote_kick { sponsor_name = me.name, sponsor_id = me.id, kicked_player_name = kicked.name, kicked_player_id = kicked.id, reason = req.reason });
+            Server server = s.Server;
+            Dictionary<long, bool> vote = f.kickVote;
+            f.stepTimers.Add(new System.Threading.Timer(o => { lock (server.World) if (f.kickVote == vote) EndVoteKick(s, f, true); }, null, VoteKickSeconds * 1000, System.Threading.Timeout.Infinite));
+            EndVoteKick(s, f, false);
         }
 
+        /// <summary>
+        /// pro_or_con 1 accepts, 2 objects; an accept is passed on to the battle (toc_fight_vote_kick carries
+        /// only who voted), an objection is counted here.
+        /// </summary>
         static void On(Session s, tos_fight_vote_kick req)
         {
             Fight f = s.Player?.fight;
             p_fight_role me;
-            if (f == null || f.kickVote == null || s.Player.id == f.kicked || !f.roles.TryGetValue(s.Player.id, out me))
+            if (f == null || f.kickVote == null || s.Player.id == f.kicked || !f.roles.TryGetValue(s.Player.id, out me) || f.kickVote.ContainsKey(s.Player.id) || !f.roles.ContainsKey(f.kicked) || me.camp != f.roles[f.kicked].camp)
                 return;
-            f.kickVote[s.Player.id] = req.pro_or_con != 0;
-            FightSend(s, f, new toc_fight_vote_kick { from = me.id });
-            int voters = f.roles.Count - 1, pro = 0;
+            f.kickVote[s.Player.id] = req.pro_or_con == 1;
+            if (req.pro_or_con == 1)
+                FightSend(s, f, new toc_fight_vote_kick { from = me.id });
+            EndVoteKick(s, f, false);
+        }
+
+        /// <summary>
+        /// Ends the vote once a majority of the voters (the kicked player's camp but him) accepted, all voted,
+        /// or the time is up; the result (from: the actor kicked out, 0 when none) goes to the battle.
+        /// </summary>
+        static void EndVoteKick(Session s, Fight f, bool timeUp)
+        {
+            p_fight_role kicked;
+            if (!f.roles.TryGetValue(f.kicked, out kicked))
+            {
+                f.kickVote = null;
+                return;
+            }
+            int voters = 0, pro = 0;
+            foreach (p_fight_role r in f.roles.Values)
+                if (r.camp == kicked.camp && r != kicked)
+                    voters++;
             foreach (bool v in f.kickVote.Values)
                 pro += v ? 1 : 0;
-            if (pro * 2 <= voters && f.kickVote.Count < voters)
+            bool out_ = pro * 2 > voters;
+            if (!out_ && !timeUp && f.kickVote.Count < voters)
                 return;
-            long kicked = f.kicked;
             f.kickVote = null;
-            Session target = s.Server.Find(kicked);
-            if (pro * 2 > voters && target != null)
+            s.ReplySid = 0;
+            FightSend(s, f, new toc_fight_vote_kick_result { from = out_ ? kicked.id : 0 });
+            if (!out_)
+                return;
+            Session target = s.Server.Find(kicked.pid);
+            if (target != null)
             {
-                uint sid = s.ReplySid;
                 target.ReplySid = 0;
                 On(target, new tos_fight_leave { is_kick_out = true });
-                s.ReplySid = sid;
+                return;
             }
+            f.roles.Remove(kicked.pid);
+            FightSend(s, f, new toc_fight_leave { from = kicked.id, val = kicked.id });
         }
 
         // ---- GM commands: "add_money TYPE n", "add_item ID n", "level n", "vip n", "end_fight" ----

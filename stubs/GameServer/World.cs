@@ -82,6 +82,11 @@ namespace GameServer
         public bool over;
         public Dictionary<long, bool> kickVote;
         public long kicked;
+        // battle end and watching: kills by player, players watching, the timers of the end's steps and of votes, who skipped the play of the game
+        public Dictionary<long, int> kills = new Dictionary<long, int>();
+        public List<long> watchers = new List<long>();
+        public List<System.Threading.Timer> stepTimers = new List<System.Threading.Timer>();
+        public HashSet<long> videoSkipped = new HashSet<long>();
     }
 
     public class World
@@ -89,6 +94,7 @@ namespace GameServer
         public readonly Dictionary<int, Team> teams = new Dictionary<int, Team>();
         public readonly Dictionary<int, Room> rooms = new Dictionary<int, Room>();
         public readonly List<p_recruit> recruits = new List<p_recruit>();
+        public readonly List<p_video_history> videos = new List<p_video_history>();
         public int nextTeamId = 1, nextRoomId = 1;
         public uint nextFightId = 1;
         /// <summary>

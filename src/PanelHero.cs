@@ -256,7 +256,7 @@ public class PanelHero : BasePanel
         if (v)
         {
             //先展示item库
-            ShowView(m_heroInfoView);
+            ShowView(m_heroInfoView, null, true);
             ExtendFuncHelper.TrySetActive(this.m_degreeGo, true);
         }
         else

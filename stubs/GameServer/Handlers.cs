@@ -67,6 +67,10 @@ namespace GameServer
             if (ok)
                 s.Player.data.name = req.name;
             s.Send(new toc_player_rename { success = ok, name = ok ? req.name : s.Player?.data.name });
+            // a rename uses up one rename card (UseType rename_role)
+            p_item card = ok ? s.Player.items.Find(i => Cell(ItemRow(i.item_id), "UseType") == "rename_role") : null;
+            if (card != null)
+                TakeItem(s, card, 1);
         }
 
         static void On(Session s, tos_player_set_icon req)
@@ -184,7 +188,24 @@ namespace GameServer
             SendMoney(s, money.Name, (int)money.GetValue(me.data));
             p_item item = s.World.AddItem(me, int.Parse(row["ItemId"]), req.cnt);
             s.Send(new toc_item_update { item = item });
+            if (row["Type"] == "HERO")
+                GiveHeroDefaults(s, IntCell(row, "HeroId"));
+            me.options["mall_record:" + req.mall_id] = (me.options.ContainsKey("mall_record:" + req.mall_id) ? me.options["mall_record:" + req.mall_id] : 0) + req.cnt;
             s.Send(new toc_player_buy_mall_item { mall_id = req.mall_id, cnt = req.cnt });
+        }
+
+        /// <summary>
+        /// How many of each mall row the player bought.
+        /// </summary>
+        static void On(Session s, tos_player_mall_record req)
+        {
+            if (s.Player == null)
+                return;
+            List<p_mall_record> list = new List<p_mall_record>();
+            foreach (KeyValuePair<string, int> kv in s.Player.options)
+                if (kv.Key.StartsWith("mall_record:"))
+                    list.Add(new p_mall_record { mall_id = int.Parse(kv.Key.Substring(12)), amount = kv.Value });
+            s.Send(new toc_player_mall_record { p_record = list.ToArray() });
         }
 
         // ---- friends ----

@@ -131,13 +131,38 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A hero's degree is the number of battles the player fought with it.
+        /// A bought hero comes with its default skin (ConfigItemHeroSkin IsDefault) and default weapon
+        /// skin (ConfigHero DefaultWeaponSkin), equipped in its equip group.
+        /// </summary>
+        static void GiveHeroDefaults(Session s, int heroId)
+        {
+            Dictionary<string, string> skin = Tables.Rows("ConfigItemHeroSkin").Find(r => IntCell(r, "HeroId") == heroId && Cell(r, "IsDefault") == "true");
+            p_bag bag = Bag(s.Player, heroId);
+            foreach (int id in new[] { IntCell(skin, "ID"), IntCell(Tables.Row("ConfigHero", "ID", heroId.ToString()), "DefaultWeaponSkin") })
+            {
+                Dictionary<string, string> row = ItemRow(id);
+                if (row == null || s.Player.items.Exists(i => i.item_id == id))
+                    continue;
+                Give(s, id.ToString(), 1);
+                Slot(bag, row)?.SetValue(bag.equip_list, s.Player.items.Find(i => i.item_id == id).uid);
+            }
+            s.Send(new toc_player_equip_bag { data = bag });
+        }
+
+        /// <summary>
+        /// A hero's degree is the number of battles the player fought with it; an owned hero has one from 0.
         /// </summary>
         static void On(Session s, tos_player_hero_degree req)
         {
             if (s.Player == null)
                 return;
             Dictionary<string, int> degrees = new Dictionary<string, int>();
+            foreach (p_item item in s.Player.items)
+            {
+                string owned = Cell(Tables.Row("ConfigHero", "ID", Cell(Tables.Row("ConfigItemHero", "ID", item.item_id.ToString()), "HeroId")), "DispName");
+                if (owned != "")
+                    degrees[owned] = 0;
+            }
             foreach (p_match_record r in s.Player.history)
             {
                 string name = Cell(Tables.Row("ConfigHero", "ID", r.hero_id.ToString()), "DispName");

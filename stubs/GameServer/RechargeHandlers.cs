@@ -62,15 +62,18 @@ namespace GameServer
             if (p == null)
                 return;
             List<int> welfares = new List<int>(), received = new List<int>();
-            foreach (Dictionary<string, string> row in Tables.Rows("ConfigAccumulativeRecharge"))
+            List<Dictionary<string, string>> rows = Tables.Rows("ConfigAccumulativeRecharge");
+            foreach (Dictionary<string, string> row in rows)
             {
-                welfares.Add(IntCell(row, "ID"));
+                // welfares are the stages the top-up reached (the client shows them as ready to take)
+                if (p.data.pay_money >= Math.Max(1, IntCell(row, "Recharge")))
+                    welfares.Add(IntCell(row, "ID"));
                 if (p.taken.Contains("recharge_welfare:" + Cell(row, "ID")))
                     received.Add(IntCell(row, "ID"));
             }
             s.Send(new toc_player_recharge_welfare_list
             {
-                stage = 1, utc_time = World.Now(), elapse_days = (World.Now() - p.data.create_time) / 86400, recharge_money = p.data.pay_money,
+                stage = 1, event_id = rows.Count > 0 ? IntCell(rows[0], "EventId") : 0, utc_time = World.Now(), elapse_days = (World.Now() - p.data.create_time) / 86400, recharge_money = p.data.pay_money,
                 welfares = welfares.ToArray(), received_welfares = received.ToArray()
             });
         }
@@ -83,7 +86,7 @@ namespace GameServer
                 Err(s, "player", "get_recharge_welfare", "Not enough top-up for this reward.");
                 return;
             }
-            GiveAny(s, Cell(row, "WelfareId"));
+            GiveList(s, Cell(Tables.Row("ConfigGiftBag", "ID", Cell(row, "WelfareId")), "GiftList"));
             On(s, new tos_player_recharge_welfare_list());
         }
 

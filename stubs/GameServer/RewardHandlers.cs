@@ -244,7 +244,7 @@ namespace GameServer
             s.Send(new toc_player_event_list { events = events.ToArray(), items = new ItemInfo[0] });
             List<p_player_event> list = new List<p_player_event>();
             foreach (Dictionary<string, string> row in Tables.Rows("ConfigEventList"))
-                list.Add(new p_player_event { id = IntCell(row, "Id"), open = true, progress = 1, total = 1, reward = me.taken.Contains("event:" + Cell(row, "Id")) ? 1 : 0 });
+                list.Add(new p_player_event { id = IntCell(row, "Id"), open = true, progress = Cell(row, "EventType") == "recharge" ? Math.Min(me.data.pay_money, 1) : 1, total = 1, reward = me.taken.Contains("event:" + Cell(row, "Id")) ? 1 : 0 });
             s.Send(new toc_player_eventlist { list = list.ToArray() });
         }
 
@@ -261,14 +261,16 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The stand-in tracks no event conditions: an event in ConfigEventList counts as done.
+        /// The stand-in tracks no event conditions: an event in ConfigEventList counts as done, but a
+        /// recharge event (EventType "recharge") only after a top-up.
         /// </summary>
         static void On(Session s, tos_player_take_event_reward req)
         {
             Dictionary<string, string> row = Tables.Row("ConfigEventList", "Id", req.event_id.ToString());
-            if (s.Player == null || row == null || !Take(s.Player, "event:" + req.event_id))
+            bool unpaid = Cell(row, "EventType") == "recharge" && s.Player?.data.pay_money == 0;
+            if (s.Player == null || row == null || unpaid || !Take(s.Player, "event:" + req.event_id))
             {
-                Err(s, "player", "take_event_reward", row == null ? "No such event." : "This reward was already taken.");
+                Err(s, "player", "take_event_reward", row == null ? "No such event." : unpaid ? "Top up first." : "This reward was already taken.");
                 return;
             }
             GiveAny(s, Cell(row, "Reward"));

@@ -195,6 +195,59 @@ namespace GameServer
         }
 
         /// <summary>
+        /// Gives an item to another player and tells them at once when they are logged in.
+        /// </summary>
+        static void Deliver(Session s, Player to, int itemId, int cnt)
+        {
+            p_item item = s.World.AddItem(to, itemId, cnt);
+            Session target = s.Server.Find(to.id);
+            if (target == null)
+                return;
+            uint sid = target.ReplySid;
+            target.ReplySid = 0;
+            target.Send(new toc_item_update { item = item });
+            target.ReplySid = sid;
+        }
+
+        /// <summary>
+        /// A mall row bought as a gift for a friend: charged to the sender in the cost of the chosen
+        /// index (1-based), delivered to the friend.
+        /// </summary>
+        static void On(Session s, tos_player_send_mail_gift req)
+        {
+            Dictionary<string, string> row = Tables.Row("ConfigMall", "ID", req.mall_id.ToString());
+            Player to = s.World.Get(req.to_pid);
+            if (s.Player == null || row == null || to == null || to == s.Player)
+            {
+                Err(s, "player", "send_mail_gift", "This gift cannot be sent.");
+                return;
+            }
+            string[] costs = row["CostGroup"].Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+            int cnt = Math.Max(1, req.cnt);
+            if (costs.Length == 0 || !Charge(s, costs[Math.Max(1, Math.Min(req.index, costs.Length)) - 1], cnt, "player", "send_mail_gift"))
+                return;
+            Deliver(s, to, int.Parse(row["ItemId"]), cnt);
+            s.Send(new toc_player_send_mail_gift());
+        }
+
+        /// <summary>
+        /// A friend gift item (5031) from the bag goes to the friend.
+        /// </summary>
+        static void On(Session s, tos_player_send_mail_gift2 req)
+        {
+            p_item item = s.Player?.items.Find(i => i.uid == req.uid);
+            Player to = s.World.Get(req.to_pid);
+            int cnt = Math.Max(1, req.cnt);
+            if (item == null || to == null || to == s.Player || item.item_cnt < cnt)
+            {
+                Err(s, "player", "send_mail_gift2", "This gift cannot be sent.");
+                return;
+            }
+            TakeItem(s, item, cnt);
+            Deliver(s, to, item.item_id, cnt);
+        }
+
+        /// <summary>
         /// How many of each mall row the player bought.
         /// </summary>
         static void On(Session s, tos_player_mall_record req)

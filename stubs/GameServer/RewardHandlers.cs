@@ -386,11 +386,25 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The stand-in knows no exchange codes.
+        /// The exchange codes the stand-in holds, each with the ConfigReward row it gives (once per player).
         /// </summary>
+        public static readonly Dictionary<string, string> ExchangeCodes = new Dictionary<string, string> { { "WELCOME2026", "R6001" } };
+
         static void On(Session s, tos_player_use_exchange_code req)
         {
-            Err(s, "player", "use_exchange_code", "Invalid code.");
+            string code = (req.exchange_code ?? "").Trim().ToUpper(), reward;
+            if (s.Player == null || !ExchangeCodes.TryGetValue(code, out reward))
+            {
+                Err(s, "player", "use_exchange_code", "Invalid code.");
+                return;
+            }
+            if (!Take(s.Player, "code:" + code))
+            {
+                Err(s, "player", "use_exchange_code", "This code was already used.");
+                return;
+            }
+            GiveReward(s, reward);
+            s.Send(new toc_player_use_exchange_code { exchange_code = req.exchange_code });
         }
     }
 }

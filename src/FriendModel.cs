@@ -906,7 +906,7 @@ public static class FriendModel
 
         for (int i = 0; i < m_fanList.Count; i++)
         {
-            if (m_fanList[i].player_id == data.Id)
+            if (m_fanList[i].player_id == data.fan_id)
             {
                 m_fanList.RemoveAt(i);
             }
@@ -932,7 +932,7 @@ public static class FriendModel
     {
         for (int i = 0; i < m_rcmndList.Count; i++)
         {
-            if (m_rcmndList[i].player_id == data.Id)
+            if (m_rcmndList[i].player_id == data.friend_id)
             {
                 m_rcmndList.RemoveAt(i);
             }

@@ -125,11 +125,11 @@ internal class PanelTeamChat : BasePanel
 
 	void OnNewChatMsg(ChatRecord msg)
 	{
-		if (msg.m_eChannel == CHAT_CHANNEL.CC_TEAM)
+		if (msg.m_eChannel == CHAT_CHANNEL.CC_CORPS_TEAM)
 		{
 			// Shows the record at index 0 of the cache rather than the one passed in, so this
 			// relies on new records being placed first.
-			m_smallChatView.AddItem(global::졶.ChatHandler.allChatList[0]);
+			m_smallChatView.AddItem(global::졶.ChatHandler.mercenaryGroupChatList[0]);
 		}
 	}
 

@@ -194,11 +194,14 @@ namespace GameServer
             Player p = s.World.Get(id);
             if (p == null)
                 return new p_friend_data { player_id = id };
+            Session online = s.Server.Find(p.id);
             return new p_friend_data
             {
                 player_id = p.id, name = p.data.name, sex = p.data.sex, icon = p.data.icon, honor = p.data.honor, level = p.data.level,
-                logout_time = s.Server.Find(p.id) != null ? 0 : Math.Max(1, p.data.last_logout_time), nick_name = p.data.nick_name,
-                vip_level = p.data.vip_level, head_frame_id = p.data.head_frame_id
+                logout_time = online != null ? 0 : Math.Max(1, p.data.last_logout_time), nick_name = p.data.nick_name,
+                vip_level = p.data.vip_level, head_frame_id = p.data.head_frame_id,
+                // a logged-in player has a non-zero handle (his session's), and is in a fight while his battle runs
+                handle = online != null ? online.GetHashCode() | 1 : 0, fight = p.fight != null && !p.fight.over
             };
         }
 
@@ -237,16 +240,42 @@ namespace GameServer
                 s.Send(new toc_player_black_data_by_page { page = req.page, count = s.Player.blacks.Count, list = FriendList(s, s.Player.blacks) });
         }
 
+        /// <summary>
+        /// A request: the asker becomes a fan of the other, who is told ("add"); a request to one who
+        /// asked first agrees to his.
+        /// </summary>
         static void AddFriend(Session s, Player other)
         {
             Player me = s.Player;
             if (me == null || other == null || other == me || me.friends.Contains(other.id))
                 return;
-            me.friends.Add(other.id);
             me.blacks.Remove(other.id);
-            if (!other.fans.Contains(me.id) && !other.friends.Contains(me.id))
-                other.fans.Add(me.id);
             s.Send(new toc_player_add_friend { friend_id = other.id });
+            if (me.fans.Contains(other.id))
+            {
+                AgreeFan(s, other);
+                return;
+            }
+            if (other.fans.Contains(me.id) || other.blacks.Contains(me.id))
+                return;
+            other.fans.Add(me.id);
+            Push(s, other.id, new toc_player_friend_msg { type = "add", friend_data = FriendData(s, me.id) });
+        }
+
+        /// <summary>
+        /// The two become friends of each other; the fan who asked is told ("agree").
+        /// </summary>
+        static void AgreeFan(Session s, Player fan)
+        {
+            Player me = s.Player;
+            me.fans.Remove(fan.id);
+            fan.fans.Remove(me.id);
+            if (!me.friends.Contains(fan.id))
+                me.friends.Add(fan.id);
+            if (!fan.friends.Contains(me.id))
+                fan.friends.Add(me.id);
+            s.Send(new toc_player_agree_fan { fan_id = fan.id });
+            Push(s, fan.id, new toc_player_friend_msg { type = "agree", friend_data = FriendData(s, me.id) });
         }
 
         static void On(Session s, tos_player_add_friend req)
@@ -261,11 +290,25 @@ namespace GameServer
 
         static void On(Session s, tos_player_agree_fan req)
         {
-            if (s.Player == null)
+            Player fan = s.World.Get(req.fan_id);
+            if (s.Player != null && fan != null && s.Player.fans.Contains(fan.id))
+                AgreeFan(s, fan);
+        }
+
+        /// <summary>
+        /// Players the stand-in holds who are not yet the asker's friends, fans or blocked, online first.
+        /// </summary>
+        static void On(Session s, tos_player_friend_rcmnd_list req)
+        {
+            Player me = s.Player;
+            if (me == null)
                 return;
-            s.Player.fans.Remove(req.fan_id);
-            AddFriend(s, s.World.Get(req.fan_id));
-            s.Send(new toc_player_agree_fan { fan_id = req.fan_id });
+            List<p_friend_data> list = new List<p_friend_data>();
+            foreach (Player p in s.World.All)
+                if (p != me && !me.friends.Contains(p.id) && !me.blacks.Contains(p.id) && !p.fans.Contains(me.id))
+                    list.Add(FriendData(s, p.id));
+            list.Sort((a, b) => (b.handle != 0).CompareTo(a.handle != 0));
+            s.Send(new toc_player_friend_rcmnd_list { list = list.GetRange(0, Math.Min(10, list.Count)).ToArray() });
         }
 
         static void On(Session s, tos_player_refuse_fan req)
@@ -278,8 +321,20 @@ namespace GameServer
 
         static void On(Session s, tos_player_del_friend req)
         {
-            if (s.Player != null && s.Player.friends.Remove(req.friend_id))
-                s.Send(new toc_player_del_friend { friend_id = req.friend_id });
+            if (s.Player == null || !s.Player.friends.Remove(req.friend_id))
+                return;
+            s.Send(new toc_player_del_friend { friend_id = req.friend_id });
+            Unfriend(s, req.friend_id, "del");
+        }
+
+        /// <summary>
+        /// Friends are friends of each other: the other one loses the player too and is told.
+        /// </summary>
+        static void Unfriend(Session s, long otherId, string type)
+        {
+            Player other = s.World.Get(otherId);
+            if (other != null && other.friends.Remove(s.Player.id))
+                Push(s, otherId, new toc_player_friend_msg { type = type, friend_data = FriendData(s, s.Player.id) });
         }
 
         static void On(Session s, tos_player_add_black req)
@@ -289,6 +344,7 @@ namespace GameServer
             s.Player.friends.Remove(req.black_id);
             s.Player.blacks.Add(req.black_id);
             s.Send(new toc_player_add_black { black_id = req.black_id });
+            Unfriend(s, req.black_id, "ablack");
         }
 
         static void On(Session s, tos_player_del_black req)
@@ -374,6 +430,7 @@ namespace GameServer
                 if (other.data.name == req.corps_name)
                     return;
             Corps c = s.World.CreateCorps(me, req.corps_name, req.pannel, req.icon, req.color);
+            CorpsLog(s, c, "join", me, me.data.name, 0);
             s.Send(new toc_corps_create_corps { data = c.data });
         }
 
@@ -411,6 +468,7 @@ namespace GameServer
             if (s.Player == null || s.Player.corpsId != 0 || !s.World.corps.TryGetValue(req.corps_id, out c) || c.members.Count >= c.data.max_member)
                 return;
             s.World.Join(c, s.Player, 3);
+            CorpsLog(s, c, "join", s.Player, s.Player.data.name, 0);
             s.Send(new toc_corps_apply_enter { corps_id = req.corps_id, is_preparing = c.data.is_preparing });
             s.Send(new toc_corps_data { data = c.data });
         }
@@ -420,6 +478,7 @@ namespace GameServer
             Corps c;
             if (s.Player == null || !s.World.corps.TryGetValue(s.Player.corpsId, out c))
                 return;
+            CorpsLog(s, c, "quit", s.Player, "", 0);
             s.World.Quit(c, s.Player);
             s.Send(new toc_corps_quit());
         }

@@ -1,4 +1,5 @@
-// Stand-in for the game's server: job 19, master and apprentice (recommended masters, applying to one).
+// Stand-in for the game's server: job 19, master and apprentice (recommended masters, applying to one,
+// the applications, accepting one, and both sides' lists).
 using System.Collections.Generic;
 
 namespace GameServer
@@ -42,6 +43,103 @@ namespace GameServer
                 return;
             target.ReplySid = 0;
             target.Send(new toc_master_apply_info { is_master = false, info = MasterData(s.Player, req.context) });
+        }
+        static p_master_player_data[] MasterList(Session s, List<long> ids)
+        {
+            List<p_master_player_data> list = new List<p_master_player_data>();
+            foreach (long id in ids)
+            {
+                Player p = s.World.Get(id);
+                if (p != null)
+                    list.Add(MasterData(p, ""));
+            }
+            return list.ToArray();
+        }
+
+        /// <summary>
+        /// The applications waiting on the player: to be their master, and masters' offers to be theirs.
+        /// </summary>
+        static void On(Session s, tos_master_apply_list req)
+        {
+            if (s.Player != null)
+                s.Send(new toc_master_apply_list { master_list = MasterList(s, s.Player.masterApplies), apprentice_list = MasterList(s, s.Player.apprenticeApplies) });
+        }
+
+        /// <summary>
+        /// The player's master, apprentices and the master's other apprentices (mates).
+        /// </summary>
+        static void On(Session s, tos_master_list req)
+        {
+            Player me = s.Player;
+            if (me == null)
+                return;
+            Player master = s.World.Get(me.masterId);
+            List<long> mates = master == null ? new List<long>() : master.apprentices.FindAll(id => id != me.id);
+            s.Send(new toc_master_list
+            {
+                master_list = MasterList(s, master == null ? new List<long>() : new List<long> { master.id }),
+                apprentice_list = MasterList(s, me.apprentices), mate_list = MasterList(s, mates)
+            });
+        }
+
+        /// <summary>
+        /// One who has a master of his own can't be one.
+        /// </summary>
+        static void On(Session s, tos_master_info req)
+        {
+            if (s.Player != null)
+                s.Send(new toc_master_info { info = MasterData(s.Player, ""), can_be_master = s.Player.masterId == 0 });
+        }
+
+        /// <summary>
+        /// A master offers to take the player as his apprentice; an online player is told at once.
+        /// </summary>
+        static void On(Session s, tos_master_apply_apprentice req)
+        {
+            Player apprentice = s.World.Get(req.id);
+            if (s.Player == null || apprentice == null || apprentice == s.Player || apprentice.apprenticeApplies.Contains(s.Player.id))
+                return;
+            apprentice.apprenticeApplies.Add(s.Player.id);
+            Push(s, apprentice.id, new toc_master_apply_info { is_master = true, info = MasterData(s.Player, req.context) });
+        }
+
+        /// <summary>
+        /// The master answers an application to be master: on yes the applicant becomes his
+        /// apprentice (if he has no master yet) and both are told to fetch their lists again.
+        /// </summary>
+        static void On(Session s, tos_master_agree_master req)
+        {
+            Player apprentice = s.World.Get(req.id);
+            if (s.Player == null || apprentice == null || !s.Player.masterApplies.Remove(apprentice.id))
+                return;
+            s.Send(new toc_master_agree_master { id = req.id });
+            if (req.agree)
+                Bind(s, s.Player, apprentice);
+        }
+
+        /// <summary>
+        /// The player answers a master's offer: on yes he becomes that master's apprentice.
+        /// </summary>
+        static void On(Session s, tos_master_agree_apprentice req)
+        {
+            Player master = s.World.Get(req.id);
+            if (s.Player == null || master == null || !s.Player.apprenticeApplies.Remove(master.id))
+                return;
+            s.Send(new toc_master_agree_apprentice { id = req.id });
+            if (req.agree)
+                Bind(s, master, s.Player);
+        }
+
+        static void Bind(Session s, Player master, Player apprentice)
+        {
+            if (apprentice.masterId != 0 || master.masterId == apprentice.id)
+                return;
+            apprentice.masterId = master.id;
+            master.apprentices.Add(apprentice.id);
+            master.masterApplies.Remove(apprentice.id);
+            apprentice.apprenticeApplies.Remove(master.id);
+            Push(s, master.id, new toc_master_update_info());
+            Push(s, apprentice.id, new toc_master_update_info());
         }
     }
 }

@@ -15,8 +15,14 @@ namespace GameServer
         public List<long> blacks = new List<long>();
         public List<long> fans = new List<long>();
         public long corpsId;
-        // master and apprentice: players who asked this one to be their master
+        // master and apprentice: players who asked this one to be their master, masters who asked this one
+        // to be their apprentice, this one's master (0 when none) and apprentices
         public List<long> masterApplies = new List<long>();
+        public List<long> apprenticeApplies = new List<long>(), apprentices = new List<long>();
+        public long masterId;
+        // the corps shop: buys of each mall row since the last refresh, refreshes today (of day corpsShopDay)
+        public Dictionary<int, int> corpsShopBought = new Dictionary<int, int>();
+        public int corpsShopRefreshes, corpsShopDay, corpsDonateCoin, corpsDonateVounch;
         // heroes, runes and settings: equip groups by hero id, rune pages, bought rune slots
         public Dictionary<int, p_bag> bags = new Dictionary<int, p_bag>();
         public List<p_rune_page> runePages = new List<p_rune_page>();
@@ -45,6 +51,11 @@ namespace GameServer
     {
         public p_corps_data_toc data;
         public List<long> members = new List<long>();
+        // the log, mission progress by ConfigCorpsMission id, activeness and the corps match team
+        public List<p_corps_log_toc> logs = new List<p_corps_log_toc>();
+        public Dictionary<int, int> missionProgress = new Dictionary<int, int>();
+        public int activeness;
+        public List<p_corps_team_player> team = new List<p_corps_team_player>();
     }
 
     public class Team

@@ -23,6 +23,7 @@ public class PanelChatSmall : BasePanel
     {
         SetPanelPrefabPath("UI/Chat/PanelChatSmall");
         AddPreLoadRes("UI/Chat/PanelChatSmall", EResType.UI);
+        AddPreLoadRes("UI/Chat/ItemChat", EResType.UI);
     }
 
     public override void Init()

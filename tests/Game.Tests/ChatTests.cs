@@ -41,5 +41,43 @@ namespace Game.Tests
             Assert.DoesNotContain("PanelLabaInput", screen);
             Assert.Equal(before - 1, Loudspeakers());
         }
+
+        [Fact]
+        public void AnotherPlayersWorldAndPrivateMessagesShowInTheChatWindowAndItAnswers()
+        {
+            m_session.LogIn();
+            lock (m_session.Server.World)
+                if (m_session.Server.World.FindByName("T4Talker") == null)
+                    m_session.Server.World.Create("acct_T4Talker", "T4Talker");
+            using (RawPlayer pal = new RawPlayer(m_session, "acct_T4Talker"))
+            {
+                pal.Send("tos_player_chat", "channel", 1, "msg", "t4 world one");
+                pal.Send("tos_player_chat", "channel", 1, "msg", "t4 world two");
+                pal.Send("tos_player_chat", "channel", 4, "pid", PlayerSystem.roleId, "msg", "t4 psst");
+                Assert.NotNull(pal.WaitFor("toc_player_chat_msg", "msg", "t4 psst"));
+                m_session.Frames(20);
+                // the hall's chat ticker opens the window on the last message: the private one
+                m_session.Click("PanelMain2/PanelChat");
+                m_session.Frames(20);
+                string personal = m_session.Screen();
+                m_session.Type("PanelChatSmall/frame/input/InputField", "");
+                m_session.Click("PanelChatSmall/frame/input/send_back");
+                m_session.Type("PanelChatSmall/frame/input/InputField", "t4 hi talker");
+                m_session.Click("PanelChatSmall/frame/input/send_back");
+                m_session.Frames(20);
+                m_session.Click("PanelChatSmall/frame/tabs/world");
+                m_session.Frames(10);
+                string world = m_session.Screen();
+                m_session.Click("PanelChatSmall/frame/btnClose");
+                m_session.Frames(10);
+                Assert.Contains("title \"T4Talker\"", personal);
+                Assert.Contains("t4 psst</color>\"", personal);
+                Assert.Contains("t4 world one</color>\"", world);
+                Assert.Contains("t4 world two</color>\"", world);
+                Assert.NotNull(pal.WaitFor("toc_player_chat_msg", "msg", "t4 hi talker"));
+                // the empty message was not sent: the talker got only his own three and the answer
+                Assert.Equal(4, pal.Count("toc_player_chat_msg"));
+            }
+        }
     }
 }

@@ -22,26 +22,39 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AddedFriendShowsInTheList()
+        public void FriendRequestAcceptedByTheOtherPlayerShowsOnBothSides()
         {
             m_session.LogIn();
             Srv.Player pal = Other("T4Pal");
-            m_session.Click("btnRelation");
-            m_session.Frames(20);
-            m_session.Click("findBtn");
-            m_session.Frames(10);
-            m_session.Type("PanelFindFriend/name_txt", "T4Pal");
-            m_session.Click("PanelFindFriend/confirm_btn");
-            m_session.Frames(30);
-            Assert.Contains(pal.id, Me().friends);
-            m_session.Click("PanelFriend/btnback");
-            m_session.Frames(10);
-            m_session.Click("btnRelation");
-            m_session.Frames(30);
-            string screen = m_session.Screen();
-            m_session.Click("PanelFriend/btnback");
-            m_session.Frames(10);
-            Assert.Contains("name \"T4Pal\"", screen);
+            using (RawPlayer other = new RawPlayer(m_session, pal.account))
+            {
+                m_session.Click("btnRelation");
+                m_session.Frames(20);
+                m_session.Click("findBtn");
+                m_session.Frames(10);
+                m_session.Type("PanelFindFriend/name_txt", "T4Pal");
+                m_session.Click("PanelFindFriend/confirm_btn");
+                m_session.Frames(30);
+                // the other player is asked, and agrees
+                object asked = other.WaitFor("toc_player_friend_msg", "type", "add");
+                Assert.NotNull(asked);
+                Assert.Equal(Me().id, ((server::p_friend_data)RawPlayer.Field(asked, "friend_data")).player_id);
+                other.Send("tos_player_agree_fan", "fan_id", Me().id);
+                Assert.NotNull(other.WaitFor("toc_player_agree_fan"));
+                m_session.Frames(20);
+                m_session.Click("PanelFriend/frame/left/tabs/friendlist");
+                m_session.Frames(20);
+                string screen = m_session.Screen();
+                m_session.Click("PanelFriend/btnback");
+                m_session.Frames(10);
+                Assert.Contains("name \"T4Pal\"", screen);
+                Assert.Contains("online_text \"<Color=#00FF00>Online</Color>\"", screen);
+                lock (m_session.Server.World)
+                {
+                    Assert.Contains(pal.id, Me().friends);
+                    Assert.Contains(Me().id, pal.friends);
+                }
+            }
         }
     }
 }

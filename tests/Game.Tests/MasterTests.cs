@@ -50,6 +50,30 @@ namespace Game.Tests
             Assert.Contains("Successfully apply for tutor", sent);
             lock (world)
                 Assert.Contains(me.id, master.masterApplies);
+            // the master, logged in, sees the application and accepts it
+            using (RawPlayer other = new RawPlayer(m_session, master.account))
+            {
+                other.Send("tos_master_apply_list");
+                object applies = other.WaitFor("toc_master_apply_list");
+                Assert.Contains(((server::p_master_player_data[])RawPlayer.Field(applies, "master_list")), a => a.id == me.id);
+                other.Send("tos_master_agree_master", "id", me.id, "agree", true);
+                Assert.NotNull(other.WaitFor("toc_master_update_info"));
+                m_session.Frames(20);
+                m_session.Click("btnRelation");
+                m_session.Frames(20);
+                m_session.Click("frame/left/tabs/ToggleMaster");
+                m_session.Frames(20);
+                string mine = m_session.Screen();
+                m_session.Click("PanelFriend/btnback");
+                m_session.Frames(10);
+                Assert.Contains("mymasterlist [on]", mine);
+                Assert.Contains("name \"T4Master\"", mine);
+                lock (world)
+                {
+                    Assert.Equal(master.id, me.masterId);
+                    Assert.Contains(me.id, master.apprentices);
+                }
+            }
         }
     }
 }

@@ -57,7 +57,7 @@ public static class ActivityFrameDataManager
     }
 
     /// <summary>
-    /// -1 no such open event, 0 under way, 1 reward to take, 2 reward taken.
+    /// -1 no such open event or reward taken (the event pages show it as finished), 0 under way, 1 reward to take.
     /// </summary>
     public static int getEventSatus(p_player_event data)
     {
@@ -67,7 +67,7 @@ public static class ActivityFrameDataManager
         }
         if (data.reward > 0)
         {
-            return 2;
+            return -1;
         }
         return data.progress >= data.total ? 1 : 0;
     }

@@ -495,6 +495,8 @@ public class PanelSubWelfare: BasePanel
 
     private static void Toc_player_welfare_data(toc_player_welfare_data proto)
     {
+        OnUpdateWelfareData(proto.data);
+        UpdateBubble(proto.data);
     }
 
     #region static

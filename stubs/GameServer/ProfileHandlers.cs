@@ -14,6 +14,7 @@ namespace GameServer
         /// </summary>
         static int RankValue(Player p, string list)
         {
+            list = list.StartsWith("newer_") ? list.Substring(6) : list;
             string data = Cell(Tables.Row("ConfigRanklist", "Name", list), "DataName").ToLower();
             System.Reflection.FieldInfo f = typeof(RoleData).GetField(data);
             return f != null && f.FieldType == typeof(int) ? (int)f.GetValue(p.data) : p.data.level;
@@ -21,7 +22,8 @@ namespace GameServer
 
         static List<Player> Ranked(Session s, string list)
         {
-            List<Player> all = new List<Player>(s.World.All);
+            // A "newer_" board (PanelRankList2 asks for it below level 10) holds the players below level 10.
+            List<Player> all = new List<Player>(s.World.All).FindAll(p => !list.StartsWith("newer_") || p.data.level < 10);
             all.Sort((a, b) => RankValue(b, list) != RankValue(a, list) ? RankValue(b, list) - RankValue(a, list) : a.id.CompareTo(b.id));
             return all;
         }
@@ -47,6 +49,8 @@ namespace GameServer
             foreach (Dictionary<string, string> row in Tables.Rows("ConfigRanklist"))
             {
                 string list = Cell(row, "Name");
+                if (!string.IsNullOrEmpty(name) && name == "newer_" + list)
+                    list = name;
                 if (p != null && (string.IsNullOrEmpty(name) || name == list))
                     ranks.Add(new toc_player_my_ranks.rank_info { name = list, rank = Ranked(s, list).IndexOf(p) + 1, val = RankValue(p, list), ext = p.data.level });
             }
@@ -99,15 +103,33 @@ namespace GameServer
                 Err(s, "player", "get_season_reward", "No season reward to take.");
                 return;
             }
-            foreach (Dictionary<string, string> row in Tables.Rows("ConfigRanklistReward"))
-            {
-                int rank = Ranked(s, Cell(row, "Name")).IndexOf(s.Player) + 1;
-                if (rank >= IntCell(row, "BeginRank") && rank <= IntCell(row, "EndRank"))
-                {
-                    GiveAny(s, Cell(row, "RewardList"));
-                    break;
-                }
-            }
+            GiveAny(s, Cell(ScoreTitle(s.Player.data.honor_max), "SeasonReward"));
+        }
+
+        /// <summary>
+        /// The ConfigScoreTitle row a score reaches (the highest ScoreLower at or below it), as PanelSeasonReward reads it.
+        /// </summary>
+        static Dictionary<string, string> ScoreTitle(int score)
+        {
+            Dictionary<string, string> title = null;
+            foreach (Dictionary<string, string> row in Tables.Rows("ConfigScoreTitle"))
+                if (IntCell(row, "ScoreLower") <= score && (title == null || IntCell(row, "ScoreLower") > IntCell(title, "ScoreLower")))
+                    title = row;
+            return title;
+        }
+
+        /// <summary>
+        /// The JSON "reset_honor" request at login: once per ended season, the honor drops to its title's ScoreReset.
+        /// </summary>
+        internal static void ResetHonor(Session s)
+        {
+            Player p = s.Player;
+            Dictionary<string, string> season = p == null ? null : Tables.Rows("ConfigRankSeason").Find(r => TimeCell(r, "EndTime") > 0 && TimeCell(r, "EndTime") < World.Now() && !p.taken.Contains("reset:" + Cell(r, "Season")));
+            if (season == null || !Take(p, "reset:" + Cell(season, "Season")))
+                return;
+            int last = p.data.honor;
+            p.data.honor = IntCell(ScoreTitle(last), "ScoreReset");
+            s.Send(new toc_player_reset_honor { honor = p.data.honor, last_honor = last, item_reward = new ItemInfo[0] });
         }
 
         // ---- career and profile ----
@@ -444,7 +466,7 @@ namespace GameServer
             {
                 case "add_money": Give(s, args[1].ToUpper(), n); break;
                 case "add_item": Give(s, args[1], n); break;
-                case "level": p.data.level = n; SendAttr(s, "level_up", n); break;
+                case "level": p.data.level = n; SendAttr(s, "level_up", n); UpdateMissions(s); break;
                 case "vip": p.data.vip_level = n; SendAttr(s, "vip_level", n); break;
                 case "end_fight": if (p.fight != null) EndFight(s.Server, p.fight, p.fight.roles[p.id].camp); break;
             }

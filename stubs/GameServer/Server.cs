@@ -117,7 +117,12 @@ namespace GameServer
             int id = BitConverter.ToInt32(body, 0);
             if (id == 0)
             {
-                Console.WriteLine("[server] json {0}", System.Text.Encoding.UTF8.GetString(body, 4, body.Length - 4));
+                string text = System.Text.Encoding.UTF8.GetString(body, 4, body.Length - 4);
+                Console.WriteLine("[server] json {0}", text);
+                CDict json = CJsonHelper.LoadCDict(text);
+                if (json != null && json.Str("typ") == "player" && json.Str("key") == "reset_honor")
+                    lock (World)
+                        Handlers.ResetHonor(session);
                 return;
             }
             Type type;

@@ -55,12 +55,14 @@ namespace GameServer
             m_acceptThread = new Thread(AcceptLoop) { IsBackground = true, Name = "accept" };
             m_acceptThread.Start();
             Console.WriteLine("[server] listening on 127.0.0.1:{0}", Port);
+            QuizWeb.Start();
         }
 
         public void Stop()
         {
             m_running = false;
             m_listener.Stop();
+            QuizWeb.Stop();
             lock (m_sessions)
             {
                 foreach (Session s in m_sessions)

@@ -55,7 +55,7 @@ namespace UnityEngine
 
 		void Http(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			Uri uri = new Uri(url);
+			Uri uri = WWWHosts.Map(new Uri(url));
 			if (!uri.IsLoopback) { m_Error = "Cannot resolve destination host"; return; }
 			HttpRequestMessage req = new HttpRequestMessage(postData != null ? HttpMethod.Post : HttpMethod.Get, uri);
 			string contentType = null;

@@ -85,6 +85,7 @@ public class PanelShop : BasePanel {
 
         heroListView    = AddView<PanelHeroList>();
         heroView        = AddView<PanelHero>();
+        m_tabbar.AddTab("badge", AddView<PanelBadge>());
     }
 
     public override void InitEvent() {

@@ -10,12 +10,13 @@ namespace Player
         public static int Main(string[] args)
         {
             TextReader input = Console.In;
+            bool updater = Array.IndexOf(args, "--updater") >= 0;
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--script" && i + 1 < args.Length)
                     input = new StringReader(File.ReadAllText(args[++i]));
             }
-            if (Host.Boot(Console.Out) == null)
+            if ((updater ? Updater.Boot(Console.Out) : Host.Boot(Console.Out)) == null)
                 return 1;
             string line;
             while ((line = input.ReadLine()) != null)

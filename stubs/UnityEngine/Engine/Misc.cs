@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): only the members this project calls.
-// ScriptableObject, Ping, Android bridge (no Java here), JsonUtility, TouchScreenKeyboard, Assertions.
+// ScriptableObject, Ping, Android bridge (to the device stand-in, AndroidDevice.cs), JsonUtility, TouchScreenKeyboard, Assertions.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -47,22 +47,23 @@ namespace UnityEngine
 		public int time { get { return -1; } }
 	}
 
-	// There is no Java VM here: every call fails as an Android bridge does off Android.
+	// The Java side is the device stand-in (AndroidDevice): the classes it holds answer, any other is not found.
 	public class AndroidJavaObject : IDisposable
 	{
+		internal AndroidDevice.JavaObject m_Java;
 		public AndroidJavaObject(string className, params object[] args) { throw new AndroidJavaException("java.lang.ClassNotFoundException: " + className); }
 		internal AndroidJavaObject() { }
-		public void Call(string methodName, params object[] args) { throw new AndroidJavaException("no Java VM"); }
-		public ReturnType Call<ReturnType>(string methodName, params object[] args) { throw new AndroidJavaException("no Java VM"); }
-		public FieldType Get<FieldType>(string fieldName) { throw new AndroidJavaException("no Java VM"); }
-		public void Set<FieldType>(string fieldName, FieldType val) { throw new AndroidJavaException("no Java VM"); }
-		public FieldType GetStatic<FieldType>(string fieldName) { throw new AndroidJavaException("no Java VM"); }
-		public void SetStatic<FieldType>(string fieldName, FieldType val) { throw new AndroidJavaException("no Java VM"); }
+		public void Call(string methodName, params object[] args) { m_Java.Call(methodName, args); }
+		public ReturnType Call<ReturnType>(string methodName, params object[] args) { return (ReturnType)m_Java.Call(methodName, args); }
+		public FieldType Get<FieldType>(string fieldName) { return (FieldType)m_Java.Get(fieldName); }
+		public void Set<FieldType>(string fieldName, FieldType val) { m_Java.Set(fieldName, val); }
+		public FieldType GetStatic<FieldType>(string fieldName) { return (FieldType)m_Java.Get(fieldName); }
+		public void SetStatic<FieldType>(string fieldName, FieldType val) { m_Java.Set(fieldName, val); }
 		public void Dispose() { }
 	}
 	public class AndroidJavaClass : AndroidJavaObject
 	{
-		public AndroidJavaClass(string className) { throw new AndroidJavaException("java.lang.ClassNotFoundException: " + className); }
+		public AndroidJavaClass(string className) { m_Java = AndroidDevice.FindClass(className); }
 	}
 	public sealed class AndroidJavaException : Exception { public AndroidJavaException(string message) : base(message) { } }
 

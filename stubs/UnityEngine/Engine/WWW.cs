@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): only the members this project calls.
 // WWW: file:// paths and http(s)://127.0.0.1 / localhost, fetched in the background. Other hosts are not reached
 // (the request fails as with no route). A missing file:// *.assetbundle is a blank bundle (art is not a file here).
+// jar:file://<dataPath>!/assets/X (the Android package's assets) reads X from the streaming assets folder, as the device does.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,7 +13,8 @@ namespace UnityEngine
 {
 	public class WWW : CustomYieldInstruction, IDisposable
 	{
-		static readonly HttpClient s_Http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		// This machine is reached directly: a proxy setting (http_proxy) is for the hosts the code names.
+		static readonly HttpClient s_Http = new HttpClient(new HttpClientHandler { UseProxy = false }) { Timeout = TimeSpan.FromSeconds(30) };
 		readonly string m_Url;
 		volatile bool m_Done;
 		byte[] m_Bytes;
@@ -27,7 +29,7 @@ namespace UnityEngine
 		{
 			m_Url = url;
 			// Local files are read at once, as they are there in a frame; a server answers in the background.
-			if (url != null && url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) Fetch(postData, headers);
+			if (url != null && (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("jar:file://", StringComparison.OrdinalIgnoreCase))) Fetch(postData, headers);
 			else Task.Run(() => Fetch(postData, headers));
 		}
 
@@ -37,12 +39,20 @@ namespace UnityEngine
 			{
 				string url = m_Url ?? "";
 				if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase)) ReadFile(url.Substring(7).Split('?')[0]);
+				else if (url.StartsWith("jar:file://", StringComparison.OrdinalIgnoreCase)) ReadFile(PackagePath(url));
 				else if (url.StartsWith("http://", StringComparison.OrdinalIgnoreCase) || url.StartsWith("https://", StringComparison.OrdinalIgnoreCase)) Http(url, postData, headers);
 				else if (url.IndexOf("://", StringComparison.Ordinal) < 0 && File.Exists(url)) ReadFile(url);
 				else m_Error = "<url> malformed";
 			}
 			catch (Exception e) { m_Error = e.Message; }
 			finally { m_Done = true; }
+		}
+
+		static string PackagePath(string url)
+		{
+			string p = url.Substring(11).Split('?')[0];
+			int bang = p.IndexOf("!/assets/", StringComparison.Ordinal);
+			return bang < 0 ? p : p.Substring(0, bang) + "/StreamingAssets/" + p.Substring(bang + 9);
 		}
 
 		void ReadFile(string path)
@@ -99,7 +109,7 @@ namespace UnityEngine
 				if (m_Bundle == null)
 				{
 					string u = m_Url ?? "";
-					string path = u.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? u.Substring(7).Split('?')[0] : new Uri(u).AbsolutePath;
+					string path = u.StartsWith("file://", StringComparison.OrdinalIgnoreCase) ? u.Substring(7).Split('?')[0] : u.StartsWith("jar:file://", StringComparison.OrdinalIgnoreCase) ? PackagePath(u) : new Uri(u).AbsolutePath;
 					m_Bundle = new AssetBundle(path, m_Bytes);
 				}
 				return m_Bundle;

@@ -10,7 +10,6 @@
 //   POST (any path)                           a failure report: logged and answered
 // Everything is computed from the files at each request, so a file changed on the server is served at once.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -23,7 +22,6 @@ namespace UpdateServer
     {
         readonly TcpListener m_listener;
         readonly string m_folder;
-        public readonly List<string> Reports = new List<string>();
 
         public Server(int port, string folder)
         {
@@ -99,10 +97,7 @@ namespace UpdateServer
 
         byte[] Report(string target, byte[] body)
         {
-            string report = target + " " + Encoding.UTF8.GetString(body);
-            lock (Reports)
-                Reports.Add(report);
-            Console.WriteLine("report: " + report);
+            Console.WriteLine("report: " + target + " " + Encoding.UTF8.GetString(body));
             return Encoding.UTF8.GetBytes("ok");
         }
 

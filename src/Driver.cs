@@ -269,7 +269,11 @@ public class Driver : MonoBehaviour
 
         controlMode = CONTROL_MODE_TOUCH;
         if (LocalSetting.ShowGmPanel || UnityEngine.Application.isEditor)
+        {
             gameObject.AddComponent<UIGmPanel>();
+            DebugMgr.Init();
+            DebugOnly.ObjectExplorerProxy.Init();
+        }
 
         gameObject.AddComponent<ClientSession>();
         gameObject.AddComponent<졶.SceneManager>();

@@ -20,6 +20,7 @@ public static class PlayerSystem
     private static void OnMainPlayerJoin(toc_login_select proto)
     {
         roleId = proto.id;
+        GlobalData.playerUid = proto.id;
         roleData = proto.data;
     }
 

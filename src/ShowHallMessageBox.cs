@@ -1,6 +1,6 @@
 /// <summary>
-/// The message box the hall shows as it opens: the anti-addiction notice, once, after the
-/// server reported the day's game time used up (UISystem.bShowAntiGameTip).
+/// The message box the hall shows as it opens: the anti-addiction check, once, after the server
+/// reported the account over its game time without a real-name check (UISystem.bShowAntiGameTip).
 /// </summary>
 public static class ShowHallMessageBox
 {
@@ -11,6 +11,6 @@ public static class ShowHallMessageBox
             return;
         }
         UISystem.bShowAntiGameTip = false;
-        UIManager.ShowTipPanel("You have played for a long time today. Please take a rest.");
+        UIManager.PopPanel<PanelAntiAddiction>(null, true, null, false, LayerType.AnitAddiction);
     }
 }

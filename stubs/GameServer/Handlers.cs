@@ -49,6 +49,7 @@ namespace GameServer
             s.Send(new toc_login_select { id = p.id, data = p.data, times = World.Now() });
             SendOptions(s);
             SendGmList(s);
+            SendGameTime(s);
             if (p.fight != null && !p.fight.over)
                 s.Send(new toc_player_match_state { is_gaming = true });
         }

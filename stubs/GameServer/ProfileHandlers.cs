@@ -381,7 +381,21 @@ namespace GameServer
         /// </summary>
         static void On(Session s, tos_player_anti_addiction req)
         {
-            s.Send(new toc_player_anti_addiction { anti_addiction = !string.IsNullOrEmpty(req.player_name) && !string.IsNullOrEmpty(req.id) ? 1 : 0 });
+            bool ok = !string.IsNullOrEmpty(req.player_name) && !string.IsNullOrEmpty(req.id);
+            if (ok && s.Account != null)
+                s.World.realNamed.Add(s.Account);
+            s.Send(new toc_player_anti_addiction { anti_addiction = ok ? 1 : 0 });
+        }
+
+        /// <summary>
+        /// The account's game time today (earlier sessions and this one) and its anti-addiction state: 1 when it
+        /// passed the real-name check, else 2 from 3 hours on (where the client's timers halve rewards), else 0.
+        /// </summary>
+        static void SendGameTime(Session s)
+        {
+            int seconds = s.World.PlayedToday(s.Account) + World.Now() - s.Player.loginTime;
+            int state = s.World.realNamed.Contains(s.Account) ? 1 : seconds >= 3 * 3600 ? 2 : 0;
+            s.Send(new toc_player_game_time_today { anti_addiction = state, game_time = seconds });
         }
 
         static void On(Session s, tos_player_set_anti_addiction_rate req)
@@ -447,6 +461,7 @@ namespace GameServer
                 case "level": p.data.level = n; SendAttr(s, "level_up", n); break;
                 case "vip": p.data.vip_level = n; SendAttr(s, "vip_level", n); break;
                 case "end_fight": if (p.fight != null) EndFight(s.Server, p.fight, p.fight.roles[p.id].camp); break;
+                case "add_game_time": s.World.AddPlayed(s.Account, n); SendGameTime(s); break;
             }
             SendGmList(s);
         }
@@ -478,7 +493,8 @@ namespace GameServer
                     new toc_player_gm.gm_def { name = "money", cmds = new[] { "add_money COIN 10000", "add_money DIAMOND 1000", "add_money RUNE_CHIP 1000" } },
                     new toc_player_gm.gm_def { name = "item", cmds = items.ToArray() },
                     new toc_player_gm.gm_def { name = "role", cmds = new[] { "level " + (p.data.level + 1), "vip " + (p.data.vip_level + 1) } },
-                    new toc_player_gm.gm_def { name = "fight", cmds = new[] { "end_fight" } }
+                    new toc_player_gm.gm_def { name = "fight", cmds = new[] { "end_fight" } },
+                    new toc_player_gm.gm_def { name = "anti-addiction", cmds = new[] { "add_game_time 10800" } }
                 }
             });
         }

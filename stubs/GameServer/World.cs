@@ -206,6 +206,23 @@ namespace GameServer
         {
             if (session.Player != null)
                 session.Player.data.last_logout_time = Now();
+            if (session.Player != null)
+                AddPlayed(session.Account, Now() - session.Player.loginTime);
+        }
+
+        // anti-addiction: each account's day (days since 1970) and seconds played on it, and the accounts that passed the real-name check
+        readonly Dictionary<string, int[]> m_played = new Dictionary<string, int[]>();
+        public readonly HashSet<string> realNamed = new HashSet<string>();
+
+        public int PlayedToday(string account)
+        {
+            int[] day;
+            return m_played.TryGetValue(account, out day) && day[0] == Now() / 86400 ? day[1] : 0;
+        }
+
+        public void AddPlayed(string account, int seconds)
+        {
+            m_played[account] = new[] { Now() / 86400, PlayedToday(account) + seconds };
         }
     }
 }

@@ -33,5 +33,23 @@ namespace Game.Tests
             Assert.Equal(coin + 10000, me.data.coin);
             Assert.Equal(coin + 10000, PlayerSystem.roleData.coin);
         }
+
+        // The editor's debug keys: Delete opens the GM console, BackQuote turns the message flow window on and off;
+        // the object explorer is made with them.
+        [Fact]
+        public void DebugKeysOpenConsoleAndMessageFlow()
+        {
+            m_session.LogIn();
+            Assert.NotNull(ObjectExplorer.instance);
+            Player.Host.Run("key Delete", m_session.Output);
+            GMPanel console = Object.FindObjectOfType<GMPanel>();
+            Assert.True(console != null && console.enabled);
+            bool flow = MsgFlowPanel.instance.enabled;
+            Player.Host.Run("key BackQuote", m_session.Output);
+            Assert.Equal(!flow, MsgFlowPanel.instance.enabled);
+            m_session.Frames(1);
+            Player.Host.Run("key BackQuote", m_session.Output);
+            Assert.Equal(flow, MsgFlowPanel.instance.enabled);
+        }
     }
 }

@@ -46,10 +46,8 @@ namespace Game.Tests
         {
             GmTests.Run(m_session, "fight", "end_fight");
             Assert.True(WaitFor("PanelRaise"), m_session.Screen());
-            // The prefab opens on the evaluate page with the personal page hidden.
-            Player.Host.Find("PanelRaise/Center/PersonalDataView").SetActive(false);
-            m_session.Click("PanelRaise/Center/EvaluateView/NextPage");
-            m_session.Frames(10);
+            // the evaluate page turns to the personal page after the rule's rating time
+            Assert.True(WaitFor("LeaveGame"), m_session.Screen());
             m_session.Click("PanelRaise/Top/LeaveGame");
             Assert.True(WaitFor("PanelMain2"), m_session.Screen());
         }
@@ -91,9 +89,8 @@ namespace Game.Tests
             Assert.Contains("Result \"Victory\"", m_session.Screen());
             Assert.Equal(matches + 1, me.matchCount);
             Assert.Equal(wins + 1, me.winCount);
-            Player.Host.Find("PanelRaise/Center/PersonalDataView").SetActive(false);
-            m_session.Click("PanelRaise/Center/EvaluateView/NextPage");
-            m_session.Frames(10);
+            // the evaluate page turns to the personal page after the rule's rating time
+            Assert.True(WaitFor("LeaveGame"), m_session.Screen());
             m_session.Click("PanelRaise/Top/LeaveGame");
             Assert.True(WaitFor("PanelMain2"), m_session.Screen());
         }

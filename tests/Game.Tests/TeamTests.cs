@@ -18,8 +18,7 @@ namespace Game.Tests
             server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
             PanelCreateTeam.open();
             m_session.Frames(20);
-            // The name field's text shows what the player typed (the blank prefab holds no InputField there).
-            Player.Host.Find("PanelCreateTeam/root/msg/line_1/txt_input/txt_name").GetComponent<UnityEngine.UI.Text>().text = "t3team";
+            m_session.Type("PanelCreateTeam/root/msg/line_1/txt_input", "t3team");
             m_session.Click("PanelCreateTeam/root/btn_ok");
             m_session.Frames(60);
             Assert.NotEqual(0, me.teamId);

@@ -392,9 +392,11 @@ namespace UnityEngine
 		{
 			GameObject go = new GameObject(name, asset, true);
 			go.m_Blank = true;
+			if (asset) go.m_Prefab = name;
 			Register(go);
 			return go;
 		}
+		// A child the placeholder makes, in the starting state assets/Views.txt gives it (Views).
 		internal static Transform MakeBlankChild(Transform parent, string name)
 		{
 			GameObject go = new GameObject(name, parent.m_GameObject.m_IsAsset, true);
@@ -402,8 +404,10 @@ namespace UnityEngine
 			go.m_Transform.m_Parent = parent;
 			parent.m_Children.Add(go.m_Transform);
 			go.layer = parent.m_GameObject.layer;
+			go.m_ActiveSelf = !Views.StartsHidden(go);
 			Register(go);
 			Refresh(go);
+			Views.AddParts(go);
 			return go.m_Transform;
 		}
 
@@ -442,7 +446,7 @@ namespace UnityEngine
 		static GameObject CopyTree(GameObject src, Dictionary<object, object> map)
 		{
 			GameObject g = new GameObject(src.m_Name, false, src.m_Transform is RectTransform);
-			g.m_ActiveSelf = src.m_ActiveSelf; g.layer = src.layer; g.tag = src.tag; g.m_Blank = src.m_Blank;
+			g.m_ActiveSelf = src.m_ActiveSelf; g.layer = src.layer; g.tag = src.tag; g.m_Blank = src.m_Blank; g.m_Prefab = src.m_Prefab;
 			map[src] = g;
 			Transform st = src.m_Transform, dt = g.m_Transform;
 			map[st] = dt;

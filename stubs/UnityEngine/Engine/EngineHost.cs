@@ -50,6 +50,7 @@ namespace UnityEngine
 			Input.Reset();
 			Resources.Reset();
 			Assets.ResetSoundFolders();
+			Views.Reset();
 			Application.ResetCallbacks();
 		}
 		// Presses the immediate-mode GUI button with this label during the next frame; false when none drew it.

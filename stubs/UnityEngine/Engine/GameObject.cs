@@ -14,6 +14,7 @@ namespace UnityEngine
 		internal Transform m_Transform;
 		internal bool m_ActiveSelf = true;
 		internal bool m_Blank;       // blank placeholder: missing children/components appear on request
+		internal string m_Prefab;    // a blank placeholder prefab's root (and its clones' roots): the prefab's name
 		internal bool m_IsAsset;     // a loaded prefab, not in the scene: no lifecycle
 		internal bool m_DontDestroy;
 		int m_Layer;

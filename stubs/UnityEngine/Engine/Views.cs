@@ -1,0 +1,78 @@
+// Stand-in for the Unity engine (UnityEngine): not part of Unity. A blank placeholder prefab can't know its prefab's
+// starting state; where a job needs it the project holds it in assets/Views.txt, and this applies it to each child
+// the placeholder makes. A line: PREFAB PATH WHAT [VALUE] (PATH from the prefab's root), WHAT one of
+//   hidden          the child starts hidden
+//   input TEXT      the child is an InputField whose text component is its child TEXT
+//   limit N         the child is an InputField with character limit N
+//   group           the child is a ToggleGroup, and each child made under it a Toggle of that group
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine.UI;
+
+namespace UnityEngine
+{
+	internal static class Views
+	{
+		static Dictionary<string, List<string[]>> s_Rules;
+
+		internal static void Reset() { s_Rules = null; }
+
+		static List<string[]> Rules(GameObject go)
+		{
+			if (s_Rules == null)
+			{
+				s_Rules = new Dictionary<string, List<string[]>>();
+				string f = Path.Combine(EngineHost.AssetsRoot, "Views.txt");
+				foreach (string line in File.Exists(f) ? File.ReadAllLines(f) : new string[0])
+				{
+					string[] w = line.Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+					if (w.Length < 3 || w[0].StartsWith("#")) continue;
+					string key = w[0] + "/" + w[1].Trim('/');
+					if (!s_Rules.ContainsKey(key)) s_Rules[key] = new List<string[]>();
+					s_Rules[key].Add(w);
+				}
+			}
+			string path = go.m_Name;
+			for (Transform t = go.m_Transform.m_Parent; t != null; t = t.m_Parent)
+			{
+				if (t.m_GameObject.m_Prefab != null)
+				{
+					List<string[]> r;
+					return s_Rules.TryGetValue(t.m_GameObject.m_Prefab + "/" + path, out r) ? r : null;
+				}
+				path = t.m_GameObject.m_Name + "/" + path;
+			}
+			return null;
+		}
+
+		static bool Has(List<string[]> rules, string what)
+		{
+			return rules != null && rules.Exists(w => w[2] == what);
+		}
+
+		// Whether a child the placeholder makes starts hidden.
+		internal static bool StartsHidden(GameObject child) { return Has(Rules(child), "hidden"); }
+
+		// The components a child the placeholder made holds from the start.
+		internal static void AddParts(GameObject child)
+		{
+			List<string[]> rules = Rules(child);
+			if (rules != null)
+			{
+				foreach (string[] w in rules)
+				{
+					if (w[2] == "input" && w.Length > 3)
+						child.GetComponent<InputField>().textComponent = child.m_Transform.Find(w[3]).GetComponent<Text>();
+					else if (w[2] == "limit" && w.Length > 3)
+						child.GetComponent<InputField>().characterLimit = int.Parse(w[3]);
+					else if (w[2] == "group")
+						child.GetComponent<ToggleGroup>();
+				}
+			}
+			Transform parent = child.m_Transform.m_Parent;
+			if (parent != null && Has(Rules(parent.m_GameObject), "group"))
+				child.GetComponent<Toggle>().group = parent.m_GameObject.GetComponent<ToggleGroup>();
+		}
+	}
+}

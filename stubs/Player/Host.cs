@@ -253,7 +253,7 @@ namespace Player
             PointerEventData data = new PointerEventData(EventSystem.current);
             data.position = data.pressPosition = start;
             data.pointerDrag = target;
-            EngineHost.MoveMouse(start);
+            EngineHost.PlaceMouse(start);
             Step(() => ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler));
             for (int i = 1; i <= n; i++)
             {

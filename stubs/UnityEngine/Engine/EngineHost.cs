@@ -42,6 +42,8 @@ namespace UnityEngine
 		public static void HoldKey(KeyCode key, int frames = 1) { Input.Hold(key, frames); }
 		// The mouse stands at this screen point from the next frame on (its move feeds Mouse X/Y).
 		public static void MoveMouse(Vector2 position) { Input.MoveMouse(position); }
+		// The mouse stands at this screen point at once, without a move.
+		public static void PlaceMouse(Vector2 position) { Input.PlaceMouse(position); }
 		// Destroys every object and clears scheduled work, time, input, log callbacks and loaded assets.
 		public static void Reset()
 		{

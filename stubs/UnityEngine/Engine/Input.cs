@@ -51,6 +51,8 @@ namespace UnityEngine
 		}
 		// The mouse moves to this screen point at the start of the next frame.
 		internal static void MoveMouse(Vector2 position) { s_MouseNext = position; }
+		// The mouse stands at this screen point at once, with no move (as a pointer put down there).
+		internal static void PlaceMouse(Vector2 position) { s_Mouse = s_MouseNext = position; }
 		internal static void BeginFrame()
 		{
 			HashSet<KeyCode> t = s_Previous; s_Previous = s_Held; s_Held = t; s_Held.Clear();

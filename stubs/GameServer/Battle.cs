@@ -293,7 +293,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A shot: it takes ammo (none left, no shot), and hits the live enemies the client reports
+        /// A shot: it takes ammo as the bullet row says (none left, no shot), and hits the live enemies the client reports
         /// and those its aim (cameraRot: pitch and yaw times 50, from the eye above firePos) passes
         /// within half a metre of.
         /// </summary>
@@ -305,11 +305,13 @@ namespace GameServer
             Dictionary<string, string> bullet = Tables.Row("ConfigBullet", "ID", req.bullet_id.ToString());
             if (bullet == null)
                 return;
-            if (a.clip > 0)
+            // clip types 1 and 3 spend ammo from the clip
+            int clipType = IntCell(bullet, "ClipType");
+            if (a.clip > 0 && (clipType == 1 || clipType == 3))
             {
                 if (a.ammo <= 0)
                     return;
-                a.ammo -= Math.Max(1, IntCell(bullet, "UseClipCount"));
+                a.ammo = Math.Max(0, a.ammo - IntCell(bullet, "UseClipCount"));
             }
             Fight f = s.Player.fight;
             List<Actor> hits = new List<Actor>();
@@ -324,7 +326,8 @@ namespace GameServer
             {
                 float pitch = req.cameraRot[0] / 50f * Mathf.Deg2Rad, yaw = req.cameraRot[1] / 50f * Mathf.Deg2Rad;
                 Vector3 dir = new Vector3(Mathf.Sin(yaw) * Mathf.Cos(pitch), -Mathf.Sin(pitch), Mathf.Cos(yaw) * Mathf.Cos(pitch));
-                Vector3 eye = req.firePos + new Vector3(0f, 0.9f * HeroHeight(a), 0f);
+                // The stand-in's map is a flat floor at height 0 (it holds no map geometry): heroes stand on it.
+                Vector3 eye = new Vector3(req.firePos.x, 0.9f * HeroHeight(a), req.firePos.z);
                 foreach (Actor t in f.actors.Values)
                     if (!hits.Contains(t) && InLine(eye, dir, t, FloatCell(bullet, "DamageMinDis")))
                         hits.Add(t);
@@ -335,8 +338,8 @@ namespace GameServer
             {
                 if (t == a || t.role.camp == a.role.camp || t.role.state != 1)
                     continue;
-                Vector3 at = new Vector3(t.role.pos[0], t.role.pos[1], t.role.pos[2]);
-                t.role.life = Math.Max(0, t.role.life - Damage(bullet, Vector3.Distance(req.firePos, at)));
+                float dist = Vector2.Distance(new Vector2(t.role.pos[0], t.role.pos[2]), new Vector2(req.firePos.x, req.firePos.z));
+                t.role.life = Math.Max(0, t.role.life - Damage(bullet, dist));
                 list.Add(new p_hit_info_toc { actorId = t.role.id, bodyPart = 2, life = t.role.life, die = t.role.life == 0 });
                 if (t.role.life == 0)
                     killed.Add(t);
@@ -359,13 +362,13 @@ namespace GameServer
 
         /// <summary>
         /// Whether the line from eye along dir, within range, passes within half a metre of the
-        /// hero's upright body (from its feet to its height).
+        /// hero's upright body (from the floor to its height).
         /// </summary>
         static bool InLine(Vector3 eye, Vector3 dir, Actor t, float range)
         {
             if (t.role.pos == null || t.role.pos.Length < 3)
                 return false;
-            Vector3 feet = new Vector3(t.role.pos[0], t.role.pos[1], t.role.pos[2]);
+            Vector3 feet = new Vector3(t.role.pos[0], 0f, t.role.pos[2]);
             Vector2 flat = new Vector2(dir.x, dir.z);
             Vector2 to = new Vector2(feet.x - eye.x, feet.z - eye.z);
             if (flat.sqrMagnitude < 1e-6f)

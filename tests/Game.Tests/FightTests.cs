@@ -1,0 +1,182 @@
+extern alias server;
+using System.Linq;
+using System.Threading;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Jobs 11 and 13: a room with a robot, the fight link to the battle stand-in (life, shots, death,
+    // revive, ammo), cancelling a search and the leisure mode.
+    [Collection("game")]
+    public class FightTests
+    {
+        readonly Session m_session;
+
+        public FightTests(Session session) { m_session = session; }
+
+        bool WaitFor(string text, int rounds = 40)
+        {
+            for (int i = 0; i < rounds && !m_session.Screen().Contains(text); i++)
+                m_session.Frames(50);
+            return m_session.Screen().Contains(text);
+        }
+
+        /// <summary>A room with the Team Battle rule and a robot added on side 2, started; the week's
+        /// free hero (Medic, owned by nobody) picked.</summary>
+        void EnterRobotRoom()
+        {
+            m_session.LogIn();
+            m_session.Click("PanelMain2/count/btnRoom");
+            m_session.Frames(30);
+            m_session.Click("PanelPersonRoom/modeBtn");
+            m_session.Frames(10);
+            m_session.Click("PanelPersonRoom/model_1/content/render0");
+            m_session.Frames(10);
+            m_session.Click("PanelPersonRoom/model_2/content/render0");
+            m_session.Frames(10);
+            m_session.Click("PanelPersonRoom/modeBtn");
+            m_session.Frames(30);
+            m_session.Click("PanelPersonRoom/addAi_2_Btn");
+            m_session.Frames(30);
+            Assert.Contains("name_txt \"Robot 1\"", m_session.Screen());
+            m_session.Click("PanelPersonRoom/startMatchBtn");
+            Assert.True(WaitFor("PanelSelectHero"), m_session.Screen());
+            m_session.Click("PanelSelectHero/count/Heros/content/btnHero1003");
+            m_session.Frames(10);
+            m_session.Click("PanelSelectHero/count/btnOK");
+            Assert.True(WaitFor("PanelSBattle"), m_session.Screen());
+            m_session.Frames(90);
+        }
+
+        /// <summary>Leaves the battle from its settings, back to the room, and leaves the room.</summary>
+        void Leave()
+        {
+            m_session.Click("PanelSBattle/setting_btn");
+            m_session.Frames(30);
+            m_session.Click("PanelParamSetting/frame/quit");
+            m_session.Frames(10);
+            m_session.Click("PanelTip/background/btnOk");
+            Assert.True(WaitFor("PanelPersonRoom"), m_session.Screen());
+            m_session.Click("PanelPersonRoom/back");
+            m_session.Frames(5);
+            m_session.Click("PanelTip/background/btnOk");
+            m_session.Frames(20);
+        }
+
+        static HeroBase Robot()
+        {
+            return global::졶.WorldManager.singleton.GetHeroList().FirstOrDefault(h => h != HeroMain.singleton);
+        }
+
+        // Job 11: the robot added on side 2 stands in the battle as a hero of the other side.
+        [Fact]
+        public void RobotRoomStartsWithTheRobotOnTheOtherSide()
+        {
+            EnterRobotRoom();
+            HeroBase robot = Robot();
+            Assert.NotNull(robot);
+            Assert.NotEqual(HeroMain.singleton.heroData.camp, robot.heroData.camp);
+            Assert.True(robot.heroData.alive);
+            Leave();
+        }
+
+        // Job 13: the picked hero spawns with its full life on the HUD.
+        [Fact]
+        public void PickedHeroSpawnsWithFullLife()
+        {
+            EnterRobotRoom();
+            Assert.Equal(175, HeroMain.singleton.heroData.CurLife);
+            Assert.Contains("Hp \"175<size=14> <color=#45DFA9FF>/</color> 175</size>\"", m_session.Screen());
+            Leave();
+        }
+
+        // Job 13: holding fire at the robot lowers its life by the bullet's damage until it dies (a
+        // kill for the player), and it revives with full life after the rule's revive time. The
+        // trigger is held through the weapon's own input entry (the touch buttons' key state is
+        // read in the frame of the press).
+        [Fact]
+        public void ShotsKillTheRobotAndItRevives()
+        {
+            EnterRobotRoom();
+            HeroBase robot = Robot();
+            int full = robot.heroData.CurLife;
+            WeaponUnit unit = HeroMain.singleton.weaponMgr.curWeapon.GetWeaponUnitByIndex(0);
+            unit.SimulateMouseKeyInput(0, true);
+            m_session.Frames(5);
+            unit.SimulateMouseKeyInput(0, false);
+            m_session.Frames(10);
+            Assert.InRange(robot.heroData.CurLife, 1, full - 1);
+            unit.SimulateMouseKeyInput(0, true);
+            for (int i = 0; i < 60 && robot.heroData.alive; i++)
+                m_session.Frames(5);
+            unit.SimulateMouseKeyInput(0, false);
+            Assert.False(robot.heroData.alive);
+            Assert.Equal(1, HeroMain.singleton.heroData.TotalKillNum);
+            // the revive time is the server's, in real seconds
+            for (int i = 0; i < 100 && !robot.heroData.alive; i++)
+            {
+                m_session.Frames(5);
+                Thread.Sleep(100);
+            }
+            Assert.True(robot.heroData.alive);
+            Assert.Equal(full, robot.heroData.CurLife);
+            Leave();
+        }
+
+        // Job 13: firing takes ammo from the clip on the HUD, and a reload fills it again.
+        [Fact]
+        public void FiringSpendsAmmoAndReloadRefills()
+        {
+            EnterRobotRoom();
+            WeaponUnit unit = HeroMain.singleton.weaponMgr.curWeapon.GetWeaponUnitByIndex(0);
+            unit.SimulateMouseKeyInput(0, true);
+            m_session.Frames(10);
+            unit.SimulateMouseKeyInput(0, false);
+            m_session.Frames(5);
+            Assert.DoesNotContain("BulletNum \"30 ", m_session.Screen());
+            Assert.True(HeroMain.singleton.weaponMgr.ReloadAmmo());
+            m_session.Frames(90);
+            Assert.Contains("BulletNum \"30 ", m_session.Screen());
+            Leave();
+        }
+
+        // Job 11: a quick match cancelled while it searches never starts.
+        [Fact]
+        public void CancelledMatchDoesNotStart()
+        {
+            m_session.LogIn();
+            m_session.Click("PanelMain2/count/btnPVP");
+            m_session.Frames(60);
+            m_session.Click("PanelMatchingTips/frame/Button");
+            m_session.Frames(30);
+            Assert.DoesNotContain("PanelMatchingTips", m_session.Screen());
+            m_session.Frames(1000);
+            Assert.False(global::졶.WorldManager.singleton.IsInBattle());
+            Assert.DoesNotContain("PanelSelectHero", m_session.Screen());
+        }
+
+        // Job 11: the leisure (street) mode's featured mode searches and starts a match with its groups' rules.
+        [Fact]
+        public void LeisureModeStartsAMatch()
+        {
+            m_session.LogIn();
+            while (PlayerSystem.roleData.level < 3)
+                GmTests.Run(m_session, "role", "level " + (PlayerSystem.roleData.level + 1));
+            m_session.Click("PanelMain2/count/btnJieji");
+            m_session.Frames(30);
+            m_session.Click("PanelStreetMode/BigStreetMode");
+            Assert.True(WaitFor("PanelSelectHero"), m_session.Screen());
+            Assert.Equal("killall", global::졶.WorldManager.singleton.GetGameRule());
+            m_session.Click("PanelSelectHero/count/Heros/content/btnHero1003");
+            m_session.Frames(10);
+            m_session.Click("PanelSelectHero/count/btnOK");
+            Assert.True(WaitFor("PanelSBattle"), m_session.Screen());
+            m_session.Click("PanelSBattle/setting_btn");
+            m_session.Frames(30);
+            m_session.Click("PanelParamSetting/frame/quit");
+            m_session.Frames(10);
+            m_session.Click("PanelTip/background/btnOk");
+            Assert.True(WaitFor("PanelMain2"), m_session.Screen());
+        }
+    }
+}

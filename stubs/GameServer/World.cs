@@ -15,8 +15,14 @@ namespace GameServer
         public List<long> blacks = new List<long>();
         public List<long> fans = new List<long>();
         public long corpsId;
-        // master and apprentice: players who asked this one to be their master
+        // master and apprentice: players who asked this one to be their master, masters who asked this one
+        // to be their apprentice, this one's master (0 when none) and apprentices
         public List<long> masterApplies = new List<long>();
+        public List<long> apprenticeApplies = new List<long>(), apprentices = new List<long>();
+        public long masterId;
+        // the corps shop: buys of each mall row since the last refresh, refreshes today (of day corpsShopDay)
+        public Dictionary<int, int> corpsShopBought = new Dictionary<int, int>();
+        public int corpsShopRefreshes, corpsShopDay, corpsDonateCoin, corpsDonateVounch;
         // heroes, runes and settings: equip groups by hero id, rune pages, bought rune slots
         public Dictionary<int, p_bag> bags = new Dictionary<int, p_bag>();
         public List<p_rune_page> runePages = new List<p_rune_page>();
@@ -45,6 +51,11 @@ namespace GameServer
     {
         public p_corps_data_toc data;
         public List<long> members = new List<long>();
+        // the log, mission progress by ConfigCorpsMission id, activeness and the corps match team
+        public List<p_corps_log_toc> logs = new List<p_corps_log_toc>();
+        public Dictionary<int, int> missionProgress = new Dictionary<int, int>();
+        public int activeness;
+        public List<p_corps_team_player> team = new List<p_corps_team_player>();
     }
 
     public class Team
@@ -82,6 +93,11 @@ namespace GameServer
         public bool over;
         public Dictionary<long, bool> kickVote;
         public long kicked;
+        // battle end and watching: kills by player, players watching, the timers of the end's steps and of votes, who skipped the play of the game
+        public Dictionary<long, int> kills = new Dictionary<long, int>();
+        public List<long> watchers = new List<long>();
+        public List<System.Threading.Timer> stepTimers = new List<System.Threading.Timer>();
+        public HashSet<long> videoSkipped = new HashSet<long>();
     }
 
     public class World
@@ -89,6 +105,7 @@ namespace GameServer
         public readonly Dictionary<int, Team> teams = new Dictionary<int, Team>();
         public readonly Dictionary<int, Room> rooms = new Dictionary<int, Room>();
         public readonly List<p_recruit> recruits = new List<p_recruit>();
+        public readonly List<p_video_history> videos = new List<p_video_history>();
         public int nextTeamId = 1, nextRoomId = 1;
         public uint nextFightId = 1;
         /// <summary>
@@ -206,6 +223,23 @@ namespace GameServer
         {
             if (session.Player != null)
                 session.Player.data.last_logout_time = Now();
+            if (session.Player != null)
+                AddPlayed(session.Account, Now() - session.Player.loginTime);
+        }
+
+        // anti-addiction: each account's day (days since 1970) and seconds played on it, and the accounts that passed the real-name check
+        readonly Dictionary<string, int[]> m_played = new Dictionary<string, int[]>();
+        public readonly HashSet<string> realNamed = new HashSet<string>();
+
+        public int PlayedToday(string account)
+        {
+            int[] day;
+            return m_played.TryGetValue(account, out day) && day[0] == Now() / 86400 ? day[1] : 0;
+        }
+
+        public void AddPlayed(string account, int seconds)
+        {
+            m_played[account] = new[] { Now() / 86400, PlayedToday(account) + seconds };
         }
     }
 }

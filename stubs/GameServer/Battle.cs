@@ -239,6 +239,7 @@ namespace GameServer
             a.role.life = a.maxLife;
             a.role.state = 1;
             a.role.pos = SpawnPos(f, a);
+            Console.WriteLine("[fight] {0} revives with life {1}", a.role.name, a.role.life);
             FightSend(server, f, new toc_fight_revive { actor = a.role.id, pos = a.role.pos });
             FightSend(server, f, new toc_fight_actor_life { from = a.role.id, life = a.role.life, life_info = LifeInfo(a) });
         }
@@ -405,6 +406,7 @@ namespace GameServer
             dead.role.state = 2;
             dead.deaths++;
             killer.kills++;
+            Console.WriteLine("[fight] {0} killed {1}: {2} kills, {3} deaths", killer.role.name, dead.role.name, killer.kills, dead.deaths);
             f.campKills[killer.role.camp]++;
             FightSend(server, f, new toc_fight_actor_die { actor_id = dead.role.id, killer = killer.role.id, part = 2, weapon = weapon, timeStamp = (Environment.TickCount - f.start) / 1000f, revive_time = (int)f.reviveTime });
             FightSend(server, f, new toc_fight_game_score { camps = new[] { new p_camp_info { camp = 1, kill = f.campKills[1] }, new p_camp_info { camp = 2, kill = f.campKills[2] } } });

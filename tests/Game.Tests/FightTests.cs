@@ -90,28 +90,28 @@ namespace Game.Tests
             Leave();
         }
 
+        void Hold(string path, int frames)
+        {
+            Assert.True(Player.Host.Hold(path, frames, m_session.Output), m_session.Output.ToString());
+        }
+
         // Job 13: holding fire at the robot lowers its life by the bullet's damage until it dies (a
-        // kill for the player), and it revives with full life after the rule's revive time. The
-        // trigger is held through the weapon's own input entry (the touch buttons' key state is
-        // read in the frame of the press).
+        // kill for the player), and it revives with full life after the rule's revive time.
         [Fact]
         public void ShotsKillTheRobotAndItRevives()
         {
             EnterRobotRoom();
             HeroBase robot = Robot();
             int full = robot.heroData.CurLife;
-            WeaponUnit unit = HeroMain.singleton.weaponMgr.curWeapon.GetWeaponUnitByIndex(0);
-            unit.SimulateMouseKeyInput(0, true);
-            m_session.Frames(5);
-            unit.SimulateMouseKeyInput(0, false);
+            Hold("PanelSBattle/Aim", 5);
             m_session.Frames(10);
             Assert.InRange(robot.heroData.CurLife, 1, full - 1);
-            unit.SimulateMouseKeyInput(0, true);
-            for (int i = 0; i < 60 && robot.heroData.alive; i++)
-                m_session.Frames(5);
-            unit.SimulateMouseKeyInput(0, false);
+            for (int i = 0; i < 20 && robot.heroData.alive; i++)
+                Hold("PanelSBattle/Aim", 10);
+            m_session.Frames(10);
             Assert.False(robot.heroData.alive);
             Assert.Equal(1, HeroMain.singleton.heroData.TotalKillNum);
+            Assert.Contains("Killed <color=#f64440>Robot 1</color>", m_session.Screen());
             // the revive time is the server's, in real seconds
             for (int i = 0; i < 100 && !robot.heroData.alive; i++)
             {
@@ -123,18 +123,15 @@ namespace Game.Tests
             Leave();
         }
 
-        // Job 13: firing takes ammo from the clip on the HUD, and a reload fills it again.
+        // Job 13: firing takes ammo from the clip on the HUD, and the reload button fills it again.
         [Fact]
         public void FiringSpendsAmmoAndReloadRefills()
         {
             EnterRobotRoom();
-            WeaponUnit unit = HeroMain.singleton.weaponMgr.curWeapon.GetWeaponUnitByIndex(0);
-            unit.SimulateMouseKeyInput(0, true);
-            m_session.Frames(10);
-            unit.SimulateMouseKeyInput(0, false);
+            Hold("PanelSBattle/Aim", 10);
             m_session.Frames(5);
             Assert.DoesNotContain("BulletNum \"30 ", m_session.Screen());
-            Assert.True(HeroMain.singleton.weaponMgr.ReloadAmmo());
+            Hold("PanelSBattle/ReloadBullet", 2);
             m_session.Frames(90);
             Assert.Contains("BulletNum \"30 ", m_session.Screen());
             Leave();

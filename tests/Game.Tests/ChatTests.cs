@@ -22,24 +22,28 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LoudspeakerMessageReachesTheHallChatAndUsesOneUp()
+        public void LoudspeakerIsBoughtAndItsMessageReachesTheHallChat()
         {
             m_session.LogIn();
-            NetClient.Send(new tos_player_gm { cmd = "add_item 5208 1" });
-            m_session.Frames(10);
-            int before = Loudspeakers();
+            Assert.Equal(0, Loudspeakers());
+            int diamonds = PlayerSystem.roleData.diamond;
             // As the bag opens it for a "laba" item (the panel class is internal to the game).
             UIManager.PopPanel("PanelLabaInput", null, true, null, false, LayerType.Tip);
             m_session.Frames(10);
             m_session.Click("PanelLabaInput/background/LabaGrid/content/ItemLaba0");
             m_session.Type("PanelLabaInput/background/InputField", "t4 hello all");
+            // none held: the send button offers to buy one from the mall (row 9400) first
             m_session.Click("PanelLabaInput/Button");
+            m_session.Frames(5);
+            Assert.Contains("to send message", m_session.Screen());
+            m_session.Click("PanelTip/background/btnOk");
             m_session.Frames(30);
             string screen = m_session.Screen();
             Assert.Contains("Text \"Loudspeaker\"", screen);
             Assert.Contains("]t4 hello all\"", screen);
             Assert.DoesNotContain("PanelLabaInput", screen);
-            Assert.Equal(before - 1, Loudspeakers());
+            Assert.Equal(0, Loudspeakers());
+            Assert.Equal(diamonds - 10, PlayerSystem.roleData.diamond);
         }
 
         [Fact]

@@ -42,12 +42,32 @@ namespace Game.Tests
             m_session.Click("PanelBulitin/confirm_btn");
             m_session.Frames(20);
             string edited = m_session.Screen();
+            // the log holds the founding and the notice
+            m_session.Click("PanelCorps/left/bottom_btns/common_btns/log_btn");
+            m_session.Frames(20);
+            string log = m_session.Screen();
+            m_session.Click("PanelCorpsLog/background/btnOk");
+            // the leader renames it with a corps rename card
+            NetClient.Send(new tos_player_gm { cmd = "add_item 9400 1" });
+            m_session.Frames(10);
+            m_session.Click("PanelCorps/left/middle_info/corps_info/logo/btnRename");
+            m_session.Frames(10);
+            m_session.Type("PanelCorpsRename/name_txt", "T4Hounds");
+            m_session.Click("PanelCorpsRename/confirm_btn");
+            m_session.Frames(20);
+            string renamed = m_session.Screen();
+            // the shop lists the corps coin rows
+            m_session.Click("PanelCorps/left/top_tab/grid/ToggleCorpsShop");
+            m_session.Frames(20);
+            string shop = m_session.Screen();
+            m_session.Click("PanelCropsShop/btnback");
+            m_session.Frames(10);
             m_session.Click("PanelCorps/back");
             m_session.Frames(10);
             Srv.Corps corps;
             lock (world)
                 corps = world.corps[me.corpsId];
-            Assert.Equal("T4Wolves", corps.data.name);
+            Assert.Equal("T4Hounds", corps.data.name);
             Assert.Equal(me.id, corps.data.leader_id);
             Assert.Equal(corps.data.max_member, CorpsDataManager.m_corpsData.max_member);
             Assert.Equal("T4 meets at nine", corps.data.notice);
@@ -55,6 +75,11 @@ namespace Game.Tests
             Assert.Contains("name \"T4Wolves\"", screen);
             Assert.Contains("Your Corps is successfully created!", screen);
             Assert.Contains("notice \"T4 meets at nine\"", edited);
+            Assert.Contains("joined the corps. Welcome!\"", log);
+            Assert.Contains("released new notice\"", log);
+            Assert.Contains("Successfully renamed", renamed);
+            Assert.Contains("name \"Upgrade Stone\"", shop);
+            Assert.DoesNotContain(me.items, i => i.item_id == 9400);
         }
     }
 }

@@ -1,4 +1,5 @@
 extern alias server;
+using System.Linq;
 using Xunit;
 
 namespace Game.Tests
@@ -32,6 +33,41 @@ namespace Game.Tests
             m_session.Frames(20);
             Assert.Matches("txtDuanWei \"[A-Za-z]+\\d*\"", m_session.Screen());
             UIManager.HidePanel<PanelInviteTip>();
+            // a second player lists the team, joins it and talks in it; the leader sees him and answers
+            lock (m_session.Server.World)
+                if (m_session.Server.World.FindByName("T4Mate") == null)
+                    m_session.Server.World.Create("acct_T4Mate", "T4Mate");
+            using (RawPlayer mate = new RawPlayer(m_session, "acct_T4Mate"))
+            {
+                mate.Send("tos_team_list", "page", 1);
+                object listed = mate.WaitFor("toc_team_list");
+                Assert.Contains(((System.Array)RawPlayer.Field(listed, "teams")).Cast<object>(), t => (string)RawPlayer.Field(t, "team_name") == "t3team");
+                mate.Send("tos_team_apply", "team_id", me.teamId);
+                // the team verifies joins: the leader's invite tip takes the application
+                m_session.Frames(20);
+                Assert.Contains("txtName \"T4Mate\"", m_session.Screen());
+                m_session.Click("PanelInviteTip/view/btnOk");
+                Assert.NotNull(mate.WaitFor("toc_team_join"));
+                if (me.data.level < 3)
+                    NetClient.Send(new tos_player_gm { cmd = "level 3" });
+                m_session.Frames(20);
+                if (m_session.Screen().Contains("PanelLevelOpenTip"))
+                    m_session.Click("PanelLevelOpenTip/btnClose");
+                m_session.Click("PanelMain2/count/rightBarContent/btnTeam");
+                m_session.Frames(20);
+                m_session.Click("ToggleMyTeam");
+                m_session.Frames(20);
+                mate.Send("tos_team_chat", "msg", "t4 team hi");
+                Assert.NotNull(mate.WaitFor("toc_team_chat"));
+                m_session.Frames(5);
+                string myTeam = m_session.Screen();
+                m_session.Type("PanelTeamChat/input/InputField", "t4 hi mate");
+                m_session.Click("PanelTeamChat/input/send_back");
+                Assert.NotNull(mate.WaitFor("toc_team_chat", "msg", "t4 hi mate"));
+                Assert.Contains("T4Mate", myTeam);
+                Assert.Contains("t4 team hi</color>\"", myTeam);
+            }
+            m_session.Frames(10);
             TeamModel.LeaveTeam();
             m_session.Frames(60);
             Assert.Equal(0, me.teamId);

@@ -437,8 +437,12 @@ namespace GameServer
         static void On(Session s, tos_corps_get_data req)
         {
             Corps c;
-            if (s.Player != null && s.World.corps.TryGetValue(s.Player.corpsId, out c))
-                s.Send(new toc_corps_data { data = c.data });
+            if (s.Player == null || !s.World.corps.TryGetValue(s.Player.corpsId, out c))
+                return;
+            // logged-in members have a non-zero handle (their session's), as friends do
+            foreach (p_corps_member_toc m in c.data.member_list)
+                m.handle = FriendData(s, m.id).handle;
+            s.Send(new toc_corps_data { data = c.data });
         }
 
         static void On(Session s, tos_corps_get_list req)

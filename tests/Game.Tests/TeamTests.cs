@@ -64,6 +64,8 @@ namespace Game.Tests
                 m_session.Type("PanelTeamChat/input/InputField", "t4 hi mate");
                 m_session.Click("PanelTeamChat/input/send_back");
                 Assert.NotNull(mate.WaitFor("toc_team_chat", "msg", "t4 hi mate"));
+                m_session.Click("PanelTeamHall/root/btnBack");
+                m_session.Frames(10);
                 Assert.Contains("T4Mate", myTeam);
                 Assert.Contains("t4 team hi</color>\"", myTeam);
             }

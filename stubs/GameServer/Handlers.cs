@@ -49,6 +49,7 @@ namespace GameServer
             s.Send(new toc_login_select { id = p.id, data = p.data, times = World.Now() });
             SendOptions(s);
             SendGmList(s);
+            SendGameTime(s);
             if (p.fight != null && !p.fight.over)
                 s.Send(new toc_player_match_state { is_gaming = true });
         }
@@ -67,6 +68,10 @@ namespace GameServer
             if (ok)
                 s.Player.data.name = req.name;
             s.Send(new toc_player_rename { success = ok, name = ok ? req.name : s.Player?.data.name });
+            // a rename uses up one rename card (UseType rename_role)
+            p_item card = ok ? s.Player.items.Find(i => Cell(ItemRow(i.item_id), "UseType") == "rename_role") : null;
+            if (card != null)
+                TakeItem(s, card, 1);
         }
 
         static void On(Session s, tos_player_set_icon req)
@@ -184,7 +189,77 @@ namespace GameServer
             SendMoney(s, money.Name, (int)money.GetValue(me.data));
             p_item item = s.World.AddItem(me, int.Parse(row["ItemId"]), req.cnt);
             s.Send(new toc_item_update { item = item });
+            if (row["Type"] == "HERO")
+                GiveHeroDefaults(s, IntCell(row, "HeroId"));
+            me.options["mall_record:" + req.mall_id] = (me.options.ContainsKey("mall_record:" + req.mall_id) ? me.options["mall_record:" + req.mall_id] : 0) + req.cnt;
             s.Send(new toc_player_buy_mall_item { mall_id = req.mall_id, cnt = req.cnt });
+        }
+
+        /// <summary>
+        /// Gives an item to another player and tells them at once when they are logged in.
+        /// </summary>
+        static void Deliver(Session s, Player to, int itemId, int cnt)
+        {
+            p_item item = s.World.AddItem(to, itemId, cnt);
+            Session target = s.Server.Find(to.id);
+            if (target == null)
+                return;
+            uint sid = target.ReplySid;
+            target.ReplySid = 0;
+            target.Send(new toc_item_update { item = item });
+            target.ReplySid = sid;
+        }
+
+        /// <summary>
+        /// A mall row bought as a gift for a friend: charged to the sender in the cost of the chosen
+        /// index (1-based), delivered to the friend.
+        /// </summary>
+        static void On(Session s, tos_player_send_mail_gift req)
+        {
+            Dictionary<string, string> row = Tables.Row("ConfigMall", "ID", req.mall_id.ToString());
+            Player to = s.World.Get(req.to_pid);
+            if (s.Player == null || row == null || to == null || to == s.Player)
+            {
+                Err(s, "player", "send_mail_gift", "This gift cannot be sent.");
+                return;
+            }
+            string[] costs = row["CostGroup"].Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+            int cnt = Math.Max(1, req.cnt);
+            if (costs.Length == 0 || !Charge(s, costs[Math.Max(1, Math.Min(req.index, costs.Length)) - 1], cnt, "player", "send_mail_gift"))
+                return;
+            Deliver(s, to, int.Parse(row["ItemId"]), cnt);
+            s.Send(new toc_player_send_mail_gift());
+        }
+
+        /// <summary>
+        /// A friend gift item (5031) from the bag goes to the friend.
+        /// </summary>
+        static void On(Session s, tos_player_send_mail_gift2 req)
+        {
+            p_item item = s.Player?.items.Find(i => i.uid == req.uid);
+            Player to = s.World.Get(req.to_pid);
+            int cnt = Math.Max(1, req.cnt);
+            if (item == null || to == null || to == s.Player || item.item_cnt < cnt)
+            {
+                Err(s, "player", "send_mail_gift2", "This gift cannot be sent.");
+                return;
+            }
+            TakeItem(s, item, cnt);
+            Deliver(s, to, item.item_id, cnt);
+        }
+
+        /// <summary>
+        /// How many of each mall row the player bought.
+        /// </summary>
+        static void On(Session s, tos_player_mall_record req)
+        {
+            if (s.Player == null)
+                return;
+            List<p_mall_record> list = new List<p_mall_record>();
+            foreach (KeyValuePair<string, int> kv in s.Player.options)
+                if (kv.Key.StartsWith("mall_record:"))
+                    list.Add(new p_mall_record { mall_id = int.Parse(kv.Key.Substring(12)), amount = kv.Value });
+            s.Send(new toc_player_mall_record { p_record = list.ToArray() });
         }
 
         // ---- friends ----

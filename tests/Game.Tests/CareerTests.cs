@@ -39,5 +39,21 @@ namespace Game.Tests
             m_session.Frames(10);
             Assert.DoesNotContain("PanelCareerInfo", m_session.Screen());
         }
+
+        // Job 21: the shop's hero screen has a badge tab, which shows the badge (talent) view it preloads.
+        [Fact]
+        public void BadgeTabOpensTheBadgeScreen()
+        {
+            m_session.LogIn();
+            m_session.Click("PanelMain2/count/downBarContent/btnShop");
+            m_session.Frames(30);
+            m_session.Click("PanelShop/count/tabbar/badge");
+            m_session.Frames(20);
+            string screen = m_session.Screen();
+            Assert.Contains("txtCurRankLevel \"Recruit\"", screen);
+            Assert.Contains("txtActiveCondition \"Condition\\nWin 1 game\"", screen);
+            m_session.Click("PanelBadge/btnBack");
+            m_session.Frames(10);
+        }
     }
 }

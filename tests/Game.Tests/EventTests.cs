@@ -35,5 +35,64 @@ namespace Game.Tests
                 m_session.Frames(10);
             }
         }
+
+        // Job 10: an event of the list page is claimed from its row; the row then shows it finished.
+        [Fact]
+        public void EventRewardIsClaimedFromItsRow()
+        {
+            m_session.LogIn();
+            m_session.Click("count/rightBarContent/btnEvent");
+            m_session.Frames(20);
+            try
+            {
+                m_session.Click("PanelEvent/title/group/content/9500");
+                m_session.Frames(20);
+                Assert.Contains("process \"Logged in 1/1\"", m_session.Screen());
+                int before = MissionTests.Count(m_session, 5002);
+                m_session.Click("PanelActivityFrameList/ScrollDataGrid/content/ActivityFrameItem0/btn_get");
+                m_session.Frames(20);
+
+                Assert.Contains("event:9500", MissionTests.Me(m_session).taken);
+                Assert.Equal(before + 5, MissionTests.Count(m_session, 5002));
+                string screen = m_session.Screen();
+                Assert.Contains("process \"Finished\"", screen);
+                Assert.Contains("btn_getted", screen);
+            }
+            finally
+            {
+                m_session.Click("PanelEvent/bg/close");
+                m_session.Frames(10);
+            }
+        }
+
+        // Job 10: the login rewards' online tab lists the online rewards; one reached is claimed.
+        [Fact]
+        public void OnlineRewardReachedIsClaimed()
+        {
+            m_session.LogIn();
+            m_session.Click("count/rightBarContent/btnReward");
+            m_session.Frames(20);
+            try
+            {
+                m_session.Click("PanelLoginReward/frame/group/content/onlinereward");
+                m_session.Frames(20);
+                string screen = m_session.Screen();
+                Assert.Matches("item0\\s+Image\\s+rewardname \"Log in\"\\s+ungained", screen);
+                Assert.Matches("item1\\s+Image\\s+rewardname \"Online 10 minutes\"\\s+uncomplete", screen);
+                int before = MissionTests.Count(m_session, 5002);
+                m_session.Click("PanelSubWelfare/frame/itemlist/content/item0/ungained");
+                m_session.Frames(20);
+
+                Assert.Contains("online:1", MissionTests.Me(m_session).taken);
+                Assert.Equal(before + 5, MissionTests.Count(m_session, 5002));
+                Assert.Matches("item0\\s+Image\\s+rewardname \"Log in\"\\s+gained", m_session.Screen());
+                m_session.Click("PanelRewardItemTipsWithEffect/sure");
+            }
+            finally
+            {
+                m_session.Click("PanelLoginReward/frame/btnBack");
+                m_session.Frames(10);
+            }
+        }
     }
 }

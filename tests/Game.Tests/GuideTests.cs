@@ -1,3 +1,4 @@
+extern alias server;
 using Xunit;
 
 namespace Game.Tests
@@ -35,6 +36,50 @@ namespace Game.Tests
 
             m_session.Click("PanelHeroTrain/close");
             m_session.Frames(10);
+        }
+
+        // Job 24: the new player's "Guide" chapter (started as PanelGuideAsk's yes starts it) leads by
+        // clicks through its welcome page, the new-hand sign-in it opens and claims, and the daily missions.
+        [Fact]
+        public void NewPlayerGuideRunsToItsEndByClicks()
+        {
+            m_session.LogIn();
+            server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
+            GuideManager.StartChapterName("Guide");
+            m_session.Frames(10);
+            Assert.Contains("title \"Welcome\"", m_session.Screen());
+            m_session.Click("PanelGuide/frame/btnClose");
+            m_session.Frames(20);
+            Assert.True(UIManager.IsOpen<PanelNewHandSignIn>());
+            m_session.Click("PanelNewHandSignIn/root/right/btn_get");
+            m_session.Frames(20);
+            Assert.Equal(1, me.signins[6].signined_times);
+            Assert.True(GuideManager.IsGuiding());
+            m_session.Click("PanelRewardItemTipsWithEffect/sure");
+            m_session.Click("PanelMain2/count/downBarContent/btnDailyTask");
+            m_session.Frames(20);
+            Assert.False(GuideManager.IsGuiding());
+            Assert.True(UIManager.IsOpen<PanelMissionAndAchieve>());
+            m_session.Click("PanelMissionAndAchieve/btnback");
+            m_session.Frames(10);
+        }
+
+        // Job 24: the "Setting" chapter opens the fire-mode guide page; picking steady fire and closing it ends the guide.
+        [Fact]
+        public void SettingGuideEndsWhenItsPageIsClosed()
+        {
+            m_session.LogIn();
+            GuideManager.StartChapterName("Setting");
+            m_session.Frames(10);
+            Assert.True(UIManager.IsOpen<PanelGuideSetting>());
+            m_session.Click("PanelGuideSetting/frame/shotSetGroup/noMovingshot/Button");
+            m_session.Frames(5);
+            Assert.True(GuideManager.IsGuiding());
+            Assert.True(UnityEngine.GameObject.Find("PanelGuideSetting/frame/shotSetGroup/noMovingshot").GetComponent<UnityEngine.UI.Toggle>().isOn);
+            m_session.Click("PanelGuideSetting/btnClose");
+            m_session.Frames(5);
+            Assert.False(GuideManager.IsGuiding());
+            Assert.False(UIManager.IsOpen<PanelGuideSetting>());
         }
     }
 }

@@ -89,5 +89,43 @@ namespace Game.Tests
                 m_session.Frames(10);
             }
         }
+
+        // Job 9: reaching Lv.5 (the GM's level command, as the stand-in counts a level today) finishes the
+        // Lv.5 grow task, whose reward is taken from the grow-task screen.
+        [Fact]
+        public void GrowTaskRewardIsTakenOnceItsLevelIsReached()
+        {
+            m_session.LogIn();
+            while (PlayerSystem.roleData.level < 5)
+                GmTests.Run(m_session, "role", "level " + (PlayerSystem.roleData.level + 1));
+            if (UnityEngine.GameObject.Find("PanelLevelOpenTip/btnClose") != null)
+                m_session.Click("PanelLevelOpenTip/btnClose");
+            m_session.Click("count/downBarContent/btnDailyTask");
+            m_session.Frames(30);
+            try
+            {
+                m_session.Click("PanelMissionAndAchieve/frame_corps_list/title/ToggleGrowTask");
+                m_session.Frames(20);
+                Assert.Contains("title \"Lv.5 Reward\"", m_session.Screen());
+                Assert.Equal(2, Me(m_session).missions[9500].status);
+                int before = Count(m_session, 5001);
+                m_session.Click("PanelGrowTask/right_lvreward/gainreward");
+                m_session.Frames(30);
+
+                Assert.Equal(3, Me(m_session).missions[9500].status);
+                Assert.Equal(before + 1, Count(m_session, 5001));
+                Assert.Contains("hasGetReward", m_session.Screen());
+
+                // The achievement list holds the achievements that are no stage of a series.
+                m_session.Click("PanelMissionAndAchieve/frame_corps_list/title/ToggleAchieve");
+                m_session.Frames(20);
+                Assert.Matches("List\\s+Grid\\s+content\\s+9500\\s+txt_name \"Debut\"", m_session.Screen());
+            }
+            finally
+            {
+                m_session.Click("PanelMissionAndAchieve/btnback");
+                m_session.Frames(10);
+            }
+        }
     }
 }

@@ -31,18 +31,23 @@ namespace Game.Tests
             me.data.level = PlayerSystem.roleData.level = System.Math.Max(level, 5);
         }
 
-        // The bulletin shows announcement 1 with its escaped line breaks made real.
+        // The event screen's announcement tab opens the bulletin, announcement 1 with its escaped line
+        // breaks made real.
         [Fact]
-        public void BulletinShowsTheAnnouncement()
+        public void BulletinOpensFromTheAnnouncementTab()
         {
             m_session.LogIn();
-            UIManager.PopPanel<PanelUpdateBulitin>();
-            m_session.Frames(5);
+            m_session.Click("PanelMain2/count/rightBarContent/btnEvent");
+            m_session.Frames(20);
+            m_session.Click("PanelEvent/tab/Announcement");
+            m_session.Frames(20);
             string screen = m_session.Screen();
+            Assert.True(UIManager.IsOpen<PanelUpdateBulitin>());
+            Assert.Contains("label \"Update notes\"", screen);
             Assert.Contains("title \"Update notes\"", screen);
             Assert.Equal("New heroes\nNew maps", UnityEngine.GameObject.Find("PanelUpdateBulitin/scroll/content").GetComponent<UnityEngine.UI.Text>().text);
-            UIManager.HidePanel<PanelUpdateBulitin>();
-            m_session.Frames(2);
+            m_session.Click("PanelEvent/bg/close");
+            m_session.Frames(5);
         }
     }
 }

@@ -31,5 +31,56 @@ namespace Game.Tests
             m_session.Frames(10);
             Assert.DoesNotContain("PanelRankList2", m_session.Screen());
         }
+
+        // Job 20: below level 10 the level board is the "newer_" board of the players below level 10,
+        // and the player's line shows the place on it.
+        [Fact]
+        public void LevelBoardBelowLevelTenShowsThePlayersPlace()
+        {
+            m_session.LogIn();
+            server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
+            Assert.True(me.data.level < 10);
+            m_session.Click("PanelMain2/count/rightBarContent/btnRank");
+            m_session.Frames(20);
+            m_session.Click("PanelRankList2/RankLists/content/ItemRankList0");
+            m_session.Frames(20);
+            int place = m_session.Server.World.All.Count(p => p.data.level < 10 && (p.data.level > me.data.level || (p.data.level == me.data.level && p.id < me.id))) + 1;
+            string screen = m_session.Screen();
+            Assert.Contains("txtMyRank \"" + place + "\"", screen);
+            Assert.Contains("txtMyScore \"My level:" + me.data.level + "\"", screen);
+            m_session.Click("PanelRankList2/btnBack");
+            m_session.Frames(10);
+        }
+
+        // Job 20: a finished season (ConfigRankSeason) brings its reward screen; the reward is taken and
+        // the next season's screen follows. Its honor reset answered the login's reset_honor request.
+        [Fact]
+        public void FinishedSeasonRewardIsTaken()
+        {
+            m_session.LogIn();
+            server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
+            Assert.Contains("reset:1", me.taken);
+            // The hall asks for the season reward each time it shows, as it did at login.
+            NetClient.Send(new tos_player_season_reward());
+            m_session.Frames(10);
+            Assert.True(UIManager.IsOpen<PanelSeasonReward>());
+            Assert.Contains("seasonDuration \"Season Period: 2023.11-2026.09\"", m_session.Screen());
+            int before = MissionTests.Count(m_session, 5001);
+            m_session.Click("PanelSeasonReward/bg/btnReceive");
+            m_session.Frames(20);
+
+            Assert.Contains("season:1", me.taken);
+            Assert.Equal(before + 1, MissionTests.Count(m_session, 5001));
+            Assert.False(UIManager.IsOpen<PanelSeasonReward>());
+            Assert.Contains("seasonDuration \"Season Period: 2026.09-2033.05\"", m_session.Screen());
+            while (UnityEngine.GameObject.Find("PanelRewardItemTipsWithEffect/sure") != null)
+            {
+                m_session.Click("PanelRewardItemTipsWithEffect/sure");
+                m_session.Frames(5);
+            }
+            m_session.Click("PanelSeasonBegin/bg/btnBegin");
+            m_session.Frames(5);
+            Assert.False(UIManager.IsOpen<PanelSeasonBegin>());
+        }
     }
 }

@@ -30,5 +30,22 @@ namespace Game.Tests
             m_session.Frames(10);
             Assert.DoesNotContain("PanelShare", m_session.Screen());
         }
+
+        // Job 25: the share mall lists its share-coin goods by type: heroes first, then runes and others.
+        [Fact]
+        public void ShareMallListsItsGoodsByType()
+        {
+            m_session.LogIn();
+            m_session.Click("PanelMain2/count/rightBarContent/btnShare");
+            m_session.Frames(20);
+            m_session.Click("PanelShare/malltabgroup/content/tabMall");
+            m_session.Frames(20);
+            Assert.Matches("ItemHeroOrSkin0\\s+HeroIcon\\s+Text \"Sniper\"", m_session.Screen());
+            m_session.Click("PanelShare/PanelShareMall/mall/content/tabRune");
+            m_session.Frames(10);
+            Assert.Matches("ItemHeroOrSkin0\\s+HeroIcon\\s+Text \" <color=cyan>Attack Chip</color>\"", m_session.Screen());
+            m_session.Click("PanelShare/back");
+            m_session.Frames(10);
+        }
     }
 }

@@ -31,7 +31,7 @@ namespace Game.Tests
             server.Start();
             try
             {
-                string first = Start(device, "frames 150\nscreen\nclick btnOk\nframes 150\nscreen\nquit\n");
+                string first = Start(device, "frames 300\nscreen\nclick btnOk\nframes 300\nscreen\nquit\n");
                 Assert.Contains("txtVersion \"Current Version:1.0.0\"", first);
                 Assert.Contains("You need to download approximately", first);
                 byte[] game = File.ReadAllBytes(Path.Combine(AppContext.BaseDirectory, "Game.dll"));
@@ -39,19 +39,19 @@ namespace Game.Tests
                 Assert.Equal("as published", File.ReadAllText(data + "Resources/patch.txt"));
                 Assert.Contains("Managed/Client.dll.bytes=" + Util.CRC32String(game), File.ReadAllText(data + "VersionInfo/FileList.txt"));
                 Assert.Equal("Version=" + UpdateServer.Release.Of(release, true).Version, File.ReadAllText(data + "VersionInfo/CurrentVersion.txt"));
-                Assert.Contains("Resources/Managed/Client.dll.bytes", first);
+                Assert.Contains("file:///" + data + "Resources/Managed/Client.dll.bytes", first);
                 Assert.Contains("btnLogin [button]", first);
 
                 File.WriteAllText(Path.Combine(release, "patch.txt"), "changed on the server");
                 string version = UpdateServer.Release.Of(release, true).Version;
-                string second = Start(device, "frames 150\nscreen\nquit\n");
+                string second = Start(device, "frames 300\nscreen\nquit\n");
                 Assert.Contains(":" + server.Port + "/" + version + "/patch.txt", second);
                 Assert.DoesNotContain(":" + server.Port + "/" + version + "/Managed/", second);
                 Assert.Equal("changed on the server", File.ReadAllText(data + "Resources/patch.txt"));
                 Assert.Equal("Version=" + version, File.ReadAllText(data + "VersionInfo/CurrentVersion.txt"));
                 Assert.Contains("btnLogin [button]", second);
 
-                string third = Start(device, "frames 150\nscreen\nquit\n");
+                string third = Start(device, "frames 300\nscreen\nquit\n");
                 Assert.Contains("Already the latest version", third);
                 Assert.DoesNotContain(":" + server.Port + "/" + version + "/", third);
                 Assert.Contains("btnLogin [button]", third);

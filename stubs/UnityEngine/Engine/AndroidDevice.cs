@@ -28,7 +28,6 @@ namespace UnityEngine
 		{
 			public string callbackObject;
 			public bool debug, logOpen, loadingLog;
-			public int updateChecks;
 			public Activity() : base("com.unity3d.player.UnityPlayer") { }
 			public override object Call(string method, object[] args)
 			{
@@ -37,7 +36,7 @@ namespace UnityEngine
 					case "setAndroidCallbackUnityObjectName": callbackObject = (string)args[0]; return null;
 					case "setDebug": debug = bool.Parse((string)args[0]); return null;
 					// No app store on this device: it offers no newer package, so nothing is sent back.
-					case "checkUpdate": updateChecks++; return null;
+					case "checkUpdate": return null;
 					case "OpenLog": logOpen = true; return null;
 					case "StartLoadingLog": loadingLog = true; return null;
 				}

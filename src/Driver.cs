@@ -269,7 +269,11 @@ public class Driver : MonoBehaviour
 
         controlMode = CONTROL_MODE_TOUCH;
         if (LocalSetting.ShowGmPanel || UnityEngine.Application.isEditor)
+        {
             gameObject.AddComponent<UIGmPanel>();
+            DebugMgr.Init();
+            DebugOnly.ObjectExplorerProxy.Init();
+        }
 
         gameObject.AddComponent<ClientSession>();
         gameObject.AddComponent<졶.SceneManager>();
@@ -500,6 +504,11 @@ public class Driver : MonoBehaviour
         {
 			GameNetManager.singleton.Update();
         }
+		// The battle's heroes update each frame (WorldManager.Update checks it is in battle).
+		if (global::졶.WorldManager.singleton != null)
+		{
+			global::졶.WorldManager.singleton.Update();
+		}
 
 		ResourceManager.Update();
 

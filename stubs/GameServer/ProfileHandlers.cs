@@ -14,6 +14,7 @@ namespace GameServer
         /// </summary>
         static int RankValue(Player p, string list)
         {
+            list = list.StartsWith("newer_") ? list.Substring(6) : list;
             string data = Cell(Tables.Row("ConfigRanklist", "Name", list), "DataName").ToLower();
             System.Reflection.FieldInfo f = typeof(RoleData).GetField(data);
             return f != null && f.FieldType == typeof(int) ? (int)f.GetValue(p.data) : p.data.level;
@@ -21,7 +22,8 @@ namespace GameServer
 
         static List<Player> Ranked(Session s, string list)
         {
-            List<Player> all = new List<Player>(s.World.All);
+            // A "newer_" board (PanelRankList2 asks for it below level 10) holds the players below level 10.
+            List<Player> all = new List<Player>(s.World.All).FindAll(p => !list.StartsWith("newer_") || p.data.level < 10);
             all.Sort((a, b) => RankValue(b, list) != RankValue(a, list) ? RankValue(b, list) - RankValue(a, list) : a.id.CompareTo(b.id));
             return all;
         }
@@ -47,6 +49,8 @@ namespace GameServer
             foreach (Dictionary<string, string> row in Tables.Rows("ConfigRanklist"))
             {
                 string list = Cell(row, "Name");
+                if (!string.IsNullOrEmpty(name) && name == "newer_" + list)
+                    list = name;
                 if (p != null && (string.IsNullOrEmpty(name) || name == list))
                     ranks.Add(new toc_player_my_ranks.rank_info { name = list, rank = Ranked(s, list).IndexOf(p) + 1, val = RankValue(p, list), ext = p.data.level });
             }
@@ -99,15 +103,33 @@ namespace GameServer
                 Err(s, "player", "get_season_reward", "No season reward to take.");
                 return;
             }
-            foreach (Dictionary<string, string> row in Tables.Rows("ConfigRanklistReward"))
-            {
-                int rank = Ranked(s, Cell(row, "Name")).IndexOf(s.Player) + 1;
-                if (rank >= IntCell(row, "BeginRank") && rank <= IntCell(row, "EndRank"))
-                {
-                    GiveAny(s, Cell(row, "RewardList"));
-                    break;
-                }
-            }
+            GiveAny(s, Cell(ScoreTitle(s.Player.data.honor_max), "SeasonReward"));
+        }
+
+        /// <summary>
+        /// The ConfigScoreTitle row a score reaches (the highest ScoreLower at or below it), as PanelSeasonReward reads it.
+        /// </summary>
+        static Dictionary<string, string> ScoreTitle(int score)
+        {
+            Dictionary<string, string> title = null;
+            foreach (Dictionary<string, string> row in Tables.Rows("ConfigScoreTitle"))
+                if (IntCell(row, "ScoreLower") <= score && (title == null || IntCell(row, "ScoreLower") > IntCell(title, "ScoreLower")))
+                    title = row;
+            return title;
+        }
+
+        /// <summary>
+        /// The JSON "reset_honor" request at login: once per ended season, the honor drops to its title's ScoreReset.
+        /// </summary>
+        internal static void ResetHonor(Session s)
+        {
+            Player p = s.Player;
+            Dictionary<string, string> season = p == null ? null : Tables.Rows("ConfigRankSeason").Find(r => TimeCell(r, "EndTime") > 0 && TimeCell(r, "EndTime") < World.Now() && !p.taken.Contains("reset:" + Cell(r, "Season")));
+            if (season == null || !Take(p, "reset:" + Cell(season, "Season")))
+                return;
+            int last = p.data.honor;
+            p.data.honor = IntCell(ScoreTitle(last), "ScoreReset");
+            s.Send(new toc_player_reset_honor { honor = p.data.honor, last_honor = last, item_reward = new ItemInfo[0] });
         }
 
         // ---- career and profile ----
@@ -381,54 +403,114 @@ namespace GameServer
         /// </summary>
         static void On(Session s, tos_player_anti_addiction req)
         {
-            s.Send(new toc_player_anti_addiction { anti_addiction = !string.IsNullOrEmpty(req.player_name) && !string.IsNullOrEmpty(req.id) ? 1 : 0 });
+            bool ok = !string.IsNullOrEmpty(req.player_name) && !string.IsNullOrEmpty(req.id);
+            if (ok && s.Account != null)
+                s.World.realNamed.Add(s.Account);
+            s.Send(new toc_player_anti_addiction { anti_addiction = ok ? 1 : 0 });
+        }
+
+        /// <summary>
+        /// The account's game time today (earlier sessions and this one) and its anti-addiction state: 1 when it
+        /// passed the real-name check, else 2 from 3 hours on (where the client's timers halve rewards), else 0.
+        /// </summary>
+        static void SendGameTime(Session s)
+        {
+            int seconds = s.World.PlayedToday(s.Account) + World.Now() - s.Player.loginTime;
+            int state = s.World.realNamed.Contains(s.Account) ? 1 : seconds >= 3 * 3600 ? 2 : 0;
+            s.Send(new toc_player_game_time_today { anti_addiction = state, game_time = seconds });
         }
 
         static void On(Session s, tos_player_set_anti_addiction_rate req)
         {
         }
 
-        // ---- vote kick: a majority of the other players in the battle kicks ----
+        // ---- vote kick: the kicked player's camp votes; a majority of its other players kicks ----
+
+        const int VoteKickSeconds = 30;
+
+        static bool HasTeammate(Fight f, long pid)
+        {
+            p_fight_role me;
+            if (!f.roles.TryGetValue(pid, out me))
+                return false;
+            foreach (p_fight_role r in f.roles.Values)
+                if (r.pid != pid && r.camp == me.camp)
+                    return true;
+            return false;
+        }
 
         static void On(Session s, tos_fight_can_vote_kick req)
         {
-            s.Send(new toc_fight_can_vote_kick { can_vote = s.Player?.fight != null && s.Player.fight.roles.Count > 2 && s.Player.fight.kickVote == null });
+            Fight f = s.Player?.fight;
+            s.Send(new toc_fight_can_vote_kick { can_vote = f != null && !f.over && f.kickVote == null && HasTeammate(f, s.Player.id) });
         }
 
         static void On(Session s, tos_fight_begin_vote_kick req)
         {
             Fight f = s.Player?.fight;
             p_fight_role me, kicked;
-            if (f == null || f.kickVote != null || !f.roles.TryGetValue(s.Player.id, out me) || !f.roles.TryGetValue(req.kicked_player_id, out kicked))
+            if (f == null || f.over || f.kickVote != null || !f.roles.TryGetValue(s.Player.id, out me) || !f.roles.TryGetValue(req.kicked_player_id, out kicked) || kicked == me || kicked.camp != me.camp)
                 return;
             f.kickVote = new Dictionary<long, bool> { { s.Player.id, true } };
             f.kicked = req.kicked_player_id;
             FightSend(s, f, new toc_fight_begin_vote_kick { sponsor_name = me.name, sponsor_id = me.id, kicked_player_name = kicked.name, kicked_player_id = kicked.id, reason = req.reason });
+            Server server = s.Server;
+            Dictionary<long, bool> vote = f.kickVote;
+            f.stepTimers.Add(new System.Threading.Timer(o => { lock (server.World) if (f.kickVote == vote) EndVoteKick(s, f, true); }, null, VoteKickSeconds * 1000, System.Threading.Timeout.Infinite));
+            EndVoteKick(s, f, false);
         }
 
+        /// <summary>
+        /// pro_or_con 1 accepts, 2 objects; an accept is passed on to the battle (toc_fight_vote_kick carries
+        /// only who voted), an objection is counted here.
+        /// </summary>
         static void On(Session s, tos_fight_vote_kick req)
         {
             Fight f = s.Player?.fight;
             p_fight_role me;
-            if (f == null || f.kickVote == null || s.Player.id == f.kicked || !f.roles.TryGetValue(s.Player.id, out me))
+            if (f == null || f.kickVote == null || s.Player.id == f.kicked || !f.roles.TryGetValue(s.Player.id, out me) || f.kickVote.ContainsKey(s.Player.id) || !f.roles.ContainsKey(f.kicked) || me.camp != f.roles[f.kicked].camp)
                 return;
-            f.kickVote[s.Player.id] = req.pro_or_con != 0;
-            FightSend(s, f, new toc_fight_vote_kick { from = me.id });
-            int voters = f.roles.Count - 1, pro = 0;
+            f.kickVote[s.Player.id] = req.pro_or_con == 1;
+            if (req.pro_or_con == 1)
+                FightSend(s, f, new toc_fight_vote_kick { from = me.id });
+            EndVoteKick(s, f, false);
+        }
+
+        /// <summary>
+        /// Ends the vote once a majority of the voters (the kicked player's camp but him) accepted, all voted,
+        /// or the time is up; the result (from: the actor kicked out, 0 when none) goes to the battle.
+        /// </summary>
+        static void EndVoteKick(Session s, Fight f, bool timeUp)
+        {
+            p_fight_role kicked;
+            if (!f.roles.TryGetValue(f.kicked, out kicked))
+            {
+                f.kickVote = null;
+                return;
+            }
+            int voters = 0, pro = 0;
+            foreach (p_fight_role r in f.roles.Values)
+                if (r.camp == kicked.camp && r != kicked)
+                    voters++;
             foreach (bool v in f.kickVote.Values)
                 pro += v ? 1 : 0;
-            if (pro * 2 <= voters && f.kickVote.Count < voters)
+            bool out_ = pro * 2 > voters;
+            if (!out_ && !timeUp && f.kickVote.Count < voters)
                 return;
-            long kicked = f.kicked;
             f.kickVote = null;
-            Session target = s.Server.Find(kicked);
-            if (pro * 2 > voters && target != null)
+            s.ReplySid = 0;
+            FightSend(s, f, new toc_fight_vote_kick_result { from = out_ ? kicked.id : 0 });
+            if (!out_)
+                return;
+            Session target = s.Server.Find(kicked.pid);
+            if (target != null)
             {
-                uint sid = s.ReplySid;
                 target.ReplySid = 0;
                 On(target, new tos_fight_leave { is_kick_out = true });
-                s.ReplySid = sid;
+                return;
             }
+            f.roles.Remove(kicked.pid);
+            FightSend(s, f, new toc_fight_leave { from = kicked.id, val = kicked.id });
         }
 
         // ---- GM commands: "add_money TYPE n", "add_item ID n", "level n", "vip n", "end_fight" ----
@@ -444,9 +526,10 @@ namespace GameServer
             {
                 case "add_money": Give(s, args[1].ToUpper(), n); break;
                 case "add_item": Give(s, args[1], n); break;
-                case "level": p.data.level = n; SendAttr(s, "level_up", n); break;
+                case "level": p.data.level = n; SendAttr(s, "level_up", n); UpdateMissions(s); break;
                 case "vip": p.data.vip_level = n; SendAttr(s, "vip_level", n); break;
                 case "end_fight": if (p.fight != null) EndFight(s.Server, p.fight, p.fight.roles[p.id].camp); break;
+                case "add_game_time": s.World.AddPlayed(s.Account, n); SendGameTime(s); break;
             }
             SendGmList(s);
         }
@@ -478,7 +561,8 @@ namespace GameServer
                     new toc_player_gm.gm_def { name = "money", cmds = new[] { "add_money COIN 10000", "add_money DIAMOND 1000", "add_money RUNE_CHIP 1000" } },
                     new toc_player_gm.gm_def { name = "item", cmds = items.ToArray() },
                     new toc_player_gm.gm_def { name = "role", cmds = new[] { "level " + (p.data.level + 1), "vip " + (p.data.vip_level + 1) } },
-                    new toc_player_gm.gm_def { name = "fight", cmds = new[] { "end_fight" } }
+                    new toc_player_gm.gm_def { name = "fight", cmds = new[] { "end_fight" } },
+                    new toc_player_gm.gm_def { name = "anti-addiction", cmds = new[] { "add_game_time 10800" } }
                 }
             });
         }

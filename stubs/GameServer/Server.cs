@@ -51,16 +51,20 @@ namespace GameServer
         public void Start()
         {
             m_listener.Start();
+            Battle.Start();
             m_running = true;
             m_acceptThread = new Thread(AcceptLoop) { IsBackground = true, Name = "accept" };
             m_acceptThread.Start();
             Console.WriteLine("[server] listening on 127.0.0.1:{0}", Port);
+            QuizWeb.Start();
         }
 
         public void Stop()
         {
             m_running = false;
             m_listener.Stop();
+            Battle.Stop();
+            QuizWeb.Stop();
             lock (m_sessions)
             {
                 foreach (Session s in m_sessions)
@@ -117,7 +121,12 @@ namespace GameServer
             int id = BitConverter.ToInt32(body, 0);
             if (id == 0)
             {
-                Console.WriteLine("[server] json {0}", System.Text.Encoding.UTF8.GetString(body, 4, body.Length - 4));
+                string text = System.Text.Encoding.UTF8.GetString(body, 4, body.Length - 4);
+                Console.WriteLine("[server] json {0}", text);
+                CDict json = CJsonHelper.LoadCDict(text);
+                if (json != null && json.Str("typ") == "player" && json.Str("key") == "reset_honor")
+                    lock (World)
+                        Handlers.ResetHonor(session);
                 return;
             }
             Type type;

@@ -1,5 +1,5 @@
 // Stand-in for the game's update server and the updater's failure collector (see Server.cs):
-// usage UpdateServer [PORT] [FOLDER]; the port defaults to 17780, the one UpdateUrl in
+// usage UpdateServer [PORT] [FOLDER]; the port defaults to 17790, the one UpdateUrl in
 // assets/StreamingAssets/VersionInfo/GameDefine.txt names; FOLDER is the build it publishes beside the built game
 // (by default the package's streaming assets, assets/StreamingAssets).
 // UpdateServer --list FOLDER writes FOLDER/VersionInfo/FileList.txt and FileSize.txt for the files in FOLDER (a package's lists).
@@ -11,7 +11,7 @@ namespace UpdateServer
 {
     public static class Program
     {
-        public const int DefaultPort = 17780;
+        public const int DefaultPort = 17790;
 
         public static int Main(string[] args)
         {

@@ -299,6 +299,9 @@ public static class NetClient
             return;
         if (ShowRecvLog)
             Debug.Log("Recv[" + proto.Name + "] len:" + body.Length);
+        // the editor's message flow window (DebugMgr, BackQuote) lists each message
+        if (Application.isEditor)
+            MsgFlowPanel.instance.AppendMsg(proto);
         float sent;
         if (proto.sid != 0 && m_sendTimes.TryGetValue(proto.sid, out sent))
         {
@@ -433,6 +436,8 @@ public static class NetClient
         bw.Flush();
         if (ShowSendLog)
             Debug.Log("Send[" + proto.Name + "] len:" + ms.Length);
+        if (Application.isEditor)
+            MsgFlowPanel.instance.AppendMsg(proto);
         Write(ms.ToArray());
     }
 

@@ -34,22 +34,31 @@ namespace Game.Tests
             Assert.Equal(coin + 10000, PlayerSystem.roleData.coin);
         }
 
-        // The editor's debug keys: Delete opens the GM console, BackQuote turns the message flow window on and off;
-        // the object explorer is made with them.
+        // The editor's debug keys: Delete opens the GM console; BackQuote opens the message flow, whose messages open
+        // in ObjectInspector (an object field shows its details); the object explorer is made with them.
         [Fact]
-        public void DebugKeysOpenConsoleAndMessageFlow()
+        public void DebugKeysOpenConsoleAndInspector()
         {
             m_session.LogIn();
             Assert.NotNull(ObjectExplorer.instance);
             Player.Host.Run("key Delete", m_session.Output);
             GMPanel console = Object.FindObjectOfType<GMPanel>();
             Assert.True(console != null && console.enabled);
-            bool flow = MsgFlowPanel.instance.enabled;
-            Player.Host.Run("key BackQuote", m_session.Output);
-            Assert.Equal(!flow, MsgFlowPanel.instance.enabled);
+            Assert.True(EngineHost.ClickGui("Destroy"));
             m_session.Frames(1);
             Player.Host.Run("key BackQuote", m_session.Output);
-            Assert.Equal(flow, MsgFlowPanel.instance.enabled);
+            Assert.True(MsgFlowPanel.instance.enabled);
+            Assert.True(EngineHost.ClickGui("Clear"));
+            Run(m_session, "money", "add_money COIN 10000");
+            Assert.True(EngineHost.ClickGui("toc_player_gm"));
+            Assert.NotNull(Object.FindObjectOfType<ObjectConsole>());
+            Assert.True(EngineHost.ClickGui("Details"));
+            Assert.True(EngineHost.ClickGui("Return"));
+            Assert.True(EngineHost.ClickGui("Off"));
+            Assert.True(EngineHost.ClickGui("Off"));
+            m_session.Frames(1);
+            Assert.Null(Object.FindObjectOfType<ObjectConsole>());
+            Assert.False(MsgFlowPanel.instance.enabled);
         }
     }
 }

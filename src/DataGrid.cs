@@ -163,14 +163,13 @@ public class DataGrid : MonoBehaviour
     {
         GameObject go = (GameObject)UnityEngine.Object.Instantiate(m_itemRender);
         go.name = m_itemRender.name + m_items.Count;
+        go.transform.SetParent(transform, false);
         go.SetActive(true);
         ItemRender item = go.GetComponent(m_renderType) as ItemRender;
         if (item == null)
         {
             item = go.AddComponent(m_renderType) as ItemRender;
         }
-        // parented after the render is added, so its Awake runs (finds its views) even while the grid is hidden
-        go.transform.SetParent(transform, false);
         item.m_owner = this;
         UGUIClickHandler.Get(go).AddPointerClick(OnItemClick);
         m_items.Add(item);

@@ -25,7 +25,7 @@ namespace Game.Tests
         {
             string screen = m_session.LogIn();
             Assert.Contains("PanelMain2", screen);
-            Assert.Contains("Lv.1", screen);
+            Assert.Contains("Lv." + m_session.Server.World.Get(PlayerSystem.roleId).data.level, screen);
             Assert.DoesNotContain("simulateLogin", screen);
         }
     }

@@ -22,24 +22,66 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LoudspeakerMessageReachesTheHallChatAndUsesOneUp()
+        public void LoudspeakerIsBoughtAndItsMessageReachesTheHallChat()
         {
             m_session.LogIn();
-            NetClient.Send(new tos_player_gm { cmd = "add_item 5208 1" });
-            m_session.Frames(10);
-            int before = Loudspeakers();
+            Assert.Equal(0, Loudspeakers());
+            int diamonds = PlayerSystem.roleData.diamond;
             // As the bag opens it for a "laba" item (the panel class is internal to the game).
             UIManager.PopPanel("PanelLabaInput", null, true, null, false, LayerType.Tip);
             m_session.Frames(10);
             m_session.Click("PanelLabaInput/background/LabaGrid/content/ItemLaba0");
             m_session.Type("PanelLabaInput/background/InputField", "t4 hello all");
+            // none held: the send button offers to buy one from the mall (row 9400) first
             m_session.Click("PanelLabaInput/Button");
+            m_session.Frames(5);
+            Assert.Contains("to send message", m_session.Screen());
+            m_session.Click("PanelTip/background/btnOk");
             m_session.Frames(30);
             string screen = m_session.Screen();
             Assert.Contains("Text \"Loudspeaker\"", screen);
             Assert.Contains("]t4 hello all\"", screen);
             Assert.DoesNotContain("PanelLabaInput", screen);
-            Assert.Equal(before - 1, Loudspeakers());
+            Assert.Equal(0, Loudspeakers());
+            Assert.Equal(diamonds - 10, PlayerSystem.roleData.diamond);
+        }
+
+        [Fact]
+        public void AnotherPlayersWorldAndPrivateMessagesShowInTheChatWindowAndItAnswers()
+        {
+            m_session.LogIn();
+            lock (m_session.Server.World)
+                if (m_session.Server.World.FindByName("T4Talker") == null)
+                    m_session.Server.World.Create("acct_T4Talker", "T4Talker");
+            using (RawPlayer pal = new RawPlayer(m_session, "acct_T4Talker"))
+            {
+                pal.Send("tos_player_chat", "channel", 1, "msg", "t4 world one");
+                pal.Send("tos_player_chat", "channel", 1, "msg", "t4 world two");
+                pal.Send("tos_player_chat", "channel", 4, "pid", PlayerSystem.roleId, "msg", "t4 psst");
+                Assert.NotNull(pal.WaitFor("toc_player_chat_msg", "msg", "t4 psst"));
+                m_session.Frames(20);
+                // the hall's chat ticker opens the window on the last message: the private one
+                m_session.Click("PanelMain2/PanelChat");
+                m_session.Frames(20);
+                string personal = m_session.Screen();
+                m_session.Type("PanelChatSmall/frame/input/InputField", "");
+                m_session.Click("PanelChatSmall/frame/input/send_back");
+                m_session.Type("PanelChatSmall/frame/input/InputField", "t4 hi talker");
+                m_session.Click("PanelChatSmall/frame/input/send_back");
+                m_session.Frames(20);
+                m_session.Click("PanelChatSmall/frame/tabs/world");
+                m_session.Frames(10);
+                string world = m_session.Screen();
+                m_session.Click("PanelChatSmall/frame/btnClose");
+                m_session.Frames(10);
+                Assert.Contains("title \"T4Talker\"", personal);
+                Assert.Contains("t4 psst</color>\"", personal);
+                Assert.Contains("t4 world one</color>\"", world);
+                Assert.Contains("t4 world two</color>\"", world);
+                Assert.NotNull(pal.WaitFor("toc_player_chat_msg", "msg", "t4 hi talker"));
+                // the empty message was not sent: the talker got only his own three and the answer
+                Assert.Equal(4, pal.Count("toc_player_chat_msg"));
+            }
         }
     }
 }

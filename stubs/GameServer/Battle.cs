@@ -428,6 +428,23 @@ namespace GameServer
         }
 
         /// <summary>
+        /// A skill used or begun: everyone sees it on the hero.
+        /// </summary>
+        static void On(Session s, tos_fight_use_skill req)
+        {
+            Actor a = MyActor(s);
+            if (a != null && a.role.state == 1)
+                FightSend(s, s.Player.fight, new toc_fight_use_skill { from = a.role.id, skill_id = req.skill_id, pos = req.pos, target = req.target, param = req.param });
+        }
+
+        static void On(Session s, tos_fight_chant_skill req)
+        {
+            Actor a = MyActor(s);
+            if (a != null && a.role.state == 1)
+                FightSend(s, s.Player.fight, new toc_fight_chant_skill { from = a.role.id, skill_id = req.skill_id });
+        }
+
+        /// <summary>
         /// A robot takes a seat on the side the seat asks for (odd seats side 1, even side 2).
         /// </summary>
         static void On(Session s, tos_room_add_robot req)

@@ -121,6 +121,8 @@ public class PanelBattleKickReason : BasePanel
 
     public override void OnShow()
     {
+        // The reasons shown (and sent) are those of the panel's mode.
+        ChangeMode(m_mode);
     }
 
     public override void OnHide()

@@ -65,7 +65,7 @@ public class PanelBattleRecord : BasePanel {
                 var ren = renderArray[i] as ItemBattleRecord;
                 // A vote button appears only on teammates of the local hero, never on the hero
                 // itself.
-                ren.ShowVoteBtn(isShow && info.m_iCamp == HeroMain.singleton.heroData.camp && info.m_iPlayerId != HeroMain.singleton.id);
+                ren.ShowVoteBtn(isShow && info.m_iCamp == HeroMain.singleton.heroData.camp && info.m_iPlayerId != PlayerSystem.roleId);
             }
         }
     }
@@ -248,7 +248,7 @@ public class PanelBattleRecord : BasePanel {
             Battle_Record info = data as Battle_Record;
             // Only teammates other than the local hero can be picked; the panel closes before the
             // kick-reason popup opens over it.
-            if (info.m_iCamp == HeroMain.singleton.heroData.camp && info.m_iPlayerId != HeroMain.singleton.id) {
+            if (info.m_iCamp == HeroMain.singleton.heroData.camp && info.m_iPlayerId != PlayerSystem.roleId) {
                 HidePanel();
                 //kick out reason
                 UIManager.PopPanel<PanelBattleKickReason>(new object[] { data }, true, null, false, LayerType.POP);

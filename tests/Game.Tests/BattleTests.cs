@@ -12,7 +12,7 @@ namespace Game.Tests
 
         public BattleTests(Session session) { m_session = session; }
 
-        bool WaitFor(string text, int rounds = 40)
+        internal bool WaitFor(string text, int rounds = 40)
         {
             for (int i = 0; i < rounds && !m_session.Screen().Contains(text); i++)
                 m_session.Frames(50);
@@ -20,7 +20,7 @@ namespace Game.Tests
         }
 
         /// <summary>Owns a hero (GM), starts a quick match and waits for the hero pick; returns the hero's mall row.</summary>
-        ConfigMallLine EnterBattle()
+        internal ConfigMallLine EnterBattle()
         {
             m_session.LogIn();
             ConfigMallLine hero = Array.Find(ConfigManager.GetConfig<ConfigMall>().m_dataArr, l => l.SubType == "HERO");
@@ -32,7 +32,7 @@ namespace Game.Tests
             return hero;
         }
 
-        void PickHero(ConfigMallLine hero)
+        internal void PickHero(ConfigMallLine hero)
         {
             m_session.Click("PanelSelectHero/count/Heros/content/btnHero" + hero.HeroId);
             m_session.Frames(20);
@@ -42,7 +42,7 @@ namespace Game.Tests
         }
 
         /// <summary>Ends the battle (GM), turns to the settlement's second page and leaves to the main hall.</summary>
-        void EndAndLeave()
+        internal void EndAndLeave(string back = "PanelMain2")
         {
             GmTests.Run(m_session, "fight", "end_fight");
             Assert.True(WaitFor("PanelRaise"), m_session.Screen());
@@ -51,7 +51,7 @@ namespace Game.Tests
             m_session.Click("PanelRaise/Center/EvaluateView/NextPage");
             m_session.Frames(10);
             m_session.Click("PanelRaise/Top/LeaveGame");
-            Assert.True(WaitFor("PanelMain2"), m_session.Screen());
+            Assert.True(WaitFor(back), m_session.Screen());
         }
 
         // Job 11: quick match from the main hall searches, then enters a battle on the mode's map.

@@ -1,0 +1,214 @@
+extern alias server;
+using System;
+using System.IO;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Xunit;
+
+namespace Game.Tests
+{
+    // Jobs 14, 15, 17 and 26 inside and after a battle: the settlement, recordings, fight videos, watching a
+    // friend, battle chat and the vote kick.
+    [Collection("game")]
+    public class BattleEndTests
+    {
+        readonly Session m_session;
+        readonly BattleTests m_battle;
+
+        public BattleEndTests(Session session)
+        {
+            m_session = session;
+            m_battle = new BattleTests(session);
+        }
+
+        /// <summary>Another player on the same game-server stand-in, as a second client would be: it writes the
+        /// client's frames (Int32 length, message id, the request's own Save) with the game's request classes.</summary>
+        sealed class OtherClient : IDisposable
+        {
+            readonly TcpClient m_client;
+            readonly NetworkStream m_stream;
+
+            public OtherClient(int port)
+            {
+                m_client = new TcpClient("127.0.0.1", port);
+                m_stream = m_client.GetStream();
+                new Thread(() => { try { while (m_stream.Read(new byte[4096], 0, 4096) > 0) { } } catch (Exception) { } }) { IsBackground = true }.Start();
+            }
+
+            public void Send(string type, params (string field, object value)[] fields)
+            {
+                tos_base req = (tos_base)Activator.CreateInstance(typeof(tos_base).Assembly.GetType(type), true);
+                foreach ((string field, object value) in fields)
+                    req.GetType().GetField(field).SetValue(req, value);
+                MemoryStream ms = new MemoryStream();
+                BinaryWriter bw = new BinaryWriter(ms);
+                bw.Write(0);
+                bw.Write(req.Id);
+                req.Save(bw);
+                bw.Flush();
+                byte[] frame = ms.ToArray();
+                BitConverter.GetBytes(frame.Length - 4).CopyTo(frame, 0);
+                m_stream.Write(frame, 0, frame.Length);
+                Thread.Sleep(100);
+            }
+
+            /// <summary>Logs in with a new role named name and returns it.</summary>
+            public server::GameServer.Player LogIn(server::GameServer.Server server, string name)
+            {
+                Send("tos_login_verify", ("account", name));
+                Send("tos_login_create", ("name", name));
+                server::GameServer.Player p = server.World.FindByName(name);
+                Send("tos_login_select", ("id", p.id));
+                return p;
+            }
+
+            public void Dispose() { m_client.Close(); }
+        }
+
+        /// <summary>Adds a friend by name from the friend screen, as a player does.</summary>
+        void AddFriend(string name)
+        {
+            m_session.Click("PanelMain2/count/rightBarContent/btnRelation");
+            m_session.Frames(60);
+            m_session.Click("PanelFriend/findBtn");
+            m_session.Frames(10);
+            m_session.Type("PanelFindFriend/name_txt", name);
+            m_session.Click("PanelFindFriend/confirm_btn");
+            m_session.Frames(60);
+            m_session.Click("PanelFriend/btnback");
+            m_session.Frames(30);
+        }
+
+        // Job 14: a battle played to its end shows the round result, the play of the game, then the settlement
+        // with its time and reward; back in the hall (job 15) the recording is in PlayBack's Mine tab and the
+        // Battle tab lists the battle.
+        [Fact]
+        public void BattleEndShowsPlayOfTheGameSettlementAndRecording()
+        {
+            m_battle.PickHero(m_battle.EnterBattle());
+            server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
+            int exp = me.data.exp;
+            GmTests.Run(m_session, "fight", "end_fight");
+            Assert.Contains("PanelGameResult", m_session.Screen());
+            Assert.True(m_battle.WaitFor("PanelPlayOfTheGame"), m_session.Screen());
+            Assert.Contains("lable \"Best Performance\"", m_session.Screen());
+            Assert.True(m_battle.WaitFor("PanelRaise"), m_session.Screen());
+            Assert.Matches("Time \"00:00:[0-9][1-9]\"", m_session.Screen());
+            Assert.True(me.data.exp > exp);
+            Assert.Equal(me.data.exp, PlayerSystem.roleData.exp);
+            m_battle.EndAndLeave();
+            m_session.Click("PanelMain2/count/rightBarContent/btnPlayBack");
+            m_session.Frames(60);
+            m_session.Click("PanelPlayBack/WatchTabGroup/content/tabMine");
+            m_session.Frames(60);
+            Assert.Contains("txt_mapName \"Harbor\"", m_session.Screen());
+            m_session.Click("PanelPlayBack/WatchTabGroup/content/tabBattle");
+            m_session.Frames(60);
+            Assert.Contains("name \"" + me.data.name + "\"", m_session.Screen());
+            m_session.Click("PanelPlayBack/close");
+            m_session.Frames(20);
+        }
+
+        // Job 14: a battle ended while the hero pick is open destroys all panels without the hero pick
+        // changing the panel list in the middle (the mini tip was made there), and the settlement shows.
+        [Fact]
+        public void BattleEndDuringHeroPickShowsSettlement()
+        {
+            m_battle.EnterBattle();
+            int logged = m_session.Output.ToString().Length;
+            GmTests.Run(m_session, "fight", "end_fight");
+            Assert.True(m_battle.WaitFor("PanelRaise"), m_session.Screen());
+            Assert.DoesNotContain("Collection was modified", m_session.Output.ToString().Substring(logged));
+            m_battle.EndAndLeave();
+        }
+
+        // Job 17 in a battle: two chat lines show, an empty one is not sent, and a quick phrase goes to the team.
+        [Fact]
+        public void BattleChatShowsLinesAndQuickPhrase()
+        {
+            m_battle.PickHero(m_battle.EnterBattle());
+            m_session.Click("PanelSBattle/BtnChat");
+            m_session.Type("PanelSBattle/InputField", "hello team");
+            m_session.Frames(30);
+            m_session.Type("PanelSBattle/InputField", "");
+            m_session.Frames(10);
+            m_session.Click("PanelSBattle/BtnChangeTeam");
+            m_session.Type("PanelSBattle/InputField", "hello all");
+            m_session.Frames(30);
+            m_session.Click("PanelSBattle/BtnQuickInput");
+            m_session.Frames(20);
+            m_session.Click("PanelQuickInput/mask/anchor/content/ItemQuickInput(Clone)/Click");
+            m_session.Frames(20);
+            string screen = m_session.Screen();
+            Assert.Contains("[Team]" + PlayerSystem.roleData.name + "(", screen);
+            Assert.Matches("\\[Team\\][^\"]*：hello team", screen);
+            Assert.Matches("\\[All\\][^\"]*：hello all", screen);
+            Assert.Matches("\\[Team\\][^\"]*：Attack the objective!", screen);
+            Assert.DoesNotMatch("：</color>", screen);
+            m_battle.EndAndLeave();
+        }
+
+        // Job 15: a friend's battle on the stand-in is listed in PlayBack's Friend tab and can be watched; the
+        // watcher goes back to the hall when it ends.
+        [Fact]
+        public void FriendsBattleCanBeWatched()
+        {
+            m_session.LogIn();
+            using (OtherClient other = new OtherClient(m_session.Server.Port))
+            {
+                server::GameServer.Player friend = other.LogIn(m_session.Server, "Watched1");
+                AddFriend(friend.data.name);
+                other.Send("tos_player_start_match", ("match_type", "match#1"), ("rules", new[] { "ow" }));
+                m_session.Click("PanelMain2/count/rightBarContent/btnPlayBack");
+                m_session.Frames(60);
+                m_session.Click("PanelPlayBack/WatchTabGroup/content/tabFriend");
+                m_session.Frames(60);
+                Assert.Contains("name \"" + friend.data.name + "\"", m_session.Screen());
+                m_session.Click("PanelPlayBack/PanelFriendWatch/ScrollDataGrid/content/line_tpl(Clone)/btn_playBack");
+                Assert.True(m_battle.WaitFor("PanelWatch"), m_session.Screen());
+                Assert.True(global::졶.WorldManager.singleton.IsWatch());
+                other.Send("tos_player_gm", ("cmd", "end_fight"));
+                Assert.True(m_battle.WaitFor("PanelMain2"), m_session.Screen());
+            }
+        }
+
+        // Job 26: in a battle with a teammate, the scoreboard (Z) offers the vote kick against him; the vote runs
+        // among his camp (here the sponsor alone is its majority) and its result is shown and carried out.
+        [Fact]
+        public void VoteKickRunsToItsResult()
+        {
+            m_session.LogIn();
+            using (OtherClient other = new OtherClient(m_session.Server.Port))
+            {
+                server::GameServer.Player mate = other.LogIn(m_session.Server, "Kicked1");
+                server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
+                m_session.Click("PanelMain2/count/btnRoom");
+                m_session.Frames(30);
+                other.Send("tos_room_accept_invite", ("room_id", me.roomId));
+                other.Send("tos_room_change_side");
+                m_session.Frames(10);
+                ConfigMallLine hero = Array.Find(ConfigManager.GetConfig<ConfigMall>().m_dataArr, l => l.SubType == "HERO");
+                GmTests.Run(m_session, "item", "add_item " + hero.ItemId + " 1");
+                m_session.Click("PanelPersonRoom/startMatchBtn");
+                Assert.True(m_battle.WaitFor("PanelSelectHero"), m_session.Screen());
+                m_battle.PickHero(hero);
+                Player.Host.Run("key Z", m_session.Output);
+                m_session.Frames(20);
+                m_session.Click("PanelBattleRecord/kickout_btn");
+                m_session.Frames(20);
+                m_session.Click("PanelBattleRecord/frame_jing/ScrollDataGrid/content/ItemBattleRecord1/vote_btn");
+                m_session.Frames(20);
+                m_session.Click("PanelBattleKickReason/Button1");
+                Assert.True(m_battle.WaitFor("PanelTransparentTip"), m_session.Screen());
+                Assert.Contains(mate.data.name + " was kicked out.", m_session.Screen());
+                Assert.True(mate.history.Count > 0 && mate.history[0].is_leave);
+                m_battle.EndAndLeave("PanelPersonRoom");
+                m_session.Click("PanelPersonRoom/back");
+                m_session.Frames(10);
+                m_session.Click("PanelTip/background/btnOk");
+                Assert.True(m_battle.WaitFor("PanelMain2"), m_session.Screen());
+            }
+        }
+    }
+}

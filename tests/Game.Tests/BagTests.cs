@@ -42,5 +42,125 @@ namespace Game.Tests
             m_session.Click("PanelBag/btnBack");
             m_session.Frames(20);
         }
+
+        // Job 6: using a rename card from the bag renames the role and uses the card up.
+        [Fact]
+        public void RenameCardIsUsedUp()
+        {
+            m_session.LogIn();
+            GmTests.Run(m_session, "item", "add_item 5001 1");
+            server::GameServer.Player me = MallTests.Me(m_session);
+            int cards = MallTests.Count(m_session, 5001);
+            m_session.Click("count/downBarContent/btnBag");
+            m_session.Frames(30);
+            Match cell = Regex.Match(m_session.Screen(), "(Render\\d*)\\s[^\\n]*\\n(?:\\s+(?!Render)\\S[^\\n]*\\n)*?\\s+\\w+ \"Rename Card\"");
+            Assert.True(cell.Success, m_session.Screen());
+            m_session.Click("itemScroll/itemContent/" + cell.Groups[1].Value);
+            m_session.Frames(10);
+            m_session.Click("itemGo/btn/btnUse");
+            m_session.Frames(10);
+            m_session.Type("PanelRename/name_txt", "T6Renamed");
+            m_session.Click("PanelRename/confirm_btn");
+            m_session.Frames(30);
+            m_session.Click("PanelBag/btnBack");
+            m_session.Frames(20);
+            Assert.Equal("T6Renamed", me.data.name);
+            Assert.Equal(cards - 1, MallTests.Count(m_session, 5001));
+        }
+
+        // Job 6: a skin gifted to a friend from the mall is charged to the sender and delivered to the friend.
+        [Fact]
+        public void GiftToAFriendIsChargedAndDelivered()
+        {
+            m_session.LogIn();
+            server::GameServer.World world = m_session.Server.World;
+            server::GameServer.Player me = MallTests.Me(m_session), pal;
+            lock (world)
+                pal = world.FindByName("T6Pal") ?? world.Create("acct_T6Pal", "T6Pal");
+            m_session.Click("btnRelation");
+            m_session.Frames(20);
+            m_session.Click("findBtn");
+            m_session.Frames(10);
+            m_session.Type("PanelFindFriend/name_txt", "T6Pal");
+            m_session.Click("PanelFindFriend/confirm_btn");
+            m_session.Frames(30);
+            m_session.Click("PanelFriend/btnback");
+            m_session.Frames(10);
+            // the friend list is read again when the friends panel opens
+            m_session.Click("btnRelation");
+            m_session.Frames(30);
+            m_session.Click("PanelFriend/btnback");
+            m_session.Frames(10);
+            int level = me.data.level;
+            // gifting opens at level 10
+            NetClient.Send(new tos_player_gm { cmd = "level 10" });
+            NetClient.Send(new tos_player_gm { cmd = "add_money DIAMOND 600" });
+            m_session.Frames(10);
+            UIManager.HidePanel<PanelLevelOpenTip>();
+            int diamond = me.data.diamond;
+            try
+            {
+                m_session.Click("count/downBarContent/btnMall");
+                m_session.Frames(30);
+                m_session.Click("malltabgroup/content/tabSkin");
+                m_session.Frames(20);
+                if (!m_session.Screen().Contains("Striker Nightfall"))
+                {
+                    m_session.Click("PanelMallSkin/HeroTab/ToggleHas");
+                    m_session.Frames(10);
+                }
+                m_session.Click(MallTests.Card(m_session.Screen(), " <color=cyan>Striker Nightfall</color>") + "/Buybtn");
+                m_session.Frames(20);
+                m_session.Click("PanelBuySkin/btnGrid/content/itemSend");
+                m_session.Frames(20);
+                Match row = Regex.Match(m_session.Screen(), "(itemfriend\\w*)\\n(?:\\s+(?!itemfriend)\\S[^\\n]*\\n)*?\\s+name \"T6Pal\"");
+                Assert.True(row.Success, m_session.Screen());
+                m_session.Click("PanelSendSkin/friendgrid/content/" + row.Groups[1].Value + "/Button");
+                m_session.Frames(10);
+                m_session.Click("PanelTip/background/btnOk");
+                m_session.Frames(30);
+                Assert.Equal(diamond - 600, me.data.diamond);
+                lock (world)
+                    Assert.Contains(pal.items, i => i.item_id == 2111);
+                Assert.DoesNotContain("PanelSendSkin", m_session.Screen());
+            }
+            finally
+            {
+                m_session.Click("PanelMall/back");
+                NetClient.Send(new tos_player_gm { cmd = "level " + level });
+                m_session.Frames(10);
+                UIManager.HidePanel<PanelLevelOpenTip>();
+            }
+        }
+
+        // Job 6: a gift code typed in the login rewards' key page gives its pack once and is refused the second time.
+        [Fact]
+        public void GiftCodeIsTakenOnce()
+        {
+            m_session.LogIn();
+            int cards = MallTests.Count(m_session, 5001), stones = MallTests.Count(m_session, 5002);
+            m_session.Click("count/rightBarContent/btnReward");
+            m_session.Frames(30);
+            m_session.Click("PanelLoginReward/frame/group/content/keyreward");
+            m_session.Frames(20);
+            m_session.Type("PanelSubKeyReward/frame/InputField", "welcome2026");
+            m_session.Click("PanelSubKeyReward/frame/Button");
+            m_session.Frames(30);
+            Assert.Contains("Already claimed the pack", m_session.Screen());
+            Assert.Equal(cards + 1, MallTests.Count(m_session, 5001));
+            Assert.Equal(stones + 10, MallTests.Count(m_session, 5002));
+            m_session.Click("PanelTip/background/btnOk");
+            m_session.Frames(10);
+
+            m_session.Type("PanelSubKeyReward/frame/InputField", "welcome2026");
+            m_session.Click("PanelSubKeyReward/frame/Button");
+            m_session.Frames(30);
+            string screen = m_session.Screen();
+            m_session.Click("PanelTip/background/btnOk");
+            m_session.Click("PanelLoginReward/frame/btnBack");
+            m_session.Frames(20);
+            Assert.Contains("This code was already used.", screen);
+            Assert.Equal(cards + 1, MallTests.Count(m_session, 5001));
+        }
     }
 }

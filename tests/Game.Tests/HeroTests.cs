@@ -1,3 +1,4 @@
+extern alias server;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -51,6 +52,49 @@ namespace Game.Tests
             UIManager.ShowPanel<PanelMain2>();
             m_session.Frames(20);
             Assert.Contains("PanelMain2", m_session.Screen());
+        }
+
+        /// <summary>The item of this hero in the hero list of a panel (PanelHeroList or PanelHero).</summary>
+        static string HeroItem(string screen, string panel, string name)
+        {
+            int at = screen.IndexOf(panel + "\n");
+            Assert.True(at >= 0, screen);
+            Match m = Regex.Match(screen.Substring(at), "(item\\d+)\\n(?:\\s+(?!item\\d)\\S[^\\n]*\\n)*?\\s+txtName \"" + name + "\"");
+            Assert.True(m.Success, screen);
+            return panel + "/ScrollDataGrid/content/" + m.Groups[1].Value;
+        }
+
+        // Job 3: bought heroes come with their default skin and weapon equipped; picking Medic after Striker
+        // shows Medic's skin, degree, weapon and skills.
+        [Fact]
+        public void OwnedHeroOpensWithItsSkinDegreeWeaponAndSkills()
+        {
+            MallTests.Own(m_session, "Striker");
+            MallTests.Own(m_session, "Medic");
+            server::GameServer.Player me = MallTests.Me(m_session);
+            lock (m_session.Server.World)
+            {
+                Assert.Equal(me.items.Find(i => i.item_id == 2103).uid, me.bags[1003].equip_list.ROLE);
+                Assert.Equal(me.items.Find(i => i.item_id == 3103).uid, me.bags[1003].equip_list.WEAPON1);
+            }
+            m_session.Click("count/downBarContent/btnShop");
+            m_session.Frames(30);
+            // the shop opens on the hero list once it was left from a hero's page
+            string panel = m_session.Screen().Contains("PanelHeroList\n") ? "PanelHeroList" : "PanelHero";
+            m_session.Click(HeroItem(m_session.Screen(), panel, "Striker"));
+            m_session.Frames(20);
+            m_session.Click(HeroItem(m_session.Screen(), "PanelHero", "Medic"));
+            m_session.Frames(20);
+            string screen = m_session.Screen();
+            UIManager.ShowPanel<PanelMain2>();
+            m_session.Frames(20);
+            Assert.Contains("txtHeroName \"Medic\"", screen);
+            Assert.Matches("txtName \"Medic Classic\"\\s+status \"Equipped\"", screen);
+            Assert.Matches("txtProgress \"1/2\"\\s+shulianBg\\s+txtName \"Medic\"", screen);
+            Assert.Matches("level \"Level1\"[\\s\\S]*name \"Bronze\"", screen);
+            Assert.Contains("txtName \"Medic Rifle\"", screen);
+            Assert.Contains("Txt_Des \"Dash of Medic\"", screen);
+            Assert.DoesNotContain("of Striker", screen);
         }
     }
 }

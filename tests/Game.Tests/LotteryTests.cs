@@ -49,5 +49,38 @@ namespace Game.Tests
                 m_session.Frames(10);
             }
         }
+
+        // Job 8: the lottery's 10-point box, clicked with fewer points, shows its reward and how many draws are missing.
+        [Fact]
+        public void PointsBoxShowsItsReward()
+        {
+            m_session.LogIn();
+            server::GameServer.Player me = MissionTests.Me(m_session);
+            int level = me.data.level;
+            NetClient.Send(new tos_player_gm { cmd = "level 8" });
+            m_session.Frames(10);
+            m_session.Click("count/downBarContent/btnMall");
+            m_session.Frames(30);
+            try
+            {
+                m_session.Click("mallbg/malltabgroup/content/tabChoujiang");
+                m_session.Frames(30);
+                Assert.True(me.lotteryPoints < 10);
+                m_session.Click("PanelLottery/frame/awardObj/boxObj/box0");
+                m_session.Frames(10);
+                string screen = m_session.Screen();
+                Assert.Contains("Buy <color=#FFC300>" + (10 - me.lotteryPoints) + "</color> more to get this reward", screen);
+                Assert.Matches("count_txt \"10\"\\s+name \"Upgrade Stone\"", screen);
+                m_session.Click("PanelLotteryAdditional/close");
+                m_session.Frames(10);
+            }
+            finally
+            {
+                UIManager.HidePanel<PanelLottery>();
+                m_session.Click("PanelMall/back");
+                NetClient.Send(new tos_player_gm { cmd = "level " + level });
+                m_session.Frames(10);
+            }
+        }
     }
 }

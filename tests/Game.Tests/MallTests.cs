@@ -35,6 +35,44 @@ namespace Game.Tests
             return m.Groups[1].Value;
         }
 
+        /// <summary>Buys a hero in the mall's hero tab with gold, unless the player owns it already.</summary>
+        internal static void Own(Session session, string hero)
+        {
+            session.LogIn();
+            NetClient.Send(new tos_player_gm { cmd = "add_money COIN 3000" });
+            session.Frames(10);
+            session.Click("count/downBarContent/btnMall");
+            session.Frames(30);
+            session.Click("malltabgroup/content/tabHero");
+            session.Frames(20);
+            string card = Card(session.Screen(), hero);
+            if (!Regex.IsMatch(session.Screen(), card + "\\s+HeroIcon\\s+Text \"" + hero + "\"\\s+Buybtn\\s+Text \"Owned\""))
+            {
+                session.Click(card + "/Buybtn");
+                session.Frames(20);
+                session.Click("PanelBuyHero/btnGrid/content/itemBuy0");
+                session.Frames(10);
+                session.Click("PanelTip/background/btnOk");
+                session.Frames(30);
+                if (session.Screen().Contains("PanelNewHeroSkinShare"))
+                    session.Click("PanelNewHeroSkinShare/btnObj/btnOk");
+                session.Frames(10);
+            }
+            session.Click("PanelMall/back");
+            session.Frames(20);
+        }
+
+        /// <summary>Buys the card of this name in the open mall tab through the skin/weapon buy panel.</summary>
+        void BuySkinCard(string name)
+        {
+            m_session.Click(Card(m_session.Screen(), " <color=cyan>" + name + "</color>") + "/Buybtn");
+            m_session.Frames(20);
+            m_session.Click("PanelBuySkin/btnGrid/content/itemBuy");
+            m_session.Frames(10);
+            m_session.Click("PanelTip/background/btnOk");
+            m_session.Frames(30);
+        }
+
         void OpenHeroTab()
         {
             m_session.LogIn();
@@ -77,6 +115,57 @@ namespace Game.Tests
             Close();
         }
 
+        // Job 4: Striker's skin (diamonds) and a weapon skin (gold) are bought in their tabs and listed as owned.
+        [Fact]
+        public void SkinAndWeaponBoughtShowAsOwned()
+        {
+            Own(m_session, "Striker");
+            NetClient.Send(new tos_player_gm { cmd = "add_money DIAMOND 600" });
+            NetClient.Send(new tos_player_gm { cmd = "add_money COIN 1000" });
+            m_session.Frames(10);
+            server::GameServer.Player me = Me(m_session);
+            int diamond = me.data.diamond, coin = me.data.coin;
+            m_session.Click("count/downBarContent/btnMall");
+            m_session.Frames(30);
+            m_session.Click("malltabgroup/content/tabSkin");
+            m_session.Frames(20);
+            BuySkinCard("Striker Nightfall");
+            Assert.Equal(diamond - 600, me.data.diamond);
+            Assert.Equal(1, Count(m_session, 2111));
+            m_session.Click("PanelMallSkin/HeroTab/ToggleHas");
+            m_session.Frames(10);
+            Assert.Matches("Text \" <color=cyan>Striker Nightfall</color>\"\\s+Buybtn\\s+Text \"[^\"]*Owned", m_session.Screen());
+
+            m_session.Click("malltabgroup/content/tabWeapon");
+            m_session.Frames(20);
+            BuySkinCard("Striker Rifle Inferno");
+            Assert.Equal(coin - 1000, me.data.coin);
+            Assert.Equal(1, Count(m_session, 9301));
+            m_session.Click("PanelMallWeapon/HeroTab/ToggleHas");
+            m_session.Frames(10);
+            Assert.Matches("Text \" <color=cyan>Striker Rifle Inferno</color>\"\\s+Buybtn\\s+Text \"[^\"]*Owned", m_session.Screen());
+            // the purchase history the mall asks for on opening counts each row bought
+            Close();
+            m_session.Click("count/downBarContent/btnMall");
+            m_session.Frames(30);
+            Assert.Equal(1, ItemDataManager.GetMallRecordByMallId(9302).amount);
+            Close();
+        }
+
+        // Job 4: the mall opens on its recommended tab: the adverts, the new hero and the hot item.
+        [Fact]
+        public void RecommendedTabShowsAdvertsNewAndHotRows()
+        {
+            m_session.LogIn();
+            m_session.Click("count/downBarContent/btnMall");
+            m_session.Frames(30);
+            string screen = m_session.Screen();
+            Assert.Matches("AdGrid\\s+content\\s+ItemImg0\\s+ItemImg1", screen);
+            Assert.Matches("newPart\\s+HeroCardGrid\\s+content\\s+ItemHeroOrSkin0\\s+HeroIcon\\s+Text \"Striker\"", screen);
+            Assert.Matches("hotPart\\s+hotGrid\\s+content\\s+ItemHot0\\s+name \"Upgrade Stone\"", screen);
+            Close();
+        }
+
         [Fact]
         public void BuyingTwoItemsTakesTwiceThePrice()
         {
@@ -102,6 +191,8 @@ namespace Game.Tests
             Assert.Equal(stones + 2, Count(m_session, 5002));
             if (m_session.Screen().Contains("PanelBuyItem"))
                 m_session.Click("PanelBuyItem/close");
+            if (m_session.Screen().Contains("PanelRewardItemTipsWithEffect"))
+                m_session.Click("PanelRewardItemTipsWithEffect/sure");
             Close();
         }
 
@@ -123,6 +214,7 @@ namespace Game.Tests
             Assert.Contains("Top up now?", m_session.Screen());
             m_session.Click("PanelTip/background/btnClose");
             m_session.Frames(10);
+            m_session.Click("PanelBuyHero/close");
 
             Assert.Equal(100, me.data.diamond);
             Assert.Equal(0, Count(m_session, 3));

@@ -43,5 +43,46 @@ namespace Game.Tests
             m_session.Frames(20);
             Assert.DoesNotContain("PanelRecharge", m_session.Screen());
         }
+
+        // Job 5: the hall's first-pay button opens the first top-up gift (event 1607) with its pay button, which
+        // leads to recharge packs that stay unpaid; the events list the accumulated top-up page, nothing reached.
+        [Fact]
+        public void FirstPayAndAccumulatedTopUpPagesOpenUnpaid()
+        {
+            m_session.LogIn();
+            server::GameServer.Player me = MallTests.Me(m_session);
+            int diamond = me.data.diamond, paid = me.data.pay_money, stones = MallTests.Count(m_session, 5002);
+            m_session.Click("PanelMain2/count/btnFirstPay");
+            m_session.Frames(30);
+            string screen = m_session.Screen();
+            Assert.Contains("btn_pay", screen);
+            Assert.DoesNotContain("btn_get", screen);
+            m_session.Click("PanelFirstPay/frame/btn_pay");
+            m_session.Frames(30);
+            m_session.Click("PanelRecharge/recharge_view/good_list/content/Render0");
+            m_session.Frames(30);
+            m_session.Click("PanelRecharge/recharge_view/good_list/content/Render1");
+            m_session.Frames(30);
+            m_session.Click("PanelRecharge/btnback");
+            m_session.Frames(20);
+            Assert.Equal(diamond, me.data.diamond);
+            Assert.Equal(paid, me.data.pay_money);
+            // the first top-up gift is refused while nothing was paid
+            NetClient.Send(new tos_player_take_event_reward { event_id = 1607 });
+            m_session.Frames(20);
+            Assert.Equal(stones, MallTests.Count(m_session, 5002));
+
+            m_session.Click("PanelMain2/count/rightBarContent/btnEvent");
+            m_session.Frames(30);
+            m_session.Click("PanelEvent/title/group/content/accumulative_recharge");
+            m_session.Frames(30);
+            screen = m_session.Screen();
+            m_session.Click("PanelEvent/bg/close");
+            m_session.Frames(10);
+            Assert.Contains("PanelAccumulativeRecharge", screen);
+            Assert.Contains("title \"Top up 60 diamonds\"", screen);
+            Assert.Contains("recharge \"0/60\"", screen);
+            Assert.Contains("btn_recharge", screen);
+        }
     }
 }

@@ -51,6 +51,40 @@ namespace Game.Tests
             }
         }
 
+        // Job 7: the chip slot two levels above the role's (slot 11 at level 10) is bought for its ConfigRuneLevel cost.
+        [Fact]
+        public void ChipSlotIsBought()
+        {
+            m_session.LogIn();
+            server::GameServer.Player me = MissionTests.Me(m_session);
+            int level = me.data.level;
+            NetClient.Send(new tos_player_gm { cmd = "level 10" });
+            NetClient.Send(new tos_player_gm { cmd = "add_money COIN 1100" });
+            m_session.Frames(10);
+            UIManager.HidePanel<PanelLevelOpenTip>();
+            m_session.Click("count/downBarContent/btnRune");
+            m_session.Frames(30);
+            try
+            {
+                int coin = me.data.coin;
+                m_session.Click("PanelRuneEquip/Left/Red/red_3");
+                m_session.Frames(10);
+                Assert.Contains("txtContent \"Spend 1100Gold to buy chip slot 11?\"", m_session.Screen());
+                m_session.Click("PanelBuyRuneSlot/background/btnBuy");
+                m_session.Frames(30);
+                Assert.Equal(coin - 1100, me.data.coin);
+                Assert.Contains(11, me.runeSlots);
+                Assert.Equal(RuneState.EMPTY, RuneDataManager.GetRunePageIndexState(1, 11));
+            }
+            finally
+            {
+                UIManager.HidePanel<PanelBuyRuneSlot>();
+                UIManager.ShowPanel<PanelMain2>();
+                NetClient.Send(new tos_player_gm { cmd = "level " + level });
+                m_session.Frames(10);
+            }
+        }
+
         // Job 7: batch sell of the level-1 chips from the chip shop: each sold for its SellPrice in chip dust.
         [Fact]
         public void BatchSellTurnsChipsIntoDust()

@@ -46,10 +46,8 @@ namespace Game.Tests
         {
             GmTests.Run(m_session, "fight", "end_fight");
             Assert.True(WaitFor("PanelRaise"), m_session.Screen());
-            // The prefab opens on the evaluate page with the personal page hidden.
-            Player.Host.Find("PanelRaise/Center/PersonalDataView").SetActive(false);
-            m_session.Click("PanelRaise/Center/EvaluateView/NextPage");
-            m_session.Frames(10);
+            // the evaluate page turns to the personal page after the rule's rating time
+            Assert.True(WaitFor("LeaveGame"), m_session.Screen());
             m_session.Click("PanelRaise/Top/LeaveGame");
             Assert.True(WaitFor("PanelMain2"), m_session.Screen());
         }
@@ -91,9 +89,13 @@ namespace Game.Tests
             Assert.Contains("Result \"Victory\"", m_session.Screen());
             Assert.Equal(matches + 1, me.matchCount);
             Assert.Equal(wins + 1, me.winCount);
-            Player.Host.Find("PanelRaise/Center/PersonalDataView").SetActive(false);
-            m_session.Click("PanelRaise/Center/EvaluateView/NextPage");
+            // The player's own head on the settlement offers no report.
+            m_session.Click("PanelRaise/Center/EvaluateView/MyTeamInfo/MyInfoBox0/HeadBg/HeadBorder/HeadMask/HeadIcon");
             m_session.Frames(10);
+            Assert.Contains("lookCareer [button]", m_session.Screen());
+            Assert.DoesNotContain("report [button]", m_session.Screen());
+            // the evaluate page turns to the personal page after the rule's rating time
+            Assert.True(WaitFor("LeaveGame"), m_session.Screen());
             m_session.Click("PanelRaise/Top/LeaveGame");
             Assert.True(WaitFor("PanelMain2"), m_session.Screen());
         }

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 26: report, advice, chat ban and anti-addiction, through the screens their callers open.
+    // Job 26: report, advice and chat ban, through the screens their callers open (anti-addiction: AntiAddictionTests).
     [Collection("game")]
     public class ReportTests
     {
@@ -70,30 +70,6 @@ namespace Game.Tests
             Assert.Equal(diamond - 50, Me().data.diamond);
             Assert.Equal(diamond - 50, PlayerSystem.roleData.diamond);
             m_session.Click("PanelBanChat/close");
-            m_session.Frames(2);
-        }
-
-        // A real name and a well-formed id pass the check; a short id is refused before anything is sent.
-        [Fact]
-        public void AntiAddictionChecksTheId()
-        {
-            m_session.LogIn();
-            AntiAddictionManager.Instance.state = AntiAddictionState.NotPass;
-            UIManager.PopPanel<PanelAntiAddiction>();
-            m_session.Frames(5);
-            m_session.Type("PanelAntiAddiction/name", "Li Lei");
-            m_session.Type("PanelAntiAddiction/id", "1101051990010");
-            m_session.Click("PanelAntiAddiction/Button");
-            m_session.Frames(20);
-            Assert.Equal(AntiAddictionState.NotPass, AntiAddictionManager.Instance.state);
-            Assert.Contains(LanguageManager.GetWord("PanelAntiAddiction.192c"), m_session.Screen());
-            m_session.Click("PanelAntiAddiction/PanelTip/background/btnOk");
-            m_session.Type("PanelAntiAddiction/id", "11010519900101002X");
-            m_session.Click("PanelAntiAddiction/Button");
-            m_session.Frames(20);
-            Assert.Equal(AntiAddictionState.Pass, AntiAddictionManager.Instance.state);
-            Assert.Contains(LanguageManager.GetWord("PanelAntiAddiction.Success"), m_session.Screen());
-            m_session.Click("PanelAntiAddiction/CloseBtn");
             m_session.Frames(2);
         }
     }

@@ -139,7 +139,7 @@ namespace GameServer
             s.Send(new toc_player_exchange_points { item_list = Array.ConvertAll(given, i => new p_item_info_toc { item_id = i.ID, item_cnt = i.cnt }) });
         }
 
-        // ---- win boxes ----
+        // ---- win boxes: slots numbered from 1 (the client reads wait_open_slot_index 0 as none opening) ----
 
         static p_timer_box_win_box_data[] WinBoxes(Player p)
         {
@@ -147,7 +147,7 @@ namespace GameServer
             {
                 p.winBoxes = new p_timer_box_win_box_data[4];
                 for (int i = 0; i < 4; i++)
-                    p.winBoxes[i] = new p_timer_box_win_box_data { box_slot_index = i };
+                    p.winBoxes[i] = new p_timer_box_win_box_data { box_slot_index = i + 1 };
             }
             foreach (p_timer_box_win_box_data b in p.winBoxes)
                 if (b.box_status == 2 && b.open_time <= World.Now())
@@ -167,8 +167,10 @@ namespace GameServer
             slot.box_type_id = IntCell(types[0], "ID");
             slot.box_item_id = IntCell(Tables.Rows("ConfigTimerBoxRewardPool").Count > 0 ? Tables.Rows("ConfigTimerBoxRewardPool")[0] : null, "TimerBoxItemId");
             slot.box_status = 1;
-            if (s != null)
-                s.Send(new toc_player_timer_box_ow { is_add_win_box = true, add_win_box_type_id = slot.box_type_id });
+            if (s == null)
+                return;
+            s.Send(new toc_player_timer_box_ow { is_add_win_box = true, add_win_box_type_id = slot.box_type_id });
+            On(s, new tos_player_view_win_box_info());
         }
 
         static void On(Session s, tos_player_view_win_box_info req)
@@ -177,7 +179,7 @@ namespace GameServer
                 return;
             p_timer_box_win_box_data[] boxes = WinBoxes(s.Player);
             p_timer_box_win_box_data opening = Array.Find(boxes, b => b.box_status == 2);
-            s.Send(new toc_player_view_win_box_info { win_box_slots = boxes, wait_open_slot_index = opening == null ? -1 : opening.box_slot_index, win_box_slots_count = boxes.Length });
+            s.Send(new toc_player_view_win_box_info { win_box_slots = boxes, wait_open_slot_index = opening == null ? 0 : opening.box_slot_index, win_box_slots_count = boxes.Length });
         }
 
         /// <summary>
@@ -186,11 +188,11 @@ namespace GameServer
         static void On(Session s, tos_player_unlock_win_box req)
         {
             p_timer_box_win_box_data[] boxes = s.Player == null ? null : WinBoxes(s.Player);
-            bool ok = boxes != null && req.win_box_slot_index >= 0 && req.win_box_slot_index < boxes.Length && boxes[req.win_box_slot_index].box_status == 1
+            bool ok = boxes != null && req.win_box_slot_index >= 1 && req.win_box_slot_index <= boxes.Length && boxes[req.win_box_slot_index - 1].box_status == 1
                 && !Array.Exists(boxes, b => b.box_status == 2);
             if (ok)
             {
-                p_timer_box_win_box_data b = boxes[req.win_box_slot_index];
+                p_timer_box_win_box_data b = boxes[req.win_box_slot_index - 1];
                 b.box_status = 2;
                 b.open_time = World.Now() + IntCell(Tables.Row("ConfigTimerBoxType", "ID", b.box_type_id.ToString()), "OpenTimeNeeded") * 60;
             }
@@ -206,7 +208,7 @@ namespace GameServer
         static void On(Session s, tos_player_open_win_box req)
         {
             p_timer_box_win_box_data[] boxes = s.Player == null ? null : WinBoxes(s.Player);
-            p_timer_box_win_box_data b = boxes != null && req.win_box_slot_index >= 0 && req.win_box_slot_index < boxes.Length ? boxes[req.win_box_slot_index] : null;
+            p_timer_box_win_box_data b = boxes != null && req.win_box_slot_index >= 1 && req.win_box_slot_index <= boxes.Length ? boxes[req.win_box_slot_index - 1] : null;
             bool ok = b != null && (b.box_status == 3 || (req.is_use_vounch && b.box_status != 0));
             if (ok && b.box_status != 3)
             {
@@ -220,22 +222,45 @@ namespace GameServer
                 foreach (string reward in Cell(Tables.Row("ConfigTimerBoxRewardPool", "TimerBoxItemId", b.box_item_id.ToString()), "RewardIdList").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
                     foreach (ItemInfo i in GiveAny(s, reward))
                         items.Add(new p_timer_box_item_data { item_id = i.ID, item_count = i.cnt });
-                boxes[req.win_box_slot_index] = new p_timer_box_win_box_data { box_slot_index = req.win_box_slot_index };
+                boxes[req.win_box_slot_index - 1] = new p_timer_box_win_box_data { box_slot_index = req.win_box_slot_index };
             }
             s.Send(new toc_player_open_win_box { is_open_success = ok, timer_box_item_list = items.ToArray() });
         }
 
         /// <summary>
-        /// The crown box event is not running in the stand-in.
+        /// The crown box event runs all the time in the stand-in: a crown for each battle won, the box
+        /// opens with CrownBoxMax crowns and gives the rewards of the first win box pool.
         /// </summary>
+        const int CrownBoxMax = 3;
+
+        static int Crowns(Player p)
+        {
+            int used;
+            p.options.TryGetValue("crowns_used", out used);
+            return Math.Min(p.winCount - used, CrownBoxMax);
+        }
+
         static void On(Session s, tos_player_view_crown_box_info req)
         {
-            s.Send(new toc_player_view_crown_box_info { is_activity_open = false });
+            if (s.Player != null)
+                s.Send(new toc_player_view_crown_box_info { is_activity_open = true, crown_count = Crowns(s.Player), max_crown_count = CrownBoxMax });
         }
 
         static void On(Session s, tos_player_open_crown_box req)
         {
-            s.Send(new toc_player_open_crown_box { timer_box_item_list = new p_timer_box_item_data[0] });
+            if (s.Player == null || Crowns(s.Player) < CrownBoxMax)
+            {
+                Err(s, "player", "open_crown_box", "Collect more crowns first.");
+                return;
+            }
+            s.Player.options["crowns_used"] = (s.Player.options.ContainsKey("crowns_used") ? s.Player.options["crowns_used"] : 0) + CrownBoxMax;
+            List<p_timer_box_item_data> items = new List<p_timer_box_item_data>();
+            List<Dictionary<string, string>> pools = Tables.Rows("ConfigTimerBoxRewardPool");
+            foreach (string reward in Cell(pools.Count > 0 ? pools[0] : null, "RewardIdList").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+                foreach (ItemInfo i in GiveAny(s, reward))
+                    items.Add(new p_timer_box_item_data { item_id = i.ID, item_count = i.cnt });
+            s.Send(new toc_player_open_crown_box { timer_box_item_list = items.ToArray() });
+            On(s, new tos_player_view_crown_box_info());
         }
     }
 }

@@ -47,6 +47,12 @@ namespace Game.Tests
             m_session.LogIn();
             m_session.Click("PanelMain2/count/downBarContent/btnShop");
             m_session.Frames(30);
+            // The shop opens on its hero list, or on the hero last shown; a hero's screen holds the tab bar.
+            if (UnityEngine.GameObject.Find("PanelHeroList/ScrollDataGrid/content/item0") != null)
+            {
+                m_session.Click("PanelHeroList/ScrollDataGrid/content/item0");
+                m_session.Frames(20);
+            }
             m_session.Click("PanelShop/count/tabbar/badge");
             m_session.Frames(20);
             string screen = m_session.Screen();

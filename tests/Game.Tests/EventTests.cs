@@ -45,6 +45,8 @@ namespace Game.Tests
             m_session.Frames(20);
             try
             {
+                m_session.Click("PanelEvent/tab/Wonderful");
+                m_session.Frames(10);
                 m_session.Click("PanelEvent/title/group/content/9500");
                 m_session.Frames(20);
                 Assert.Contains("process \"Logged in 1/1\"", m_session.Screen());

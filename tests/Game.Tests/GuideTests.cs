@@ -32,7 +32,7 @@ namespace Game.Tests
             m_session.Click("PanelGuide/frame/btnClose");
             m_session.Frames(10);
             Assert.False(GuideManager.IsGuiding());
-            Assert.DoesNotContain("PanelGuide", m_session.Screen());
+            Assert.False(UIManager.IsOpen<PanelGuide>());
 
             m_session.Click("PanelHeroTrain/close");
             m_session.Frames(10);

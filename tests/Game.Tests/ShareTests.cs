@@ -31,7 +31,7 @@ namespace Game.Tests
             Assert.DoesNotContain("PanelShare", m_session.Screen());
         }
 
-        // Job 25: the share mall lists its share-coin goods by type: heroes first, then runes and others.
+        // Job 25: the share mall lists its share-coin goods by type: heroes first, then skins.
         [Fact]
         public void ShareMallListsItsGoodsByType()
         {
@@ -41,9 +41,9 @@ namespace Game.Tests
             m_session.Click("PanelShare/malltabgroup/content/tabMall");
             m_session.Frames(20);
             Assert.Matches("ItemHeroOrSkin0\\s+HeroIcon\\s+Text \"Sniper\"", m_session.Screen());
-            m_session.Click("PanelShare/PanelShareMall/mall/content/tabRune");
+            m_session.Click("PanelShare/PanelShareMall/mall/content/tabskin");
             m_session.Frames(10);
-            Assert.Matches("ItemHeroOrSkin0\\s+HeroIcon\\s+Text \" <color=cyan>Attack Chip</color>\"", m_session.Screen());
+            Assert.Matches("ItemHeroOrSkin0\\s+HeroIcon\\s+Text \" <color=cyan>Striker Nightfall</color>\"", m_session.Screen());
             m_session.Click("PanelShare/back");
             m_session.Frames(10);
         }

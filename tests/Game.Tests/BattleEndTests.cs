@@ -165,7 +165,7 @@ namespace Game.Tests
                 m_session.Click("PanelPlayBack/WatchTabGroup/content/tabFriend");
                 m_session.Frames(60);
                 Assert.Contains("name \"" + friend.data.name + "\"", m_session.Screen());
-                m_session.Click("PanelPlayBack/PanelFriendWatch/ScrollDataGrid/content/line_tpl(Clone)/btn_playBack");
+                m_session.Click("PanelFriendWatch/ScrollDataGrid/content/line_tpl0/btn_playBack");
                 Assert.True(m_battle.WaitFor("PanelWatch"), m_session.Screen());
                 Assert.True(global::졶.WorldManager.singleton.IsWatch());
                 other.Send("tos_player_gm", ("cmd", "end_fight"));

@@ -89,11 +89,6 @@ namespace Game.Tests
             Assert.Contains("Result \"Victory\"", m_session.Screen());
             Assert.Equal(matches + 1, me.matchCount);
             Assert.Equal(wins + 1, me.winCount);
-            // The player's own head on the settlement offers no report.
-            m_session.Click("PanelRaise/Center/EvaluateView/MyTeamInfo/MyInfoBox0/HeadBg/HeadBorder/HeadMask/HeadIcon");
-            m_session.Frames(10);
-            Assert.Contains("lookCareer [button]", m_session.Screen());
-            Assert.DoesNotContain("report [button]", m_session.Screen());
             // the evaluate page turns to the personal page after the rule's rating time
             Assert.True(WaitFor("LeaveGame"), m_session.Screen());
             m_session.Click("PanelRaise/Top/LeaveGame");

@@ -133,9 +133,11 @@ namespace Game.Tests
             m_session.Frames(30);
             m_session.Type("PanelSBattle/InputField", "");
             m_session.Frames(10);
+            // lines sent within a few seconds of each other are held back by the chat's rate check
+            m_session.Frames(150);
             m_session.Click("PanelSBattle/BtnChangeTeam");
             m_session.Type("PanelSBattle/InputField", "hello all");
-            m_session.Frames(30);
+            m_session.Frames(150);
             m_session.Click("PanelSBattle/BtnQuickInput");
             m_session.Frames(20);
             m_session.Click("PanelQuickInput/mask/anchor/content/ItemQuickInput(Clone)/Click");

@@ -10,15 +10,11 @@ namespace 졶
     {
         private static 젗 s_instance;
 
-        /// <summary>The battle, or null while there is none.</summary>
+        /// <summary>The battle view; 조() tells whether a battle runs (the UDP receive thread asks it at any time).</summary>
         public static 젗 졒졆
         {
             get
             {
-                if (WorldManager.singleton == null)
-                {
-                    return null;
-                }
                 return s_instance ?? (s_instance = new 젗());
             }
         }
@@ -54,7 +50,7 @@ namespace 졶
         /// <summary>Whether a battle is running.</summary>
         public bool 조()
         {
-            return WorldManager.singleton.IsInBattle();
+            return WorldManager.singleton != null && WorldManager.singleton.IsInBattle();
         }
 
         internal static void 졶(tos_base message)

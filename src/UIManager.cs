@@ -1304,9 +1304,9 @@ public static class UIManager
         PanelLaba.nowRecord = null;
         List<KeyValue<string, BasePanel>> dontdestorylist = new List<KeyValue<string, BasePanel>>();
         // Destroyed panels are not removed while the dictionary is being enumerated; the whole
-        // dictionary is rebuilt after the loop instead, because changing a Dictionary during
-        // foreach throws.
-        foreach(KeyValuePair<string, BasePanel> kvp in m_dicPanel)
+        // dictionary is rebuilt after the loop instead. The loop walks a copy, because a panel's
+        // hide may pop another (PanelNewHeroSkinShare pops the next queued reward).
+        foreach(KeyValuePair<string, BasePanel> kvp in new List<KeyValuePair<string, BasePanel>>(m_dicPanel))
         {
             if(kvp.Value.DontDestroyOnLoad == false)
             {

@@ -508,7 +508,7 @@ namespace 졶 {
                             break;
                         }
                         Logger.Error(ex.Message, null);
-                        bool flag5 = !젲젨.Connected && global::졶.젗.졒졆.조();
+                        bool flag5 = !socket.Connected && global::졶.젗.졒졆.조();
                         if (flag5)
                         {
                             졃();

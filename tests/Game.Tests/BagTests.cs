@@ -77,15 +77,21 @@ namespace Game.Tests
             server::GameServer.Player me = MallTests.Me(m_session), pal;
             lock (world)
                 pal = world.FindByName("T6Pal") ?? world.Create("acct_T6Pal", "T6Pal");
-            m_session.Click("btnRelation");
-            m_session.Frames(20);
-            m_session.Click("findBtn");
-            m_session.Frames(10);
-            m_session.Type("PanelFindFriend/name_txt", "T6Pal");
-            m_session.Click("PanelFindFriend/confirm_btn");
-            m_session.Frames(30);
-            m_session.Click("PanelFriend/btnback");
-            m_session.Frames(10);
+            // the friend, logged in, agrees to the request
+            using (RawPlayer other = new RawPlayer(m_session, pal.account))
+            {
+                m_session.Click("btnRelation");
+                m_session.Frames(20);
+                m_session.Click("findBtn");
+                m_session.Frames(10);
+                m_session.Type("PanelFindFriend/name_txt", "T6Pal");
+                m_session.Click("PanelFindFriend/confirm_btn");
+                m_session.Frames(30);
+                m_session.Click("PanelFriend/btnback");
+                m_session.Frames(10);
+                other.Send("tos_player_agree_fan", "fan_id", me.id);
+                Assert.NotNull(other.WaitFor("toc_player_agree_fan"));
+            }
             // the friend list is read again when the friends panel opens
             m_session.Click("btnRelation");
             m_session.Frames(30);
@@ -96,7 +102,8 @@ namespace Game.Tests
             NetClient.Send(new tos_player_gm { cmd = "level 10" });
             NetClient.Send(new tos_player_gm { cmd = "add_money DIAMOND 600" });
             m_session.Frames(10);
-            UIManager.HidePanel<PanelLevelOpenTip>();
+            if (m_session.Screen().Contains("PanelLevelOpenTip"))
+                m_session.Click("PanelLevelOpenTip/btnClose");
             int diamond = me.data.diamond;
             try
             {
@@ -129,7 +136,8 @@ namespace Game.Tests
                 m_session.Click("PanelMall/back");
                 NetClient.Send(new tos_player_gm { cmd = "level " + level });
                 m_session.Frames(10);
-                UIManager.HidePanel<PanelLevelOpenTip>();
+                if (m_session.Screen().Contains("PanelLevelOpenTip"))
+                m_session.Click("PanelLevelOpenTip/btnClose");
             }
         }
 

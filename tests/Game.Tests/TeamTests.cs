@@ -48,12 +48,8 @@ namespace Game.Tests
                 Assert.Contains("txtName \"T4Mate\"", m_session.Screen());
                 m_session.Click("PanelInviteTip/view/btnOk");
                 Assert.NotNull(mate.WaitFor("toc_team_join"));
-                if (me.data.level < 3)
-                    NetClient.Send(new tos_player_gm { cmd = "level 3" });
                 m_session.Frames(20);
-                if (m_session.Screen().Contains("PanelLevelOpenTip"))
-                    m_session.Click("PanelLevelOpenTip/btnClose");
-                m_session.Click("PanelMain2/count/rightBarContent/btnTeam");
+                PanelTeamHall.open();
                 m_session.Frames(20);
                 m_session.Click("ToggleMyTeam");
                 m_session.Frames(20);

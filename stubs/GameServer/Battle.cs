@@ -239,6 +239,7 @@ namespace GameServer
             a.role.life = a.maxLife;
             a.role.state = 1;
             a.role.pos = SpawnPos(f, a);
+            Console.WriteLine("[fight] {0} revives with life {1}", a.role.name, a.role.life);
             FightSend(server, f, new toc_fight_revive { actor = a.role.id, pos = a.role.pos });
             FightSend(server, f, new toc_fight_actor_life { from = a.role.id, life = a.role.life, life_info = LifeInfo(a) });
         }
@@ -293,7 +294,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A shot: it takes ammo (none left, no shot), and hits the live enemies the client reports
+        /// A shot: it takes ammo as the bullet row says (none left, no shot), and hits the live enemies the client reports
         /// and those its aim (cameraRot: pitch and yaw times 50, from the eye above firePos) passes
         /// within half a metre of.
         /// </summary>
@@ -305,11 +306,13 @@ namespace GameServer
             Dictionary<string, string> bullet = Tables.Row("ConfigBullet", "ID", req.bullet_id.ToString());
             if (bullet == null)
                 return;
-            if (a.clip > 0)
+            // clip types 1 and 3 spend ammo from the clip
+            int clipType = IntCell(bullet, "ClipType");
+            if (a.clip > 0 && (clipType == 1 || clipType == 3))
             {
                 if (a.ammo <= 0)
                     return;
-                a.ammo -= Math.Max(1, IntCell(bullet, "UseClipCount"));
+                a.ammo = Math.Max(0, a.ammo - IntCell(bullet, "UseClipCount"));
             }
             Fight f = s.Player.fight;
             List<Actor> hits = new List<Actor>();
@@ -324,7 +327,8 @@ namespace GameServer
             {
                 float pitch = req.cameraRot[0] / 50f * Mathf.Deg2Rad, yaw = req.cameraRot[1] / 50f * Mathf.Deg2Rad;
                 Vector3 dir = new Vector3(Mathf.Sin(yaw) * Mathf.Cos(pitch), -Mathf.Sin(pitch), Mathf.Cos(yaw) * Mathf.Cos(pitch));
-                Vector3 eye = req.firePos + new Vector3(0f, 0.9f * HeroHeight(a), 0f);
+                // The stand-in's map is a flat floor at height 0 (it holds no map geometry): heroes stand on it.
+                Vector3 eye = new Vector3(req.firePos.x, 0.9f * HeroHeight(a), req.firePos.z);
                 foreach (Actor t in f.actors.Values)
                     if (!hits.Contains(t) && InLine(eye, dir, t, FloatCell(bullet, "DamageMinDis")))
                         hits.Add(t);
@@ -335,8 +339,8 @@ namespace GameServer
             {
                 if (t == a || t.role.camp == a.role.camp || t.role.state != 1)
                     continue;
-                Vector3 at = new Vector3(t.role.pos[0], t.role.pos[1], t.role.pos[2]);
-                t.role.life = Math.Max(0, t.role.life - Damage(bullet, Vector3.Distance(req.firePos, at)));
+                float dist = Vector2.Distance(new Vector2(t.role.pos[0], t.role.pos[2]), new Vector2(req.firePos.x, req.firePos.z));
+                t.role.life = Math.Max(0, t.role.life - Damage(bullet, dist));
                 list.Add(new p_hit_info_toc { actorId = t.role.id, bodyPart = 2, life = t.role.life, die = t.role.life == 0 });
                 if (t.role.life == 0)
                     killed.Add(t);
@@ -359,13 +363,13 @@ namespace GameServer
 
         /// <summary>
         /// Whether the line from eye along dir, within range, passes within half a metre of the
-        /// hero's upright body (from its feet to its height).
+        /// hero's upright body (from the floor to its height).
         /// </summary>
         static bool InLine(Vector3 eye, Vector3 dir, Actor t, float range)
         {
             if (t.role.pos == null || t.role.pos.Length < 3)
                 return false;
-            Vector3 feet = new Vector3(t.role.pos[0], t.role.pos[1], t.role.pos[2]);
+            Vector3 feet = new Vector3(t.role.pos[0], 0f, t.role.pos[2]);
             Vector2 flat = new Vector2(dir.x, dir.z);
             Vector2 to = new Vector2(feet.x - eye.x, feet.z - eye.z);
             if (flat.sqrMagnitude < 1e-6f)
@@ -402,6 +406,7 @@ namespace GameServer
             dead.role.state = 2;
             dead.deaths++;
             killer.kills++;
+            Console.WriteLine("[fight] {0} killed {1}: {2} kills, {3} deaths", killer.role.name, dead.role.name, killer.kills, dead.deaths);
             f.campKills[killer.role.camp]++;
             FightSend(server, f, new toc_fight_actor_die { actor_id = dead.role.id, killer = killer.role.id, part = 2, weapon = weapon, timeStamp = (Environment.TickCount - f.start) / 1000f, revive_time = (int)f.reviveTime });
             FightSend(server, f, new toc_fight_game_score { camps = new[] { new p_camp_info { camp = 1, kill = f.campKills[1] }, new p_camp_info { camp = 2, kill = f.campKills[2] } } });
@@ -420,6 +425,23 @@ namespace GameServer
                 return;
             a.ammo = a.clip;
             FightSend(s, s.Player.fight, new toc_fight_reload { from = a.role.id });
+        }
+
+        /// <summary>
+        /// A skill used or begun: everyone sees it on the hero.
+        /// </summary>
+        static void On(Session s, tos_fight_use_skill req)
+        {
+            Actor a = MyActor(s);
+            if (a != null && a.role.state == 1)
+                FightSend(s, s.Player.fight, new toc_fight_use_skill { from = a.role.id, skill_id = req.skill_id, pos = req.pos, target = req.target, param = req.param });
+        }
+
+        static void On(Session s, tos_fight_chant_skill req)
+        {
+            Actor a = MyActor(s);
+            if (a != null && a.role.state == 1)
+                FightSend(s, s.Player.fight, new toc_fight_chant_skill { from = a.role.id, skill_id = req.skill_id });
         }
 
         /// <summary>

@@ -163,13 +163,19 @@ public class DataGrid : MonoBehaviour
     {
         GameObject go = (GameObject)UnityEngine.Object.Instantiate(m_itemRender);
         go.name = m_itemRender.name + m_items.Count;
-        go.transform.SetParent(transform, false);
+        // a hidden grid would hold the render's Awake back until it shows, after its data came: there the
+        // render is added before the row joins the grid
+        bool hidden = !gameObject.activeInHierarchy;
+        if (!hidden)
+            go.transform.SetParent(transform, false);
         go.SetActive(true);
         ItemRender item = go.GetComponent(m_renderType) as ItemRender;
         if (item == null)
         {
             item = go.AddComponent(m_renderType) as ItemRender;
         }
+        if (hidden)
+            go.transform.SetParent(transform, false);
         item.m_owner = this;
         UGUIClickHandler.Get(go).AddPointerClick(OnItemClick);
         m_items.Add(item);

@@ -161,6 +161,8 @@ namespace Game.Tests
             {
                 server::GameServer.Player friend = other.LogIn(m_session.Server, "Watched1");
                 AddFriend(friend.data.name);
+                other.Send("tos_player_agree_fan", ("fan_id", PlayerSystem.roleId));
+                m_session.Frames(20);
                 other.Send("tos_player_start_match", ("match_type", "match#1"), ("rules", new[] { "ow" }));
                 m_session.Click("PanelMain2/count/rightBarContent/btnPlayBack");
                 m_session.Frames(60);

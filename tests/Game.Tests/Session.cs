@@ -40,6 +40,15 @@ namespace Game.Tests
                 Frames(60);
                 m_loggedIn = true;
             }
+            // Reward popups an earlier test left open are closed as a player closes them, one after the other.
+            foreach (string close in new[] { "PanelNewHeroSkinShare/btnObj/btnOk", "PanelRewardItemTipsWithEffect/sure" })
+            {
+                for (int i = 0; i < 5 && Player.Host.Find(close) != null; i++)
+                {
+                    Click(close);
+                    Frames(10);
+                }
+            }
             return Screen();
         }
 

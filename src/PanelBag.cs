@@ -307,7 +307,7 @@ public class PanelBag : BasePanel {
                 }
             case "Gift":
                 {
-                    var items = ItemDataManager.GetBagShowItemsByType("ITEMS", "GIFTBAG");
+                    var items = ItemDataManager.GetBagShowItemsByType("GIFTBAG", "ALL");
                     bagGrid.Data = items;
                     break;
                 }

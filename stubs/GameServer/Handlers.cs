@@ -116,6 +116,16 @@ namespace GameServer
                 return;
             int cnt = Math.Max(1, Math.Min(req.item_cnt, item.item_cnt));
             s.Send(new toc_player_use_item { item_uid = item.uid, item_id = item.item_id, item_cnt = cnt });
+            // a gift bag gives its row's RewardId each time and tells what it held
+            string reward = Cell(ItemRow(item.item_id), "RewardId");
+            if (reward != "")
+            {
+                List<p_item_info_toc> got = new List<p_item_info_toc>();
+                for (int i = 0; i < cnt; i++)
+                    foreach (ItemInfo g in GiveReward(s, reward))
+                        got.Add(new p_item_info_toc { item_id = g.ID, item_cnt = g.cnt });
+                s.Send(new toc_player_use_giftbag { giftbag_id = item.item_id, item_list = got.ToArray() });
+            }
             TakeItem(s, item, cnt);
         }
 

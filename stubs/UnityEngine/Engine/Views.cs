@@ -5,6 +5,8 @@
 //   input TEXT      the child is an InputField whose text component is its child TEXT
 //   limit N         the child is an InputField with character limit N
 //   group           the child is a ToggleGroup, and each child made under it a Toggle of that group
+//   size W H        the child's RectTransform is W by H (a viewport's size)
+//   children A B .. the child holds children named A, B .. from the start (a tab strip's toggles)
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -68,6 +70,10 @@ namespace UnityEngine
 						child.GetComponent<InputField>().characterLimit = int.Parse(w[3]);
 					else if (w[2] == "group")
 						child.GetComponent<ToggleGroup>();
+					else if (w[2] == "size" && w.Length > 4)
+						((RectTransform)child.m_Transform).sizeDelta = new Vector2(float.Parse(w[3]), float.Parse(w[4]));
+					else if (w[2] == "children")
+						for (int i = 3; i < w.Length; i++) child.m_Transform.Find(w[i]);
 				}
 			}
 			Transform parent = child.m_Transform.m_Parent;

@@ -170,5 +170,38 @@ namespace Game.Tests
             Assert.Contains("This code was already used.", screen);
             Assert.Equal(cards + 1, MallTests.Count(m_session, 5001));
         }
+
+        // Job 6: the bag's Gift tab lists a starter pack; using it takes the pack and gives what it holds.
+        [Fact]
+        public void StarterPackIsUsedFromTheGiftTab()
+        {
+            m_session.LogIn();
+            GmTests.Run(m_session, "item", "add_item 6001 1");
+            int packs = MallTests.Count(m_session, 6001), cards = MallTests.Count(m_session, 5001);
+            m_session.Click("count/downBarContent/btnBag");
+            m_session.Frames(30);
+            m_session.Click("PanelBag/tabBar/content/Gift");
+            m_session.Frames(10);
+            string gifts = m_session.Screen();
+            Match cell = Regex.Match(gifts, "(Render\\d*)\\s[^\\n]*\\n(?:\\s+(?!Render)\\S[^\\n]*\\n)*?\\s+\\w+ \"Starter Pack\"");
+            Assert.True(cell.Success, gifts);
+            m_session.Click("itemScroll/itemContent/" + cell.Groups[1].Value);
+            m_session.Frames(10);
+            m_session.Click("itemGo/btn/btnUse");
+            m_session.Frames(10);
+            m_session.Click("PanelItemUse/okBtn");
+            m_session.Frames(30);
+            string reward = m_session.Screen();
+            for (int i = 0; i < 5 && m_session.Screen().Contains("PanelRewardItemTipsWithEffect"); i++)
+            {
+                m_session.Click("PanelRewardItemTipsWithEffect/sure");
+                m_session.Frames(10);
+            }
+            m_session.Click("PanelBag/btnBack");
+            m_session.Frames(20);
+            Assert.Contains("count \"Rename Cardx1\"", reward);
+            Assert.Equal(packs - 1, MallTests.Count(m_session, 6001));
+            Assert.Equal(cards + 1, MallTests.Count(m_session, 5001));
+        }
     }
 }

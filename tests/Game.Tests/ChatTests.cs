@@ -83,5 +83,41 @@ namespace Game.Tests
                 Assert.Equal(4, pal.Count("toc_player_chat_msg"));
             }
         }
+
+        // Job 17: a private chat opened from a world row's head starts empty; the answer that arrives while the window
+        // stays open shows at once (the window's viewport, assets/Views.txt, holds the rows).
+        [Fact]
+        public void AnAnswerThatArrivesWhileTheChatWindowIsOpenShowsAtOnce()
+        {
+            m_session.LogIn();
+            lock (m_session.Server.World)
+                if (m_session.Server.World.FindByName("T17Pal") == null)
+                    m_session.Server.World.Create("acct_T17Pal", "T17Pal");
+            using (RawPlayer pal = new RawPlayer(m_session, "acct_T17Pal"))
+            {
+                pal.Send("tos_player_chat", "channel", 1, "msg", "t17 anyone there");
+                Assert.NotNull(pal.WaitFor("toc_player_chat_msg", "msg", "t17 anyone there"));
+                m_session.Frames(20);
+                m_session.Click("PanelMain2/PanelChat");
+                m_session.Frames(20);
+                // the newest world row's head: its menu's PM opens an empty private chat with the pal
+                m_session.Click("PanelChatSmall/frame/chat_info/content/ItemChat(Clone)/head");
+                m_session.Frames(10);
+                m_session.Click("PanelPopMenu/dropList/content/PRIVATE");
+                m_session.Frames(10);
+                m_session.Type("PanelChatSmall/frame/input/InputField", "t17 me, hi");
+                m_session.Click("PanelChatSmall/frame/input/send_back");
+                m_session.Frames(20);
+                pal.Send("tos_player_chat", "channel", 4, "pid", PlayerSystem.roleId, "msg", "t17 pal answers");
+                Assert.NotNull(pal.WaitFor("toc_player_chat_msg", "msg", "t17 pal answers"));
+                m_session.Frames(20);
+                string screen = m_session.Screen();
+                m_session.Click("PanelChatSmall/frame/btnClose");
+                m_session.Frames(10);
+                Assert.Contains("title \"T17Pal\"", screen);
+                Assert.Contains("t17 me, hi</color>\"", screen);
+                Assert.Contains("t17 pal answers</color>\"", screen);
+            }
+        }
     }
 }

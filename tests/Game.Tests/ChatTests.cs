@@ -85,7 +85,7 @@ namespace Game.Tests
         }
 
         // Job 17: a private chat opened from a world row's head starts empty; the answer that arrives while the window
-        // stays open shows at once (the window's viewport, assets/Views.txt, holds the rows).
+        // stays open shows at once (the window's viewport and its scrolled content, assets/Views.txt, hold the rows).
         [Fact]
         public void AnAnswerThatArrivesWhileTheChatWindowIsOpenShowsAtOnce()
         {
@@ -108,8 +108,12 @@ namespace Game.Tests
                 m_session.Type("PanelChatSmall/frame/input/InputField", "t17 me, hi");
                 m_session.Click("PanelChatSmall/frame/input/send_back");
                 m_session.Frames(20);
-                pal.Send("tos_player_chat", "channel", 4, "pid", PlayerSystem.roleId, "msg", "t17 pal answers");
-                Assert.NotNull(pal.WaitFor("toc_player_chat_msg", "msg", "t17 pal answers"));
+                foreach (string line in new[] { "t17 pal answers", "t17 pal again", "t17 pal thrice" })
+                {
+                    pal.Send("tos_player_chat", "channel", 4, "pid", PlayerSystem.roleId, "msg", line);
+                    Assert.NotNull(pal.WaitFor("toc_player_chat_msg", "msg", line));
+                    m_session.Frames(5);
+                }
                 m_session.Frames(20);
                 string screen = m_session.Screen();
                 m_session.Click("PanelChatSmall/frame/btnClose");
@@ -117,6 +121,8 @@ namespace Game.Tests
                 Assert.Contains("title \"T17Pal\"", screen);
                 Assert.Contains("t17 me, hi</color>\"", screen);
                 Assert.Contains("t17 pal answers</color>\"", screen);
+                Assert.Contains("t17 pal again</color>\"", screen);
+                Assert.Contains("t17 pal thrice</color>\"", screen);
             }
         }
     }

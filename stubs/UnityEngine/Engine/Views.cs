@@ -7,6 +7,7 @@
 //   group           the child is a ToggleGroup, and each child made under it a Toggle of that group
 //   size W H        the child's RectTransform is W by H (a viewport's size)
 //   children A B .. the child holds children named A, B .. from the start (a tab strip's toggles)
+//   scroll CONTENT  the child is a ScrollRect whose content is its child CONTENT
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -72,6 +73,8 @@ namespace UnityEngine
 						child.GetComponent<ToggleGroup>();
 					else if (w[2] == "size" && w.Length > 4)
 						((RectTransform)child.m_Transform).sizeDelta = new Vector2(float.Parse(w[3]), float.Parse(w[4]));
+					else if (w[2] == "scroll" && w.Length > 3)
+						child.GetComponent<ScrollRect>().content = child.m_Transform.Find(w[3]) as RectTransform;
 					else if (w[2] == "children")
 						for (int i = 3; i < w.Length; i++) child.m_Transform.Find(w[i]);
 				}

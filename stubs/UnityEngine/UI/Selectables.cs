@@ -351,11 +351,38 @@ namespace UnityEngine.UI
 			if (axis == 0) m_NormalizedPosition.x = value; else m_NormalizedPosition.y = value;
 		}
 
+		// The scrolled content (a prefab sets it; a blank one gets it from assets/Views.txt). As with Unity's default
+		// Elastic movement, content that leaves part of the view uncovered eases back (a shorter one to its pivot's place).
+		public RectTransform content { get; set; }
+		private Vector2 m_Velocity;
+
 		protected virtual void LateUpdate()
 		{
+			if (content != null) EaseBack();
 			if (m_NormalizedPosition == m_PrevPosition) return;
 			m_PrevPosition = m_NormalizedPosition;
 			onValueChanged.Invoke(m_NormalizedPosition);
+		}
+
+		void EaseBack()
+		{
+			RectTransform view = (RectTransform)transform;
+			Rect v = view.rect, c = content.rect;
+			Vector3 at = view.InverseTransformPoint(content.position);
+			Vector2 pos = content.anchoredPosition;
+			for (int axis = 0; axis < 2; axis++)
+			{
+				if (axis == 0 ? !horizontal : !vertical) continue;
+				float size = c.size[axis], centre = at[axis] + c.center[axis];
+				if (size < v.size[axis]) { centre -= (v.size[axis] - size) * (content.pivot[axis] - 0.5f); size = v.size[axis]; }
+				float min = centre - size / 2, max = centre + size / 2;
+				// vertically the top edge is matched first, horizontally the left one
+				float offset = axis == 1 && max < v.max[axis] ? v.max[axis] - max : min > v.min[axis] ? v.min[axis] - min : max < v.max[axis] ? v.max[axis] - max : 0;
+				float vel = offset == 0 ? 0 : m_Velocity[axis];
+				if (offset != 0) pos[axis] = Mathf.SmoothDamp(pos[axis], pos[axis] + offset, ref vel, elasticity, Mathf.Infinity, Time.unscaledDeltaTime);
+				m_Velocity[axis] = Mathf.Abs(vel) < 1 ? 0 : vel;
+			}
+			if (pos != content.anchoredPosition) content.anchoredPosition = pos;
 		}
 	}
 

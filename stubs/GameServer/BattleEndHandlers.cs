@@ -10,18 +10,20 @@ namespace GameServer
     static partial class Handlers
     {
         /// <summary>
-        /// Seconds the round result shows before the play of the game, and its interlude before the replay.
+        /// Milliseconds the round result shows before the play of the game, its interlude before the replay, and the
+        /// part of ConfigBattleRecord's Time_video the client does not play (PlayOfTheGameReplay.DelayTime).
         /// </summary>
-        const int RoundResultMs = 1500, InterludeMs = 1000;
+        const int RoundResultMs = 500, InterludeMs = 300, ReplayDelayMs = 3000;
 
         static int Kills(Fight f, long pid)
         {
-            int n;
-            return f.kills.TryGetValue(pid, out n) ? n : 0;
+            // the battle counts a hero's kills on its actor (Die)
+            Actor a = new List<Actor>(f.actors.Values).Find(x => x.role.pid == pid);
+            return a == null ? 0 : a.kills;
         }
 
         /// <summary>
-        /// A player's settlement row (its player_id is the actor, as the settlement's readers match it): the time in the battle, kills, and a score of 100 a kill and 1 a second,
+        /// A hero's settlement row (its player_id is the actor, as the settlement's readers match it): the time in the battle, kills, and a score of 100 a kill and 1 a second,
         /// with 50 more on the winning side.
         /// </summary>
         static ProtoDefs.SettleInfo SettleOf(Fight f, p_fight_role r, float time, int winCamp)
@@ -44,11 +46,19 @@ namespace GameServer
                 info[i].rank = info[i].score_rank = i + 1;
         }
 
+        /// <summary>
+        /// The heroes of a battle: the players still in it and its robots.
+        /// </summary>
+        static p_fight_role[] Heroes(Fight f)
+        {
+            return Array.ConvertAll(new List<Actor>(f.actors.Values).FindAll(a => a.robot || f.roles.ContainsKey(a.role.pid)).ToArray(), a => a.role);
+        }
+
         static toc_fight_game_info GameInfo(Fight f)
         {
             return new toc_fight_game_info
             {
-                now = Environment.TickCount - f.start, list = new List<p_fight_role>(f.roles.Values).ToArray(), state = new p_fight_state { state = 3, round = 1 },
+                now = Environment.TickCount - f.start, list = Heroes(f), state = new p_fight_state { state = 3, round = 1 },
                 round_time = f.roundTime, free_heros = Array.ConvertAll(Tables.Rows("ConfigHero").ToArray(), row => IntCell(row, "ID")),
                 camps = new[] { new p_camp_info { camp = 1 }, new p_camp_info { camp = 2 } }
             };
@@ -115,7 +125,8 @@ namespace GameServer
 
         /// <summary>
         /// The end after the round result: the play of the game is prepared, its replay starts after the
-        /// interlude and stops when ConfigBattleRecord's Time_video has passed; a player who skipped it is left out.
+        /// interlude and stops when it has run as long as the client plays it (Time_video less the client's delay);
+        /// a player who skipped it is left out.
         /// </summary>
         static void RunPlayOfTheGame(Server server, Fight f, int winCamp, ProtoDefs.SettleInfo best, Dictionary<long, List<toc_base>> held)
         {
@@ -136,7 +147,7 @@ namespace GameServer
             }, null, ms, Timeout.Infinite));
             at(RoundResultMs, (s, id) => SendPlayOfTheGame(s, f, winCamp, best, held[id]));
             at(RoundResultMs + InterludeMs, (s, id) => s.Send(new toc_fight_start_video()));
-            at(RoundResultMs + Math.Max(InterludeMs, (int)(video * 1000)), (s, id) => s.Send(new toc_fight_stop_video()));
+            at(RoundResultMs + InterludeMs + Math.Max(0, (int)(video * 1000) - ReplayDelayMs), (s, id) => s.Send(new toc_fight_stop_video()));
         }
 
         /// <summary>

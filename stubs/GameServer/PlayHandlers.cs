@@ -290,7 +290,8 @@ namespace GameServer
             float time = (Environment.TickCount - f.start) / 1000f;
             List<p_result_player> players = new List<p_result_player>();
             List<ProtoDefs.SettleInfo> info = new List<ProtoDefs.SettleInfo>();
-            foreach (p_fight_role r in f.roles.Values)
+            // the players still in the battle and its robots each have a row
+            foreach (p_fight_role r in Heroes(f))
             {
                 players.Add(new p_result_player { name = r.name, player_id = r.pid, game_time = time, actor_id = r.id, level = r.level, camp = r.camp, icon = r.icon, hero_type = r.hero_id, vip_level = r.vip_level, head_frame_id = r.head_frame_id });
                 info.Add(SettleOf(f, r, time, winCamp));

@@ -177,6 +177,40 @@ namespace Game.Tests
             }
         }
 
+        // Job 26: in a room battle with a robot on each side, the settlement's menu on a robot's head offers the
+        // report, on the player's own head it does not.
+        [Fact]
+        public void SettlementOffersReportOnRobotNotOnOwnHead()
+        {
+            m_session.LogIn();
+            m_session.Click("PanelMain2/count/btnRoom");
+            m_session.Frames(30);
+            m_session.Click("PanelPersonRoom/addAi_1_Btn");
+            m_session.Frames(30);
+            m_session.Click("PanelPersonRoom/addAi_2_Btn");
+            m_session.Frames(30);
+            ConfigMallLine hero = Array.Find(ConfigManager.GetConfig<ConfigMall>().m_dataArr, l => l.SubType == "HERO");
+            GmTests.Run(m_session, "item", "add_item " + hero.ItemId + " 1");
+            m_session.Click("PanelPersonRoom/startMatchBtn");
+            Assert.True(m_battle.WaitFor("PanelSelectHero"), m_session.Screen());
+            m_battle.PickHero(hero);
+            GmTests.Run(m_session, "fight", "end_fight");
+            Assert.True(m_battle.WaitFor("NextPage [button]"), m_session.Screen());
+            const string head = "PanelRaise/Center/EvaluateView/{0}/HeadBg/HeadBorder/HeadMask/HeadIcon";
+            m_session.Click(string.Format(head, "MyTeamInfo/MyInfoBox0"));
+            m_session.Frames(10);
+            Assert.Contains("lookCareer [button]", m_session.Screen());
+            Assert.DoesNotContain("report [button]", m_session.Screen());
+            m_session.Click(string.Format(head, "EnemyTeamInfo/EnemyInfoBox0"));
+            m_session.Frames(10);
+            Assert.Contains("report [button]", m_session.Screen());
+            m_battle.EndAndLeave("PanelPersonRoom");
+            m_session.Click("PanelPersonRoom/back");
+            m_session.Frames(10);
+            m_session.Click("PanelTip/background/btnOk");
+            Assert.True(m_battle.WaitFor("PanelMain2"), m_session.Screen());
+        }
+
         // Job 26: in a battle with a teammate, the scoreboard (Z) offers the vote kick against him; the vote runs
         // among his camp (here the sponsor alone is its majority) and its result is shown and carried out.
         [Fact]

@@ -46,6 +46,8 @@ namespace GameServer
                 return;
             s.Player = p;
             p.loginTime = World.Now();
+            // an ended season's honor reset goes ahead of the role, which the client caches for its login check
+            ResetHonor(s);
             s.Send(new toc_login_select { id = p.id, data = p.data, times = World.Now() });
             SendOptions(s);
             SendGmList(s);

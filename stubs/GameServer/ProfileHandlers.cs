@@ -119,7 +119,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The JSON "reset_honor" request at login: once per ended season, the honor drops to its title's ScoreReset.
+        /// At login (before the role) and on the JSON "reset_honor" request: once per ended season, the honor drops to its title's ScoreReset.
         /// </summary>
         internal static void ResetHonor(Session s)
         {

@@ -53,13 +53,14 @@ namespace Game.Tests
         }
 
         // Job 20: a finished season (ConfigRankSeason) brings its reward screen; the reward is taken and
-        // the next season's screen follows. Its honor reset answered the login's reset_honor request.
+        // the next season's screen follows. Its honor reset came with the login, whose check showed last season's rank.
         [Fact]
         public void FinishedSeasonRewardIsTaken()
         {
             m_session.LogIn();
             server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
             Assert.Contains("reset:1", me.taken);
+            Assert.Matches("PanelRankLevelLastSeason\\s+btnNext \\[button\\]\\s+rankLevel\\s+Image\\s+Text \"Bronze1\"", m_session.LoginScreen);
             // The hall asks for the season reward each time it shows, as it did at login.
             NetClient.Send(new tos_player_season_reward());
             m_session.Frames(10);

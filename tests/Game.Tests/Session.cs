@@ -16,6 +16,8 @@ namespace Game.Tests
         public readonly StringWriter Output = new StringWriter();
         /// <summary>The screen after the boot chain ran, before anyone logged in.</summary>
         public readonly string BootScreen;
+        /// <summary>The screen right after the first login, before its popups were closed.</summary>
+        public string LoginScreen;
         bool m_loggedIn;
 
         public Session()
@@ -38,10 +40,11 @@ namespace Game.Tests
                 Type("PanelHall/simulateLogin/inputAccount", "tester");
                 Click("PanelHall/simulateLogin/btnLogin");
                 Frames(60);
+                LoginScreen = Screen();
                 m_loggedIn = true;
             }
             // Reward popups an earlier test left open are closed as a player closes them, one after the other.
-            foreach (string close in new[] { "PanelNewHeroSkinShare/btnObj/btnOk", "PanelRewardItemTipsWithEffect/sure" })
+            foreach (string close in new[] { "PanelNewHeroSkinShare/btnObj/btnOk", "PanelRewardItemTipsWithEffect/sure", "PanelRankLevelLastSeason/btnNext", "PanelRankLevelNewSeason/btnNext" })
             {
                 for (int i = 0; i < 5 && Player.Host.Find(close) != null; i++)
                 {

@@ -281,6 +281,7 @@ namespace Game
 										   || (type == EnumMoneyType.RUNE_CHIP && roleData.rune_chip >= amount
 											   || (type == EnumMoneyType.VOUNCH && roleData.vounch >= amount
 												   || type == EnumMoneyType.QUIZ && roleData.quiz >= amount
+												   || type == EnumMoneyType.SHAREDCOIN && roleData.sharedcoin >= amount
 												   )))))))))
 				{
 					flag = true;

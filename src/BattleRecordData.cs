@@ -15,13 +15,14 @@ public class BattleRecordData
         public uint roomId;
         public int mapId;
         public string rule;
+        public string type;
 
         /// <summary>
         /// The enter message a replay starts with, built from the recorded battle.
         /// </summary>
         internal toc_fight_enter ToFightEnter()
         {
-            return new toc_fight_enter { rid = roomId, map = mapId, rule = rule };
+            return new toc_fight_enter { rid = roomId, map = mapId, rule = rule, type = type };
         }
     }
 

@@ -75,6 +75,7 @@ public class BattleRecordWriter
         m_batteRecordData.battleInfo.roomId = global::졶.WorldManager.singleton.GetRoomId();
         m_batteRecordData.battleInfo.mapId = global::졶.WorldManager.singleton.GetMapId();
         m_batteRecordData.battleInfo.rule = global::졶.WorldManager.singleton.GetGameRule();
+        m_batteRecordData.battleInfo.type = global::졶.WorldManager.singleton.GetFightType();
         SaveRecordToFile();
     }
 

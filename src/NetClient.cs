@@ -316,7 +316,19 @@ public static class NetClient
             m_autoReconnect = true;
         }
         float start = Time.realtimeSinceStartup;
-        DealProto(proto.Name, proto);
+        // the battle recorder keeps each message as a whole frame (4-byte head, then id and message), as GetProto reads it
+        BattleRecordWriter writer = BattleRecordManager.singleton.isRecording ? BattleRecordManager.singleton.recordWriter : null;
+        byte[] frame = writer != null ? new byte[4 + body.Length] : null;
+        if (frame != null)
+            body.CopyTo(frame, 4);
+        if (writer != null && writer.isSkipProto)
+            writer.DealSkipProto(frame, frame.Length, proto.Name, proto);
+        else
+        {
+            if (writer != null)
+                writer.AddProto(frame, frame.Length, proto);
+            DealProto(proto.Name, proto);
+        }
         if (proto is toc_fight_base)
             netWorkDelayActorHandle = (int)((Time.realtimeSinceStartup - start) * 1000);
     }

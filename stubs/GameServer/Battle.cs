@@ -33,6 +33,10 @@ namespace GameServer
         public Dictionary<int, Actor> actors = new Dictionary<int, Actor>();
         public float reviveTime = 5f;
         public int[] campKills = new int[3];
+        /// <summary>
+        /// The fight messages sent to all its players, numbered from 1 (msgId), with when each was sent (ms after the start).
+        /// </summary>
+        public List<KeyValuePair<int, toc_fight_base>> sent = new List<KeyValuePair<int, toc_fight_base>>();
     }
 
     partial class Room
@@ -255,6 +259,7 @@ namespace GameServer
         /// </summary>
         static void FightSend(Server server, Fight f, toc_base msg)
         {
+            Number(f, msg);
             foreach (long id in new List<long>(f.roles.Keys))
             {
                 Session target = server.Find(id);
@@ -263,6 +268,44 @@ namespace GameServer
                 target.ReplySid = 0;
                 target.Send(msg);
             }
+        }
+
+        /// <summary>
+        /// A fight message sent to all of a battle gets the battle's next message number, and is kept.
+        /// </summary>
+        static void Number(Fight f, toc_base msg)
+        {
+            toc_fight_base numbered = msg as toc_fight_base;
+            if (numbered == null)
+                return;
+            numbered.msgId = (uint)f.sent.Count + 1;
+            f.sent.Add(new KeyValuePair<int, toc_fight_base>(Environment.TickCount - f.start, numbered));
+        }
+
+        /// <summary>
+        /// A hero's highlight, as indexes into the battle's numbered messages: the ConfigBattleRecord Time_video
+        /// seconds up to his last kill (without one, up to his last own message); null when he sent nothing.
+        /// </summary>
+        static int[] Highlight(Fight f, int actor)
+        {
+            int end = f.sent.FindLastIndex(m => m.Value is toc_fight_actor_die && ((toc_fight_actor_die)m.Value).killer == actor);
+            if (end < 0)
+                end = f.sent.FindLastIndex(m => m.Value.from == actor);
+            if (end < 0)
+                return null;
+            int start = end, from = f.sent[end].Key - (int)(1000 * FloatCell(Tables.Row("ConfigBattleRecord", "ID", "1"), "Time_video"));
+            while (start > 0 && f.sent[start - 1].Key >= from)
+                start--;
+            return new[] { start, end };
+        }
+
+        /// <summary>
+        /// The show time of a hero's highlight: the message ids it starts and ends with (-1 when it has none).
+        /// </summary>
+        static toc_fight_show_time ShowTime(Fight f, int actor, int heroId)
+        {
+            int[] h = Highlight(f, actor);
+            return new toc_fight_show_time { actor_id = actor, hero_id = heroId, start_id = h == null ? -1 : (int)f.sent[h[0]].Value.msgId, end_id = h == null ? -1 : (int)f.sent[h[1]].Value.msgId };
         }
 
         static Actor MyActor(Session s)

@@ -64,7 +64,7 @@ namespace GameServer
             target.Send(new toc_fight_state { state = new p_fight_state { state = 4, round = 1, last_win = winCamp, final_win = winCamp } });
             if (best == null)
                 return;
-            target.Send(new toc_fight_show_time { actor_id = best.actor, hero_id = best.hero_id, start_id = -1, end_id = -1 });
+            target.Send(ShowTime(f, best.actor, best.hero_id));
             target.Send(GameInfo(f));
         }
 

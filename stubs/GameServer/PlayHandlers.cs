@@ -160,6 +160,7 @@ namespace GameServer
 
         static void FightSend(Session s, Fight f, toc_base msg)
         {
+            Number(f, msg);
             foreach (long id in new List<long>(f.roles.Keys))
                 Push(s, id, msg);
             foreach (long id in f.watchers.ToArray())

@@ -2,14 +2,15 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 15: the recording of a battle played on the stand-in plays back from PlayBack's Mine tab.
+    // Job 15: the recording of a battle played on the stand-in plays back from PlayBack's Mine tab. Named to run
+    // among the battle tests (test files run in reverse name order), after the hall tests that expect no hero owned.
     [Collection("game")]
-    public class ReplayTests
+    public class BattleReplayTests
     {
         readonly Session m_session;
         readonly BattleTests m_battle;
 
-        public ReplayTests(Session session)
+        public BattleReplayTests(Session session)
         {
             m_session = session;
             m_battle = new BattleTests(session);

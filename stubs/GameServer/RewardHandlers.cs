@@ -24,6 +24,8 @@ namespace GameServer
                 case "win_game": return p.winCount;
                 case "level": case "level_up": return p.data.level;
                 case "vip": return p.data.vip_level;
+                case "daily_activity": return Activity(p, 1);
+                case "weekly_activity": return Activity(p, 2);
                 default: return 0;
             }
         }
@@ -53,12 +55,19 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Later progress goes as updates: the client takes the full list only for missions it doesn't know yet.
+        /// Later progress goes as updates, of the missions it changed: the client takes the full list only for
+        /// missions it doesn't know yet, and counts each "done" update it gets towards the screen's bubble.
         /// </summary>
         static void UpdateMissions(Session s)
         {
             foreach (Dictionary<string, string> row in Tables.Rows("ConfigMission"))
-                s.Send(new toc_player_modify_mission { type = "update", mission = Mission(s.Player, row) });
+            {
+                p_mission_data_toc was;
+                string before = s.Player.missions.TryGetValue(IntCell(row, "ID"), out was) ? was.status + "/" + was.progress : "";
+                p_mission_data_toc m = Mission(s.Player, row);
+                if (m.status + "/" + m.progress != before)
+                    s.Send(new toc_player_modify_mission { type = "update", mission = m });
+            }
         }
 
         static void On(Session s, tos_player_mission_data req)
@@ -82,6 +91,25 @@ namespace GameServer
             GiveAny(s, Cell(row, "RewardId"));
             s.Send(new toc_player_modify_mission { type = "update", mission = m });
             s.Send(new toc_player_get_mission_reward { mission_id = m.id });
+            // a taken daily or weekly mission adds its activity: the screen's totals and the activity chests follow
+            UpdateMissions(s);
+            if (IntCell(row, "Type") == 1 || IntCell(row, "Type") == 2)
+            {
+                s.Send(new toc_player_daily_mission_activity { daily_activity = Activity(s.Player, 1) });
+                s.Send(new toc_player_weekly_mission_activity { weekly_activity = Activity(s.Player, 2) });
+            }
+        }
+
+        /// <summary>
+        /// The career's mode of a battle, by the match type its start asked for (quick, ladder, street).
+        /// </summary>
+        static string CareerMode(Fight f)
+        {
+            if (f.type == "pvp")
+                return "quick_fight";
+            if (f.type == "pvp_4")
+                return "ladder_fight";
+            return f.type != null && f.type.StartsWith("pvp_") && f.type.Split('_').Length == 3 ? "street_fight" : f.rule;
         }
 
         /// <summary>

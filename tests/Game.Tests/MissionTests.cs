@@ -1,4 +1,5 @@
 extern alias server;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -25,36 +26,35 @@ namespace Game.Tests
             return n;
         }
 
-        // Job 9: the daily missions list; a mission finished in battle is shown done and its reward taken from its row.
+        // Job 9: a quick match won (GM end_fight) finishes the daily "Win a game"; back in the hall its row offers
+        // the reward, which is taken from the row: the row shows it taken and the day's activity grows by the row's.
         [Fact]
-        public void FinishedDailyMissionGivesItsReward()
+        public void DailyMissionWonInABattleIsClaimed()
         {
-            m_session.LogIn();
+            BattleTests battle = new BattleTests(m_session);
+            battle.PickHero(battle.EnterBattle());
+            battle.EndAndLeave();
             m_session.Click("count/downBarContent/btnDailyTask");
             m_session.Frames(30);
             try
             {
-                Assert.Contains("missioindesc \"Finish 3 games\"", m_session.Screen());
-
-                // Three games played; the server pushes the progress as it does at a battle's end.
-                lock (m_session.Server.World)
-                {
-                    Me(m_session).matchCount += 3;
-                    typeof(server::GameServer.Server).Assembly.GetType("GameServer.Handlers")
-                        .GetMethod("UpdateMissions", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic)
-                        .Invoke(null, new object[] { m_session.Server.Find(PlayerSystem.roleId) });
-                }
-                m_session.Frames(30);
+                string screen = m_session.Screen();
+                Match row = Regex.Match(screen, "(missionitem\\d+)\\s+missioindesc \"Win a game\"(?:(?!missionitem)[\\s\\S])*Text \"1/1\"\\s+gainreward");
+                Assert.True(row.Success, screen);
+                int activity = int.Parse(Regex.Match(screen, "Text\\s+activeNum \"(\\d+)\"").Groups[1].Value);
                 int before = Count(m_session, 5002);
-                m_session.Click("missionitem0/gainreward");
+                m_session.Click("PanelDailyTask/frame_corps_list/ScrollDataGrid/content/" + row.Groups[1].Value + "/gainreward");
                 m_session.Frames(30);
 
-                Assert.Equal(3, Me(m_session).missions[1].status);
+                screen = m_session.Screen();
+                Assert.Matches("missioindesc \"Win a game\"(?:(?!missionitem)[\\s\\S])*Text \"1/1\"\\s+donetips", screen);
+                Assert.Matches("Text\\s+activeNum \"" + (activity + 20) + "\"", screen);
                 Assert.Equal(before + 5, Count(m_session, 5002));
-                Assert.Contains("donetips", m_session.Screen());
             }
             finally
             {
+                if (UnityEngine.GameObject.Find("PanelRewardItemTipsWithEffect/sure") != null)
+                    m_session.Click("PanelRewardItemTipsWithEffect/sure");
                 m_session.Click("PanelMissionAndAchieve/btnback");
                 m_session.Frames(10);
             }

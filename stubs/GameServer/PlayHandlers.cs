@@ -266,7 +266,7 @@ namespace GameServer
 
         static void Record(Player p, Fight f, p_fight_role r, bool win, bool leave)
         {
-            p.history.Insert(0, new p_match_record { time = World.Now(), is_leave = leave, is_win = win, hero_id = r.hero_id, game_mode = CareerMode(f), gold_keys = new string[0], silver_keys = new string[0], copper_keys = new string[0] });
+            p.history.Insert(0, new p_match_record { time = World.Now(), is_leave = leave, is_win = win, hero_id = r.hero_id, game_mode = CareerMode(f), kill_sum = f.actors.ContainsKey(r.id) ? f.actors[r.id].kills : 0, dead_sum = f.actors.ContainsKey(r.id) ? f.actors[r.id].deaths : 0, gold_keys = new string[0], silver_keys = new string[0], copper_keys = new string[0] });
             p.matchCount++;
             if (win)
                 p.winCount++;

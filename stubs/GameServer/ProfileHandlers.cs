@@ -153,6 +153,8 @@ namespace GameServer
                 d.battle_count++;
                 if (r.is_win)
                     d.battle_win_count++;
+                d.murder += r.kill_sum;
+                d.murder_sum_max_per_game = Math.Max(d.murder_sum_max_per_game, r.kill_sum);
             }
             s.Send(new toc_player_view_career_data
             {
@@ -192,6 +194,8 @@ namespace GameServer
                 if (r.is_win)
                     h.hero_win_battle_count++;
                 h.hero_degree++;
+                h.kill_sum += r.kill_sum;
+                h.dead_sum += r.dead_sum;
             }
             List<p_view_hero_career_data_game_mode_data> data = new List<p_view_hero_career_data_game_mode_data>();
             foreach (KeyValuePair<string, Dictionary<int, p_view_hero_career_data_hero_data>> kv in modes)

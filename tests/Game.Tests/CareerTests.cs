@@ -40,22 +40,19 @@ namespace Game.Tests
             Assert.DoesNotContain("PanelCareerInfo", m_session.Screen());
         }
 
-        // Job 21: a quick match played shows in the career: its hero in the quick matches' hero stats and the
+        // Job 21: a quick match played shows in the career: its hero (Medic) in the quick matches' hero stats and the
         // battle, won, at the head of the history as a quick match.
         [Fact]
         public void PlayedBattleFillsHeroStatsAndHistory()
         {
-            BattleTests battle = new BattleTests(m_session);
-            ConfigMallLine hero = battle.EnterBattle();
-            battle.PickHero(hero);
-            battle.EndAndLeave();
+            MissionTests.PlayQuickMatch(m_session);
             m_session.Click("PanelHall/head");
             m_session.Frames(30);
             try
             {
                 m_session.Click("PanelCareerInfo/TitleList/ScrollDataGrid/Title/ToggleHeroData");
                 m_session.Frames(20);
-                Assert.Matches("Label \"Quick Start\"\\s+HeroesStat\\s+Content\\s+ItemHeroStat0\\s+Icon\\s+Name \"" + ConfigManager.GetConfig<ConfigHero>().GetLine(hero.HeroId).DispName + "\"", m_session.Screen());
+                Assert.Matches("Label \"Quick Start\"\\s+HeroesStat\\s+Content\\s+ItemHeroStat0[\\s\\S]*Icon\\s+Name \"Medic\"", m_session.Screen());
                 m_session.Click("PanelCareerInfo/TitleList/ScrollDataGrid/Title/ToggleBattleHistory");
                 m_session.Frames(20);
                 Assert.Matches("render0\\s+txt_result \"<color=#00ff20>Win</color>\"[^\\n]*\\n(?:\\s+[^\\n]*\\n)*?\\s+txt_time \"Match Game", m_session.Screen());

@@ -26,14 +26,28 @@ namespace Game.Tests
             return n;
         }
 
+        /// <summary>A quick match from the hall with the week's free hero (Medic, so no hero is given the player), won
+        /// by the GM's end_fight, and back to the hall.</summary>
+        internal static void PlayQuickMatch(Session session)
+        {
+            BattleTests battle = new BattleTests(session);
+            session.LogIn();
+            session.Click("PanelMain2/count/btnPVP");
+            Assert.True(battle.WaitFor("PanelSelectHero"), session.Screen());
+            session.Click("PanelSelectHero/count/Heros/content/btnHero1003");
+            session.Frames(10);
+            session.Click("PanelSelectHero/count/btnOK");
+            Assert.True(battle.WaitFor("PanelSBattle"), session.Screen());
+            session.Frames(100);
+            battle.EndAndLeave();
+        }
+
         // Job 9: a quick match won (GM end_fight) finishes the daily "Win a game"; back in the hall its row offers
         // the reward, which is taken from the row: the row shows it taken and the day's activity grows by the row's.
         [Fact]
         public void DailyMissionWonInABattleIsClaimed()
         {
-            BattleTests battle = new BattleTests(m_session);
-            battle.PickHero(battle.EnterBattle());
-            battle.EndAndLeave();
+            PlayQuickMatch(m_session);
             m_session.Click("count/downBarContent/btnDailyTask");
             m_session.Frames(30);
             try

@@ -62,7 +62,11 @@ public static class NetClient
     static ConnectErrorType m_lostError;
     static tos_login_verify m_lastVerify;
     static bool m_autoReconnect = true;
-    static readonly Dictionary<uint, float> m_sendTimes = new Dictionary<uint, float>();
+    /// <summary>
+    /// Each request's name (without tos_) and send time by sid: a reply counts for it when it bears the same name, as the
+    /// battle link's answers carry that link's own sids.
+    /// </summary>
+    static readonly Dictionary<uint, KeyValuePair<string, float>> m_sendTimes = new Dictionary<uint, KeyValuePair<string, float>>();
 
     static Dictionary<int, MethodInfo> m_creators;
     static Dictionary<Type, List<Handler>> m_handlers;
@@ -302,11 +306,11 @@ public static class NetClient
         // the editor's message flow window (DebugMgr, BackQuote) lists each message
         if (Application.isEditor)
             MsgFlowPanel.instance.AppendMsg(proto);
-        float sent;
-        if (proto.sid != 0 && m_sendTimes.TryGetValue(proto.sid, out sent))
+        KeyValuePair<string, float> sent;
+        if (proto.sid != 0 && m_sendTimes.TryGetValue(proto.sid, out sent) && proto.Name.EndsWith(sent.Key))
         {
             m_sendTimes.Remove(proto.sid);
-            curNetWorkDelay = netWorkDelay = (int)((Time.realtimeSinceStartup - sent) * 1000);
+            curNetWorkDelay = netWorkDelay = (int)((Time.realtimeSinceStartup - sent.Value) * 1000);
             if (proto is toc_fight_base)
                 netWorkDelayBattle = netWorkDelay;
         }
@@ -437,7 +441,7 @@ public static class NetClient
             return;
         }
         proto.sid = ++m_sid;
-        m_sendTimes[proto.sid] = Time.realtimeSinceStartup;
+        m_sendTimes[proto.sid] = new KeyValuePair<string, float>(proto.Name.Substring(3), Time.realtimeSinceStartup);
         if (m_sendTimes.Count > 1000)
             m_sendTimes.Clear();
         MemoryStream ms = new MemoryStream();

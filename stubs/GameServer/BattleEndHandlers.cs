@@ -125,8 +125,8 @@ namespace GameServer
 
         /// <summary>
         /// The end after the round result: the play of the game is prepared, its replay starts after the
-        /// interlude and stops when it has run as long as the client plays it (Time_video less the client's delay);
-        /// a player who skipped it is left out.
+        /// interlude, replays the best player's highlight and stops when it has run as long as the client plays it
+        /// (Time_video less the client's delay); a player who skipped it is left out.
         /// </summary>
         static void RunPlayOfTheGame(Server server, Fight f, int winCamp, ProtoDefs.SettleInfo best, Dictionary<long, List<toc_base>> held)
         {
@@ -147,7 +147,17 @@ namespace GameServer
             }, null, ms, Timeout.Infinite));
             at(RoundResultMs, (s, id) => SendPlayOfTheGame(s, f, winCamp, best, held[id]));
             at(RoundResultMs + InterludeMs, (s, id) => s.Send(new toc_fight_start_video()));
-            at(RoundResultMs + InterludeMs + Math.Max(0, (int)(video * 1000) - ReplayDelayMs), (s, id) => s.Send(new toc_fight_stop_video()));
+            int length = Math.Max(0, (int)(video * 1000) - ReplayDelayMs);
+            at(RoundResultMs + InterludeMs + length, (s, id) => s.Send(new toc_fight_stop_video()));
+            // meanwhile the best player's highlight is sent again as it ran, its last part as long as the replay
+            int[] h = best == null ? null : Highlight(f, best.actor);
+            for (int i = h == null ? 0 : h[0]; h != null && i <= h[1]; i++)
+            {
+                toc_fight_base msg = f.sent[i].Value;
+                int offset = f.sent[i].Key - f.sent[h[1]].Key + length - 100;
+                if (offset >= 0)
+                    at(RoundResultMs + InterludeMs + offset, (s, id) => s.Send(msg));
+            }
         }
 
         /// <summary>

@@ -408,6 +408,7 @@ namespace GameServer
             killer.kills++;
             Console.WriteLine("[fight] {0} killed {1}: {2} kills, {3} deaths", killer.role.name, dead.role.name, killer.kills, dead.deaths);
             f.campKills[killer.role.camp]++;
+            OnKill(server, f, killer.role, dead.role);
             FightSend(server, f, new toc_fight_actor_die { actor_id = dead.role.id, killer = killer.role.id, part = 2, weapon = weapon, timeStamp = (Environment.TickCount - f.start) / 1000f, revive_time = (int)f.reviveTime });
             FightSend(server, f, new toc_fight_game_score { camps = new[] { new p_camp_info { camp = 1, kill = f.campKills[1] }, new p_camp_info { camp = 2, kill = f.campKills[2] } } });
             if (dead.revive != null)

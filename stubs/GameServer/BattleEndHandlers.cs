@@ -227,18 +227,17 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A kill in a battle: it counts for the killer's settlement, and a killer who uses a hero broadcast card
+        /// A kill in a battle (Die counts it on the killer's actor): a killer who uses a hero broadcast card
         /// has it shown to everyone in the battle, as the kind of ConfigHeroBroadCast his kills so far make.
         /// </summary>
-        static void OnKill(Session s, Fight f, p_fight_role killer, p_fight_role killed)
+        static void OnKill(Server server, Fight f, p_fight_role killer, p_fight_role killed)
         {
-            f.kills[killer.pid] = Kills(f, killer.pid) + 1;
-            Player p = s.World.Get(killer.pid);
+            Player p = server.World.Get(killer.pid);
             int uid;
             p_item card = p != null && p.options.TryGetValue("hero_broadcast", out uid) ? p.items.Find(it => it.uid == uid) : null;
             int kills = Kills(f, killer.pid);
             if (card != null)
-                FightSend(s, f, new toc_fight_hero_broadcast { killed_actor_id = killed.id, item_id = card.item_id, actor_id = killer.id, broadcast_key_name = kills == 1 ? "kill" : kills == 2 ? "double_kill" : "multi_kill" });
+                FightSend(server, f, new toc_fight_hero_broadcast { killed_actor_id = killed.id, item_id = card.item_id, actor_id = killer.id, broadcast_key_name = kills == 1 ? "kill" : kills == 2 ? "double_kill" : "multi_kill" });
         }
     }
 }

@@ -433,10 +433,18 @@ namespace GameServer
             p_fight_role me;
             if (!f.roles.TryGetValue(pid, out me))
                 return false;
-            foreach (p_fight_role r in f.roles.Values)
+            foreach (p_fight_role r in Heroes(f))
                 if (r.pid != pid && r.camp == me.camp)
                     return true;
             return false;
+        }
+
+        /// <summary>
+        /// The hero a vote may kick by the pid the scoreboard's row sends: a player still in the battle or a robot.
+        /// </summary>
+        static p_fight_role Kickable(Fight f, long pid)
+        {
+            return Array.Find(Heroes(f), r => r.pid == pid);
         }
 
         static void On(Session s, tos_fight_can_vote_kick req)
@@ -449,7 +457,7 @@ namespace GameServer
         {
             Fight f = s.Player?.fight;
             p_fight_role me, kicked;
-            if (f == null || f.over || f.kickVote != null || !f.roles.TryGetValue(s.Player.id, out me) || !f.roles.TryGetValue(req.kicked_player_id, out kicked) || kicked == me || kicked.camp != me.camp)
+            if (f == null || f.over || f.kickVote != null || !f.roles.TryGetValue(s.Player.id, out me) || (kicked = Kickable(f, req.kicked_player_id)) == null || kicked == me || kicked.camp != me.camp)
                 return;
             f.kickVote = new Dictionary<long, bool> { { s.Player.id, true } };
             f.kicked = req.kicked_player_id;
@@ -468,7 +476,7 @@ namespace GameServer
         {
             Fight f = s.Player?.fight;
             p_fight_role me;
-            if (f == null || f.kickVote == null || s.Player.id == f.kicked || !f.roles.TryGetValue(s.Player.id, out me) || f.kickVote.ContainsKey(s.Player.id) || !f.roles.ContainsKey(f.kicked) || me.camp != f.roles[f.kicked].camp)
+            if (f == null || f.kickVote == null || s.Player.id == f.kicked || !f.roles.TryGetValue(s.Player.id, out me) || f.kickVote.ContainsKey(s.Player.id) || Kickable(f, f.kicked) == null || me.camp != Kickable(f, f.kicked).camp)
                 return;
             f.kickVote[s.Player.id] = req.pro_or_con == 1;
             if (req.pro_or_con == 1)
@@ -482,8 +490,8 @@ namespace GameServer
         /// </summary>
         static void EndVoteKick(Session s, Fight f, bool timeUp)
         {
-            p_fight_role kicked;
-            if (!f.roles.TryGetValue(f.kicked, out kicked))
+            p_fight_role kicked = Kickable(f, f.kicked);
+            if (kicked == null)
             {
                 f.kickVote = null;
                 return;
@@ -509,7 +517,9 @@ namespace GameServer
                 On(target, new tos_fight_leave { is_kick_out = true });
                 return;
             }
-            f.roles.Remove(kicked.pid);
+            // a robot has no role: its actor leaves the battle
+            if (!f.roles.Remove(kicked.pid))
+                f.actors.Remove(kicked.id);
             FightSend(s, f, new toc_fight_leave { from = kicked.id, val = kicked.id });
         }
 

@@ -211,8 +211,9 @@ namespace Game.Tests
             Assert.True(m_battle.WaitFor("PanelMain2"), m_session.Screen());
         }
 
-        // Job 26: in a battle with a teammate, the scoreboard (Z) offers the vote kick against him; the vote runs
-        // among his camp (here the sponsor alone is its majority) and its result is shown and carried out.
+        // Job 26: in a battle with a teammate and a robot on the player's side, the scoreboard (Z) offers the vote
+        // kick against each; the vote runs among the camp's players (robots don't vote: against the robot both
+        // players vote, against the teammate the sponsor alone is the majority) and its result is shown and carried out.
         [Fact]
         public void VoteKickRunsToItsResult()
         {
@@ -223,6 +224,8 @@ namespace Game.Tests
                 server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
                 m_session.Click("PanelMain2/count/btnRoom");
                 m_session.Frames(30);
+                m_session.Click("PanelPersonRoom/addAi_1_Btn");
+                m_session.Frames(30);
                 other.Send("tos_room_accept_invite", ("room_id", me.roomId));
                 other.Send("tos_room_change_side");
                 m_session.Frames(10);
@@ -231,15 +234,23 @@ namespace Game.Tests
                 m_session.Click("PanelPersonRoom/startMatchBtn");
                 Assert.True(m_battle.WaitFor("PanelSelectHero"), m_session.Screen());
                 m_battle.PickHero(hero);
-                Player.Host.Run("key Z", m_session.Output);
-                m_session.Frames(20);
-                m_session.Click("PanelBattleRecord/kickout_btn");
-                m_session.Frames(20);
-                m_session.Click("PanelBattleRecord/frame_jing/ScrollDataGrid/content/ItemBattleRecord1/vote_btn");
-                m_session.Frames(20);
-                m_session.Click("PanelBattleKickReason/Button1");
-                Assert.True(m_battle.WaitFor("PanelTransparentTip"), m_session.Screen());
-                Assert.Contains(mate.data.name + " was kicked out.", m_session.Screen());
+                // the rows: the player, the teammate, the robot
+                foreach ((string row, string name) in new[] { ("ItemBattleRecord2", "Robot 1"), ("ItemBattleRecord1", mate.data.name) })
+                {
+                    Player.Host.Run("key Z", m_session.Output);
+                    m_session.Frames(20);
+                    m_session.Click("PanelBattleRecord/kickout_btn");
+                    m_session.Frames(20);
+                    m_session.Click("PanelBattleRecord/frame_jing/ScrollDataGrid/content/" + row + "/vote_btn");
+                    m_session.Frames(20);
+                    m_session.Click("PanelBattleKickReason/Button1");
+                    m_session.Frames(20);
+                    if (name == "Robot 1")
+                        other.Send("tos_fight_vote_kick", ("pro_or_con", 1));
+                    Assert.True(m_battle.WaitFor(name + " was kicked out."), m_session.Screen());
+                    m_session.Click("PanelTransparentTip/ButtonR");
+                }
+                Assert.DoesNotContain(global::졶.WorldManager.singleton.GetHeroList(), h => h.heroData.pid < 0);
                 Assert.True(mate.history.Count > 0 && mate.history[0].is_leave);
                 m_battle.EndAndLeave("PanelPersonRoom");
                 m_session.Click("PanelPersonRoom/back");

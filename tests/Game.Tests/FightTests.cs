@@ -23,7 +23,7 @@ namespace Game.Tests
 
         /// <summary>A room with the Team Battle rule and a robot added on side 2, started; the week's
         /// free hero (Medic, owned by nobody) picked.</summary>
-        void EnterRobotRoom()
+        internal void EnterRobotRoom()
         {
             m_session.LogIn();
             m_session.Click("PanelMain2/count/btnRoom");
@@ -49,7 +49,7 @@ namespace Game.Tests
         }
 
         /// <summary>Leaves the battle from its settings, back to the room, and leaves the room.</summary>
-        void Leave()
+        internal void Leave()
         {
             m_session.Click("PanelSBattle/setting_btn");
             m_session.Frames(30);
@@ -63,7 +63,7 @@ namespace Game.Tests
             m_session.Frames(20);
         }
 
-        static HeroBase Robot()
+        internal static HeroBase Robot()
         {
             return global::졶.WorldManager.singleton.GetHeroList().FirstOrDefault(h => h != HeroMain.singleton);
         }
@@ -90,7 +90,7 @@ namespace Game.Tests
             Leave();
         }
 
-        void Hold(string path, int frames)
+        internal void Hold(string path, int frames)
         {
             Assert.True(Player.Host.Hold(path, frames, m_session.Output), m_session.Output.ToString());
         }

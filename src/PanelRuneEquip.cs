@@ -486,6 +486,7 @@ public class PanelRuneEquip : BasePanel
 
     public override void OnDestroy()
     {
+        GameDispatcher.RemoveEventListener("mainplayer_level_up", UpdateView);
     }
 
     public override void Update()

@@ -486,7 +486,6 @@ public class PanelRuneEquip : BasePanel
 
     public override void OnDestroy()
     {
-        GameDispatcher.RemoveEventListener("mainplayer_level_up", UpdateView);
     }
 
     public override void Update()

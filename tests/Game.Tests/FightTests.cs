@@ -6,7 +6,7 @@ using Xunit;
 namespace Game.Tests
 {
     // Jobs 11 and 13: a room with a robot, the fight link to the battle stand-in (life, shots, death,
-    // revive, ammo), cancelling a search and the leisure mode.
+    // revive, ammo, a kill's hero broadcast), cancelling a search and the leisure mode.
     [Collection("game")]
     public class FightTests
     {
@@ -23,7 +23,7 @@ namespace Game.Tests
 
         /// <summary>A room with the Team Battle rule and a robot added on side 2, started; the week's
         /// free hero (Medic, owned by nobody) picked.</summary>
-        internal void EnterRobotRoom()
+        void EnterRobotRoom()
         {
             m_session.LogIn();
             m_session.Click("PanelMain2/count/btnRoom");
@@ -49,7 +49,7 @@ namespace Game.Tests
         }
 
         /// <summary>Leaves the battle from its settings, back to the room, and leaves the room.</summary>
-        internal void Leave()
+        void Leave()
         {
             m_session.Click("PanelSBattle/setting_btn");
             m_session.Frames(30);
@@ -63,7 +63,7 @@ namespace Game.Tests
             m_session.Frames(20);
         }
 
-        internal static HeroBase Robot()
+        static HeroBase Robot()
         {
             return global::졶.WorldManager.singleton.GetHeroList().FirstOrDefault(h => h != HeroMain.singleton);
         }
@@ -90,7 +90,7 @@ namespace Game.Tests
             Leave();
         }
 
-        internal void Hold(string path, int frames)
+        void Hold(string path, int frames)
         {
             Assert.True(Player.Host.Hold(path, frames, m_session.Output), m_session.Output.ToString());
         }
@@ -120,6 +120,31 @@ namespace Game.Tests
             }
             Assert.True(robot.heroData.alive);
             Assert.Equal(full, robot.heroData.CurLife);
+            Leave();
+        }
+
+        // Job 27: with a hero broadcast card in use, killing the robot shows the card's broadcast to the battle.
+        [Fact]
+        public void KillShowsTheHeroBroadcast()
+        {
+            m_session.LogIn();
+            NetClient.Send(new tos_player_gm { cmd = "add_item 5211 1" });
+            m_session.Frames(10);
+            m_session.Click("PanelMain2/count/rightBarContent/btnBroadCast");
+            m_session.Frames(30);
+            m_session.Click("PanelHeroBroadCast/smallbg/panelgroup/broadPanel/HeroTab/content/tabhas");
+            m_session.Frames(10);
+            m_session.Click("PanelHeroBroadCast/smallbg/panelgroup/broadPanel/HeroCardGrid/content/itemBroadcast0/Button");
+            m_session.Frames(30);
+            m_session.Click("PanelHeroBroadCast/back");
+            m_session.Frames(10);
+            EnterRobotRoom();
+            HeroBase robot = Robot();
+            for (int i = 0; i < 20 && robot.heroData.alive; i++)
+                Hold("PanelSBattle/Aim", 10);
+            m_session.Frames(5);
+            Assert.True(UIManager.IsOpen<PanelBattleBoardCast>());
+            Assert.Contains("Text \"Eliminated\"", m_session.Screen());
             Leave();
         }
 

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 27: notices and tips: the update bulletin, the tip that a level opens a feature and the hero broadcast in a battle.
+    // Job 27: notices and tips: the update bulletin and the tip that a level opens a feature.
     [Collection("game")]
     public class NoticeTests
     {
@@ -48,32 +48,6 @@ namespace Game.Tests
             Assert.Equal("New heroes\nNew maps", UnityEngine.GameObject.Find("PanelUpdateBulitin/scroll/content").GetComponent<UnityEngine.UI.Text>().text);
             m_session.Click("PanelEvent/bg/close");
             m_session.Frames(5);
-        }
-
-        // With a hero broadcast card in use, killing the robot shows the card's broadcast to the battle.
-        [Fact]
-        public void KillShowsTheHeroBroadcast()
-        {
-            m_session.LogIn();
-            NetClient.Send(new tos_player_gm { cmd = "add_item 5211 1" });
-            m_session.Frames(10);
-            m_session.Click("PanelMain2/count/rightBarContent/btnBroadCast");
-            m_session.Frames(30);
-            m_session.Click("PanelHeroBroadCast/smallbg/panelgroup/broadPanel/HeroTab/content/tabhas");
-            m_session.Frames(10);
-            m_session.Click("PanelHeroBroadCast/smallbg/panelgroup/broadPanel/HeroCardGrid/content/itemBroadcast0/Button");
-            m_session.Frames(30);
-            m_session.Click("PanelHeroBroadCast/back");
-            m_session.Frames(10);
-            FightTests fight = new FightTests(m_session);
-            fight.EnterRobotRoom();
-            HeroBase robot = FightTests.Robot();
-            for (int i = 0; i < 20 && robot.heroData.alive; i++)
-                fight.Hold("PanelSBattle/Aim", 10);
-            m_session.Frames(5);
-            Assert.True(UIManager.IsOpen<PanelBattleBoardCast>());
-            Assert.Contains("Text \"Eliminated\"", m_session.Screen());
-            fight.Leave();
         }
     }
 }

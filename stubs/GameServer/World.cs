@@ -93,8 +93,7 @@ namespace GameServer
         public bool over;
         public Dictionary<long, bool> kickVote;
         public long kicked;
-        // battle end and watching: kills by player, players watching, the timers of the end's steps and of votes, who skipped the play of the game
-        public Dictionary<long, int> kills = new Dictionary<long, int>();
+        // battle end and watching: players watching, the timers of the end's steps and of votes, who skipped the play of the game
         public List<long> watchers = new List<long>();
         public List<System.Threading.Timer> stepTimers = new List<System.Threading.Timer>();
         public HashSet<long> videoSkipped = new HashSet<long>();

@@ -125,7 +125,8 @@ public partial class ItemAutoAimSettingRender : ItemRender
     /// </summary>
     private ConfigBattleParamSettingLine GetSetting(ConfigBattleParamSetting setting, string find_key)
     {
-        return setting.GetLine(find_key);
+        int index;
+        return m_dicUserKeyToIndex.TryGetValue(find_key, out index) && index < setting.m_dataArr.Length ? setting.m_dataArr[index] : null;
     }
 
     /// <summary>

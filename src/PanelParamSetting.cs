@@ -1007,7 +1007,7 @@ public partial class PanelParamSetting : BasePanel
     /// </summary>
     private ConfigBattleParamSettingLine GetParamByKey(ConfigBattleParamSetting source, string key)
     {
-        return source.GetLine(key);
+        return source.m_dataArr[m_dicUserKeyToIndex[key]];
     }
 
     private void UpdateParamsValue(ConfigBattleParamSetting source, bool RestoreDefaultSetting = false)

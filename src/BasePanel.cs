@@ -41,6 +41,11 @@ public abstract class BasePanel
     private List<BasePanel> m_hiddenViews = new List<BasePanel>();
     private List<BasePanel> m_childPanels = new List<BasePanel>();
     private List<Action> m_removeListeners = new List<Action>();
+    /// <summary>
+    /// The panel's event listeners are off while it is hidden and on again when it shows.
+    /// </summary>
+    private List<Action> m_addListeners = new List<Action>();
+    private bool m_listening = true;
     private BasePanel m_parentPanel;
     private Transform m_parentLayer;
     private GameObject m_mask;
@@ -274,6 +279,8 @@ public abstract class BasePanel
             m_mask.SetActive(false);
         }
         m_go.SetActive(false);
+        m_removeListeners.ForEach(remove => remove());
+        m_listening = false;
         OnHide();
     }
 
@@ -293,6 +300,8 @@ public abstract class BasePanel
             m_removeListeners[i]();
         }
         m_removeListeners.Clear();
+        m_addListeners.Clear();
+        m_listening = true;
         NetClient.UnregisterHandlers(this);
         if (m_inited)
         {
@@ -353,6 +362,7 @@ public abstract class BasePanel
     public void AddEventListener(string eventName, EventCallback callBack)
     {
         GameDispatcher.AddEventListener(eventName, callBack);
+        m_addListeners.Add(() => GameDispatcher.AddEventListener(eventName, callBack));
         m_removeListeners.Add(() => GameDispatcher.RemoveEventListener(eventName, callBack));
     }
 
@@ -364,6 +374,7 @@ public abstract class BasePanel
     public void AddEventListener<T>(string eventName, EventCallback<T> callBack)
     {
         GameDispatcher.AddEventListener<T>(eventName, callBack);
+        m_addListeners.Add(() => GameDispatcher.AddEventListener<T>(eventName, callBack));
         m_removeListeners.Add(() => GameDispatcher.RemoveEventListener<T>(eventName, callBack));
     }
 
@@ -375,6 +386,7 @@ public abstract class BasePanel
     public void AddEventListener<T1, T2>(string eventName, EventCallback<T1, T2> callBack)
     {
         GameDispatcher.AddEventListener<T1, T2>(eventName, callBack);
+        m_addListeners.Add(() => GameDispatcher.AddEventListener<T1, T2>(eventName, callBack));
         m_removeListeners.Add(() => GameDispatcher.RemoveEventListener<T1, T2>(eventName, callBack));
     }
 
@@ -386,6 +398,7 @@ public abstract class BasePanel
     public void AddEventListener<T1, T2, T3>(string eventName, EventCallback<T1, T2, T3> callBack)
     {
         GameDispatcher.AddEventListener<T1, T2, T3>(eventName, callBack);
+        m_addListeners.Add(() => GameDispatcher.AddEventListener<T1, T2, T3>(eventName, callBack));
         m_removeListeners.Add(() => GameDispatcher.RemoveEventListener<T1, T2, T3>(eventName, callBack));
     }
 
@@ -397,6 +410,7 @@ public abstract class BasePanel
     public void AddEventListener<T1, T2, T3, T4>(string eventName, EventCallback<T1, T2, T3, T4> callBack)
     {
         GameDispatcher.AddEventListener<T1, T2, T3, T4>(eventName, callBack);
+        m_addListeners.Add(() => GameDispatcher.AddEventListener<T1, T2, T3, T4>(eventName, callBack));
         m_removeListeners.Add(() => GameDispatcher.RemoveEventListener<T1, T2, T3, T4>(eventName, callBack));
     }
 
@@ -408,6 +422,7 @@ public abstract class BasePanel
     public void AddEventListener<T1, T2, T3, T4, T5>(string eventName, EventCallback<T1, T2, T3, T4, T5> callBack)
     {
         GameDispatcher.AddEventListener<T1, T2, T3, T4, T5>(eventName, callBack);
+        m_addListeners.Add(() => GameDispatcher.AddEventListener<T1, T2, T3, T4, T5>(eventName, callBack));
         m_removeListeners.Add(() => GameDispatcher.RemoveEventListener<T1, T2, T3, T4, T5>(eventName, callBack));
     }
 
@@ -419,6 +434,7 @@ public abstract class BasePanel
     public void AddEventListener<T1, T2, T3, T4, T5, T6>(string eventName, EventCallback<T1, T2, T3, T4, T5, T6> callBack)
     {
         GameDispatcher.AddEventListener<T1, T2, T3, T4, T5, T6>(eventName, callBack);
+        m_addListeners.Add(() => GameDispatcher.AddEventListener<T1, T2, T3, T4, T5, T6>(eventName, callBack));
         m_removeListeners.Add(() => GameDispatcher.RemoveEventListener<T1, T2, T3, T4, T5, T6>(eventName, callBack));
     }
 
@@ -588,6 +604,11 @@ public abstract class BasePanel
             m_hiddenViews[i].ShowPanel();
         }
         m_hiddenViews.Clear();
+        if (!m_listening)
+        {
+            m_addListeners.ForEach(add => add());
+            m_listening = true;
+        }
         OnShow();
         if (m_onShown != null)
         {

@@ -231,6 +231,7 @@ public class Driver : MonoBehaviour
 
 						new ResourceItem("Text/ImageRefer", EResType.Text, 1, false),
 						new ResourceItem("Text/TextureRefer", EResType.Text, 1, false),
+						new ResourceItem("Text/Language", EResType.Text, 1, false),
 					};
 
         // Init runs only after every item in this batch is loaded.

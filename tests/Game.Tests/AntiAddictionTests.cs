@@ -49,6 +49,7 @@ namespace Game.Tests
             m_session.Frames(20);
             Assert.NotEqual(AntiAddictionState.Pass, AntiAddictionManager.Instance.state);
             Assert.Contains(LanguageManager.GetWord("PanelAntiAddiction.192c"), m_session.Screen());
+            Assert.DoesNotContain("\"PanelAntiAddiction.192c\"", m_session.Screen());
             m_session.Click("PanelAntiAddiction/PanelTip/background/btnOk");
             m_session.Type("PanelAntiAddiction/id", "11010519900101002X");
             m_session.Click("PanelAntiAddiction/Button");

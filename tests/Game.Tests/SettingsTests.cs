@@ -1,4 +1,6 @@
 extern alias server;
+using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests
@@ -35,6 +37,76 @@ namespace Game.Tests
             m_session.Click("PanelParamSetting/btnClose");
             m_session.Frames(10);
             Assert.DoesNotContain("PanelSetting", m_session.Screen());
+        }
+
+        static bool IsOn(string path) { return Player.Host.Find(path).GetComponent<Toggle>().isOn; }
+
+        // Job 23: slid values, the hand toggles (one of a pair) and a hero's aim assist read the same after the
+        // settings are closed and opened again; the music volume follows.
+        [Fact]
+        public void SettingsAreKeptAfterCloseAndReopen()
+        {
+            m_session.LogIn();
+            const string page = "PanelParamSetting/frame/ScrollDataGrid/content/offen/";
+            const string row = "PanelAutoAimSetting/frame/ScrollDataGrid/content/render1/KnifeAutoAim/";
+            m_session.Click("PanelHall/Setting");
+            m_session.Frames(30);
+            float sensity = GlobalBattleParams.singleton.GetBattleParam("Sensity"), music = AudioManager.MusicVolume;
+            Player.Host.Slide(page + "Sensity/SensitySlider", 0.3f, m_session.Output);
+            Player.Host.Slide(page + "Music/MusicSlider", 0.25f, m_session.Output);
+            m_session.Click(page + "HandTypeBtn/leftHand");
+            Assert.False(IsOn(page + "HandTypeBtn/rightHand"));
+            m_session.Click(page + "KnifeAutoAim/Setting");
+            m_session.Frames(20);
+            m_session.Click(row + "CloseKnifeAutoAim");
+            Assert.False(IsOn(row + "OpenKnifeAutoAim"));
+            m_session.Click("PanelAutoAimSetting/frame/background/btnlist/btnOk");
+            m_session.Click("PanelParamSetting/btnClose");
+            m_session.Frames(20);
+
+            m_session.Click("PanelHall/Setting");
+            m_session.Frames(30);
+            Assert.Equal(0.3f, Player.Host.Find(page + "Sensity/SensitySlider").GetComponent<Slider>().value);
+            Assert.Equal(0.25f, AudioManager.MusicVolume);
+            Assert.True(IsOn(page + "HandTypeBtn/leftHand"));
+            m_session.Click(page + "KnifeAutoAim/Setting");
+            m_session.Frames(20);
+            Assert.True(IsOn(row + "CloseKnifeAutoAim"));
+            m_session.Click(row + "OpenKnifeAutoAim");
+            m_session.Click("PanelAutoAimSetting/frame/background/btnlist/btnOk");
+            Player.Host.Slide(page + "Sensity/SensitySlider", sensity, m_session.Output);
+            Player.Host.Slide(page + "Music/MusicSlider", music, m_session.Output);
+            m_session.Click("PanelParamSetting/btnClose");
+            m_session.Frames(10);
+        }
+
+        // Job 23: in the battle's hero pick, Escape opens the exit menu and its game settings; after their Return
+        // Escape opens the menu again and the settings read the slid value. Back in the hall, no login form shows.
+        [Fact]
+        public void EscapeInBattleOpensTheGameSettingsAgain()
+        {
+            BattleTests battle = new BattleTests(m_session);
+            ConfigMallLine hero = battle.EnterBattle();
+            const string slider = "PanelGameSetting/Setting/SettingContent/Sensitive/Slider";
+            Player.Host.Key("Escape", 1);
+            m_session.Frames(10);
+            m_session.Click("PanelGameExit/background/btnlist/selectBtn");
+            m_session.Frames(10);
+            Assert.True(Player.Host.Slide(slider, 0.5f, m_session.Output), m_session.Output.ToString());
+            m_session.Click("PanelGameSetting/Setting/ReturnBtn");
+            m_session.Frames(10);
+            Assert.DoesNotContain("PanelGameExit", m_session.Screen());
+            Player.Host.Key("Escape", 1);
+            m_session.Frames(10);
+            Assert.Contains("PanelGameExit", m_session.Screen());
+            m_session.Click("PanelGameExit/background/btnlist/selectBtn");
+            m_session.Frames(10);
+            Assert.Equal(0.5f, Player.Host.Find(slider).GetComponent<Slider>().value);
+            m_session.Click("PanelGameSetting/Setting/ReturnBtn");
+            m_session.Frames(10);
+            battle.PickHero(hero);
+            battle.EndAndLeave();
+            Assert.DoesNotContain("simulateLogin", m_session.Screen());
         }
     }
 }

@@ -76,6 +76,7 @@ namespace Game.Tests
             m_session.Click("PanelAutoAimSetting/frame/background/btnlist/btnOk");
             Player.Host.Slide(page + "Sensity/SensitySlider", sensity, m_session.Output);
             Player.Host.Slide(page + "Music/MusicSlider", music, m_session.Output);
+            m_session.Click(page + "HandTypeBtn/rightHand");
             m_session.Click("PanelParamSetting/btnClose");
             m_session.Frames(10);
         }
@@ -86,7 +87,9 @@ namespace Game.Tests
         public void EscapeInBattleOpensTheGameSettingsAgain()
         {
             BattleTests battle = new BattleTests(m_session);
-            ConfigMallLine hero = battle.EnterBattle();
+            m_session.LogIn();
+            m_session.Click("PanelMain2/count/btnPVP");
+            Assert.True(battle.WaitFor("PanelSelectHero"), m_session.Screen());
             const string slider = "PanelGameSetting/Setting/SettingContent/Sensitive/Slider";
             Player.Host.Key("Escape", 1);
             m_session.Frames(10);
@@ -104,7 +107,11 @@ namespace Game.Tests
             Assert.Equal(0.5f, Player.Host.Find(slider).GetComponent<Slider>().value);
             m_session.Click("PanelGameSetting/Setting/ReturnBtn");
             m_session.Frames(10);
-            battle.PickHero(hero);
+            // the week's free hero (Medic), so no hero is given the player
+            m_session.Click("PanelSelectHero/count/Heros/content/btnHero1003");
+            m_session.Frames(10);
+            m_session.Click("PanelSelectHero/count/btnOK");
+            Assert.True(battle.WaitFor("PanelSBattle"), m_session.Screen());
             battle.EndAndLeave();
             Assert.DoesNotContain("simulateLogin", m_session.Screen());
         }

@@ -56,7 +56,8 @@ namespace UnityEngine
 		public static void OpenURL(string url) { Debug.Log("OpenURL: " + url); }
 		public static void Quit() { }
 
-		// Scenes hold nothing here: loading one destroys the objects not kept by DontDestroyOnLoad.
+		// Scenes hold nothing here but a blank placeholder of their floor: loading one destroys the objects not kept by
+		// DontDestroyOnLoad and lays the floor (Physics).
 		static string s_LoadedLevelName = "";
 		[Obsolete] public static string loadedLevelName { get { return s_LoadedLevelName; } }
 		[Obsolete] public static void LoadLevelAdditive(string name) { LoadSceneAsync(name, true); }
@@ -67,6 +68,7 @@ namespace UnityEngine
 			{
 				foreach (GameObject go in Engine.Roots()) if (!go.m_DontDestroy) Engine.DestroyNow(go);
 				s_LoadedLevelName = name;
+				Physics.LayFloor();
 				Time.LevelLoaded();
 				foreach (GameObject go in Engine.SceneObjects()) Engine.SendMessage(go, "OnLevelWasLoaded", 0);
 			}

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine): only the members this project calls.
-// Physics is plain: colliders and bodies keep their values, casts hit nothing, CharacterController.Move moves the transform.
+// Physics is plain: colliders and bodies keep their values, casts hit nothing but the floor a loaded scene lays (a
+// blank placeholder for the scene's floor), CharacterController.Move moves the transform and stops on that floor.
 using System;
 using System.Collections.Generic;
 
@@ -46,9 +47,10 @@ namespace UnityEngine
 		public Vector3 point { get; set; }
 		public Vector3 normal { get; set; }
 		public float distance { get; set; }
-		public Collider collider { get { return null; } }
-		public Rigidbody rigidbody { get { return null; } }
-		public Transform transform { get { return null; } }
+		internal Collider m_Collider;
+		public Collider collider { get { return m_Collider; } }
+		public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
+		public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
 	}
 
 	public struct ContactPoint
@@ -130,9 +132,18 @@ namespace UnityEngine
 		public Vector3 velocity { get; private set; }
 		public CollisionFlags Move(Vector3 motion)
 		{
-			transform.position += motion;
-			velocity = Time.deltaTime > 0 ? motion / Time.deltaTime : Vector3.zero;
-			return CollisionFlags.None;
+			Vector3 from = transform.position, to = from + motion;
+			CollisionFlags flags = CollisionFlags.None;
+			float floor;
+			if (Physics.FloorHeight(out floor) && from.y >= floor && to.y < floor)
+			{
+				to.y = floor;
+				flags = CollisionFlags.Below;
+			}
+			transform.position = to;
+			isGrounded = flags == CollisionFlags.Below;
+			velocity = Time.deltaTime > 0 ? (to - from) / Time.deltaTime : Vector3.zero;
+			return flags;
 		}
 	}
 
@@ -157,21 +168,51 @@ namespace UnityEngine
 		public static void IgnoreLayerCollision(int layer1, int layer2) { IgnoreLayerCollision(layer1, layer2, true); }
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore) { int k = Math.Min(layer1, layer2) * 32 + Math.Max(layer1, layer2); if (ignore) s_Ignored.Add(k); else s_Ignored.Remove(k); }
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { hitInfo = new RaycastHit(); return false; }
-		public static bool Raycast(Ray ray, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { hitInfo = new RaycastHit(); return false; }
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { return new RaycastHit[0]; }
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Inf, int layermask = DefaultRaycastLayers) { return new RaycastHit[0]; }
-		public static int RaycastNonAlloc(Ray ray, RaycastHit[] results, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { return 0; }
-		public static int RaycastNonAlloc(Vector3 origin, Vector3 direction, RaycastHit[] results, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { return 0; }
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) { return false; }
-		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers) { hitInfo = new RaycastHit(); return false; }
-		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { hitInfo = new RaycastHit(); return false; }
-		public static bool SphereCast(Ray ray, float radius, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { return false; }
-		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { hitInfo = new RaycastHit(); return false; }
-		public static RaycastHit[] SphereCastAll(Ray ray, float radius, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { return new RaycastHit[0]; }
-		public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { return new RaycastHit[0]; }
+		// The loaded scene's floor: a flat ground at height 0 (where the battle server's spawns stand) on the Default layer.
+		static Collider s_Floor;
+		internal static void LayFloor() { s_Floor = new GameObject("Floor").AddComponent<BoxCollider>(); }
+		internal static bool FloorHeight(out float height)
+		{
+			height = s_Floor != null && s_Floor.gameObject.activeInHierarchy ? s_Floor.transform.position.y : 0f;
+			return s_Floor != null && s_Floor.gameObject.activeInHierarchy;
+		}
+
+		// A sphere of the radius (0: a ray) cast from origin meets the floor from above.
+		static bool CastFloor(Vector3 origin, float radius, Vector3 direction, float maxDistance, int layerMask, out RaycastHit hitInfo)
+		{
+			hitInfo = new RaycastHit();
+			float floor;
+			Vector3 dir = direction.normalized;
+			if (!FloorHeight(out floor) || (layerMask & 1 << s_Floor.gameObject.layer) == 0 || dir.y >= 0f || origin.y - radius < floor)
+				return false;
+			float d = (origin.y - radius - floor) / -dir.y;
+			if (d > maxDistance)
+				return false;
+			hitInfo = new RaycastHit { point = origin + dir * d + Vector3.down * radius, normal = Vector3.up, distance = d, m_Collider = s_Floor };
+			return true;
+		}
+		static RaycastHit[] CastFloorAll(Vector3 origin, float radius, Vector3 direction, float maxDistance, int layerMask)
+		{
+			RaycastHit hit;
+			return CastFloor(origin, radius, direction, maxDistance, layerMask, out hit) ? new[] { hit } : new RaycastHit[0];
+		}
+		static int Fill(RaycastHit[] hits, RaycastHit[] results) { int n = Math.Min(hits.Length, results.Length); Array.Copy(hits, results, n); return n; }
+
+		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { RaycastHit hit; return CastFloor(origin, 0f, direction, maxDistance, layerMask, out hit); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { return CastFloor(origin, 0f, direction, maxDistance, layerMask, out hitInfo); }
+		public static bool Raycast(Ray ray, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { RaycastHit hit; return CastFloor(ray.origin, 0f, ray.direction, maxDistance, layerMask, out hit); }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { return CastFloor(ray.origin, 0f, ray.direction, maxDistance, layerMask, out hitInfo); }
+		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { return CastFloorAll(ray.origin, 0f, ray.direction, maxDistance, layerMask); }
+		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = Inf, int layermask = DefaultRaycastLayers) { return CastFloorAll(origin, 0f, direction, maxDistance, layermask); }
+		public static int RaycastNonAlloc(Ray ray, RaycastHit[] results, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { return Fill(RaycastAll(ray, maxDistance, layerMask), results); }
+		public static int RaycastNonAlloc(Vector3 origin, Vector3 direction, RaycastHit[] results, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { return Fill(RaycastAll(origin, direction, maxDistance, layerMask), results); }
+		public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers) { RaycastHit hit; return Linecast(start, end, out hit, layerMask); }
+		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers) { return CastFloor(start, 0f, end - start, (end - start).magnitude, layerMask, out hitInfo); }
+		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { return CastFloor(origin, radius, direction, maxDistance, layerMask, out hitInfo); }
+		public static bool SphereCast(Ray ray, float radius, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { RaycastHit hit; return CastFloor(ray.origin, radius, ray.direction, maxDistance, layerMask, out hit); }
+		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { return CastFloor(ray.origin, radius, ray.direction, maxDistance, layerMask, out hitInfo); }
+		public static RaycastHit[] SphereCastAll(Ray ray, float radius, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { return CastFloorAll(ray.origin, radius, ray.direction, maxDistance, layerMask); }
+		public static RaycastHit[] SphereCastAll(Vector3 origin, float radius, Vector3 direction, float maxDistance = Inf, int layerMask = DefaultRaycastLayers) { return CastFloorAll(origin, radius, direction, maxDistance, layerMask); }
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask = AllLayers) { return new Collider[0]; }
 	}
 }

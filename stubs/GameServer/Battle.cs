@@ -388,7 +388,7 @@ namespace GameServer
                 if (t.role.life == 0)
                     killed.Add(t);
             }
-            Console.WriteLine("[fight] shot by {0}: ammo {1}/{2}, {3} hit", a.role.id, a.ammo, a.clip, list.Count);
+            Console.WriteLine("[fight] shot by {0} at ({4:0.0}, {5:0.0}, {6:0.0}): ammo {1}/{2}, {3} hit", a.role.id, a.ammo, a.clip, list.Count, a.role.pos[0], a.role.pos[1], a.role.pos[2]);
             FightSend(s, f, new toc_fight_fire
             {
                 from = a.role.id, hitList = list.ToArray(), cameraRot = req.cameraRot, hitPos = req.hitPos, bullet_id = req.bullet_id,
@@ -508,6 +508,27 @@ namespace GameServer
             room.robots[id] = "Robot " + (-id);
             room.pos[id] = pos;
             SendRoom(s, room);
+        }
+
+        /// <summary>
+        /// GM: a robot joins the running battle on the camp asked, with the hero robot_id names (else the first
+        /// hero); everyone sees it join.
+        /// </summary>
+        static void On(Session s, tos_fight_add_robot req)
+        {
+            Fight f = s.Player?.fight;
+            if (f == null || f.over)
+                return;
+            int hero = Tables.Row("ConfigHero", "ID", req.robot_id.ToString()) != null ? req.robot_id : IntCell(Tables.Rows("ConfigHero")[0], "ID");
+            long pid = -1;
+            while (new List<Actor>(f.actors.Values).Exists(o => o.role.pid == pid))
+                pid--;
+            p_fight_role r = new p_fight_role { id = f.actors.Count + f.roles.Count + 1, pid = pid, camp = req.camp == 2 ? 2 : 1, name = req.name, level = 1, hero_id = hero, select_hero_id = hero, state = 1, disp_part = DispPart(null, hero) };
+            while (f.actors.ContainsKey(r.id))
+                r.id++;
+            AddActor(f, r, true);
+            FightSend(s, f, new toc_fight_join { role = r });
+            s.Send(new toc_fight_add_robot { actor = r.id, camp = r.camp, robot_id = req.robot_id, name = req.name });
         }
 
         /// <summary>

@@ -123,6 +123,24 @@ namespace Game.Tests
             Leave();
         }
 
+        // Job 13: a finger's drag on the joystick (in the editor the mouse with Alpha1 is the touch) walks the hero
+        // aside on the scene's floor, off the line to the robot: the stand-in's hit test then misses it.
+        [Fact]
+        public void JoystickDragMovesTheHeroOnTheGround()
+        {
+            EnterRobotRoom();
+            HeroBase robot = Robot();
+            int full = robot.heroData.CurLife;
+            Assert.True(Player.Host.Run("drag PanelSBattle/JoystickBackNew 100 0 60 200 200 Alpha1", m_session.Output));
+            m_session.Frames(10);
+            Assert.True(HeroMain.singleton.position.x > 5f, HeroMain.singleton.position.ToString());
+            Assert.InRange(HeroMain.singleton.position.y, -0.05f, 0.05f);
+            Hold("PanelSBattle/Aim", 2);
+            m_session.Frames(10);
+            Assert.Equal(full, robot.heroData.CurLife);
+            Leave();
+        }
+
         // Job 27: with a hero broadcast card in use, killing the robot shows the card's broadcast to the battle.
         [Fact]
         public void KillShowsTheHeroBroadcast()

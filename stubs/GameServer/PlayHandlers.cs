@@ -274,7 +274,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Ends a battle: the camp with more players left wins (camp 1 on a tie); each player gets
+        /// Ends a battle: the camp with more kills wins (the rule counts kills, robots' and kills of robots
+        /// included); on a tie winCamp, else the camp with more players left (camp 1 on a tie); each player gets
         /// the result and the settlement, and the battle counts for missions and the career.
         /// </summary>
         static void EndFight(Server server, Fight f, int winCamp)
@@ -286,7 +287,9 @@ namespace GameServer
             int[] count = new int[3];
             foreach (p_fight_role r in f.roles.Values)
                 count[Math.Min(2, Math.Max(0, r.camp))]++;
-            if (winCamp == 0)
+            if (f.campKills[1] != f.campKills[2])
+                winCamp = f.campKills[1] > f.campKills[2] ? 1 : 2;
+            else if (winCamp == 0)
                 winCamp = count[2] > count[1] ? 2 : 1;
             float time = (Environment.TickCount - f.start) / 1000f;
             List<p_result_player> players = new List<p_result_player>();
@@ -483,6 +486,14 @@ namespace GameServer
             Player p = s.World.Get(req.player_id);
             if (room != null && p != null && room.leader == s.Player.id && p.roomId == room.id && p != s.Player)
                 LeaveRoom(s, room, p, "kicked");
+            // a robot (negative id) leaves its seat
+            else if (room != null && room.leader == s.Player.id && room.robots.Remove(req.player_id))
+            {
+                room.pos.Remove(req.player_id);
+                foreach (long id in Members(room))
+                    Push(s, id, new toc_room_leave_room { player = req.player_id, reason = "kicked" });
+                SendRoom(s, room);
+            }
         }
 
         static void On(Session s, tos_room_invite req)

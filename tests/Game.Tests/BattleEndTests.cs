@@ -211,6 +211,43 @@ namespace Game.Tests
             Assert.True(m_battle.WaitFor("PanelMain2"), m_session.Screen());
         }
 
+        // Job 14: the battle's result follows the camps' kills: the player kills the player of the other side, who
+        // then ends the battle (GM) and loses it; the player's settlement shows the victory.
+        [Fact]
+        public void ResultGoesToTheCampWithMoreKills()
+        {
+            m_session.LogIn();
+            using (OtherClient other = new OtherClient(m_session.Server.Port))
+            {
+                server::GameServer.Player foe = other.LogIn(m_session.Server, "Loser1");
+                server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
+                m_session.Click("PanelMain2/count/btnRoom");
+                m_session.Frames(30);
+                other.Send("tos_room_accept_invite", ("room_id", me.roomId));
+                m_session.Frames(10);
+                Assert.Equal(0, m_session.Server.World.rooms[me.roomId].pos[foe.id] % 2);
+                ConfigMallLine hero = Array.Find(ConfigManager.GetConfig<ConfigMall>().m_dataArr, l => l.SubType == "HERO");
+                GmTests.Run(m_session, "item", "add_item " + hero.ItemId + " 1");
+                m_session.Click("PanelPersonRoom/startMatchBtn");
+                Assert.True(m_battle.WaitFor("PanelSelectHero"), m_session.Screen());
+                other.Send("tos_fight_change_hero", ("hero_id", hero.HeroId));
+                m_battle.PickHero(hero);
+                HeroBase target = global::졶.WorldManager.singleton.GetHeroList().Find(h => h.heroData.pid == foe.id);
+                for (int i = 0; i < 30 && target.heroData.alive; i++)
+                    Assert.True(Player.Host.Hold("PanelSBattle/Aim", 10, m_session.Output));
+                Assert.False(target.heroData.alive);
+                other.Send("tos_player_gm", ("cmd", "end_fight"));
+                Assert.True(m_battle.WaitFor("PanelRaise"), m_session.Screen());
+                Assert.Contains("Result \"Victory\"", m_session.Screen());
+                Assert.False(foe.history[0].is_win);
+                m_battle.EndAndLeave("PanelPersonRoom");
+                m_session.Click("PanelPersonRoom/back");
+                m_session.Frames(10);
+                m_session.Click("PanelTip/background/btnOk");
+                Assert.True(m_battle.WaitFor("PanelMain2"), m_session.Screen());
+            }
+        }
+
         // Job 26: in a battle with a teammate and a robot on the player's side, the scoreboard (Z) offers the vote
         // kick against each; the vote runs among the camp's players (robots don't vote: against the robot both
         // players vote, against the teammate the sponsor alone is the majority) and its result is shown and carried out.

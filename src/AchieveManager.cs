@@ -35,8 +35,8 @@ public partial class AchieveManager
     /// </summary>
     public static void RequestAchievement()
     {
-        NetClient.Send(new tos_player_achievement_data());
-		NetClient.Send(new tos_player_achievement_rewarded_time());
+        NetLayer.Send(new tos_player_achievement_data());
+		NetLayer.Send(new tos_player_achievement_rewarded_time());
 		
     }
 
@@ -286,7 +286,7 @@ public partial class AchieveManager
         if (achieve.stat == (int)Achieve_Stat.AS_FINISHED)
         {
 			m_rewardNum++;
-			NetClient.Send(new tos_player_achievement_rewarded_time());
+			NetLayer.Send(new tos_player_achievement_rewarded_time());
         }
         else if(achieve.stat == (int)Achieve_Stat.AS_REWARDED)
         {
@@ -294,7 +294,7 @@ public partial class AchieveManager
 			if(m_rewardNum<0){
 				m_rewardNum = 0;
 			}
-			NetClient.Send(new tos_player_achievement_rewarded_time());
+			NetLayer.Send(new tos_player_achievement_rewarded_time());
 		}
 		else{
 			check=false;

@@ -157,7 +157,7 @@ public class AntiAddictionManager
         Instance.rewardState = RewardState.Zero;
 
 		//不能参加
-		NetClient.Send(new tos_player_set_anti_addiction_rate());
+		ProtoHandler.SendProto(new tos_player_set_anti_addiction_rate());
     }
 
     private static void TimerRewardHalf()
@@ -183,7 +183,7 @@ public class AntiAddictionManager
         Instance.rewardState = RewardState.Half;
 
 		
-		NetClient.Send(new tos_player_set_anti_addiction_rate());
+		ProtoHandler.SendProto(new tos_player_set_anti_addiction_rate());
 	}
 
     private static void TimerPopRewardHalfMsg()

@@ -250,7 +250,7 @@ public class BarrierFiledSkill : SkillBase
         if (servant.servantData != null && servant.servantData.CurLife > 0)
         {
             tos_fight_reinhardt_barrier_switch msg = new tos_fight_reinhardt_barrier_switch();
-            NetClient.Send(msg);
+            NetLayer.Send(msg);
             return;
         }
         //调用基类的CastSkill进行切换

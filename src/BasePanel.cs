@@ -293,7 +293,7 @@ public abstract class BasePanel
             m_removeListeners[i]();
         }
         m_removeListeners.Clear();
-        NetClient.UnregisterHandlers(this);
+        NetHandlerRegistry.Unregister(this);
         if (m_inited)
         {
             OnDestroy();
@@ -553,7 +553,7 @@ public abstract class BasePanel
         }
         // Init runs on the active instance, as the prefab comes, so the components it adds wake.
         go.SetActive(true);
-        NetClient.RegisterHandlers(this);
+        NetHandlerRegistry.Register(this);
         Init();
         InitEvent();
         m_inited = true;

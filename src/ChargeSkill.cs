@@ -274,7 +274,7 @@ public class ChargeSkill : SkillBase
                 time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime,
                 type = 1
             };
-            NetClient.Send(msg);
+            NetLayer.Send(msg);
         }
 
         SBulletBase bullet = m_bulletMgr.GetBullet(m_bulletLineCfg);

@@ -26,8 +26,8 @@ public static class ConnectToServer
         int port = serverData.Int("port", 0);
 
         m_loginVerifySuccess = false;
-        NetClient.ServerHost = host;
-        NetClient.ServerPort = port;
+        NetLayer.ServerHost = host;
+        NetLayer.ServerPort = port;
         Debug.Log(string.Format("尝试连接服务器[{0}:{1}]", host, port));
 
         if (string.IsNullOrEmpty(host))
@@ -35,7 +35,7 @@ public static class ConnectToServer
             return 3;
         }
 
-        int connectResult = NetClient.ConnectTo(host, port);
+        int connectResult = NetLayer.ConnectTo(host, port);
         const int ConnectTimeOut = 2;
         // From two timeouts in a row, log sending to the server is switched on; any other result
         // resets the count.
@@ -44,7 +44,7 @@ public static class ConnectToServer
             m_timeoutCount++;
             if (m_timeoutCount >= 2)
             {
-                NetClient.AllowSendLogServer(true);
+                NetLayer.AllowSendLogServer(true);
             }
         }
         else
@@ -113,7 +113,7 @@ public static class ConnectToServer
             }
         }
 
-        NetClient.Send(new tos_login_verify()
+        NetLayer.Send(new tos_login_verify()
         {
             platform = i_platform,
             account = SdkManager.m_userName,
@@ -146,7 +146,7 @@ public static class ConnectToServer
         {
             toc_login_verify.RoleInfo role = proto.list[0];
             Debug.Log("验证成功，选择角色：" + role.name + "，id=" + role.id);
-            NetClient.Send(new tos_login_select() { id = role.id });
+            NetLayer.Send(new tos_login_select() { id = role.id });
             SdkManager.LogSelectServer(role.level.ToString(), role.name, SdkManager.m_serverId);
         }
         else
@@ -155,7 +155,7 @@ public static class ConnectToServer
             SdkManager.LogSelectServer("0", "", SdkManager.m_serverId);
             // The timestamp is only a placeholder name; the create handler renames it through
             // tos_player_change_nickname.
-            NetClient.Send(new tos_login_create() { name = TimeUtil.GetNowTimeStamp().ToString()});
+            NetLayer.Send(new tos_login_create() { name = TimeUtil.GetNowTimeStamp().ToString()});
             
             if (SdkManager.Enable && Driver.m_platform == EnumPlatform.web)
             {
@@ -180,12 +180,12 @@ public static class ConnectToServer
             DockingModule.DockingService.SendCreateRoleLog(proto.name);
         }
 
-        NetClient.Send(new tos_login_select() { id = proto.id });
+        NetLayer.Send(new tos_login_select() { id = proto.id });
         SdkManager.LogCreateRole(proto.id.ToString(), proto.name, SdkManager.m_serverId, SdkManager.m_serverName);
 
         PlayerPrefs.SetString("role", proto.name);
         PlayerPrefs.Save();
-        NetClient.Send(new tos_player_change_nickname() { nick = PinyinGen.GetName() });
+        NetLayer.Send(new tos_player_change_nickname() { nick = PinyinGen.GetName() });
     }
 
     /// <summary>

@@ -30,7 +30,7 @@ public class DeathZoneTrigger : MonoBehaviour
             info.bodyPart = 2;
             info.timeStamp = HeroMain.singleton.lastRecvUDPTime;
             infoArr[0] = info;
-            NetClient.Send(new tos_fight_fireg()
+            NetLayer.Send(new tos_fight_fireg()
             {
                 fromPos = hitPos,
                 hitList = infoArr,

@@ -15,7 +15,7 @@ public class Facade
 
 	public void RegisterEvent(object target)
 	{
-		NetClient.RegisterHandlers(target);
+		NetHandlerRegistry.Register(target);
 		if (target is BasePlayModel)
 		{
 			GamePlayModel = (BasePlayModel)target;
@@ -24,7 +24,7 @@ public class Facade
 
 	public void RemoveEvent(object target)
 	{
-		NetClient.UnregisterHandlers(target);
+		NetHandlerRegistry.Unregister(target);
 		if (GamePlayModel == target)
 		{
 			GamePlayModel = null;

@@ -36,7 +36,7 @@ public static class FriendModel
         if (force || CheckTimeGap(RequestKey, 10f))
         {
             m_logTime[RequestKey] = Time.time;
-            NetClient.Send(new tos_player_friend_data());
+            NetLayer.Send(new tos_player_friend_data());
             return true;
         }
 
@@ -54,7 +54,7 @@ public static class FriendModel
         if (force || CheckTimeGap(RequestKey, 10f))
         {
             m_logTime[RequestKey] = Time.time;
-            NetClient.Send(new tos_player_ideal_friend_info());
+            NetLayer.Send(new tos_player_ideal_friend_info());
             return true;
         }
 
@@ -67,7 +67,7 @@ public static class FriendModel
         if (force || CheckTimeGap(RequestKey, 10f))
         {
             m_logTime[RequestKey] = Time.time;
-            NetClient.Send(new tos_player_ideal_friend_op());
+            NetLayer.Send(new tos_player_ideal_friend_op());
             return true;
         }
 
@@ -383,7 +383,7 @@ public static class FriendModel
         if (force || CheckTimeGap(RequestKey, 10f))
         {
             m_logTime[RequestKey] = Time.time;
-            NetClient.Send(new tos_player_friend_rcmnd_list());
+            NetLayer.Send(new tos_player_friend_rcmnd_list());
             return true;
         }
         return false;
@@ -435,7 +435,7 @@ public static class FriendModel
 
     public static void GetViewPlayerById(long id)
     {
-        NetClient.Send(new tos_player_view_career_data() { player_id = id });
+        NetLayer.Send(new tos_player_view_career_data() { player_id = id });
     }
 
     /// <summary>
@@ -502,11 +502,11 @@ public static class FriendModel
             Toc_player_view_career_data (aaa);
         }
         else
-            NetClient.Send(new tos_player_view_career_data() { player_id = id });
+            NetLayer.Send(new tos_player_view_career_data() { player_id = id });
     }
     public static void GetViewPlayerByName(string name)
     {
-        NetClient.Send(new tos_player_view_career_data_by_name() { player_name = name });
+        NetLayer.Send(new tos_player_view_career_data_by_name() { player_name = name });
     }
 
     /// <summary>
@@ -516,15 +516,15 @@ public static class FriendModel
     {
         if (id == 0)
         {
-            NetClient.Send(new tos_player_view_career_data_by_name() { player_name = name });
+            NetLayer.Send(new tos_player_view_career_data_by_name() { player_name = name });
         }
         else
-            NetClient.Send(new tos_player_view_career_data() { player_id = id });
+            NetLayer.Send(new tos_player_view_career_data() { player_id = id });
     }
     #endregion
     #region 申请亲密度
     public static void ApplyCloseFriend(string mynick, string friendnick, long playerid, int relation_id) {
-        NetClient.Send (new tos_player_ideal_friend_apply () {
+        NetLayer.Send (new tos_player_ideal_friend_apply () {
             my_name = mynick,
             not_my_name = friendnick,
             player_id = playerid,
@@ -534,7 +534,7 @@ public static class FriendModel
     #endregion
     #region 删除亲密度
     public static void DeleteCloseFriend(long playerid) {
-        NetClient.Send (new tos_player_ideal_friend_delete () {
+        NetLayer.Send (new tos_player_ideal_friend_delete () {
             player_id = playerid
         });
     }
@@ -595,7 +595,7 @@ public static class FriendModel
     {
         if (roleId != 0)
         {
-            NetClient.Send(new tos_player_add_friend() {friend_id = roleId});
+            NetLayer.Send(new tos_player_add_friend() {friend_id = roleId});
         }
         else
         {
@@ -608,22 +608,22 @@ public static class FriendModel
     {
         if (roleId != 0)
         {
-            NetClient.Send(new tos_player_add_friend() { friend_id = roleId });
+            NetLayer.Send(new tos_player_add_friend() { friend_id = roleId });
         }
         else
         {
-            NetClient.Send(new tos_player_add_friend_by_name() { friend_name = name});
+            NetLayer.Send(new tos_player_add_friend_by_name() { friend_name = name});
         }
     }
 
     public static void AddFriend(string name)
     {
-        NetClient.Send(new tos_player_add_friend_by_name() {friend_name = name});
+        NetLayer.Send(new tos_player_add_friend_by_name() {friend_name = name});
     }
 
     public static void DelFriend(long roleId)
     {
-        NetClient.Send(new tos_player_del_friend() {friend_id = roleId});
+        NetLayer.Send(new tos_player_del_friend() {friend_id = roleId});
     }
     #endregion
     #region 黑名单相关
@@ -641,12 +641,12 @@ public static class FriendModel
 
     public static void AddBlackList(long roleId)
     {
-        NetClient.Send(new tos_player_add_black() {black_id = roleId});
+        NetLayer.Send(new tos_player_add_black() {black_id = roleId});
     }
 
     public static void RemoveBlackList(long roleId)
     {
-        NetClient.Send(new tos_player_del_black() {black_id = roleId});
+        NetLayer.Send(new tos_player_del_black() {black_id = roleId});
     }
     #endregion
     #region 举报
@@ -696,12 +696,12 @@ public static class FriendModel
         if (m_friendList.Count < friendCount)
         {
             isOk = false;
-            NetClient.Send(new tos_player_friend_data_by_page(){page = 2});
+            NetLayer.Send(new tos_player_friend_data_by_page(){page = 2});
         }
         if (m_fanList.Count < applyCount)
         {
             isOk = false;
-            NetClient.Send(new tos_player_fans_data_by_page() { page = 2 });
+            NetLayer.Send(new tos_player_fans_data_by_page() { page = 2 });
         }
         else
         {
@@ -710,7 +710,7 @@ public static class FriendModel
         if (m_blackList.Count < blackCount)
         {
             isOk = false;
-            NetClient.Send(new tos_player_black_data_by_page(){page = 2});
+            NetLayer.Send(new tos_player_black_data_by_page(){page = 2});
         }
         if (isOk)
             GameDispatcher.Dispatch("ui_relation_data_change");
@@ -728,7 +728,7 @@ public static class FriendModel
         {
             GameDispatcher.Dispatch("ui_relation_data_change");
         }
-        else NetClient.Send(new tos_player_friend_data_by_page(){page =  proto.page+1});
+        else NetLayer.Send(new tos_player_friend_data_by_page(){page =  proto.page+1});
     }
 
     static void Toc_player_fans_data_by_page(toc_player_fans_data_by_page proto)
@@ -738,7 +738,7 @@ public static class FriendModel
         {
             GameDispatcher.Dispatch("ui_relation_data_change");
         }
-        else NetClient.Send(new tos_player_fans_data_by_page() { page = proto.page + 1 });
+        else NetLayer.Send(new tos_player_fans_data_by_page() { page = proto.page + 1 });
     }
 
     static void Toc_player_black_data_by_page(toc_player_black_data_by_page proto)
@@ -748,7 +748,7 @@ public static class FriendModel
         { 
             GameDispatcher.Dispatch("ui_relation_data_change");
         }
-        else NetClient.Send(new tos_player_black_data_by_page() { page = proto.page + 1 });
+        else NetLayer.Send(new tos_player_black_data_by_page() { page = proto.page + 1 });
     }
 
     /// <summary>

@@ -47,6 +47,6 @@ public class HighLightsWriter : BattleRecordWriter
             EndRecord();
             return;
         }
-        NetClient.DealProto(name, proto);
+        ProtoHandler.DealProto(name, proto);
     }
 }

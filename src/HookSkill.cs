@@ -110,7 +110,7 @@ public class HookSkill : SkillBase
             time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime,
             type = 1,
         };
-        NetClient.Send(atk);
+        NetLayer.Send(atk);
 
         var startInfo = new SBulletManager.BulletFireParam()
         {

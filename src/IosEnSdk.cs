@@ -337,7 +337,7 @@ class IosEnSdk : IosSdkBase
             TipManager.Instance().ShowTip("Successfully invited");
             if (PanelInviteSDKFriend.m_friendName.Length > 0)
             {
-                NetClient.Send(new tos_player_social_invite_friends()
+                NetManager.Send(new tos_player_social_invite_friends()
                 {
                     platform = "fb",
                     ids = PanelInviteSDKFriend.m_friendName
@@ -382,7 +382,7 @@ class IosEnSdk : IosSdkBase
 #if UNITY_ANDROID
         UIManager.PopPanel<PanelInviteSDKFriend>(friendInfos.ToArray(), true, null);
 #elif UNITY_IPHONE
-        NetClient.Send(new tos_player_social_friends_info()
+        NetManager.Send(new tos_player_social_friends_info()
         {
             plat_uids = m_sdkFriendDataDic.Keys.ToArray()
         });
@@ -396,7 +396,7 @@ class IosEnSdk : IosSdkBase
         CDict result = CJsonHelper.Load(param) as CDict;
         string bindUserName = result.Str("username", "");
         SdkManager.appNSLog("bindUserName:" + result.Str("username", ""));
-        NetClient.Send(new tos_player_bind_account()
+        NetManager.Send(new tos_player_bind_account()
         {
             account = bindUserName
         });
@@ -408,7 +408,7 @@ class IosEnSdk : IosSdkBase
     /// <param name="message"></param>
     public void IOS_pellador_SdkFBShare(string message)
     {
-        NetClient.Send(new tos_player_social_action()
+        NetManager.Send(new tos_player_social_action()
         {
             action = 2
         });

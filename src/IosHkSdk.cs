@@ -255,7 +255,7 @@ class IosHkSdk : IosSdkBase
             TipManager.Instance().ShowTip("Successfully invited");
             if (PanelInviteSDKFriend.m_friendName.Length > 0)
             {
-                NetClient.Send(new tos_player_social_invite_friends()
+                NetManager.Send(new tos_player_social_invite_friends()
                 {
                     platform = "fb",
                     ids = PanelInviteSDKFriend.m_friendName
@@ -270,7 +270,7 @@ class IosHkSdk : IosSdkBase
         CDict result = CJsonHelper.Load(param) as CDict;
         string bindUserName = result.Str("username", "");
         SdkManager.appNSLog("bindUserName:" + result.Str("username", ""));
-        NetClient.Send(new tos_player_bind_account()
+        NetManager.Send(new tos_player_bind_account()
         {
             account = bindUserName
         });
@@ -282,7 +282,7 @@ class IosHkSdk : IosSdkBase
     /// <param name="message"></param>
     public void IOS_pellador_SdkFBShare(string message)
     {
-        NetClient.Send(new tos_player_social_action()
+        NetManager.Send(new tos_player_social_action()
         {
             action = 2
         });

@@ -57,10 +57,10 @@ public class ItemCropsShop : ItemRender
 				req.page_id = m_data.pageId;
 				// The request index is one-based while the data index is zero-based.
 				req.idx = m_data.index + 1;
-				NetClient.Send(req);
+				NetLayer.Send(req);
 				// Asks for the page again right after buying so the row refreshes with the new
 				// state.
-				NetClient.Send(new tos_corps_shop_info() { page_id = m_data.pageId });
+				NetLayer.Send(new tos_corps_shop_info() { page_id = m_data.pageId });
 			});
 		}
 	}

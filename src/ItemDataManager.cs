@@ -248,7 +248,7 @@ public static class ItemDataManager
 
     public static void SendDelItem(int id)
     {
-        NetClient.Send(new tos_player_del_item() { uid = id });
+        NetLayer.Send(new tos_player_del_item() { uid = id });
     }
 
     /// <summary>
@@ -278,20 +278,20 @@ public static class ItemDataManager
             // check is any bag, not this group.
             if (!IsBagHas(uid))
             {
-                NetClient.Send(new tos_player_equip_item() { group = groupId, uid = uid });
+                NetLayer.Send(new tos_player_equip_item() { group = groupId, uid = uid });
             }
         }
         else if (cfg.SubType == "WEAPON2")
         {
-            NetClient.Send(new tos_player_equip_item() { group = groupId, uid = GetDepotItem(1601).uid });
+            NetLayer.Send(new tos_player_equip_item() { group = groupId, uid = GetDepotItem(1601).uid });
         }
         else if (cfg.SubType == "DAGGER")
         {
-            NetClient.Send(new tos_player_equip_item() { group = groupId, uid = GetDepotItem(1701).uid });
+            NetLayer.Send(new tos_player_equip_item() { group = groupId, uid = GetDepotItem(1701).uid });
         }
         else if (cfg.SubType == "GRENADE")
         {
-            NetClient.Send(new tos_player_equip_item() { group = groupId, uid = GetDepotItem(1801).uid });
+            NetLayer.Send(new tos_player_equip_item() { group = groupId, uid = GetDepotItem(1801).uid });
         }
     }
 
@@ -1449,7 +1449,7 @@ public static class ItemDataManager
     static void SendUseItem(p_item data, int count)
     {
         // A count of -1 uses the whole stack.
-        NetClient.Send(new tos_player_use_item() { item_uid = data.uid, item_cnt = count == -1 ? data.item_cnt : count });
+        NetLayer.Send(new tos_player_use_item() { item_uid = data.uid, item_cnt = count == -1 ? data.item_cnt : count });
     }
 
     public static void UseItem(p_item data, int count = -1)
@@ -1899,13 +1899,13 @@ public static class ItemDataManager
 
             if (itemCfg.UseType == "add_experience_card")
             {
-                NetClient.Send(new tos_player_experience_card_data() { });
+                NetLayer.Send(new tos_player_experience_card_data() { });
                 return;
             }
             else if (itemCfg.UseType == "battle_win_times_reward")
             {
                 TipsManager.Instance.showTips("Double Card activated");
-                NetClient.Send(new tos_player_fight_reward_extra());
+                NetLayer.Send(new tos_player_fight_reward_extra());
             }
         }
     }
@@ -2657,7 +2657,7 @@ public static class ItemDataManager
             return;
         }
         // Sends one unit from the first gift stack.
-        NetClient.Send(new tos_player_send_mail_gift2() { cnt = 1, to_pid = pid, uid = gift.uid });
+        NetLayer.Send(new tos_player_send_mail_gift2() { cnt = 1, to_pid = pid, uid = gift.uid });
     }
 
     static Image GetOrCreateExperienceCardImage(Transform parent)

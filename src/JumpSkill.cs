@@ -219,7 +219,7 @@ public class JumpSkill : SkillBase
                     motion_params = new int[] { Skillid, progress, (int)(downSpeed * 1000f), (int)(upSpeed * 1000f), show ? 1 : 0, resetProcess ? 1 : 0 }
                 }
             };
-            NetClient.Send(jumpMotion);
+            NetLayer.Send(jumpMotion);
         }
     }
     public override void SetMotion(int[] motionParams, bool addOrRemove)

@@ -302,7 +302,7 @@ public class LaserSkill : SkillBase
                 time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime,
                 type = 1,
             };
-            NetClient.Send(packet);
+            NetLayer.Send(packet);
         }
         if (m_hero.heroData.alive)
         {

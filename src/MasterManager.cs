@@ -154,7 +154,7 @@ public class MasterManager {
 
     public static void Send_tos_master_apply_master(long id,string context)
     {
-        NetClient.Send(new tos_master_apply_master()
+        NetLayer.Send(new tos_master_apply_master()
         {
             id = id,
             context = context
@@ -162,7 +162,7 @@ public class MasterManager {
     }
     public static void Send_tos_master_agree_master(long id,bool agree)
     {
-        NetClient.Send(new tos_master_agree_master()
+        NetLayer.Send(new tos_master_agree_master()
         {
             id = id,
             agree = agree
@@ -172,7 +172,7 @@ public class MasterManager {
 
     public static void Send_tos_master_apply_apprentice(long id, string context)
     {
-        NetClient.Send(new tos_master_apply_apprentice()
+        NetLayer.Send(new tos_master_apply_apprentice()
         {
             id = id,
             context = context
@@ -180,7 +180,7 @@ public class MasterManager {
     }
     public static void Send_tos_master_agree_apprentice(long id, bool agree)
     {
-        NetClient.Send(new tos_master_agree_apprentice()
+        NetLayer.Send(new tos_master_agree_apprentice()
         {
             id = id,
             agree = agree
@@ -189,38 +189,38 @@ public class MasterManager {
 
     public static void Send_tos_master_list()
     {
-        NetClient.Send(new tos_master_list());
+        NetLayer.Send(new tos_master_list());
     }
 
     public static void Send_tos_master_apply_list()
     {
-        NetClient.Send(new tos_master_apply_list());
+        NetLayer.Send(new tos_master_apply_list());
     }
 
     public static void Send_tos_master_kick_master()
     {
-        NetClient.Send(new tos_master_kick_master());
+        NetLayer.Send(new tos_master_kick_master());
     }
     public static void Send_tos_master_kick_apprentice(long id)
     {
-        NetClient.Send(new tos_master_kick_apprentice() { id = id });
+        NetLayer.Send(new tos_master_kick_apprentice() { id = id });
     }
     public static void Send_tos_master_recom_master_list()
     {
-        NetClient.Send(new tos_master_recom_master_list());
+        NetLayer.Send(new tos_master_recom_master_list());
     }
     public static void Send_tos_master_recom_apprentice_list()
     {
-        NetClient.Send(new tos_master_recom_apprentice_list());
+        NetLayer.Send(new tos_master_recom_apprentice_list());
     }
     public static void Send_tos_master_info()
     {
-        NetClient.Send(new tos_master_info());
+        NetLayer.Send(new tos_master_info());
     }
 
     public static void Send_tos_master_disable_recieve_apply(bool disable_receive)
     {
-        NetClient.Send(new tos_master_disable_recieve_apply() { disable_recieve_apply = disable_receive });
+        NetLayer.Send(new tos_master_disable_recieve_apply() { disable_recieve_apply = disable_receive });
     }
     private static void Toc_master_agree_master(toc_master_agree_master proto)
     {

@@ -1,8 +1,8 @@
 using System;
 
 /// <summary>
-/// Marks a handler of the reply with this message id; NetClient calls it with the decoded toc
-/// object, like the Toc_typ_key methods found by name.
+/// Marks a handler of the reply with this message id; the network client calls it, by its
+/// Toc_typ_key name, with the decoded toc object.
 /// </summary>
 [AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
 public class MessageHandlerAttribute : Attribute

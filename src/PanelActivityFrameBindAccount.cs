@@ -38,7 +38,7 @@ public class PanelActivityFrameBindAccount : BasePanel {
         // Claims only while the button is enabled and the state is 2, so a second claim after
         // success is blocked once the button is disabled.
         if(m_btnGet.enabled && ActivityFrameDataManager.bindAccountState==2){
-            NetClient.Send(new tos_player_take_bind_account_reward());
+            NetLayer.Send(new tos_player_take_bind_account_reward());
         }
     }
 
@@ -67,7 +67,7 @@ public class PanelActivityFrameBindAccount : BasePanel {
     {
         // Asks for the reward state again on close so the stored state is current the next time
         // the panel opens.
-        NetClient.Send(new tos_player_bind_account_query_rewarded());
+        NetLayer.Send(new tos_player_bind_account_query_rewarded());
     }
     public override void OnBack()
     {
@@ -91,7 +91,7 @@ public class PanelActivityFrameBindAccount : BasePanel {
         {
             m_btnBind.gameObject.TrySetActive(false); 
             m_btnGet.gameObject.TrySetActive(true);
-            NetClient.Send(new tos_player_bind_account_query_rewarded());
+            NetLayer.Send(new tos_player_bind_account_query_rewarded());
         }
         else
         {

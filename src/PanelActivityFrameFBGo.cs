@@ -43,7 +43,7 @@ public class PanelActivityFrameFBGo : BasePanel
             TimerManager.SetTimeOut(5f, () =>
             {
                 Debug.LogWarning("已经点赞");
-                NetClient.Send(new tos_player_social_action() { action = 1 });
+                ProtoHandler.SendProto(new tos_player_social_action() { action = 1 });
                 Util.SetGoGrayShader(m_btnPraise.gameObject, true);
                 m_btnPraise.enabled = false;
             });
@@ -66,7 +66,7 @@ public class PanelActivityFrameFBGo : BasePanel
     public override void OnHide()
     {
         // Hiding the panel always reports the social state, whether or not a like was sent.
-        NetClient.Send(new tos_player_social_state() { action = 1});
+        ProtoHandler.SendProto(new tos_player_social_state() { action = 1});
     }
 
     public override void OnBack()

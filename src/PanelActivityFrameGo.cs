@@ -56,7 +56,7 @@ public class PanelActivityFrameGo : BasePanel
         // nothing on click.
         if (eventStatus == 1)
         {
-            NetClient.Send(new tos_player_take_event_reward() { event_id = m_eventList.Id });
+            NetLayer.Send(new tos_player_take_event_reward() { event_id = m_eventList.Id });
         }
         else if (eventStatus == 0)
         {

@@ -62,7 +62,7 @@ public class PanelActivityFrameInviteBack : BasePanel
         // were.
         if (m_params == null || m_params.Length <= 0)
         {
-            NetClient.Send(new tos_player_get_oldplayer_gift_info());
+            NetLayer.Send(new tos_player_get_oldplayer_gift_info());
             return;
         }
         
@@ -91,7 +91,7 @@ public class PanelActivityFrameInviteBack : BasePanel
         // The invite code shown and copied is the player's role id.
         m_txtCode.text = PlayerSystem.roleId.ToString();
 
-        NetClient.Send(new tos_player_get_oldplayer_gift_info());
+        NetLayer.Send(new tos_player_get_oldplayer_gift_info());
 
     }
 

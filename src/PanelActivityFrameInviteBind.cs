@@ -64,7 +64,7 @@ public class PanelActivityFrameInviteBind : BasePanel
             // long range, shows an error tip.
             if (long.TryParse(strId, out friendId))
             {
-                NetClient.Send(new tos_player_oldplayer_invite() { player_id = friendId });
+                NetLayer.Send(new tos_player_oldplayer_invite() { player_id = friendId });
             }
             else
             {

@@ -60,7 +60,7 @@ public class PanelActivityFrameLikeGo : BasePanel
         if (ActivityFrameDataManager.commentState == 0)
         {
             // The comment is reported after a 5 second delay, and only while commentState is 0.
-            TimerManager.SetTimeOut(5f, () => { NetClient.Send(new tos_player_comment_guide_comment()); }, true);
+            TimerManager.SetTimeOut(5f, () => { NetLayer.Send(new tos_player_comment_guide_comment()); }, true);
         }
     }
 
@@ -69,7 +69,7 @@ public class PanelActivityFrameLikeGo : BasePanel
         // The button's enabled flag blocks a second claim after the reward reply disables it.
         if (m_btnGet.enabled && ActivityFrameDataManager.commentState == 1)
         {
-            NetClient.Send(new tos_player_take_comment_reward());
+            NetLayer.Send(new tos_player_take_comment_reward());
         }
     }
 
@@ -77,7 +77,7 @@ public class PanelActivityFrameLikeGo : BasePanel
     public override void OnShow()
     {
         // The info request leads to UpdateComment via ACTIVITYFRAME_UPDATE_COMMENT.
-        NetClient.Send(new tos_player_view_comment_guide_info());
+        NetLayer.Send(new tos_player_view_comment_guide_info());
     }
 
     private void UpdateComment(long startTime)
@@ -116,7 +116,7 @@ public class PanelActivityFrameLikeGo : BasePanel
     /// <summary>
     /// The info is also requested on hide so the shared state stays current.
     /// </summary>
-    public override void OnHide() { NetClient.Send(new tos_player_view_comment_guide_info()); }
+    public override void OnHide() { NetLayer.Send(new tos_player_view_comment_guide_info()); }
 
     public override void OnBack() { }
 
@@ -155,7 +155,7 @@ public class PanelActivityFrameLikeGo : BasePanel
         // Switching buttons right away gives feedback before the refreshed info arrives.
         m_btnComment.gameObject.TrySetActive(false);
         m_btnGet.gameObject.TrySetActive(true);
-        NetClient.Send(new tos_player_view_comment_guide_info());
+        NetLayer.Send(new tos_player_view_comment_guide_info());
     }
 
     private void Toc_player_take_comment_reward(toc_player_take_comment_reward data)
@@ -166,6 +166,6 @@ public class PanelActivityFrameLikeGo : BasePanel
         // enables it again.
         m_btnGet.enabled = false;
         Util.SetGoGrayShader(m_btnGet.gameObject, true);
-        NetClient.Send(new tos_player_view_comment_guide_info());
+        NetLayer.Send(new tos_player_view_comment_guide_info());
     }
 }

@@ -314,7 +314,7 @@ public class PanelActivityFrameList : BasePanel
         //领取按钮监听函数 
         private void onClickBtnGetHandler(GameObject target, UnityEngine.EventSystems.PointerEventData eventData)
         {
-            NetClient.Send(new tos_player_take_event_reward() { event_id = m_dataCfg.Id });
+            ProtoHandler.SendProto(new tos_player_take_event_reward() { event_id = m_dataCfg.Id });
         }
         //  去完成按钮监听函数 
         private void onClickBtnGoHandler(GameObject target, UnityEngine.EventSystems.PointerEventData eventData)

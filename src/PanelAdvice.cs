@@ -68,7 +68,7 @@ public class PanelAdvice : BasePanel
 		tos_player_complain msg = new tos_player_complain();
 		msg.complain_type = m_type;
 		msg.content = m_adviceInput.text;
-		NetClient.Send(msg);
+		NetLayer.Send(msg);
 
 		// The success toast shows right after sending, without waiting for a server reply.
 		TipsManager.Instance.ShowTips("Successfully submitted the feedback. Thanks for your participation.");

@@ -87,7 +87,7 @@ public class PanelAntiAddiction : BasePanel
         }
 
 
-        NetClient.Send(new tos_player_anti_addiction(){player_name = m_nameInput.text.Trim(),id = m_idInput.text.Trim()});
+        ProtoHandler.SendProto(new tos_player_anti_addiction(){player_name = m_nameInput.text.Trim(),id = m_idInput.text.Trim()});
     }
 
     bool IDCheck(string id)

@@ -159,7 +159,7 @@ public class PanelBanChat : BasePanel
         public void BanPlayer()
         {
             // The config id is narrowed to a byte, so entries past position 255 wrap around.
-            NetClient.Send(new tos_player_ban_chat() { cfg_id = (byte)info.configid, player_id = info.playerid });
+            NetLayer.Send(new tos_player_ban_chat() { cfg_id = (byte)info.configid, player_id = info.playerid });
         }
 
         protected override void OnSetData(object data)

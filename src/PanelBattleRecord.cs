@@ -220,7 +220,7 @@ public class PanelBattleRecord : BasePanel {
 				btnspt = "Cancel";
 			}
 			// The panel is hidden before the leave request is sent; cancelling also hides it.
-			UIManager.ShowTipPanel(text, () => {HidePanel();NetClient.Send(new tos_fight_leave (){
+			UIManager.ShowTipPanel(text, () => {HidePanel();NetLayer.Send(new tos_fight_leave (){
 				is_kick_out = true
 				});}, HidePanel, false, true, title, btnspt);
         };
@@ -237,7 +237,7 @@ public class PanelBattleRecord : BasePanel {
 
     void OnKickOutSb() {
         // Only asks the server whether a kick vote is allowed; the answer is handled elsewhere.
-        NetClient.Send(new tos_fight_can_vote_kick());
+        NetLayer.Send(new tos_fight_can_vote_kick());
     }
 
     void OnItemSelected(object data) {

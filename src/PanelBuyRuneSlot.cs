@@ -77,7 +77,7 @@ public class PanelBuyRuneSlot : BasePanel
             if (m_DiamondEnough)
             {
                 // For a page purchase, index holds m_params[1], not m_params[0].
-                NetClient.Send(new tos_player_buy_rune_page() { page_id = index });
+                NetLayer.Send(new tos_player_buy_rune_page() { page_id = index });
                 HidePanel();
                 return;
             }
@@ -91,7 +91,7 @@ public class PanelBuyRuneSlot : BasePanel
             }
             if (m_moneyEnough)
             {
-                NetClient.Send(new tos_player_buy_rune_pos() { idx = index });
+                NetLayer.Send(new tos_player_buy_rune_pos() { idx = index });
                 HidePanel();
             }
         }

@@ -98,7 +98,7 @@ public class PanelBuyWeapon : BasePanel
                         string cancel = "Cancel";
                         UIManager.ShowTipPanel(desc, delegate
                         {
-                            NetClient.Send(new tos_player_buy_mall_item() {
+                            NetLayer.Send(new tos_player_buy_mall_item() {
                                 cnt = 1,
                                 mall_id = data.malldata.ID,
                                 money_type_index = index + 1
@@ -116,7 +116,7 @@ public class PanelBuyWeapon : BasePanel
                         // The check here uses the undiscounted price, so it can differ from the
                         // cost shown in the dialog.
                         if (Game.PlayerProxy.CheckMoney(info.costdata.price, info.costdata.moneytype, null)) {
-                            NetClient.Send(new tos_player_buy_mall_item() {
+                            NetLayer.Send(new tos_player_buy_mall_item() {
                                 cnt = 1,
                                 mall_id = data.malldata.ID,
                                 money_type_index = index + 1

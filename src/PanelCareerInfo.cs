@@ -87,7 +87,7 @@ public class PanelCareerInfo : BasePanel {
             toc_player_view_career_data toc = m_params[0] as toc_player_view_career_data;
 
             playerid = toc.player_id;
-            NetClient.Send(new tos_player_view_card_info { player_id = playerid });
+            NetLayer.Send(new tos_player_view_card_info { player_id = playerid });
             // The mentorship tab appears only at level 5 or above.
             ToggleMaster.TrySetActive(toc.level >= 5);
             AchieveManager.RequestAchievement();

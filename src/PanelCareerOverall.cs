@@ -238,8 +238,8 @@ class PanelCareerOverall:BasePanel
         btnAddFriend.TrySetActive(!FriendModel.IsFriend(playerId) && (playerId != PlayerSystem.roleId));
         // Only the viewer's own avatar reacts to a click that opens the icon picker.
         UGUIClickHandler.Get(m_roleIcon.gameObject).enabled = playerId == PlayerSystem.roleId;
-        NetClient.Send(new tos_player_hero_degree());
-        NetClient.Send(new tos_player_query_ban_chat_data() { player_id = playerId });
+        NetLayer.Send(new tos_player_hero_degree());
+        NetLayer.Send(new tos_player_query_ban_chat_data() { player_id = playerId });
     }
     private void Toc_player_query_ban_chat_data(toc_player_query_ban_chat_data data)
     {
@@ -306,7 +306,7 @@ class PanelCareerOverall:BasePanel
     }
     public void ReqCareerInfo(long playerId)
     {
-        NetClient.Send(new tos_player_view_career_data() { player_id = playerId });
+        NetLayer.Send(new tos_player_view_career_data() { player_id = playerId });
     }
 
     void Toc_player_view_career_data(toc_player_view_career_data data)
@@ -495,11 +495,11 @@ class PanelCareerOverall:BasePanel
     /// </summary>
     private void Toc_player_unban_chat(toc_player_unban_chat data)
     {
-        NetClient.Send(new tos_player_query_ban_chat_data() { player_id = playerId });
+        NetLayer.Send(new tos_player_query_ban_chat_data() { player_id = playerId });
     }
     private void UpdateBan()
     {
-        NetClient.Send(new tos_player_query_ban_chat_data() { player_id = playerId });
+        NetLayer.Send(new tos_player_query_ban_chat_data() { player_id = playerId });
     }
 
  private GameObject btnAddFriend;

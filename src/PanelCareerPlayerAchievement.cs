@@ -103,7 +103,7 @@ public class PanelCareerPlayerAchievement : BasePanel
             // can fire DataItemClick more than once.
             Grid.onItemSelected += DataItemClick;
 
-            NetClient.Send(new tos_player_my_ranks()
+            NetLayer.Send(new tos_player_my_ranks()
             {
                 name = "achievement"
             });
@@ -120,7 +120,7 @@ public class PanelCareerPlayerAchievement : BasePanel
             Grid.SetItemRender(m_tran.Find("List/Grid/content/render"), typeof(ItemAchieveDataRender_2));
             Grid.onItemSelected += DataItemClick;
 
-            NetClient.Send(new tos_player_view_ranks()
+            NetLayer.Send(new tos_player_view_ranks()
             {
                 player_id = playerId,
                 name = "achievement"

@@ -77,7 +77,7 @@ public class PanelChipStrengthen : BasePanel
 		{
 			tos_player_strengthen_chip cmd = new tos_player_strengthen_chip();
 			cmd.uid = m_pitem.uid;
-			NetClient.Send(cmd);
+			NetLayer.Send(cmd);
 		}
 
 		m_btnStrengthen.interactable = false;

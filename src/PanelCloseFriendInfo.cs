@@ -65,7 +65,7 @@ public class PanelCloseFriendInfo : BasePanel
         else
         {
             //向服务器请求密友数据
-            NetClient.Send(new tos_player_get_ideal_friend_info(){player_id = playerId});
+            NetLayer.Send(new tos_player_get_ideal_friend_info(){player_id = playerId});
         }
     }
 

@@ -99,7 +99,7 @@ public class PanelCorpsList : BasePanel
         }
         tos_corps_apply_enter tos = new tos_corps_apply_enter();
         tos.corps_id = corps.corps_id;
-        NetClient.Send(tos);
+        NetLayer.Send(tos);
     }
 
     private void OnToggleRecommendClick(UnityEngine.GameObject go, PointerEventData eventData)
@@ -211,7 +211,7 @@ public class PanelCorpsList : BasePanel
         if (CorpsDataManager.m_corpsData == null || CorpsDataManager.m_corpsData.corps_id == 0)
         {
             tos_corps_recmd_list tos = new tos_corps_recmd_list();
-            NetClient.Send(tos);
+            NetLayer.Send(tos);
 
             ExtendFuncHelper.TrySetActive(m_toggleRecommend, true);
             ExtendFuncHelper.TrySetActive(m_toggleRank, true);
@@ -295,7 +295,7 @@ public class PanelCorpsList : BasePanel
             tos_corps_view_info tos = new tos_corps_view_info();
             tos.corps_id = corpInfo.corps_id;
 
-            NetClient.Send(tos);
+            NetLayer.Send(tos);
         }
 
     public void UpdateCorpsList()
@@ -384,14 +384,14 @@ public class PanelCorpsList : BasePanel
         {
             tos_corps_get_prepare_list tos = new tos_corps_get_prepare_list();
             tos.page = CorpsDataManager.m_iCurCorpsPage;
-            NetClient.Send(tos);
+            NetLayer.Send(tos);
         }
         else
         {
             tos_corps_get_list tos = new tos_corps_get_list();
             tos.page = CorpsDataManager.m_iCurCorpsPage;
             tos.type = CorpsDataManager.m_iCurCorpsListType;
-            NetClient.Send(tos);
+            NetLayer.Send(tos);
         }
     }
 
@@ -415,14 +415,14 @@ public class PanelCorpsList : BasePanel
         {
             tos_corps_get_prepare_list tos = new tos_corps_get_prepare_list();
             tos.page = CorpsDataManager.m_iCurCorpsPage;
-            NetClient.Send(tos);
+            NetLayer.Send(tos);
         }
         else
         {
             tos_corps_get_list tos = new tos_corps_get_list();
             tos.page = CorpsDataManager.m_iCurCorpsPage;
             tos.type = CorpsDataManager.m_iCurCorpsListType;
-            NetClient.Send(tos);
+            NetLayer.Send(tos);
         }
     }
 
@@ -439,7 +439,7 @@ public class PanelCorpsList : BasePanel
             tos_corps_search_name tos = new tos_corps_search_name();
             tos.corps_name = PanelCorps.search_key;
             tos.type = CorpsDataManager.m_iCurCorpsListType;
-            NetClient.Send(tos);
+            NetLayer.Send(tos);
         }
         else
         {
@@ -469,7 +469,7 @@ public class PanelCorpsList : BasePanel
             tos_corps_search_name tos = new tos_corps_search_name();
             tos.corps_name = PanelCorps.search_key;
             tos.type = CorpsDataManager.m_iCurCorpsListType;
-            NetClient.Send(tos);
+            NetLayer.Send(tos);
         }
     }
 
@@ -496,7 +496,7 @@ public class PanelCorpsList : BasePanel
             tos_corps_apply_enter tos = new tos_corps_apply_enter();
             tos.corps_id = corpInfo.corps_id;
 
-            NetClient.Send(tos);
+            NetLayer.Send(tos);
 
         }, null, true);
     }
@@ -519,7 +519,7 @@ public class PanelCorpsList : BasePanel
         tos_corps_apply_enter tos = new tos_corps_apply_enter();
         tos.corps_id = corpInfo.corps_id;
 
-        NetClient.Send(tos);
+        NetLayer.Send(tos);
     }
 
     public override void OnHide()

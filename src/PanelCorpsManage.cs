@@ -441,7 +441,7 @@ internal class PanelCorpsManage : BasePanel
                 string msg = "Confirm to leave and disband the corps? If so, Corps Activity will be cleared and can't be restored.";
                 UIManager.ShowTipPanel(msg, () =>
                 {
-                    NetClient.Send(new tos_corps_dismiss());
+                    NetLayer.Send(new tos_corps_dismiss());
                 }, null);
             }
             else
@@ -454,7 +454,7 @@ internal class PanelCorpsManage : BasePanel
             string msg = "Do you want to leave the Corps?";
             UIManager.ShowTipPanel(msg, () =>
             {
-                NetClient.Send(new tos_corps_quit());
+                NetLayer.Send(new tos_corps_quit());
             }, null);
         }
     }
@@ -504,7 +504,7 @@ internal class PanelCorpsManage : BasePanel
         string msg = string.Format("Do you want to transfer the Leader to {0}", item.name);
         UIManager.ShowTipPanel(msg, () =>
         {
-            NetClient.Send(new tos_corps_set_leader { leader_id = item.id });
+            NetLayer.Send(new tos_corps_set_leader { leader_id = item.id });
         }, null);
     }
 
@@ -571,7 +571,7 @@ internal class PanelCorpsManage : BasePanel
         msg = string.Format("Confirm to kick <color=#ffff00>[{0}]</color> out of the corps? If so, Corps Activity contributed by the target today will be deducted.", item.name);
         UIManager.ShowTipPanel(msg, () =>
         {
-             NetClient.Send(new tos_corps_kick_member { member_id = item.id });
+             NetLayer.Send(new tos_corps_kick_member { member_id = item.id });
         }, null);
     }
     #endregion

@@ -189,7 +189,7 @@ internal class PanelCorpsMatch : BasePanel
             this.toggleScore.isOn = false;
             // The invite and member-score tabs both request fresh clan data instead of drawing
             // immediately. UpdateList later picks the renderer from whichever toggle is on.
-            NetClient.Send(new tos_corps_get_data());
+            NetManager.Send(new tos_corps_get_data());
         }
         else if (this.lastTab == this.corpsList)
         {
@@ -207,7 +207,7 @@ internal class PanelCorpsMatch : BasePanel
             this.toggleInvite.isOn = false;
             this.toggleCorps.isOn = false;
             this.toggleScore.isOn = true;
-            NetClient.Send(new tos_corps_get_data());
+            NetManager.Send(new tos_corps_get_data());
         }
     }
 
@@ -232,7 +232,7 @@ internal class PanelCorpsMatch : BasePanel
             {
                 UIManager.ShowTipPanel("Please leave the team first and then you can join Corps Match. \nContinue?", delegate
                 {
-                    NetClient.Send(new tos_team_leave
+                    NetManager.Send(new tos_team_leave
                     {
                         msg = ""
                     });
@@ -258,7 +258,7 @@ internal class PanelCorpsMatch : BasePanel
             {
                 UIManager.ShowTipPanel("Please leave the team first and then you can join Corps Match. \nContinue?", delegate
                 {
-                    NetClient.Send(new tos_team_leave
+                    NetManager.Send(new tos_team_leave
                     {
                         msg = ""
                     });

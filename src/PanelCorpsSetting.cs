@@ -183,7 +183,7 @@ public class PanelCorpsSetting : BasePanel
             rank = -1;
             break;
         }
-        NetClient.Send(new tos_corps_set_enter_rank(){rank = rank});
+        NetLayer.Send(new tos_corps_set_enter_rank(){rank = rank});
 
         HidePanel();
     }

@@ -90,7 +90,7 @@ public class PanelDailyMission : BasePanel
 	public override void OnShow()
 	{
 		//弹出任务界面时，最那新数据
-        NetClient.Send(new tos_player_mission_data());
+        NetLayer.Send(new tos_player_mission_data());
         UpdateView();
 	}
 

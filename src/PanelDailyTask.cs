@@ -152,9 +152,9 @@ public class PanelDailyTask : BasePanel
         // Activity totals arrive asynchronously; UpdateView runs right away from cached mission
         // data and does not wait for these replies.
         tos_base tos = new tos_player_daily_mission_activity();
-        NetClient.Send(tos);
+        NetManager.Send(tos);
         tos_base tosWeekly = new tos_player_weekly_mission_activity();
-        NetClient.Send(tosWeekly);
+        NetManager.Send(tosWeekly);
         UpdateView();
     }
     public void UpdateView()

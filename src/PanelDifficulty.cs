@@ -68,7 +68,7 @@ public class PanelDifficulty : BasePanel
         // The mark is set before the request goes out, so it is already in place when the reply
         // arrives.
         PlayerDataManager.SetNetCmdMark(103);
-        NetClient.Send(new tos_player_start_match
+        NetLayer.Send(new tos_player_start_match
         {
             match_type = "pve",
             stage = difficulty,

@@ -448,8 +448,8 @@ internal class PanelEvent : BasePanel
 
         // Requests comment and bind-account reward state; the replies presumably trigger
         // ui_bubble_change.
-        NetClient.Send(new tos_player_view_comment_guide_info());
-        NetClient.Send(new tos_player_bind_account_query_rewarded());
+        NetLayer.Send(new tos_player_view_comment_guide_info());
+        NetLayer.Send(new tos_player_bind_account_query_rewarded());
     }
 
     /// <summary>

@@ -45,7 +45,7 @@ public class PanelFirstPay: BasePanel
 			// before the server replies.
 			if (m_btnGet.enabled)
 			{
-				NetClient.Send(new tos_player_take_event_reward
+				NetManager.Send(new tos_player_take_event_reward
 				{
 					event_id = 1607
 				});

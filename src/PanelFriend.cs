@@ -633,14 +633,14 @@ public class PanelFriend : BasePanel
     {
         tos_player_refuse_fan refFan = new tos_player_refuse_fan();
         refFan.fan_id = m_curSelected.player_id;
-        NetClient.Send(refFan);
+        NetLayer.Send(refFan);
     }
 
     private void OnClickAgree(GameObject target, PointerEventData eventData)
     {
         tos_player_agree_fan agree = new tos_player_agree_fan();
         agree.fan_id = m_curSelected.player_id;
-        NetClient.Send(agree);
+        NetLayer.Send(agree);
     }
 
     /// <summary>
@@ -900,7 +900,7 @@ public class PanelFriend : BasePanel
         }
         else if (subType == "Observe")
         {
-            NetClient.Send(new tos_player_follow_player_fight() { player_id = info.m_data.player_id });
+            NetLayer.Send(new tos_player_follow_player_fight() { player_id = info.m_data.player_id });
         }
     }
 

@@ -48,7 +48,7 @@ public class PanelGift : BasePanel
         // typed; an empty field is sent as it is.
         string cdkey = m_cdkey.text;
         Logger.Log(string.Format("exchange_code:{0}", cdkey));
-        NetClient.Send(new tos_player_use_exchange_code { exchange_code = cdkey });
+        NetLayer.Send(new tos_player_use_exchange_code { exchange_code = cdkey });
         m_cdkey.text = "";
         
     }

@@ -388,7 +388,7 @@ public class PanelHall : BasePanel
         }
         else if (data.subtype == "QUIT_TEAM") //leave
         {
-            NetClient.Send(new tos_team_leave() { msg = "" });
+            NetManager.Send(new tos_team_leave() { msg = "" });
         }
     }
 
@@ -507,7 +507,7 @@ public class PanelHall : BasePanel
 
             if (alwaysShowAccount)
             {
-                NetClient.SetAutoReconnect(false);
+                NetManager.SetAutoReconnect(false);
                 LoginVerify();
             }
         }
@@ -725,7 +725,7 @@ public class PanelHall : BasePanel
     {
         if (proto.is_gaming)
         {
-            UIManager.ShowTipPanel(proto.is_kick ? "You haven't operated for a long time. You have been kicked out of the match by the system. Please reconnect and pay attention to your manners." : "You quitted midway. Please connect again.", () => { NetClient.Send(new tos_player_giveup_match()); }, () => { NetClient.Send(new tos_player_reconnect_match()); }, false, true, "Give up", "Reconnect", 0f, 0, "Reconnect").DontDestroyOnLoad = true;
+            UIManager.ShowTipPanel(proto.is_kick ? "You haven't operated for a long time. You have been kicked out of the match by the system. Please reconnect and pay attention to your manners." : "You quitted midway. Please connect again.", () => { NetManager.Send(new tos_player_giveup_match()); }, () => { NetManager.Send(new tos_player_reconnect_match()); }, false, true, "Give up", "Reconnect", 0f, 0, "Reconnect").DontDestroyOnLoad = true;
         }
         else
         {
@@ -801,7 +801,7 @@ public class PanelHall : BasePanel
         {
             PanelEventHot.Show();
         }
-        NetClient.Send(new tos_player_season_reward());
+        NetManager.Send(new tos_player_season_reward());
         //ios版本加个hack
         if (Driver.m_platform == EnumPlatform.ios)
         {
@@ -963,11 +963,11 @@ public class PanelHall : BasePanel
                         UIManager.ShowTipPanel("Failed to connect. Please double check the network and try to log in again.");
                     }
 
-                    if (NetClient.GetConnectErrorType() == NetClient.ConnectErrorType.CreatSocket)    //创建socket时错误
+                    if (NetManager.GetConnectErrorType() == NetManager.ConnectErrorType.CreatSocket)    //创建socket时错误
                     {
                         Driver.SendLogServer(1105, "创建Socket失败 Host:{0} Port:{1}", config.Str("host", ""), config.Str("port", ""));
                     }
-                    else if (NetClient.GetConnectErrorType() == NetClient.ConnectErrorType.ConnectServer)  //连接服务器时错误
+                    else if (NetManager.GetConnectErrorType() == NetManager.ConnectErrorType.ConnectServer)  //连接服务器时错误
                     {
                         Driver.SendLogServer(1105, "连接Socket超时 Host:{0} Port:{1}", config.Str("host", ""), config.Str("port", ""));
                     }

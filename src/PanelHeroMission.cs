@@ -309,7 +309,7 @@ public class PanelHeroMission : BasePanel
     {
         // Requests fresh activity data and resets to the hero list; the reply is expected to
         // arrive as "hero_mission_updated".
-        NetClient.Send(new tos_player_hero_mission_activity());
+        NetLayer.Send(new tos_player_hero_mission_activity());
         ShowHeroView();
     }
 

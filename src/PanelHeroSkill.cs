@@ -62,7 +62,7 @@ public class PanelHeroSkill : BasePanel {
         p_item p = ItemDataManager.GetDepotItem(mallline.ItemId);
         // Reads p.uid with no null check, so it relies on the Use button only being shown for
         // owned items.
-        NetClient.Send(new tos_player_use_item() { item_uid = p.uid, hero_id = PanelHero.SelectedHeroId });
+        NetLayer.Send(new tos_player_use_item() { item_uid = p.uid, hero_id = PanelHero.SelectedHeroId });
     }
 
     private void OnBtnBuyClick(GameObject target, UnityEngine.EventSystems.PointerEventData eventdata) {

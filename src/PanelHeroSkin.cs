@@ -234,9 +234,9 @@ public class PanelHeroSkin : BasePanel
         if (mallline == null)
             return;
         p_item p = ItemDataManager.GetDepotItem(mallline.ItemId);
-        NetClient.Send(new tos_player_use_item() { item_uid = p.uid, hero_id = PanelHero.SelectedHeroId });
+        NetLayer.Send(new tos_player_use_item() { item_uid = p.uid, hero_id = PanelHero.SelectedHeroId });
         if (ItemDataManager.IsHeroDefault(PanelHero.SelectedHeroId))
-            NetClient.Send(new tos_player_equip_item() { item_uid = p.uid, equip_pos = 0 });
+            NetLayer.Send(new tos_player_equip_item() { item_uid = p.uid, equip_pos = 0 });
     }
 
     private void OnBtnBuyClick(GameObject target, UnityEngine.EventSystems.PointerEventData eventdata)

@@ -165,7 +165,7 @@ class PanelLabaInput : BasePanel
                             // itself goes out only after the purchase reply arrives.
                             if (Game.PlayerProxy.CheckMoney(mall.CostGroup[0].price, mall.CostGroup[0].moneytype, null))
                             {
-                                NetClient.Send(new tos_player_buy_mall_item()
+                                NetManager.Send(new tos_player_buy_mall_item()
                                 {
                                     cnt = (byte)1,
                                     mall_id = mall.ID,

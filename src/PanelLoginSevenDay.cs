@@ -108,7 +108,7 @@ public class PanelLoginSevenDay : BasePanel
 			// server, so a second click only shows the claimed text.
 			tos_player_get_event proto = new tos_player_get_event();
 			proto.id = m_welId;
-			NetClient.Send(proto);
+			NetLayer.Send(proto);
 			EventManager.SetWelfareStatus(m_welId, 3);
 			m_txtBtn.text = "Claimed";
 			Util.SetGrayShader(m_goBtn.GetComponent<Image>());

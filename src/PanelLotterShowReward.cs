@@ -84,7 +84,7 @@ public class PanelLotterShowReward : BasePanel
             {
                 // lotteryID 1 repeats a single draw; any other value sends a draw of 5, matching
                 // the "Buy 5 more" label.
-                NetClient.Send(new tos_player_new_lottery() { lottery_type=type, time= lotteryID == 1 ? 1 : 5 });
+                NetLayer.Send(new tos_player_new_lottery() { lottery_type=type, time= lotteryID == 1 ? 1 : 5 });
                 // The panel closes only after the player confirms, so cancelling the gold prompt
                 // leaves the results in view.
                 HidePanel();
@@ -96,7 +96,7 @@ public class PanelLotterShowReward : BasePanel
 
             PanelConfirm.Open(cfg.Cost, () =>
             {
-                NetClient.Send(new tos_player_new_lottery() { lottery_type = type, time = lotteryID == 1 ? 1 : 5 });
+                NetLayer.Send(new tos_player_new_lottery() { lottery_type = type, time = lotteryID == 1 ? 1 : 5 });
                 HidePanel();
             }, cfg.MoneyType);
         };

@@ -210,7 +210,7 @@ public class PanelLottery : BasePanel
         // draws are needed.
         if (lotteryInfo.point >= nextEx.ExchangePoints && Array.IndexOf(lotteryInfo.reward_id, nextEx.Id) == -1)
         {
-            NetClient.Send(new tos_player_exchange_points() { id = nextEx.Id });
+            NetLayer.Send(new tos_player_exchange_points() { id = nextEx.Id });
             return;
         }
 
@@ -445,7 +445,7 @@ public class PanelLottery : BasePanel
 
 	private void sendLotteryMsg(int type, int time=0)
 	{
-		NetClient.Send(new tos_player_new_lottery() { lottery_type = type, time = time});
+		NetLayer.Send(new tos_player_new_lottery() { lottery_type = type, time = time});
 		
 	}
 
@@ -493,7 +493,7 @@ public class PanelLottery : BasePanel
 	{
 		// Every lottery reply, including a plain tab switch with time 0, also asks for the points
 		// clear countdown of that type.
-		NetClient.Send(new tos_player_lottery_points_clear_time() { lottery_type = data.lottery_type });
+		NetLayer.Send(new tos_player_lottery_points_clear_time() { lottery_type = data.lottery_type });
 
 		lotteryInfo = data;
 

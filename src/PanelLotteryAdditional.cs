@@ -56,7 +56,7 @@ public class PanelLotteryAdditional : BasePanel
         };
         UGUIClickHandler.Get(btnBuy1).onPointerClick += delegate (GameObject param0, UnityEngine.EventSystems.PointerEventData param1)
         {
-            NetClient.Send(new tos_player_new_lottery()
+            NetLayer.Send(new tos_player_new_lottery()
             {
                 lottery_type = type,
                 time = 1
@@ -65,7 +65,7 @@ public class PanelLotteryAdditional : BasePanel
         };
         UGUIClickHandler.Get(btnBuy2).onPointerClick += delegate (GameObject param0, UnityEngine.EventSystems.PointerEventData param1)
         {
-            NetClient.Send(new tos_player_new_lottery()
+            NetLayer.Send(new tos_player_new_lottery()
             {
                 lottery_type = type,
                 time = 1

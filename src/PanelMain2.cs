@@ -356,12 +356,12 @@ public class PanelMain2 : BasePanel
                     UIManager.ShowTipPanel("You will leave your team if you want to create a room. Continue?",
                         (() =>
                         {
-                            NetClient.Send(new tos_room_create_room());
+                            NetLayer.Send(new tos_room_create_room());
                         }));
                     return;
                 }
 
-                NetClient.Send(new tos_room_create_room());
+                NetLayer.Send(new tos_room_create_room());
             });
     }
 
@@ -503,7 +503,7 @@ public class PanelMain2 : BasePanel
     {
         // Clears the first-open flag and asks for fresh sign-in data before the panel pops up.
         PanelSevenDayReward.firstOpen = false;
-        NetClient.Send(new tos_player_signin_data());
+        NetLayer.Send(new tos_player_signin_data());
         UIManager.PopPanel<PanelSevenDayReward>();
     }
 
@@ -637,12 +637,12 @@ public class PanelMain2 : BasePanel
         UpdateBubble();
         //更改为回主页后不自动弹结算
         PanelRaise.cache_fight_end_settle = null;
-        NetClient.Send(new tos_player_hero_degree());
-        NetClient.Send(new tos_player_rune_lottery_info());
-        NetClient.Send(new tos_player_fight_reward_extra());//检测基金奖励
-        NetClient.Send(new tos_player_social_state() { action = 1 });//获取好友亲密状态
-        NetClient.Send(new tos_player_bind_account_query_rewarded());//绑定礼包
-        NetClient.Send(new tos_player_bind_account_query_rewarded());
+        NetLayer.Send(new tos_player_hero_degree());
+        NetLayer.Send(new tos_player_rune_lottery_info());
+        NetLayer.Send(new tos_player_fight_reward_extra());//检测基金奖励
+        NetLayer.Send(new tos_player_social_state() { action = 1 });//获取好友亲密状态
+        NetLayer.Send(new tos_player_bind_account_query_rewarded());//绑定礼包
+        NetLayer.Send(new tos_player_bind_account_query_rewarded());
         //尝试恢复游戏背景音乐
         if (!AudioManager.IsBgMusicPlaying())
         {
@@ -745,7 +745,7 @@ public class PanelMain2 : BasePanel
         CheackUIOpen();
         CheckRematch();
         CheckShowTeamBtn();
-        NetClient.Send(new tos_room_info());
+        NetLayer.Send(new tos_room_info());
 
         // Returning to the lobby lets the matching tips panel be released on the next scene load.
         if (UIManager.IsOpen<PanelMatchingTips>())

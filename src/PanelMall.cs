@@ -286,7 +286,7 @@ public class PanelMall : BasePanel
     /// </summary>
     public override void OnShow()
     {
-        NetClient.Send(new tos_player_mall_record());
+        NetLayer.Send(new tos_player_mall_record());
         ExtendFuncHelper.TrySetActive(m_weapontab, ConfigManager.GetConfig<ConfigMall>().GetWeaponMallLine().Length != 0);
         ExtendFuncHelper.TrySetActive(m_skintab, ConfigManager.GetConfig<ConfigMall>().GetSkinMallLine().Length != 0);
         ExtendFuncHelper.TrySetActive(m_choujiang, PlayerSystem.roleData.level >= 8);

@@ -107,7 +107,7 @@ public class PanelNewHandSignIn : BasePanel
 
         // No local guard against a second claim today; the button is disabled by refresh when
         // isGetToday is true, and the reply handler updates the data.
-        NetClient.Send(new tos_player_sign_in() { type = SIGN_IN_TYPE });
+        NetLayer.Send(new tos_player_sign_in() { type = SIGN_IN_TYPE });
     }
 
 

@@ -519,7 +519,7 @@ public class PanelNewMall : BasePanel
                 // the prompt.
                 UIManager.ShowTipPanel(displayText, delegate
                 {
-                    NetClient.Send(new tos_player_buy_mall_item()
+                    NetLayer.Send(new tos_player_buy_mall_item()
                     {
                         cnt = 1,
                         mall_id = m_heroMall.ID,
@@ -539,7 +539,7 @@ public class PanelNewMall : BasePanel
 
                 UIManager.ShowTipPanel(displayText, delegate
                 {
-                    NetClient.Send(new tos_player_buy_mall_item()
+                    NetLayer.Send(new tos_player_buy_mall_item()
                     {
                         cnt = 1,
                         mall_id = m_skinMall.ID,
@@ -609,7 +609,7 @@ public class PanelNewMall : BasePanel
 
             UIManager.ShowTipPanel(displayText, delegate
             {
-                NetClient.Send(new tos_player_new_lottery()
+                NetLayer.Send(new tos_player_new_lottery()
                 {
                     lottery_type = (int)type,
                     time = 1

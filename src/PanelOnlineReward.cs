@@ -249,7 +249,7 @@ public class OnlineClock
 
     private static void FetchPlayerWelfareData()
     {
-        NetClient.Send(new tos_player_welfare_data());
+        NetLayer.Send(new tos_player_welfare_data());
     }
 }
 
@@ -286,7 +286,7 @@ public class PanelOnlineReward : BasePanel
 
     public override void OnShow()
     {
-        NetClient.Send(new tos_player_welfare_data());
+        NetLayer.Send(new tos_player_welfare_data());
     }
     public override void OnHide()
     {

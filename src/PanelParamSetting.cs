@@ -452,12 +452,12 @@ public partial class PanelParamSetting : BasePanel
         // are hidden. On cancel, the player goes back to battle as if Return had been pressed.
         UIManager.ShowTipPanel(showText, () =>
             {
-                NetClient.Send(new tos_fight_leave());
+                Net.Send(new tos_fight_leave());
 
                 if (TimeManagerInstance.IsProcessingStopWatch)
                 {
                     TimeManagerInstance.IsEnterStopWatch = true;
-                    NetClient.Send(new tos_record_stop_watch());
+                    Net.Send(new tos_record_stop_watch());
                 }
 
                 if (global::졶.WorldManager.singleton.GetGameRule() == "ow_teach")
@@ -923,14 +923,14 @@ public partial class PanelParamSetting : BasePanel
             tos_player_set_option reqFinished = new tos_player_set_option();
             reqFinished.option_type = "area";
             reqFinished.option_val = 1;
-            NetClient.Send(reqFinished);
+            Net.Send(reqFinished);
         }
         else if (target.name == "hide")
         {
             tos_player_set_option reqFinished = new tos_player_set_option();
             reqFinished.option_type = "area";
             reqFinished.option_val = 0;
-            NetClient.Send(reqFinished);
+            Net.Send(reqFinished);
         }
     }
 

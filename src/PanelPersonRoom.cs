@@ -117,7 +117,7 @@ public class PanelPersonRoom : BasePanel
 			p_player_info refereeInfo = RoomModel.GetReferee();
 			if (refereeInfo == null)
 			{
-				NetClient.Send(new tos_room_change_identity { identity = 1 });
+				NetLayer.Send(new tos_room_change_identity { identity = 1 });
 				return;
 			}
 			Logger.Log("本来就是裁判", new object[0]);
@@ -134,7 +134,7 @@ public class PanelPersonRoom : BasePanel
 		{
 			if (myInfo.room_pos % 2 != 1)
 			{
-				NetClient.Send(new tos_room_change_side());
+				NetLayer.Send(new tos_room_change_side());
 			}
 		}
 		else
@@ -143,7 +143,7 @@ public class PanelPersonRoom : BasePanel
 			{
 				if (RoomModel.RoomInfo != null)
 				{
-					NetClient.Send(new tos_room_change_identity { identity = 0, side = 1 });
+					NetLayer.Send(new tos_room_change_identity { identity = 0, side = 1 });
 					return;
 				}
 				TipsManager.Instance.ShowTips("Not in the room", default(UnityEngine.Vector4), default(UnityEngine.Vector2), 3, 1f);
@@ -159,7 +159,7 @@ public class PanelPersonRoom : BasePanel
 		{
 			if (myInfo.room_pos % 2 != 0)
 			{
-				NetClient.Send(new tos_room_change_side());
+				NetLayer.Send(new tos_room_change_side());
 			}
 		}
 		else
@@ -168,7 +168,7 @@ public class PanelPersonRoom : BasePanel
 			{
 				if (RoomModel.RoomInfo != null)
 				{
-					NetClient.Send(new tos_room_change_identity { identity = 0, side = 2 });
+					NetLayer.Send(new tos_room_change_identity { identity = 0, side = 2 });
 					return;
 				}
 				TipsManager.Instance.ShowTips("Not in the room", default(UnityEngine.Vector4), default(UnityEngine.Vector2), 3, 1f);
@@ -352,7 +352,7 @@ public class PanelPersonRoom : BasePanel
 		{
 			if (RoomModel.RoomInfo != null)
 			{
-				NetClient.Send(new tos_room_leave_room());
+				NetLayer.Send(new tos_room_leave_room());
 				return;
 			}
 			TipsManager.Instance.ShowTips("Not in the room", default(UnityEngine.Vector4), default(UnityEngine.Vector2), 3, 1f);
@@ -429,7 +429,7 @@ public class PanelPersonRoom : BasePanel
 		{
 			return;
 		}
-		NetClient.Send(new tos_corps_get_data());
+		NetLayer.Send(new tos_corps_get_data());
 		nextGetListTimeCorps = UnityEngine.Time.realtimeSinceStartup + 5f;
 	}
 
@@ -451,12 +451,12 @@ public class PanelPersonRoom : BasePanel
 		// This counts occupied slots on side 1 and turns the count into an odd seat number. For
 		// example, 2 occupied slots give pos 5, which is slot index 2.
 		int pos = 2 * count + 1;
-		NetClient.Send(new tos_room_add_robot { pos = pos });
+		NetLayer.Send(new tos_room_add_robot { pos = pos });
 	}
 
 	private void startMatchBtnClick(UnityEngine.GameObject target, UnityEngine.EventSystems.PointerEventData eventData)
 	{
-		NetClient.Send(new tos_room_start_game());
+		NetLayer.Send(new tos_room_start_game());
 	}
 
 	/// <summary>
@@ -492,7 +492,7 @@ public class PanelPersonRoom : BasePanel
 			ConfigGameRuleLine ruleLine = ConfigManager.GetConfig<ConfigGameRule>().GetLine(rule);
 			Logger.Log("set rule={0},mapId={1},ruleLine={2}", new object[] { rule, mapId, ruleLine });
 			// max_player comes from the config line of the chosen mode in row 1.
-			NetClient.Send(new tos_room_set_rule { rule = rule, map = mapId, max_player = ruleLine.AllPlayersMax() });
+			NetLayer.Send(new tos_room_set_rule { rule = rule, map = mapId, max_player = ruleLine.AllPlayersMax() });
 			return;
 		}
 		ExtendFuncHelper.TrySetActive(model_1, true);
@@ -538,7 +538,7 @@ public class PanelPersonRoom : BasePanel
 		// This counts occupied slots on side 2 and turns the count into an even seat number. For
 		// example, 2 occupied slots give pos 6, which is slot index 2.
 		int pos = 2 * count + 2;
-		NetClient.Send(new tos_room_add_robot { pos = pos });
+		NetLayer.Send(new tos_room_add_robot { pos = pos });
 	}
 
 	public override void OnBack()

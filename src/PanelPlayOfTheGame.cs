@@ -164,7 +164,7 @@ public class PanelPlayOfTheGame : BasePanel
         else
         {
             tos_fight_skip_video send_data = new tos_fight_skip_video();
-            NetClient.Send(send_data);
+            NetManager.Send(send_data);
         }
     }
 }

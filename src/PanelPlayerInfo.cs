@@ -225,7 +225,7 @@ public class PanelPlayerInfo : BasePanel
         };
         proto.p_zone_info[0].key   = "description";
         proto.p_zone_info[0].value = s;
-        NetClient.Send(proto);
+        NetManager.Send(proto);
     }
 
     /// <summary>
@@ -248,7 +248,7 @@ public class PanelPlayerInfo : BasePanel
 
 
         //获取玩家签名
-        NetClient.Send(new tos_player_get_zone_info{owner_id = vo.id});
+        NetManager.Send(new tos_player_get_zone_info{owner_id = vo.id});
 
         //面板界面初始化
         m_imgHead.SetSprite(ResourceManager.LoadRoleIcon(vo.icon, 0));

@@ -26,7 +26,7 @@ public class PanelPvPMode : BasePanel
             // 101 is recorded for the "ow" rule and 102 for "dota" below; these two pairings must
             // stay together.
             Game.PlayerProxy.LogEvent(101);
-            NetClient.Send(new tos_player_start_match() { match_type = "pvp", rules = new string[] { "ow" } });
+            NetManager.Send(new tos_player_start_match() { match_type = "pvp", rules = new string[] { "ow" } });
             // The matching tip goes on the Chat layer, presumably so it stays above other panels
             // while waiting.
             UIManager.PopPanel<PanelMatchingTips>(null, false, null, false, LayerType.Chat);
@@ -35,7 +35,7 @@ public class PanelPvPMode : BasePanel
         m_btnDota.OnPointerClick((o, e) =>
         {
             Game.PlayerProxy.LogEvent(102);
-            NetClient.Send(new tos_player_start_match(){ match_type = "pvp", rules = new string[] { "dota" } });
+            NetManager.Send(new tos_player_start_match(){ match_type = "pvp", rules = new string[] { "dota" } });
             UIManager.PopPanel<PanelMatchingTips>(null, false, null, false, LayerType.Chat); });
     }
 

@@ -208,7 +208,7 @@ public class PanelQuizTask : BasePanel {
 
         private void onClickBtnGetHandler(GameObject target, PointerEventData eventData) {
             // No null check: a click before any data is set throws.
-            NetClient.Send(new tos_player_take_event_reward() { event_id = m_dataCfg.Id });
+            NetManager.Send(new tos_player_take_event_reward() { event_id = m_dataCfg.Id });
         }
 
         private void onClickBtnGoHandler(GameObject target, PointerEventData eventData) {

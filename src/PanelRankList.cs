@@ -366,7 +366,7 @@ public class PanelRankList : BasePanel
         {
             //请求个人数据
             tos_player_my_ranks proto = new tos_player_my_ranks();
-            NetClient.Send(proto);
+            NetLayer.Send(proto);
         }
 
         //如果有数据， 直接显示
@@ -410,7 +410,7 @@ public class PanelRankList : BasePanel
             page = iPage
         };
 
-        NetClient.Send(proto);
+        NetLayer.Send(proto);
     }
     #endregion
 

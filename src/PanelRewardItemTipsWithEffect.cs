@@ -120,7 +120,7 @@ public class PanelRewardItemTipsWithEffect : BasePanel
         int id = ItemDataManager.GetDepotItem(info.ID).uid;
         for (int i = 0; i < arrGroupsID.Length; i++)
         {
-            NetClient.Send(new tos_player_equip_item() { group = (int)arrGroupsID[i], uid = id });
+            NetLayer.Send(new tos_player_equip_item() { group = (int)arrGroupsID[i], uid = id });
         }
         HidePanel();
     }
@@ -329,7 +329,7 @@ public class PanelRewardItemTipsWithEffect : BasePanel
             System.Action sureCB = ()=>
             {
                 ItemDataManager.ResetTempAddedRecord(ItemDataManager.UPDATE_REASON_EQUIP_BOX);
-                NetClient.Send(new tos_player_use_item() { item_uid = pitem.uid, item_cnt = itemCnt});
+                NetLayer.Send(new tos_player_use_item() { item_uid = pitem.uid, item_cnt = itemCnt});
             };
             System.Action cancelCB = () =>
                 {

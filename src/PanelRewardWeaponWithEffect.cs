@@ -72,7 +72,7 @@ public class PanelRewardWeaponWithEffect : BasePanel
 
         // Throws if the item is not yet in the depot when confirmed.
         int uid = ItemDataManager.GetDepotItem(m_itemInfo.ID).uid;
-        NetClient.Send(new tos_player_equip_item() { group = bagGroupID, uid = uid });
+        NetLayer.Send(new tos_player_equip_item() { group = bagGroupID, uid = uid });
         HidePanel();
     }
 

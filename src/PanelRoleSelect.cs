@@ -98,7 +98,7 @@ public class PanelRoleSelect : BasePanel
         // Reads the displayed Text component, not InputField.text, then clears it after sending
         // the create request.
         string name = m_goInput.GetComponent<InputField>().textComponent.text;
-        NetClient.Send(new tos_login_create { name = name });
+        NetLayer.Send(new tos_login_create { name = name });
         m_goInput.GetComponent<InputField>().textComponent.text = "";
         if (SdkManager.Enable && Driver.m_platform == EnumPlatform.web)
         {
@@ -147,7 +147,7 @@ public class PanelRoleSelect : BasePanel
 
     private void GetPlayName()
     {
-        NetClient.Send(new tos_login_get_name());
+        NetLayer.Send(new tos_login_get_name());
     }
 
     private void Toc_login_get_name(toc_login_get_name proto)

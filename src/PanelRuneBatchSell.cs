@@ -132,7 +132,7 @@ public class PanelRuneBatchSell : BasePanel
 			return;
 		}
 
-		NetClient.Send (new tos_player_sell_rune{ uids = uidList.ToArray(), amounts = itemList.ToArray()});
+		NetLayer.Send (new tos_player_sell_rune{ uids = uidList.ToArray(), amounts = itemList.ToArray()});
 
 		HidePanel ();
 	}

@@ -68,7 +68,7 @@ public class PanelRuneChangeName : BasePanel
             UIManager.ShowTipPanel("Enter new chip page name");
             return;
         }
-        NetClient.Send(new tos_player_name_rune_page() { page_id = m_curPage, name = m_txtNewName });
+        NetLayer.Send(new tos_player_name_rune_page() { page_id = m_curPage, name = m_txtNewName });
         HidePanel();
     }
 

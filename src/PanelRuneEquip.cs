@@ -240,14 +240,14 @@ public class PanelRuneEquip : BasePanel
     private void OnClickTakeDownOne(GameObject target, PointerEventData eventData)
     {
         //emit take down rune
-        NetClient.Send(new tos_player_equip_rune() { page_id = m_selectPage, idx = m_selectIndex, uid = 0 });
+        NetLayer.Send(new tos_player_equip_rune() { page_id = m_selectPage, idx = m_selectIndex, uid = 0 });
     }
 
     private void OnClickTakeDownAll(GameObject target, PointerEventData eventData)
     {
         // idx 0 with uid 0 asks for every chip on the page to come off, matching the clear-all
         // branch in UpdateRuneList.
-        NetClient.Send(new tos_player_equip_rune() { page_id = m_selectPage, idx = 0, uid = 0 });
+        NetLayer.Send(new tos_player_equip_rune() { page_id = m_selectPage, idx = 0, uid = 0 });
         ExtendFuncHelper.TrySetActive(m_allLevelGo,false);
     }
 

@@ -80,17 +80,17 @@ public class PanelRuneSellAndBuy : BasePanel
                     {
                         // Sells exactly one copy, using the uid of the depot item looked up by
                         // runeId.
-                        NetClient.Send(new tos_player_sell_rune() { uids = new int[] { ItemDataManager.GetDepotItem(runeId).uid }, amounts = new int[] { 1 } });
+                        NetLayer.Send(new tos_player_sell_rune() { uids = new int[] { ItemDataManager.GetDepotItem(runeId).uid }, amounts = new int[] { 1 } });
                     });
                 else
                     {
-                    NetClient.Send(new tos_player_sell_rune() { uids = new int[] { ItemDataManager.GetDepotItem(runeId).uid }, amounts = new int[] { 1 } });
+                    NetLayer.Send(new tos_player_sell_rune() { uids = new int[] { ItemDataManager.GetDepotItem(runeId).uid }, amounts = new int[] { 1 } });
                 }
             }
             else
                 UIManager.ShowTipPanel("The target chip is equipped. Confirm to sell?", () =>
                 {
-                    NetClient.Send(new tos_player_sell_rune() { uids = new int[] { ItemDataManager.GetDepotItem(runeId).uid }, amounts = new int[] { 1 } });
+                    NetLayer.Send(new tos_player_sell_rune() { uids = new int[] { ItemDataManager.GetDepotItem(runeId).uid }, amounts = new int[] { 1 } });
                 });
         });
 

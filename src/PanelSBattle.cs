@@ -719,7 +719,7 @@ public partial class PanelSBattle : BasePanel
 		UGUIClickHandler.Get(m_btnChangeChatChannel).AddClickListener(OnChangeChatChannel);
 		AddEventListener<int, string>("sdk_speech_complete", OnSpeechHandler);
 		UGUIClickHandler.Get(m_btnQuickInput).AddClickListener(OnBtnQuickInput);
-		NetClient.Send(new tos_fight_battle_settle());
+		NetLayer.Send(new tos_fight_battle_settle());
 		m_chatInput.gameObject.AddComponent<InputFieldFix>().onEndEdit += OnChatEditEnd;
 		AddEventListener<MessageType>("game_new_message", OnChatNew);
 		AddEventListener<bool>("ui_show_crosshairs", OnShowCrossHairs);
@@ -986,20 +986,20 @@ public partial class PanelSBattle : BasePanel
 			{
 				int lastFps = Driver.LastFps;
 				string text = (lastFps >= 25) ? "#FFFFFF" : "#FF0000";
-				m_txtFps.text = $"<color='{text}'>FPS:{lastFps}</color>  Ping:{_PingTxt(NetClient.netWorkDelay)}/{_PingTxt(NetClient.netWorkDelayBattle)}/{_PingTxt(NetClient.netWorkDelayActorHandle)}";
+				m_txtFps.text = $"<color='{text}'>FPS:{lastFps}</color>  Ping:{_PingTxt(NetLayer.netWorkDelay)}/{_PingTxt(NetLayer.netWorkDelayBattle)}/{_PingTxt(NetLayer.netWorkDelayActorHandle)}";
 				m_mem.text = "mem:" + UnityEngine.Profiler.GetTotalAllocatedMemory() / 1000000;
 				m_memuse.text = "menleft:" + Util.GetFreeMemory();
 			}
-			m_pingtxt.text = $"{NetClient.curNetWorkDelay}ms";
+			m_pingtxt.text = $"{NetLayer.curNetWorkDelay}ms";
 			// Ping under 100 ms is green, over 200 ms is red, and anything in between, including
 			// exactly 100 and 200, is orange.
-			if (NetClient.curNetWorkDelay < 100)
+			if (NetLayer.curNetWorkDelay < 100)
 			{
 				m_pingtxt.color = new Color(0f, 1f, 0f);
 				m_ping.color = new Color(0f, 1f, 0f);
 				m_ping.fillAmount = 1f;
 			}
-			else if (NetClient.curNetWorkDelay > 200)
+			else if (NetLayer.curNetWorkDelay > 200)
 			{
 				m_pingtxt.color = new Color(1f, 0f, 0f);
 				m_ping.color = new Color(1f, 0f, 0f);

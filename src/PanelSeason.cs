@@ -297,7 +297,7 @@ public class PanelSeasonReward : BasePanel
     void OnBtnReceiveClick(GameObject target, PointerEventData eventData)
     {
         tos_player_get_season_reward proto = new tos_player_get_season_reward();
-        NetClient.Send(proto);
+        NetLayer.Send(proto);
 
         // The next season is assumed to be the previous id plus one, and the same best score
         // drives its reset title.

@@ -389,7 +389,7 @@ public class PanelSelectHero : PanelPlayModelBase
         if (!isBattle)
         {
             //发空英雄id
-            NetClient.Send(new tos_fight_select_hero()
+            NetLayer.Send(new tos_fight_select_hero()
             {
                 hero_id = 0
             });
@@ -441,7 +441,7 @@ public class PanelSelectHero : PanelPlayModelBase
         // right even when the panel opens mid-phase.
         OnGameStateChange(BattleDataCenter.singleton.gameState);
 
-        NetClient.Send(new tos_player_hero_degree());
+        NetLayer.Send(new tos_player_hero_degree());
 
         UIManager.PopPanel<PanelChatSelectHero>(null, false, null, false, LayerType.POP, false);
         GameDispatcher.Dispatch("ui_occupy_point_show", false);
@@ -646,7 +646,7 @@ public class PanelSelectHero : PanelPlayModelBase
             // The tip is kept across scene loads, so it stays visible after the leave request
             // sends the player out.
             UIManager.ShowTipPanel(KickTip).DontDestroyOnLoad = true;
-            NetClient.Send(new tos_fight_leave() { is_kick_out = true });
+            NetLayer.Send(new tos_fight_leave() { is_kick_out = true });
         }
 
         // The displayed value is clamped at 0 so no negative seconds appear.
@@ -666,8 +666,8 @@ public class PanelSelectHero : PanelPlayModelBase
                 Logger.Error("找不到英雄配置文件 " + m_SelectedId);
                 return;
             }
-            NetClient.Send(new tos_fight_select_hero() { hero_id = m_SelectedId });
-            NetClient.Send(new tos_fight_change_hero() { hero_id = m_SelectedId });
+            NetLayer.Send(new tos_fight_select_hero() { hero_id = m_SelectedId });
+            NetLayer.Send(new tos_fight_change_hero() { hero_id = m_SelectedId });
             Logger.Log("tos_fight_change_hero {0}", m_SelectedId);
             m_HasEnterGame = true;
         }
@@ -714,7 +714,7 @@ public class PanelSelectHero : PanelPlayModelBase
         {
             if (CheckCanUseGrant())
             {
-                NetClient.Send(new tos_fight_change_hero() { hero_id = m_SelectedId });
+                NetLayer.Send(new tos_fight_change_hero() { hero_id = m_SelectedId });
                 Logger.Log("tos_fight_change_hero {0}", m_SelectedId);
                 //如果在游戏中，而且英雄已死
                 if (isBattle && HeroMain.singleton != null && !HeroMain.singleton.heroData.alive)
@@ -730,7 +730,7 @@ public class PanelSelectHero : PanelPlayModelBase
         }
         else
         {
-            NetClient.Send(new tos_fight_change_hero() { hero_id = m_SelectedId });
+            NetLayer.Send(new tos_fight_change_hero() { hero_id = m_SelectedId });
             Logger.Log("tos_fight_change_hero {0}", m_SelectedId);
 
             //如果在游戏中，而且英雄已死
@@ -766,7 +766,7 @@ public class PanelSelectHero : PanelPlayModelBase
                 return;
             }
 
-            NetClient.Send(new tos_fight_change_hero() { hero_id = m_SelectedId });
+            NetLayer.Send(new tos_fight_change_hero() { hero_id = m_SelectedId });
             Logger.Log("tos_fight_change_hero {0}", m_SelectedId);
             return;
         }
@@ -783,7 +783,7 @@ public class PanelSelectHero : PanelPlayModelBase
             m_TeamMemberStateList[0].heroId = m_SelectedId;
         }
 
-        NetClient.Send(new tos_fight_select_hero() { hero_id = m_SelectedId });
+        NetLayer.Send(new tos_fight_select_hero() { hero_id = m_SelectedId });
 
         //选择英雄，所有英雄置灰
         foreach (int index in m_HeroItems.Keys)
@@ -809,7 +809,7 @@ public class PanelSelectHero : PanelPlayModelBase
 
         m_TeamMemberList[0].SetHeadSelected(false);
 
-        NetClient.Send(new tos_fight_select_hero() { hero_id = 0 });
+        NetLayer.Send(new tos_fight_select_hero() { hero_id = 0 });
         foreach (int index in m_HeroItems.Keys)
         {
             m_HeroItems[index].SetHeadGray(false);
@@ -848,7 +848,7 @@ public class PanelSelectHero : PanelPlayModelBase
         {
             if (CheckCanUseGrant())
             {
-                NetClient.Send(new tos_fight_select_hero() { hero_id = m_SelectedId });
+                NetLayer.Send(new tos_fight_select_hero() { hero_id = m_SelectedId });
             }
             else
             {
@@ -858,7 +858,7 @@ public class PanelSelectHero : PanelPlayModelBase
         }
         else
         {
-            NetClient.Send(new tos_fight_select_hero() { hero_id = m_SelectedId });
+            NetLayer.Send(new tos_fight_select_hero() { hero_id = m_SelectedId });
         }
     }
 

@@ -56,7 +56,7 @@ public class PanelSendGunInTime : BasePanel
 			return;
 		tos_player_get_event proto = new tos_player_get_event();
 		proto.id = m_iWelId;
-		NetClient.Send(proto);
+		NetLayer.Send(proto);
 		// The status is marked claimed locally and the title bubble refreshed at once, without
 		// waiting for the server reply.
 		EventManager.SetWelfareStatus(m_iWelId, 3);

@@ -239,7 +239,7 @@ public class PanelSendSkin : BasePanel
                             {
                                 // The gift is sent only after the player presses Confirm; the
                                 // panel closes when the server reply arrives.
-                                NetClient.Send(new tos_player_send_mail_gift()
+                                NetLayer.Send(new tos_player_send_mail_gift()
                                 {
                                     title = "Send Skin",
                                     content = "You received a gift from" + PlayerSystem.roleData.name + "‘s gift",
@@ -258,7 +258,7 @@ public class PanelSendSkin : BasePanel
                         string cancel = "Cancel";
                         UIManager.ShowTipPanel(tipcontent, () =>
                         {
-                            NetClient.Send(new tos_player_send_mail_gift()
+                            NetLayer.Send(new tos_player_send_mail_gift()
                             {
                                 title = "Send Skin",
                                 content = "You received a gift from" + PlayerSystem.roleData.name + "‘s gift",

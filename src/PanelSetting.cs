@@ -218,7 +218,7 @@ public class PanelSetting : BasePanel
 		{
 			// Leave is sent to the server before the local panels close.
 			tos_fight_leave pro = new tos_fight_leave();
-			NetClient.Send(pro);
+			NetManager.Send(pro);
 			HidePanel();
 			HideParamSetting();
 		}, delegate ()

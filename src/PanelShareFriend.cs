@@ -80,7 +80,7 @@ public class PanelShareFriend : BasePanel
     {
         SdkManager.GetShareInfo();
         tos_player_view_sharedcoin_data useinfo = new tos_player_view_sharedcoin_data();
-        NetClient.Send(useinfo);
+        Net.Send(useinfo);
     }
 
     private void Toc_player_view_sharedcoin_data(toc_player_view_sharedcoin_data data)

@@ -132,7 +132,7 @@ public partial class PanelSoulBuy : BasePanel
             string cancel = "Cancel";
             UIManager.ShowTipPanel(tipcontent, () =>
             {
-                NetClient.Send(new tos_player_buy_mall_item
+                NetLayer.Send(new tos_player_buy_mall_item
                 {
                     cnt = 1,
                     mall_id = info.ID,

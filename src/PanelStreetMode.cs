@@ -229,7 +229,7 @@ public class PanelStreetMode : BasePanel
             {
                 onTimeCallback = delegate()
                 {
-                    NetClient.Send(new tos_player_start_match
+                    NetLayer.Send(new tos_player_start_match
                     {
                         match_type = string.Format("pvp_{0}_{1}", cfg.Group, cfg.ModeId),
                         rules = cfg.GameRule
@@ -280,7 +280,7 @@ public class PanelStreetMode : BasePanel
             // wait panel or timer. Otherwise the request goes through the delayed path below.
             if (this.m_lockObj.active)
 			{
-				NetClient.Send(new tos_player_start_match
+				NetLayer.Send(new tos_player_start_match
 				{
 					match_type = string.Format("pvp_{0}_{1}", this.bigModeLine.Group, this.bigModeLine.ModeId),
 					rules = PanelStreetMode.rule
@@ -299,7 +299,7 @@ public class PanelStreetMode : BasePanel
 				{
 					onTimeCallback = delegate()
 					{
-						NetClient.Send(new tos_player_start_match
+						NetLayer.Send(new tos_player_start_match
 						{
 							match_type = string.Format("pvp_{0}_{1}", this.bigModeLine.Group, this.bigModeLine.ModeId),
 							rules = PanelStreetMode.rule
@@ -327,12 +327,12 @@ public class PanelStreetMode : BasePanel
 				// The team leader must confirm first, because creating a room leaves the team.
 				UIManager.ShowTipPanel("You will leave your team if you want to create a room. Continue?", delegate
 				{
-					NetClient.Send(new tos_room_create_room());
+					NetLayer.Send(new tos_room_create_room());
 				}, null, true, false, null, null, 0f, 0, null);
 			}
 			else
 			{
-				NetClient.Send(new tos_room_create_room());
+				NetLayer.Send(new tos_room_create_room());
 			}
 		};
         // Hover tips show each chest's mission description. They return null when the mission

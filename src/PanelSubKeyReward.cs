@@ -53,7 +53,7 @@ public class PanelSubKeyReward : BasePanel
 		// server reply drives the result.
 		string codee = m_cdkey.text;
 		Logger.Log(string.Format("exchange_code:{0}",codee));
-		NetClient.Send(new tos_player_use_exchange_code()
+		NetLayer.Send(new tos_player_use_exchange_code()
 		{
 			exchange_code = codee,
 		});

@@ -41,7 +41,7 @@ public class PanelToolTipEquiped : PanelToolTip
             tos_player_remove_chip package = new tos_player_remove_chip();
             package.uid = m_item.Pitem.uid;
             package.group = PanelHero.SelectedHeroId;
-            NetClient.Send(package);
+            NetManager.Send(package);
         }, null, true, true);
     }
 }

@@ -56,7 +56,7 @@ public class PanelTransparentTip : BasePanel
 		{
 			tos_fight_vote_kick pro = new tos_fight_vote_kick();
 			pro.pro_or_con = 1;
-			NetClient.Send(pro);
+			NetManager.Send(pro);
 		}
 		HidePanel();
 	}
@@ -68,7 +68,7 @@ public class PanelTransparentTip : BasePanel
 			// Right button casts a vote of 2.
 			tos_fight_vote_kick pro = new tos_fight_vote_kick();
 			pro.pro_or_con = 2;
-			NetClient.Send(pro);
+			NetManager.Send(pro);
 		}
 		HidePanel();
 	}

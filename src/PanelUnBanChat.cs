@@ -220,7 +220,7 @@ public class PanelUnBanChat : BasePanel
 
         public void BanPlayer()
         {
-            NetClient.Send(new tos_player_unban_chat()
+            NetManager.Send(new tos_player_unban_chat()
             {
                 cfg_id = (byte)info.configid,
                 player_id = info.playerid

@@ -162,7 +162,7 @@ public class PanelViewChenghao : BasePanel
         // Zero means nothing was picked since Init, so no request is sent.
         if (m_selChenghao != 0)
         {
-            NetClient.Send(new tos_player_set_chenghao() { chenghao = m_selChenghao });
+            NetLayer.Send(new tos_player_set_chenghao() { chenghao = m_selChenghao });
             HidePanel();
         }
         else

@@ -237,7 +237,7 @@ public class PanelVip : BasePanel
         UpdataVipContent(viplvl);
         m_vipGrid.Data = ConfigManager.GetConfig<ConfigVip>().m_dataArr;
         
-        NetClient.Send(new tos_player_vip_data());
+        NetLayer.Send(new tos_player_vip_data());
     }
     /// <summary>
     /// When the server reports the first visit since a demotion, it is acknowledged and the
@@ -247,7 +247,7 @@ public class PanelVip : BasePanel
     {
         if (data.vip_level_down_first_in_recharge)
         {
-            NetClient.Send(new tos_player_vip_in_recharge_interface());
+            NetLayer.Send(new tos_player_vip_in_recharge_interface());
             TipsManager.Instance.ShowTips("Degraded", new Vector4(0, 0, 0, 0), new Vector2(0, 0), 3);
         }
             m_isInDown = data.vip_level_down_state;

@@ -139,7 +139,7 @@ public class ItemFriendWatch : ItemRender
         // data_1 is null if the data wasn't a FriendInfo.
         if (data_1 != null)
         {
-            NetClient.Send(new tos_player_follow_player_fight() { player_id = data_1.m_data.player_id });
+            NetLayer.Send(new tos_player_follow_player_fight() { player_id = data_1.m_data.player_id });
         }
 
     }

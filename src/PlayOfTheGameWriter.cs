@@ -14,7 +14,7 @@ public class PlayOfTheGameWriter : BattleRecordWriter
         {
             m_isSkipProto = false;
         }
-        NetClient.DealProto(name, proto);
+        ProtoHandler.DealProto(name, proto);
     }
 
     public override void StartRecord(BattleRecordEnum recordType)

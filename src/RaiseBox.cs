@@ -178,7 +178,7 @@ public class RaiseBox : BaseGO
 			ExtendFuncHelper.SetSprite(this.raiseIcon, ResourceManager.LoadSprite("Raise", "but_like_red_down"));
 		}
 		Logger.Log("点赞发送的player_id: {0}, actor: {1}", raiseData.playerId, raiseData.actorId);
-		NetClient.Send(new tos_player_end_settle_like() { player_id = raiseData.playerId, actor = raiseData.actorId });
+		NetLayer.Send(new tos_player_end_settle_like() { player_id = raiseData.playerId, actor = raiseData.actorId });
 
 		PanelRaise panel = UIManager.GetPanel<PanelRaise>();
 		if (panel != null)

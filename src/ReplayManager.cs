@@ -31,7 +31,7 @@ public class ReplayManager
 
         InitReplayMap();
         InitReplayMap(true);
-        NetClient.RegisterHandlers(this);
+        NetHandlerRegistry.Register(this);
     }
 
     private void InitReplayMap()
@@ -53,7 +53,7 @@ public class ReplayManager
         m_replayMap.Clear();
 
         InitReplayMap(false);
-        NetClient.UnregisterHandlers(this);
+        NetHandlerRegistry.Unregister(this);
     }
 
     private void InitReplayMap(bool init)

@@ -501,7 +501,7 @@ public abstract class SBulletBase
 				float dist = Vector3.Distance(position, heroBase2.position);
 				GameUtil.ShowHitTipsAndSound(bulletMgr.hero, num, bulletCfg.ID, dist, 0f, heroBase2);
 			}
-			NetClient.Send(new tos_fight_fireg
+			NetManager.Send(new tos_fight_fireg
 			{
 				fromPos = vector,
 				hitList = list.ToArray(),
@@ -519,7 +519,7 @@ public abstract class SBulletBase
 				return;
 			}
 			p_hitg_info_toc[] hitList = new p_hitg_info_toc[0];
-			NetClient.Send(new tos_fight_fireg
+			NetManager.Send(new tos_fight_fireg
 			{
 				fromPos = vector,
 				hitList = hitList,
@@ -637,7 +637,7 @@ public abstract class SBulletBase
 					}
 					else
 					{
-						NetClient.Send(new tos_fight_fireg
+						NetManager.Send(new tos_fight_fireg
 						{
 							fromPos = vector,
 							hitList = hitList,
@@ -655,7 +655,7 @@ public abstract class SBulletBase
 				return;
 			}
 			p_hitg_info_toc[] hitList2 = new p_hitg_info_toc[0];
-			NetClient.Send(new tos_fight_fireg
+			NetManager.Send(new tos_fight_fireg
 			{
 				fromPos = vector,
 				hitList = hitList2,
@@ -673,7 +673,7 @@ public abstract class SBulletBase
 				return;
 			}
 			p_hitg_info_toc[] hitList3 = new p_hitg_info_toc[0];
-			NetClient.Send(new tos_fight_fireg
+			NetManager.Send(new tos_fight_fireg
 			{
 				fromPos = vector,
 				hitList = hitList3,
@@ -743,7 +743,7 @@ public abstract class SBulletBase
 		}
 		else
 		{
-			NetClient.Send(new tos_fight_fireg
+			NetManager.Send(new tos_fight_fireg
 			{
 				fromPos = explodePos,
 				hitList = list.ToArray(),

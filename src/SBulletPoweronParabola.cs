@@ -101,7 +101,7 @@ internal class SBulletPoweronParabola : SBulletBase
 							bodyPart = bodyPartID
 						}
 					};
-					NetClient.Send(new tos_fight_bowfire
+					NetLayer.Send(new tos_fight_bowfire
 					{
 						fromPos = vector,
 						hitList = hitList,
@@ -117,7 +117,7 @@ internal class SBulletPoweronParabola : SBulletBase
 				// A non-enemy target still gets an empty hit list sent, even when not the main
 				// hero.
 				p_bowhit_info_toc[] hitList2 = new p_bowhit_info_toc[0];
-				NetClient.Send(new tos_fight_bowfire
+				NetLayer.Send(new tos_fight_bowfire
 				{
 					fromPos = vector,
 					hitList = hitList2,
@@ -129,7 +129,7 @@ internal class SBulletPoweronParabola : SBulletBase
 		else if (isHeroMain)
 		{
 			p_bowhit_info_toc[] hitList3 = new p_bowhit_info_toc[0];
-			NetClient.Send(new tos_fight_bowfire
+			NetLayer.Send(new tos_fight_bowfire
 			{
 				fromPos = vector,
 				hitList = hitList3,

@@ -37,7 +37,7 @@ public partial class SDropItemManager
         if (mainDropItem != null)
         {
             GameDispatcher.Dispatch("dropsys_pre_pickup", mainDropItem);
-            NetClient.Send(new tos_fight_pickup_drop_item
+            NetLayer.Send(new tos_fight_pickup_drop_item
             {
                 uid = (mainDropItem != null) ? mainDropItem.uID : -1,
             });

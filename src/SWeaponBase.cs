@@ -408,7 +408,7 @@ public class SWeaponBase : EventDispatcher
         {
             // needSendMsg is false when the completion comes from the server, so it is not echoed
             // back.
-            NetClient.Send(new tos_fight_reload_done() { weapon_id = id });
+            NetLayer.Send(new tos_fight_reload_done() { weapon_id = id });
         }
     }
     #endregion

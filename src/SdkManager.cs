@@ -317,8 +317,8 @@ public class SdkManager : MonoBehaviour
         _paymentInfo.payCode = code;
         _paymentInfo.payCount = count;
 
-        NetClient.Send(new tos_player_recharge_switch() { item_id = code });
-        _paymentInfo.paySessionId = NetClient.proto_get_last_session();
+        NetLayer.Send(new tos_player_recharge_switch() { item_id = code });
+        _paymentInfo.paySessionId = NetLayer.proto_get_last_session();
     }
 
     public static PayMentInfo _paymentInfo = new PayMentInfo();

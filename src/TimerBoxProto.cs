@@ -8,7 +8,7 @@ public class TimerBoxProto
     public static void send_view_crown_box_info()
     {
         tos_player_view_crown_box_info pb = new tos_player_view_crown_box_info();
-        NetClient.Send(pb);
+        NetManager.Send(pb);
     }
     // 查看皇冠宝箱信息 应答
     private static void Toc_player_view_crown_box_info(toc_player_view_crown_box_info toc)
@@ -21,7 +21,7 @@ public class TimerBoxProto
     public static void send_player_open_crown_box()
     {
         tos_player_open_crown_box tos = new tos_player_open_crown_box();
-        NetClient.Send(tos);
+        NetManager.Send(tos);
     }
     // 打开皇冠宝箱应答
     private static void Toc_player_open_crown_box(toc_player_open_crown_box toc)
@@ -45,7 +45,7 @@ public class TimerBoxProto
     public static void send_view_win_box_info()
     {
         tos_player_view_win_box_info pb = new tos_player_view_win_box_info();
-        NetClient.Send(pb);
+        NetManager.Send(pb);
     }
     // 查看胜利宝箱信息 应答
     private static void Toc_player_view_win_box_info(toc_player_view_win_box_info toc)
@@ -61,7 +61,7 @@ public class TimerBoxProto
         tos_player_open_win_box tos = new tos_player_open_win_box();
         tos.win_box_slot_index = _win_box_slot_index;
         tos.is_use_vounch = _is_use_vounch;
-        NetClient.Send(tos);
+        NetManager.Send(tos);
     }
     // 打开胜利宝箱应答
     private static void Toc_player_open_win_box(toc_player_open_win_box toc)
@@ -87,7 +87,7 @@ public class TimerBoxProto
     {
         tos_player_unlock_win_box tos = new tos_player_unlock_win_box();
         tos.win_box_slot_index = _win_box_slot_index;
-        NetClient.Send(tos);
+        NetManager.Send(tos);
     }
     // 胜利宝箱解锁应答
     private static void Toc_player_unlock_win_box(toc_player_unlock_win_box toc)

@@ -14,7 +14,7 @@ public class YinZhangSkill : SkillBase
         lastSkillTime = Time.timeSinceLevelLoad;
         m_hero.skillMgr.UpdateSkillAction(this.SkillInfo.ActionTime * 0.001f);
         GameDispatcher.Dispatch<int, int>("ui_update_cd_skill", m_skillid, (int)TimeCD); //清唱技能
-        NetClient.Send(new tos_fight_chant_skill() { skill_id = m_skillid });
+        NetLayer.Send(new tos_fight_chant_skill() { skill_id = m_skillid });
         // Becomes true again when the server chant reply reaches MPChantSkill or OPChantSkill.
         this.m_recvServerRsponse = false;
 
@@ -92,7 +92,7 @@ public class YinZhangSkill : SkillBase
 
             // The use is sent to the server only once the hero lands, since the status change
             // stops further sends.
-            NetClient.Send(new tos_fight_use_skill() { skill_id = m_skillid });
+            NetLayer.Send(new tos_fight_use_skill() { skill_id = m_skillid });
 
             if (normalEffect != null)
             {

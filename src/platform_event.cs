@@ -1,6 +1,5 @@
 /// <summary>
-/// Network figures and requests of the platform layer, answered by the game server connection
-/// (NetClient): all traffic, battle included, runs over it, as this client has no UDP channel.
+/// Network figures and requests of the platform layer, answered by the network client (NetClient).
 /// </summary>
 public static class platform_event
 {

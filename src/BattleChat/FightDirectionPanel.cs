@@ -225,7 +225,7 @@ public partial class FightDirectionPanel : MonoBehaviour
         string fightMsg = content.text;
         // command_id comes from the label's object name, so each content label must be named with
         // an integer, or int.Parse throws.
-        NetClient.Send(new tos_fight_chat  
+        NetLayer.Send(new tos_fight_chat  
         {
             type = 1,
             msg = Common.WordFilter.ReplaceWord(fightMsg),

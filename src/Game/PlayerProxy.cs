@@ -204,7 +204,7 @@ namespace Game
 			// The filtered text is both sent and cached, so the local nick always matches what the
 			// server received.
 			name = Common.WordFilter.ReplaceWord(name);
-			NetClient.Send(new tos_player_change_nickname
+			NetLayer.Send(new tos_player_change_nickname
 			{
 				nick = name
 			});
@@ -475,21 +475,21 @@ namespace Game
 		/// </summary>
 		public static void RequestRechargeInfo()
 		{
-			NetClient.Send(new tos_player_recharge_info());
+			NetLayer.Send(new tos_player_recharge_info());
 		}
 		/// <summary>
 		/// Req查询vip BUFF 信息
 		/// </summary>
 		public static void RequestBuffList()
 		{
-			NetClient.Send(new tos_player_buff_list());
+			NetLayer.Send(new tos_player_buff_list());
 		}
 		/// <summary>
 		/// Room默认角色_需求查询
 		/// </summary>
 		public static void RequestDefaultFightRoles()
 		{
-			NetClient.Send(new tos_player_default_fight_roles());
+			NetLayer.Send(new tos_player_default_fight_roles());
 		}
 
 
@@ -498,7 +498,7 @@ namespace Game
 		/// </summary>
 		public static void SetDefaultRole(int uid, int camp = 0)
 		{
-			NetClient.Send(new tos_player_set_default_role
+			NetLayer.Send(new tos_player_set_default_role
 			{
 				role_uid = uid,
 				camp = camp
@@ -511,7 +511,7 @@ namespace Game
 		/// </summary>
 		public static void EquipItem(int group, int uid)
 		{
-			NetClient.Send(new tos_player_equip_item
+			NetLayer.Send(new tos_player_equip_item
 			{
 				group = group,
 				uid = uid
@@ -524,7 +524,7 @@ namespace Game
 		/// </summary>
 		public static void Rename(string name)
 		{
-			NetClient.Send(new tos_player_rename
+			NetLayer.Send(new tos_player_rename
 			{
 				name = name
 			});
@@ -535,7 +535,7 @@ namespace Game
 		/// </summary>
 		public static void ChangeCorpsName(string name)
 		{
-			NetClient.Send(new tos_corps_change_name
+			NetLayer.Send(new tos_corps_change_name
 			{
 				corps_name = name
 			});
@@ -546,7 +546,7 @@ namespace Game
 		/// </summary>
 		public static void SetHeroSex(int id)
 		{
-			NetClient.Send(new tos_player_set_hero_sex
+			NetLayer.Send(new tos_player_set_hero_sex
 			{
 				sex = id
 			});
@@ -562,7 +562,7 @@ namespace Game
 		/// <param name="id">Event id.</param>
 		public static void LogEvent(int id)
 		{
-			NetClient.Send(new tos_player_log_event
+			NetLayer.Send(new tos_player_log_event
 			{
 				event_id = id
 			});
@@ -904,7 +904,7 @@ namespace Game
 				float time = lineMatchingQucik.ValueInt;
 				matchTimerId = TimerManager.SetTimeOut(time, delegate
 				{
-					NetClient.Send(new tos_player_start_match(){
+					NetLayer.Send(new tos_player_start_match(){
 						match_type = "pvp",
 	rules=new string[] {
 								"ow",
@@ -941,7 +941,7 @@ namespace Game
 						// Same delayed send as quick match, but with match type "pvp_4".
 						matchTimerId = TimerManager.SetTimeOut(time, delegate
 						{
-							NetClient.Send(new tos_player_start_match
+							NetLayer.Send(new tos_player_start_match
 							{
 								match_type = "pvp_4",
 								rules = new string[] {
@@ -1137,7 +1137,7 @@ namespace Game
 			{
 				cd["val"] = val;
 			}
-			NetClient.SendData(cd);
+			NetLayer.SendData(cd);
 		}
 
 		private static void Toc_player_tag_list(toc_player_tag_list data)

@@ -422,7 +422,7 @@ namespace Lanratix
         {
             var data = new tos_fight_select_zombie();
             data.index = idx;
-            NetClient.Send(data);
+            NetLayer.Send(data);
         }
 
         public void TosUseSkill(int code)
@@ -437,7 +437,7 @@ namespace Lanratix
         public void TosDoubleGameReward()
         {
             var data = new tos_player_double_game_reward();
-            NetClient.Send(data);
+            NetLayer.Send(data);
         }
 
         internal void NewPlayer(p_fight_role data)

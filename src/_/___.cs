@@ -13,7 +13,7 @@ namespace 졶
         /// </summary>
         const int MaxPacketCount = 100;
 
-        public static bool IsConnected;
+        public static bool IsConnected() { return 졀(); }
         public static bool IsConnecting;
 
         static Socket socket;

@@ -50,7 +50,14 @@ namespace 졶
             졺젹 = HostUnreachable,
             졺졼 = ConnectFailed,
             졺졂 = Unknown,
-            졺졢 = Unknown
+            졺졢 = Unknown,
+            // The login refusals Driver's reconnect checks for, and the names the hall's error tip uses.
+            userInvalid,
+            negoKeyTimeout,
+            negoKeyFailed,
+            negoKeyMismatch,
+            CreatSocket = SocketCreateFailed,
+            ConnectServer = ConnectTimeout
         }
 
         /// <summary>

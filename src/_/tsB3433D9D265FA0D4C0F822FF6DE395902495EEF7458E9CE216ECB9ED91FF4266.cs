@@ -741,7 +741,10 @@ namespace 졶 {
         }
 
         public static void 졟(CDict pack) {
-            NetClient.SendData(pack);
+            pack["sid"] = (젲젶 += 1);
+            string value = CJsonHelper.Save(pack);
+            string name = "toc_" + pack.Str("typ", "") + "_" + pack.Str("key", "");
+            SendRaw(name, value);
         }
 
         public static void 졶(string typ, string key, object val = null) {
@@ -756,13 +759,14 @@ namespace 졶 {
             졟(cDict);
         }
 
-        // The TCP link is NetClient's (it connects and logs in): requests go through it.
         public static void Send(tos_base proto) {
-            NetClient.Send(proto);
+            proto.sid = (젲졚 += 1u);
+            SendRaw(proto.Name, proto);
         }
 
         public static void Send(tos_base proto, System.Action<toc_player_err_msg> uniqueCallBack) {
-            NetClient.Send(proto);
+            proto.sid = (젲졚 += 1u);
+            SendRaw(proto.Name, proto);
             bool flag = uniqueCallBack != null;
             if (flag)
             {
@@ -1156,7 +1160,7 @@ namespace 졶 {
 
         [System.Runtime.CompilerServices.SpecialName]
         public static bool 졀() {
-            return NetClient.IsConnected();
+            return 젲종 != null && 젲종.졶();
         }
 
         [System.Runtime.CompilerServices.SpecialName]

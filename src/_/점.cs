@@ -1,7 +1,16 @@
+// The plain names callers use for 점, the client.
+global using NetLayer = 졶.점;
+global using NetClient = 졶.점;
+global using Net = 졶.점;
+global using NetManager = 졶.점;
+global using ProtoHandler = 졶.점;
+global using NetHandlerRegistry = 졶.점;
 using System;
 using System.Collections.Generic;
 using System.Net.Sockets;
 using UnityEngine;
+
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Game.Tests")]
 
 namespace 졶
 {
@@ -68,6 +77,63 @@ namespace 졶
         static Socket 졶(string host, int port, bool tcp)
         {
             return CreateSocket(host, port, tcp);
+        }
+
+        // The message factories by id (ProtoExport writes them into this class's static constructor), then Init.
+        static 점()
+        {
+            foreach (Type type in typeof(점).Assembly.GetTypes())
+            {
+                if (type.IsSubclassOf(typeof(toc_base)) && !type.IsAbstract && type.GetConstructor(Type.EmptyTypes) != null)
+                {
+                    젲좃[((toc_base)Activator.CreateInstance(type)).Id] = () => (toc_base)Activator.CreateInstance(type);
+                }
+            }
+            Init();
+        }
+
+        // The members callers reach under the plain names, on 점's own state.
+        public static bool ShowSendLog { get { return 젲졠; } set { 젲졠 = value; } }
+        public static bool ShowRecvLog { get { return 젲졞; } set { 젲졞 = value; } }
+        public static string ServerHost { get { return ServerAddress; } set { ServerAddress = value; } }
+        // Round trips in ms: the TCP ping as reported (at most 480), as measured, the fight link's; the handling time is not measured.
+        public static int curNetWorkDelay { get { return 젮(); } }
+        public static int netWorkDelay { get { return 졫(); } }
+        public static int netWorkDelayBattle { get { return (int)(Singleton<UDPping>.Instance.ping * 1000f); } }
+        public static int netWorkDelayActorHandle;
+
+        public static void Setup() { 젲(); }
+        public static int ConnectTo(string host, int port) { return 졶(host, port); }
+        public static void SendData(CDict pack) { 졟(pack); }
+        public static void SendProto(tos_base proto) { Send(proto); }
+        public static void DealProto(string name, object proto) { 졶(name, proto); }
+        public static void GetProto(byte[] data, int length, out string name, out object proto) { 졶(data, length, out name, out proto); }
+        public static void Register(object target) { 졟(target); }
+        public static void Unregister(object target) { 정(target); }
+        public static void AllowSendLogServer(bool allow) { 졶(allow); }
+        public static uint proto_get_last_session() { return 졛(); }
+        // Verified: connected, with the login id the connect answer gave.
+        public static bool IsVerified() { return 졀() && 졭(); }
+        public static ConnectErrorType GetLostNetError() { return 졨(); }
+        public static ConnectErrorType GetConnectErrorType() { return 졨(); }
+        // Off drops the login, so Reconnect does nothing until the next connect.
+        public static void SetAutoReconnect(bool enable) { if (!enable) 좂(); }
+        public static void Release() { 졑(); 좂(); }
+
+        // The server holds the login in its queue.
+        public static void ShowQueue()
+        {
+            UIManager.ShowMask("Waiting for the server...", float.PositiveInfinity);
+        }
+
+        public static void BackToLogin(bool clearLogin)
+        {
+            Close();
+            if (clearLogin)
+            {
+                좂();
+            }
+            UIManager.PopPanel<PanelHall>(new object[] { true, false, false, true }, false, null, true, LayerType.Chat, false, 0.5f);
         }
 
         partial class MethodHandler

@@ -42,7 +42,7 @@ namespace 战报播放
             EventHandle(true);
 
             // 以防 toc_fight_enter 协议，没有执行，就Enter。导致崩溃
-            NetClient.DealProto("toc_fight_enter", m_batteRecordData.battleInfo.ToFightEnter());
+            ProtoHandler.DealProto("toc_fight_enter", m_batteRecordData.battleInfo.ToFightEnter());
 
             m_status = PlayerStatus.Enter;
         }
@@ -110,7 +110,7 @@ namespace 战报播放
         {
             string msgName;
             object msg;
-            NetClient.GetProto(protoBuf, protoBufLen, out msgName, out msg);
+            ProtoHandler.GetProto(protoBuf, protoBufLen, out msgName, out msg);
             if(msgName != null)
             {
                 if(msgName == "toc_login_ping" || msgName == "toc_fight_enter")
@@ -118,7 +118,7 @@ namespace 战报播放
                 }
                 else
                 {
-                    NetClient.DealProto(msgName, msg);
+                    ProtoHandler.DealProto(msgName, msg);
                 }
             }
         }

@@ -52,9 +52,9 @@ namespace 战报播放
         {
             base.OnBattleSceneLoaded();
             m_preloadHeroId.Clear();
-            NetClient.DealProto("toc_fight_prepare_video", new toc_fight_prepare_video() { video_type = (int)(m_recordType) });
+            ProtoHandler.DealProto("toc_fight_prepare_video", new toc_fight_prepare_video() { video_type = (int)(m_recordType) });
             _DealProto(m_batteRecordData.prevProto.buf, m_batteRecordData.prevProto.bufLen);
-            NetClient.DealProto("toc_fight_show_time", new toc_fight_show_time() { actor_id = m_batteRecordData.actorId, hero_id = m_batteRecordData.heroCfgId });
+            ProtoHandler.DealProto("toc_fight_show_time", new toc_fight_show_time() { actor_id = m_batteRecordData.actorId, hero_id = m_batteRecordData.heroCfgId });
             m_heroMinCount = global::졶.WorldManager.singleton.GetHeroList().Count - global::졶.WorldManager.singleton.GetHeroList().FindAll(h => h.isAI).Count;
             m_startTime = UnityEngine.Time.realtimeSinceStartup;
             m_isStart = false;
@@ -114,7 +114,7 @@ namespace 战报播放
 
         protected void StartVideo()
         {
-            NetClient.DealProto("toc_fight_start_video", new toc_fight_start_video());
+            ProtoHandler.DealProto("toc_fight_start_video", new toc_fight_start_video());
             m_isStart = true;
             m_index = 0;
             m_proto = m_batteRecordData.lstProto[0];
@@ -123,7 +123,7 @@ namespace 战报播放
 
         protected void StopVideo()
         {
-            NetClient.DealProto("toc_fight_stop_video", new toc_fight_stop_video());
+            ProtoHandler.DealProto("toc_fight_stop_video", new toc_fight_stop_video());
         }
 
         public override void End()

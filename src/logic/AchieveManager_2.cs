@@ -43,8 +43,8 @@ namespace logic
         public static void RequestAchievement(long playerId)
         {
             //发送（玩家成就信息）
-            NetClient.Send(new tos_player_view_achievement_data() { player_id = playerId });
-            NetClient.Send(new tos_player_view_achievement_rewarded_time() { player_id = playerId });
+            NetLayer.Send(new tos_player_view_achievement_data() { player_id = playerId });
+            NetLayer.Send(new tos_player_view_achievement_rewarded_time() { player_id = playerId });
         }
 
         static void Toc_player_view_achievement_rewarded_time(toc_player_view_achievement_rewarded_time proto)

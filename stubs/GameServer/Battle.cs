@@ -2,7 +2,7 @@
 // stand-in's own address and port) and the battle itself as a plain server runs it: life, shots and
 // their hits, damage from the weapon's bullet row (ConfigBullet), death with kill counts, revive after
 // the rule's ReviveTime (ConfigGameRule), ammo by the weapon's ClipSize (ConfigWeapon) and reload.
-// Answers go to the player's session. Robots stand still as heroes on their side.
+// Answers go back on the fight link. Robots stand still as heroes on their side.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -37,6 +37,11 @@ namespace GameServer
         /// The fight messages sent to all its players, numbered from 1 (msgId), with when each was sent (ms after the start).
         /// </summary>
         public List<KeyValuePair<int, toc_fight_base>> sent = new List<KeyValuePair<int, toc_fight_base>>();
+        /// <summary>
+        /// Each player's fight link (where his last datagram came from), and what waits for it.
+        /// </summary>
+        public Dictionary<long, IPEndPoint> links = new Dictionary<long, IPEndPoint>();
+        public Dictionary<long, List<toc_base>> pending = new Dictionary<long, List<toc_base>>();
     }
 
     partial class Room
@@ -50,13 +55,16 @@ namespace GameServer
     /// <summary>
     /// The fight link: UDP datagrams [UInt32 sid][UInt32 checksum][UInt32 handle][UInt32 battle id]
     /// [Int32 message id][message], all after the sid masked as the client's 점 masks them. The handle
-    /// is the actor id toc_fight_enter gave (rhd), the battle id its rid.
+    /// is the actor id toc_fight_enter gave (rhd), the battle id its rid. Answers go back as 점's
+    /// UdpReceiveLoop and TryReceive read them: [UInt16 length][UInt32 seed][UInt32 checksum][Int32 message
+    /// id][message], masked after the seed by it.
     /// </summary>
     public class BattleLink
     {
         readonly Server m_server;
         readonly UdpClient m_udp;
         volatile bool m_running;
+        int m_seed;
 
         public IPEndPoint Address { get { return (IPEndPoint)m_udp.Client.LocalEndPoint; } }
 
@@ -97,32 +105,46 @@ namespace GameServer
                 if (data.Length < 20)
                     continue;
                 uint sid = BitConverter.ToUInt32(data, 0);
-                Xor(data, sid ^ (uint)data.Length, 4, data.Length - 4);
-                if (BitConverter.ToUInt32(data, 4) != Checksum(data, 8, data.Length))
+                Codec.Mask(data, sid ^ (uint)data.Length, 4, data.Length - 4);
+                if (BitConverter.ToUInt32(data, 4) != Codec.Checksum(data, 8, data.Length))
                 {
                     Console.Error.WriteLine("[fight] bad checksum from {0}", from);
                     continue;
                 }
-                m_server.HandleFight(BitConverter.ToUInt32(data, 8), BitConverter.ToUInt32(data, 12), sid, data, 16);
+                m_server.HandleFight(BitConverter.ToUInt32(data, 8), BitConverter.ToUInt32(data, 12), sid, data, 16, new IPEndPoint(from.Address, from.Port));
             }
         }
 
-        static void Xor(byte[] data, uint seed, int offset, int count)
+        /// <summary>
+        /// A fight message to a player of the battle, on his fight link; kept until he has one.
+        /// </summary>
+        internal void Send(Fight f, long playerId, toc_base msg)
         {
-            uint key = seed * 2882356121u ^ 305419896u;
-            for (int i = 0; i < count; i++)
-                data[offset + i] ^= (byte)(key >> 8 * (i & 3));
-        }
-
-        static uint Checksum(byte[] data, int start, int end)
-        {
-            uint a = 1u, b = 0u;
-            for (int i = start; i < end; i++)
+            IPEndPoint to;
+            if (!f.links.TryGetValue(playerId, out to))
             {
-                a = (a + data[i]) % 65521u;
-                b = (b + a) % 65521u;
+                if (!f.pending.ContainsKey(playerId))
+                    f.pending[playerId] = new List<toc_base>();
+                f.pending[playerId].Add(msg);
+                return;
             }
-            return (b << 16) + a;
+            msg.sid = 0;
+            byte[] packet = Codec.Packet(msg);
+            byte[] data = new byte[10 + packet.Length];
+            BitConverter.GetBytes((ushort)(data.Length - 2)).CopyTo(data, 0);
+            uint seed = (uint)Interlocked.Increment(ref m_seed);
+            BitConverter.GetBytes(seed).CopyTo(data, 2);
+            packet.CopyTo(data, 10);
+            BitConverter.GetBytes(Codec.Checksum(data, 10, data.Length)).CopyTo(data, 6);
+            Codec.Mask(data, seed, 6, data.Length - 6);
+            try
+            {
+                m_udp.Send(data, data.Length, to);
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine("[fight] send to {0}: {1}", to, e.Message);
+            }
         }
     }
 
@@ -143,7 +165,7 @@ namespace GameServer
         /// A request read from the fight link: handled as from the session of the player who owns
         /// the actor, the reply carrying the datagram's sid.
         /// </summary>
-        internal void HandleFight(uint actorId, uint rid, uint sid, byte[] data, int offset)
+        internal void HandleFight(uint actorId, uint rid, uint sid, byte[] data, int offset, IPEndPoint from)
         {
             Type type;
             MethodInfo handler;
@@ -171,6 +193,13 @@ namespace GameServer
                 Session s;
                 if (!Fights.TryGetValue(rid, out f) || !f.actors.TryGetValue((int)actorId, out a) || a.robot || (s = Find(a.role.pid)) == null)
                     return;
+                if (!from.Equals(f.links.GetValueOrDefault(a.role.pid)))
+                    Console.WriteLine("[fight] {0}'s fight link at {1}", a.role.name, from);
+                f.links[a.role.pid] = from;
+                List<toc_base> waiting;
+                if (f.pending.Remove(a.role.pid, out waiting))
+                    foreach (toc_base m in waiting)
+                        Battle.Send(f, a.role.pid, m);
                 if (!(req is tos_fight_move))
                     Console.WriteLine("[fight] {0}", type.Name);
                 s.ReplySid = sid;
@@ -255,7 +284,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// To every player of the battle, as a push (timers send without a request).
+        /// To every player of the battle, on the fight link, as a push (timers send without a request).
         /// </summary>
         static void FightSend(Server server, Fight f, toc_base msg)
         {
@@ -265,8 +294,7 @@ namespace GameServer
                 Session target = server.Find(id);
                 if (target == null)
                     continue;
-                target.ReplySid = 0;
-                target.Send(msg);
+                server.Battle.Send(f, id, msg);
             }
         }
 

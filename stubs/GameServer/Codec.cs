@@ -132,5 +132,72 @@ namespace GameServer
             }
             return body;
         }
+
+        /// <summary>
+        /// A reply as the client's packet holds it: Int32 message id, then the message.
+        /// </summary>
+        public static byte[] Packet(toc_base msg)
+        {
+            byte[] body = Encode(msg);
+            byte[] packet = new byte[4 + body.Length];
+            BitConverter.GetBytes(msg.Id).CopyTo(packet, 0);
+            body.CopyTo(packet, 4);
+            return packet;
+        }
+
+        /// <summary>
+        /// A TCP frame as the client's 점 reads it (TryReceive): Int32 length, then the UInt32 checksum of
+        /// the packet and the packet, masked with the direction's sequence number.
+        /// </summary>
+        public static byte[] Seal(byte[] packet, uint seed)
+        {
+            byte[] frame = new byte[8 + packet.Length];
+            BitConverter.GetBytes(4 + packet.Length).CopyTo(frame, 0);
+            packet.CopyTo(frame, 8);
+            BitConverter.GetBytes(Checksum(frame, 8, frame.Length)).CopyTo(frame, 4);
+            Mask(frame, seed, 4, frame.Length - 4);
+            return frame;
+        }
+
+        /// <summary>
+        /// The packet of a frame as the client's 점 sends it (SendRaw), its length taken off; null when its
+        /// checksum fails.
+        /// </summary>
+        public static byte[] Open(byte[] data, uint seed)
+        {
+            Mask(data, seed, 0, data.Length);
+            if (data.Length < 4 || BitConverter.ToUInt32(data, 0) != Checksum(data, 4, data.Length))
+            {
+                Console.Error.WriteLine("[server] bad checksum");
+                return null;
+            }
+            byte[] packet = new byte[data.Length - 4];
+            Array.Copy(data, 4, packet, 0, packet.Length);
+            return packet;
+        }
+
+        /// <summary>
+        /// 점's XorCipher: each byte xors the next byte of the seed's key in turn.
+        /// </summary>
+        public static void Mask(byte[] data, uint seed, int offset, int count)
+        {
+            uint key = seed * 2882356121u ^ 305419896u;
+            for (int i = 0; i < count; i++)
+                data[offset + i] ^= (byte)(key >> 8 * (i & 3));
+        }
+
+        /// <summary>
+        /// 점's Checksum of data[start..end).
+        /// </summary>
+        public static uint Checksum(byte[] data, int start, int end)
+        {
+            uint a = 1u, b = 0u;
+            for (int i = start; i < end; i++)
+            {
+                a = (a + data[i]) % 65521u;
+                b = (b + a) % 65521u;
+            }
+            return (b << 16) + a;
+        }
     }
 }

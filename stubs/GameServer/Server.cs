@@ -1,4 +1,4 @@
-// Stand-in for the game's server: listener, connections and the frame NetClient speaks.
+// Stand-in for the game's server: listener, connections and the frames the client's 졶.점 speaks.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,8 +10,10 @@ using System.Threading;
 namespace GameServer
 {
     /// <summary>
-    /// Frame, both ways, little-endian: Int32 length of what follows, Int32 message id, then the
-    /// message (tos.Save / toc.Load layout). Id 0 carries a JSON object {typ, key, val}.
+    /// Frame, both ways, little-endian: Int32 length of what follows, then the packet masked by the
+    /// direction's sequence (Codec.Seal): UInt32 checksum, Int32 message id and the message (tos.Save /
+    /// toc.Load layout), or a JSON object {typ, key, val} in place of id and message. The first frame a
+    /// client sends is its connect pack, plain JSON, answered plainly by {ok, id, token}.
     /// </summary>
     public partial class Server
     {
@@ -118,10 +120,9 @@ namespace GameServer
 
         internal void Handle(Session session, byte[] body)
         {
-            int id = BitConverter.ToInt32(body, 0);
-            if (id == 0)
+            if (body.Length > 1 && body[0] == '{' && body[1] == '"')
             {
-                string text = System.Text.Encoding.UTF8.GetString(body, 4, body.Length - 4);
+                string text = System.Text.Encoding.UTF8.GetString(body);
                 Console.WriteLine("[server] json {0}", text);
                 CDict json = CJsonHelper.LoadCDict(text);
                 if (json != null && json.Str("typ") == "player" && json.Str("key") == "reset_honor")
@@ -129,6 +130,7 @@ namespace GameServer
                         Handlers.ResetHonor(session);
                 return;
             }
+            int id = BitConverter.ToInt32(body, 0);
             Type type;
             if (!m_requests.TryGetValue(id, out type))
             {
@@ -200,6 +202,11 @@ namespace GameServer
         readonly TcpClient m_client;
         readonly NetworkStream m_stream;
         readonly object m_writeLock = new object();
+        /// <summary>
+        /// Each direction's sequence, the seed of its masks (the client's receive and send sequences).
+        /// </summary>
+        uint m_sendSeq, m_recvSeq;
+        static int s_loginIds;
 
         public Player Player;
         public string Account;
@@ -222,23 +229,41 @@ namespace GameServer
         {
             try
             {
-                byte[] head = new byte[4];
-                while (true)
-                {
-                    ReadFull(head, 4);
-                    int len = BitConverter.ToInt32(head, 0);
-                    if (len < 4 || len > 1 << 24)
-                        break;
-                    byte[] body = new byte[len];
-                    ReadFull(body, len);
+                // A fresh connect pack gets a login id and token; a resume (it names them) is refused, as the
+                // stand-in keeps no session once its link closed, and the client logs in again.
+                CDict pack = CJsonHelper.LoadCDict(System.Text.Encoding.UTF8.GetString(ReadFrame()));
+                CDict answer = new CDict();
+                answer["ok"] = pack != null && !pack.ContainsKey("token");
+                answer["id"] = Interlocked.Increment(ref s_loginIds);
+                answer["token"] = Guid.NewGuid().ToString("N");
+                answer["msg"] = (bool)answer["ok"] ? "" : "session closed";
+                byte[] json = System.Text.Encoding.UTF8.GetBytes(CJsonHelper.Save(answer));
+                byte[] frame = new byte[4 + json.Length];
+                BitConverter.GetBytes(json.Length).CopyTo(frame, 0);
+                json.CopyTo(frame, 4);
+                lock (m_writeLock)
+                    m_stream.Write(frame, 0, frame.Length);
+                byte[] body;
+                while ((bool)answer["ok"] && (body = Codec.Open(ReadFrame(), ++m_recvSeq)) != null)
                     m_server.Handle(this, body);
-                }
             }
             catch (Exception)
             {
             }
             Close();
             m_server.Remove(this);
+        }
+
+        byte[] ReadFrame()
+        {
+            byte[] head = new byte[4];
+            ReadFull(head, 4);
+            int len = BitConverter.ToInt32(head, 0);
+            if (len < 0 || len > 1 << 24)
+                throw new IOException("bad frame length " + len);
+            byte[] packet = new byte[len];
+            ReadFull(packet, len);
+            return packet;
         }
 
         void ReadFull(byte[] buf, int count)
@@ -256,15 +281,18 @@ namespace GameServer
         public void Send(toc_base msg)
         {
             msg.sid = ReplySid;
-            byte[] body = Codec.Encode(msg);
-            byte[] frame = new byte[8 + body.Length];
-            BitConverter.GetBytes(frame.Length - 4).CopyTo(frame, 0);
-            BitConverter.GetBytes(msg.Id).CopyTo(frame, 4);
-            body.CopyTo(frame, 8);
+            Write(Codec.Packet(msg));
+        }
+
+        void Write(byte[] packet)
+        {
             try
             {
                 lock (m_writeLock)
+                {
+                    byte[] frame = Codec.Seal(packet, ++m_sendSeq);
                     m_stream.Write(frame, 0, frame.Length);
+                }
             }
             catch (Exception)
             {
@@ -273,7 +301,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A JSON message (frame id 0) {typ, key, val}, as the Toc_typ_key(CDict) handlers take.
+        /// A JSON message {typ, key, val}, as the Toc_typ_key(CDict) handlers take.
         /// </summary>
         public void SendJson(string typ, string key, object val)
         {
@@ -282,19 +310,7 @@ namespace GameServer
             pack["key"] = key;
             pack["val"] = val;
             pack["sid"] = ReplySid;
-            byte[] json = System.Text.Encoding.UTF8.GetBytes(CJsonHelper.Save(pack));
-            byte[] frame = new byte[8 + json.Length];
-            BitConverter.GetBytes(frame.Length - 4).CopyTo(frame, 0);
-            json.CopyTo(frame, 8);
-            try
-            {
-                lock (m_writeLock)
-                    m_stream.Write(frame, 0, frame.Length);
-            }
-            catch (Exception)
-            {
-                Close();
-            }
+            Write(System.Text.Encoding.UTF8.GetBytes(CJsonHelper.Save(pack)));
         }
 
         public void Close()

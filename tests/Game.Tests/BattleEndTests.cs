@@ -28,11 +28,13 @@ namespace Game.Tests
         {
             readonly TcpClient m_client;
             readonly NetworkStream m_stream;
+            uint m_sendSeq;
 
             public OtherClient(int port)
             {
                 m_client = new TcpClient("127.0.0.1", port);
                 m_stream = m_client.GetStream();
+                RawPlayer.Connect(m_stream);
                 new Thread(() => { try { while (m_stream.Read(new byte[4096], 0, 4096) > 0) { } } catch (Exception) { } }) { IsBackground = true }.Start();
             }
 
@@ -43,12 +45,10 @@ namespace Game.Tests
                     req.GetType().GetField(field).SetValue(req, value);
                 MemoryStream ms = new MemoryStream();
                 BinaryWriter bw = new BinaryWriter(ms);
-                bw.Write(0);
                 bw.Write(req.Id);
                 req.Save(bw);
                 bw.Flush();
-                byte[] frame = ms.ToArray();
-                BitConverter.GetBytes(frame.Length - 4).CopyTo(frame, 0);
+                byte[] frame = server::GameServer.Codec.Seal(ms.ToArray(), ++m_sendSeq);
                 m_stream.Write(frame, 0, frame.Length);
                 Thread.Sleep(100);
             }

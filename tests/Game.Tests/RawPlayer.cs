@@ -11,9 +11,9 @@ using Srv = server::GameServer;
 namespace Game.Tests
 {
     /// <summary>
-    /// A second player on the test's game-server stand-in, as a bare connection speaking the stand-in's
-    /// frames (stubs/GameServer/Codec.cs): it logs in to an account's first role, sends requests by
-    /// message name with field values, and keeps every message it receives.
+    /// A second player on the test's game-server stand-in, as a bare connection speaking the client's frames
+    /// (its connect pack, then masked packets: stubs/GameServer/Codec.cs): it logs in to an account's first
+    /// role, sends requests by message name with field values, and keeps every message it receives.
     /// </summary>
     public sealed class RawPlayer : IDisposable
     {
@@ -23,6 +23,7 @@ namespace Game.Tests
         readonly NetworkStream m_stream;
         readonly List<object> m_received = new List<object>();
         readonly Thread m_reader;
+        uint m_sendSeq;
 
         public RawPlayer(Session session, string account)
         {
@@ -38,6 +39,7 @@ namespace Game.Tests
             }
             m_client = new TcpClient("127.0.0.1", session.Server.Port);
             m_stream = m_client.GetStream();
+            Connect(m_stream);
             m_reader = new Thread(ReadLoop) { IsBackground = true };
             m_reader.Start();
             Send("tos_login_verify", "account", account);
@@ -61,12 +63,20 @@ namespace Game.Tests
             bw.Write(((server::tos_base)msg).Id);
             Srv.Codec.Write(bw, type, msg);
             bw.Flush();
-            byte[] frame = body.ToArray();
             lock (m_stream)
             {
-                m_stream.Write(BitConverter.GetBytes(frame.Length), 0, 4);
+                byte[] frame = Srv.Codec.Seal(body.ToArray(), ++m_sendSeq);
                 m_stream.Write(frame, 0, frame.Length);
             }
+        }
+
+        /// <summary>Sends the connect pack and reads its answer, as the client's 점 connects.</summary>
+        public static void Connect(NetworkStream stream)
+        {
+            stream.Write(BitConverter.GetBytes(2), 0, 4);
+            stream.Write(System.Text.Encoding.UTF8.GetBytes("{}"), 0, 2);
+            BinaryReader br = new BinaryReader(stream);
+            Assert.Contains("\"ok\":true", System.Text.Encoding.UTF8.GetString(br.ReadBytes(br.ReadInt32())));
         }
 
         /// <summary>The first received message of this name (and whose field has the value, if given), waiting up to 5 s; null if none came.</summary>
@@ -101,13 +111,12 @@ namespace Game.Tests
             try
             {
                 BinaryReader br = new BinaryReader(m_stream);
-                while (true)
+                for (uint seq = 1; ; seq++)
                 {
-                    int len = br.ReadInt32();
-                    byte[] body = br.ReadBytes(len);
+                    byte[] body = Srv.Codec.Open(br.ReadBytes(br.ReadInt32()), seq);
                     int id = BitConverter.ToInt32(body, 0);
                     Type type;
-                    if (id == 0 || !s_replies.TryGetValue(id, out type))
+                    if (body[0] == '{' && body[1] == '"' || !s_replies.TryGetValue(id, out type))
                         continue;
                     object msg = Srv.Codec.Read(new BinaryReader(new MemoryStream(body, 4, body.Length - 4)), type);
                     lock (m_received)

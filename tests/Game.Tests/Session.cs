@@ -1,4 +1,5 @@
 extern alias server;
+global using NetClient = 졶.점;
 using System;
 using System.IO;
 using UnityEngine;

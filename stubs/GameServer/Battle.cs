@@ -41,7 +41,7 @@ namespace GameServer
         /// Each player's fight link (where his last datagram came from), and what waits for it.
         /// </summary>
         public Dictionary<long, IPEndPoint> links = new Dictionary<long, IPEndPoint>();
-        public Dictionary<long, List<toc_base>> pending = new Dictionary<long, List<toc_base>>();
+        public Dictionary<long, List<byte[]>> pending = new Dictionary<long, List<byte[]>>();
     }
 
     partial class Room
@@ -116,20 +116,25 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A fight message to a player of the battle, on his fight link; kept until he has one.
+        /// A fight message to a player of the battle, on his fight link (kept until he has one), with the
+        /// sid of the request it answers (0 for a push).
         /// </summary>
-        internal void Send(Fight f, long playerId, toc_base msg)
+        internal void Send(Fight f, long playerId, toc_base msg, uint sid = 0)
+        {
+            msg.sid = sid;
+            Send(f, playerId, Codec.Packet(msg));
+        }
+
+        internal void Send(Fight f, long playerId, byte[] packet)
         {
             IPEndPoint to;
             if (!f.links.TryGetValue(playerId, out to))
             {
                 if (!f.pending.ContainsKey(playerId))
-                    f.pending[playerId] = new List<toc_base>();
-                f.pending[playerId].Add(msg);
+                    f.pending[playerId] = new List<byte[]>();
+                f.pending[playerId].Add(packet);
                 return;
             }
-            msg.sid = 0;
-            byte[] packet = Codec.Packet(msg);
             byte[] data = new byte[10 + packet.Length];
             BitConverter.GetBytes((ushort)(data.Length - 2)).CopyTo(data, 0);
             uint seed = (uint)Interlocked.Increment(ref m_seed);
@@ -196,9 +201,9 @@ namespace GameServer
                 if (!from.Equals(f.links.GetValueOrDefault(a.role.pid)))
                     Console.WriteLine("[fight] {0}'s fight link at {1}", a.role.name, from);
                 f.links[a.role.pid] = from;
-                List<toc_base> waiting;
+                List<byte[]> waiting;
                 if (f.pending.Remove(a.role.pid, out waiting))
-                    foreach (toc_base m in waiting)
+                    foreach (byte[] m in waiting)
                         Battle.Send(f, a.role.pid, m);
                 if (!(req is tos_fight_move))
                     Console.WriteLine("[fight] {0}", type.Name);

@@ -158,11 +158,15 @@ namespace GameServer
             return parts.ToArray();
         }
 
+        /// <summary>
+        /// To the battle's players on their fight link (the sender's copy answers his request), to its
+        /// watchers on their connection.
+        /// </summary>
         static void FightSend(Session s, Fight f, toc_base msg)
         {
             Number(f, msg);
             foreach (long id in new List<long>(f.roles.Keys))
-                Push(s, id, msg);
+                s.Server.Battle.Send(f, id, msg, s.Server.Find(id) == s ? s.ReplySid : 0);
             foreach (long id in f.watchers.ToArray())
                 Push(s, id, msg);
         }

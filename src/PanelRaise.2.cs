@@ -150,7 +150,7 @@ public class PanelRaise : BasePanel
         tos_player_end_settle_evaluate proto = new tos_player_end_settle_evaluate();
         proto.evaluate = curScore;
 
-        NetClient.Send(proto);
+        NetManager.SendMessage(proto);
     }
 
     void OnClickNext(GameObject target, PointerEventData eventdata)
@@ -166,18 +166,18 @@ public class PanelRaise : BasePanel
         {
             UIManager.ShowTipPanel("This action will remove you from current team. Confirm?", () =>
             {
-                NetClient.Send(new tos_fight_join_game_end_team());
+                NetManager.SendMessage(new tos_fight_join_game_end_team());
             }, null, true, true, "Confirm", "Cancel");           
         }
         else
         {
-            NetClient.Send(new tos_fight_join_game_end_team());
+            NetManager.SendMessage(new tos_fight_join_game_end_team());
         }
     }
 
     void OnClickTeamCancel(GameObject target, PointerEventData eventdata)
     {
-        NetClient.Send(new tos_fight_quit_game_end_team());
+        NetManager.SendMessage(new tos_fight_quit_game_end_team());
     }
 
     /// <summary>
@@ -215,7 +215,7 @@ public class PanelRaise : BasePanel
     {
         var proto = new tos_fight_leave();
         proto.is_kick_out = true;
-        NetClient.Send(proto);
+        NetManager.SendMessage(proto);
     }
 
     void OnClickShare(GameObject target, PointerEventData eventdata)

@@ -106,6 +106,7 @@ namespace 졶
         public static int ConnectTo(string host, int port) { return 졶(host, port); }
         public static void SendData(CDict pack) { 졟(pack); }
         public static void SendProto(tos_base proto) { Send(proto); }
+        public static void SendMessage(tos_base proto) { Send(proto); }
         public static void DealProto(string name, object proto) { 졶(name, proto); }
         public static void GetProto(byte[] data, int length, out string name, out object proto) { 졶(data, length, out name, out proto); }
         public static void Register(object target) { 졟(target); }

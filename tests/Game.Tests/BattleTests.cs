@@ -64,7 +64,8 @@ namespace Game.Tests
             EndAndLeave();
         }
 
-        // Job 13: the picked hero is changed on the server and spawns alive with its weapon loaded.
+        // Job 13: the picked hero is changed on the server and spawns alive at full life (the spawn's life comes after
+        // the change) with its weapon loaded.
         [Fact]
         public void PickedHeroSpawnsArmed()
         {
@@ -73,6 +74,7 @@ namespace Game.Tests
             Assert.NotNull(HeroMain.singleton);
             Assert.Equal(hero.HeroId, HeroMain.singleton.heroData.heroCfgID);
             Assert.True(HeroMain.singleton.heroData.alive);
+            Assert.Equal(1f, HeroMain.singleton.heroData.lifeRate);
             Assert.NotNull(HeroMain.singleton.weaponMgr.curWeapon);
             EndAndLeave();
         }

@@ -302,7 +302,7 @@ public abstract class BasePanel
         m_removeListeners.Clear();
         m_addListeners.Clear();
         m_listening = true;
-        NetClient.UnregisterHandlers(this);
+        NetHandlerRegistry.Unregister(this);
         if (m_inited)
         {
             OnDestroy();
@@ -569,7 +569,7 @@ public abstract class BasePanel
         }
         // Init runs on the active instance, as the prefab comes, so the components it adds wake.
         go.SetActive(true);
-        NetClient.RegisterHandlers(this);
+        NetHandlerRegistry.Register(this);
         Init();
         InitEvent();
         m_inited = true;

@@ -798,7 +798,7 @@ public static class UIManager
 	/// </summary>
 	public static void ShowTipText(string message, Vector4 color, Vector2 pos, float duration = 3f)
 	{
-		TipsManager.Instance.ShowTips(message, color, pos, duration);
+		TipsManager.Instance.ShowTips(message, color, pos, 3, duration);
 	}
 
 	/// <summary>

@@ -1,3 +1,4 @@
+global using TipsManager = UIKit.TipsManager;
 using DG.Tweening;
 using System;
 using System.Collections;
@@ -42,6 +43,41 @@ namespace UIKit
                 }
                 return s_instance;
             }
+        }
+
+        public static TipsManager GetInstance()
+        {
+            return Instance;
+        }
+
+        public static TipsManager Get()
+        {
+            return Instance;
+        }
+
+        public void showTips(string text, Vector4 position = default(Vector4), Vector2 scale = default(Vector2), int maxPending = 3, float duration = 1f)
+        {
+            ShowTips(text, position, scale, maxPending, duration);
+        }
+
+        public void Show(string text, Vector4 position = default(Vector4), Vector2 scale = default(Vector2), int maxPending = 3, float duration = 1f)
+        {
+            ShowTips(text, position, scale, maxPending, duration);
+        }
+
+        public void ShowTip(string text)
+        {
+            ShowTips(text);
+        }
+
+        public void showTipsOnlyText(string text)
+        {
+            ShowTips(text);
+        }
+
+        public void ShowText(string text, Vector2 scale)
+        {
+            ShowTips(text, default(Vector4), scale);
         }
 
         public void ShowTips(string text, Vector4 position = default(Vector4), Vector2 scale = default(Vector2), int maxPending = 3, float duration = 1f)

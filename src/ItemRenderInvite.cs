@@ -25,7 +25,7 @@ public class ItemRenderInvite : ItemRender {
         m_rankLevel = tran.Find("rankLevel").gameObject.AddComponent<RankLevel>();
 
         // A click anywhere on the row opens that player's info tip.
-        UGUIClickHandler.Get(m_tran).onClick = OnItemClick;
+        ClickListener.Get(m_tran).onClick = OnItemClick;
     }
 
     protected override void OnSetData(object data) {

@@ -41,9 +41,9 @@ public class ItemRenderTeam : ItemRender {
         m_txtNick2 = tran.Find("other/txtNick").GetComponent<Text>();
         m_btnKick = tran.Find("other/btnKick").GetComponent<Button>();
 
-        UGUIClickHandler.Get(m_tran).onClick = OnClickAvatar;
-        UGUIClickHandler.Get(m_btnChangeNick.gameObject).onClick = OnClickChangeNick;
-        UGUIClickHandler.Get(m_btnKick.gameObject).onClick = OnClickBtnKick;
+        ClickListener.Get(m_tran).onClick = OnClickAvatar;
+        ClickListener.Get(m_btnChangeNick.gameObject).onClick = OnClickChangeNick;
+        ClickListener.Get(m_btnKick.gameObject).onClick = OnClickBtnKick;
     }
 
     private void OnClickBtnKick(GameObject target, UnityEngine.EventSystems.PointerEventData eventdata) {

@@ -21,7 +21,7 @@ public class ItemRenderTeammate : ItemRender {
 
         InitDrop();
 
-        UGUIClickHandler.Get(m_imgAvatar.gameObject).onClick = OnAvatarClick;
+        ClickListener.Get(m_imgAvatar.gameObject).onClick = OnAvatarClick;
     }
 
     /// <summary>

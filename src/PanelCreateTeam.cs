@@ -57,19 +57,19 @@ public class PanelCreateTeam : BasePanel
 
 	public override void InitEvent()
 	{
-		UGUIClickHandler.Get(this.m_tran.Find("root/btn_ok").gameObject).AddClick(delegate(GameObject target, PointerEventData eventData)
+		ClickListener.Get(this.m_tran.Find("root/btn_ok").gameObject).AddClick(delegate(GameObject target, PointerEventData eventData)
 		{
 			this.btnOk();
 		});
-		UGUIClickHandler.Get(this.m_tran.Find("root/close").gameObject).AddClick(delegate(GameObject target, PointerEventData eventData)
+		ClickListener.Get(this.m_tran.Find("root/close").gameObject).AddClick(delegate(GameObject target, PointerEventData eventData)
 		{
 			this.close();
 		});
-		UGUIClickHandler.Get(this.m_tran.Find("root/msg/line_4/btn_tip_public").gameObject).AddClick(delegate(GameObject target, PointerEventData eventData)
+		ClickListener.Get(this.m_tran.Find("root/msg/line_4/btn_tip_public").gameObject).AddClick(delegate(GameObject target, PointerEventData eventData)
 		{
 			TipsManager.Instance.ShowTips("Team list only displays public teams", default(Vector4), default(Vector2), 3, 1f);
 		});
-		UGUIClickHandler.Get(this.m_tran.Find("root/msg/line_2/btn_tip_check").gameObject).AddClick(delegate(GameObject target, PointerEventData eventData)
+		ClickListener.Get(this.m_tran.Find("root/msg/line_2/btn_tip_check").gameObject).AddClick(delegate(GameObject target, PointerEventData eventData)
 		{
 			TipsManager.Instance.ShowTips("Require team leader verification to join?", default(Vector4), default(Vector2), 3, 1f);
 		});

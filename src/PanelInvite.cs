@@ -47,14 +47,14 @@ public class PanelInvite : BasePanel {
     }
 
     public override void InitEvent() {
-        UGUIClickHandler.Get(m_tran.Find("btnInvite")).onPointerClick = OnBtnInviteClick;
-        UGUIClickHandler.Get(m_tran.Find("btnClose")).onPointerClick = delegate {
+        ClickListener.Get(m_tran.Find("btnInvite")).onClick = OnBtnInviteClick;
+        ClickListener.Get(m_tran.Find("btnClose")).onClick = delegate {
             HidePanel();
         };
-        UGUIClickHandler.Get(m_tran.Find("btnHelp")).onPointerClick = delegate {
+        ClickListener.Get(m_tran.Find("btnHelp")).onClick = delegate {
             UIManager.ShowTipMulTextPanel("Help", null, 610, 440);
         };
-        UGUIClickHandler.Get(m_tran.Find("btnMore")).onPointerClick = delegate {
+        ClickListener.Get(m_tran.Find("btnMore")).onClick = delegate {
             m_popTabs.Show(new Vector2(185, 253));
         };
 

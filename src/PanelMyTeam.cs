@@ -62,15 +62,15 @@ internal class PanelMyTeam : BasePanel
 		// This listener is added in InitEvent and removed in OnDestroy, so it lives as long as the
 		// panel, not just while it is shown.
 		GameDispatcher.AddEventListener("ui_team_info_change", new EventCallback(this.teamInfoChange));
-		UGUIClickHandler.Get(this.btn_invite).AddClick(delegate(GameObject target, PointerEventData eventData)
+		ClickListener.Get(this.btn_invite).AddClick(delegate(GameObject target, PointerEventData eventData)
 		{
 			this.invite();
 		});
-		UGUIClickHandler.Get(this.btn_leave).AddClick(delegate(GameObject target, PointerEventData eventData)
+		ClickListener.Get(this.btn_leave).AddClick(delegate(GameObject target, PointerEventData eventData)
 		{
 			this.leave();
 		});
-		UGUIClickHandler.Get(this.btn_battle).AddClick(delegate(GameObject target, PointerEventData eventData)
+		ClickListener.Get(this.btn_battle).AddClick(delegate(GameObject target, PointerEventData eventData)
 		{
 			this.battle();
 		});

@@ -50,7 +50,7 @@ internal class PanelTeamChat : BasePanel
 			PanelSpeechSpeaker.showSpeaker(0);
 		});
 
-		UGUIClickHandler.Get(m_motion_btn.gameObject).AddClick((target, evt) => 
+		ClickListener.Get(m_motion_btn.gameObject).AddClick((target, evt) => 
 		{
 			if (UIManager.IsOpen<PanelChatMotion>())
 			{
@@ -64,7 +64,7 @@ internal class PanelTeamChat : BasePanel
 			}
 		});
 
-		UGUIClickHandler.Get(m_tran.Find("input/audio")).AddClick(OnAudioBtnClick);
+		ClickListener.Get(m_tran.Find("input/audio")).AddClick(OnAudioBtnClick);
 		PressListener.Get(m_btnAudioAction.gameObject).AddPointerDown(delegate (GameObject param0, PointerEventData param1) {
 			PanelSpeechSpeaker.showSpeaker(1);
 		});
@@ -72,11 +72,11 @@ internal class PanelTeamChat : BasePanel
 			PanelSpeechSpeaker.showSpeaker(0);
 		});
 
-		UGUIClickHandler.Get(m_tranTopbar).AddClick(delegate (GameObject param0, PointerEventData param1) {
+		ClickListener.Get(m_tranTopbar).AddClick(delegate (GameObject param0, PointerEventData param1) {
 			m_smallChatView.ResetToTop();
 		});
 
-		UGUIClickHandler.Get(m_sendback.gameObject).AddClick(OnBtnSendChatMsgClick);
+		ClickListener.Get(m_sendback.gameObject).AddClick(OnBtnSendChatMsgClick);
 	}
 
 	public override void OnShow()

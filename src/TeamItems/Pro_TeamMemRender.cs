@@ -32,8 +32,8 @@ namespace TeamItems
 			this.level_tittle.text = line.Name;
 			// Rows are reused, so the old click handler is cleared before a new one is bound to
 			// the current data.
-			UGUIClickHandler.Get(this.m_tran.gameObject).RemoveAllHandlers();
-			UGUIClickHandler.Get(this.m_tran.gameObject).AddClick(delegate(GameObject param0, PointerEventData param1)
+			ClickListener.Get(this.m_tran.gameObject).ClearClick();
+			ClickListener.Get(this.m_tran.gameObject).AddClick(delegate(GameObject param0, PointerEventData param1)
 			{
 				this.click();
 			});

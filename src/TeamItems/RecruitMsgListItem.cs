@@ -19,8 +19,8 @@ namespace TeamItems
 				this.name = this.m_rect.Find("txt_name").GetComponent<Text>();
 				this.bgImg = this.m_rect.Find("bg").GetComponent<Image>();
 			}
-			UGUIClickHandler.Get(this.bgImg.gameObject).RemoveAllHandlers();
-			UGUIClickHandler.Get(this.bgImg.gameObject).AddClick(delegate(GameObject param0, PointerEventData param1)
+			ClickListener.Get(this.bgImg.gameObject).ClearClick();
+			ClickListener.Get(this.bgImg.gameObject).AddClick(delegate(GameObject param0, PointerEventData param1)
 			{
 				this.click();
 			});

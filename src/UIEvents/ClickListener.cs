@@ -1,3 +1,4 @@
+global using ClickListener = UIEvents.ClickListener;
 namespace UIEvents
 {
     using UnityEngine;
@@ -151,6 +152,47 @@ namespace UIEvents
             click = null;
             doubleClick = null;
             DestroyImmediate(this);
+        }
+
+        /// <summary>
+        /// The click handlers as one value: setting it replaces them.
+        /// </summary>
+        public ClickEventHandler onClick
+        {
+            get { return click; }
+            set { click = value; }
+        }
+
+        public void AddClick(ClickEventHandler handler)
+        {
+            Click += handler;
+        }
+
+        public void ClearClick()
+        {
+            click = null;
+        }
+
+        public delegate void ep(GameObject target, PointerEventData eventData);
+
+        public void 졶(ep handler)
+        {
+            Click += (ClickEventHandler)System.Delegate.CreateDelegate(typeof(ClickEventHandler), handler.Target, handler.Method);
+        }
+
+        public void 졟(ep handler)
+        {
+            Click -= (ClickEventHandler)System.Delegate.CreateDelegate(typeof(ClickEventHandler), handler.Target, handler.Method);
+        }
+
+        public bool 졶()
+        {
+            return HasNoClickHandler();
+        }
+
+        public void 졟()
+        {
+            Release();
         }
 
         public static ClickListener Get(Component component)

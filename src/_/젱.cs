@@ -7,7 +7,7 @@ namespace 졶
 	/// Pointer-down listener on one UI object: Get adds it once, 졶(handler) and 졟(handler) add
 	/// and remove handlers.
 	/// </summary>
-	public class 젱 : MonoBehaviour, IPointerDownHandler
+	internal class 젱 : MonoBehaviour, IPointerDownHandler
 	{
 		private event 젒.ep m_onDown;
 

@@ -7,7 +7,7 @@ namespace 졶
 	/// Drag listener on one UI object: Get adds it once, 정(handler) adds a handler called on each
 	/// drag event.
 	/// </summary>
-	public class 졥 : MonoBehaviour, IDragHandler
+	internal class 졥 : MonoBehaviour, IDragHandler
 	{
 		private event 젒.ep m_onDrag;
 

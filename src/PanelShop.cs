@@ -100,13 +100,13 @@ public class PanelShop : BasePanel {
         });
         
         // 三维模型
-        UGUIClickHandler.Get(m_tranDrag).onClick = OnRoleClick;
-        UGUIDragHandler.Get(m_tranDrag).onDrag = OnRoleDrag;
+        ClickListener.Get(m_tranDrag).onClick = OnRoleClick;
+        DragListener.Get(m_tranDrag).onDrag = OnRoleDrag;
 
         // Back from the detail view returns to the list. With params set, the panel was opened
         // from the mall, so it reopens the mall on its current tab and clears params so the next
         // back stays in the shop.
-        UGUIClickHandler.Get(m_tran.Find("count/viewHero/btnBack")).onClick = delegate {
+        ClickListener.Get(m_tran.Find("count/viewHero/btnBack")).onClick = delegate {
             if(m_params == null)
             {
                 m_countObj.TrySetActive(false);
@@ -137,14 +137,14 @@ public class PanelShop : BasePanel {
         };
 
         //英雄右侧的返回(英雄界面)
-        UGUIClickHandler.Get(m_tran.Find("heros/btnBack")).onClick = delegate
+        ClickListener.Get(m_tran.Find("heros/btnBack")).onClick = delegate
         {
             UIManager.ShowPanel<PanelMain2>();
         };
         
 
         // 背景点击t
-        UGUIClickHandler.Get(m_tran.Find("count/tabbar/hero")).onClick = OnBackgroundClick;
+        ClickListener.Get(m_tran.Find("count/tabbar/hero")).onClick = OnBackgroundClick;
     }
 
 

@@ -1,3 +1,5 @@
+global using DragListener = UIEvents.DragListener;
+global using UGUIDragHandler = UIEvents.DragListener;
 namespace UIEvents
 {
     using UnityEngine;
@@ -119,6 +121,27 @@ namespace UIEvents
             {
                 drop(gameObject, eventData);
             }
+        }
+
+        /// <summary>
+        /// The handler chains as values: setting one replaces its handlers.
+        /// </summary>
+        public DragEventHandler onBeginDrag
+        {
+            get { return beginDrag; }
+            set { beginDrag = value; }
+        }
+
+        public DragEventHandler onDrag
+        {
+            get { return drag; }
+            set { drag = value; }
+        }
+
+        public DragEventHandler onEndDrag
+        {
+            get { return endDrag; }
+            set { endDrag = value; }
         }
 
         /// <summary>

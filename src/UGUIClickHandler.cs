@@ -99,9 +99,9 @@ public class UGUIClickHandler : MonoBehaviour, IPointerClickHandler, IPointerDow
     }
 
     /// <summary>
-    /// Makes callBack the long press listener of the object (LongPressButton); null removes it.
+    /// Makes callBack the long press listener of the object (UIClickListener); null removes it.
     /// </summary>
-    public void onLongPress(LongPressButton.LongPressCallback callBack)
+    internal void onLongPress(LongPressButton.LongPressDelegate callBack)
     {
         LongPressButton.Get(gameObject).SetLongPressListener(callBack);
     }

@@ -1,3 +1,5 @@
+global using LongPressButton = 졶.UIClickListener;
+global using UILongPressedHandler = 졶.UIClickListener;
 using UnityEngine;
 using UnityEngine.EventSystems;
 
@@ -159,6 +161,25 @@ namespace 졶
 			catch (System.Exception)
 			{
 			}
+		}
+
+		/// <summary>
+		/// The long press handlers under the name the mini tips use.
+		/// </summary>
+		public event LongPressDelegate onPress
+		{
+			add { onLongPress += value; }
+			remove { onLongPress -= value; }
+		}
+
+		public void SetLongPressListener(LongPressDelegate callBack)
+		{
+			onLongPress = callBack;
+		}
+
+		public void SetClickListener(PointerDelegate callBack)
+		{
+			onClick = callBack;
 		}
 
 		public void ClearAllHandlers()

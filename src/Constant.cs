@@ -7,17 +7,17 @@ using UnityEngine;
 public static class Constant
 {
     public static readonly int IgnoreRaycast = LayerMask.NameToLayer("Ignore Raycast");
-    public static readonly int UILayer = LayerMask.NameToLayer("UI");
+    public static readonly int UILayer = LayerMask.NameToLayer(SGameSetting.LAYER_NAME_UI);
     public static readonly int HideLayer = LayerMask.NameToLayer("Hide");
-    public static readonly int MapLayer = LayerMask.NameToLayer("Building");
-    public static readonly int AirWall = LayerMask.NameToLayer("AirWall");
-    public static readonly int SkyboxLayer = LayerMask.NameToLayer("SkyBox");
-    public static readonly int BulletLayer = LayerMask.NameToLayer("Bullet");
-    public static readonly int MainPlayerLayer = LayerMask.NameToLayer("MainPlayer");
-    public static readonly int PlayerLayer = LayerMask.NameToLayer("OtherPlayer");
-    public static readonly int HeroLayer = LayerMask.NameToLayer("OtherPlayer_Friend");
-    public static readonly int EnemyLayer = LayerMask.NameToLayer("OtherPlayer_Enemy");
-    public static readonly int LocalEnemyLayer = LayerMask.NameToLayer("MainPlayer_Enemy");
+    public static readonly int MapLayer = LayerMask.NameToLayer(SGameSetting.LAYER_NAME_BUILDING);
+    public static readonly int AirWall = LayerMask.NameToLayer(SGameSetting.LAYER_NAME_AIR_WALL);
+    public static readonly int SkyboxLayer = LayerMask.NameToLayer(SGameSetting.LAYER_NAME_SKYBOX);
+    public static readonly int BulletLayer = LayerMask.NameToLayer(SGameSetting.LAYER_NAME_BULLET);
+    public static readonly int MainPlayerLayer = LayerMask.NameToLayer(SGameSetting.LAYER_NAME_MAIN_PLAYER);
+    public static readonly int PlayerLayer = LayerMask.NameToLayer(SGameSetting.LAYER_NAME_OTHER_PLAYER);
+    public static readonly int HeroLayer = LayerMask.NameToLayer(SGameSetting.LAYER_NAME_OTHER_PLAYER_FRIEND);
+    public static readonly int EnemyLayer = LayerMask.NameToLayer(SGameSetting.LAYER_NAME_OTHER_PLAYER_ENEMY);
+    public static readonly int LocalEnemyLayer = LayerMask.NameToLayer(SGameSetting.LAYER_NAME_MAIN_PLAYER_ENEMY);
     public static readonly int WallLayer = LayerMask.NameToLayer("Wall");
     public static readonly int RecalBoxLayer = LayerMask.NameToLayer("RecalBox");
     public static readonly int MiniMap = LayerMask.NameToLayer("MiniMap");

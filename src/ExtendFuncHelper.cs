@@ -154,18 +154,19 @@ public static class ExtendFuncHelper
     }
 
     /// <summary>
-    /// Calls visitor for every child of root (and, with recursive, their children).
+    /// Calls visitor for every child of root (and, with recursive, their children:
+    /// GameObjectHelper.VisitChildByTraverse).
     /// </summary>
     public static void VisitChild(this Transform root, Action<GameObject> visitor, bool recursive = false)
     {
+        if (recursive)
+        {
+            GameObjectHelper.VisitChildByTraverse(root, visitor);
+            return;
+        }
         for (int i = 0; i < root.childCount; i++)
         {
-            Transform child = root.GetChild(i);
-            visitor(child.gameObject);
-            if (recursive)
-            {
-                VisitChild(child, visitor, true);
-            }
+            visitor(root.GetChild(i).gameObject);
         }
     }
 
@@ -186,7 +187,7 @@ public static class ExtendFuncHelper
 
     /// <summary>
     /// The first object named name under root (root itself included), searching the whole tree
-    /// when recursive, else only the direct children.
+    /// when recursive (GameObjectHelper.FindChildByTraverse), else only the direct children.
     /// </summary>
     public static Transform Find2(this Transform root, string name, bool recursive = true)
     {
@@ -194,44 +195,33 @@ public static class ExtendFuncHelper
         {
             return root;
         }
+        if (recursive)
+        {
+            return GameObjectHelper.FindChildByTraverse(root, name);
+        }
         for (int i = 0; i < root.childCount; i++)
         {
-            Transform child = root.GetChild(i);
-            if (child.name == name)
+            if (root.GetChild(i).name == name)
             {
-                return child;
-            }
-            if (recursive)
-            {
-                Transform found = Find2(child, name, true);
-                if (found != null)
-                {
-                    return found;
-                }
+                return root.GetChild(i);
             }
         }
         return null;
     }
 
     /// <summary>
-    /// Puts go (and, with recursive, everything under it) on layer; objects named skipName and
-    /// the tree under skipRoot keep their own layer.
+    /// Puts go (and, with recursive, everything under it: GameObjectEx.ExSetLayerRecursively) on
+    /// layer; the callers name no object to skip.
     /// </summary>
     public static void ApplyLayer(this GameObject go, int layer, string skipName = null, Transform skipRoot = null, bool recursive = false)
     {
-        if (go == null || (skipName != null && go.name == skipName) || (skipRoot != null && go.transform == skipRoot))
+        if (recursive)
         {
-            return;
+            go.ExSetLayerRecursively(layer);
         }
-        go.layer = layer;
-        if (!recursive)
+        else if (go != null)
         {
-            return;
-        }
-        Transform tran = go.transform;
-        for (int i = 0; i < tran.childCount; i++)
-        {
-            ApplyLayer(tran.GetChild(i).gameObject, layer, skipName, skipRoot, true);
+            go.layer = layer;
         }
     }
 

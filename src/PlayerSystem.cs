@@ -1,15 +1,25 @@
 /// <summary>
-/// The logged-in player as the screens read it: the role data and id that arrive with
-/// toc_login_select (the same objects the login code keeps, so later changes show here too).
+/// The logged-in player as the screens read it: Game.PlayerProxy's role data and id, which arrive
+/// with toc_login_select.
 /// </summary>
 public static class PlayerSystem
 {
-    public static RoleData roleData;
-    public static long roleId;
+    public static RoleData roleData
+    {
+        get { return Game.PlayerProxy.roleData; }
+        set { Game.PlayerProxy.roleData = value; }
+    }
+
+    public static long roleId
+    {
+        get { return Game.PlayerProxy.playerId; }
+        set { Game.PlayerProxy.playerId = value; }
+    }
+
     public static long userId { get { return roleId; } }
 
     /// <summary>
-    /// The role is taken from main_player_join, which the login sends before login_sucess opens
+    /// The role is taken from main_player_join too, which the login sends before login_sucess opens
     /// the screens that read it (whatever order the reply's handlers run in).
     /// </summary>
     public static void Init()
@@ -39,17 +49,6 @@ public static class PlayerSystem
     /// </summary>
     public static bool IsDefaultRoleItem(int uid)
     {
-        if (Game.PlayerProxy.defaultFightRoles == null)
-        {
-            return false;
-        }
-        foreach (var role in Game.PlayerProxy.defaultFightRoles)
-        {
-            if (role.uid == uid)
-            {
-                return true;
-            }
-        }
-        return false;
+        return Game.PlayerProxy.IsDefaultFightRole(uid);
     }
 }

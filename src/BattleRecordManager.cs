@@ -240,7 +240,7 @@ public class BattleRecordManager
                 //旧版本的数据，删除
                 FileUtils.DeleteFile(FILE_RECORD_DIRECTORY + recordFiles[i]);
             }
-            else if(infos[1] == PlayerSystem.roleId.ToString())
+            else if(infos[1] == HeroModel.LocalHeroRoleId.ToString())
             {
                 if(FileUtils.DeSerlializeObjFromFile(FILE_RECORD_DIRECTORY + recordFiles[i]) == null)
                 {

@@ -20,6 +20,19 @@ public class Data
         }
     }
 
+    /// <summary>
+    /// The logged-in player's vouchers and level (Game.PlayerProxy's role data).
+    /// </summary>
+    public int vounch
+    {
+        get { return Game.PlayerProxy.roleData.vounch; }
+    }
+
+    public int level
+    {
+        get { return Game.PlayerProxy.roleData.level; }
+    }
+
     private int[] m_benevolentHeroID;
 
     public int[] BenevolentHeroID

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 /// Process-wide values shared between the updater and the game: the version numbers, the
 /// settings the updater hands over in Dic, and a shortcut for sending to the game server.
 /// </summary>
-public static class Global
+public static partial class Global
 {
     /// <summary>
     /// Values passed on by the updater (UpdateWorker), by name, such as "UpdateUrl",

@@ -200,7 +200,7 @@ public class ItemFriend : ItemRender
             var infoList = m_DropListMap()[m_friendInfo.tags];
             // Players below level 5 get the Friend menu without the tutor and apprentice actions.
             // The rest of the list keeps the table's order.
-            if (m_friendInfo.tags == FriendTagsType.Friend && PlayerSystem.roleData.level < 5)
+            if (m_friendInfo.tags == FriendTagsType.Friend && GlobalMenuManager.m_selfInfo.level < 5)
             {
                 var drops = new FriendDropTypes();
                 infoList = new ItemDropInfo[]

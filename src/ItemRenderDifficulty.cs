@@ -27,7 +27,7 @@ public class ItemRenderDifficulty : ItemRender  {
 		}
 		txtDifficultyDesc.text = angder.desc;
 		// With stage 3, difficulties up to 4 stay white and 5 or higher turn gray.
-		if (angder.diff > PlayerSystem.roleData.stage + 1) {
+		if (angder.diff > GameSocket.instance.mainRole.stage + 1) {
 			txtDifficultyDesc.color=Color.gray;
 		} else {
 			txtDifficultyDesc.color=Color.white;

@@ -14,4 +14,14 @@ public class ModelManager
     {
         get { return PlayerSystem.roleData; }
     }
+
+    public static ModelManager Player
+    {
+        get { return s_instance; }
+    }
+
+    public long GetPlayerId()
+    {
+        return Game.PlayerProxy.playerId;
+    }
 }

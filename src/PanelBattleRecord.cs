@@ -117,7 +117,7 @@ public class PanelBattleRecord : BasePanel {
             data.m_icon = sp.icon;
             data.m_level = sp.level;
             data.m_strCampName = sp.campName;
-            data.m_bMainRole = (data.m_iPlayerId == PlayerSystem.roleId);
+            data.m_bMainRole = (data.m_iPlayerId == ModelManager.Player.GetPlayerId());
             datas.Add(data);
         }
         m_spectatorGrid.autoSelectFirst = false;
@@ -167,7 +167,7 @@ public class PanelBattleRecord : BasePanel {
                 data.m_level = info.GetLevel();
                 data.m_icon = info.GetIcon();
                 data.m_iCamp = campType;
-                data.m_bMainRole = (data.m_iPlayerId == PlayerSystem.roleId);
+                data.m_bMainRole = (data.m_iPlayerId == ModelManager.Player.GetPlayerId());
                 data.m_eType = (MemberManager.MEMBER_TYPE)info.GetVipLevel();
                 datas.Add(data);
             }

@@ -6,6 +6,11 @@ using UnityEngine.UI;
 /// a note listing contained items the player already owns permanently.
 /// </summary>
 public class PanelBuyGiftBag : BasePanel {
+    /// <summary>
+    /// The logged-in player (Game.PlayerProxy's role data).
+    /// </summary>
+    private RoleData player { get { return Game.PlayerProxy.roleData; } }
+
     public PanelBuyGiftBag() {
         SetPanelPrefabPath("UI/Mall/PanelMallGift");
         AddPreLoadRes("UI/Mall/PanelMallGift", EResType.UI);
@@ -223,13 +228,13 @@ public class PanelBuyGiftBag : BasePanel {
 		max = 999;
 		if (data.CostGroup[0].moneytype == EnumMoneyType.COIN) {
 			// Integer division rounds down; a price of 0 in CostGroup[0] would throw here.
-			max = (PlayerSystem.roleData.coin) / (data.CostGroup[0].price);
+			max = (player.coin) / (data.CostGroup[0].price);
 		}
 		if (data.CostGroup[0].moneytype == EnumMoneyType.DIAMOND) {
-			max = (PlayerSystem.roleData.diamond)/(data.CostGroup[0].price);
+			max = (player.diamond)/(data.CostGroup[0].price);
 		}
 		if (data.CostGroup[0].moneytype == EnumMoneyType.VOUNCH) {
-			max = (PlayerSystem.roleData.vounch)/(data.CostGroup[0].price);
+			max = (player.vounch)/(data.CostGroup[0].price);
 		}
 		// LimitAmount 0 means no purchase cap.
 		if (data.LimitAmount != 0) {
@@ -275,7 +280,7 @@ public class PanelBuyGiftBag : BasePanel {
 	/// </summary>
 	void buy(){
 		if (data.CostGroup[0].moneytype == EnumMoneyType.VOUNCH) {
-			if (price > PlayerSystem.roleData.vounch) {
+			if (price > player.vounch) {
 				string msg = string.Format ("Not enough Vouchers. Top up now?");
 				string butConfirm = "Confirm";
 				string butCancel = "Cancel";

@@ -104,6 +104,11 @@ public class ItemBuy : ItemRender{
 /// </summary>
 public class PanelBuyHero : BasePanel
 {
+    /// <summary>
+    /// The logged-in player (Game.PlayerProxy's role data).
+    /// </summary>
+    private RoleData player { get { return Game.PlayerProxy.roleData; } }
+
     public PanelBuyHero()
     {
         SetPanelPrefabPath("UI/Mall/PanelBuyHero");
@@ -160,7 +165,7 @@ public class PanelBuyHero : BasePanel
 				}
 				var index = j;
 				if (info.costdata.moneytype == EnumMoneyType.VOUNCH) {
-					if (PlayerSystem.roleData.vounch < cost) {
+					if (player.vounch < cost) {
 						string msg = string.Format ("Not enough Vouchers. Top up now?");
 						string butConfirm = "Confirm";
 						string butCancel = "Cancel";

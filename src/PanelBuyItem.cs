@@ -97,14 +97,14 @@ public class PanelBuyItem :BasePanel
 		if(data.CostGroup[0].moneytype==EnumMoneyType.COIN)
 		{
 			// Integer division, so a partial unit is dropped; a price of zero here would throw.
-			max = PlayerSystem.roleData.coin / data.CostGroup[0].price;
+			max = DataCenter.MyInfo.coin / data.CostGroup[0].price;
         }
 		if(data.CostGroup[0].moneytype==EnumMoneyType.DIAMOND)
 		{
-			max = PlayerSystem.roleData.diamond / data.CostGroup[0].price;
+			max = DataCenter.MyInfo.diamond / data.CostGroup[0].price;
         }
         if (data.CostGroup[0].moneytype == EnumMoneyType.VOUNCH) {
-            max = PlayerSystem.roleData.vounch / data.CostGroup[0].price;
+            max = DataCenter.MyInfo.vounch / data.CostGroup[0].price;
         }
         if (data.LimitAmount != 0)
 		{
@@ -230,7 +230,7 @@ public override void InitEvent()
 		// Vouchers are checked against the local balance first and offer a top-up instead of the
 		// generic money check.
 		if(data.CostGroup[0].moneytype == EnumMoneyType.VOUNCH){
-			if(costprice>PlayerSystem.roleData.vounch){
+			if(costprice>DataCenter.MyInfo.vounch){
 				UIManager.ShowTipPanel(string.Format("Not enough Vouchers. Top up now?"),()=>{
 					UIManager.PopPanel<PanelRecharge>(null,false);
 				},null,false,true,"Confirm","Cancel");

@@ -120,7 +120,7 @@ public class PanelBuySkin : BasePanel
                 // money_type_index.
                 int index = i;
                 if(info.costdata.moneytype == EnumMoneyType.VOUNCH){
-					if(PlayerSystem.roleData.vounch < paycount)
+					if(DataCenter.MyInfo.vounch < paycount)
 					{
 						UIManager.ShowTipPanel(string.Format("Not enough Vouchers. Top up now?"),()=>{
 							UIManager.PopPanel<PanelRecharge>(null,false);
@@ -287,7 +287,7 @@ public class PanelBuySkin : BasePanel
 				m_gethero.TrySetActive(false);
 			}
 			// Gifting appears only at player level 10 or above.
-			m_send.TrySetActive(PlayerSystem.roleData.level >= 10);
+			m_send.TrySetActive(DataCenter.MyInfo.level >= 10);
 		}
 	}
 

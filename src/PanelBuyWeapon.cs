@@ -81,7 +81,7 @@ public class PanelBuyWeapon : BasePanel
                 {
                     // Not enough vouchers: offers the recharge panel in place of sending a
                     // purchase.
-                    if (PlayerSystem.roleData.vounch < cost)
+                    if (Data.Instance.vounch < cost)
                     {
                         string desc1 = string.Format("Not enough Vouchers. Top up now?");
                         string confirm1 = "Confirm";

@@ -350,7 +350,7 @@ public class PanelCareerFriendCard : BasePanel
     {
         // Leaving the panel while the owner is still editing saves the edits instead of dropping
         // them. Null arguments are fine because SaveClick ignores them.
-        if (playerId == PlayerSystem.roleId && editorGo.activeSelf)
+        if (playerId == GameManager.PlayerId && editorGo.activeSelf)
         {
             //让它保存吧
             SaveClick(null, null);
@@ -362,16 +362,16 @@ public class PanelCareerFriendCard : BasePanel
         // The header is first filled from the local player's data and is overwritten by UpdateInfo
         // once the card reply arrives, so a visited player's card briefly shows your own avatar
         // and name.
-        headIcon_img.SetSprite(ResourceManager.LoadRoleIcon(PlayerSystem.roleData.icon, 0));
-        m_imgBound.gameObject.TrySetActive(!(PlayerSystem.roleData.head_frame_id == 0));
-        var boundCfg = ConfigManager.GetConfig<ConfigRoleIconBox>().GetLine(PlayerSystem.roleData.head_frame_id);
+        headIcon_img.SetSprite(ResourceManager.LoadRoleIcon(GameManager.PlayerDTO.icon, 0));
+        m_imgBound.gameObject.TrySetActive(!(GameManager.PlayerDTO.head_frame_id == 0));
+        var boundCfg = ConfigManager.GetConfig<ConfigRoleIconBox>().GetLine(GameManager.PlayerDTO.head_frame_id);
         // GetLine is used even when head_frame_id is 0, so config must contain a line for id 0 or
         // boundCfg is null here.
         m_imgBound.SetSprite(ResourceManager.LoadSprite("Common2", boundCfg.Icon));
-        m_vip.TrySetActive(!(PlayerSystem.roleData.vip_level == 0));
-        m_viplevel.text = PlayerSystem.roleData.vip_level.ToString(); ;
-        honorCurrent_img.ShowID(PlayerSystem.roleData.honor);
-        headName_txt.text = PlayerSystem.roleData.name;
+        m_vip.TrySetActive(!(GameManager.PlayerDTO.vip_level == 0));
+        m_viplevel.text = GameManager.PlayerDTO.vip_level.ToString(); ;
+        honorCurrent_img.ShowID(GameManager.PlayerDTO.honor);
+        headName_txt.text = GameManager.PlayerDTO.name;
         playerId = 0;
         if (HasParams(1))
         {
@@ -382,7 +382,7 @@ public class PanelCareerFriendCard : BasePanel
         }
         else
         {
-            playerId = PlayerSystem.roleId;
+            playerId = GameManager.PlayerId;
             ReqInfo(playerId);
         }
 
@@ -390,7 +390,7 @@ public class PanelCareerFriendCard : BasePanel
 
         // Only the owner sees editing controls; hide and show for the owner are set later by
         // UpdateInfo from is_show.
-        if (playerId != PlayerSystem.roleId)
+        if (playerId != GameManager.PlayerId)
         {
             editorBtn.TrySetActive(false);
             hideBtn.TrySetActive(false);
@@ -525,7 +525,7 @@ public class PanelCareerFriendCard : BasePanel
             InputField.text = "";
         }
         // For other players hide and show stay off as OnShow left them.
-        if (playerId == PlayerSystem.roleId)
+        if (playerId == GameManager.PlayerId)
         {
             hideBtn.TrySetActive(cardInfo.is_show);
             showBtn.TrySetActive(!cardInfo.is_show);

@@ -170,7 +170,7 @@ public class PanelCareerHonorInfo : BasePanel
         }
         else
         {
-            playerId = PlayerSystem.roleId;
+            playerId = GameManager.PlayerId;
         }
         ReqInfo(playerId);
     }

@@ -31,7 +31,7 @@ public class PanelCareerPlayerAchievement : BasePanel
     /// <summary>
     /// Reset on every OnShow from the params, so an earlier viewed player does not carry over.
     /// </summary>
-    long playerId = PlayerSystem.roleId;
+    long playerId = MainPlayer.playerId;
 
     public PanelCareerPlayerAchievement()
     {
@@ -89,11 +89,11 @@ public class PanelCareerPlayerAchievement : BasePanel
         }
         else
         {
-            playerId = PlayerSystem.roleId;
+            playerId = MainPlayer.playerId;
         }
         // Own view reads AchieveManager, another player's view reads AchieveManager_2, and each
         // side sends its own rank request.
-        if (playerId == PlayerSystem.roleId)
+        if (playerId == MainPlayer.playerId)
         {
             m_btnAchievementDetail.gameObject.TrySetActive(true);
             //Grid展示
@@ -157,7 +157,7 @@ public class PanelCareerPlayerAchievement : BasePanel
 
     void DataItemClick(object renderData)
     {
-        if (playerId == PlayerSystem.roleId)
+        if (playerId == MainPlayer.playerId)
         {
             UIManager.PopPanel<PanelAchieveDetial>(new object[] { renderData });
         }
@@ -189,7 +189,7 @@ public class PanelCareerPlayerAchievement : BasePanel
         List<ConfigAchievementLine> data = ConfigManager.GetConfig<ConfigAchievement>().GetDataByType(arg2.ModuleTag, arg2.SmallTeamTag);
 
         //根据前置成就判断是否显示
-        if (playerId == PlayerSystem.roleId)
+        if (playerId == MainPlayer.playerId)
         {
             // Sorts in descending order with a pairwise swap; the comparer differs between own and
             // other players.
@@ -347,7 +347,7 @@ public class PanelCareerPlayerAchievement : BasePanel
         // Achievement points run through the level table: each full level takes off its cost, and
         // the remainder is the progress on the first level it cannot cover.
         int points = AchieveManager.m_achievePoint;
-        if (playerId == PlayerSystem.roleId)
+        if (playerId == MainPlayer.playerId)
         {
             points = AchieveManager.m_achievePoint;
         }

@@ -77,7 +77,7 @@ class PanelChangeRoleIcon : BasePanel
 	public override void OnShow()
     {
 		// Picks the portraits the player can use. Source 0 is always usable.
-		m_selected = PlayerSystem.roleData.icon;
+		m_selected = GameSocket.instance.mainRole.icon;
 		ConfigRoleIconLine[] lines= ConfigManager.GetConfig<ConfigRoleIcon>().m_dataArr;
 		List<ConfigRoleIconLine> myCanUseIcon = new List<ConfigRoleIconLine> ();
 		if (lines != null) {

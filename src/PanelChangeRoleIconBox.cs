@@ -90,7 +90,7 @@ public class PanelChangeRoleIconBox : BasePanel
 	{
 		// The local frame changes only when the result is 1. The grid is redrawn either way.
 		if(data.result==1){
-			PlayerSystem.roleData.head_frame_id = data.id;
+			GameSocket.instance.mainRole.head_frame_id = data.id;
 		}
 		m_boxlist.UpdateView ();
 	}
@@ -112,7 +112,7 @@ public class PanelChangeRoleIconBox : BasePanel
 			// worn.
 			this.lockImg.gameObject.TrySetActive(!ConfigRoleIconBox.CheckHasBox(configRoleIconBoxLine));
 			icon.SetSprite (ResourceManager.LoadSprite ("Common2", configRoleIconBoxLine.Icon), "");
-			inuse.gameObject.TrySetActive(PlayerSystem.roleData.head_frame_id==configRoleIconBoxLine.ID);
+			inuse.gameObject.TrySetActive(GameSocket.instance.mainRole.head_frame_id==configRoleIconBoxLine.ID);
 		}
 	}
 }

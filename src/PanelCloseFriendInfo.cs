@@ -52,12 +52,12 @@ public class PanelCloseFriendInfo : BasePanel
         }
         else
         {
-            playerId = PlayerSystem.roleId;
+            playerId = MainPlayer.playerId;
         }
 
         // Own close friends come from local data at once; another player's list arrives later
         // through Toc_player_get_ideal_friend_info.
-        if (playerId == PlayerSystem.roleId)
+        if (playerId == MainPlayer.playerId)
         {
             //获取本地的密友数据
             m_closeFriendGrid.Data = FriendModel.GetCloseFriendInfoList().ToArray();

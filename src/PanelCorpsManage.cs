@@ -434,7 +434,7 @@ internal class PanelCorpsManage : BasePanel
 
         // A leader may leave only as the sole member, which disbands the corps; with others
         // present, leadership has to be transferred first.
-        if (CorpsDataManager.m_corpsData.leader_id == PlayerSystem.roleId)
+        if (CorpsDataManager.m_corpsData.leader_id == PlayerModel.playerId)
         {
             if (CorpsDataManager.m_MemList1.Count <= 1)
             {
@@ -469,7 +469,7 @@ internal class PanelCorpsManage : BasePanel
             return;
         }
         // Looking up yourself does nothing.
-        if (memberData.id == PlayerSystem.roleId)
+        if (memberData.id == PlayerModel.playerId)
         {
             return;
         }
@@ -484,7 +484,7 @@ internal class PanelCorpsManage : BasePanel
     protected void OnClkCorpsChangeLeader(GameObject target, PointerEventData eventData)
     {
         // Transfer is checked against the corps leader_id rather than the member title.
-        if (PlayerSystem.roleId != CorpsDataManager.m_corpsData.leader_id)
+        if (PlayerModel.playerId != CorpsDataManager.m_corpsData.leader_id)
         {
             TipsManager.Instance.ShowTips("Only Corps leader has the authority to assign positions.");
             return;
@@ -496,7 +496,7 @@ internal class PanelCorpsManage : BasePanel
             UIManager.ShowTipPanel("Please select a member to whom you will transfer the leader");
             return;
         }
-        if (item.id == PlayerSystem.roleId)
+        if (item.id == PlayerModel.playerId)
         {
             return;
         }
@@ -522,7 +522,7 @@ internal class PanelCorpsManage : BasePanel
             UIManager.ShowTipPanel("Please select a member to assign a position");
             return;
         }
-        if (aimData.id == PlayerSystem.roleId)
+        if (aimData.id == PlayerModel.playerId)
         {
             return;
         }
@@ -554,7 +554,7 @@ internal class PanelCorpsManage : BasePanel
             return;
         }
 
-        if (item.id == PlayerSystem.roleId)
+        if (item.id == PlayerModel.playerId)
         {
             TipsManager.Instance.ShowTips("You can't kick yourself");
             return;

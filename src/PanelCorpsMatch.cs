@@ -302,7 +302,7 @@ internal class PanelCorpsMatch : BasePanel
         this.score_txt.text = "<color=#ff9a00>Corps Score</color> " + CorpsDataManager.m_corpsData.score;
         // Remaining matches are the weekly allowance minus matches already played, e.g. 10 allowed
         // and 3 played shows 7.
-        this.time_txt.text = "<color=#ff9a00>Remaining this week</color> " + (ConfigMisc.GetInt("week_corps_match_times") - PlayerSystem.roleData.week_corps_match);
+        this.time_txt.text = "<color=#ff9a00>Remaining this week</color> " + (ConfigMisc.GetInt("week_corps_match_times") - RoleDataManager.roleInfo.week_corps_match);
         this.ShowTab(this.inviteList);
         this.MissionDataUpdate();
     }

@@ -59,7 +59,7 @@ public class PanelCropsShop : BasePanel
 
     void UpdateCorpsPoint()
     {
-        this.m_corpsPoints.text = PlayerSystem.roleData.corps_coin.ToString();
+        this.m_corpsPoints.text = MainPlayerInfo.roleInfo.corps_coin.ToString();
     }
 
     private void Refresh(GameObject target, PointerEventData data)

@@ -59,7 +59,7 @@ public class PanelDifficulty : BasePanel
         int difficulty = data.diff;
         // A difficulty may be at most one above the cleared stage: with stage 2, difficulties 1 to
         // 3 start a match and 4 or 5 only show the tip.
-        if (difficulty > (PlayerSystem.roleData.stage + 1))
+        if (difficulty > (PlayerDataManager.baseData.stage + 1))
         {
             TipsManager.Instance.ShowTips("Clear the previous stage to unlock", default(Vector4), default(Vector2), 3, 1f);
             return;

@@ -32,7 +32,7 @@ class PanelFindStudent : BasePanel
     }
     private void OnMsgSend(GameObject target, PointerEventData eventData)
     {
-        if (PlayerSystem.roleData.level < 20)
+        if (PlayerModel.playerInfo.level < 20)
         {
             TipsManager.Instance.ShowTips("Only level 20+ players can recruit apprentices.", default(Vector4), default(Vector2), 3, 1f);
             return;
@@ -46,7 +46,7 @@ class PanelFindStudent : BasePanel
         }
         CHAT_CHANNEL c_type = CHAT_CHANNEL.CC_LOCALSERVER;
         long playerid = 
-            PlayerSystem.roleId;
+            PlayerModel.playerId;
         if(m_msg.text!="")
         {
             m_msg.text = ","+ m_msg.text;

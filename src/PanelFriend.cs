@@ -292,7 +292,7 @@ public class PanelFriend : BasePanel
     public override void OnShow()
     {
         // The new master tab is shown only from player level LEVEL_OPEN_MASTAR (5) upward.
-        m_toggleMasterNew.gameObject.TrySetActive(PlayerSystem.roleData.level >= LEVEL_OPEN_MASTAR);
+        m_toggleMasterNew.gameObject.TrySetActive(RoleManager.Get().level >= LEVEL_OPEN_MASTAR);
         UpdateBubble();
         // This overrides the dot that UpdateBubble just set. The request bubble follows whether
         // the request list has entries, not the dot state.

@@ -71,7 +71,7 @@ public class PanelGrowTask : BasePanel
 
         // Start on the line for the player's level, falling back to the first line; this indexes
         // m_dataArr[0] and so assumes the config is not empty.
-        m_cfg = cfgGrowTask.GetLine(PlayerSystem.roleData.level);
+        m_cfg = cfgGrowTask.GetLine(XuanYuan.local_player.level);
         if (m_cfg == null)
             m_cfg = cfgGrowTask.m_dataArr[0];
 
@@ -105,7 +105,7 @@ public class PanelGrowTask : BasePanel
     public void updateLevelDataGrid()
     {
 
-        if (last_role_lv != PlayerSystem.roleData.level)
+        if (last_role_lv != XuanYuan.local_player.level)
         {
             if (cfgGrowTask.m_dataArr.Length > 0)
             {
@@ -117,7 +117,7 @@ public class PanelGrowTask : BasePanel
             // Select(0) is skipped on empty data so no selection is attempted on an empty grid.
             if (m_dataGrid.Data.Length > 0)
                 m_dataGrid.Select(0);
-            last_role_lv = PlayerSystem.roleData.level;
+            last_role_lv = XuanYuan.local_player.level;
         }
 
     }
@@ -164,7 +164,7 @@ public class PanelGrowTask : BasePanel
     /// </summary>
     private void ClickOpenFunc(int funcIndex = 0)
     {
-        if (PlayerSystem.roleData.level >= m_cfg.Level)
+        if (XuanYuan.local_player.level >= m_cfg.Level)
         {
             if (m_cfg.OpenFunc != null && m_cfg.OpenFunc.Length > funcIndex)
             {
@@ -286,7 +286,7 @@ public class PanelGrowTask : BasePanel
         {
             ExtendFuncHelper.TrySetActive(m_func_List[i],false);
             var btncomp= m_func_List[i].transform.Find("btn").GetComponent<Button>();
-            btncomp.interactable = PlayerSystem.roleData.level >= m_cfg.Level;
+            btncomp.interactable = XuanYuan.local_player.level >= m_cfg.Level;
         }
 
         m_func_title.text = string.Format("Unlock function at Lv.{0}", m_cfg.Level);
@@ -341,7 +341,7 @@ public class PanelGrowTask : BasePanel
             ExtendFuncHelper.TrySetActive(m_levReward_btnGet, false);
             ExtendFuncHelper.TrySetActive(m_levReward_btnDone, true);
             // The claimed marker stays hidden while the player is below this level.
-            if (PlayerSystem.roleData.level < m_cfg.Level)
+            if (XuanYuan.local_player.level < m_cfg.Level)
                 ExtendFuncHelper.TrySetActive(m_levReward_btnDone, false);
 
         }
@@ -413,7 +413,7 @@ public class PanelGrowTask : BasePanel
             m_levTask_prompt.text = string.Format("No available level quests");
             return;
         }
-        if (m_levTask_taskArr.Length > 0 && PlayerSystem.roleData.level < m_cfg.Level)
+        if (m_levTask_taskArr.Length > 0 && XuanYuan.local_player.level < m_cfg.Level)
         {
             m_levTask_prompt.text = string.Format("You must reach the corresponding level first");
             return;
@@ -512,11 +512,11 @@ public class PanelGrowTask : BasePanel
 
             // Levels above the player get a lock icon, the player's own level gets the
             // current-level icon, and lower levels get neither.
-            if (cfg.Level > PlayerSystem.roleData.level)
+            if (cfg.Level > XuanYuan.local_player.level)
             {
                 ExtendFuncHelper.TrySetActive(m_iconLock, true);
             }
-            else if (cfg.Level == PlayerSystem.roleData.level)
+            else if (cfg.Level == XuanYuan.local_player.level)
             {
                 ExtendFuncHelper.TrySetActive(m_iconCurLev, true);
             }

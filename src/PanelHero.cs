@@ -645,7 +645,7 @@ public class PanelHero : BasePanel
 		m_dataGrid.Data = list.ToArray();
 
         // The rune page entry is hidden until player level 6.
-        ExtendFuncHelper.TrySetActive(this.m_runeObj, PlayerSystem.roleData.level >= 6);
+        ExtendFuncHelper.TrySetActive(this.m_runeObj, PlayerDataManager.m_playerInfo.level >= 6);
 
         // The first param picks the starting hero. A skin or weapon skin line is mapped to its
         // owning hero through HeroId/HeroID.

@@ -140,7 +140,7 @@ class PanelLabaInput : BasePanel
                 {
                     // Only voucher prices are checked here; other currencies go straight to the
                     // purchase confirmation.
-                    if (mall.CostGroup[0].moneytype == EnumMoneyType.VOUNCH && PlayerSystem.roleData.vounch < mall.CostGroup[0].price)
+                    if (mall.CostGroup[0].moneytype == EnumMoneyType.VOUNCH && PlayerDataManager.Instance.vounch < mall.CostGroup[0].price)
                         {
                         var string_data = "Not enough Vouchers. Top up now?";
                         var confirmStr = "Confirm";

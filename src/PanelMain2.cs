@@ -371,8 +371,8 @@ public class PanelMain2 : BasePanel
     /// </summary>
     void CheckShowBox()
     {
-        if (PlayerSystem.roleData == null) return;
-        if (PlayerSystem.roleData.level >= 8)
+        if (PlayerModel.getInstance().info == null) return;
+        if (PlayerModel.getInstance().info.level >= 8)
         {
             ShowView(m_panelWinBox);
             m_crownBox.gameObject.SetActive(true);
@@ -389,8 +389,8 @@ public class PanelMain2 : BasePanel
     /// </summary>
     void CheckShowTeamBtn()
     {
-        if (PlayerSystem.roleData == null) return;
-        m_btnTeam.gameObject.TrySetActive(PlayerSystem.roleData.level >= TeamDefine.LEVEL_LIMIT &&
+        if (PlayerModel.getInstance().info == null) return;
+        m_btnTeam.gameObject.TrySetActive(PlayerModel.getInstance().info.level >= TeamDefine.LEVEL_LIMIT &&
             GlobalConfig.serverValue.btnTeam_open);
     }
 
@@ -432,7 +432,7 @@ public class PanelMain2 : BasePanel
     {
         var line = ConfigManager.GetConfig<ConfigUIOpen>().GetLine("Rune");
         // Below the configured level only a message is shown, and it carries the required level.
-        if (PlayerSystem.roleData.level < line.Level)
+        if (PlayerModel.getInstance().info.level < line.Level)
         {
             TipsManager.Instance.showTips(string.Format("Chip System unlocked at Lv.{0}", line.Level));
             return;
@@ -558,7 +558,7 @@ public class PanelMain2 : BasePanel
         //新手训练
         m_trainbubble.TrySetActive(BubbleManager.HasBubble("TrainBubble"));
         // The mall badge uses the same level 8 threshold as the win box.
-        m_mallbubble.TrySetActive(BubbleManager.HasBubble("RuneLotteryForFree") && !(PlayerSystem.roleData.level < 8));
+        m_mallbubble.TrySetActive(BubbleManager.HasBubble("RuneLotteryForFree") && !(PlayerModel.getInstance().info.level < 8));
 
         // Unity object truthiness covers both a null reference and a destroyed object here.
         if (m_socityBubble)
@@ -768,7 +768,7 @@ public class PanelMain2 : BasePanel
     /// </summary>
     public void CheackUIOpen()
     {
-        bool RuneOpen = ConfigManager.GetConfig<ConfigUIOpen>().IsOpen("Rune", PlayerSystem.roleData.level);
+        bool RuneOpen = ConfigManager.GetConfig<ConfigUIOpen>().IsOpen("Rune", PlayerModel.getInstance().info.level);
         m_btnRune.TrySetActive(RuneOpen);
         if (RuneOpen)
         {
@@ -891,12 +891,12 @@ public class PanelMain2 : BasePanel
             m_lockRoom.TrySetActive(false);
             m_lockPvp.TrySetActive(false);
             bool bMatch = GlobalConfig.serverValue.RankMode_Open &&
-                          PlayerSystem.roleData.level >= ConfigMisc.GetInt("min_match_level") &&
+                          PlayerModel.getInstance().info.level >= ConfigMisc.GetInt("min_match_level") &&
                           ActivityFrameDataManager.isInEventTime(ActivityId.RANK_ID);
             m_lockMatch.TrySetActive(!bMatch);
             m_lockMatchText.TrySetActive(false);
             bool bJieji = GlobalConfig.serverValue.StreetMode_Open &&
-                          PlayerSystem.roleData.level >= ConfigMisc.GetInt("min_jieji_level");
+                          PlayerModel.getInstance().info.level >= ConfigMisc.GetInt("min_jieji_level");
             m_lockJieji.TrySetActive(!bJieji);
             m_lockJiejiText.TrySetActive(false);
         }
@@ -915,11 +915,11 @@ public class PanelMain2 : BasePanel
             // condition would unlock it.
             bool bMatch = isLeader && GlobalConfig.serverValue.RankMode_Open &&
                           ActivityFrameDataManager.isInEventTime(ActivityId.RANK_ID)
-                          && PlayerSystem.roleData.level >= ConfigMisc.GetInt("min_match_level");
+                          && PlayerModel.getInstance().info.level >= ConfigMisc.GetInt("min_match_level");
             m_lockMatch.TrySetActive(!bMatch);
             m_lockMatchText.TrySetActive(!isLeader);
             bool bJieji = isLeader && GlobalConfig.serverValue.StreetMode_Open &&
-                          PlayerSystem.roleData.level >= ConfigMisc.GetInt("min_jieji_level");
+                          PlayerModel.getInstance().info.level >= ConfigMisc.GetInt("min_jieji_level");
             m_lockJieji.TrySetActive(!bJieji);
             m_lockJiejiText.TrySetActive(!isLeader);
         }

@@ -168,7 +168,7 @@ public class PanelMall : BasePanel
         {
             // Below level 8 this tab does nothing and shows no tip, unlike the voucher and diamond
             // variants.
-            if (PlayerSystem.roleData.level >= 8)
+            if (Data.Instance.level >= 8)
             {
                 HideAllPanel();
                 m_tg.SetAllTogglesOff();
@@ -180,7 +180,7 @@ public class PanelMall : BasePanel
         }
         else if(name == "tabChoujiangVounch")
         {
-            if (PlayerSystem.roleData.level >= 8)
+            if (Data.Instance.level >= 8)
             {
                 HideAllPanel();
                 m_tg.SetAllTogglesOff();
@@ -196,7 +196,7 @@ public class PanelMall : BasePanel
         }
         else if (name == "tabChoujiangDiamond")
         {
-            if (PlayerSystem.roleData.level >= 8)
+            if (Data.Instance.level >= 8)
             {
                 HideAllPanel();
                 m_tg.SetAllTogglesOff();
@@ -289,7 +289,7 @@ public class PanelMall : BasePanel
         NetClient.Send(new tos_player_mall_record());
         ExtendFuncHelper.TrySetActive(m_weapontab, ConfigManager.GetConfig<ConfigMall>().GetWeaponMallLine().Length != 0);
         ExtendFuncHelper.TrySetActive(m_skintab, ConfigManager.GetConfig<ConfigMall>().GetSkinMallLine().Length != 0);
-        ExtendFuncHelper.TrySetActive(m_choujiang, PlayerSystem.roleData.level >= 8);
+        ExtendFuncHelper.TrySetActive(m_choujiang, Data.Instance.level >= 8);
         // A string first parameter picks the starting tab; otherwise the recommended tab opens.
         if (HasParams(1))
         {
@@ -301,7 +301,7 @@ public class PanelMall : BasePanel
             tabClick("tabReco");
         }
 
-        ExtendFuncHelper.TrySetActive(m_rune, PlayerSystem.roleData.level >= 8);
+        ExtendFuncHelper.TrySetActive(m_rune, Data.Instance.level >= 8);
         ExtendFuncHelper.TrySetActive(m_bubble, GameCore.BubbleManager.HasBubble("RuneLotteryForFree"));
         GameDispatcher.Dispatch<bool>("ui_rune_show_rune_chip", true);
     }

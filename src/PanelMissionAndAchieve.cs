@@ -137,12 +137,12 @@ public class PanelMissionAndAchieve : BasePanel
 
         // The rune tab is visible only once the player's level reaches the "Rune" unlock level;
         // LevelUp repeats this check so the tab appears without reopening the panel.
-        ExtendFuncHelper.TrySetActive(m_btnGetRun, PlayerSystem.roleData.level >= ConfigManager.GetConfig<ConfigUIOpen>().GetLine("Rune").Level);
+        ExtendFuncHelper.TrySetActive(m_btnGetRun, MainPlayer.singleton.level >= ConfigManager.GetConfig<ConfigUIOpen>().GetLine("Rune").Level);
     }
 
     void LevelUp(int lv, int lv2)
     {
-        ExtendFuncHelper.TrySetActive(m_btnGetRun, PlayerSystem.roleData.level >= ConfigManager.GetConfig<ConfigUIOpen>().GetLine("Rune").Level);
+        ExtendFuncHelper.TrySetActive(m_btnGetRun, MainPlayer.singleton.level >= ConfigManager.GetConfig<ConfigUIOpen>().GetLine("Rune").Level);
     }
 
     public override void Update()

@@ -389,7 +389,7 @@ public class PanelNewMall : BasePanel
             m_pieces.text = "0";
             // The shown count comes from hero_soul in the role data, not from the depot lookup
             // above.
-            m_pieces.text = PlayerSystem.roleData.hero_soul.ToString();
+            m_pieces.text = AvatarDataManager.GetInstance().hero_soul.ToString();
         }
 
         void OnClickSkinNew()
@@ -473,7 +473,7 @@ public class PanelNewMall : BasePanel
                 m_pieces.text = ItemDataManager.GetDepotItem(5205).item_cnt.ToString();
             // The final assignment shows skin_soul from the role data; the depot count written
             // above is overwritten.
-            m_pieces.text = PlayerSystem.roleData.skin_soul.ToString();
+            m_pieces.text = AvatarDataManager.GetInstance().skin_soul.ToString();
         }
 
         void BuySkinOrHero(EnumMoneyType type)

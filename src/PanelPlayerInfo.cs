@@ -130,7 +130,7 @@ public class PanelPlayerInfo : BasePanel
         {
             // Only the name is refreshed here, and it is the local player's name even when another
             // profile is open.
-            m_txtName.text = PlayerSystem.roleData.name;
+            m_txtName.text = MyPlayerManager.Player.name;
         });
         m_inputMsg.onEndEdit += InputMsgOnOnEndEdit;
     }
@@ -280,7 +280,7 @@ public class PanelPlayerInfo : BasePanel
     /// </summary>
     private void UpdateState(toc_player_view_player vo)
     {
-        if (vo.id == PlayerSystem.roleId)
+        if (vo.id == MyPlayerManager.playerId)
         {
             m_goBtns.gameObject.TrySetActive(false);
 
@@ -336,7 +336,7 @@ public class PanelPlayerInfo : BasePanel
     {
         if (m_imgHead != null)
         {
-            m_imgHead.SetSprite(ResourceManager.LoadRoleIcon(PlayerSystem.roleData.icon,0));
+            m_imgHead.SetSprite(ResourceManager.LoadRoleIcon(MyPlayerManager.Player.icon,0));
         }
     }
 
@@ -349,7 +349,7 @@ public class PanelPlayerInfo : BasePanel
             if (data.p_zone_info[i].key == "description")
             {
                 // Editable input for one's own profile, read-only text for others.
-                if (m_vo.id == PlayerSystem.roleId)
+                if (m_vo.id == MyPlayerManager.playerId)
                 {
                     //显示个性签名输入框
                     m_txtMsg.gameObject.TrySetActive(false);

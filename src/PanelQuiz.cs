@@ -95,11 +95,11 @@ public class PanelQuiz : BasePanel
     private void UpdateView()
     {
         // The player info can still be missing; the currency text is then left as it was.
-        if (PlayerSystem.roleData == null)
+        if (MainPlayer.playerInfo == null)
         {
             return;
         }
 
-        m_money_text.text = PlayerSystem.roleData.quiz.ToString();
+        m_money_text.text = MainPlayer.playerInfo.quiz.ToString();
     }
 }

@@ -340,7 +340,7 @@ public class PanelRankList2 : BasePanel
                 // "newer_" board. For example, "kills" becomes "newer_kills".
                 if (m_configNow.ChangeRankList != 1)
                 {
-                    if (PlayerSystem.roleData.level < 10)
+                    if (Global._TDPlayerInfo.level < 10)
                     {
                         rankName = "newer_" + rankName;
                     }

@@ -96,7 +96,7 @@ public class PanelScoreReward : BasePanel
             m_seasonLeftTime.text = string.Format("Till the end of Season {0}: {1}", m_seasonnow.Season, dt.ToString("HH:mm:ss"));
         }
 
-        m_nowScore.text = string.Format("Rank Score: {0}", PlayerSystem.roleData.honor);
+        m_nowScore.text = string.Format("Rank Score: {0}", Global._TDPlayerInfo.honor);
 
         //Score
         m_nowtitle = ConfigManager.GetConfig<ConfigScoreTitle>().GetTitle(PlayerSystem.roleData.honor);
@@ -116,11 +116,11 @@ public class PanelScoreReward : BasePanel
         {
             // Progress through the current tier's score band. For example, with lower bounds 1000
             // and 1200 and a score of 1150, the bar is filled to 0.75.
-            m_scoreBar.fillAmount = (float)(PlayerSystem.roleData.honor - m_nowtitle.ScoreLower) / (nexttitle.ScoreLower - m_nowtitle.ScoreLower);
+            m_scoreBar.fillAmount = (float)(Global._TDPlayerInfo.honor - m_nowtitle.ScoreLower) / (nexttitle.ScoreLower - m_nowtitle.ScoreLower);
         }
 
-        m_bestScore.text = string.Format("Season High Score: {0}", PlayerSystem.roleData.honor_max);
-        m_bestLevel.Show(PlayerSystem.roleData.honor_max);
+        m_bestScore.text = string.Format("Season High Score: {0}", Global._TDPlayerInfo.honor_max);
+        m_bestLevel.Show(Global._TDPlayerInfo.honor_max);
 
         // The season reward follows the season best score, not the current one.
         TDScoreTitle currenttitle = ConfigManager.GetConfig<ConfigScoreTitle>().GetTitle(PlayerSystem.roleData.honor_max);

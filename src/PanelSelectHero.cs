@@ -1177,7 +1177,7 @@ public class PanelSelectHero : PanelPlayModelBase
     {
         for (int i = 0; i < m_TeamMemberStateList.Count; ++i)
         {
-            if (m_TeamMemberStateList[i].heroId == 1008 && PlayerSystem.roleId != m_TeamMemberStateList[i].playerId)
+            if (m_TeamMemberStateList[i].heroId == 1008 && HeroPlayer.PlayerID != m_TeamMemberStateList[i].playerId)
             {
                 return true;
             }

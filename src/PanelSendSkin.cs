@@ -220,7 +220,7 @@ public class PanelSendSkin : BasePanel
 
                         // Example: price 60 with 50 vouchers asks to open the recharge panel and
                         // sends nothing.
-                        if (PlayerSystem.roleData.vounch < trueprice)
+                        if (PlayerModel.Instance.vounch < trueprice)
                         {
                             string tipcontent = string.Format("Not enough Vouchers. Top up now?");
                             string confirm = "Confirm";
@@ -242,7 +242,7 @@ public class PanelSendSkin : BasePanel
                                 NetClient.Send(new tos_player_send_mail_gift()
                                 {
                                     title = "Send Skin",
-                                    content = "You received a gift from" + PlayerSystem.roleData.name + "‘s gift",
+                                    content = "You received a gift from" + PlayerModel.Instance.name + "‘s gift",
                                     index = 1,
                                     mall_id = data.malldata.ID,
                                     to_pid = friend.player_id,
@@ -261,7 +261,7 @@ public class PanelSendSkin : BasePanel
                             NetClient.Send(new tos_player_send_mail_gift()
                             {
                                 title = "Send Skin",
-                                content = "You received a gift from" + PlayerSystem.roleData.name + "‘s gift",
+                                content = "You received a gift from" + PlayerModel.Instance.name + "‘s gift",
                                 index = 1,
                                 mall_id = data.malldata.ID,
                                 to_pid = friend.player_id,

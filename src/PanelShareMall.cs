@@ -9,6 +9,11 @@ using UnityEngine.UI;
 /// </summary>  
 public class PanelShareMall : BasePanel
 {
+    /// <summary>
+    /// The logged-in player (Game.PlayerProxy's role data).
+    /// </summary>
+    private RoleData mainPlayer { get { return Game.PlayerProxy.roleData; } }
+
     DataGrid m_mallgrid ;
 
     List<ConfigMallLine> sharemallLines;// 摘要：商城数据
@@ -48,7 +53,7 @@ public class PanelShareMall : BasePanel
 
     public void UpdateCoin()
     {
-        sharedcoin.text = PlayerSystem.roleData.sharedcoin.ToString();
+        sharedcoin.text = mainPlayer.sharedcoin.ToString();
     }
     //绑定事件监听器
     public override void InitEvent()
@@ -123,7 +128,7 @@ public class PanelShareMall : BasePanel
         m_mallgrid.Data = listItems.ToArray();
         #endregion
 
-        sharedcoin.text = PlayerSystem.roleData.sharedcoin.ToString();
+        sharedcoin.text = mainPlayer.sharedcoin.ToString();
 
         // All toggles are cleared before HERO is set so no earlier tab stays selected when the
         // panel is shown again.

@@ -76,17 +76,17 @@ public partial class PanelSoulBuy : BasePanel
         if (nowTab == 141)
         {
             m_itemgrid.Data = ConfigManager.GetConfig<ConfigMall>().GetItemsByShopType(141);
-            soulNum.text = PlayerSystem.roleData.hero_soul.ToString();
+            soulNum.text = PlayerModel.Instance.hero_soul.ToString();
         }
         else if (nowTab == 142)
         {
             m_itemgrid.Data = ConfigManager.GetConfig<ConfigMall>().GetItemsByShopType(142);
-            soulNum.text = PlayerSystem.roleData.skin_soul.ToString();
+            soulNum.text = PlayerModel.Instance.skin_soul.ToString();
         }
         else if (nowTab == 143)
         {
             m_itemgrid.Data = ConfigManager.GetConfig<ConfigMall>().GetItemsByShopType(143);
-            soulNum.text = PlayerSystem.roleData.weapon_skin_soul.ToString();
+            soulNum.text = PlayerModel.Instance.weapon_skin_soul.ToString();
         }
     }
 

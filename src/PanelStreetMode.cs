@@ -159,7 +159,7 @@ public class PanelStreetMode : BasePanel
 	{
 		ConfigStreetModeLine cfg = renderData as ConfigStreetModeLine;
 		// Only the first LevelLimit entry is used. An empty array means there is no level gate.
-		if (cfg.LevelLimit.Length > 0 && PlayerSystem.roleData.level < cfg.LevelLimit[0])
+		if (cfg.LevelLimit.Length > 0 && Global.knight.level < cfg.LevelLimit[0])
 		{
 			TipsManager.Instance.ShowTips(string.Format("Open at Lv.{0}", cfg.LevelLimit[0]), default(Vector4), default(Vector2), 3, 1f);
 			return;
@@ -426,7 +426,7 @@ public class PanelStreetMode : BasePanel
             }
         }
         bool flag2 = true;
-        if (this.bigModeLine.LevelLimit.Length > 0 && PlayerSystem.roleData.level < this.bigModeLine.LevelLimit[0])
+        if (this.bigModeLine.LevelLimit.Length > 0 && Global.knight.level < this.bigModeLine.LevelLimit[0])
         {
             flag2 = false;
         }
@@ -625,7 +625,7 @@ public class PanelStreetMode : BasePanel
             }
 
             bool flag2 = true;
-            if (cInfo.LevelLimit.Length > 0 && PlayerSystem.roleData.level < cInfo.LevelLimit[0])
+            if (cInfo.LevelLimit.Length > 0 && Global.knight.level < cInfo.LevelLimit[0])
             {
                 flag2 = false;
             }

@@ -119,7 +119,7 @@ public class PanelTeam : BasePanel
                     head = propertyInfo.icon,
                     honor = propertyInfo.honor,
                     playerId = propertyInfo.id,
-                    isSelf = PlayerSystem.roleId == propertyInfo.id,
+                    isSelf = RoleDataManager.roleID == propertyInfo.id,
                     isLeader = propertyInfo.id == TeamModel.GetCurrentTeam().leader,
                     selfIsLeader = temp,
                     name = propertyInfo.name,
@@ -136,22 +136,22 @@ public class PanelTeam : BasePanel
             {
                 new ItemRenderTeamInfo()
                 {
-                    head = PlayerSystem.roleData.icon,
-                    honor = PlayerSystem.roleData.honor,
-                    playerId = PlayerSystem.roleId,
+                    head = RoleDataManager.currentPlayerInfo.icon,
+                    honor = RoleDataManager.currentPlayerInfo.honor,
+                    playerId = RoleDataManager.roleID,
                     isSelf = true,
                     isLeader = true,
                     selfIsLeader = true,
-                    name = PlayerSystem.roleData.name,
-                    nick = PlayerSystem.roleData.nick_name,
-                    sex = PlayerSystem.roleData.sex,
+                    name = RoleDataManager.currentPlayerInfo.name,
+                    nick = RoleDataManager.currentPlayerInfo.nick_name,
+                    sex = RoleDataManager.currentPlayerInfo.sex,
                 }
             };
         }
         
         m_dataGrid.Data = itemRenderData;
         // Falls back to the local player's name when no row is flagged as leader.
-        string leaderName = PlayerSystem.roleData.name;
+        string leaderName = RoleDataManager.currentPlayerInfo.name;
         for (int i = 0; i < itemRenderData.Length; i++)
         {
             if (itemRenderData[i].isLeader)

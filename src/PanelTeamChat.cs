@@ -120,7 +120,7 @@ internal class PanelTeamChat : BasePanel
 			return;
 		}
 		content = Common.WordFilter.ReplaceWord(content);
-		ChatModel.singleton.SendMessage(new Message(MessageType.SmallTeam, PlayerSystem.roleId, PlayerSystem.roleData.name, PlayerSystem.roleData.level, content));
+		ChatModel.singleton.SendMessage(new Message(MessageType.SmallTeam, MainPlayer.Id, MainPlayer.Info.name, MainPlayer.Info.level, content));
 	}
 
 	void OnNewChatMsg(ChatRecord msg)

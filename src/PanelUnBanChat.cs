@@ -56,7 +56,7 @@ public class PanelUnBanChat : BasePanel
         }
 
         // The player's own mute and another player's mute use separate cost configs.
-        if (playerid == PlayerSystem.roleId)
+        if (playerid == PlayerDataManager.Playerid)
         {
             m_bangrid.Data = ExchangeMiscToBandata(ConfigMisc.GetValue("unban_my_chat_cost")).ToArray();
 
@@ -186,7 +186,7 @@ public class PanelUnBanChat : BasePanel
         {
             System.Action action = null;
             System.Action action1 = null;
-            if (info.playerid != PlayerSystem.roleId)
+            if (info.playerid != PlayerDataManager.Playerid)
             {
                 // Unmuting another player at zero cost is sent right away without a confirmation
                 // prompt.

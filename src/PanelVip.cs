@@ -63,24 +63,24 @@ public class PanelVip : BasePanel
             // Between tiers, progress is spend above the current tier's threshold over the gap to
             // the next one. Example: thresholds 100 and 300 with spend 150 give
             // (150-100)/(300-100) = 0.25.
-            viplvl = ConfigManager.GetConfig<ConfigVip>().GetNowLevel(PlayerSystem.roleData.vounch_cost);
+            viplvl = ConfigManager.GetConfig<ConfigVip>().GetNowLevel(AccountManager.ServerInfo.vounch_cost);
             if (viplvl < ConfigManager.GetConfig<ConfigVip>().GetMaxId())
             {
                 // Spend still needed to reach the next tier's VounchCost. Example: threshold 300
                 // with spend 150 shows 150.
-                int value1 = ConfigManager.GetConfig<ConfigVip>().GetLine(viplvl + 1).VounchCost - PlayerSystem.roleData.vounch_cost; ;
+                int value1 = ConfigManager.GetConfig<ConfigVip>().GetLine(viplvl + 1).VounchCost - AccountManager.ServerInfo.vounch_cost; ;
                 vipdescTxt.text = "Spend more";
                 vipdescImg.gameObject.TrySetActive(true);
                 vipdescTxt2.text = string.Format("<color=yellow>{0}</color> become <color=yellow>VIP {1}</color>", value1, viplvl + 1);
                 if (viplvl > 0)
                 {
-                    vipbar.fillAmount = (float)(PlayerSystem.roleData.vounch_cost - ConfigManager.GetConfig<ConfigVip>().GetLine(viplvl).VounchCost) / (float)(ConfigManager.GetConfig<ConfigVip>().GetLine(viplvl + 1).VounchCost - ConfigManager.GetConfig<ConfigVip>().GetLine(viplvl).VounchCost);
+                    vipbar.fillAmount = (float)(AccountManager.ServerInfo.vounch_cost - ConfigManager.GetConfig<ConfigVip>().GetLine(viplvl).VounchCost) / (float)(ConfigManager.GetConfig<ConfigVip>().GetLine(viplvl + 1).VounchCost - ConfigManager.GetConfig<ConfigVip>().GetLine(viplvl).VounchCost);
                 }
                 else
                 {
                     // At tier 0 there is no lower threshold, so the fraction is measured from zero
                     // spend.
-                    vipbar.fillAmount = (float)PlayerSystem.roleData.vounch_cost / (float)ConfigManager.GetConfig<ConfigVip>().GetLine(viplvl + 1).VounchCost;
+                    vipbar.fillAmount = (float)AccountManager.ServerInfo.vounch_cost / (float)ConfigManager.GetConfig<ConfigVip>().GetLine(viplvl + 1).VounchCost;
                 }
             }
             else
@@ -95,7 +95,7 @@ public class PanelVip : BasePanel
         }
         else
         {
-            viplvl = ConfigManager.GetConfig<ConfigVip>().GetNowLevel(PlayerSystem.roleData.vounch_cost);
+            viplvl = ConfigManager.GetConfig<ConfigVip>().GetNowLevel(AccountManager.ServerInfo.vounch_cost);
             if (viplvl < ConfigManager.GetConfig<ConfigVip>().GetMaxId())
             {
                int value1 =1;
@@ -118,7 +118,7 @@ public class PanelVip : BasePanel
                 vipdescTxt.text = "Congratulations, you have reach the highest VIP level";
                 vipbar.fillAmount = 1;
             }
-            vipNum.SetSprite(ResourceManager.LoadSprite("Common2", string.Format("vip_{0}", PlayerSystem.roleData.vip_level.ToString())));
+            vipNum.SetSprite(ResourceManager.LoadSprite("Common2", string.Format("vip_{0}", AccountManager.ServerInfo.vip_level.ToString())));
         }
         
     }

@@ -56,10 +56,10 @@ public class PanelVipDown : BasePanel
 
     public override void OnShow()
     {
-        int lvl = ConfigManager.GetConfig<ConfigVip>().GetNowLevel(PlayerSystem.roleData.vounch_cost);
+        int lvl = ConfigManager.GetConfig<ConfigVip>().GetNowLevel(AccountManager.ServerInfo.vounch_cost);
         // The "vip_down" text is a format string. {0} is the server-side level and {1} is the tier
         // recomputed from spend; a literal "\n" in the config becomes a line break.
-        desc.text = string.Format(ConfigManager.GetConfig<ConfigRuleIntro>().GetLine("vip_down").Content.Replace("\\n", "\n"), PlayerSystem.roleData.vip_level, lvl);
+        desc.text = string.Format(ConfigManager.GetConfig<ConfigRuleIntro>().GetLine("vip_down").Content.Replace("\\n", "\n"), AccountManager.ServerInfo.vip_level, lvl);
         viplvl.SetSprite(ResourceManager.LoadSprite("Common", string.Format("yellow_{0}", lvl)));
         m_tequangrid.Data = ConfigManager.GetConfig<ConfigVip>().GetLine(lvl).Desc;
 

@@ -77,7 +77,7 @@ public class HeroItem
         imgWeekFree.enabled = isWeekFree;
         // Players at or below the newcomer score threshold see the newcomer-free badge instead of
         // the weekly-free one; the badge itself shows only when the hero is week-free.
-        if (PlayerSystem.roleData.honor_quick_game <= ConfigMisc.GetInt("free_hero_newer_score"))
+        if (PlayerInfoModel.honor_quick_game <= ConfigMisc.GetInt("free_hero_newer_score"))
         {
             imgWeekFree.SetSprite(ResourceManager.LoadSprite("Common2", "iconNewFree"));
         }

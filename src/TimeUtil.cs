@@ -346,7 +346,7 @@ public static class TimeUtil
         if (GetRemainTime(deadlineStamp).TotalDays <= 0)
         {
             // A deadline before the player's last logout time returns false.
-            if(deadlineStamp < PlayerSystem.roleData.last_logout_time)
+            if(deadlineStamp < GameManager.Instance.MyPlayerData.last_logout_time)
             {  
                 return false;
             }

@@ -43,7 +43,7 @@ public class WelfareDataManger
     {
         if(ItemDataManager.GetDepotItem(data.ItemId) != null)
         {
-            if (PlayerSystem.roleData.level >= data.TargetLevel)
+            if (PlayerModel.GetInfo().level >= data.TargetLevel)
             {
                 return 2;
             }else
@@ -100,7 +100,7 @@ public class WelfareDataManger
             InvestmentDatas[i] = new InvestmentData();
             InvestmentDatas[i].data = config.m_dataArr[i];
             InvestmentDatas[i].state = 0;
-            if(PlayerSystem.roleData.level <= InvestmentDatas[i].data.LevelRange[1] && PlayerSystem.roleData.level >= InvestmentDatas[i].data.LevelRange[0])
+            if(PlayerModel.GetInfo().level <= InvestmentDatas[i].data.LevelRange[1] && PlayerModel.GetInfo().level >= InvestmentDatas[i].data.LevelRange[0])
             {
                 InvestmentDatas[i].state = 0;
             }

@@ -42,7 +42,7 @@ namespace TeamItems
 		private void click()
 		{
 			// Clicking your own row does nothing, so there is no menu to kick or block yourself.
-			if (this.m_data.id == PlayerSystem.roleId)
+			if (this.m_data.id == MainPlayer.Id)
 			{
 				return;
 			}

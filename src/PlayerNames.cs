@@ -115,3 +115,15 @@ public static partial class PlayerDataManager
     public static RoleData m_playerInfo { get { return Game.PlayerProxy.roleData; } }
     public static long Playerid { get { return Game.PlayerProxy.playerId; } }
 }
+
+public class Globals
+{
+    public static readonly Globals Instance = new Globals();
+
+    public readonly PlayerInfo Player = new PlayerInfo();
+
+    public class PlayerInfo
+    {
+        public long Id { get { return Game.PlayerProxy.playerId; } }
+    }
+}

@@ -42,7 +42,7 @@ public class RoomModel
     {
         for(int i = 0;i < toc.players.Length;i++)
         {
-            if (toc.players[i].player_id == PlayerSystem.roleId)
+            if (toc.players[i].player_id == Globals.Instance.Player.Id)
                 return toc.players[i];
         }
         return null;
@@ -52,7 +52,7 @@ public class RoomModel
     {
         for (int i = 0; i < toc.referees.Length; i++)
         {
-            if (toc.referees[i].player_id == PlayerSystem.roleId)
+            if (toc.referees[i].player_id == Globals.Instance.Player.Id)
                 return toc.referees[i];
         }
         return null;
@@ -62,7 +62,7 @@ public class RoomModel
     {
         for (int i = 0; i < toc.spectators.Length; i++)
         {
-            if (toc.spectators[i].player_id == PlayerSystem.roleId)
+            if (toc.spectators[i].player_id == Globals.Instance.Player.Id)
                 return toc.spectators[i];
         }
         return null;
@@ -128,7 +128,7 @@ public class RoomModel
     /// </summary>
     static void Toc_room_leave_room(toc_room_leave_room toc)
     {
-        if(toc.player == PlayerSystem.roleId)
+        if(toc.player == Globals.Instance.Player.Id)
         {
             RoomModel.toc = null;
             if(toc.reason == "kicked")

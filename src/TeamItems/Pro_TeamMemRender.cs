@@ -32,8 +32,8 @@ namespace TeamItems
 			this.level_tittle.text = line.Name;
 			// Rows are reused, so the old click handler is cleared before a new one is bound to
 			// the current data.
-			UGUIClickHandler.Get(this.m_tran.gameObject).RemoveAllHandlers();
-			UGUIClickHandler.Get(this.m_tran.gameObject).AddClick(delegate(GameObject param0, PointerEventData param1)
+			ClickListener.Get(this.m_tran.gameObject).ClearClick();
+			ClickListener.Get(this.m_tran.gameObject).AddClick(delegate(GameObject param0, PointerEventData param1)
 			{
 				this.click();
 			});
@@ -42,7 +42,7 @@ namespace TeamItems
 		private void click()
 		{
 			// Clicking your own row does nothing, so there is no menu to kick or block yourself.
-			if (this.m_data.id == PlayerSystem.roleId)
+			if (this.m_data.id == MainPlayer.Id)
 			{
 				return;
 			}

@@ -195,6 +195,7 @@ public class PanelHero : BasePanel
 
 		UGUIClickHandler.Get(m_tran.Find("btnPre")).onPointerClick = OnBtnPreHero;
 		UGUIClickHandler.Get(m_tran.Find("btnNext")).onPointerClick = OnBtnNextHero;
+		UGUIClickHandler.Get(m_tran.Find("btnBack")).onPointerClick = OnBtnBackClick;
 
         //监听主页选中点击返回
         AddEventListener<ConfigItemLine>("select_hero_item", UpdateShow);
@@ -792,6 +793,7 @@ public class PanelHero : BasePanel
         if (heroData is ConfigItemHeroLine)
         {
             OnHeroSelected(ConfigManager.GetConfig<ConfigHero>().GetLine((heroData as ConfigItemHeroLine).HeroId));
+            UpdateView();
 
         }
 

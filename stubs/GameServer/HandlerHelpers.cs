@@ -43,12 +43,13 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Adds cnt of an item (or money, when the id is an EnumMoneyType name) and tells the client.
+        /// Adds cnt of an item (or money, when the id is an EnumMoneyType name or a money item id) and tells the client.
         /// </summary>
         static void Give(Session s, string id, int cnt)
         {
-            System.Reflection.FieldInfo money = MoneyField(id);
             int itemId;
+            string name;
+            System.Reflection.FieldInfo money = MoneyField(int.TryParse(id, out itemId) && MoneyItems.TryGetValue(itemId, out name) ? name : id);
             if (money != null)
             {
                 money.SetValue(s.Player.data, (int)money.GetValue(s.Player.data) + cnt);
@@ -57,6 +58,9 @@ namespace GameServer
             else if (int.TryParse(id, out itemId) && cnt > 0)
             {
                 p_item item = s.World.AddItem(s.Player, itemId, cnt);
+                Dictionary<string, string> chip = Tables.Row("ConfigItemChip", "ID", id);
+                if (chip != null && item.chip == null)
+                    item.chip = new[] { new p_chip_data { color = int.Parse(Cell(chip, "Color").Split('#')[0]), base_attr = new p_chip_attr(), extra_attr = new p_chip_attr(), add_attr = new p_chip_attr[0] } };
                 if (item.item_cnt == cnt)
                     s.Send(new toc_item_new { item = item });
                 else

@@ -202,7 +202,10 @@ namespace GameServer
             p_item item = s.World.AddItem(me, int.Parse(row["ItemId"]), req.cnt);
             s.Send(new toc_item_update { item = item });
             if (row["Type"] == "HERO")
+            {
                 GiveHeroDefaults(s, IntCell(row, "HeroId"));
+                On(s, new tos_player_hero_degree());
+            }
             me.options["mall_record:" + req.mall_id] = (me.options.ContainsKey("mall_record:" + req.mall_id) ? me.options["mall_record:" + req.mall_id] : 0) + req.cnt;
             s.Send(new toc_player_buy_mall_item { mall_id = req.mall_id, cnt = req.cnt });
         }

@@ -146,7 +146,7 @@ namespace Game.Tests
         public void GiftCodeIsTakenOnce()
         {
             m_session.LogIn();
-            int cards = MallTests.Count(m_session, 5001), stones = MallTests.Count(m_session, 5002);
+            int cards = MallTests.Count(m_session, 5001), stones = MallTests.Count(m_session, 5005);
             m_session.Click("count/rightBarContent/btnReward");
             m_session.Frames(30);
             m_session.Click("PanelLoginReward/frame/group/content/keyreward");
@@ -156,7 +156,7 @@ namespace Game.Tests
             m_session.Frames(30);
             Assert.Contains("Already claimed the pack", m_session.Screen());
             Assert.Equal(cards + 1, MallTests.Count(m_session, 5001));
-            Assert.Equal(stones + 10, MallTests.Count(m_session, 5002));
+            Assert.Equal(stones + 10, MallTests.Count(m_session, 5005));
             m_session.Click("PanelTip/background/btnOk");
             m_session.Frames(10);
 

@@ -19,12 +19,12 @@ namespace Game.Tests
             try
             {
                 int day = MissionTests.Me(m_session).signins.ContainsKey(3) ? MissionTests.Me(m_session).signins[3].signined_times : 0;
-                int before = MissionTests.Count(m_session, 5002);
+                int before = MissionTests.Count(m_session, 5005);
                 m_session.Click("itemlist/content/item" + day + "/ungained");
                 m_session.Frames(30);
 
                 Assert.Equal(day + 1, MissionTests.Me(m_session).signins[3].signined_times);
-                Assert.True(MissionTests.Count(m_session, 5002) > before);
+                Assert.True(MissionTests.Count(m_session, 5005) > before);
                 string screen = m_session.Screen();
                 Assert.Contains("PanelRewardItemTipsWithEffect", screen);
                 m_session.Click("PanelRewardItemTipsWithEffect/sure");
@@ -50,12 +50,12 @@ namespace Game.Tests
                 m_session.Click("PanelEvent/title/group/content/9500");
                 m_session.Frames(20);
                 Assert.Contains("process \"Logged in 1/1\"", m_session.Screen());
-                int before = MissionTests.Count(m_session, 5002);
+                int before = MissionTests.Count(m_session, 5005);
                 m_session.Click("PanelActivityFrameList/ScrollDataGrid/content/ActivityFrameItem0/btn_get");
                 m_session.Frames(20);
 
                 Assert.Contains("event:9500", MissionTests.Me(m_session).taken);
-                Assert.Equal(before + 5, MissionTests.Count(m_session, 5002));
+                Assert.Equal(before + 5, MissionTests.Count(m_session, 5005));
                 string screen = m_session.Screen();
                 Assert.Contains("process \"Finished\"", screen);
                 Assert.Contains("btn_getted", screen);
@@ -81,12 +81,12 @@ namespace Game.Tests
                 string screen = m_session.Screen();
                 Assert.Matches("item0\\s+Image\\s+rewardname \"Log in\"\\s+ungained", screen);
                 Assert.Matches("item1\\s+Image\\s+rewardname \"Online 10 minutes\"\\s+uncomplete", screen);
-                int before = MissionTests.Count(m_session, 5002);
+                int before = MissionTests.Count(m_session, 5005);
                 m_session.Click("PanelSubWelfare/frame/itemlist/content/item0/ungained");
                 m_session.Frames(20);
 
                 Assert.Contains("online:1", MissionTests.Me(m_session).taken);
-                Assert.Equal(before + 5, MissionTests.Count(m_session, 5002));
+                Assert.Equal(before + 5, MissionTests.Count(m_session, 5005));
                 Assert.Matches("item0\\s+Image\\s+rewardname \"Log in\"\\s+gained", m_session.Screen());
                 m_session.Click("PanelRewardItemTipsWithEffect/sure");
             }

@@ -27,7 +27,7 @@ namespace Game.Tests
                 m_session.Click("mallbg/malltabgroup/content/tabChoujiang");
                 m_session.Frames(30);
                 Assert.Contains("textName \"Upgrade Stone x14\"", m_session.Screen());
-                int coin = me.data.coin, points = me.lotteryPoints, stones = MissionTests.Count(m_session, 5002), cards = MissionTests.Count(m_session, 5211);
+                int coin = me.data.coin, points = me.lotteryPoints, stones = MissionTests.Count(m_session, 5005), cards = MissionTests.Count(m_session, 5211);
                 m_session.Click("Sprize_1/BtnBuyOne");
                 m_session.Frames(10);
                 m_session.Click("PanelTip/background/btnOk");
@@ -35,7 +35,7 @@ namespace Game.Tests
 
                 Assert.Equal(coin - 100, me.data.coin);
                 Assert.Equal(points + 1, me.lotteryPoints);
-                Assert.True(MissionTests.Count(m_session, 5002) > stones);
+                Assert.True(MissionTests.Count(m_session, 5005) > stones);
                 Assert.Equal(cards + 1, MissionTests.Count(m_session, 5211));
                 Assert.Contains("PanelLotterShowReward", m_session.Screen());
                 m_session.Click("PanelLotterShowReward/close");

@@ -175,7 +175,7 @@ namespace Game.Tests
             m_session.Click("malltabgroup/content/tabOff");
             m_session.Frames(20);
             server::GameServer.Player me = Me(m_session);
-            int coin = me.data.coin, stones = Count(m_session, 5002);
+            int coin = me.data.coin, stones = Count(m_session, 5005);
             Assert.Contains("name \"Upgrade Stone\"", m_session.Screen());
             m_session.Click("ItemMallItem0/Button");
             m_session.Frames(20);
@@ -188,7 +188,7 @@ namespace Game.Tests
             m_session.Frames(30);
 
             Assert.Equal(coin - 400, me.data.coin);
-            Assert.Equal(stones + 2, Count(m_session, 5002));
+            Assert.Equal(stones + 2, Count(m_session, 5005));
             if (m_session.Screen().Contains("PanelBuyItem"))
                 m_session.Click("PanelBuyItem/close");
             if (m_session.Screen().Contains("PanelRewardItemTipsWithEffect"))

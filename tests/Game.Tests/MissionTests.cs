@@ -56,14 +56,14 @@ namespace Game.Tests
                 Match row = Regex.Match(screen, "(missionitem\\d+)\\s+missioindesc \"Win a game\"(?:(?!missionitem)[\\s\\S])*Text \"1/1\"\\s+gainreward");
                 Assert.True(row.Success, screen);
                 int activity = int.Parse(Regex.Match(screen, "Text\\s+activeNum \"(\\d+)\"").Groups[1].Value);
-                int before = Count(m_session, 5002);
+                int before = Count(m_session, 5005);
                 m_session.Click("PanelDailyTask/frame_corps_list/ScrollDataGrid/content/" + row.Groups[1].Value + "/gainreward");
                 m_session.Frames(30);
 
                 screen = m_session.Screen();
                 Assert.Matches("missioindesc \"Win a game\"(?:(?!missionitem)[\\s\\S])*Text \"1/1\"\\s+donetips", screen);
                 Assert.Matches("Text\\s+activeNum \"" + (activity + 20) + "\"", screen);
-                Assert.Equal(before + 5, Count(m_session, 5002));
+                Assert.Equal(before + 5, Count(m_session, 5005));
             }
             finally
             {
@@ -90,12 +90,12 @@ namespace Game.Tests
                 m_session.Click("TitleList/Title/render1/Background");
                 m_session.Frames(10);
                 Assert.Contains("txt_name \"Bronze Veteran\"", m_session.Screen());
-                int before = Count(m_session, 5002);
+                int before = Count(m_session, 5005);
                 m_session.Click("stage/btnRecive");
                 m_session.Frames(30);
 
                 Assert.Contains("achieve:101", Me(m_session).taken);
-                Assert.Equal(before + 5, Count(m_session, 5002));
+                Assert.Equal(before + 5, Count(m_session, 5005));
             }
             finally
             {

@@ -58,7 +58,7 @@ namespace Game.Tests
 
                 m_session.Click("PanelQuiz/tabbar/ToggleExchange");
                 m_session.Frames(20);
-                int stones = MissionTests.Count(m_session, 5002);
+                int stones = MissionTests.Count(m_session, 5005);
                 m_session.Click("PanelQuizExchange/ItemGrid/content/ItemMallItem0/Button");
                 m_session.Frames(10);
                 m_session.Click("PanelBuyItem/buybtn");
@@ -66,7 +66,7 @@ namespace Game.Tests
                 m_session.Click("PanelTip/background/btnOk");
                 m_session.Frames(20);
                 Assert.Equal(coins + 15, me.data.quiz);
-                Assert.Equal(stones + 1, MissionTests.Count(m_session, 5002));
+                Assert.Equal(stones + 1, MissionTests.Count(m_session, 5005));
             }
             finally
             {

@@ -51,7 +51,7 @@ namespace Game.Tests
         {
             m_session.LogIn();
             server::GameServer.Player me = MallTests.Me(m_session);
-            int diamond = me.data.diamond, paid = me.data.pay_money, stones = MallTests.Count(m_session, 5002);
+            int diamond = me.data.diamond, paid = me.data.pay_money, coin = me.data.coin;
             m_session.Click("PanelMain2/count/btnFirstPay");
             m_session.Frames(30);
             string screen = m_session.Screen();
@@ -70,7 +70,7 @@ namespace Game.Tests
             // the first top-up gift is refused while nothing was paid
             NetClient.Send(new tos_player_take_event_reward { event_id = 1607 });
             m_session.Frames(20);
-            Assert.Equal(stones, MallTests.Count(m_session, 5002));
+            Assert.Equal(coin, me.data.coin);
 
             m_session.Click("PanelMain2/count/rightBarContent/btnEvent");
             m_session.Frames(30);

@@ -39,7 +39,7 @@ namespace Game.Tests
             m_session.LogIn();
             server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
             GmTests.Run(m_session, "money", "add_money SHAREDCOIN 100");
-            int coins = me.data.sharedcoin, cards = MissionTests.Count(m_session, 5003);
+            int coins = me.data.sharedcoin, cards = MissionTests.Count(m_session, 5006);
             m_session.Click("PanelMain2/count/rightBarContent/btnShare");
             m_session.Frames(20);
             m_session.Click("PanelShare/malltabgroup/content/tabMall");
@@ -63,7 +63,7 @@ namespace Game.Tests
             m_session.Click("PanelTip/background/btnOk");
             m_session.Frames(20);
             Assert.Equal(coins - 10, me.data.sharedcoin);
-            Assert.Equal(cards + 1, MissionTests.Count(m_session, 5003));
+            Assert.Equal(cards + 1, MissionTests.Count(m_session, 5006));
             Assert.Contains("sharecoin \"" + (coins - 10) + "\"", m_session.Screen());
             m_session.Click("PanelRewardItemTipsWithEffect/sure");
             m_session.Frames(10);

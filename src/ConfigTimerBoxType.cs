@@ -10,7 +10,7 @@ public class ConfigTimerBoxTypeLine
 }
 
 /// <summary>
-/// Rows are keyed by ID; OpenTimeNeeded is in minutes.
+/// Rows are keyed by ID; OpenTimeNeeded is in hours, as the win box screens show it.
 /// </summary>
 public class ConfigTimerBoxType : ConfigBase<ConfigTimerBoxTypeLine>
 {

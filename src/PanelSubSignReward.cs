@@ -63,6 +63,14 @@ public class PanelSubSignReward : BasePanel
         UpdateView();
     }
 
+    void Toc_player_sign_in(toc_player_sign_in data)
+    {
+        // Only the monthly sign-in's answer belongs to this view.
+        if (data.type != SIGN_IN_TYPE) return;
+        m_data = data.data;
+        UpdateView();
+    }
+
     public override void OnShow()
     {
         NetClient.Send(new tos_player_signin_data());

@@ -156,21 +156,25 @@ namespace GameServer
         }
 
         /// <summary>
-        /// A won battle puts a box of the first ConfigTimerBoxType in a free slot.
+        /// A won battle puts a box of the first ConfigTimerBoxType in a free slot and adds a crown (up to
+        /// CrownBoxMax); the player hears of both and gets the new box slots and crown count.
         /// </summary>
         static void AddWinBox(Session s, Player p)
         {
             List<Dictionary<string, string>> types = Tables.Rows("ConfigTimerBoxType");
             p_timer_box_win_box_data slot = Array.Find(WinBoxes(p), b => b.box_status == 0);
-            if (types.Count == 0 || slot == null)
-                return;
-            slot.box_type_id = IntCell(types[0], "ID");
-            slot.box_item_id = IntCell(Tables.Rows("ConfigTimerBoxRewardPool").Count > 0 ? Tables.Rows("ConfigTimerBoxRewardPool")[0] : null, "TimerBoxItemId");
-            slot.box_status = 1;
+            bool box = types.Count > 0 && slot != null, crown = p.winCount - (p.options.ContainsKey("crowns_used") ? p.options["crowns_used"] : 0) <= CrownBoxMax;
+            if (box)
+            {
+                slot.box_type_id = IntCell(types[0], "ID");
+                slot.box_item_id = IntCell(Tables.Rows("ConfigTimerBoxRewardPool").Count > 0 ? Tables.Rows("ConfigTimerBoxRewardPool")[0] : null, "TimerBoxItemId");
+                slot.box_status = 1;
+            }
             if (s == null)
                 return;
-            s.Send(new toc_player_timer_box_ow { is_add_win_box = true, add_win_box_type_id = slot.box_type_id });
+            s.Send(new toc_player_timer_box_ow { is_add_crown = crown, add_crown_count = crown ? 1 : 0, is_add_win_box = box, add_win_box_type_id = box ? slot.box_type_id : 0 });
             On(s, new tos_player_view_win_box_info());
+            On(s, new tos_player_view_crown_box_info());
         }
 
         static void On(Session s, tos_player_view_win_box_info req)
@@ -183,7 +187,7 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Starts the box's OpenTimeNeeded minutes; one box opens at a time.
+        /// Starts the box's OpenTimeNeeded hours (the unit the win box screens show); one box opens at a time.
         /// </summary>
         static void On(Session s, tos_player_unlock_win_box req)
         {
@@ -194,7 +198,7 @@ namespace GameServer
             {
                 p_timer_box_win_box_data b = boxes[req.win_box_slot_index - 1];
                 b.box_status = 2;
-                b.open_time = World.Now() + IntCell(Tables.Row("ConfigTimerBoxType", "ID", b.box_type_id.ToString()), "OpenTimeNeeded") * 60;
+                b.open_time = World.Now() + IntCell(Tables.Row("ConfigTimerBoxType", "ID", b.box_type_id.ToString()), "OpenTimeNeeded") * 3600;
             }
             s.Send(new toc_player_unlock_win_box { is_unlock_success = ok });
             if (ok)
@@ -212,7 +216,7 @@ namespace GameServer
             bool ok = b != null && (b.box_status == 3 || (req.is_use_vounch && b.box_status != 0));
             if (ok && b.box_status != 3)
             {
-                int left = b.box_status == 2 ? (int)b.open_time - World.Now() : IntCell(Tables.Row("ConfigTimerBoxType", "ID", b.box_type_id.ToString()), "OpenTimeNeeded") * 60;
+                int left = b.box_status == 2 ? (int)b.open_time - World.Now() : IntCell(Tables.Row("ConfigTimerBoxType", "ID", b.box_type_id.ToString()), "OpenTimeNeeded") * 3600;
                 int per = Math.Max(1, IntCell(Tables.Row("ConfigMisc", "Key", "minutes_one_vounch_speed_up"), "ValueInt"));
                 ok = Charge(s, "VOUNCH#" + Math.Max(1, (left / 60 + per - 1) / per), 1, "player", "open_win_box");
             }
@@ -225,6 +229,8 @@ namespace GameServer
                 boxes[req.win_box_slot_index - 1] = new p_timer_box_win_box_data { box_slot_index = req.win_box_slot_index };
             }
             s.Send(new toc_player_open_win_box { is_open_success = ok, timer_box_item_list = items.ToArray() });
+            if (ok)
+                On(s, new tos_player_view_win_box_info());
         }
 
         /// <summary>

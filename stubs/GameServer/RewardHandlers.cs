@@ -68,6 +68,18 @@ namespace GameServer
                 if (m.status + "/" + m.progress != before)
                     s.Send(new toc_player_modify_mission { type = "update", mission = m });
             }
+            foreach (Dictionary<string, string> row in Tables.Rows("ConfigAchievement"))
+            {
+                p_achievement a = Achievement(s.Player, row);
+                int was;
+                s.Player.options.TryGetValue("achieve_val:" + a.id, out was);
+                s.Player.options["achieve_val:" + a.id] = a.val;
+                if (a.val == was)
+                    continue;
+                if (a.stat == 2 && !s.Player.options.ContainsKey("achieve_time:" + a.id))
+                    s.Player.options["achieve_time:" + a.id] = World.Now();
+                s.Send(new toc_player_achieve_update { achieve = a });
+            }
         }
 
         static void On(Session s, tos_player_mission_data req)
@@ -360,14 +372,14 @@ namespace GameServer
             s.Send(new toc_player_sign_in { type = req.type, supplement = false, data = d, flag = 1 });
         }
 
-        // ---- online rewards (ConfigWelfareReward, RewardCond "online" after CondParam seconds) ----
+        // ---- online and level rewards (ConfigWelfareReward, RewardCond "online" after CondParam seconds, "level" from level CondParam) ----
 
         static p_welfare_data_toc Welfare(Player p)
         {
             List<int> states = new List<int>();
             int online = World.Now() - p.loginTime;
             foreach (Dictionary<string, string> row in Tables.Rows("ConfigWelfareReward"))
-                states.Add(p.taken.Contains("online:" + Cell(row, "ID")) ? 2 : Cell(row, "RewardCond") == "online" && online >= IntCell(row, "CondParam") ? 1 : 0);
+                states.Add(p.taken.Contains("online:" + Cell(row, "ID")) ? 2 : (Cell(row, "RewardCond") == "online" ? online : Cell(row, "RewardCond") == "level" ? p.data.level : -1) >= IntCell(row, "CondParam") ? 1 : 0);
             return new p_welfare_data_toc { welfare_list = states.ToArray(), last_online_time = p.loginTime, total_online_time = World.Now() };
         }
 

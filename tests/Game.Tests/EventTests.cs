@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -89,6 +90,40 @@ namespace Game.Tests
                 Assert.Equal(before + 5, MissionTests.Count(m_session, 5005));
                 Assert.Matches("item0\\s+Image\\s+rewardname \"Log in\"\\s+gained", m_session.Screen());
                 m_session.Click("PanelRewardItemTipsWithEffect/sure");
+            }
+            finally
+            {
+                m_session.Click("PanelLoginReward/frame/btnBack");
+                m_session.Frames(10);
+            }
+        }
+
+        // Job 10: the login rewards' tabs are one group; signing in the month's page counts the day at once; the
+        // level tab lists the level rewards.
+        [Fact]
+        public void MonthlySignInCountsTheDayAndTabsSwitch()
+        {
+            m_session.LogIn();
+            m_session.Click("count/rightBarContent/btnReward");
+            m_session.Frames(20);
+            try
+            {
+                m_session.Click("PanelLoginReward/frame/group/content/signreward");
+                m_session.Frames(20);
+                int days = int.Parse(Regex.Match(m_session.Screen(), "txtTimes \"Signed in (\\d+) days").Groups[1].Value);
+                m_session.Click("PanelSubSignReward/btnSign");
+                m_session.Frames(30);
+                Assert.Contains("txtTimes \"Signed in " + (days + 1) + " days this month\"", m_session.Screen());
+                if (m_session.Screen().Contains("PanelRewardItemTipsWithEffect"))
+                    m_session.Click("PanelRewardItemTipsWithEffect/sure");
+
+                m_session.Click("PanelLoginReward/frame/group/content/levelreward");
+                m_session.Frames(20);
+                string screen = m_session.Screen();
+                Assert.Contains("levelreward [on]", screen);
+                Assert.Contains("signreward [off]", screen);
+                Assert.Contains("onlinereward [off]", screen);
+                Assert.Contains("rewardname \"Reach level 5\"", screen);
             }
             finally
             {

@@ -48,8 +48,8 @@ namespace Game.Tests
             m_session.Click("titles/chip");
             m_session.Frames(20);
             Assert.Contains("PanelHeroChip", m_session.Screen());
-            // The detail view has no back button on a blank prefab; back to the hall as PanelHero's own back does.
-            UIManager.ShowPanel<PanelMain2>();
+            // the hero view's back button leads to the hall
+            m_session.Click("PanelHero/btnBack");
             m_session.Frames(20);
             Assert.Contains("PanelMain2", m_session.Screen());
         }
@@ -86,13 +86,15 @@ namespace Game.Tests
             m_session.Click(HeroItem(m_session.Screen(), "PanelHero", "Medic"));
             m_session.Frames(20);
             string screen = m_session.Screen();
-            UIManager.ShowPanel<PanelMain2>();
+            m_session.Click("PanelHero/btnBack");
             m_session.Frames(20);
             Assert.Contains("txtHeroName \"Medic\"", screen);
             Assert.Matches("txtName \"Medic Classic\"\\s+status \"Equipped\"", screen);
             Assert.Matches("txtProgress \"1/2\"\\s+shulianBg\\s+txtName \"Medic\"", screen);
             Assert.Matches("level \"Level1\"[\\s\\S]*name \"Bronze\"", screen);
             Assert.Contains("txtName \"Medic Rifle\"", screen);
+            // the title counts the hero's weapons on sale and the ones owned
+            Assert.Matches("txtDesc \"Medic Rifle\"\\s+txtCount \"1/1\"", screen);
             Assert.Contains("Txt_Des \"Dash of Medic\"", screen);
             Assert.DoesNotContain("of Striker", screen);
         }

@@ -1,4 +1,5 @@
 extern alias server;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Game.Tests
@@ -83,5 +84,49 @@ namespace Game.Tests
             }
         }
 
+        // Job 8: a won battle adds a crown (up to the box's three) and a win box; the box unlocks into its hour and
+        // opens at once for the GM's vouchers.
+        [Fact]
+        public void WonBattleAddsACrownAndAWinBoxOpenedForVouchers()
+        {
+            m_session.LogIn();
+            server::GameServer.Player me = MissionTests.Me(m_session);
+            int level = me.data.level, crowns = Singleton<TimerBoxDataMgr>.Instance.CrownBoxInfo.crown_count;
+            // the hall shows the win boxes from level 8
+            NetClient.Send(new tos_player_gm { cmd = "level 8" });
+            m_session.Frames(10);
+            try
+            {
+                MissionTests.PlayQuickMatch(m_session);
+                m_session.Frames(30);
+                Assert.Equal(crowns < 3 ? crowns + 1 : 3, Singleton<TimerBoxDataMgr>.Instance.CrownBoxInfo.crown_count);
+
+                GmTests.Run(m_session, "money", "add_money VOUNCH 1000");
+                int vounch = me.data.vounch;
+                string box = Regex.Match(m_session.Screen(), "(box_tpl\\d)\\s+locked\\s+txt_need_time \"1 hr \"").Groups[1].Value;
+                Assert.True(box != "", m_session.Screen());
+                m_session.Click("PanelWinBox/ScrollDataGrid/content/contentGrid/" + box);
+                m_session.Frames(10);
+                m_session.Click("show_tip/content/locked/btn_unlocking");
+                m_session.Frames(30);
+                Match opening = Regex.Match(m_session.Screen(), "(box_tpl\\d)\\s+opening\\s+txt_time\\s+num_min \"59\"");
+                Assert.True(opening.Success, m_session.Screen());
+                m_session.Click("PanelWinBox/ScrollDataGrid/content/contentGrid/" + opening.Groups[1].Value);
+                m_session.Frames(10);
+                m_session.Click("show_tip/content/opening/btn_open");
+                m_session.Frames(30);
+
+                Assert.Equal(vounch - 6, me.data.vounch);
+                Assert.Contains("PanelRewardItemTipsWithEffect", m_session.Screen());
+                Assert.DoesNotMatch("box_tpl\\d\\s+opening", m_session.Screen());
+                m_session.Click("PanelRewardItemTipsWithEffect/sure");
+                m_session.Frames(10);
+            }
+            finally
+            {
+                NetClient.Send(new tos_player_gm { cmd = "level " + level });
+                m_session.Frames(10);
+            }
+        }
     }
 }

@@ -48,6 +48,8 @@ namespace Game.Tests
         public void DailyMissionWonInABattleIsClaimed()
         {
             PlayQuickMatch(m_session);
+            // the battle's progress reached the achievements too ("Debut": finish your first game)
+            Assert.True(AchieveManager.m_dicAchievement[9500].stat >= 2);
             m_session.Click("count/downBarContent/btnDailyTask");
             m_session.Frames(30);
             try

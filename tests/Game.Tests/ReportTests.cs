@@ -64,6 +64,8 @@ namespace Game.Tests
             Assert.Contains("Mute 10min(s)", m_session.Screen());
             m_session.Click("PanelBanChat/bg/ScrollDataGrid/content/ItemBan0/Button");
             m_session.Frames(5);
+            // the cost's money item 5003 is the diamond
+            Assert.Contains("spend 50Diamond to mute", m_session.Screen());
             m_session.Click("PanelTip/background/btnOk");
             m_session.Frames(20);
             Assert.True(other.banUntil > server::GameServer.World.Now());

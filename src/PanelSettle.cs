@@ -142,6 +142,6 @@ public class PanelSettle : BasePanel
         }
         m_players = list.ToArray();
         // The record request is sent once results are stored.
-        NetClient.Send(new tos_player_view_match_history { player_id = PlayerSystem.roleId });
+        NetLayer.SendRecordRequest();
     }
 }

@@ -113,6 +113,8 @@ namespace 졶
         public static void Unregister(object target) { 정(target); }
         public static void AllowSendLogServer(bool allow) { 졶(allow); }
         public static uint proto_get_last_session() { return 졛(); }
+        // The settlement's record request: the player's match history.
+        public static void SendRecordRequest() { Send(new tos_player_view_match_history { player_id = PlayerSystem.roleId }); }
         // Verified: connected, with the login id the connect answer gave.
         public static bool IsVerified() { return 졀() && 졭(); }
         public static ConnectErrorType GetLostNetError() { return 졨(); }

@@ -62,6 +62,8 @@ class ConfigScoreTitle : ConfigBase<TDScoreTitle>
 
     public TDScoreTitle GetLineByValue(int score) { return GetTitle(score); }
 
+    public TDScoreTitle getScoreTitleInfo(int score) { return GetTitle(score); }
+
     /// <summary>
     /// Returns the distinct range values in the order they first appear.
     /// </summary>

@@ -39,6 +39,14 @@ public static class Global
     public static int matchWaitID = -1;
 
     /// <summary>
+    /// The logged-in player's values (honor, corps_coin, vip_level ...): the role data of the login.
+    /// </summary>
+    public static RoleData Settings
+    {
+        get { return Game.PlayerProxy.roleData; }
+    }
+
+    /// <summary>
     /// A short floating notice (TipsManager).
     /// </summary>
     public static void FloatNotice(string msg)

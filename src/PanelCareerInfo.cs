@@ -78,7 +78,8 @@ public class PanelCareerInfo : BasePanel {
     }
 
     public override void OnShow() {
-        m_tabbar.ShowTab(0, null);
+        // forced: the tab shown last time shows again with this showing's player
+        m_tabbar.ShowTab(0, null, true);
         long playerid;
 
         // With params, another player is being viewed and m_params[0] must be a
@@ -117,7 +118,8 @@ public class PanelCareerInfo : BasePanel {
     }
 
     public override void OnHide() {
-
+        // the open view hides for good, so it doesn't show again with the last player's params
+        if (lastPanel != null) lastPanel.HidePanel();
     }
 
     public override void OnBack() {

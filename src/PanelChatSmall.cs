@@ -97,7 +97,8 @@ public class PanelChatSmall : BasePanel
     private object[] Contacts()
     {
         List<object> list = new List<object>();
-        list.AddRange(졶.ChatHandler.recentlyFriend_list.ToArray());
+        // friends with messages: the ids ChatHandler keeps in recentlyFriend, drawn from the friend list
+        list.AddRange(졶.ChatHandler.recentlyFriend.ConvertAll(FriendModel.GetFriend).FindAll(f => f != null).ToArray());
         list.AddRange(졶.ChatHandler.recentlyGuest_list.ToArray());
         return list.ToArray();
     }

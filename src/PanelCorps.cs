@@ -1295,7 +1295,7 @@ public class PanelCorps : BasePanel
         // afterwards refreshes the button state.
         if (UIManager.IsOpen<PanelCorps>()&&data.type== 5)
         {
-            var scoreTitle = ConfigManager.GetConfig<ConfigScoreTitle>().GetTitleByScore(PlayerSystem.roleData.honor);
+            var scoreTitle = ConfigManager.GetConfig<ConfigScoreTitle>().getScoreTitleInfo(Global.Settings.honor);
             ItemInfo[] items = ConfigManager.GetConfig<ConfigReward>().GetLine(scoreTitle.Reward).ItemList;
 
             bool containEquip = false;

@@ -16,6 +16,7 @@ public class PanelCorpsApply : BasePanel
     {
         SetPanelPrefabPath("UI/Corps/PanelCorpsApply");
         AddPreLoadRes("UI/Corps/PanelCorpsApply", EResType.UI);
+        AddPreLoadRes("UI/Corps/ItemCorpsApply", EResType.UI);
     }
 
     public override void Init()

@@ -50,19 +50,40 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The stand-in has no approval step (an application joins at once), so an answer only takes
-        /// the application off the client's list.
+        /// A leader's or vice's answer to an application (tos_corps_apply_enter): the members are told, the
+        /// application leaves the list, and an approved applicant joins and gets the corps.
         /// </summary>
         static void On(Session s, tos_corps_agree_apply req)
         {
-            if (MyCorps(s) != null)
-                s.Send(new toc_corps_agree_apply { apply_id = req.apply_id });
+            Corps c = MyCorps(s);
+            Player p = s.World.Get(req.apply_id);
+            if (!AnswerApply(s, c, req.apply_id, "agree_apply"))
+                return;
+            if (p != null && p.corpsId == 0 && c.members.Count < c.data.max_member)
+            {
+                s.World.Join(c, p, 3);
+                CorpsLog(s, c, "join", p, p.data.name, 0);
+                Push(s, p.id, new toc_corps_data { data = c.data });
+            }
+            s.Send(new toc_corps_agree_apply { apply_id = req.apply_id });
         }
 
         static void On(Session s, tos_corps_refuse_apply req)
         {
-            if (MyCorps(s) != null)
+            if (AnswerApply(s, MyCorps(s), req.apply_id, "refuse_apply"))
                 s.Send(new toc_corps_refuse_apply { apply_id = req.apply_id });
+        }
+
+        static bool AnswerApply(Session s, Corps c, long applyId, string type)
+        {
+            p_corps_member_toc me = c == null ? null : System.Array.Find(c.data.member_list, m => m.id == s.Player.id);
+            if (me == null || me.member_type > 2 || !System.Array.Exists(c.data.apply_list ?? new p_corps_apply_toc[0], a => a.id == applyId))
+                return false;
+            foreach (long id in c.members)
+                Push(s, id, new toc_corps_message { type = type, pid = applyId, msg = "" });
+            c.data.apply_list = System.Array.FindAll(c.data.apply_list, a => a.id != applyId);
+            c.data.total_apply_count = c.data.apply_list.Length;
+            return true;
         }
 
         /// <summary>
@@ -281,11 +302,34 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The stand-in runs no corps match season: no stage, no match.
+        /// A member's ready (or not) in the match team; the captain's (the first's) ready with all ready starts
+        /// the match: the team is told it is matching and enters a team battle at once, as a quick match does.
+        /// </summary>
+        static void On(Session s, tos_corps_team_ready req)
+        {
+            Corps c = MyCorps(s);
+            p_corps_team_player me = c == null ? null : c.team.Find(p => p.id == s.Player.id);
+            if (me == null)
+                return;
+            if (s.Player.fight != null && s.Player.fight.over)
+                s.Player.fight = null;
+            me.ready = req.ready;
+            s.Send(new toc_corps_team_ready { ready = req.ready });
+            bool start = req.ready && c.team[0] == me && c.team.TrueForAll(p => p.ready) && s.Player.fight == null;
+            foreach (p_corps_team_player p in c.team)
+                Push(s, p.id, new toc_corps_team_info { is_matching = start, list = c.team.ToArray() });
+            if (!start)
+                return;
+            c.team.ForEach(p => p.ready = false);
+            StartFight(s, c.team.ConvertAll(p => s.World.Get(p.id)), "corpsmatch", "team_pvp", MapFor("team_pvp"), null);
+        }
+
+        /// <summary>
+        /// The stand-in's corps match always runs (stage 1): a ready team is matched at once.
         /// </summary>
         static void On(Session s, tos_corps_match_stage req)
         {
-            s.Send(new toc_corps_match_stage { stage = 0, no_match = true });
+            s.Send(new toc_corps_match_stage { stage = 1, no_match = false });
         }
     }
 }

@@ -372,7 +372,10 @@ namespace GameServer
 
         static void On(Session s, tos_player_add_friend_by_name req)
         {
-            AddFriend(s, s.World.FindByName(req.friend_name));
+            Player other = s.World.FindByName(req.friend_name);
+            if (other == null)
+                Err(s, "player", "add_friend_by_name", "No such player.");
+            AddFriend(s, other);
         }
 
         static void On(Session s, tos_player_agree_fan req)
@@ -551,13 +554,31 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The stand-in has no approval step: an application to a corps with room joins it.
+        /// An application to a corps with room waits for its leader or a vice (manage's apply list, tos_corps_agree_apply),
+        /// who are told; the applicant is answered "sent" (is_preparing false). A corps in preparation takes him at once.
         /// </summary>
         static void On(Session s, tos_corps_apply_enter req)
         {
             Corps c;
             if (s.Player == null || s.Player.corpsId != 0 || !s.World.corps.TryGetValue(req.corps_id, out c) || c.members.Count >= c.data.max_member)
                 return;
+            if (!c.data.is_preparing)
+            {
+                List<p_corps_apply_toc> applies = new List<p_corps_apply_toc>(c.data.apply_list ?? new p_corps_apply_toc[0]);
+                if (!applies.Exists(a => a.id == s.Player.id))
+                {
+                    Player me = s.Player;
+                    p_corps_apply_toc apply = new p_corps_apply_toc { id = me.id, name = me.data.name, icon = me.data.icon, level = me.data.level, handle = 1, vip_level = me.data.vip_level, head_frame_id = me.data.head_frame_id };
+                    applies.Add(apply);
+                    c.data.apply_list = applies.ToArray();
+                    c.data.total_apply_count = applies.Count;
+                    foreach (p_corps_member_toc m in c.data.member_list)
+                        if (m.member_type <= 2)
+                            Push(s, m.id, new toc_corps_notify_apply { type = "add", apply = apply });
+                }
+                s.Send(new toc_corps_apply_enter { corps_id = req.corps_id, is_preparing = false });
+                return;
+            }
             s.World.Join(c, s.Player, 3);
             CorpsLog(s, c, "join", s.Player, s.Player.data.name, 0);
             s.Send(new toc_corps_apply_enter { corps_id = req.corps_id, is_preparing = c.data.is_preparing });

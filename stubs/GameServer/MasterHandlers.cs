@@ -30,28 +30,36 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The application waits on the chosen master; an online master is told at once.
+        /// The application and its message wait on the chosen master; an online master is told at once. A second
+        /// application to the same master is refused with an error.
         /// </summary>
         static void On(Session s, tos_master_apply_master req)
         {
             Player master = s.World.Get(req.id);
-            if (s.Player == null || master == null || master == s.Player || master.masterApplies.Contains(s.Player.id))
+            if (s.Player == null || master == null || master == s.Player)
                 return;
+            if (master.masterApplies.Contains(s.Player.id))
+            {
+                Err(s, "master", "apply_master", "You have already applied to this tutor.");
+                return;
+            }
             master.masterApplies.Add(s.Player.id);
+            master.applyContexts[s.Player.id] = req.context;
             Session target = s.Server.Find(master.id);
             if (target == null)
                 return;
             target.ReplySid = 0;
             target.Send(new toc_master_apply_info { is_master = false, info = MasterData(s.Player, req.context) });
         }
-        static p_master_player_data[] MasterList(Session s, List<long> ids)
+        static p_master_player_data[] MasterList(Session s, List<long> ids, Dictionary<long, string> contexts = null)
         {
             List<p_master_player_data> list = new List<p_master_player_data>();
             foreach (long id in ids)
             {
                 Player p = s.World.Get(id);
+                string context = null;
                 if (p != null)
-                    list.Add(MasterData(p, ""));
+                    list.Add(MasterData(p, contexts != null && contexts.TryGetValue(id, out context) ? context : ""));
             }
             return list.ToArray();
         }
@@ -62,7 +70,7 @@ namespace GameServer
         static void On(Session s, tos_master_apply_list req)
         {
             if (s.Player != null)
-                s.Send(new toc_master_apply_list { master_list = MasterList(s, s.Player.masterApplies), apprentice_list = MasterList(s, s.Player.apprenticeApplies) });
+                s.Send(new toc_master_apply_list { master_list = MasterList(s, s.Player.masterApplies, s.Player.applyContexts), apprentice_list = MasterList(s, s.Player.apprenticeApplies, s.Player.applyContexts) });
         }
 
         /// <summary>
@@ -100,6 +108,7 @@ namespace GameServer
             if (s.Player == null || apprentice == null || apprentice == s.Player || apprentice.apprenticeApplies.Contains(s.Player.id))
                 return;
             apprentice.apprenticeApplies.Add(s.Player.id);
+            apprentice.applyContexts[s.Player.id] = req.context;
             Push(s, apprentice.id, new toc_master_apply_info { is_master = true, info = MasterData(s.Player, req.context) });
         }
 

@@ -97,13 +97,16 @@ namespace GameServer
             f.reviveTime = FloatCell(ruleRow, "ReviveTime");
             s.Server.Fights[f.rid] = f;
             int actor = 1;
+            // a corps match has no hero selection (UISystem shows the battle at once): its players enter with the first hero
+            int hero = type.Contains("corps") ? IntCell(Tables.Rows("ConfigHero")[0], "ID") : 0;
             foreach (Player p in players)
             {
                 int camp = room != null && room.pos.ContainsKey(p.id) && room.pos[p.id] % 2 == 0 ? 2 : 1;
                 f.roles[p.id] = new p_fight_role
                 {
                     id = actor++, pid = p.id, camp = camp, name = p.data.name, icon = p.data.icon, level = p.data.level, honor = p.data.honor,
-                    team_id = p.teamId, corps_id = p.corpsId, vip_level = p.data.vip_level, head_frame_id = p.data.head_frame_id, pos = new float[5], state = 1
+                    team_id = p.teamId, corps_id = p.corpsId, vip_level = p.data.vip_level, head_frame_id = p.data.head_frame_id, pos = new float[5], state = 1,
+                    hero_id = hero, select_hero_id = hero, disp_part = hero != 0 ? DispPart(p, hero) : null
                 };
                 AddActor(f, f.roles[p.id], false);
                 p.fight = f;
@@ -611,14 +614,15 @@ namespace GameServer
         }
 
         /// <summary>
-        /// An application to a team that verifies joins goes to its leader; else it joins.
+        /// An application joins at once where the team waives verification (verify_join 1, as TeamListItemRender
+        /// reads it) or the applicant's score title reaches its verify_range (2); else it goes to its leader.
         /// </summary>
         static void On(Session s, tos_team_apply req)
         {
             Team t;
             if (s.Player == null || !s.World.teams.TryGetValue(req.team_id, out t))
                 return;
-            if (t.verify_join != 0)
+            if (t.verify_join == 3 || t.verify_join == 2 && ScoreTitleId(s.Player.data.honor) < t.verify_range)
                 Push(s, t.leader, new toc_team_apply { player = TeamPlayer(s, s.Player) });
             else
                 JoinTeam(s, t, s.Player);

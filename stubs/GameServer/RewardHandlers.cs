@@ -356,7 +356,11 @@ namespace GameServer
                 d.rewarded = new List<int>(d.rewarded) { d.signined_times }.ToArray();
             }
             if (req.type == 5 && p.corpsId != 0)
+            {
+                // the corps sign-in also gives the reward of the player's score title, which PanelCorps shows
                 Give(s, "CORPS_COIN", 10);
+                GiveAny(s, Cell(ScoreTitle(p.data.honor), "Reward"));
+            }
             s.Send(new toc_player_sign_in { type = req.type, supplement = false, data = d, flag = 1 });
         }
 

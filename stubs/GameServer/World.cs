@@ -18,6 +18,8 @@ namespace GameServer
         // master and apprentice: players who asked this one to be their master, masters who asked this one
         // to be their apprentice, this one's master (0 when none) and apprentices
         public List<long> masterApplies = new List<long>();
+        // the messages of the applications waiting on the player, by the other player's id
+        public Dictionary<long, string> applyContexts = new Dictionary<long, string>();
         public List<long> apprenticeApplies = new List<long>(), apprentices = new List<long>();
         public long masterId;
         // the corps shop: buys of each mall row since the last refresh, refreshes today (of day corpsShopDay)

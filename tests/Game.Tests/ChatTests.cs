@@ -84,6 +84,41 @@ namespace Game.Tests
             }
         }
 
+        // Job 17: a friend's private message puts him in the chat window's contacts (ChatHandler's recentlyFriend),
+        // and his row opens the private chat with him.
+        [Fact]
+        public void AFriendsPrivateMessagePutsHimInTheChatWindowsContacts()
+        {
+            m_session.LogIn();
+            long palId;
+            lock (m_session.Server.World)
+                palId = (m_session.Server.World.FindByName("T30Friend") ?? m_session.Server.World.Create("acct_T30Friend", "T30Friend")).id;
+            using (RawPlayer pal = new RawPlayer(m_session, "acct_T30Friend"))
+            {
+                FriendModel.AddFriend(palId);
+                Assert.NotNull(pal.WaitFor("toc_player_friend_msg", "type", "add"));
+                pal.Send("tos_player_agree_fan", "fan_id", PlayerSystem.roleId);
+                Assert.NotNull(pal.WaitFor("toc_player_agree_fan"));
+                m_session.Frames(20);
+                // the window is open as his message arrives: he stands in the contacts
+                m_session.Click("PanelMain2/PanelChat");
+                m_session.Frames(20);
+                pal.Send("tos_player_chat", "channel", 3, "pid", PlayerSystem.roleId, "msg", "t30 hi friend");
+                Assert.NotNull(pal.WaitFor("toc_player_chat_msg", "msg", "t30 hi friend"));
+                m_session.Frames(20);
+                string contacts = m_session.Screen();
+                m_session.Click("PanelChatSmall/frame/contacts/content/ItemContact0/back");
+                m_session.Frames(10);
+                string personal = m_session.Screen();
+                m_session.Click("PanelChatSmall/frame/btnClose");
+                FriendModel.DelFriend(palId);
+                m_session.Frames(20);
+                Assert.Contains("txt_name \"T30Friend\"", contacts);
+                Assert.Contains("title \"T30Friend\"", personal);
+                Assert.Contains("t30 hi friend</color>\"", personal);
+            }
+        }
+
         // Job 17: a private chat opened from a world row's head starts empty; the answer that arrives while the window
         // stays open shows at once (the window's viewport and its scrolled content, assets/Views.txt, hold the rows).
         [Fact]

@@ -4,7 +4,7 @@ using Srv = server::GameServer;
 
 namespace Game.Tests
 {
-    // Job 18: corps, through PanelCorpsList, PanelCorpsCreate, PanelCorps and CorpsDataManager.
+    // Job 18: corps, through PanelCorpsList, PanelCorpsCreate, PanelCorps and CorpsDataManager: sign-in, applications, the match.
     [Collection("game")]
     public class CorpsTests
     {
@@ -62,7 +62,44 @@ namespace Game.Tests
             string shop = m_session.Screen();
             m_session.Click("PanelCropsShop/btnback");
             m_session.Frames(10);
-            m_session.Click("PanelCorps/back");
+            // the corps sign-in shows the reward of the leader's score title
+            m_session.Click("PanelCorps/left/bottom_btns/common_btns/sign_btn");
+            m_session.Frames(20);
+            string signed = m_session.Screen();
+            m_session.Click("PanelRewardItemTipsWithEffect/sure");
+            m_session.Frames(10);
+            // an application waits for the leader, who approves it in manage's apply list
+            Srv.Player applicant;
+            lock (world)
+                applicant = world.FindByName("T30Applicant") ?? world.Create("acct_T30Applicant", "T30Applicant");
+            using (RawPlayer other = new RawPlayer(m_session, applicant.account))
+            {
+                other.Send("tos_corps_apply_enter", "corps_id", me.corpsId);
+                Assert.False((bool)RawPlayer.Field(other.WaitFor("toc_corps_apply_enter"), "is_preparing"));
+                m_session.Frames(20);
+                Assert.Equal(0L, applicant.corpsId);
+                m_session.Click("PanelCorps/right/top_info/manage_btn");
+                m_session.Frames(20);
+                m_session.Click("PanelCorpsManage/frame_corps_members/operation/apply");
+                m_session.Frames(20);
+                m_session.Click("PanelCorpsApply/ScrollDataGrid/content/ItemCorpsApply0");
+                m_session.Click("PanelCorpsApply/agree_btn");
+                Assert.NotNull(other.WaitFor("toc_corps_data"));
+                m_session.Frames(20);
+                m_session.Click("PanelCorpsApply/close_btn");
+                m_session.Click("PanelCorpsManage/back");
+                m_session.Frames(10);
+                Assert.Equal(me.corpsId, applicant.corpsId);
+            }
+            // the corps match: the leader's team of one starts it and enters the battle with a hero
+            m_session.Click("PanelCorps/left/top_tab/grid/ToggleCorpsMatch");
+            m_session.Frames(20);
+            m_session.Click("PanelCorpsMatch/startMatchBtn");
+            BattleTests battle = new BattleTests(m_session);
+            Assert.True(battle.WaitFor("PanelSBattle"), m_session.Screen());
+            m_session.Frames(100);
+            Assert.True(HeroMain.singleton.heroData.alive);
+            battle.EndAndLeave();
             m_session.Frames(10);
             Srv.Corps corps;
             lock (world)
@@ -79,6 +116,7 @@ namespace Game.Tests
             Assert.Contains("released new notice\"", log);
             Assert.Contains("Successfully renamed", renamed);
             Assert.Contains("name \"Upgrade Stone\"", shop);
+            Assert.Contains("count \"Upgrade Stonex3\"", signed);
             Assert.DoesNotContain(me.items, i => i.item_id == 9400);
         }
     }

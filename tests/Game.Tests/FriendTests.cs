@@ -4,7 +4,7 @@ using Srv = server::GameServer;
 
 namespace Game.Tests
 {
-    // Job 16: friends, through PanelFriend, PanelFindFriend and FriendModel.
+    // Job 16: friends, through PanelFriend, PanelFindFriend and FriendModel; a friend's career through PanelCareerInfo.
     [Collection("game")]
     public class FriendTests
     {
@@ -28,8 +28,21 @@ namespace Game.Tests
             Srv.Player pal = Other("T4Pal");
             using (RawPlayer other = new RawPlayer(m_session, pal.account))
             {
+                // the viewer's own career, opened once before a friend's
+                m_session.Click("PanelHall/head");
+                m_session.Frames(30);
+                m_session.Click("PanelCareerInfo/btnback");
+                m_session.Frames(10);
                 m_session.Click("btnRelation");
                 m_session.Frames(20);
+                // a name no player has: the error the client shows
+                m_session.Click("findBtn");
+                m_session.Frames(10);
+                m_session.Type("PanelFindFriend/name_txt", "T16Nobody");
+                m_session.Click("PanelFindFriend/confirm_btn");
+                m_session.Frames(20);
+                Assert.Contains("Text \"No such player.\"", m_session.Screen());
+                m_session.Click("PanelTip/background/btnOk");
                 m_session.Click("findBtn");
                 m_session.Frames(10);
                 m_session.Type("PanelFindFriend/name_txt", "T4Pal");
@@ -45,10 +58,19 @@ namespace Game.Tests
                 m_session.Click("PanelFriend/frame/left/tabs/friendlist");
                 m_session.Frames(20);
                 string screen = m_session.Screen();
+                // More > View: the friend's career
+                m_session.Click("PanelFriend/frame/left/ScrollRect/content/line0/bg/optionList/option2");
+                m_session.Frames(10);
+                m_session.Click("PanelFriend/DropListEx/ItemDropListRenderEx3");
+                m_session.Frames(60);
+                string career = m_session.Screen();
+                m_session.Click("PanelCareerInfo/btnback");
+                m_session.Frames(10);
                 m_session.Click("PanelFriend/btnback");
                 m_session.Frames(10);
                 Assert.Contains("name \"T4Pal\"", screen);
                 Assert.Contains("online_text \"<Color=#00FF00>Online</Color>\"", screen);
+                Assert.Contains("Name \"T4Pal\"", career);
                 lock (m_session.Server.World)
                 {
                     Assert.Contains(pal.id, Me().friends);

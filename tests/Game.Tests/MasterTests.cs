@@ -44,10 +44,18 @@ namespace Game.Tests
             m_session.Click("PanelMasterVerify/btnOK");
             m_session.Frames(20);
             string sent = m_session.Screen();
+            // the same master again: refused with an error
+            m_session.Click("PanelMasterRecommend/ScrollRect/content/line0/btn_accept");
+            m_session.Frames(10);
+            m_session.Click("PanelMasterVerify/btnOK");
+            m_session.Frames(20);
+            string again = m_session.Screen();
+            m_session.Click("PanelTip/background/btnOk");
             m_session.Click("PanelMasterRecommend/btnClose");
             m_session.Click("PanelFriend/btnback");
             m_session.Frames(10);
             Assert.Contains("Successfully apply for tutor", sent);
+            Assert.Contains("Text \"You have already applied to this tutor.\"", again);
             lock (world)
                 Assert.Contains(me.id, master.masterApplies);
             // the master, logged in, sees the application and accepts it
@@ -55,7 +63,7 @@ namespace Game.Tests
             {
                 other.Send("tos_master_apply_list");
                 object applies = other.WaitFor("toc_master_apply_list");
-                Assert.Contains(((server::p_master_player_data[])RawPlayer.Field(applies, "master_list")), a => a.id == me.id);
+                Assert.Contains(((server::p_master_player_data[])RawPlayer.Field(applies, "master_list")), a => a.id == me.id && a.context == "teach me");
                 other.Send("tos_master_agree_master", "id", me.id, "agree", true);
                 Assert.NotNull(other.WaitFor("toc_master_update_info"));
                 m_session.Frames(20);

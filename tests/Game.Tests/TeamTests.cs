@@ -4,7 +4,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 12: creating a team from the create-team screen makes the player its leader on the server; an invite shows its tip.
+    // Job 12: creating a team from the create-team screen makes the player its leader on the server; an invite shows its tip;
+    // an application joins at once or waits for the leader as the team's verify_join says.
     [Collection("game")]
     public class TeamTests
     {
@@ -42,12 +43,10 @@ namespace Game.Tests
                 object listed = mate.WaitFor("toc_team_list");
                 Assert.Contains(((System.Array)RawPlayer.Field(listed, "teams")).Cast<object>(), t => (string)RawPlayer.Field(t, "team_name") == "t3team");
                 mate.Send("tos_team_apply", "team_id", me.teamId);
-                // the team verifies joins: the leader's invite tip takes the application
-                m_session.Frames(20);
-                Assert.Contains("txtName \"T4Mate\"", m_session.Screen());
-                m_session.Click("PanelInviteTip/view/btnOk");
+                // the team waives verification (the create screen's first choice, verify_join 1): he joins at once
                 Assert.NotNull(mate.WaitFor("toc_team_join"));
                 m_session.Frames(20);
+                Assert.DoesNotContain("PanelInviteTip", m_session.Screen());
                 PanelTeamHall.open();
                 m_session.Frames(20);
                 m_session.Click("ToggleMyTeam");
@@ -63,6 +62,18 @@ namespace Game.Tests
                 m_session.Frames(10);
                 Assert.Contains("T4Mate", myTeam);
                 Assert.Contains("t4 team hi</color>\"", myTeam);
+                // with verification required (3) he leaves and applies again: the leader's invite tip takes it
+                TeamModel.send_team_change_info(team.name, true, 3, team.verify_range);
+                mate.Send("tos_team_leave", "msg", "");
+                m_session.Frames(20);
+                mate.Send("tos_team_apply", "team_id", me.teamId);
+                m_session.Frames(20);
+                Assert.Contains("txtName \"T4Mate\"", m_session.Screen());
+                Assert.Equal(1, mate.Count("toc_team_join"));
+                m_session.Click("PanelInviteTip/view/btnOk");
+                for (int i = 0; i < 50 && mate.Count("toc_team_join") < 2; i++)
+                    m_session.Frames(5);
+                Assert.Equal(2, mate.Count("toc_team_join"));
             }
             m_session.Frames(10);
             TeamModel.LeaveTeam();

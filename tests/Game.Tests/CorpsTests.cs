@@ -82,7 +82,8 @@ namespace Game.Tests
                 m_session.Frames(20);
                 m_session.Click("PanelCorpsManage/frame_corps_members/operation/apply");
                 m_session.Frames(20);
-                m_session.Click("PanelCorpsApply/ScrollDataGrid/content/ItemCorpsApply0");
+                // the list selects its first application
+                Assert.Contains("name \"T30Applicant\"", m_session.Screen());
                 m_session.Click("PanelCorpsApply/agree_btn");
                 Assert.NotNull(other.WaitFor("toc_corps_data"));
                 m_session.Frames(20);

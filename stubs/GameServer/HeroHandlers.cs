@@ -72,12 +72,12 @@ namespace GameServer
         }
 
         /// <summary>
-        /// "Using" a hero skin or weapon skin puts it on the hero (it is not used up).
+        /// "Using" a hero skin, weapon skin, skill or effect puts it on the hero (it is not used up).
         /// </summary>
         static bool UseOnHero(Session s, p_item item, int heroId)
         {
             string sub = Cell(ItemRow(item.item_id), "SubType");
-            if (sub != "SKIN" && sub != "WEAPON1")
+            if (sub != "SKIN" && sub != "WEAPON1" && sub != "SKILL" && sub != "EFFECT")
                 return false;
             if (Equip(s, item, heroId))
                 s.Send(new toc_player_use_item { item_uid = item.uid, item_id = item.item_id, item_cnt = 0 });

@@ -86,6 +86,10 @@ namespace Game.Tests
             m_session.Click(HeroItem(m_session.Screen(), "PanelHero", "Medic"));
             m_session.Frames(20);
             string screen = m_session.Screen();
+            // the skill tab lists the hero's skills on sale over the owned ones
+            m_session.Click("titles/skill");
+            m_session.Frames(20);
+            Assert.Matches("PanelHeroSkill\\s+group\\s+txtCount \"0/1\"[\\s\\S]*txtName \"Medic Dash Plus\"", m_session.Screen());
             m_session.Click("PanelHero/btnBack");
             m_session.Frames(20);
             Assert.Contains("txtHeroName \"Medic\"", screen);

@@ -97,6 +97,10 @@ namespace Player
                     string[] sl = Words(rest);
                     Slide(sl[0], float.Parse(sl[1], System.Globalization.CultureInfo.InvariantCulture), output);
                     break;
+                case "pick":
+                    string[] pk = Words(rest);
+                    Pick(pk[0], int.Parse(pk[1]), output);
+                    break;
                 case "key":
                     string[] k = Words(rest);
                     Key(k[0], k.Length > 1 ? int.Parse(k[1]) : 1);
@@ -298,6 +302,26 @@ namespace Player
             });
             Step(() => ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler));
             return true;
+        }
+
+        /// <summary>Picks a Dropdown's option as a finger does: a click on the dropdown opens its list, a click on
+        /// the option's item then picks it (its onValueChanged runs).</summary>
+        public static bool Pick(string path, int index, TextWriter output)
+        {
+            GameObject go = Find(path);
+            if (go == null || First<Dropdown>(go) == null)
+            {
+                output.WriteLine("no dropdown at " + path);
+                return false;
+            }
+            Click(path, output);
+            GameObject list = Find(path + "/Dropdown List");
+            if (list == null || index < 0 || index >= list.transform.childCount)
+            {
+                output.WriteLine("the dropdown at " + path + " shows no item " + index);
+                return false;
+            }
+            return Click(path + "/Dropdown List/" + list.transform.GetChild(index).name, output);
         }
 
         /// <summary>Holds the keys (NAME or NAME+NAME...) together for n frames and runs those frames.</summary>

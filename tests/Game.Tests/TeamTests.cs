@@ -58,12 +58,20 @@ namespace Game.Tests
                 m_session.Type("PanelTeamChat/input/InputField", "t4 hi mate");
                 m_session.Click("PanelTeamChat/input/send_back");
                 Assert.NotNull(mate.WaitFor("toc_team_chat", "msg", "t4 hi mate"));
+                // the settings' verification list: its third item, "Verification required" (3)
+                m_session.Click("ToggleTeamList");
+                m_session.Frames(20);
+                m_session.Click("PanelTeamList/btn_setUp");
+                m_session.Frames(20);
+                Assert.True(Player.Host.Pick("PanelCreateTeam/root/msg/line_2/need_check", 2, m_session.Output), m_session.Output.ToString());
+                m_session.Click("PanelCreateTeam/root/btn_ok");
+                m_session.Frames(30);
+                Assert.Equal(3, team.verify_join);
                 m_session.Click("PanelTeamHall/root/btnBack");
                 m_session.Frames(10);
                 Assert.Contains("T4Mate", myTeam);
                 Assert.Contains("t4 team hi</color>\"", myTeam);
-                // with verification required (3) he leaves and applies again: the leader's invite tip takes it
-                TeamModel.send_team_change_info(team.name, true, 3, team.verify_range);
+                // he leaves and applies again: the leader's invite tip takes it
                 mate.Send("tos_team_leave", "msg", "");
                 m_session.Frames(20);
                 mate.Send("tos_team_apply", "team_id", me.teamId);

@@ -386,9 +386,10 @@ namespace UnityEngine.UI
 		}
 	}
 
-	// No list is drawn: the value is picked by setting it. A blank prefab's dropdown shows its caption on a child
-	// "Label", as the prefab would hold it.
-	public class Dropdown : Selectable
+	// A click opens the list (not drawn) as the child "Dropdown List", a Toggle "Item N: text" for each option; a
+	// tap on an item picks it and closes the list. A blank prefab's dropdown shows its caption on a child "Label",
+	// as the prefab would hold it.
+	public class Dropdown : Selectable, IPointerClickHandler
 	{
 		[Serializable]
 		public class OptionData
@@ -428,6 +429,27 @@ namespace UnityEngine.UI
 			OptionData data = options.Count > 0 ? options[Mathf.Clamp(m_Value, 0, options.Count - 1)] : new OptionData();
 			if (captionText != null) captionText.text = data.text ?? "";
 		}
+
+		private GameObject m_List;
+
+		public void OnPointerClick(PointerEventData eventData) { Show(); }
+
+		public void Show()
+		{
+			if (!IsActive() || !IsInteractable() || m_List != null) return;
+			m_List = new GameObject("Dropdown List");
+			m_List.transform.SetParent(transform, false);
+			for (int i = 0; i < options.Count; i++)
+			{
+				int index = i;
+				Toggle item = new GameObject("Item " + i + ": " + options[i].text).AddComponent<Toggle>();
+				item.transform.SetParent(m_List.transform, false);
+				item.isOn = i == m_Value;
+				item.onValueChanged.AddListener(on => { value = index; Hide(); });
+			}
+		}
+
+		public void Hide() { if (m_List != null) Destroy(m_List); m_List = null; }
 
 		public void AddOptions(List<OptionData> options) { this.options.AddRange(options); RefreshShownValue(); }
 		public void ClearOptions() { options.Clear(); m_Value = 0; RefreshShownValue(); }

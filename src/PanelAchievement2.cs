@@ -327,7 +327,15 @@ public class PanelAchievement2 : BasePanel {
 
     public void UpdateStageView()
     {
+        UpdateReward();
         stageView.UpdateView();
+    }
+
+    // The tab's view of PanelMissionAndAchieve is no panel UIManager.GetPanel finds, so it follows a claim itself.
+    void Toc_player_get_achieve_reward(toc_player_get_achieve_reward toc)
+    {
+        if (IsOpen())
+            UpdateStageView();
     }
 
     /// <summary>

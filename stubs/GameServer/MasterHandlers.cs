@@ -1,5 +1,5 @@
-// Stand-in for the game's server: job 19, master and apprentice (recommended masters, applying to one,
-// the applications, accepting one, and both sides' lists).
+// Stand-in for the game's server: job 19, master and apprentice (recommended masters and apprentices,
+// applying to one, the applications, accepting one, and both sides' lists).
 using System.Collections.Generic;
 
 namespace GameServer
@@ -27,6 +27,20 @@ namespace GameServer
                 if (p != s.Player && p.data.level > s.Player.data.level)
                     list.Add(MasterData(p, ""));
             s.Send(new toc_master_recom_master_list { list = list.ToArray() });
+        }
+
+        /// <summary>
+        /// Players below the asker's level who have no master are recommended as apprentices.
+        /// </summary>
+        static void On(Session s, tos_master_recom_apprentice_list req)
+        {
+            if (s.Player == null)
+                return;
+            List<p_master_player_data> list = new List<p_master_player_data>();
+            foreach (Player p in s.World.All)
+                if (p != s.Player && p.masterId == 0 && p.data.level < s.Player.data.level)
+                    list.Add(MasterData(p, ""));
+            s.Send(new toc_master_recom_apprentice_list { list = list.ToArray() });
         }
 
         /// <summary>

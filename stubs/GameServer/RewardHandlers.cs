@@ -252,6 +252,8 @@ namespace GameServer
             }
             s.Player.options["achieve_time:" + req.achieve_id] = World.Now();
             GiveAny(s, Cell(row, "RewardId"));
+            // the rewarded update pops the reward up and marks it claimed; the answer adds its points
+            s.Send(new toc_player_achieve_update { achieve = Achievement(s.Player, row) });
             s.Send(new toc_player_get_achieve_reward { achieve_id = req.achieve_id });
         }
 

@@ -1,4 +1,5 @@
 extern alias server;
+using System.Text.RegularExpressions;
 using Xunit;
 using Srv = server::GameServer;
 
@@ -34,6 +35,25 @@ namespace Game.Tests
             m_session.Frames(20);
             m_session.Click("frame/left/tabs/ToggleMaster");
             m_session.Frames(10);
+            // as a tutor first: a player below his level without a tutor is recommended, and the offer reaches him
+            Srv.Player pupil;
+            lock (world)
+                pupil = world.FindByName("T4Pupil") ?? world.Create("acct_T4Pupil", "T4Pupil");
+            using (RawPlayer other = new RawPlayer(m_session, pupil.account))
+            {
+                m_session.Click("btns/find_apprentice");
+                m_session.Frames(20);
+                Match row = Regex.Match(m_session.Screen(), "(line\\d+)(?:(?!line\\d)[\\s\\S])*name \"T4Pupil\"");
+                Assert.True(row.Success, m_session.Screen());
+                m_session.Click("PanelMasterRecommend/ScrollRect/content/" + row.Groups[1].Value + "/btn_accept");
+                m_session.Frames(10);
+                m_session.Type("PanelMasterVerify/InputField", "learn with me");
+                m_session.Click("PanelMasterVerify/btnOK");
+                m_session.Frames(20);
+                m_session.Click("PanelMasterRecommend/btnClose");
+                object offer = other.WaitFor("toc_master_apply_info");
+                Assert.Equal("learn with me", ((server::p_master_player_data)RawPlayer.Field(offer, "info")).context);
+            }
             m_session.Click("btns/find_master");
             m_session.Frames(20);
             string list = m_session.Screen();

@@ -76,7 +76,8 @@ namespace Game.Tests
             }
         }
 
-        // Job 9: an achievement stage reached by games played is claimed from its module's stage view.
+        // Job 9: an achievement stage reached by games played is claimed from its module's stage view (the
+        // missions screen's achievement tab): its reward pops up, the view moves on and the points raise the level.
         [Fact]
         public void ReachedAchievementStageGivesItsReward()
         {
@@ -85,23 +86,34 @@ namespace Game.Tests
                 Me(m_session).matchCount++;
             AchieveManager.RequestAchievement();
             m_session.Frames(10);
-            m_session.Click("count/downBarContent/btnAchieve");
+            m_session.Click("count/downBarContent/btnDailyTask");
             m_session.Frames(30);
             try
             {
+                m_session.Click("PanelMissionAndAchieve/frame_corps_list/title/ToggleAchieve");
+                m_session.Frames(20);
+                Assert.Matches("txt_progress \"0/10\"\\s+txt_level \"1\"", m_session.Screen());
                 m_session.Click("TitleList/Title/render1/Background");
                 m_session.Frames(10);
-                Assert.Contains("txt_name \"Bronze Veteran\"", m_session.Screen());
+                string stage = Regex.Match(m_session.Screen(), "\\bstage\\s+txt_progress[\\s\\S]*?item_reward").Value;
+                Assert.Contains("txt_name \"Bronze Veteran\"", stage);
                 int before = Count(m_session, 5005);
                 m_session.Click("stage/btnRecive");
                 m_session.Frames(30);
 
+                string screen = m_session.Screen();
                 Assert.Contains("achieve:101", Me(m_session).taken);
                 Assert.Equal(before + 5, Count(m_session, 5005));
+                Assert.Contains("count \"Upgrade Stonex5\"", screen);
+                Assert.NotEqual(stage, Regex.Match(screen, "\\bstage\\s+txt_progress[\\s\\S]*?item_reward").Value);
+                m_session.Click("PanelRewardItemTipsWithEffect/sure");
+                m_session.Click("TitleList/Title/render0/Background");
+                m_session.Frames(10);
+                Assert.Matches("txt_progress \"0/20\"\\s+txt_level \"2\"", m_session.Screen());
             }
             finally
             {
-                m_session.Click("PanelAchievement2/btnback");
+                m_session.Click("PanelMissionAndAchieve/btnback");
                 m_session.Frames(10);
             }
         }

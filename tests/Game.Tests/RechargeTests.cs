@@ -44,6 +44,31 @@ namespace Game.Tests
             Assert.DoesNotContain("PanelRecharge", m_session.Screen());
         }
 
+        // Job 5: the recharge and VIP screens' rule buttons show the VIP rule's text (ConfigRuleIntro vip_tips).
+        [Fact]
+        public void RuleButtonsShowTheVipRule()
+        {
+            m_session.LogIn();
+            m_session.Click("PanelHall/Cash");
+            m_session.Frames(40);
+            m_session.Click("PanelRecharge/rule");
+            m_session.Frames(10);
+            string recharge = m_session.Screen();
+            m_session.Click("PanelTipMulText/background/btnOk");
+            m_session.Click("PanelRecharge/vipBtn");
+            m_session.Frames(40);
+            m_session.Click("PanelVip/rule");
+            m_session.Frames(10);
+            string vip = m_session.Screen();
+            m_session.Click("PanelTipMulText/background/btnOk");
+            m_session.Click("PanelVip/btnback");
+            m_session.Frames(20);
+            m_session.Click("PanelRecharge/btnback");
+            m_session.Frames(20);
+            Assert.Matches("PanelTipMulText\\s+background\\s+title \"VIP Rules\"\\s+Text \"Top up to raise your VIP level", recharge);
+            Assert.Matches("PanelTipMulText\\s+background\\s+title \"VIP Rules\"", vip);
+        }
+
         // Job 5: the hall's first-pay button opens the first top-up gift (event 1607) with its pay button, which
         // leads to recharge packs that stay unpaid; the events list the accumulated top-up page, nothing reached.
         [Fact]

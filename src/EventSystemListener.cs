@@ -28,11 +28,11 @@ namespace game
         }
 
         /// <summary>
-        /// Makes handle the click listener (replacing the previous one).
+        /// Adds handle to the click listeners (after those set before).
         /// </summary>
         public void SetPointerClickHandle(PointerEventHandle handle)
         {
-            m_onClick = handle;
+            m_onClick += handle;
         }
 
         public void OnPointerClick(PointerEventData eventData)

@@ -78,5 +78,30 @@ namespace Game.Tests
                 }
             }
         }
+
+        // Job 16: a world chat row's menu asks its player to be a friend, and the menu closes after the pick.
+        [Fact]
+        public void AddingAFriendFromAChatRowMenuClosesTheMenu()
+        {
+            m_session.LogIn();
+            Srv.Player pal = Other("T16Chat");
+            using (RawPlayer other = new RawPlayer(m_session, pal.account))
+            {
+                other.Send("tos_player_chat", "channel", 1, "msg", "t16 add me");
+                Assert.NotNull(other.WaitFor("toc_player_chat_msg", "msg", "t16 add me"));
+                m_session.Frames(20);
+                m_session.Click("PanelMain2/PanelChat");
+                m_session.Frames(20);
+                m_session.Click("PanelChatSmall/frame/chat_info/content/ItemChat(Clone)/head");
+                m_session.Frames(10);
+                m_session.Click("PanelPopMenu/dropList/content/ADDFRIEND");
+                m_session.Frames(10);
+                string screen = m_session.Screen();
+                m_session.Click("PanelChatSmall/frame/btnClose");
+                m_session.Frames(10);
+                Assert.NotNull(other.WaitFor("toc_player_friend_msg", "type", "add"));
+                Assert.DoesNotContain("dropList", screen);
+            }
+        }
     }
 }

@@ -81,8 +81,40 @@ namespace Game.Tests
             m_session.Frames(10);
         }
 
+        // Job 23: each pair of options shows one side on at a time, and the choice reads the same after the
+        // settings are closed and opened again.
+        [Fact]
+        public void PairedOptionsShowOneSideOnAndKeepIt()
+        {
+            m_session.LogIn();
+            const string page = "PanelParamSetting/frame/ScrollDataGrid/content/offen/";
+            string[][] pairs = {
+                new[] { "BattleAutoAudioGroup/AudioOff", "BattleAutoAudioGroup/AudioOn" },
+                new[] { "SetCrosshairs/crosshairs", "SetCrosshairs/circle" },
+                new[] { "HighPerformance/OpenHighPerformance", "HighPerformance/CloseHighPerformance" },
+                new[] { "KnifeAutoAim/CloseKnifeAutoAim", "KnifeAutoAim/OpenKnifeAutoAim" },
+                new[] { "ShowCity/show", "ShowCity/hide" } };
+            m_session.Click("PanelHall/Setting");
+            m_session.Frames(30);
+            foreach (string[] pair in pairs)
+            {
+                m_session.Click(page + pair[0]);
+                m_session.Click(page + pair[1]);
+                Assert.False(IsOn(page + pair[0]), pair[0]);
+            }
+            m_session.Click("PanelParamSetting/btnClose");
+            m_session.Frames(20);
+            m_session.Click("PanelHall/Setting");
+            m_session.Frames(30);
+            foreach (string[] pair in pairs)
+                Assert.True(!IsOn(page + pair[0]) && IsOn(page + pair[1]), pair[1]);
+            m_session.Click("PanelParamSetting/btnClose");
+            m_session.Frames(20);
+        }
+
         // Job 23: in the battle's hero pick, Escape opens the exit menu and its game settings; after their Return
-        // Escape opens the menu again and the settings read the slid value. Back in the hall, no login form shows.
+        // Escape opens the menu again and the settings read the typed value (above 1: the slider's range,
+        // assets/Views.txt). Back in the hall, no login form shows.
         [Fact]
         public void EscapeInBattleOpensTheGameSettingsAgain()
         {
@@ -95,7 +127,7 @@ namespace Game.Tests
             m_session.Frames(10);
             m_session.Click("PanelGameExit/background/btnlist/selectBtn");
             m_session.Frames(10);
-            Assert.True(Player.Host.Slide(slider, 0.5f, m_session.Output), m_session.Output.ToString());
+            m_session.Type(slider + "/InputField", "3");
             m_session.Click("PanelGameSetting/Setting/ReturnBtn");
             m_session.Frames(10);
             Assert.DoesNotContain("PanelGameExit", m_session.Screen());
@@ -104,7 +136,7 @@ namespace Game.Tests
             Assert.Contains("PanelGameExit", m_session.Screen());
             m_session.Click("PanelGameExit/background/btnlist/selectBtn");
             m_session.Frames(10);
-            Assert.Equal(0.5f, Player.Host.Find(slider).GetComponent<Slider>().value);
+            Assert.Equal(3f, Player.Host.Find(slider).GetComponent<Slider>().value);
             m_session.Click("PanelGameSetting/Setting/ReturnBtn");
             m_session.Frames(10);
             // the week's free hero (Medic), so no hero is given the player

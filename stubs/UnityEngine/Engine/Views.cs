@@ -4,10 +4,11 @@
 //   hidden          the child starts hidden
 //   input TEXT      the child is an InputField whose text component is its child TEXT
 //   limit N         the child is an InputField with character limit N
-//   group           the child is a ToggleGroup, and each child made under it a Toggle of that group
+//   group [A B ..]  the child is a ToggleGroup, and each child made under it (or only A, B ..) a Toggle of that group
 //   size W H        the child's RectTransform is W by H (a viewport's size)
 //   children A B .. the child holds children named A, B .. from the start (a tab strip's toggles)
 //   scroll CONTENT  the child is a ScrollRect whose content is its child CONTENT
+//   range MIN MAX   the child is a Slider from MIN to MAX
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -75,12 +76,19 @@ namespace UnityEngine
 						((RectTransform)child.m_Transform).sizeDelta = new Vector2(float.Parse(w[3]), float.Parse(w[4]));
 					else if (w[2] == "scroll" && w.Length > 3)
 						child.GetComponent<ScrollRect>().content = child.m_Transform.Find(w[3]) as RectTransform;
+					else if (w[2] == "range" && w.Length > 4)
+					{
+						Slider s = child.GetComponent<Slider>();
+						s.minValue = float.Parse(w[3]);
+						s.maxValue = float.Parse(w[4]);
+					}
 					else if (w[2] == "children")
 						for (int i = 3; i < w.Length; i++) child.m_Transform.Find(w[i]);
 				}
 			}
 			Transform parent = child.m_Transform.m_Parent;
-			if (parent != null && Has(Rules(parent.m_GameObject), "group"))
+			string[] g = parent != null ? Rules(parent.m_GameObject)?.Find(w => w[2] == "group") : null;
+			if (g != null && (g.Length == 3 || Array.IndexOf(g, child.m_Name, 3) >= 0))
 				child.GetComponent<Toggle>().group = parent.m_GameObject.GetComponent<ToggleGroup>();
 		}
 	}

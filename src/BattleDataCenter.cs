@@ -101,6 +101,17 @@ public partial class BattleDataCenter
     }
 
     /// <summary>
+    /// The player's own hero's id, HeroMain's (0 while watching or playing back, when heroMainID follows the watched hero)
+    /// </summary>
+    public int mainRoleID
+    {
+        get
+        {
+            return global::졶.WorldManager.singleton.GetFightId();
+        }
+    }
+
+    /// <summary>
     /// 选择的英雄TemplateID
     /// </summary>
     public int heroMainCfgID

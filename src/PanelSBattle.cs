@@ -3521,7 +3521,7 @@ public partial class PanelSBattle : BasePanel
 		}
 		dieList.Add(proto);
 		ShowKillEnemyInfo(proto);
-		if (proto.actor_id == BattleDataCenter.singleton.heroMainID)
+		if (proto.actor_id == BattleDataCenter.singleton.mainRoleID)
 		{
 			string message;
 			if (proto.killer == proto.actor_id)
@@ -3537,7 +3537,7 @@ public partial class PanelSBattle : BasePanel
 		}
 		else
 		{
-			if (proto.killer != BattleDataCenter.singleton.heroMainID)
+			if (proto.killer != BattleDataCenter.singleton.mainRoleID)
 			{
 				return;
 			}

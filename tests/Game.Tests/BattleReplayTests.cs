@@ -23,6 +23,40 @@ namespace Game.Tests
         {
             m_battle.PickHero(m_battle.EnterBattle());
             m_battle.EndAndLeave();
+            PlayNewestMineRecording();
+        }
+
+        // Issue 33: a room battle in which the player kills the robot plays back past the kill (the kill feed's own
+        // lines are the player's, not the hero a playback follows) and goes back to the hall.
+        [Fact]
+        public void RecordingWithAKillPlaysBack()
+        {
+            m_session.LogIn();
+            m_session.Click("PanelMain2/count/btnRoom");
+            m_session.Frames(30);
+            m_session.Click("PanelPersonRoom/addAi_2_Btn");
+            m_session.Frames(30);
+            m_session.Click("PanelPersonRoom/startMatchBtn");
+            Assert.True(m_battle.WaitFor("PanelSelectHero"), m_session.Screen());
+            m_session.Click("PanelSelectHero/count/Heros/content/btnHero1003");
+            m_session.Frames(10);
+            m_session.Click("PanelSelectHero/count/btnOK");
+            Assert.True(m_battle.WaitFor("PanelSBattle"), m_session.Screen());
+            m_session.Frames(90);
+            HeroBase robot = global::졶.WorldManager.singleton.GetHeroList().Find(h => h != HeroMain.singleton);
+            for (int i = 0; i < 30 && robot.heroData.alive; i++)
+                Assert.True(Player.Host.Hold("PanelSBattle/Aim", 10, m_session.Output));
+            Assert.False(robot.heroData.alive);
+            m_battle.EndAndLeave("PanelPersonRoom");
+            m_session.Click("PanelPersonRoom/back");
+            m_session.Frames(10);
+            m_session.Click("PanelTip/background/btnOk");
+            Assert.True(m_battle.WaitFor("PanelMain2"), m_session.Screen());
+            PlayNewestMineRecording();
+        }
+
+        void PlayNewestMineRecording()
+        {
             m_session.Click("PanelMain2/count/rightBarContent/btnPlayBack");
             m_session.Frames(60);
             m_session.Click("PanelPlayBack/WatchTabGroup/content/tabMine");

@@ -187,6 +187,13 @@ namespace GameServer
                 s.Send(new toc_player_err_msg { proto_type = "player", proto_key = "buy_mall_item", err_msg = "This item is not on sale.", err_code = 1 });
                 return;
             }
+            // a row's LimitAmount caps what the player buys of it in all
+            int bought = me.options.ContainsKey("mall_record:" + req.mall_id) ? me.options["mall_record:" + req.mall_id] : 0;
+            if (IntCell(row, "LimitAmount") > 0 && bought + req.cnt > IntCell(row, "LimitAmount"))
+            {
+                s.Send(new toc_player_err_msg { proto_type = "player", proto_key = "buy_mall_item", err_msg = "The purchase limit is reached.", err_code = 3 });
+                return;
+            }
             string[] costs = row["CostGroup"].Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
             int index = Math.Max(1, Math.Min(req.money_type_index, costs.Length)) - 1;
             string[] cost = costs.Length > 0 ? costs[index].Split('#') : new[] { row["MoneyType"], "0" };
@@ -206,8 +213,9 @@ namespace GameServer
                 GiveHeroDefaults(s, IntCell(row, "HeroId"));
                 On(s, new tos_player_hero_degree());
             }
-            me.options["mall_record:" + req.mall_id] = (me.options.ContainsKey("mall_record:" + req.mall_id) ? me.options["mall_record:" + req.mall_id] : 0) + req.cnt;
+            me.options["mall_record:" + req.mall_id] = bought + req.cnt;
             s.Send(new toc_player_buy_mall_item { mall_id = req.mall_id, cnt = req.cnt });
+            On(s, new tos_player_mall_record());
         }
 
         /// <summary>
@@ -594,6 +602,9 @@ namespace GameServer
             if (s.Player == null || !s.World.corps.TryGetValue(s.Player.corpsId, out c))
                 return;
             CorpsLog(s, c, "quit", s.Player, "", 0);
+            // the members and the player himself are told (the client leaves the corps on its own "quit")
+            foreach (long id in c.members)
+                Push(s, id, new toc_corps_message { type = "quit", pid = s.Player.id, msg = "" });
             s.World.Quit(c, s.Player);
             s.Send(new toc_corps_quit());
         }

@@ -68,15 +68,14 @@ namespace Game.Tests
             Assert.Equal(cards - 1, MallTests.Count(m_session, 5001));
         }
 
-        // Job 6: a skin gifted to a friend from the mall is charged to the sender and delivered to the friend.
-        [Fact]
-        public void GiftToAFriendIsChargedAndDelivered()
+        /// <summary>Asks a player of this name (made if new) as a friend, who agrees; returns him.</summary>
+        server::GameServer.Player Befriend(string name)
         {
             m_session.LogIn();
             server::GameServer.World world = m_session.Server.World;
-            server::GameServer.Player me = MallTests.Me(m_session), pal;
+            server::GameServer.Player pal;
             lock (world)
-                pal = world.FindByName("T6Pal") ?? world.Create("acct_T6Pal", "T6Pal");
+                pal = world.FindByName(name) ?? world.Create("acct_" + name, name);
             // the friend, logged in, agrees to the request
             using (RawPlayer other = new RawPlayer(m_session, pal.account))
             {
@@ -84,12 +83,12 @@ namespace Game.Tests
                 m_session.Frames(20);
                 m_session.Click("findBtn");
                 m_session.Frames(10);
-                m_session.Type("PanelFindFriend/name_txt", "T6Pal");
+                m_session.Type("PanelFindFriend/name_txt", name);
                 m_session.Click("PanelFindFriend/confirm_btn");
                 m_session.Frames(30);
                 m_session.Click("PanelFriend/btnback");
                 m_session.Frames(10);
-                other.Send("tos_player_agree_fan", "fan_id", me.id);
+                other.Send("tos_player_agree_fan", "fan_id", MallTests.Me(m_session).id);
                 Assert.NotNull(other.WaitFor("toc_player_agree_fan"));
             }
             // the friend list is read again when the friends panel opens
@@ -97,6 +96,15 @@ namespace Game.Tests
             m_session.Frames(30);
             m_session.Click("PanelFriend/btnback");
             m_session.Frames(10);
+            return pal;
+        }
+
+        // Job 6: a skin gifted to a friend from the mall is charged to the sender and delivered to the friend.
+        [Fact]
+        public void GiftToAFriendIsChargedAndDelivered()
+        {
+            server::GameServer.Player pal = Befriend("T6Pal"), me = MallTests.Me(m_session);
+            server::GameServer.World world = m_session.Server.World;
             int level = me.data.level;
             // gifting opens at level 10
             NetClient.Send(new tos_player_gm { cmd = "level 10" });
@@ -202,6 +210,45 @@ namespace Game.Tests
             Assert.Contains("count \"Rename Cardx1\"", reward);
             Assert.Equal(packs - 1, MallTests.Count(m_session, 6001));
             Assert.Equal(cards + 1, MallTests.Count(m_session, 5001));
+        }
+
+        // Job 6: the daily "Finish 3 games" gives a Friend Gift; the bag offers to send it, and the friend row's gift
+        // button sends it to the friend.
+        [Fact]
+        public void FriendGiftOfTheDailyGamesIsSentToAFriend()
+        {
+            server::GameServer.Player pal = Befriend("T6Buddy");
+            while (MallTests.Me(m_session).matchCount < 3)
+                MissionTests.PlayQuickMatch(m_session);
+            int gifts = MallTests.Count(m_session, 5031);
+            m_session.Click("count/downBarContent/btnDailyTask");
+            m_session.Frames(30);
+            Match row = Regex.Match(m_session.Screen(), "(missionitem\\d+)\\s+missioindesc \"Finish 3 games\"(?:(?!missionitem)[\\s\\S])*Text \"3/3\"\\s+gainreward");
+            Assert.True(row.Success, m_session.Screen());
+            m_session.Click("PanelDailyTask/frame_corps_list/ScrollDataGrid/content/" + row.Groups[1].Value + "/gainreward");
+            m_session.Frames(30);
+            m_session.LogIn(); // closes the reward tips
+            m_session.Click("PanelMissionAndAchieve/btnback");
+            m_session.Frames(10);
+            Assert.Equal(gifts + 1, MallTests.Count(m_session, 5031));
+
+            m_session.Click("count/downBarContent/btnBag");
+            m_session.Frames(30);
+            Match cell = Regex.Match(m_session.Screen(), "(Render\\d*)\\s[^\\n]*\\n(?:\\s+(?!Render)\\S[^\\n]*\\n)*?\\s+\\w+ \"Friend Gift\"");
+            Assert.True(cell.Success, m_session.Screen());
+            m_session.Click("itemScroll/itemContent/" + cell.Groups[1].Value);
+            m_session.Frames(10);
+            m_session.Click("itemGo/btn/btnSend");
+            m_session.Frames(30);
+            Match line = Regex.Match(m_session.Screen(), "(line\\d+)\\n(?:\\s+(?!line\\d)\\S[^\\n]*\\n)*?\\s+name \"T6Buddy\"");
+            Assert.True(line.Success, m_session.Screen());
+            m_session.Click("PanelFriend/frame/left/ScrollRect/content/" + line.Groups[1].Value + "/optionView");
+            m_session.Frames(20);
+            m_session.Click("PanelFriend/btnback");
+            m_session.Frames(10);
+            Assert.Equal(gifts, MallTests.Count(m_session, 5031));
+            lock (m_session.Server.World)
+                Assert.Contains(pal.items, i => i.item_id == 5031);
         }
     }
 }

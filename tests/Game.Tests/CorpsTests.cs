@@ -120,5 +120,46 @@ namespace Game.Tests
             Assert.Contains("count \"Upgrade Stonex3\"", signed);
             Assert.DoesNotContain(me.items, i => i.item_id == 9400);
         }
+
+        // Job 18: the player joins another's corps and its match team; his ready is sent (the corps match event 1701
+        // is on) and the captain's start takes the team of two into the battle.
+        [Fact]
+        public void MemberReadyLetsTheCaptainStartTheMatch()
+        {
+            m_session.LogIn();
+            Srv.World world = m_session.Server.World;
+            Srv.Player me = MallTests.Me(m_session), captain;
+            // the player leaves a corps the other test made (and this one's at the end): that test starts without one
+            if (me.corpsId != 0)
+                NetClient.Send(new tos_corps_quit());
+            lock (world)
+                captain = world.FindByName("T34Captain") ?? world.Create("acct_T34Captain", "T34Captain");
+            using (RawPlayer other = new RawPlayer(m_session, captain.account))
+            {
+                other.Send("tos_corps_create_corps", "corps_name", "T34Pack");
+                Assert.NotNull(other.WaitFor("toc_corps_create_corps"));
+                other.Send("tos_corps_team_create");
+                NetClient.Send(new tos_corps_apply_enter { corps_id = captain.corpsId });
+                m_session.Frames(10);
+                other.Send("tos_corps_agree_apply", "apply_id", me.id);
+                Assert.NotNull(other.WaitFor("toc_corps_agree_apply"));
+                m_session.Frames(10);
+                m_session.Click("btnCorps");
+                m_session.Frames(20);
+                m_session.Click("PanelCorps/left/top_tab/grid/ToggleCorpsMatch");
+                m_session.Frames(20);
+                m_session.Click("PanelCorpsMatch/readyBtn");
+                m_session.Frames(10);
+                lock (world)
+                    Assert.True(world.corps[me.corpsId].team.Find(p => p.id == me.id).ready);
+                other.Send("tos_corps_team_ready", "ready", true);
+                BattleTests battle = new BattleTests(m_session);
+                Assert.True(battle.WaitFor("PanelSBattle"), m_session.Screen());
+                battle.EndAndLeave();
+            }
+            NetClient.Send(new tos_corps_quit());
+            m_session.Frames(10);
+            Assert.False(CorpsDataManager.IsJoinCorps());
+        }
     }
 }

@@ -18,6 +18,12 @@ namespace Game.Tests
             m_session.LogIn();
             m_session.Click("count/downBarContent/btnShop");
             m_session.Frames(30);
+            // the shop opens on the hero list once it was left from a hero's page
+            if (m_session.Screen().Contains("PanelHeroList\n"))
+            {
+                m_session.Click(HeroItem(m_session.Screen(), "PanelHeroList", "Striker"));
+                m_session.Frames(20);
+            }
             string screen = m_session.Screen();
             Assert.Contains("txtName \"Striker\"", screen);
             Assert.Contains("txtName \"Medic\"", screen);
@@ -101,6 +107,50 @@ namespace Game.Tests
             Assert.Matches("txtDesc \"Medic Rifle\"\\s+txtCount \"1/1\"", screen);
             Assert.Contains("Txt_Des \"Dash of Medic\"", screen);
             Assert.DoesNotContain("of Striker", screen);
+        }
+
+        /// <summary>Sniper's weapons owned, as the heroes screen's title counts them of his two.</summary>
+        int SniperWeapons()
+        {
+            m_session.Click("count/downBarContent/btnShop");
+            m_session.Frames(30);
+            string panel = m_session.Screen().Contains("PanelHeroList\n") ? "PanelHeroList" : "PanelHero";
+            m_session.Click(HeroItem(m_session.Screen(), panel, "Sniper"));
+            m_session.Frames(20);
+            Match count = Regex.Match(m_session.Screen(), "weapon \\[\\w+\\]\\s+txtDesc[^\\n]*\\s+txtCount \"(\\d)/2\"");
+            Assert.True(count.Success, m_session.Screen());
+            m_session.Click("PanelHero/btnBack");
+            m_session.Frames(20);
+            return int.Parse(count.Groups[1].Value);
+        }
+
+        // Job 3: the share shop's weapon is Sniper's own (no other shop sells it): buying it adds one to the
+        // weapons the title counts.
+        [Fact]
+        public void WeaponBoughtInTheShareShopAddsOneToTheHerosCount()
+        {
+            m_session.LogIn();
+            int before = SniperWeapons();
+            NetClient.Send(new tos_player_gm { cmd = "add_money SHAREDCOIN 60" });
+            m_session.Frames(10);
+            m_session.Click("count/rightBarContent/btnShare");
+            m_session.Frames(30);
+            m_session.Click("PanelShare/malltabgroup/content/tabMall");
+            m_session.Frames(20);
+            m_session.Click("PanelShareMall/mall/content/tabWeapon");
+            m_session.Frames(10);
+            m_session.Click(MallTests.Card(m_session.Screen(), " <color=cyan>Sniper Rifle Inferno</color>") + "/Buybtn");
+            m_session.Frames(20);
+            m_session.Click("PanelBuySkin/btnGrid/content/itemBuy");
+            m_session.Frames(10);
+            m_session.Click("PanelTip/background/btnOk");
+            m_session.Frames(30);
+            if (m_session.Screen().Contains("PanelNewHeroSkinShare"))
+                m_session.Click("PanelNewHeroSkinShare/btnObj/btnOk");
+            m_session.Click("PanelShare/back");
+            m_session.Frames(20);
+            Assert.Equal(1, MallTests.Count(m_session, 9302));
+            Assert.Equal(before + 1, SniperWeapons());
         }
     }
 }

@@ -223,5 +223,80 @@ namespace Game.Tests
             PlayerSystem.roleData.diamond = diamond;
             Close();
         }
+
+        // Job 4: the Starter Pack (limit 1) bought once shows its limit reached at once and after reopening; a
+        // second buy is refused.
+        [Fact]
+        public void StarterPackLimitIsKept()
+        {
+            m_session.LogIn();
+            NetClient.Send(new tos_player_gm { cmd = "add_money COIN 1000" });
+            m_session.Frames(10);
+            int packs = Count(m_session, 6001);
+            m_session.Click("count/downBarContent/btnMall");
+            m_session.Frames(30);
+            m_session.Click("malltabgroup/content/tabOff");
+            m_session.Frames(20);
+            m_session.Click("PanelMallItem/HeroTab/content/tabItem2");
+            m_session.Frames(10);
+            Assert.Contains("limit \"Permanent: 0/1\"", m_session.Screen());
+            for (int i = 0; i < 2; i++)
+            {
+                m_session.Click("ItemMallItem0/Button");
+                m_session.Frames(20);
+                if (m_session.Screen().Contains("PanelBuyGiftBag"))
+                {
+                    m_session.Click("buybtn");
+                    m_session.Frames(10);
+                    m_session.Click("PanelTip/background/btnOk");
+                    m_session.Frames(30);
+                }
+                if (m_session.Screen().Contains("PanelRewardItemTipsWithEffect"))
+                    m_session.Click("PanelRewardItemTipsWithEffect/sure");
+                Assert.Contains("limit \"Permanent: 1/1\"", m_session.Screen());
+            }
+            Close();
+            m_session.Click("count/downBarContent/btnMall");
+            m_session.Frames(30);
+            m_session.Click("malltabgroup/content/tabOff");
+            m_session.Frames(20);
+            m_session.Click("PanelMallItem/HeroTab/content/tabItem2");
+            m_session.Frames(10);
+            Assert.Contains("limit \"Permanent: 1/1\"", m_session.Screen());
+            Close();
+            Assert.Equal(packs + 1, Count(m_session, 6001));
+        }
+
+        // Job 4: the New tab's piece shop lists its goods; Striker's skin is bought with skin fragments.
+        [Fact]
+        public void PieceShopSellsASkinForFragments()
+        {
+            Own(m_session, "Striker");
+            NetClient.Send(new tos_player_gm { cmd = "add_money SKIN_SOUL 80" });
+            m_session.Frames(10);
+            int souls = Me(m_session).data.skin_soul;
+            m_session.Click("count/downBarContent/btnMall");
+            m_session.Frames(30);
+            m_session.Click("malltabgroup/content/tabNew");
+            m_session.Frames(30);
+            m_session.Click("PanelNewMall/lotteryPart/pieceShop");
+            m_session.Frames(20);
+            Assert.Matches("ItemSoul0\\s+name \"Striker\"", m_session.Screen());
+            m_session.Click("PanelSoulBuy/HeroTab/content/Skin");
+            m_session.Frames(10);
+            Assert.Matches("ItemSoul0\\s+name \"Striker Frost\"\\s+icon\\s+cost\\s+Text \"80\"\\s+Buybtn\\s+Text \"Buy\"", m_session.Screen());
+            m_session.Click("ItemSoul0/Buybtn");
+            m_session.Frames(10);
+            m_session.Click("PanelTip/background/btnOk");
+            m_session.Frames(30);
+            if (m_session.Screen().Contains("PanelNewHeroSkinShare"))
+                m_session.Click("PanelNewHeroSkinShare/btnObj/btnOk");
+            Assert.Matches("name \"Striker Frost\"\\s+icon\\s+Buybtn\\s+Text \"Owned\"", m_session.Screen());
+            m_session.Click("PanelSoulBuy/close");
+            m_session.Frames(10);
+            Close();
+            Assert.Equal(1, Count(m_session, 2113));
+            Assert.Equal(souls - 80, Me(m_session).data.skin_soul);
+        }
     }
 }

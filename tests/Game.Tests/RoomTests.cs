@@ -31,5 +31,31 @@ namespace Game.Tests
             Assert.False(RoomModel.InRoom);
             Assert.False(UIManager.IsOpen<PanelPersonRoom>());
         }
+
+        // Job 11: street mode's filter is saved with its four mode groups picked (ConfigMisc jokematch_group_num).
+        [Fact]
+        public void StreetModeFilterSavesWithFourGroups()
+        {
+            m_session.LogIn();
+            if (PlayerSystem.roleData.level < 3)
+                NetClient.Send(new tos_player_gm { cmd = "level 3" });
+            m_session.Frames(10);
+            if (m_session.Screen().Contains("PanelLevelOpenTip"))
+                m_session.Click("PanelLevelOpenTip/btnClose");
+            m_session.Click("count/btnJieji");
+            m_session.Frames(30);
+            m_session.Click("PanelStreetMode/BigStreetMode/Button");
+            m_session.Frames(30);
+            // all groups off, then all on
+            m_session.Click("PanelStreetModeGroup/frame/allmode");
+            m_session.Click("PanelStreetModeGroup/frame/allmode");
+            m_session.Click("PanelStreetModeGroup/frame/ButtonSure");
+            m_session.Frames(10);
+            string screen = m_session.Screen();
+            m_session.Click("PanelStreetMode/btnback");
+            m_session.Frames(20);
+            Assert.DoesNotContain("PanelStreetModeGroup\n", screen);
+            Assert.Equal(new[] { "killall", "team_pvp", "ow", "ow_teach" }, PanelStreetMode.rule);
+        }
     }
 }

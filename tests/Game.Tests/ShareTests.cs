@@ -45,7 +45,7 @@ namespace Game.Tests
             m_session.Click("PanelShare/malltabgroup/content/tabMall");
             m_session.Frames(20);
             Assert.Matches("ItemHeroOrSkin0\\s+HeroIcon\\s+Text \"Sniper\"", m_session.Screen());
-            string[][] tabs = { new[] { "tabskin", "Striker Nightfall" }, new[] { "tabWeapon", "Striker Rifle Inferno" }, new[] { "tabRune", "Attack Chip" } };
+            string[][] tabs = { new[] { "tabskin", "Sniper Nightfall" }, new[] { "tabWeapon", "Sniper Rifle Inferno" }, new[] { "tabRune", "Attack Chip" } };
             foreach (string[] tab in tabs)
             {
                 m_session.Click("PanelShare/PanelShareMall/mall/content/" + tab[0]);

@@ -42,6 +42,10 @@ namespace GameServer
         /// </summary>
         public Dictionary<long, IPEndPoint> links = new Dictionary<long, IPEndPoint>();
         public Dictionary<long, List<byte[]>> pending = new Dictionary<long, List<byte[]>>();
+        /// <summary>
+        /// What went to each player's link lately, with when (ms), to send again to the next link he opens.
+        /// </summary>
+        public Dictionary<long, List<KeyValuePair<int, byte[]>>> recent = new Dictionary<long, List<KeyValuePair<int, byte[]>>>();
     }
 
     partial class Room
@@ -61,6 +65,10 @@ namespace GameServer
     /// </summary>
     public class BattleLink
     {
+        /// <summary>
+        /// How long what went to a link is sent again to the next one the player opens.
+        /// </summary>
+        const int ResendMs = 500;
         readonly Server m_server;
         readonly UdpClient m_udp;
         volatile bool m_running;
@@ -135,6 +143,34 @@ namespace GameServer
                 f.pending[playerId].Add(packet);
                 return;
             }
+            if (!f.recent.ContainsKey(playerId))
+                f.recent[playerId] = new List<KeyValuePair<int, byte[]>>();
+            f.recent[playerId].RemoveAll(m => Environment.TickCount - m.Key > ResendMs);
+            f.recent[playerId].Add(new KeyValuePair<int, byte[]>(Environment.TickCount, packet));
+            Write(packet, to);
+        }
+
+        /// <summary>
+        /// The player's fight link is at this address: what waited for his first link goes there; on a new link
+        /// (a client that opens one drops what it had not read from the old) what went to the old in the last ResendMs.
+        /// </summary>
+        internal void Link(Fight f, long playerId, IPEndPoint to)
+        {
+            IPEndPoint old = f.links.GetValueOrDefault(playerId);
+            f.links[playerId] = to;
+            List<byte[]> waiting;
+            List<KeyValuePair<int, byte[]>> recent;
+            if (f.pending.Remove(playerId, out waiting))
+                foreach (byte[] m in waiting)
+                    Write(m, to);
+            else if (!to.Equals(old) && f.recent.TryGetValue(playerId, out recent))
+                foreach (KeyValuePair<int, byte[]> m in recent)
+                    if (Environment.TickCount - m.Key <= ResendMs)
+                        Write(m.Value, to);
+        }
+
+        void Write(byte[] packet, IPEndPoint to)
+        {
             byte[] data = new byte[10 + packet.Length];
             BitConverter.GetBytes((ushort)(data.Length - 2)).CopyTo(data, 0);
             uint seed = (uint)Interlocked.Increment(ref m_seed);
@@ -200,11 +236,7 @@ namespace GameServer
                     return;
                 if (!from.Equals(f.links.GetValueOrDefault(a.role.pid)))
                     Console.WriteLine("[fight] {0}'s fight link at {1}", a.role.name, from);
-                f.links[a.role.pid] = from;
-                List<byte[]> waiting;
-                if (f.pending.Remove(a.role.pid, out waiting))
-                    foreach (byte[] m in waiting)
-                        Battle.Send(f, a.role.pid, m);
+                Battle.Link(f, a.role.pid, from);
                 if (!(req is tos_fight_move))
                     Console.WriteLine("[fight] {0}", type.Name);
                 s.ReplySid = sid;
@@ -280,6 +312,16 @@ namespace GameServer
             Console.WriteLine("[fight] {0} revives with life {1}", a.role.name, a.role.life);
             FightSend(server, f, new toc_fight_revive { actor = a.role.id, pos = a.role.pos });
             FightSend(server, f, new toc_fight_actor_life { from = a.role.id, life = a.role.life, life_info = LifeInfo(a) });
+            FightSend(server, f, Stand(a));
+        }
+
+        /// <summary>
+        /// Where a hero stands, as a move (a move is what tells the client's idle check that the fight link works).
+        /// </summary>
+        static toc_fight_move Stand(Actor a)
+        {
+            float[] p = a.role.pos;
+            return new toc_fight_move { from = a.role.id, pos = new[] { (short)(100f * p[0]), (short)(100f * p[1]), (short)(100f * p[2]) }, anglePitch = (short)(50f * p[3]), angleY = (short)(50f * p[4]) };
         }
 
         static float FloatCell(Dictionary<string, string> row, string key)
@@ -350,10 +392,18 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The first message on the fight link: the link is up, nothing to answer.
+        /// The first message on a fight link the client opens: the fight's state, then where each hero stands (a
+        /// player with no hero yet has no body to stand).
         /// </summary>
         static void On(Session s, tos_fight_spectate req)
         {
+            Fight f = s.Player?.fight;
+            if (f == null || f.over || MyActor(s) == null)
+                return;
+            s.Server.Battle.Send(f, s.Player.id, new toc_fight_state { state = FightState(f) }, s.ReplySid);
+            foreach (Actor a in f.actors.Values)
+                if (a.role.hero_id != 0)
+                    s.Server.Battle.Send(f, s.Player.id, Stand(a));
         }
 
         /// <summary>
@@ -427,6 +477,16 @@ namespace GameServer
                 from = a.role.id, hitList = list.ToArray(), cameraRot = req.cameraRot, hitPos = req.hitPos, bullet_id = req.bullet_id,
                 firePos = new[] { (short)(100f * req.firePos.x), (short)(100f * req.firePos.y), (short)(100f * req.firePos.z) }
             });
+            // the shooter's client applies the shot's hits itself; the others take them as hits
+            if (list.Count > 0)
+            {
+                toc_fight_hit hit = new toc_fight_hit { from = a.role.id, hitList = list.ToArray(), fromPos = req.firePos, bullet_id = req.bullet_id, atkIdx = -1 };
+                foreach (long id in new List<long>(f.roles.Keys))
+                    if (id != s.Player.id)
+                        s.Server.Battle.Send(f, id, hit);
+                foreach (long id in f.watchers.ToArray())
+                    Push(s, id, hit);
+            }
             foreach (Actor t in killed)
                 Die(s.Server, f, t, a, req.bullet_id);
         }

@@ -54,12 +54,27 @@ namespace GameServer
             return Array.ConvertAll(new List<Actor>(f.actors.Values).FindAll(a => a.robot || f.roles.ContainsKey(a.role.pid)).ToArray(), a => a.role);
         }
 
+        /// <summary>
+        /// A running battle begins (the hero pick's countdown) for the rule's Time_begin seconds, then plays; the
+        /// state's time is the seconds played.
+        /// </summary>
+        static p_fight_state FightState(Fight f)
+        {
+            float passed = (Environment.TickCount - f.start) / 1000f;
+            bool begin = !f.over && passed < FloatCell(Tables.Row("ConfigGameRule", "Type", f.rule), "Time_begin");
+            return new p_fight_state { state = begin ? 2 : 3, round = 1, state_time = passed };
+        }
+
+        /// <summary>
+        /// The fight's heroes and state; round_time is the seconds played, as the client's clock reads it.
+        /// </summary>
         static toc_fight_game_info GameInfo(Fight f)
         {
+            p_fight_state state = FightState(f);
             return new toc_fight_game_info
             {
-                now = Environment.TickCount - f.start, list = Heroes(f), state = new p_fight_state { state = 3, round = 1 },
-                round_time = f.roundTime, free_heros = Array.ConvertAll(Tables.Rows("ConfigHero").ToArray(), row => IntCell(row, "ID")),
+                now = Environment.TickCount - f.start, list = Heroes(f), state = state,
+                round_time = state.state_time, free_heros = Array.ConvertAll(Tables.Rows("ConfigHero").ToArray(), row => IntCell(row, "ID")),
                 camps = new[] { new p_camp_info { camp = 1 }, new p_camp_info { camp = 2 } }
             };
         }

@@ -112,22 +112,14 @@ namespace GameServer
                 p.fight = f;
             }
             AddRobots(f, room);
-            List<int> heroes = new List<int>();
-            foreach (Dictionary<string, string> row in Tables.Rows("ConfigHero"))
-                heroes.Add(IntCell(row, "ID"));
-            p_fight_role[] list = Array.ConvertAll(new List<Actor>(f.actors.Values).ToArray(), a => a.role);
             Server server = s.Server;
             foreach (p_fight_role r in f.roles.Values)
             {
                 // The fight link is the stand-in's own address; the handle (rhd) names the actor.
                 Push(s, r.pid, new toc_fight_enter { type = type, rid = f.rid, map = map, rule = rule, myid = r.id, round_time = f.roundTime, server_addr = server.Battle.Address.Address.ToString(), server_port = server.Battle.Address.Port, rhd = (uint)r.id });
-                toc_fight_game_info info = new toc_fight_game_info
-                {
-                    now = 0, list = list, state = new p_fight_state { state = 3, round = 1 }, round_time = f.roundTime, free_heros = heroes.ToArray(),
-                    camps = new[] { new p_camp_info { camp = 1 }, new p_camp_info { camp = 2 } }
-                };
-                // The game info follows enter at once, as on a reconnect: the client keeps it while it loads the map.
-                Push(s, r.pid, info);
+                // The game info follows on the fight link (held until the client's first message there), so it comes
+                // before the heroes' places that answer that message: the client keeps it while it loads the map.
+                server.Battle.Send(f, r.pid, GameInfo(f));
             }
             f.timer = new Timer(o => { lock (server.World) EndFight(server, f, 0); }, null, (int)(f.roundTime * 1000), Timeout.Infinite);
             return f;
@@ -184,13 +176,8 @@ namespace GameServer
             p_fight_role r;
             if (f == null || f.over || !f.roles.TryGetValue(s.Player.id, out r))
                 return;
-            p_fight_role[] list = Array.ConvertAll(new List<Actor>(f.actors.Values).ToArray(), a => a.role);
             s.Send(new toc_fight_enter { type = f.type, rid = f.rid, map = f.map, rule = f.rule, myid = r.id, round_time = f.roundTime, server_addr = s.Server.Battle.Address.Address.ToString(), server_port = s.Server.Battle.Address.Port, rhd = (uint)r.id });
-            s.Send(new toc_fight_game_info
-            {
-                now = Environment.TickCount - f.start, list = list, state = new p_fight_state { state = 3, round = 1 }, round_time = f.roundTime,
-                free_heros = Array.ConvertAll(Tables.Rows("ConfigHero").ToArray(), row => IntCell(row, "ID")), camps = new[] { new p_camp_info { camp = 1 }, new p_camp_info { camp = 2 } }
-            });
+            s.Send(GameInfo(f));
         }
 
         static void On(Session s, tos_player_giveup_match req)
@@ -308,7 +295,8 @@ namespace GameServer
                 info.Add(SettleOf(f, r, time, winCamp));
             }
             RankSettle(info);
-            ProtoDefs.SettleInfo best = info.Count > 0 ? info[0] : null;
+            // the best is the first ranked with a hero (a player who never picked one has nothing to show)
+            ProtoDefs.SettleInfo best = info.Find(i => i.hero_id != 0);
             AddVideo(server.World, f, best);
             Dictionary<long, List<toc_base>> held = new Dictionary<long, List<toc_base>>();
             foreach (p_fight_role r in f.roles.Values)

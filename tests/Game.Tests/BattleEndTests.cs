@@ -204,11 +204,7 @@ namespace Game.Tests
             m_session.Click(string.Format(head, "EnemyTeamInfo/EnemyInfoBox0"));
             m_session.Frames(10);
             Assert.Contains("report [button]", m_session.Screen());
-            m_battle.EndAndLeave("PanelPersonRoom");
-            m_session.Click("PanelPersonRoom/back");
-            m_session.Frames(10);
-            m_session.Click("PanelTip/background/btnOk");
-            Assert.True(m_battle.WaitFor("PanelMain2"), m_session.Screen());
+            LeaveRoom();
         }
 
         // Job 14: the battle's result follows the camps' kills: the player kills the player of the other side, who
@@ -219,19 +215,8 @@ namespace Game.Tests
             m_session.LogIn();
             using (OtherClient other = new OtherClient(m_session.Server.Port))
             {
-                server::GameServer.Player foe = other.LogIn(m_session.Server, "Loser1");
-                server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
-                m_session.Click("PanelMain2/count/btnRoom");
-                m_session.Frames(30);
-                other.Send("tos_room_accept_invite", ("room_id", me.roomId));
-                m_session.Frames(10);
-                Assert.Equal(0, m_session.Server.World.rooms[me.roomId].pos[foe.id] % 2);
-                ConfigMallLine hero = Array.Find(ConfigManager.GetConfig<ConfigMall>().m_dataArr, l => l.SubType == "HERO");
-                GmTests.Run(m_session, "item", "add_item " + hero.ItemId + " 1");
-                m_session.Click("PanelPersonRoom/startMatchBtn");
-                Assert.True(m_battle.WaitFor("PanelSelectHero"), m_session.Screen());
-                other.Send("tos_fight_change_hero", ("hero_id", hero.HeroId));
-                m_battle.PickHero(hero);
+                server::GameServer.Player foe = EnterRoomAgainst(other, "Loser1");
+                Assert.Equal(0, m_session.Server.World.rooms[foe.roomId].pos[foe.id] % 2);
                 HeroBase target = global::졶.WorldManager.singleton.GetHeroList().Find(h => h.heroData.pid == foe.id);
                 for (int i = 0; i < 30 && target.heroData.alive; i++)
                     Assert.True(Player.Host.Hold("PanelSBattle/Aim", 10, m_session.Output));
@@ -240,11 +225,70 @@ namespace Game.Tests
                 Assert.True(m_battle.WaitFor("PanelRaise"), m_session.Screen());
                 Assert.Contains("Result \"Victory\"", m_session.Screen());
                 Assert.False(foe.history[0].is_win);
-                m_battle.EndAndLeave("PanelPersonRoom");
-                m_session.Click("PanelPersonRoom/back");
+                LeaveRoom();
+            }
+        }
+
+        /// <summary>A room battle against another player on side 2 (he has the first mall hero); the player picks it
+        /// too unless pick is false.</summary>
+        server::GameServer.Player EnterRoomAgainst(OtherClient other, string name, bool pick = true)
+        {
+            server::GameServer.Player foe = other.LogIn(m_session.Server, name);
+            m_session.Click("PanelMain2/count/btnRoom");
+            m_session.Frames(30);
+            other.Send("tos_room_accept_invite", ("room_id", m_session.Server.World.Get(PlayerSystem.roleId).roomId));
+            m_session.Frames(10);
+            ConfigMallLine hero = Array.Find(ConfigManager.GetConfig<ConfigMall>().m_dataArr, l => l.SubType == "HERO");
+            GmTests.Run(m_session, "item", "add_item " + hero.ItemId + " 1");
+            m_session.Click("PanelPersonRoom/startMatchBtn");
+            Assert.True(m_battle.WaitFor("PanelSelectHero"), m_session.Screen());
+            other.Send("tos_fight_change_hero", ("hero_id", hero.HeroId));
+            if (pick)
+                m_battle.PickHero(hero);
+            return foe;
+        }
+
+        void LeaveRoom()
+        {
+            m_battle.EndAndLeave("PanelPersonRoom");
+            m_session.Click("PanelPersonRoom/back");
+            m_session.Frames(10);
+            m_session.Click("PanelTip/background/btnOk");
+            Assert.True(m_battle.WaitFor("PanelMain2"), m_session.Screen());
+        }
+
+        // Job 13: another player's shots at the player lower the life on the player's HUD, to the server's life.
+        [Fact]
+        public void OtherPlayersHitLowersTheHudsLife()
+        {
+            m_session.LogIn();
+            using (OtherClient other = new OtherClient(m_session.Server.Port))
+            {
+                EnterRoomAgainst(other, "Shooter1");
+                int full = HeroMain.singleton.heroData.CurLife;
+                other.Send("tos_fight_fire", ("bullet_id", 10211), ("firePos", new UnityEngine.Vector3(0f, 0f, 12f)), ("cameraRot", new short[0]), ("hitList", new[] { new[] { new p_hit_info { actorId = HeroMain.singleton.id } } }));
                 m_session.Frames(10);
-                m_session.Click("PanelTip/background/btnOk");
-                Assert.True(m_battle.WaitFor("PanelMain2"), m_session.Screen());
+                // the Sniper Round's DamageMax (20) within DamageMaxDis: the foe fires from his place 12 m away
+                Assert.Equal(full - 20, HeroMain.singleton.heroData.CurLife);
+                Assert.Contains("Hp \"" + (full - 20) + "<size=14>", m_session.Screen());
+                LeaveRoom();
+            }
+        }
+
+        // Job 14: a player who never picked a hero is not the play of the game, though his side wins.
+        [Fact]
+        public void PlayerWithoutHeroIsNotTheBest()
+        {
+            m_session.LogIn();
+            using (OtherClient other = new OtherClient(m_session.Server.Port))
+            {
+                server::GameServer.Player foe = EnterRoomAgainst(other, "Best1", false);
+                int logged = m_session.Output.ToString().Length;
+                GmTests.Run(m_session, "fight", "end_fight");
+                Assert.True(m_battle.WaitFor("PanelPlayOfTheGame"), m_session.Screen());
+                Assert.Contains("player_name \"" + foe.data.name + "\"", m_session.Screen());
+                Assert.DoesNotContain("NullReferenceException", m_session.Output.ToString().Substring(logged));
+                LeaveRoom();
             }
         }
 
@@ -289,11 +333,7 @@ namespace Game.Tests
                 }
                 Assert.DoesNotContain(global::졶.WorldManager.singleton.GetHeroList(), h => h.heroData.pid < 0);
                 Assert.True(mate.history.Count > 0 && mate.history[0].is_leave);
-                m_battle.EndAndLeave("PanelPersonRoom");
-                m_session.Click("PanelPersonRoom/back");
-                m_session.Frames(10);
-                m_session.Click("PanelTip/background/btnOk");
-                Assert.True(m_battle.WaitFor("PanelMain2"), m_session.Screen());
+                LeaveRoom();
             }
         }
     }

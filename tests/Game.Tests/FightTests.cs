@@ -22,8 +22,8 @@ namespace Game.Tests
         }
 
         /// <summary>A room with the Team Battle rule and a robot added on side 2, started; the week's
-        /// free hero (Medic, owned by nobody) picked.</summary>
-        void EnterRobotRoom()
+        /// free hero (Medic, owned by nobody) picked unless pick is false.</summary>
+        void EnterRobotRoom(bool pick = true)
         {
             m_session.LogIn();
             m_session.Click("PanelMain2/count/btnRoom");
@@ -41,6 +41,12 @@ namespace Game.Tests
             Assert.Contains("name_txt \"Robot 1\"", m_session.Screen());
             m_session.Click("PanelPersonRoom/startMatchBtn");
             Assert.True(WaitFor("PanelSelectHero"), m_session.Screen());
+            if (pick)
+                PickMedic();
+        }
+
+        void PickMedic()
+        {
             m_session.Click("PanelSelectHero/count/Heros/content/btnHero1003");
             m_session.Frames(10);
             m_session.Click("PanelSelectHero/count/btnOK");
@@ -77,6 +83,29 @@ namespace Game.Tests
             Assert.NotNull(robot);
             Assert.NotEqual(HeroMain.singleton.heroData.camp, robot.heroData.camp);
             Assert.True(robot.heroData.alive);
+            Leave();
+        }
+
+        // Job 13: during the hero pick the fight link's first answer tells where the heroes stand: the robot's place
+        // comes as a move, which ends the client's idle check of the link.
+        [Fact]
+        public void HeroPickHearsWhereTheRobotStands()
+        {
+            EnterRobotRoom(false);
+            m_session.Frames(30);
+            Assert.NotEqual(0f, Robot().lastRecvUDPTime);
+            PickMedic();
+            Leave();
+        }
+
+        // Job 13: the hero pick counts down the rule's begin time (Team Battle: 30 s) and the battle's clock starts at 0.
+        [Fact]
+        public void HeroPickCountsDownAndTheClockStartsAtZero()
+        {
+            EnterRobotRoom(false);
+            Assert.Matches("StartPlayCD\\s+CD \"(2[0-9]|30)\"", m_session.Screen());
+            PickMedic();
+            Assert.Matches("Time \"00:[0-2][0-9]\"", m_session.Screen());
             Leave();
         }
 

@@ -19,8 +19,7 @@ namespace Game.Tests
         {
             m_session.LogIn();
             server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
-            m_session.Click("PanelHall/Setting");
-            m_session.Frames(30);
+            OpenSettings();
             const string page = "PanelParamSetting/frame/ScrollDataGrid/content/offen/";
             m_session.Click(page + "SetCrosshairs/circle");
             Assert.Equal(0.3f, GlobalBattleParams.singleton.GetBattleParam("CrossType"));
@@ -39,6 +38,18 @@ namespace Game.Tests
             Assert.DoesNotContain("PanelSetting", m_session.Screen());
         }
 
+        // Opens the hall's settings; the fire-mode guide the first open starts is followed as a player does.
+        void OpenSettings()
+        {
+            m_session.Click("PanelHall/Setting");
+            m_session.Frames(30);
+            if (!UIManager.IsOpen<PanelGuideSetting>())
+                return;
+            m_session.Click("PanelGuideSetting/frame/shotSetGroup/noMovingshot/Button");
+            m_session.Click("PanelGuideSetting/btnClose");
+            m_session.Frames(5);
+        }
+
         static bool IsOn(string path) { return Player.Host.Find(path).GetComponent<Toggle>().isOn; }
 
         // Job 23: slid values, the hand toggles (one of a pair) and a hero's aim assist read the same after the
@@ -49,8 +60,7 @@ namespace Game.Tests
             m_session.LogIn();
             const string page = "PanelParamSetting/frame/ScrollDataGrid/content/offen/";
             const string row = "PanelAutoAimSetting/frame/ScrollDataGrid/content/render1/KnifeAutoAim/";
-            m_session.Click("PanelHall/Setting");
-            m_session.Frames(30);
+            OpenSettings();
             float sensity = GlobalBattleParams.singleton.GetBattleParam("Sensity"), music = AudioManager.MusicVolume;
             Player.Host.Slide(page + "Sensity/SensitySlider", 0.3f, m_session.Output);
             Player.Host.Slide(page + "Music/MusicSlider", 0.25f, m_session.Output);
@@ -64,8 +74,7 @@ namespace Game.Tests
             m_session.Click("PanelParamSetting/btnClose");
             m_session.Frames(20);
 
-            m_session.Click("PanelHall/Setting");
-            m_session.Frames(30);
+            OpenSettings();
             Assert.Equal(0.3f, Player.Host.Find(page + "Sensity/SensitySlider").GetComponent<Slider>().value);
             Assert.Equal(0.25f, AudioManager.MusicVolume);
             Assert.True(IsOn(page + "HandTypeBtn/leftHand"));
@@ -94,8 +103,7 @@ namespace Game.Tests
                 new[] { "HighPerformance/OpenHighPerformance", "HighPerformance/CloseHighPerformance" },
                 new[] { "KnifeAutoAim/CloseKnifeAutoAim", "KnifeAutoAim/OpenKnifeAutoAim" },
                 new[] { "ShowCity/show", "ShowCity/hide" } };
-            m_session.Click("PanelHall/Setting");
-            m_session.Frames(30);
+            OpenSettings();
             foreach (string[] pair in pairs)
             {
                 m_session.Click(page + pair[0]);
@@ -104,8 +112,7 @@ namespace Game.Tests
             }
             m_session.Click("PanelParamSetting/btnClose");
             m_session.Frames(20);
-            m_session.Click("PanelHall/Setting");
-            m_session.Frames(30);
+            OpenSettings();
             foreach (string[] pair in pairs)
                 Assert.True(!IsOn(page + pair[0]) && IsOn(page + pair[1]), pair[1]);
             m_session.Click("PanelParamSetting/btnClose");

@@ -126,14 +126,19 @@ namespace GameServer
         /// <summary>
         /// After the round result the game is over (state 5) and the play of the game is prepared: the client
         /// records it from the game info on; the settlement and its reward wait with the client until it ends.
+        /// Without a best to show it is skipped: the settlement comes at once.
         /// </summary>
         static void SendPlayOfTheGame(Session target, Fight f, int winCamp, ProtoDefs.SettleInfo best, List<toc_base> held)
         {
             target.Send(new toc_fight_state { state = new p_fight_state { state = 5, round = 1, last_win = winCamp, final_win = winCamp } });
-            target.Send(new toc_fight_prepare_video { video_type = 3 });
-            target.Send(GameInfo(f));
-            if (best != null)
+            if (best == null)
+                f.videoSkipped.Add(target.Player.id);
+            else
+            {
+                target.Send(new toc_fight_prepare_video { video_type = 3 });
+                target.Send(GameInfo(f));
                 target.Send(new toc_fight_play_of_the_game_info { actor_id = best.actor, reason = best.head_kills > 0 ? best.head_kills + " kills" : "Top score " + best.score });
+            }
             foreach (toc_base msg in held)
                 target.Send(msg);
         }
@@ -141,7 +146,8 @@ namespace GameServer
         /// <summary>
         /// The end after the round result: the play of the game is prepared, its replay starts after the
         /// interlude, replays the best player's highlight and stops when it has run as long as the client plays it
-        /// (Time_video less the client's delay); a player who skipped it is left out.
+        /// (Time_video less the client's delay); a player who skipped it is left out, and so is one who never picked
+        /// a hero (the battle HUD it shows reads his own hero).
         /// </summary>
         static void RunPlayOfTheGame(Server server, Fight f, int winCamp, ProtoDefs.SettleInfo best, Dictionary<long, List<toc_base>> held)
         {
@@ -160,7 +166,8 @@ namespace GameServer
                         step(s, id);
                     }
             }, null, ms, Timeout.Infinite));
-            at(RoundResultMs, (s, id) => SendPlayOfTheGame(s, f, winCamp, best, held[id]));
+            List<long> heroless = ids.FindAll(id => f.roles[id].hero_id == 0);
+            at(RoundResultMs, (s, id) => SendPlayOfTheGame(s, f, winCamp, heroless.Contains(id) ? null : best, held[id]));
             at(RoundResultMs + InterludeMs, (s, id) => s.Send(new toc_fight_start_video()));
             int length = Math.Max(0, (int)(video * 1000) - ReplayDelayMs);
             at(RoundResultMs + InterludeMs + length, (s, id) => s.Send(new toc_fight_stop_video()));

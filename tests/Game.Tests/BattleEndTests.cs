@@ -111,15 +111,19 @@ namespace Game.Tests
         }
 
         // Job 14: a battle ended while the hero pick is open destroys all panels without the hero pick
-        // changing the panel list in the middle (the mini tip was made there), and the settlement shows.
+        // changing the panel list in the middle (the mini tip was made there), and the settlement shows
+        // without the play of the game (its battle HUD reads the player's own hero, and he has none).
         [Fact]
         public void BattleEndDuringHeroPickShowsSettlement()
         {
             m_battle.EnterBattle();
-            int logged = m_session.Output.ToString().Length;
+            string logged = "";
+            UnityEngine.Application.LogCallback log = (text, trace, type) => logged += text.Contains("Exception") ? text : "";
+            Driver.RegisterLogCallback(log);
             GmTests.Run(m_session, "fight", "end_fight");
             Assert.True(m_battle.WaitFor("PanelRaise"), m_session.Screen());
-            Assert.DoesNotContain("Collection was modified", m_session.Output.ToString().Substring(logged));
+            Driver.UnregisterLogCallback(log);
+            Assert.Equal("", logged);
             m_battle.EndAndLeave();
         }
 
@@ -275,7 +279,8 @@ namespace Game.Tests
             }
         }
 
-        // Job 14: a player who never picked a hero is not the play of the game, though his side wins.
+        // Job 14: a player who never picked a hero is not the play of the game (its fight video is the foe's), though
+        // his side wins; he is left out of it and goes to the settlement.
         [Fact]
         public void PlayerWithoutHeroIsNotTheBest()
         {
@@ -283,11 +288,9 @@ namespace Game.Tests
             using (OtherClient other = new OtherClient(m_session.Server.Port))
             {
                 server::GameServer.Player foe = EnterRoomAgainst(other, "Best1", false);
-                int logged = m_session.Output.ToString().Length;
                 GmTests.Run(m_session, "fight", "end_fight");
-                Assert.True(m_battle.WaitFor("PanelPlayOfTheGame"), m_session.Screen());
-                Assert.Contains("player_name \"" + foe.data.name + "\"", m_session.Screen());
-                Assert.DoesNotContain("NullReferenceException", m_session.Output.ToString().Substring(logged));
+                Assert.True(m_battle.WaitFor("PanelRaise"), m_session.Screen());
+                Assert.Equal(foe.id, m_session.Server.World.videos[0].player.player_id);
                 LeaveRoom();
             }
         }

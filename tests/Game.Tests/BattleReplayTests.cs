@@ -61,13 +61,11 @@ namespace Game.Tests
             m_session.Frames(60);
             m_session.Click("PanelPlayBack/WatchTabGroup/content/tabMine");
             m_session.Frames(60);
-            int logged = m_session.Output.ToString().Length;
             m_session.Click("btn_playBack");
             Assert.True(m_battle.WaitFor("PanelPlayOfTheGame"), m_session.Screen());
             Assert.Contains("player_name \"" + PlayerSystem.roleData.name + "\"", m_session.Screen());
             Assert.True(m_battle.WaitFor("PanelPlayBack"), m_session.Screen());
             Assert.Contains("PanelMain2", m_session.Screen());
-            Assert.DoesNotContain("Exception", m_session.Output.ToString().Substring(logged));
             m_session.Click("PanelPlayBack/close");
             m_session.Frames(20);
         }

@@ -233,12 +233,16 @@ namespace Game.Tests
             NetClient.Send(new tos_player_gm { cmd = "add_money COIN 1000" });
             m_session.Frames(10);
             int packs = Count(m_session, 6001);
-            m_session.Click("count/downBarContent/btnMall");
-            m_session.Frames(30);
-            m_session.Click("malltabgroup/content/tabOff");
-            m_session.Frames(20);
-            m_session.Click("PanelMallItem/HeroTab/content/tabItem2");
-            m_session.Frames(10);
+            System.Action openPacks = () =>
+            {
+                m_session.Click("count/downBarContent/btnMall");
+                m_session.Frames(30);
+                m_session.Click("malltabgroup/content/tabOff");
+                m_session.Frames(20);
+                m_session.Click("PanelMallItem/HeroTab/content/tabItem2");
+                m_session.Frames(10);
+            };
+            openPacks();
             Assert.Contains("limit \"Permanent: 0/1\"", m_session.Screen());
             for (int i = 0; i < 2; i++)
             {
@@ -256,12 +260,7 @@ namespace Game.Tests
                 Assert.Contains("limit \"Permanent: 1/1\"", m_session.Screen());
             }
             Close();
-            m_session.Click("count/downBarContent/btnMall");
-            m_session.Frames(30);
-            m_session.Click("malltabgroup/content/tabOff");
-            m_session.Frames(20);
-            m_session.Click("PanelMallItem/HeroTab/content/tabItem2");
-            m_session.Frames(10);
+            openPacks();
             Assert.Contains("limit \"Permanent: 1/1\"", m_session.Screen());
             Close();
             Assert.Equal(packs + 1, Count(m_session, 6001));

@@ -119,6 +119,23 @@ namespace Game.Tests
             m_session.Frames(20);
         }
 
+        // Job 23: Restore Default (the defaults a fresh device starts with) turns one crosshair and one fight
+        // direction on.
+        [Fact]
+        public void RestoreDefaultTurnsOnOneCrosshairAndOneFightDirection()
+        {
+            m_session.LogIn();
+            const string page = "PanelParamSetting/frame/ScrollDataGrid/content/offen/";
+            OpenSettings();
+            m_session.Click(page + "SetCrosshairs/circle");
+            m_session.Click(page + "ShowFightDirection/hide");
+            m_session.Click("PanelParamSetting/frame/RestoreDefault");
+            Assert.True(IsOn(page + "SetCrosshairs/crosshairsPoint") && !IsOn(page + "SetCrosshairs/circle"));
+            Assert.True(IsOn(page + "ShowFightDirection/bottomRight") && !IsOn(page + "ShowFightDirection/hide"));
+            m_session.Click("PanelParamSetting/btnClose");
+            m_session.Frames(20);
+        }
+
         // Job 23: in the battle's hero pick, Escape opens the exit menu and its game settings; after their Return
         // Escape opens the menu again and the settings read the typed value (above 1: the slider's range,
         // assets/Views.txt). Back in the hall, no login form shows.

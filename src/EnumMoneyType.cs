@@ -11,6 +11,7 @@ public enum EnumMoneyType
     CASH,
     HERO_SOUL,
     SKIN_SOUL,
+    WEAPON_SKIN_SOUL,
     RUNE_CHIP,
     CORPS_COIN,
     ACTIVE_COIN,

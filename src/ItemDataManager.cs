@@ -2559,6 +2559,10 @@ public static class ItemDataManager
         {
             return "Skin Fragment";
         }
+        if (type == EnumMoneyType.WEAPON_SKIN_SOUL)
+        {
+            return "Weapon Skin Fragment";
+        }
         if (type == EnumMoneyType.VOUNCH)
         {
             return "Voucher";

@@ -37,9 +37,10 @@ public partial class PanelSoulBuy : BasePanel
             // Rows are reused, so the old handler is cleared first; labels "Owned" and "Must have
             // hero" keep no click handler.
             UGUIEventListener.Get(this.transform.Find("Buybtn").gameObject).onClick = null;
-            // ROLE items need the hero owned with time_limit 0; a depot copy with time_limit 0
-            // shows "Owned", a timed one offers "Exchange", none offers "Buy".
-            if (ItemDataManager.GetItem(info.ItemId).Type == "ROLE")
+            // ROLE and EQUIP items (hero and weapon skins, as the mall's cards read them) need the
+            // hero owned with time_limit 0; a depot copy with time_limit 0 shows "Owned", a timed
+            // one offers "Exchange", none offers "Buy".
+            if (ItemDataManager.GetItem(info.ItemId).Type == "ROLE" || ItemDataManager.GetItem(info.ItemId).Type == "EQUIP")
             {
                 // A missing hero or a timed hero shows "Must have hero" with the price visible but
                 // no purchase.

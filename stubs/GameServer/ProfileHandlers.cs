@@ -574,7 +574,7 @@ namespace GameServer
             {
                 list = new[]
                 {
-                    new toc_player_gm.gm_def { name = "money", cmds = new[] { "add_money COIN 10000", "add_money DIAMOND 1000", "add_money RUNE_CHIP 1000", "add_money SHAREDCOIN 100", "add_money VOUNCH 1000", "add_money HERO_SOUL 100", "add_money SKIN_SOUL 100" } },
+                    new toc_player_gm.gm_def { name = "money", cmds = new[] { "add_money COIN 10000", "add_money DIAMOND 1000", "add_money RUNE_CHIP 1000", "add_money SHAREDCOIN 100", "add_money VOUNCH 1000", "add_money HERO_SOUL 100", "add_money SKIN_SOUL 100", "add_money WEAPON_SKIN_SOUL 100" } },
                     new toc_player_gm.gm_def { name = "item", cmds = items.ToArray() },
                     new toc_player_gm.gm_def { name = "role", cmds = new[] { "level " + (p.data.level + 1), "vip " + (p.data.vip_level + 1) } },
                     new toc_player_gm.gm_def { name = "fight", cmds = new[] { "end_fight" } },

@@ -297,5 +297,34 @@ namespace Game.Tests
             Assert.Equal(1, Count(m_session, 2113));
             Assert.Equal(souls - 80, Me(m_session).data.skin_soul);
         }
+
+        // Job 4: the piece shop's Weapon tab sells Striker's Frost rifle for weapon-skin fragments; too few are refused.
+        [Fact]
+        public void PieceShopWeaponTabRefusesTooFewWeaponSkinFragments()
+        {
+            Own(m_session, "Striker");
+            int souls = Me(m_session).data.weapon_skin_soul;
+            m_session.Click("count/downBarContent/btnMall");
+            m_session.Frames(30);
+            m_session.Click("malltabgroup/content/tabNew");
+            m_session.Frames(30);
+            m_session.Click("PanelNewMall/lotteryPart/pieceShop");
+            m_session.Frames(20);
+            m_session.Click("PanelSoulBuy/HeroTab/content/Weapon");
+            m_session.Frames(10);
+            Assert.Matches("name \"Striker Rifle Frost\"\\s+icon\\s+cost\\s+Text \"60\"\\s+Buybtn\\s+Text \"Buy\"\\s+icon\\s+Text \"" + souls + "\"", m_session.Screen());
+            m_session.Click("ItemSoul0/Buybtn");
+            m_session.Frames(10);
+            m_session.Click("PanelTip/background/btnOk");
+            m_session.Frames(30);
+            Assert.Contains("Text \"Not enough weapon_skin_soul.\"", m_session.Screen());
+            m_session.Click("PanelTip/background/btnOk");
+            m_session.Frames(5);
+            m_session.Click("PanelSoulBuy/close");
+            m_session.Frames(10);
+            Close();
+            Assert.Equal(0, Count(m_session, 9303));
+            Assert.Equal(souls, Me(m_session).data.weapon_skin_soul);
+        }
     }
 }

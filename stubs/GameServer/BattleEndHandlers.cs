@@ -95,7 +95,7 @@ namespace GameServer
 
         /// <summary>
         /// Exp, gold and rank score for the battle: a second in it gives 1 exp, a kill 10, the end 20 to the winners
-        /// and 10 to the others; gold is half that; the rank score goes 15 up on a win and 10 down on a loss.
+        /// and 10 to the others; gold is half that; a ladder battle's rank score goes 15 up on a win and 10 down on a loss.
         /// Weekly totals stop at the ConfigMisc caps.
         /// </summary>
         static toc_fight_end_settle_reward SettleReward(Session target, Player p, Fight f, p_fight_role r, bool win, float time)
@@ -110,7 +110,8 @@ namespace GameServer
             p.options["week_added_exp"] = weekExp + exp;
             p.data.week_added_coin += coin;
             int honorOld = p.data.honor;
-            p.data.honor = Math.Max(0, honorOld + (win ? 15 : -10));
+            if (CareerMode(f) == "ladder_fight")
+                p.data.honor = Math.Max(0, honorOld + (win ? 15 : -10));
             p.data.exp += exp;
             if (target != null)
             {

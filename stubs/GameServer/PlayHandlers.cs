@@ -76,7 +76,8 @@ namespace GameServer
                     return;
                 players = t.members.ConvertAll(id => s.World.Get(id));
             }
-            StartFight(s, players, req.match_type, rule, MapFor(rule), null).stage = req.stage;
+            // the client reads the ladder's fight ("pvp_4") as "match#4" (its settlement's score and rank-up)
+            StartFight(s, players, req.match_type == "pvp_4" ? "match#4" : req.match_type, rule, MapFor(rule), null).stage = req.stage;
         }
 
         static void On(Session s, tos_player_stop_match req)

@@ -113,13 +113,13 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The career's mode of a battle, by the match type its start asked for (quick, ladder, street).
+        /// The career's mode of a battle, by its fight type (quick, ladder, street).
         /// </summary>
         static string CareerMode(Fight f)
         {
             if (f.type == "pvp")
                 return "quick_fight";
-            if (f.type == "pvp_4")
+            if (f.type == "match#4")
                 return "ladder_fight";
             return f.type != null && f.type.StartsWith("pvp_") && f.type.Split('_').Length == 3 ? "street_fight" : f.rule;
         }

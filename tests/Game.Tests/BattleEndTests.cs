@@ -127,6 +127,30 @@ namespace Game.Tests
             m_battle.EndAndLeave();
         }
 
+        // Job 14: a ladder win from a rank score of 0 shows the score's change on the settlement and pops the rank-up.
+        [Fact]
+        public void LadderWinShowsScoreAndRankUp()
+        {
+            m_session.LogIn();
+            while (PlayerSystem.roleData.level < ConfigMisc.GetInt("min_match_level"))
+                GmTests.Run(m_session, "role", "level " + (PlayerSystem.roleData.level + 1));
+            if (m_session.Screen().Contains("PanelLevelOpenTip"))
+                m_session.Click("PanelLevelOpenTip/btnClose");
+            m_session.Click("PanelMain2/count/btnMatch");
+            Assert.True(m_battle.WaitFor("PanelSelectHero", 60), m_session.Screen());
+            m_session.Click("PanelSelectHero/count/Heros/content/btnHero1003");
+            m_session.Frames(10);
+            m_session.Click("PanelSelectHero/count/btnOK");
+            Assert.True(m_battle.WaitFor("PanelSBattle"), m_session.Screen());
+            GmTests.Run(m_session, "fight", "end_fight");
+            Assert.True(m_battle.WaitFor("LeaveGame"), m_session.Screen());
+            Assert.Contains("Lab_Score \"0<color='#FFE300'>+15</color>\"", m_session.Screen());
+            Assert.Contains("PanelScoreUp", m_session.Screen());
+            m_session.Click("PanelScoreUp/Bg");
+            m_session.Click("PanelRaise/Top/LeaveGame");
+            Assert.True(m_battle.WaitFor("PanelMain2"), m_session.Screen());
+        }
+
         // Job 17 in a battle: two chat lines show, an empty one is not sent, and a quick phrase goes to the team.
         [Fact]
         public void BattleChatShowsLinesAndQuickPhrase()

@@ -163,6 +163,13 @@ namespace GameServer
             apprentice.apprenticeApplies.Remove(master.id);
             Push(s, master.id, new toc_master_update_info());
             Push(s, apprentice.id, new toc_master_update_info());
+            // each side now gets its master tasks
+            foreach (long id in new[] { master.id, apprentice.id })
+            {
+                Session target = s.Server.Find(id);
+                if (target != null)
+                    UpdateMissions(target);
+            }
         }
     }
 }

@@ -46,11 +46,22 @@ namespace GameServer
             return m;
         }
 
+        /// <summary>
+        /// The master tasks are the apprentice's (type 52) for one who has a master, the master's (53) for one
+        /// who has apprentices; the client lists those it gets.
+        /// </summary>
+        static bool Offered(Player p, Dictionary<string, string> row)
+        {
+            int type = IntCell(row, "Type");
+            return type == 52 ? p.masterId != 0 : type != 53 || p.apprentices.Count > 0;
+        }
+
         static void SendMissions(Session s)
         {
             List<p_mission_data_toc> list = new List<p_mission_data_toc>();
             foreach (Dictionary<string, string> row in Tables.Rows("ConfigMission"))
-                list.Add(Mission(s.Player, row));
+                if (Offered(s.Player, row))
+                    list.Add(Mission(s.Player, row));
             s.Send(new toc_player_mission_data { missions = list.ToArray() });
         }
 
@@ -62,6 +73,8 @@ namespace GameServer
         {
             foreach (Dictionary<string, string> row in Tables.Rows("ConfigMission"))
             {
+                if (!Offered(s.Player, row))
+                    continue;
                 p_mission_data_toc was;
                 string before = s.Player.missions.TryGetValue(IntCell(row, "ID"), out was) ? was.status + "/" + was.progress : "";
                 p_mission_data_toc m = Mission(s.Player, row);

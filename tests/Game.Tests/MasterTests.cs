@@ -103,5 +103,57 @@ namespace Game.Tests
                 }
             }
         }
+
+        // Job 19: the master tasks show the group of the player's side (an apprentice's, else a tutor's), counted by
+        // his games; its reward is claimed once and the group is gone.
+        [Fact]
+        public void MasterTaskGroupCountsGamesAndIsClaimedOnce()
+        {
+            m_session.LogIn();
+            Srv.World world = m_session.Server.World;
+            Srv.Player me = MissionTests.Me(m_session), pupil;
+            lock (world)
+                pupil = world.FindByName("T4Student") ?? world.Create("acct_T4Student", "T4Student");
+            string side = me.masterId != 0 ? "Apprentice" : "Tutor";
+            if (side == "Tutor")
+                using (RawPlayer other = new RawPlayer(m_session, pupil.account))
+                {
+                    MasterManager.Send_tos_master_apply_apprentice(pupil.id, "");
+                    other.WaitFor("toc_master_apply_info");
+                    other.Send("tos_master_agree_apprentice", "id", me.id, "agree", true);
+                    other.WaitFor("toc_master_update_info");
+                }
+            while (me.matchCount < 2)
+                MissionTests.PlayQuickMatch(m_session);
+            if (me.data.level < 5)
+                NetClient.Send(new tos_player_gm { cmd = "level 5" });
+            m_session.Frames(10);
+            if (m_session.Screen().Contains("PanelLevelOpenTip"))
+                m_session.Click("PanelLevelOpenTip/btnClose");
+            m_session.Click("btnRelation");
+            m_session.Frames(20);
+            m_session.Click("frame/left/tabs/ToggleMaster");
+            m_session.Frames(20);
+            m_session.Click("btns/mastertask_btn");
+            m_session.Frames(20);
+            string done = m_session.Screen();
+            int before = MissionTests.Count(m_session, 5005);
+            m_session.Click("PanelMasterTask/task_reward/btn_get_reward");
+            m_session.Frames(30);
+            string claimed = m_session.Screen();
+            m_session.Click("PanelRewardItemTipsWithEffect/sure");
+            m_session.Click("btns/mastertask_btn");
+            m_session.Frames(20);
+            string again = m_session.Screen();
+            m_session.Click("PanelMasterTask/btnClose");
+            m_session.Click("PanelFriend/btnback");
+            m_session.Frames(10);
+            Assert.Contains("content \"" + side + " tasks: play 2 games\"", done);
+            Assert.Matches("missioindesc \"Play 1 game\"(?:(?!missionitem)[\\s\\S])*Text \"1/1\"\\s+donetips", done);
+            Assert.Contains("count \"Upgrade Stonex10\"", claimed);
+            Assert.Equal(before + 10, MissionTests.Count(m_session, 5005));
+            Assert.DoesNotContain(side + " tasks", again);
+            Assert.DoesNotContain("btn_get_reward", again);
+        }
     }
 }

@@ -229,7 +229,8 @@ namespace GameServer
                 return;
             }
             // the play of the game's end leaves an ended battle too; the settlement's leave button is what leaves it
-            if (f.over && !req.is_kick_out)
+            // (a training battle has no settlement: its play of the game's end leaves)
+            if (f.over && !req.is_kick_out && Cell(Tables.Row("ConfigGameRule", "Type", f.rule), "GameType") != "hero_teach")
                 return;
             p_fight_role r = f.roles[s.Player.id];
             if (!f.over)

@@ -16,11 +16,13 @@ namespace GameServer
             return Tables.Row("ConfigReward", "ID", reward ?? "") != null ? GiveReward(s, reward) : GiveList(s, reward);
         }
 
-        static int Progress(Player p, string cond)
+        static int Progress(Player p, string cond, string param)
         {
             switch (cond)
             {
                 case "finish_game": case "game_mode": return p.matchCount;
+                // battles of the rule param played to their end (a training battle's career mode is its rule)
+                case "hero_train": return p.history.FindAll(h => h.game_mode == param && !h.is_leave).Count;
                 case "win_game": return p.winCount;
                 case "level": case "level_up": return p.data.level;
                 case "vip": return p.data.vip_level;
@@ -40,7 +42,7 @@ namespace GameServer
                 p.missions[id] = m = new p_mission_data_toc { id = id, status = 1 };
             if (m.status < 3)
             {
-                m.progress = Math.Min(Progress(p, Cell(row, "Cond")), Math.Max(1, IntCell(row, "Count")));
+                m.progress = Math.Min(Progress(p, Cell(row, "Cond"), Cell(row, "Params")), Math.Max(1, IntCell(row, "Count")));
                 m.status = m.progress >= Math.Max(1, IntCell(row, "Count")) ? 2 : 1;
             }
             return m;

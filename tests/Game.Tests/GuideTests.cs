@@ -1,4 +1,5 @@
 extern alias server;
+using System;
 using Xunit;
 
 namespace Game.Tests
@@ -10,14 +11,21 @@ namespace Game.Tests
 
         public GuideTests(Session session) { m_session = session; }
 
-        // Job 24: a training row starts its guide chapter; each guide page shows its step's title
-        // and text, closing it moves on to the next step, and after the last one the guide ends.
+        // Jobs 24 and 3: a training row shows its mission's reward and starts its guide chapter; each guide page
+        // shows its step's title and text, closing it moves on, and the last one starts the training battle, where
+        // the guide ends. The battle played to its end (no settlement: back to the hall) makes the row's Claim,
+        // which gives the reward; the row then shows it claimed.
         [Fact]
-        public void TrainingGuideShowsItsPagesInTurnAndEnds()
+        public void TrainingGuideRunsItsBattleAndTheRowClaimsItsReward()
         {
             m_session.LogIn();
+            BattleTests battle = new BattleTests(m_session);
+            server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
+            ConfigMallLine hero = Array.Find(ConfigManager.GetConfig<ConfigMall>().m_dataArr, l => l.SubType == "HERO");
+            GmTests.Run(m_session, "item", "add_item " + hero.ItemId + " 1");
             m_session.Click("PanelMain2/count/rightBarContent/btnTrain");
             m_session.Frames(20);
+            Assert.Matches("ItemTrain0\\s+trainName \"Striker\"\\s+icon\\s+Reward\\s+Text \"100\"", m_session.Screen());
             m_session.Click("PanelHeroTrain/ScrollDataGrid/content/ItemTrain0");
             m_session.Frames(20);
             Assert.True(GuideManager.IsGuiding());
@@ -30,10 +38,23 @@ namespace Game.Tests
             Assert.Contains("content \"Fire with the left button and reload with R.\"", m_session.Screen());
 
             m_session.Click("PanelGuide/frame/btnClose");
-            m_session.Frames(10);
+            Assert.True(battle.WaitFor("SceneName \"Training Ground\""), m_session.Screen());
             Assert.False(GuideManager.IsGuiding());
-            Assert.False(UIManager.IsOpen<PanelGuide>());
+            battle.PickHero(hero);
+            GmTests.Run(m_session, "fight", "end_fight");
+            Assert.True(battle.WaitFor("PanelMain2"), m_session.Screen());
 
+            m_session.Click("PanelMain2/count/rightBarContent/btnTrain");
+            m_session.Frames(20);
+            Assert.Contains("Text \"Claim\"", m_session.Screen());
+            int coin = me.data.coin;
+            m_session.Click("PanelHeroTrain/ScrollDataGrid/content/ItemTrain0/Get");
+            m_session.Frames(20);
+            Assert.Contains("count \"Goldx100\"", m_session.Screen());
+            Assert.Equal(coin + 100, me.data.coin);
+            m_session.Click("PanelRewardItemTipsWithEffect/sure");
+            m_session.Frames(10);
+            Assert.Matches("ItemTrain0\\s+trainName \"Striker\"\\s+icon\\s+hasget", m_session.Screen());
             m_session.Click("PanelHeroTrain/close");
             m_session.Frames(10);
         }

@@ -274,12 +274,7 @@ namespace Game.Tests
             NetClient.Send(new tos_player_gm { cmd = "add_money SKIN_SOUL 80" });
             m_session.Frames(10);
             int souls = Me(m_session).data.skin_soul;
-            m_session.Click("count/downBarContent/btnMall");
-            m_session.Frames(30);
-            m_session.Click("malltabgroup/content/tabNew");
-            m_session.Frames(30);
-            m_session.Click("PanelNewMall/lotteryPart/pieceShop");
-            m_session.Frames(20);
+            OpenPieceShop();
             Assert.Matches("ItemSoul0\\s+name \"Striker\"", m_session.Screen());
             m_session.Click("PanelSoulBuy/HeroTab/content/Skin");
             m_session.Frames(10);
@@ -304,12 +299,7 @@ namespace Game.Tests
         {
             Own(m_session, "Striker");
             int souls = Me(m_session).data.weapon_skin_soul;
-            m_session.Click("count/downBarContent/btnMall");
-            m_session.Frames(30);
-            m_session.Click("malltabgroup/content/tabNew");
-            m_session.Frames(30);
-            m_session.Click("PanelNewMall/lotteryPart/pieceShop");
-            m_session.Frames(20);
+            OpenPieceShop();
             m_session.Click("PanelSoulBuy/HeroTab/content/Weapon");
             m_session.Frames(10);
             Assert.Matches("name \"Striker Rifle Frost\"\\s+icon\\s+cost\\s+Text \"60\"\\s+Buybtn\\s+Text \"Buy\"\\s+icon\\s+Text \"" + souls + "\"", m_session.Screen());
@@ -325,6 +315,17 @@ namespace Game.Tests
             Close();
             Assert.Equal(0, Count(m_session, 9303));
             Assert.Equal(souls, Me(m_session).data.weapon_skin_soul);
+        }
+
+        // The piece shop, from the mall's New tab.
+        void OpenPieceShop()
+        {
+            m_session.Click("count/downBarContent/btnMall");
+            m_session.Frames(30);
+            m_session.Click("malltabgroup/content/tabNew");
+            m_session.Frames(30);
+            m_session.Click("PanelNewMall/lotteryPart/pieceShop");
+            m_session.Frames(20);
         }
     }
 }

@@ -14,6 +14,20 @@ namespace Game.Tests
 
         public MasterTests(Session session) { m_session = session; }
 
+        // The friends screen's master tab, once the player has its level (a level-open tip closed).
+        void OpenMasterTab(Srv.Player me, int level)
+        {
+            if (me.data.level < level)
+                NetClient.Send(new tos_player_gm { cmd = "level " + level });
+            m_session.Frames(10);
+            if (m_session.Screen().Contains("PanelLevelOpenTip"))
+                m_session.Click("PanelLevelOpenTip/btnClose");
+            m_session.Click("btnRelation");
+            m_session.Frames(20);
+            m_session.Click("frame/left/tabs/ToggleMaster");
+            m_session.Frames(20);
+        }
+
         [Fact]
         public void ApplyingToARecommendedMasterReachesHim()
         {
@@ -26,15 +40,7 @@ namespace Game.Tests
                 master = world.FindByName("T4Master") ?? world.Create("acct_T4Master", "T4Master");
                 master.data.level = 99;
             }
-            if (me.data.level < 10)
-                NetClient.Send(new tos_player_gm { cmd = "level 10" });
-            m_session.Frames(10);
-            if (m_session.Screen().Contains("PanelLevelOpenTip"))
-                m_session.Click("PanelLevelOpenTip/btnClose");
-            m_session.Click("btnRelation");
-            m_session.Frames(20);
-            m_session.Click("frame/left/tabs/ToggleMaster");
-            m_session.Frames(10);
+            OpenMasterTab(me, 10);
             // as a tutor first: a player below his level without a tutor is recommended, and the offer reaches him
             Srv.Player pupil;
             lock (world)
@@ -125,15 +131,7 @@ namespace Game.Tests
                 }
             while (me.matchCount < 2)
                 MissionTests.PlayQuickMatch(m_session);
-            if (me.data.level < 5)
-                NetClient.Send(new tos_player_gm { cmd = "level 5" });
-            m_session.Frames(10);
-            if (m_session.Screen().Contains("PanelLevelOpenTip"))
-                m_session.Click("PanelLevelOpenTip/btnClose");
-            m_session.Click("btnRelation");
-            m_session.Frames(20);
-            m_session.Click("frame/left/tabs/ToggleMaster");
-            m_session.Frames(20);
+            OpenMasterTab(me, 5);
             m_session.Click("btns/mastertask_btn");
             m_session.Frames(20);
             string done = m_session.Screen();

@@ -306,6 +306,8 @@ namespace GameServer
                 Session target = server.Find(r.pid);
                 Player p = server.World.Get(r.pid);
                 Record(p, f, r, r.camp == winCamp, false);
+                if (best != null && best.actor == r.id)
+                    p.mvpCount++;
                 if (target != null)
                     target.ReplySid = 0;
                 if (r.camp == winCamp)

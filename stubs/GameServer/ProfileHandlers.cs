@@ -210,9 +210,14 @@ namespace GameServer
                 s.Send(new toc_player_view_match_history { player_id = p.id, records = p.history.GetRange(0, Math.Min(20, p.history.Count)).ToArray() });
         }
 
+        /// <summary>
+        /// The badges of the player asked about: mvp counts the battles he ended as their best (the play of the
+        /// game); a badge never earned is not listed.
+        /// </summary>
         static void On(Session s, tos_player_view_honor_badge req)
         {
-            s.Send(new toc_player_view_honor_badge { infos = new p_honor_badge_info[0] });
+            Player p = s.World.Get(req.player_id);
+            s.Send(new toc_player_view_honor_badge { infos = p == null || p.mvpCount == 0 ? new p_honor_badge_info[0] : new[] { new p_honor_badge_info { reason = "mvp", times = p.mvpCount } } });
         }
 
         /// <summary>

@@ -43,6 +43,8 @@ namespace GameServer
         public List<p_quiz_info> quiz = new List<p_quiz_info>();
         public List<p_match_record> history = new List<p_match_record>();
         public int matchCount, winCount, lotteryPoints, likes;
+        // the battles the player ended as their best (the play of the game)
+        public int mvpCount;
         public p_timer_box_win_box_data[] winBoxes;
         // play: the team, room and battle the player is in (0/null when none)
         public int teamId, roomId;

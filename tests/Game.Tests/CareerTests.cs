@@ -64,6 +64,60 @@ namespace Game.Tests
             }
         }
 
+        // Job 21: a battle the player ends as its best (the play of the game) counts on the honour screen's MVP badge,
+        // and another player asking about him is told the same count.
+        [Fact]
+        public void BattleAsItsBestCountsOnTheMvpBadge()
+        {
+            m_session.LogIn();
+            server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
+            int mvps = me.mvpCount + 1;
+            MissionTests.PlayQuickMatch(m_session);
+            m_session.Click("PanelHall/head");
+            m_session.Frames(30);
+            try
+            {
+                m_session.Click("PanelCareerInfo/TitleList/ScrollDataGrid/Title/ToggleHonorInfo");
+                m_session.Frames(20);
+                Assert.Contains("txt_num \"MVP " + mvps + "/1\"", m_session.Screen());
+            }
+            finally
+            {
+                m_session.Click("PanelCareerInfo/btnback");
+                m_session.Frames(10);
+            }
+            lock (m_session.Server.World)
+                if (m_session.Server.World.FindByName("T21Viewer") == null)
+                    m_session.Server.World.Create("acct_T21Viewer", "T21Viewer");
+            using (RawPlayer other = new RawPlayer(m_session, "acct_T21Viewer"))
+            {
+                other.Send("tos_player_view_honor_badge", "player_id", me.id);
+                server::p_honor_badge_info mvp = ((server::p_honor_badge_info[])RawPlayer.Field(other.WaitFor("toc_player_view_honor_badge"), "infos"))[0];
+                Assert.Equal(("mvp", mvps), (mvp.reason, mvp.times));
+            }
+        }
+
+        // Job 21: the overview's Mode pick shows on its caption, though the overview rebuilds the options on the pick.
+        [Fact]
+        public void ModePickShowsOnTheCaption()
+        {
+            m_session.LogIn();
+            m_session.Click("PanelHall/head");
+            m_session.Frames(30);
+            try
+            {
+                Assert.True(Player.Host.Pick("PanelCareerInfo/PanelCareerOverall/Right/Mode", 1, m_session.Output), m_session.Output.ToString());
+                m_session.Frames(10);
+                Assert.Matches("Mode\\s+Label \"Rank Competition\"", m_session.Screen());
+            }
+            finally
+            {
+                Player.Host.Pick("PanelCareerInfo/PanelCareerOverall/Right/Mode", 0, m_session.Output);
+                m_session.Click("PanelCareerInfo/btnback");
+                m_session.Frames(10);
+            }
+        }
+
         // Job 21: the shop's hero screen has a badge tab, which shows the badge (talent) view it preloads.
         [Fact]
         public void BadgeTabOpensTheBadgeScreen()

@@ -388,7 +388,8 @@ namespace UnityEngine.UI
 
 	// A click opens the list (not drawn) as the child "Dropdown List", a Toggle "Item N: text" for each option; a
 	// tap on an item picks it and closes the list. A blank prefab's dropdown shows its caption on a child "Label",
-	// as the prefab would hold it.
+	// as the prefab would hold it. Clearing the options keeps the value, so a list rebuilt (ClearOptions, then
+	// AddOptions) shows the same pick again.
 	public class Dropdown : Selectable, IPointerClickHandler
 	{
 		[Serializable]
@@ -452,6 +453,6 @@ namespace UnityEngine.UI
 		public void Hide() { if (m_List != null) Destroy(m_List); m_List = null; }
 
 		public void AddOptions(List<OptionData> options) { this.options.AddRange(options); RefreshShownValue(); }
-		public void ClearOptions() { options.Clear(); m_Value = 0; RefreshShownValue(); }
+		public void ClearOptions() { options.Clear(); RefreshShownValue(); }
 	}
 }

@@ -35,7 +35,7 @@ public class ItemHeroMission : ItemRender
             ExtendFuncHelper.SetSprite(m_imgIcon, ResourceManager.LoadSprite("Role", strIconFileName));
         m_imgIcon.SetNativeSize();
         m_txtName.text = _data.hero.DispName;
-        p_item itemEntity = ItemDataManager.GetDepotItem(heroId);
+        p_item itemEntity = ItemDataManager.GetItemHeroByID(heroId);
         bool bIsForeverHero = ItemDataManager.IsForever(itemEntity);
         // The lock shows for any hero not owned permanently, and progress is shown only for
         // permanent heroes.

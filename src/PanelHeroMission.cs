@@ -163,7 +163,7 @@ public class PanelHeroMission : BasePanel
         }
         m_selectHeroMissiondata = (HeroMissionData)renderData;
 
-        p_item depot = ItemDataManager.GetDepotItem(m_selectHeroMissiondata.hero.ID);
+        p_item depot = ItemDataManager.GetItemHeroByID(m_selectHeroMissiondata.hero.ID);
 
 
         bool isUse = ItemDataManager.IsForever(depot);

@@ -107,7 +107,7 @@ public class PanelNewMall : BasePanel
         //钻石
         UGUIClickHandler.Get(m_tran.Find("modelPart/buyGrid/content/diamondBuy/Button")).onClick = (go, evt) =>
         {
-            BuySkinOrHero(EnumMoneyType.VOUNCH);
+            BuySkinOrHero(m_diaPay.text == "Buy w/Voucher" ? EnumMoneyType.VOUNCH : EnumMoneyType.DIAMOND);
             
         };
         UGUIClickHandler.Get(m_tran.Find("modelPart/buyGrid/content/pieceBuy/Button")).onClick = (go, evt) =>

@@ -21,23 +21,13 @@ namespace GameServer
 
         /// <summary>
         /// The p_group_equip_list slot an item goes to: its SubType (WEAPON1 ...), a skin to ROLE,
-        /// a chip to the first free CHIP0n.
+        /// a chip to the CHIP0n its SubType names (the chip there goes back to the depot).
         /// </summary>
-        static FieldInfo Slot(p_bag bag, Dictionary<string, string> row)
+        static FieldInfo Slot(Dictionary<string, string> row)
         {
             string sub = Cell(row, "SubType");
             if (sub == "SKIN")
                 sub = "ROLE";
-            if (Cell(row, "Type") == "CHIP" || sub.StartsWith("CHIP"))
-            {
-                for (int i = 1; i <= 6; i++)
-                {
-                    FieldInfo chip = typeof(p_group_equip_list).GetField("CHIP0" + i);
-                    if ((int)chip.GetValue(bag.equip_list) == 0)
-                        return chip;
-                }
-                return null;
-            }
             FieldInfo f = typeof(p_group_equip_list).GetField(sub);
             return f != null && f.FieldType == typeof(int) ? f : null;
         }
@@ -56,7 +46,7 @@ namespace GameServer
             if (group == 0 || (hero != 0 && hero != group))
                 return false;
             p_bag bag = Bag(s.Player, group);
-            FieldInfo slot = Slot(bag, row);
+            FieldInfo slot = Slot(row);
             if (slot == null)
                 return false;
             slot.SetValue(bag.equip_list, item.uid);
@@ -144,7 +134,7 @@ namespace GameServer
                 if (row == null || s.Player.items.Exists(i => i.item_id == id))
                     continue;
                 Give(s, id.ToString(), 1);
-                Slot(bag, row)?.SetValue(bag.equip_list, s.Player.items.Find(i => i.item_id == id).uid);
+                Slot(row)?.SetValue(bag.equip_list, s.Player.items.Find(i => i.item_id == id).uid);
             }
             s.Send(new toc_player_equip_bag { data = bag });
         }
@@ -183,10 +173,10 @@ namespace GameServer
             if (item == null || req.group == 0 || Tables.Row("ConfigItemChip", "ID", item.item_id.ToString()) == null)
                 return;
             p_bag bag = Bag(s.Player, req.group);
-            FieldInfo slot = Slot(bag, new Dictionary<string, string> { { "Type", "CHIP" } });
+            FieldInfo slot = Slot(ItemRow(item.item_id));
             if (slot == null)
             {
-                Err(s, "player", "equip_chip", "All chip slots are in use.");
+                Err(s, "player", "equip_chip", "This chip has no slot.");
                 return;
             }
             slot.SetValue(bag.equip_list, item.uid);

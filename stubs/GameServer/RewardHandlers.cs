@@ -16,11 +16,12 @@ namespace GameServer
             return Tables.Row("ConfigReward", "ID", reward ?? "") != null ? GiveReward(s, reward) : GiveList(s, reward);
         }
 
-        static int Progress(Player p, string cond, string param)
+        static int Progress(Player p, string cond, string param, int hero)
         {
             switch (cond)
             {
-                case "finish_game": case "game_mode": return p.matchCount;
+                // a hero's mission (its HeroId set) counts the battles played with that hero
+                case "finish_game": case "game_mode": return hero == 0 ? p.matchCount : p.history.FindAll(h => h.hero_id == hero).Count;
                 // battles of the rule param played to their end (a training battle's career mode is its rule)
                 case "hero_train": return p.history.FindAll(h => h.game_mode == param && !h.is_leave).Count;
                 case "win_game": return p.winCount;
@@ -28,6 +29,7 @@ namespace GameServer
                 case "vip": return p.data.vip_level;
                 case "daily_activity": return Activity(p, 1);
                 case "weekly_activity": return Activity(p, 2);
+                case "hero_activity": return HeroActivity(p, hero);
                 default: return 0;
             }
         }
@@ -42,7 +44,7 @@ namespace GameServer
                 p.missions[id] = m = new p_mission_data_toc { id = id, status = 1 };
             if (m.status < 3)
             {
-                m.progress = Math.Min(Progress(p, Cell(row, "Cond"), Cell(row, "Params")), Math.Max(1, IntCell(row, "Count")));
+                m.progress = Math.Min(Progress(p, Cell(row, "Cond"), Cell(row, "Params"), IntCell(row, "HeroId")), Math.Max(1, IntCell(row, "Count")));
                 m.status = m.progress >= Math.Max(1, IntCell(row, "Count")) ? 2 : 1;
             }
             return m;
@@ -164,7 +166,20 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Hero missions are the type 41 rows, per hero.
+        /// A hero's activity: the ActivityAdd of its taken missions (the stages its type 41 rows list).
+        /// </summary>
+        static int HeroActivity(Player p, int hero)
+        {
+            int sum = 0;
+            p_mission_data_toc m;
+            foreach (Dictionary<string, string> row in Tables.Rows("ConfigMission"))
+                if (hero != 0 && IntCell(row, "HeroId") == hero && p.missions.TryGetValue(IntCell(row, "ID"), out m) && m.status == 3)
+                    sum += IntCell(row, "ActivityAdd");
+            return sum;
+        }
+
+        /// <summary>
+        /// Hero missions are the type 41 rows, per hero; its activity opens the hero's type 42 rewards.
         /// </summary>
         static void On(Session s, tos_player_hero_mission_activity req)
         {
@@ -182,7 +197,7 @@ namespace GameServer
             }
             List<p_hero_mission_activity_data> list = new List<p_hero_mission_activity_data>();
             foreach (KeyValuePair<int, List<p_mission_data_toc>> kv in byHero)
-                list.Add(new p_hero_mission_activity_data { hero_id = kv.Key, mission = kv.Value.ToArray(), current_activity = kv.Value.FindAll(m => m.status == 3).Count });
+                list.Add(new p_hero_mission_activity_data { hero_id = kv.Key, mission = kv.Value.ToArray(), current_activity = HeroActivity(s.Player, kv.Key) });
             s.Send(new toc_player_hero_mission_activity { hero_mission_data = list.ToArray() });
         }
 

@@ -109,6 +109,98 @@ namespace Game.Tests
             Assert.DoesNotContain("of Striker", screen);
         }
 
+        /// <summary>Opens the heroes screen on this hero (the shop opens on the hero list once it was left from a hero's page).</summary>
+        void OpenHero(string name)
+        {
+            m_session.Click("count/downBarContent/btnShop");
+            m_session.Frames(30);
+            string panel = m_session.Screen().Contains("PanelHeroList\n") ? "PanelHeroList" : "PanelHero";
+            m_session.Click(HeroItem(m_session.Screen(), panel, name));
+            m_session.Frames(20);
+        }
+
+        // Job 3: a chip goes to the slot its SubType names: the Assault Chip (CHIP01) to slot 1, the Support Chip
+        // (CHIP03) to slot 3, whose tooltip then shows it; slot 2 stays empty.
+        [Fact]
+        public void ChipIsEquippedInTheSlotItsSubTypeNames()
+        {
+            MallTests.Own(m_session, "Striker");
+            NetClient.Send(new tos_player_gm { cmd = "add_item 7101 1" });
+            NetClient.Send(new tos_player_gm { cmd = "add_item 7103 1" });
+            m_session.Frames(10);
+            OpenHero("Striker");
+            m_session.Click("titles/chip");
+            m_session.Frames(20);
+            for (int i = 0; i < 2; i++)
+            {
+                m_session.Click("PanelHeroChip/group/ScrollDataGrid/content/item0");
+                m_session.Frames(10);
+                m_session.Click("PanelToolTip/btns/btnEquip");
+                m_session.Frames(30);
+            }
+            m_session.Click("PanelHeroChip/slots/slot3");
+            m_session.Frames(10);
+            Assert.Matches("PanelToolTipEquiped\\s+item\\s+imgChipIcon[\\s\\S]*?name \"Support Chip\"", m_session.Screen());
+            m_session.Click("PanelHero/btnBack");
+            m_session.Frames(20);
+            server::GameServer.Player me = MallTests.Me(m_session);
+            lock (m_session.Server.World)
+            {
+                server::p_group_equip_list chips = me.bags[1001].equip_list;
+                Assert.Equal(me.items.Find(i => i.item_id == 7101).uid, chips.CHIP01);
+                Assert.Equal(0, chips.CHIP02);
+                Assert.Equal(me.items.Find(i => i.item_id == 7103).uid, chips.CHIP03);
+            }
+        }
+
+        // Job 9: Striker owned for good opens his missions (ConfigMission 9510: four stages of games played with him,
+        // a game with another hero doesn't count); a battle with him finishes the first stage, which is claimed: its
+        // activity (5) shows on his reward box.
+        [Fact]
+        public void OwnedHerosMissionsCountHisBattlesAndAreClaimed()
+        {
+            MallTests.Own(m_session, "Striker");
+            MissionTests.PlayQuickMatch(m_session);
+            BattleTests battle = new BattleTests(m_session);
+            m_session.Click("PanelMain2/count/btnPVP");
+            Assert.True(battle.WaitFor("PanelSelectHero"), m_session.Screen());
+            battle.PickHero(ConfigManager.GetConfig<ConfigMall>().GetHeroMallLineByHeroId(1001));
+            battle.EndAndLeave();
+            int coins = MissionTests.Count(m_session, 5005);
+            m_session.Click("count/downBarContent/btnDailyTask");
+            m_session.Frames(30);
+            try
+            {
+                m_session.Click("PanelMissionAndAchieve/frame_corps_list/title/ToggleHeroMission");
+                m_session.Frames(30);
+                m_session.Click("PanelHeroMission/heroObj/ScrollDataGrid/content/heroItem0");
+                m_session.Frames(20);
+                Assert.Matches("missioindesc \"Striker: play games\"\\s+btnGet", m_session.Screen());
+                m_session.Click("PanelHeroMission/missionObj/ScrollDataGrid/content/HeroMissionItem0/btnGet");
+                m_session.Frames(30);
+                Assert.Contains("activeText \"5/10\"", m_session.Screen());
+                Assert.Equal(coins + 5, MissionTests.Count(m_session, 5005));
+                server::GameServer.Player me = MallTests.Me(m_session);
+                lock (m_session.Server.World)
+                {
+                    int games = me.history.FindAll(h => h.hero_id == 1001).Count;
+                    Assert.True(games < me.matchCount);
+                    Assert.Equal(System.Math.Min(3, games), me.missions[9512].progress);
+                }
+            }
+            finally
+            {
+                if (UnityEngine.GameObject.Find("PanelRewardItemTipsWithEffect/sure") != null)
+                    m_session.Click("PanelRewardItemTipsWithEffect/sure");
+                // back to the hero list, then to the hall
+                for (int i = 0; i < 2 && UnityEngine.GameObject.Find("PanelHeroMission/btnback") != null; i++)
+                {
+                    m_session.Click("PanelHeroMission/btnback");
+                    m_session.Frames(10);
+                }
+            }
+        }
+
         /// <summary>Sniper's weapons owned, as the heroes screen's title counts them of his two.</summary>
         int SniperWeapons()
         {

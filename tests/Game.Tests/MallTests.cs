@@ -317,6 +317,35 @@ namespace Game.Tests
             Assert.Equal(souls, Me(m_session).data.weapon_skin_soul);
         }
 
+        // Job 4: the New tab's featured hero (Medic, COIN#3000;DIAMOND#300) is bought on its diamond button with diamonds.
+        // (xunit runs a class's tests in the order of their ids: this one after BuyingWithoutEnoughDiamonds..., which
+        // wants Medic not owned.)
+        [Fact]
+        public void NewTabDiamondButtonSpendsDiamondsNotGold()
+        {
+            m_session.LogIn();
+            NetClient.Send(new tos_player_gm { cmd = "add_money DIAMOND 300" });
+            m_session.Frames(10);
+            server::GameServer.Player me = Me(m_session);
+            int diamond = me.data.diamond, coin = me.data.coin;
+            m_session.Click("count/downBarContent/btnMall");
+            m_session.Frames(30);
+            m_session.Click("malltabgroup/content/tabNew");
+            m_session.Frames(30);
+            Assert.Contains("Text \"Buy w/Diamond\"", m_session.Screen());
+            m_session.Click("PanelNewMall/modelPart/buyGrid/content/diamondBuy/Button");
+            m_session.Frames(20);
+            Assert.Contains("Spend 300Diamond to buy the hero <color=cyan>Medic</color>?", m_session.Screen());
+            m_session.Click("PanelTip/background/btnOk");
+            m_session.Frames(30);
+            if (m_session.Screen().Contains("PanelNewHeroSkinShare"))
+                m_session.Click("PanelNewHeroSkinShare/btnObj/btnOk");
+            Close();
+            Assert.Equal(diamond - 300, me.data.diamond);
+            Assert.Equal(coin, me.data.coin);
+            Assert.Equal(1, Count(m_session, 3));
+        }
+
         // The piece shop, from the mall's New tab.
         void OpenPieceShop()
         {

@@ -155,5 +155,58 @@ namespace Game.Tests
                 m_session.Frames(10);
             }
         }
+
+        // Job 9: the missions screen's Get Gold tab lists the resource guide's gold rows; a row's Go leads where it
+        // says, here into the daily missions' own panel (PanelDailyMission), whose back leads to the hall.
+        [Fact]
+        public void GetGoldRowGoesToDailyMissions()
+        {
+            m_session.LogIn();
+            m_session.Click("count/downBarContent/btnDailyTask");
+            m_session.Frames(30);
+            m_session.Click("PanelMissionAndAchieve/frame_corps_list/title/ToggleGetGold");
+            m_session.Frames(20);
+            try
+            {
+                Match row = Regex.Match(m_session.Screen(), "(render\\d+)\\s+goBtn\\s+txt_title \"Daily missions\"");
+                Assert.True(row.Success, m_session.Screen());
+                m_session.Click("PanelGetGold/ScrollDataGrid/content/" + row.Groups[1].Value + "/goBtn");
+                m_session.Frames(30);
+                Assert.Matches("PanelDailyMission\\s+ScrollView\\s+content\\s+item0[\\s\\S]*txtMissioinDesc \"Finish 3 games\"", m_session.Screen());
+            }
+            finally
+            {
+                m_session.Click(UnityEngine.GameObject.Find("PanelDailyMission/btnBack") != null ? "PanelDailyMission/btnBack" : "PanelMissionAndAchieve/btnback");
+                m_session.Frames(20);
+            }
+            Assert.NotNull(UnityEngine.GameObject.Find("PanelMain2/count/downBarContent/btnDailyTask"));
+        }
+
+        // Job 9: a quick match finishes the new-hand task "Finish your first game", whose reward is taken from the
+        // hall's new-hand task list: the row shows it taken.
+        [Fact]
+        public void NewHandTaskFinishedInABattleIsClaimed()
+        {
+            PlayQuickMatch(m_session);
+            m_session.Click("PanelMain2/count/rightBarContent/btnTaskNewHand");
+            m_session.Frames(30);
+            try
+            {
+                Assert.True(Regex.IsMatch(m_session.Screen(), "\\b301\\s+TextDec \"Finish your first game\"\\s+btn_get"), m_session.Screen());
+                int before = Count(m_session, 5005);
+                m_session.Click("PanelTaskNewHand/ListFrame/Content/301/btn_get");
+                m_session.Frames(30);
+                Assert.Equal(3, Me(m_session).missions[301].status);
+                Assert.Equal(before + 5, Count(m_session, 5005));
+                Assert.Matches("\\b301\\s+TextDec \"Finish your first game\"(?:(?!TextDec)[\\s\\S])*ImgGot", m_session.Screen());
+            }
+            finally
+            {
+                if (UnityEngine.GameObject.Find("PanelRewardItemTipsWithEffect/sure") != null)
+                    m_session.Click("PanelRewardItemTipsWithEffect/sure");
+                m_session.Click("PanelTaskNewHand/bg/close");
+                m_session.Frames(10);
+            }
+        }
     }
 }

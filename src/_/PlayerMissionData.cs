@@ -412,7 +412,8 @@ namespace 졶
         /// <summary>
         /// Full snapshot from the server. Only the newcomer list and the reward_num and
         /// reward_newHandNum counters are cleared here. Missions already present in m_missionDic
-        /// are skipped, so their status is not refreshed and they are not counted again. The daily,
+        /// are skipped but for refiling a newcomer one, so their status is not refreshed and they
+        /// are not counted again. The daily,
         /// grow and train counters keep any earlier value and keep growing.
         /// </summary>
         private static void Toc_player_mission_data(toc_player_mission_data data)
@@ -449,6 +450,10 @@ namespace 졶
                     {
                         singleton.reward_num += ((missionData.status == 2) ? 1 : 0);
                     }
+                }
+                else if (isNewHandTask(missionData.id))
+                {
+                    singleton.m_newHandMissionList.Add(missionData.id);
                 }
             }
 

@@ -412,8 +412,8 @@ namespace 졶
         /// <summary>
         /// Full snapshot from the server. Only the newcomer list and the reward_num and
         /// reward_newHandNum counters are cleared here. Missions already present in m_missionDic
-        /// are skipped but for refiling a newcomer one, so their status is not refreshed and they
-        /// are not counted again. The daily,
+        /// are skipped (a newcomer one is only filed again in the cleared newcomer list), so their
+        /// status is not refreshed and they are not counted again. The daily,
         /// grow and train counters keep any earlier value and keep growing.
         /// </summary>
         private static void Toc_player_mission_data(toc_player_mission_data data)

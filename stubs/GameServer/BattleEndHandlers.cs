@@ -80,12 +80,13 @@ namespace GameServer
         }
 
         /// <summary>
-        /// The round's result: the winner's camp wins the round (game score), then the round is done (state 4);
-        /// the highlight of the best player follows (show time, then the game info its recording starts from).
+        /// The round's result: the winner's camp wins the round (game score, each camp's score its kills, as the
+        /// battle is won), then the round is done (state 4); the highlight of the best player follows (show time,
+        /// then the game info its recording starts from).
         /// </summary>
         static void SendRoundResult(Session target, Fight f, int winCamp, ProtoDefs.SettleInfo best)
         {
-            target.Send(new toc_fight_game_score { camps = new[] { new p_camp_info { camp = 1, win = winCamp == 1 ? 1 : 0 }, new p_camp_info { camp = 2, win = winCamp == 2 ? 1 : 0 } } });
+            target.Send(new toc_fight_game_score { camps = Array.ConvertAll(new[] { 1, 2 }, c => new p_camp_info { camp = c, win = winCamp == c ? 1 : 0, kill = f.campKills[c], score = f.campKills[c] }) });
             target.Send(new toc_fight_state { state = new p_fight_state { state = 4, round = 1, last_win = winCamp, final_win = winCamp } });
             if (best == null)
                 return;
@@ -244,7 +245,9 @@ namespace GameServer
 
         /// <summary>
         /// The objective's state once the player's battle scene is loaded: the first target, locked until the
-        /// rule's begin time (ConfigGameRule Time_begin) has passed, and the time the round has left.
+        /// rule's begin time (ConfigGameRule Time_begin) has passed, the time the round has left, and the seconds a
+        /// camp holds the point to take it fully (ConfigGameRule ControlTime; the client reads a hundredth of it,
+        /// the seconds a percent takes).
         /// </summary>
         static void On(Session s, tos_fight_res_load_done req)
         {
@@ -252,9 +255,10 @@ namespace GameServer
             if (f == null || f.over)
                 return;
             float passed = (Environment.TickCount - f.start) / 1000f;
+            Dictionary<string, string> rule = Tables.Row("ConfigGameRule", "Type", f.rule);
             s.Send(new toc_fight_update_target
             {
-                target_id = 1, unlock_cd = Math.Max(0, IntCell(Tables.Row("ConfigGameRule", "Type", f.rule), "Time_begin") - passed), remain_time = Math.Max(0, f.roundTime - passed),
+                target_id = 1, control_time = FloatCell(rule, "ControlTime"), unlock_cd = Math.Max(0, IntCell(rule, "Time_begin") - passed), remain_time = Math.Max(0, f.roundTime - passed),
                 camp_list = new[] { new target_camp_data { camp = 1, actor_list = new int[0] }, new target_camp_data { camp = 2, actor_list = new int[0] } }
             });
         }

@@ -15,6 +15,12 @@ namespace GameServer
         /// </summary>
         const int RoundResultMs = 500, InterludeMs = 300, ReplayDelayMs = 3000;
 
+        /// <summary>
+        /// The seconds a camp holds an objective's point to take it fully: the server's own setting (the client's
+        /// tables hold none).
+        /// </summary>
+        const float ControlSeconds = 100;
+
         static int Kills(Fight f, long pid)
         {
             // the battle counts a hero's kills on its actor (Die)
@@ -246,8 +252,8 @@ namespace GameServer
         /// <summary>
         /// The objective's state once the player's battle scene is loaded: the first target, locked until the
         /// rule's begin time (ConfigGameRule Time_begin) has passed, the time the round has left, and the seconds a
-        /// camp holds the point to take it fully (ConfigGameRule ControlTime; the client reads a hundredth of it,
-        /// the seconds a percent takes).
+        /// camp holds the point to take it fully (ControlSeconds; the client reads a hundredth of it, the seconds a
+        /// percent takes).
         /// </summary>
         static void On(Session s, tos_fight_res_load_done req)
         {
@@ -255,10 +261,9 @@ namespace GameServer
             if (f == null || f.over)
                 return;
             float passed = (Environment.TickCount - f.start) / 1000f;
-            Dictionary<string, string> rule = Tables.Row("ConfigGameRule", "Type", f.rule);
             s.Send(new toc_fight_update_target
             {
-                target_id = 1, control_time = FloatCell(rule, "ControlTime"), unlock_cd = Math.Max(0, IntCell(rule, "Time_begin") - passed), remain_time = Math.Max(0, f.roundTime - passed),
+                target_id = 1, control_time = ControlSeconds, unlock_cd = Math.Max(0, IntCell(Tables.Row("ConfigGameRule", "Type", f.rule), "Time_begin") - passed), remain_time = Math.Max(0, f.roundTime - passed),
                 camp_list = new[] { new target_camp_data { camp = 1, actor_list = new int[0] }, new target_camp_data { camp = 2, actor_list = new int[0] } }
             });
         }

@@ -38,7 +38,7 @@ namespace GameServer
             return new p_team_player_info
             {
                 id = p.id, name = p.data.name, sex = p.data.sex, icon = p.data.icon, online = s.Server.Find(p.id) != null, fight = p.fight != null,
-                level = p.data.level, honor = p.data.honor, nick_name = p.data.nick_name, credit = 100, total_credit = 100, vip_level = p.data.vip_level, head_frame_id = p.data.head_frame_id
+                level = p.data.level, honor = p.data.honor, nick_name = p.data.nick_name, credit = p.credit, total_credit = p.totalCredit, vip_level = p.data.vip_level, head_frame_id = p.data.head_frame_id
             };
         }
 
@@ -76,6 +76,8 @@ namespace GameServer
                     return;
                 players = t.members.ConvertAll(id => s.World.Get(id));
             }
+            if (CreditLimited(s, players, new Fight { type = req.match_type == "pvp_4" ? "match#4" : req.match_type, rule = rule }))
+                return;
             // the client reads the ladder's fight ("pvp_4") as "match#4" (its settlement's score and rank-up)
             StartFight(s, players, req.match_type == "pvp_4" ? "match#4" : req.match_type, rule, MapFor(rule), null).stage = req.stage;
         }
@@ -267,6 +269,7 @@ namespace GameServer
             p.matchCount++;
             if (win)
                 p.winCount++;
+            ChangeCredit(p, f, leave);
         }
 
         /// <summary>

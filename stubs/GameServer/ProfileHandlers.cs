@@ -216,16 +216,58 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Every player keeps the full credit of 100: the stand-in records no misconduct.
+        /// A player's credit, total credit and log, as the battles he left or finished moved them (ChangeCredit).
         /// </summary>
         static void On(Session s, tos_player_view_credit_data req)
         {
-            s.Send(new toc_player_view_credit_data { player_id = req.player_id, credit = 100, total_credit = 100, infos = new p_credit_info[0] });
+            Player p = s.World.Get(req.player_id);
+            if (p != null)
+                s.Send(new toc_player_view_credit_data { player_id = p.id, credit = p.credit, total_credit = p.totalCredit, infos = p.creditLog.ToArray() });
         }
 
         static void On(Session s, tos_player_credit_history req)
         {
-            s.Send(new toc_player_credit_history { infos = new p_credit_info[0] });
+            if (s.Player != null)
+                s.Send(new toc_player_credit_history { infos = s.Player.creditLog.ToArray() });
+        }
+
+        /// <summary>
+        /// A battle's end for a player moves his credit by the ConfigCredit row of its mode and reason (a battle left
+        /// midway takes credit, a finished quick match gives it back), the credit kept within 0 and 100; the total
+        /// moves with it, and each change is logged.
+        /// </summary>
+        static void ChangeCredit(Player p, Fight f, bool leave)
+        {
+            Dictionary<string, string> row = Tables.Rows("ConfigCredit").Find(r => Cell(r, "GameMode") == CareerMode(f) && Cell(r, "Reason") == (leave ? "leave" : "finish"));
+            int add = row == null ? 0 : Math.Max(0, Math.Min(100, p.credit + IntCell(row, "Credit"))) - p.credit;
+            if (add == 0)
+                return;
+            p.credit += add;
+            p.totalCredit += add;
+            p.creditLog.Add(new p_credit_info { time = World.Now(), add_credit = add, credit = p.credit, cfg_id = IntCell(row, "ID") });
+        }
+
+        /// <summary>
+        /// A match of a mode that a player's credit tier (ConfigCreditLimit) or total credit tier
+        /// (ConfigCreditTotalLimit) limits is refused: every player of the match is told of each limited one.
+        /// </summary>
+        static bool CreditLimited(Session s, List<Player> players, Fight f)
+        {
+            string mode = CareerMode(f);
+            List<Player> limited = players.FindAll(p => LimitsMode("ConfigCreditLimit", p.credit, mode) || LimitsMode("ConfigCreditTotalLimit", p.totalCredit, mode));
+            foreach (Player q in limited)
+                foreach (Player p in players)
+                    Push(s, p.id, new toc_team_game_limit { game_mode = mode, is_team = p != q, player_id = q.id });
+            return limited.Count > 0;
+        }
+
+        /// <summary>
+        /// Whether the first row of a limit table whose Low to High holds the value lists the mode.
+        /// </summary>
+        static bool LimitsMode(string table, int value, string mode)
+        {
+            Dictionary<string, string> row = Tables.Rows(table).Find(r => value >= IntCell(r, "Low") && value <= IntCell(r, "High"));
+            return row != null && Array.IndexOf(Cell(row, "LimitGameModes").Split(';'), mode) >= 0;
         }
 
         static void On(Session s, tos_player_view_card_info req)

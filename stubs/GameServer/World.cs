@@ -42,6 +42,9 @@ namespace GameServer
         public Dictionary<int, p_signin_data_toc> signins = new Dictionary<int, p_signin_data_toc>();
         public List<p_quiz_info> quiz = new List<p_quiz_info>();
         public List<p_match_record> history = new List<p_match_record>();
+        // credit: the score (full at 100), the total (the sum of its changes) and the log of the changes, oldest first
+        public int credit = 100, totalCredit;
+        public List<p_credit_info> creditLog = new List<p_credit_info>();
         public int matchCount, winCount, lotteryPoints, likes;
         public p_timer_box_win_box_data[] winBoxes;
         // play: the team, room and battle the player is in (0/null when none)

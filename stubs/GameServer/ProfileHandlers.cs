@@ -203,11 +203,17 @@ namespace GameServer
             s.Send(new toc_player_view_hero_career_data { mode_data = data.ToArray(), player_id = p.id });
         }
 
+        /// <summary>
+        /// The player's 20 latest battles, oldest first: the client turns the list round to show the latest on top.
+        /// </summary>
         static void On(Session s, tos_player_view_match_history req)
         {
             Player p = s.World.Get(req.player_id);
-            if (p != null)
-                s.Send(new toc_player_view_match_history { player_id = p.id, records = p.history.GetRange(0, Math.Min(20, p.history.Count)).ToArray() });
+            if (p == null)
+                return;
+            List<p_match_record> latest = p.history.GetRange(0, Math.Min(20, p.history.Count));
+            latest.Reverse();
+            s.Send(new toc_player_view_match_history { player_id = p.id, records = latest.ToArray() });
         }
 
         /// <summary>

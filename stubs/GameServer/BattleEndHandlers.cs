@@ -24,15 +24,16 @@ namespace GameServer
 
         /// <summary>
         /// A hero's settlement row (its player_id is the actor, as the settlement's readers match it): the time in the battle, kills, and a score of 100 a kill and 1 a second,
-        /// with 50 more on the winning side.
+        /// with 50 more on the winning side. A player's hero gains a degree (the battles played with it) from the ones before.
         /// </summary>
-        static ProtoDefs.SettleInfo SettleOf(Fight f, p_fight_role r, float time, int winCamp)
+        static ProtoDefs.SettleInfo SettleOf(Fight f, Player p, p_fight_role r, float time, int winCamp)
         {
             int kills = Kills(f, r.pid);
             return new ProtoDefs.SettleInfo
             {
                 actor = r.id, player_id = r.id, hero_id = r.hero_id, life_time = time, used_seconds = time, head_kills = kills,
-                score = kills * 100 + (int)time + (r.camp == winCamp ? 50 : 0)
+                score = kills * 100 + (int)time + (r.camp == winCamp ? 50 : 0),
+                add_degree = p != null && r.hero_id != 0 ? 1 : 0, current_degree = p == null ? 0 : p.history.FindAll(h => h.hero_id == r.hero_id).Count
             };
         }
 
@@ -95,7 +96,7 @@ namespace GameServer
 
         /// <summary>
         /// Exp, gold and rank score for the battle: a second in it gives 1 exp, a kill 10, the end 20 to the winners
-        /// and 10 to the others; gold is half that; a ladder battle's rank score goes 15 up on a win and 10 down on a loss.
+        /// and 10 to the others; gold is half that; a ladder battle's rank score goes 15 up on a win and 10 down on a loss, its best with it.
         /// Weekly totals stop at the ConfigMisc caps.
         /// </summary>
         static toc_fight_end_settle_reward SettleReward(Session target, Player p, Fight f, p_fight_role r, bool win, float time)
@@ -112,11 +113,13 @@ namespace GameServer
             int honorOld = p.data.honor;
             if (CareerMode(f) == "ladder_fight")
                 p.data.honor = Math.Max(0, honorOld + (win ? 15 : -10));
+            p.data.honor_max = Math.Max(p.data.honor_max, p.data.honor);
             p.data.exp += exp;
             if (target != null)
             {
                 SendAttr(target, "add_exp", p.data.exp);
                 SendAttr(target, "honor", p.data.honor);
+                SendAttr(target, "honor_max", p.data.honor_max);
                 Give(target, "COIN", coin);
             }
             else

@@ -53,7 +53,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// No waiting for other players: the player's team (if the player leads one) enters a battle at once.
+        /// No waiting for other players: the player's team (if the player leads one) enters a battle at once; a ladder
+        /// search joins, on camp 2, a ladder battle still in its hero pick with no one on camp 2, so two players meet.
         /// </summary>
         static void On(Session s, tos_player_start_match req)
         {
@@ -77,7 +78,26 @@ namespace GameServer
                 players = t.members.ConvertAll(id => s.World.Get(id));
             }
             // the client reads the ladder's fight ("pvp_4") as "match#4" (its settlement's score and rank-up)
-            StartFight(s, players, req.match_type == "pvp_4" ? "match#4" : req.match_type, rule, MapFor(rule), null).stage = req.stage;
+            string type = req.match_type == "pvp_4" ? "match#4" : req.match_type;
+            Fight open = type != "match#4" ? null : new List<Fight>(s.Server.Fights.Values).Find(f => f.type == type && f.rule == rule && FightState(f).state == 2 && !new List<p_fight_role>(f.roles.Values).Exists(r => r.camp == 2));
+            if (open == null)
+            {
+                StartFight(s, players, type, rule, MapFor(rule), null).stage = req.stage;
+                return;
+            }
+            foreach (Player p in players)
+            {
+                int actor = open.actors.Count + 1;
+                while (open.actors.ContainsKey(actor))
+                    actor++;
+                p_fight_role r = NewRole(p, actor, 2, 0);
+                AddActor(open, r, false);
+                // those already in the battle see him join; he has himself in the game info he enters with
+                FightSend(s, open, new toc_fight_join { role = r });
+                open.roles[p.id] = r;
+                p.fight = open;
+                SendEnter(s, open, r);
+            }
         }
 
         static void On(Session s, tos_player_stop_match req)
@@ -103,27 +123,42 @@ namespace GameServer
             foreach (Player p in players)
             {
                 int camp = room != null && room.pos.ContainsKey(p.id) && room.pos[p.id] % 2 == 0 ? 2 : 1;
-                f.roles[p.id] = new p_fight_role
-                {
-                    id = actor++, pid = p.id, camp = camp, name = p.data.name, icon = p.data.icon, level = p.data.level, honor = p.data.honor,
-                    team_id = p.teamId, corps_id = p.corpsId, vip_level = p.data.vip_level, head_frame_id = p.data.head_frame_id, pos = new float[5], state = 1,
-                    hero_id = hero, select_hero_id = hero, disp_part = hero != 0 ? DispPart(p, hero) : null
-                };
+                f.roles[p.id] = NewRole(p, actor++, camp, hero);
                 AddActor(f, f.roles[p.id], false);
                 p.fight = f;
             }
             AddRobots(f, room);
             Server server = s.Server;
             foreach (p_fight_role r in f.roles.Values)
-            {
-                // The fight link is the stand-in's own address; the handle (rhd) names the actor.
-                Push(s, r.pid, new toc_fight_enter { type = type, rid = f.rid, map = map, rule = rule, myid = r.id, round_time = f.roundTime, server_addr = server.Battle.Address.Address.ToString(), server_port = server.Battle.Address.Port, rhd = (uint)r.id });
-                // The game info follows on the fight link (held until the client's first message there), so it comes
-                // before the heroes' places that answer that message: the client keeps it while it loads the map.
-                server.Battle.Send(f, r.pid, GameInfo(f));
-            }
+                SendEnter(s, f, r);
             f.timer = new Timer(o => { lock (server.World) EndFight(server, f, 0); }, null, (int)(f.roundTime * 1000), Timeout.Infinite);
             return f;
+        }
+
+        /// <summary>
+        /// A player's role in a battle as the actor given, on the camp given, with the hero given (0: picked in it).
+        /// </summary>
+        static p_fight_role NewRole(Player p, int actor, int camp, int hero)
+        {
+            return new p_fight_role
+            {
+                id = actor, pid = p.id, camp = camp, name = p.data.name, icon = p.data.icon, level = p.data.level, honor = p.data.honor,
+                team_id = p.teamId, corps_id = p.corpsId, vip_level = p.data.vip_level, head_frame_id = p.data.head_frame_id, pos = new float[5], state = 1,
+                hero_id = hero, select_hero_id = hero, disp_part = hero != 0 ? DispPart(p, hero) : null
+            };
+        }
+
+        /// <summary>
+        /// A player enters the battle as his role.
+        /// </summary>
+        static void SendEnter(Session s, Fight f, p_fight_role r)
+        {
+            Server server = s.Server;
+            // The fight link is the stand-in's own address; the handle (rhd) names the actor.
+            Push(s, r.pid, new toc_fight_enter { type = f.type, rid = f.rid, map = f.map, rule = f.rule, myid = r.id, round_time = f.roundTime, server_addr = server.Battle.Address.Address.ToString(), server_port = server.Battle.Address.Port, rhd = (uint)r.id });
+            // The game info follows on the fight link (held until the client's first message there), so it comes
+            // before the heroes' places that answer that message: the client keeps it while it loads the map.
+            server.Battle.Send(f, r.pid, GameInfo(f));
         }
 
         /// <summary>
@@ -294,7 +329,7 @@ namespace GameServer
             foreach (p_fight_role r in Heroes(f))
             {
                 players.Add(new p_result_player { name = r.name, player_id = r.pid, game_time = time, actor_id = r.id, level = r.level, camp = r.camp, icon = r.icon, hero_type = r.hero_id, vip_level = r.vip_level, head_frame_id = r.head_frame_id });
-                info.Add(SettleOf(f, r, time, winCamp));
+                info.Add(SettleOf(f, server.World.Get(r.pid), r, time, winCamp));
             }
             RankSettle(info);
             // the best is the first ranked with a hero (a player who never picked one has nothing to show)

@@ -127,9 +127,12 @@ namespace Game.Tests
             m_battle.EndAndLeave();
         }
 
-        // Job 14: a ladder win from a rank score of 0 shows the score's change on the settlement and pops the rank-up.
+        // Jobs 14, 20: a ladder win from a rank score of 0 shows the score's change on the settlement and pops the
+        // rank-up; the career's best score follows the score up. A ladder search made while another player's ladder
+        // battle is in its hero pick joins it on camp 2; he wins it (the GM end on a 0:0 tie goes to its caller's
+        // camp) and the player's score drops by 10, in red on the settlement, in the career below the best.
         [Fact]
-        public void LadderWinShowsScoreAndRankUp()
+        public void LadderWinAndLossMoveTheRankScore()
         {
             m_session.LogIn();
             while (PlayerSystem.roleData.level < ConfigMisc.GetInt("min_match_level"))
@@ -137,11 +140,7 @@ namespace Game.Tests
             if (m_session.Screen().Contains("PanelLevelOpenTip"))
                 m_session.Click("PanelLevelOpenTip/btnClose");
             m_session.Click("PanelMain2/count/btnMatch");
-            Assert.True(m_battle.WaitFor("PanelSelectHero", 60), m_session.Screen());
-            m_session.Click("PanelSelectHero/count/Heros/content/btnHero1003");
-            m_session.Frames(10);
-            m_session.Click("PanelSelectHero/count/btnOK");
-            Assert.True(m_battle.WaitFor("PanelSBattle"), m_session.Screen());
+            PickLadderHero();
             GmTests.Run(m_session, "fight", "end_fight");
             Assert.True(m_battle.WaitFor("LeaveGame"), m_session.Screen());
             Assert.Contains("Lab_Score \"0<color='#FFE300'>+15</color>\"", m_session.Screen());
@@ -149,6 +148,46 @@ namespace Game.Tests
             m_session.Click("PanelScoreUp/Bg");
             m_session.Click("PanelRaise/Top/LeaveGame");
             Assert.True(m_battle.WaitFor("PanelMain2"), m_session.Screen());
+            CareerShowsScore(15, 15);
+            lock (m_session.Server.World)
+                if (m_session.Server.World.FindByName("Ladder1") == null)
+                    m_session.Server.World.Create("acct_Ladder1", "Ladder1");
+            using (RawPlayer foe = new RawPlayer(m_session, "acct_Ladder1"))
+            {
+                // the first searcher starts a battle at once; the player's search (as StartLadderMatch sends it) joins it
+                foe.Send("tos_player_start_match", "match_type", "pvp_4", "rules", new[] { "ow" });
+                Assert.NotNull(foe.WaitFor("toc_fight_enter", "myid", 1));
+                NetClient.Send(new tos_player_start_match { match_type = "pvp_4", rules = new[] { "ow" } });
+                PickLadderHero();
+                Assert.Equal(2, HeroMain.singleton.heroData.camp);
+                Assert.Contains(global::졶.WorldManager.singleton.GetHeroList(), h => h.heroData.pid == m_session.Server.World.FindByName("Ladder1").id);
+                foe.Send("tos_player_gm", "cmd", "end_fight");
+                Assert.True(m_battle.WaitFor("LeaveGame"), m_session.Screen());
+                Assert.Contains("Result \"Defeat\"", m_session.Screen());
+                Assert.Contains("Lab_Score \"15<color='#FF0000'>-10</color>\"", m_session.Screen());
+                m_session.Click("PanelRaise/Top/LeaveGame");
+                Assert.True(m_battle.WaitFor("PanelMain2"), m_session.Screen());
+            }
+            CareerShowsScore(5, 15);
+        }
+
+        void PickLadderHero()
+        {
+            Assert.True(m_battle.WaitFor("PanelSelectHero", 60), m_session.Screen());
+            m_session.Click("PanelSelectHero/count/Heros/content/btnHero1003");
+            m_session.Frames(10);
+            m_session.Click("PanelSelectHero/count/btnOK");
+            Assert.True(m_battle.WaitFor("PanelSBattle"), m_session.Screen());
+        }
+
+        void CareerShowsScore(int score, int best)
+        {
+            m_session.Click("PanelHall/head");
+            m_session.Frames(40);
+            Assert.Matches("ItemCredit\\s+Val \"" + score + "\"", m_session.Screen());
+            Assert.Matches("ItemMaxCredit\\s+Val \"" + best + "\"", m_session.Screen());
+            m_session.Click("PanelCareerInfo/btnback");
+            m_session.Frames(30);
         }
 
         // Job 17 in a battle: two chat lines show, an empty one is not sent, and a quick phrase goes to the team.

@@ -8,8 +8,30 @@ namespace Game.Tests
     public class RankTests
     {
         readonly Session m_session;
+        readonly BattleTests m_battle;
 
-        public RankTests(Session session) { m_session = session; }
+        public RankTests(Session session)
+        {
+            m_session = session;
+            m_battle = new BattleTests(session);
+        }
+
+        // Jobs 14, 20: the settlement's personal page shows the battle's hero degree gain on the degree before it (the
+        // battles played with the hero).
+        [Fact]
+        public void SettlementShowsTheHerosDegreeGain()
+        {
+            ConfigMallLine hero = m_battle.EnterBattle();
+            m_battle.PickHero(hero);
+            server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
+            int before = me.history.Count(h => h.hero_id == hero.HeroId);
+            GmTests.Run(m_session, "fight", "end_fight");
+            Assert.True(m_battle.WaitFor("LeaveGame"), m_session.Screen());
+            Assert.Contains("addDegree \"+1\"", m_session.Screen());
+            Assert.Contains("currentDegree \"" + (before + 1) + "/", m_session.Screen());
+            m_session.Click("PanelRaise/Top/LeaveGame");
+            Assert.True(m_battle.WaitFor("PanelMain2"), m_session.Screen());
+        }
 
         // Job 20: the rank list opens from the main hall; picking the coin board fetches that board
         // and shows the player's own place and coin as the server ranks them.

@@ -17,7 +17,7 @@ namespace Game.Tests
         }
 
         // Jobs 14, 20: the settlement's personal page shows the battle's hero degree gain on the degree before it (the
-        // battles played with the hero).
+        // battles played with the hero); the battle that reaches the first ConfigHeroDegree level (3) pops its rise.
         [Fact]
         public void SettlementShowsTheHerosDegreeGain()
         {
@@ -29,6 +29,7 @@ namespace Game.Tests
             Assert.True(m_battle.WaitFor("LeaveGame"), m_session.Screen());
             Assert.Contains("addDegree \"+1\"", m_session.Screen());
             Assert.Contains("currentDegree \"" + (before + 1) + "/", m_session.Screen());
+            Assert.Equal(before + 1 == 3, m_session.Screen().Contains("PanelDegreeLevelUp"));
             m_session.Click("PanelRaise/Top/LeaveGame");
             Assert.True(m_battle.WaitFor("PanelMain2"), m_session.Screen());
         }

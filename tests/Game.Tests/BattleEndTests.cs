@@ -1,6 +1,7 @@
 extern alias server;
 using System;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -401,6 +402,24 @@ namespace Game.Tests
                 Assert.True(mate.history.Count > 0 && mate.history[0].is_leave);
                 LeaveRoom();
             }
+        }
+
+        // Jobs 14, 20: the settlement's personal page shows the battle's hero degree gain on the degree before it (the
+        // battles played with the hero); the battle that reaches the first ConfigHeroDegree level (10) pops its rise.
+        [Fact]
+        public void SettlementShowsTheHerosDegreeGain()
+        {
+            ConfigMallLine hero = m_battle.EnterBattle();
+            m_battle.PickHero(hero);
+            server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
+            int before = me.history.Count(h => h.hero_id == hero.HeroId);
+            GmTests.Run(m_session, "fight", "end_fight");
+            Assert.True(m_battle.WaitFor("LeaveGame"), m_session.Screen());
+            Assert.Contains("addDegree \"+1\"", m_session.Screen());
+            Assert.Contains("currentDegree \"" + (before + 1) + "/", m_session.Screen());
+            Assert.Equal(before + 1 == 10, m_session.Screen().Contains("PanelDegreeLevelUp"));
+            m_session.Click("PanelRaise/Top/LeaveGame");
+            Assert.True(m_battle.WaitFor("PanelMain2"), m_session.Screen());
         }
     }
 }

@@ -8,31 +8,8 @@ namespace Game.Tests
     public class RankTests
     {
         readonly Session m_session;
-        readonly BattleTests m_battle;
 
-        public RankTests(Session session)
-        {
-            m_session = session;
-            m_battle = new BattleTests(session);
-        }
-
-        // Jobs 14, 20: the settlement's personal page shows the battle's hero degree gain on the degree before it (the
-        // battles played with the hero); the battle that reaches the first ConfigHeroDegree level (3) pops its rise.
-        [Fact]
-        public void SettlementShowsTheHerosDegreeGain()
-        {
-            ConfigMallLine hero = m_battle.EnterBattle();
-            m_battle.PickHero(hero);
-            server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
-            int before = me.history.Count(h => h.hero_id == hero.HeroId);
-            GmTests.Run(m_session, "fight", "end_fight");
-            Assert.True(m_battle.WaitFor("LeaveGame"), m_session.Screen());
-            Assert.Contains("addDegree \"+1\"", m_session.Screen());
-            Assert.Contains("currentDegree \"" + (before + 1) + "/", m_session.Screen());
-            Assert.Equal(before + 1 == 3, m_session.Screen().Contains("PanelDegreeLevelUp"));
-            m_session.Click("PanelRaise/Top/LeaveGame");
-            Assert.True(m_battle.WaitFor("PanelMain2"), m_session.Screen());
-        }
+        public RankTests(Session session) { m_session = session; }
 
         // Job 20: the rank list opens from the main hall; picking the coin board fetches that board
         // and shows the player's own place and coin as the server ranks them.

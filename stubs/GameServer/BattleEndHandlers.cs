@@ -155,6 +155,14 @@ namespace GameServer
         }
 
         /// <summary>
+        /// Milliseconds the round result shows on the attack_rank rule (the ConfigGameRule Type the client shows
+        /// PanelRankScore for): its score board comes in 2 s after its round label, scaled in over 0.5 s, and goes 2 s
+        /// after it came, at the round end's half speed: in from the player's 150th frame to his 240th, a frame being
+        /// about 10 ms of wall time here.
+        /// </summary>
+        const int RankScoreMs = 2000;
+
+        /// <summary>
         /// The end after the round result: the play of the game is prepared, its replay starts after the
         /// interlude, replays the best player's highlight and stops when it has run as long as the client plays it
         /// (Time_video less the client's delay); a player who skipped it is left out, and so is one who never picked
@@ -178,10 +186,11 @@ namespace GameServer
                     }
             }, null, ms, Timeout.Infinite));
             List<long> heroless = ids.FindAll(id => f.roles[id].hero_id == 0);
-            at(RoundResultMs, (s, id) => SendPlayOfTheGame(s, f, winCamp, heroless.Contains(id) ? null : best, held[id]));
-            at(RoundResultMs + InterludeMs, (s, id) => s.Send(new toc_fight_start_video()));
+            int shown = f.rule == "attack_rank" ? RankScoreMs : RoundResultMs;
+            at(shown, (s, id) => SendPlayOfTheGame(s, f, winCamp, heroless.Contains(id) ? null : best, held[id]));
+            at(shown + InterludeMs, (s, id) => s.Send(new toc_fight_start_video()));
             int length = Math.Max(0, (int)(video * 1000) - ReplayDelayMs);
-            at(RoundResultMs + InterludeMs + length, (s, id) => s.Send(new toc_fight_stop_video()));
+            at(shown + InterludeMs + length, (s, id) => s.Send(new toc_fight_stop_video()));
             // meanwhile the best player's highlight is sent again as it ran, its last part as long as the replay
             int[] h = best == null ? null : Highlight(f, best.actor);
             for (int i = h == null ? 0 : h[0]; h != null && i <= h[1]; i++)
@@ -189,7 +198,7 @@ namespace GameServer
                 toc_fight_base msg = f.sent[i].Value;
                 int offset = f.sent[i].Key - f.sent[h[1]].Key + length - 100;
                 if (offset >= 0)
-                    at(RoundResultMs + InterludeMs + offset, (s, id) => s.Send(msg));
+                    at(shown + InterludeMs + offset, (s, id) => s.Send(msg));
             }
         }
 

@@ -159,7 +159,8 @@ namespace Game.Tests
         }
 
         // Job 20: a room battle on the Competition group's attack_rank rule ends its round in PanelRankScore with
-        // each camp's score, its kills: the player's 1 (the robot killed) and the robot's side's 0.
+        // each camp's score, its kills: the player's 1 (the robot killed) and the robot's side's 0, on its board
+        // before the play of the game.
         [Fact]
         public void AttackRankBattleShowsRankScore()
         {
@@ -179,6 +180,15 @@ namespace Game.Tests
             // the scores are the board's number sprites (art, not here), named by the panel's first two values
             object[] shown = UIManager.GetPanel<PanelRankScore>().m_params;
             Assert.Equal(new object[] { 1, 0 }, new[] { shown[0], shown[1] });
+            // its board (bg: the title and both scores) comes in after the round label, before the play of the game
+            string screen = m_session.Screen();
+            for (int i = 0; i < 60 && !screen.Contains("PanelRankScore\n      bg") && !screen.Contains("PanelPlayOfTheGame"); i++)
+            {
+                m_session.Frames(5);
+                screen = m_session.Screen();
+            }
+            Assert.Contains("PanelRankScore\n      bg\n        Text \"Score\"", screen);
+            Assert.Contains("myScore\n        enemyScore", screen);
             Assert.True(WaitFor("LeaveGame"), m_session.Screen());
             m_session.Click("PanelRaise/Top/LeaveGame");
             Assert.True(WaitFor("PanelPersonRoom"), m_session.Screen());

@@ -317,14 +317,15 @@ namespace Game.Tests
             Assert.Equal(souls, Me(m_session).data.weapon_skin_soul);
         }
 
-        // Job 4: the New tab's featured hero (Medic, COIN#3000;DIAMOND#300) is bought on its diamond button with diamonds.
+        // Job 4: the New tab's featured hero (Medic, COIN#3000;DIAMOND#300) is bought on its diamond button with diamonds;
+        // the tab's skin card, his skin Medic Nightfall, says "Must have hero" until then and sells for 600 diamonds after.
         // (xunit runs a class's tests in the order of their ids: this one after BuyingWithoutEnoughDiamonds..., which
         // wants Medic not owned.)
         [Fact]
         public void NewTabDiamondButtonSpendsDiamondsNotGold()
         {
             m_session.LogIn();
-            NetClient.Send(new tos_player_gm { cmd = "add_money DIAMOND 300" });
+            NetClient.Send(new tos_player_gm { cmd = "add_money DIAMOND 900" });
             m_session.Frames(10);
             server::GameServer.Player me = Me(m_session);
             int diamond = me.data.diamond, coin = me.data.coin;
@@ -333,6 +334,11 @@ namespace Game.Tests
             m_session.Click("malltabgroup/content/tabNew");
             m_session.Frames(30);
             Assert.Contains("Text \"Buy w/Diamond\"", m_session.Screen());
+            m_session.Click("PanelNewMall/HeroTab/content/Skin");
+            m_session.Frames(20);
+            Assert.Matches("checkbtn\\s+Text \"Must have hero\"", m_session.Screen());
+            m_session.Click("PanelNewMall/HeroTab/content/Hero");
+            m_session.Frames(20);
             m_session.Click("PanelNewMall/modelPart/buyGrid/content/diamondBuy/Button");
             m_session.Frames(20);
             Assert.Contains("Spend 300Diamond to buy the hero <color=cyan>Medic</color>?", m_session.Screen());
@@ -340,10 +346,21 @@ namespace Game.Tests
             m_session.Frames(30);
             if (m_session.Screen().Contains("PanelNewHeroSkinShare"))
                 m_session.Click("PanelNewHeroSkinShare/btnObj/btnOk");
-            Close();
             Assert.Equal(diamond - 300, me.data.diamond);
+            m_session.Click("PanelNewMall/HeroTab/content/Skin");
+            m_session.Frames(20);
+            m_session.Click("PanelNewMall/modelPart/buyGrid/content/diamondBuy/Button");
+            m_session.Frames(20);
+            Assert.Contains("Spend 600Diamond to buy the skin <color=cyan>Medic Nightfall</color>?", m_session.Screen());
+            m_session.Click("PanelTip/background/btnOk");
+            m_session.Frames(30);
+            if (m_session.Screen().Contains("PanelNewHeroSkinShare"))
+                m_session.Click("PanelNewHeroSkinShare/btnObj/btnOk");
+            Close();
+            Assert.Equal(diamond - 900, me.data.diamond);
             Assert.Equal(coin, me.data.coin);
             Assert.Equal(1, Count(m_session, 3));
+            Assert.Equal(1, Count(m_session, 2114));
         }
 
         // The piece shop, from the mall's New tab.

@@ -52,6 +52,35 @@ namespace Game.Tests
             m_session.Frames(10);
         }
 
+        // Job 20: the rank score board ranks the players by rank score, each row with its score's tier; another
+        // player's ladder win (15) puts him above the player.
+        [Fact]
+        public void RankScoreBoardShowsScoresWithTiers()
+        {
+            m_session.LogIn();
+            server::GameServer.Player me = m_session.Server.World.Get(PlayerSystem.roleId);
+            Assert.True(me.data.honor < 15);
+            lock (m_session.Server.World)
+                if (m_session.Server.World.FindByName("Ranked1") == null)
+                    m_session.Server.World.Create("acct_Ranked1", "Ranked1");
+            using (RawPlayer other = new RawPlayer(m_session, "acct_Ranked1"))
+            {
+                other.Send("tos_player_start_match", "match_type", "pvp_4", "rules", new[] { "ow" });
+                Assert.NotNull(other.WaitFor("toc_fight_enter"));
+                other.Send("tos_player_gm", "cmd", "end_fight");
+                Assert.NotNull(other.WaitFor("toc_fight_game_result"));
+            }
+            m_session.Click("PanelMain2/count/rightBarContent/btnRank");
+            m_session.Frames(20);
+            m_session.Click("PanelRankList2/RankLists/content/ItemRankList2");
+            m_session.Frames(20);
+            string screen = m_session.Screen();
+            Assert.Contains("txtMyScore \"My Honor:" + me.data.honor + "\"", screen);
+            Assert.Matches("Text \"Ranked1\"\\s+acPoint \"15-Bronze1\"[\\s\\S]*Text \"" + me.data.name + "\"\\s+acPoint \"" + me.data.honor + "-Bronze1\"", screen);
+            m_session.Click("PanelRankList2/btnBack");
+            m_session.Frames(10);
+        }
+
         // Job 20: a finished season (ConfigRankSeason) brings its reward screen; the reward is taken and
         // the next season's screen follows. Its honor reset came with the login, whose check showed last season's rank.
         [Fact]

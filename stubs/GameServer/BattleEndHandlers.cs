@@ -103,7 +103,8 @@ namespace GameServer
 
         /// <summary>
         /// Exp, gold and rank score for the battle: a second in it gives 1 exp, a kill 10, the end 20 to the winners
-        /// and 10 to the others; gold is half that; a ladder battle's rank score goes 15 up on a win and 10 down on a loss, its best with it.
+        /// and 10 to the others; gold is half that; a ladder battle's rank score goes 15 up on a win and 10 down on a loss, its best with it
+        /// (not in one a player left: sceneClose).
         /// Weekly totals stop at the ConfigMisc caps.
         /// </summary>
         static toc_fight_end_settle_reward SettleReward(Session target, Player p, Fight f, p_fight_role r, bool win, float time)
@@ -118,7 +119,7 @@ namespace GameServer
             p.options["week_added_exp"] = weekExp + exp;
             p.data.week_added_coin += coin;
             int honorOld = p.data.honor;
-            if (CareerMode(f) == "ladder_fight")
+            if (CareerMode(f) == "ladder_fight" && !f.sceneClose)
                 p.data.honor = Math.Max(0, honorOld + (win ? 15 : -10));
             p.data.honor_max = Math.Max(p.data.honor_max, p.data.honor);
             p.data.exp += exp;

@@ -255,6 +255,11 @@ namespace GameServer
         }
 
         /// <summary>
+        /// The seconds a closing ladder battle (one left by a player) lasts.
+        /// </summary>
+        const int SceneCloseSeconds = 10;
+
+        /// <summary>
         /// Leaving a battle takes the player back to the hall (JSON player.leave_scene); a battle left
         /// by everyone ends.
         /// </summary>
@@ -281,6 +286,14 @@ namespace GameServer
             {
                 f.over = true;
                 f.timer.Dispose();
+            }
+            // a ladder battle left midway by one who has others stay closes: they see its countdown (PanelMatchEndTip)
+            // and it ends when that runs out, moving no rank score
+            else if (!f.over && !f.sceneClose && CareerMode(f) == "ladder_fight")
+            {
+                f.sceneClose = true;
+                FightSend(s, f, new toc_fight_scene_close { delay_time = SceneCloseSeconds });
+                f.timer.Change(SceneCloseSeconds * 1000, Timeout.Infinite);
             }
         }
 

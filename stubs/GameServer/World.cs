@@ -98,6 +98,8 @@ namespace GameServer
         public Dictionary<long, p_fight_role> roles = new Dictionary<long, p_fight_role>();
         public System.Threading.Timer timer;
         public bool over;
+        // a ladder battle a player left midway: it ends after toc_fight_scene_close's delay, moving no rank score
+        public bool sceneClose;
         public Dictionary<long, bool> kickVote;
         public long kicked;
         // battle end and watching: players watching, the timers of the end's steps and of votes, who skipped the play of the game

@@ -172,6 +172,36 @@ namespace Game.Tests
             CareerShowsScore(5, 15);
         }
 
+        // Job 14: when the other player leaves a ladder battle midway, the one who stays sees PanelMatchEndTip's
+        // countdown, and the battle ends when it runs out, moving no rank score.
+        [Fact]
+        public void LadderBattleLeftByTheOtherEndsWithoutRankScore()
+        {
+            m_session.LogIn();
+            while (PlayerSystem.roleData.level < ConfigMisc.GetInt("min_match_level"))
+                GmTests.Run(m_session, "role", "level " + (PlayerSystem.roleData.level + 1));
+            if (m_session.Screen().Contains("PanelLevelOpenTip"))
+                m_session.Click("PanelLevelOpenTip/btnClose");
+            lock (m_session.Server.World)
+                if (m_session.Server.World.FindByName("Ladder2") == null)
+                    m_session.Server.World.Create("acct_Ladder2", "Ladder2");
+            int honor = PlayerSystem.roleData.honor;
+            using (RawPlayer foe = new RawPlayer(m_session, "acct_Ladder2"))
+            {
+                foe.Send("tos_player_start_match", "match_type", "pvp_4", "rules", new[] { "ow" });
+                Assert.NotNull(foe.WaitFor("toc_fight_enter", "myid", 1));
+                NetClient.Send(new tos_player_start_match { match_type = "pvp_4", rules = new[] { "ow" } });
+                PickLadderHero();
+                foe.Send("tos_fight_leave");
+                Assert.True(m_battle.WaitFor("Someone left the match. This match won't be counted."), m_session.Screen());
+                Assert.Contains("textUp \"Match ends in: ", m_session.Screen());
+                Assert.True(m_battle.WaitFor("LeaveGame", 100), m_session.Screen());
+                Assert.Contains("Lab_Score \"" + honor + "<color='#FFE300'>+0</color>\"", m_session.Screen());
+                m_session.Click("PanelRaise/Top/LeaveGame");
+                Assert.True(m_battle.WaitFor("PanelMain2"), m_session.Screen());
+            }
+        }
+
         void PickLadderHero()
         {
             Assert.True(m_battle.WaitFor("PanelSelectHero", 60), m_session.Screen());

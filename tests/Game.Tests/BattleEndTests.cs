@@ -136,10 +136,7 @@ namespace Game.Tests
         public void LadderWinAndLossMoveTheRankScore()
         {
             m_session.LogIn();
-            while (PlayerSystem.roleData.level < ConfigMisc.GetInt("min_match_level"))
-                GmTests.Run(m_session, "role", "level " + (PlayerSystem.roleData.level + 1));
-            if (m_session.Screen().Contains("PanelLevelOpenTip"))
-                m_session.Click("PanelLevelOpenTip/btnClose");
+            ReachMatchLevel(m_session);
             m_session.Click("PanelMain2/count/btnMatch");
             PickLadderHero();
             GmTests.Run(m_session, "fight", "end_fight");
@@ -178,10 +175,7 @@ namespace Game.Tests
         public void LadderBattleLeftByTheOtherEndsWithoutRankScore()
         {
             m_session.LogIn();
-            while (PlayerSystem.roleData.level < ConfigMisc.GetInt("min_match_level"))
-                GmTests.Run(m_session, "role", "level " + (PlayerSystem.roleData.level + 1));
-            if (m_session.Screen().Contains("PanelLevelOpenTip"))
-                m_session.Click("PanelLevelOpenTip/btnClose");
+            ReachMatchLevel(m_session);
             lock (m_session.Server.World)
                 if (m_session.Server.World.FindByName("Ladder2") == null)
                     m_session.Server.World.Create("acct_Ladder2", "Ladder2");
@@ -200,6 +194,15 @@ namespace Game.Tests
                 m_session.Click("PanelRaise/Top/LeaveGame");
                 Assert.True(m_battle.WaitFor("PanelMain2"), m_session.Screen());
             }
+        }
+
+        /// <summary>Raises the player to the level the matches open at (GM), closing the level's tip.</summary>
+        internal static void ReachMatchLevel(Session session)
+        {
+            while (PlayerSystem.roleData.level < ConfigMisc.GetInt("min_match_level"))
+                GmTests.Run(session, "role", "level " + (PlayerSystem.roleData.level + 1));
+            if (session.Screen().Contains("PanelLevelOpenTip"))
+                session.Click("PanelLevelOpenTip/btnClose");
         }
 
         void PickLadderHero()

@@ -19,10 +19,7 @@ namespace Game.Tests
             BattleTests battle = new BattleTests(m_session);
             m_session.LogIn();
             server::GameServer.Player me = MissionTests.Me(m_session);
-            while (PlayerSystem.roleData.level < ConfigMisc.GetInt("min_match_level"))
-                GmTests.Run(m_session, "role", "level " + (PlayerSystem.roleData.level + 1));
-            if (m_session.Screen().Contains("PanelLevelOpenTip"))
-                m_session.Click("PanelLevelOpenTip/btnClose");
+            BattleEndTests.ReachMatchLevel(m_session);
             ConfigCreditLimit limit = ConfigManager.GetConfig<ConfigCreditLimit>();
             int credit = me.credit;
             while (!limit.IsLimitMode("ladder_fight", me.credit))

@@ -57,6 +57,7 @@ public partial class AchieveManager
         m_levelRewarded.AddRange(proto.level_rewarded);
 
         m_dicAchievement.Clear();
+        m_rewardNum = 0;
         for (int i = 0; i < proto.achieve_list.Length; ++i)
         {
             p_achievement achieve = new p_achievement();
@@ -66,8 +67,8 @@ public partial class AchieveManager
             m_dicAchievement[achieve.id] = achieve;
             if (proto.achieve_list[i].stat == (int)Achieve_Stat.AS_FINISHED)
             {
-                // The counter is never cleared here, so a repeated data message adds the finished
-                // count again on top of the current value.
+                // The counter is reset before this loop, so a repeated data message counts the
+                // finished achievements only once.
                 m_rewardNum++;
             }
         }

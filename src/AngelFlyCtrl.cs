@@ -43,6 +43,7 @@ public class AngelFlyCtrl : IManager
         this.m_speed = flySpeed;
         this.m_elapsed = 0f;
         this.m_updating = true;
+        this.m_flying = true;
         // Example: speed 15, distance 5, time 1 gives a deceleration of (15 - 5/1) * 2 = 20. A
         // decelerateTime of 0 divides by zero, so Fly's defaults only make sense when both
         // deceleration values are given.
@@ -62,11 +63,17 @@ public class AngelFlyCtrl : IManager
     }
     public void Release()
     {
-        FlyFinish(true);
+        if (IsFlying)
+        {
+            FlyFinish(true);
+        }
     }
     public void Reset()
     {
-        FlyFinish(true);
+        if (IsFlying)
+        {
+            FlyFinish(true);
+        }
     }
     public void Update()
     {

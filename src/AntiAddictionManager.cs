@@ -153,6 +153,10 @@ public class AntiAddictionManager
             onQuitBtn, null, true, true, "Log out", "Back");
         }
 
+        if (Instance._key008 != 0)
+            TimerManager.RemoveTimeOut(Instance._key008);
+        Instance._key008 = 0;
+
         //zero
         Instance.rewardState = RewardState.Zero;
 

@@ -351,10 +351,17 @@ public static class AutoAim
                 }
                 else
                 {
-                    // Unlike the auto-battle target, there is no fallback here: the head or hips
-                    // may be null, and the offset properties would then throw.
+                    // As with the auto-battle target, a missing bone falls back to the target root.
                     m_bpAutoAimHead = GameObjectHelper.FindChildByTraverse(value, "Bip_Head");
+                    if (m_bpAutoAimHead == null)
+                    {
+                        m_bpAutoAimHead = value;
+                    }
                     m_bpAutoAimHips = GameObjectHelper.FindChildByTraverse(value, "Bip_Hips");
+                    if (m_bpAutoAimHips == null)
+                    {
+                        m_bpAutoAimHips = value;
+                    }
                 }
             }
             m_bpAutoAimTarget = value;
@@ -514,16 +521,15 @@ public static class AutoAim
                 }
             }
 
-            int idx = 0;
-            // Entry 0 is the starting best candidate without being checked. Later entries replace
-            // it only if they are closer to the screen centre horizontally and pass
-            // IsAutoAimTarget.
+            int idx = -1;
+            // Every entry must pass IsAutoAimTarget; among those, the one closest to the screen
+            // centre horizontally is chosen.
             Vector3 q = m_bMainCamera.WorldToScreenPoint(cached_aim_ray_results[0].position);
-            for (int i = 1; i < j; i++)
+            for (int i = 0; i < j; i++)
             {
                 Transform target = cached_aim_ray_results[i].root;
                 Vector3 t = m_bMainCamera.WorldToScreenPoint(target.position);
-                if (Mathf.Abs(t.x - Screen.width*0.5f) < Mathf.Abs(q.x - Screen.width * 0.5f))
+                if (idx < 0 || Mathf.Abs(t.x - Screen.width*0.5f) < Mathf.Abs(q.x - Screen.width * 0.5f))
                 {
                     if (IsAutoAimTarget(target))
                     {
@@ -532,8 +538,8 @@ public static class AutoAim
                     }
                 }
             }
-            // When nothing beat entry 0, it still has to pass the target check itself.
-            if (idx > 0 || IsAutoAimTarget(cached_aim_ray_results[idx]))
+            // Only an entry that passed the target check is locked.
+            if (idx >= 0)
             {
                 // Switching to a new target clears the cooldown, so the aim can pull toward it at
                 // once.

@@ -86,8 +86,9 @@ public class BattleDataCenter : BaseGameSceneDataCenter
 
     public int GetHeroId(long uid)
     {
-        // Find returns null when no role has this uid, so the .heroId access then throws.
-        return roleDataList.Find(m => m.uid == uid).heroId;
+        // Find returns null when no role has this uid, so the default int value is returned then.
+        GameRoleData roleData = roleDataList.Find(m => m.uid == uid);
+        return roleData != null ? roleData.heroId : default(int);
     }
 
     public void OnBattleRoleStateChanged(long roleId, RoleState roleState, bool isHeroRole)

@@ -317,8 +317,9 @@ public class SBattleInfo
         p_camp_info[] exist_camps = data.camps;
         string debug = "Camp ";
         // Camps are rebuilt from the message, which drops every player previously held in camps.
-        // m_allPlayers is not cleared here.
+        // m_allPlayers is cleared with them.
         camps.Clear();
+        m_allPlayers.Clear();
         SBattleCamp camp = null;
         for (int i = 0; i < exist_camps.Length; i++)
         {

@@ -15,8 +15,8 @@ public class Bezier
     }
 
     /// <summary>
-    /// p1 and p2 are stored relative to pStart. A zero v1 or v2 leaves the previous p1 or p2 in
-    /// place.
+    /// p1 is stored relative to pStart and p2 relative to pEnd. A zero v1 or v2 leaves the previous
+    /// p1 or p2 in place.
     /// </summary>
     public void SetBezier(Vector3 pStart, Vector3 pEnd, Vector3 v1, Vector3 v2)
     {
@@ -27,7 +27,7 @@ public class Bezier
         }
         if (v2 != Vector3.zero)
         {
-            p2 = v2 - pStart;
+            p2 = v2 - pEnd;
         }
         p3 = pEnd;
         CalculateBezier();

@@ -26,12 +26,12 @@ public class BgSoundService : ISoundService
         {
             if (m_Playable != value)
             {
-                m_Playable = value;
-
-                if (!m_Playable)
+                if (!value)
                 {
                     Stop();
                 }
+
+                m_Playable = value;
             }
         }
     }
@@ -264,7 +264,7 @@ public class BgSoundService : ISoundService
 
                 else
                 {
-                    ResourceManager.LoadAudio("Music/" + audioTask.clipName,
+                    ResourceManager.LoadAudio("SoundFx/background/" + audioTask.clipName,
                         delegate (AudioClip a)
                         {
                             if (!_ClipDictionary.ContainsKey(audioTask.clipName))

@@ -199,14 +199,16 @@ public sealed class GUIControls
         bool bChanged = sValue != ((float)value).ToString();
         if (GUILayout.Button("Apply" + (bChanged ? "*" : string.Empty), GUILayout.MaxWidth(60f * WidthRatio), GUILayout.MaxHeight(25f * HeightRatio)))
         {
-            // On a failed parse TryParse sets value to 0 and the text shows "Data error", yet
-            // false is returned, so the caller does not save that 0.
-            if (!float.TryParse(sValue, out value))
+            // On a failed parse value keeps its old number and the text shows "Data error", and
+            // false is returned, so the caller saves nothing.
+            float parsed;
+            if (!float.TryParse(sValue, out parsed))
             {
                 sValue = "Data error";
             }
             else
             {
+                value = parsed;
                 ret = true;
             }
         }

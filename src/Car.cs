@@ -187,7 +187,7 @@ public class Car : EventDispatcher
 		// A release during the async load is applied here, once the object exists.
 		if (m_released)
 		{
-			Release();
+			Destory();
 		}
 		else
 		{
@@ -266,6 +266,7 @@ public class Car : EventDispatcher
 		Release();
 		Object.Destroy(m_go);
 		m_go = null;
+		m_startLoad = false;
 	}
 
 	private static void SetObstacleLayer(GameObject go)

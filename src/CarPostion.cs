@@ -46,6 +46,10 @@ public class CarPostion : MonoBehaviour
 					{
 						m_curPos = Vector3.MoveTowards(base.transform.position, m_targetPos, m_routePoint.speed * Time.deltaTime);
 					}
+					if (m_lastPos == Vector3.zero)
+					{
+						m_lastPos = base.transform.position;
+					}
 					GameDispatcher.Dispatch("car_move_position", m_curPos - m_lastPos);
 					m_lastPos = m_curPos;
 				}

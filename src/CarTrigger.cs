@@ -16,8 +16,9 @@ public class CarTrigger : MonoBehaviour
 		// exist.
 		if (base.gameObject.GetComponent<BoxCollider>() == null)
 		{
+			BoxCollider childCollider = base.gameObject.GetComponentInChildren<BoxCollider>();
 			m_boxCollider = base.gameObject.AddComponent<BoxCollider>();
-			m_boxCollider.size = base.gameObject.GetComponentInChildren<BoxCollider>().size;
+			m_boxCollider.size = childCollider.size;
 			m_boxCollider.isTrigger = true;
 		}
 		base.gameObject.GetComponent<BoxCollider>().isTrigger = true;

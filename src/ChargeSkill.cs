@@ -224,6 +224,7 @@ public class ChargeSkill : SkillBase
         if (m_hero.isHeroMain)
         {
             ChargeControl(false);
+            heroModelUnit.moveState = MoveActionState.None;
         }
     }
 
@@ -241,7 +242,7 @@ public class ChargeSkill : SkillBase
     {
         // The delay may outlast the hero or the skill, so a dead or released owner sends and
         // explodes nothing.
-        if (released || m_hero.released || !m_hero.heroData.alive)
+        if (released || m_hero.released || !m_hero.heroData.alive || action.status == EActionStatus.None)
         {
             return;
         }

@@ -455,17 +455,17 @@ public class ChatModel
         {
             if (now - last > 3)
             {
-                for (int i = 0;i < 5;i++)
+                for (int i = 0;i < messageRecord.Count;i++)
                 {
-                    // Passes once history has fewer than 5 entries, or when the text is not the
-                    // same as the entry at i.
-                    if (messageRecord.Count < 5 || msg.msg != messageRecord[i].msg)
+                    // Fails when the text is the same as any entry in the recent history.
+                    if (msg.msg == messageRecord[i].msg)
                     {
-                        timeRecord.Enqueue(now);
-                        messageRecord.Enqueue(msg);
-                        return true;
+                        return false;
                     }
                 }
+                timeRecord.Enqueue(now);
+                messageRecord.Enqueue(msg);
+                return true;
             }
             return false;
 

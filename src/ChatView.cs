@@ -142,6 +142,7 @@ public class ChatView : MonoBehaviour
         else
         {
             content.anchoredPosition = new Vector2(pos.x, itm.m_itemHeight);
+            lastContentPosY = content.anchoredPosition.y;
             scroolToBottom = true;
         }
 

@@ -60,9 +60,9 @@ public class ClimbSkill
 
     void UpdateClimb()
     {
-        // The climb ends on a below collision or on reaching the top; forward input is not
+        // The climb ends on an above collision or on reaching the top; forward input is not
         // checked.
-        if (((int)hero.modelUnit.m_lastCollisionFlags & (int)ECollisionFlags.CollidedBelow) != 0 ||
+        if (((int)hero.modelUnit.m_lastCollisionFlags & (int)ECollisionFlags.CollidedAbove) != 0 ||
             hero.position.y >= climbLimitY
             )
         {

@@ -454,8 +454,8 @@ public class ConfigBase<TConfigLine> : ScriptableObject, IConfig where TConfigLi
 			Enum enumValue;
 			try
 			{
-				// The match is case-sensitive, while ValueToText writes enums in upper case; that
-				// only reads back when the enum names are upper case.
+				// The match is case-sensitive; ValueToText writes enum names as declared, so they
+				// read back.
 				enumValue = Enum.Parse(type, text, false) as Enum;
 			}
 			catch (Exception)
@@ -844,7 +844,7 @@ public class ConfigBase<TConfigLine> : ScriptableObject, IConfig where TConfigLi
 		}
 		else if (type.BaseType == TYPE_ENUM)
 		{
-			text = value.ToString().ToUpper();
+			text = value.ToString();
 		}
 		else if (type == TYPE_VECTOR2)
 		{
@@ -953,7 +953,7 @@ public class ConfigBase<TConfigLine> : ScriptableObject, IConfig where TConfigLi
 			if (value != null)
 			{
 				MallCostData cost = (MallCostData)value;
-				if (cost.moneytype == EnumMoneyType.NONE)
+				if (cost.moneytype != EnumMoneyType.NONE)
 				{
 					text = string.Format("{0}#{1}", cost.moneytype, cost.price);
 				}
@@ -972,7 +972,7 @@ public class ConfigBase<TConfigLine> : ScriptableObject, IConfig where TConfigLi
 			if (value != null)
 			{
 				MallDiscountData discount = (MallDiscountData)value;
-				if (discount.moneytype == EnumMoneyType.NONE)
+				if (discount.moneytype != EnumMoneyType.NONE)
 				{
 					text = string.Format("{0}#{1}#{2}#{3}", discount.moneytype, discount.price, discount.startTime, discount.endTime);
 				}

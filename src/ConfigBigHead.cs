@@ -44,8 +44,12 @@ public class ConfigBigHeadLevel : ConfigBase<ConfigBigHeadLevelLine>
 				num = num3 + 1;
 			}
 		}
-		// When score is below every row, num2 ends at -1 and indexing throws, as it also does on
-		// an empty sheet.
+		// When score is below every row, num2 ends at -1 and the first row is returned; an empty
+		// sheet returns null.
+		if (num2 < 0)
+		{
+			return (this.m_dataArr.Length > 0) ? this.m_dataArr[0] : null;
+		}
 		if (this.m_dataArr[num2].Score > score)
 		{
 			return this.m_dataArr[num2 - 1];

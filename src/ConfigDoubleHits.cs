@@ -34,7 +34,7 @@ public class ConfigDoubleHits : ConfigBase<ConfigDoubleHitsLine>
 
     /// <summary>
     /// Reads the shared instance's rows rather than this instance's own. Returns the first row
-    /// whose threshold is greater than hits; past every threshold it falls back to the first row.
+    /// whose threshold is greater than hits; past every threshold it falls back to the last row.
     /// An empty sheet yields null.
     /// </summary>
     public ConfigDoubleHitsLine Get(int hits)
@@ -51,6 +51,6 @@ public class ConfigDoubleHits : ConfigBase<ConfigDoubleHitsLine>
         {
             return null;
         }
-        return array[0];
+        return array[array.Length - 1];
     }
 }

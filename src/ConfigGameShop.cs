@@ -72,7 +72,7 @@ class ConfigGameShop : ConfigBase<ConfigGameShopLine>
     /// <param name="sort">排序.</param>
 	public List<ConfigGameShopLine> GetDataList(string game,int type = 0,int sort = 0)
     {
-        string key = game + type + sort;
+        string key = game + "_" + type + "_" + sort;
         List<ConfigGameShopLine> TempLine;
         if (s_CacheShopData.TryGetValue(key, out TempLine))
         {

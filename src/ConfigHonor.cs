@@ -30,8 +30,8 @@ public class ConfigHonor : ConfigBase<ConfigHonorLine>
     {
         List<ConfigHonorLine> lines = new List<ConfigHonorLine>();
         int i = 0;
-        // The first row is added without resetting currentTime, and indexing row zero throws on an
-        // empty table.
+        // Indexing row zero throws on an empty table.
+        m_dataArr[0].currentTime = 0;
         lines.Add(m_dataArr[0]);
         for (int j = 0; j < m_dataArr.Length; j++)
         {

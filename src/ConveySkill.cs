@@ -441,6 +441,7 @@ public class ConveySkill : SkillBase
         if (mainUnit != null && mainUnit.viewMode == EUnitViewMode.TV)
         {
             mainUnit.SwitchFVDelay();
+            mainUnit.gravity.SetGravity(m_hero.heroCfg.Gravity);
         }
         if (ui != null)
             ui.Show(false);

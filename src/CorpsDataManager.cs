@@ -691,7 +691,7 @@ public class CorpsDataManager
 		}
 
 		//所有页数据返回后显示
-		if (proto.page * proto.list.Length >= GetCorpsListNum || proto.page >= proto.pages) {
+		if (proto.list.Length >= GetCorpsListNum || proto.page >= proto.pages) {
 			ShowPanelCorps();
 			GetCorpsListNum = 0; //当所有数据返回完成之后才重置
 		} else {
@@ -859,12 +859,13 @@ public class CorpsDataManager
             }
             TimerManager.SetTimeOut(cd, CheckGuardStatus, false);
         }
-        else if (status == 2 && !run)
+        else if (status == 2)
         {
             // A re-check is set half a second after the end so that status 3 clears the running
             // flag. The flag is set only on the transition into running.
             TimerManager.SetTimeOut(GedtGuardCD(0) + 0.5f, CheckGuardStatus);
-            PlayerSystemInteractive.UpdatePlayerData<bool>("CorpsGuardRunning", true);
+            if (!run)
+                PlayerSystemInteractive.UpdatePlayerData<bool>("CorpsGuardRunning", true);
         }
     }
 

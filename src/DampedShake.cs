@@ -104,6 +104,8 @@ void Update () {
             else
             {
                 m_delayPos -= Time.unscaledDeltaTime;
+                if (m_delayPos <= 0)
+                    m_posStartTime = Time.timeSinceLevelLoad;
             }
         }
 
@@ -116,6 +118,8 @@ void Update () {
             else
             {
                 m_delayRot -= Time.unscaledDeltaTime;
+                if (m_delayRot <= 0)
+                    m_rotStartTime = Time.timeSinceLevelLoad;
             }
         }
 }

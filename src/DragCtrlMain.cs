@@ -121,7 +121,7 @@ public class DragCtrlMain : IManager
                 this.m_pushOffDir = this.m_dragPos - this.m_modelUnit.centerPos;
                 // The speed is capped at DragSpeed, and otherwise set so the remaining distance is
                 // covered in the remaining time. Example: 6 m left with 2 s remaining gives 3 m/s.
-                this.m_offset = this.m_pushOffDir * Mathf.Min(this.DragSpeed, this.m_pushOffDir.magnitude / this.m_tDragSpeed) * Time.deltaTime;
+                this.m_offset = this.m_pushOffDir.normalized * Mathf.Min(this.DragSpeed, this.m_pushOffDir.magnitude / this.m_tDragSpeed) * Time.deltaTime;
             }
             if(this.m_modelUnit.isHeroMain) {
                 if(!((HeroModelUnitMain)this.m_modelUnit).hero.heroCtrl.IsForceMove()) {

@@ -93,6 +93,12 @@ public class DropItem
 		{
 			m_gameObject.GetComponent<DropItemEvent>().enabled = true;
 		}
+		if (m_collider == null)
+		{
+			m_collider = m_gameObject.AddComponent<SphereCollider>();
+			m_collider.isTrigger = true;
+			m_collider.radius = m_config.Radius;
+		}
 		if (m_collider != null)
 		{
 			m_collider.enabled = true;
@@ -100,6 +106,7 @@ public class DropItem
 		PlaceAtScenePos();
 		PlayEffect();
 		OnInitDone();
+		m_needShowLogo = true;
 	}
 
 	/// <summary>
@@ -238,7 +245,9 @@ public class DropItem
 		string text = dropItemConfigLine.Effect[num];
 		if (!ExtendFuncHelper.IsNullOrEmpty(text))
 		{
+			ReclaimEffect();
 			SEffect effect = SEffectManager.singleton.GetEffect<SEffect>(text);
+			m_effect = effect;
 			effect.Init(m_transform, Vector3.zero, Space.Self, 0);
 			effect.Play();
 		}
@@ -320,6 +329,10 @@ public class DropItem
 			};
 			// A zero LogoOffSet falls back to 1.2 units above the model.
 			m_throughWallUI.play("Battle", logoName, m_gameObject.transform, (m_config.LogoOffSet != Vector3.zero) ? m_config.LogoOffSet : new Vector3(0f, 1.2f, 0f), prop);
+		}
+		else if (m_throughWallUI != null)
+		{
+			m_throughWallUI.stop();
 		}
 	}
 

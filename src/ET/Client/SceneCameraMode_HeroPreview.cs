@@ -118,7 +118,7 @@ namespace ET.Client
 			Singleton<SceneGuideLineHelper>.Instance.SetFinishCallBack(null);
 			m_cameraTransform.position = m_cameraTargetPos;
 			m_cameraTransform.LookAt(m_watchTargetPos);
-			if (m_wolf.killer.isHeroMain)
+			if (m_wolf.killer != null && m_wolf.killer.isHeroMain)
 			{
 				m_cameraTransform.LookAt(m_wolf.pos);
 				m_cameraTransform.position = m_wolf.pos;

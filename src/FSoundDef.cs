@@ -197,7 +197,7 @@ public class FSoundDef : MonoBehaviour
             randomizedVolume = 1f + Random.Range(-VolumeRandomization, VolumeRandomization);
         }
 
-        float randomizedPitch = 1f;
+        float randomizedPitch = Pitch;
         if (!Mathf.Approximately(PitchRandomization, 0))
         {
             if (PitchRandomizationBehavior == FSoundDefRandomizationBehavior.RandomizeWhenStarts)

@@ -45,6 +45,7 @@ public class FVCamera
         m_kCamTransform.SetParent(slot);
         m_kCamTransform.ResetLocal();
         m_kCamera = m_kCamGO.AddMissingComponent<Camera>();
+        m_kCamera.ResetProjectionMatrix();
         m_kCamera.orthographic = false;
         m_kCamera.fieldOfView = fov;
         m_kCamera.cullingMask = SGameSetting.LAYER_MASK_MAIN_PLAYER | SGameSetting.LAYER_MASK_MAIN_PLAYER_ENEMY;
@@ -154,11 +155,24 @@ public class FVCamera
     /// </summary>
     public void SetFOV(float radio)
     {
+        bool mirrored = m_kCamera.projectionMatrix.m00 < 0;
         m_kCamera.fieldOfView = m_kFOV * radio;
+        RebuildProjection(mirrored);
     }
 
     public void SetFarClipPlane(float clip) {
+        bool mirrored = m_kCamera.projectionMatrix.m00 < 0;
         m_kCamera.farClipPlane = clip;
+        RebuildProjection(mirrored);
+    }
+
+    private void RebuildProjection(bool mirrored)
+    {
+        m_kCamera.ResetProjectionMatrix();
+        if (mirrored)
+        {
+            m_kCamera.projectionMatrix = m_kCamera.projectionMatrix * Matrix4x4.Scale(new Vector3(-1, 1, 1));
+        }
     }
 
     public Vector3 WorldToScreenPoint(Vector3 point)

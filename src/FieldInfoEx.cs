@@ -33,9 +33,8 @@ public static class FieldInfoEx
 			return false;
 		}
 
-		// In C# a readonly field is IsInitOnly and never IsLiteral, so this test is never true for
-		// C# fields and readonly fields count as settable.
-		return fieldInfo.IsInitOnly && fieldInfo.IsLiteral  ;
+		// In C# a readonly field is IsInitOnly and never IsLiteral.
+		return fieldInfo.IsInitOnly && !fieldInfo.IsLiteral  ;
 	}
 
 	/// <summary>

@@ -87,7 +87,7 @@ class ForceSkill : SkillBase
     {
         if (Victim.isHeroMain)
         {
-            BreakSkill();
+            OnBreakForce();
         }
     }
 

@@ -240,6 +240,7 @@ public class ForwardJumpSkill : SkillBase
         if (m_hero.isHeroMain)
         {
             casting(false);
+            this.heroModelUnitCtrlMain.SetForceMoveOnAir(false, 0f, default(Vector3), false);
         }
     }
 
@@ -260,7 +261,7 @@ public class ForwardJumpSkill : SkillBase
             return;
         }
         action.status = EActionStatus.BackSwinging;
-        Vector3 endpos = Vector3.zero;
+        Vector3 endpos = m_hero.position;
         // With no fire slot, or when the slot position is found, endpos is leveled; otherwise the
         // hero's position is used.
         if (this.jumpBullet.GunFireSlot.Length == 0 || m_hero.weaponMgr.curWeapon.modelUnitMgr.GetSlotPosition(this.jumpBullet.GunFireSlot[0], out endpos))

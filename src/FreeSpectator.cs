@@ -26,6 +26,11 @@ public class FreeSpectator
     */
    public void Relese()
    {
+      // A hidden unit is kept but unregistered; register it again so it is released with the others.
+      if (m_modelUnit != null && !m_modelUnit.active)
+      {
+         m_im.Register(m_modelUnit);
+      }
       m_im.Release();
       m_released = true;
    }

@@ -100,6 +100,7 @@ public static class FriendModel
                     if (data.ideal_friends[j].player_id == m_closeFriend[i].player_id) {
                         m_closeFriend.RemoveAt(i);
                         i--;
+                        break;
                     }
                 }
             }
@@ -139,6 +140,7 @@ public static class FriendModel
                         data.list_info[j].player_second_id == m_closeFriendOp[i].player_second_id) {
                         m_closeFriendOp.RemoveAt(i);
                         i--;
+                        break;
                     }
                 }
             }

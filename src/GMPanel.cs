@@ -211,6 +211,7 @@ public class GMPanel : MonoBehaviour
 				mStackNodes.RemoveAt(index);
 			}
 			mAnswerInputStr = "";
+			mCurItemIndex = -1;
 		}
 		GUILayout.EndHorizontal();
 		GUI.DragWindow(mDragWindowRect);
@@ -260,6 +261,7 @@ public class GMPanel : MonoBehaviour
 				{
 					mStackNodes.Add(mCurNode);
 					mCurNode = children[j];
+					mCurItemIndex = -1;
 				}
 			}
 		}

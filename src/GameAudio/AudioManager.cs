@@ -516,6 +516,7 @@ public static class AudioManager
             // range check.
             item.maxDistance = distance;
             item.rolloffMode = AudioRolloffMode.Linear;
+            item.spatialBlend = 1f;
             GameObject gameObj2 = gameObj;
             source = new HitSourceItem(item, gameObj2);
             source.SourceTransform.SetParent(m_AudioManagerTrans);

@@ -50,9 +50,8 @@ namespace GameCore
             {
                 if (m_dpi < 0)
                 {
-                    // Screen.dpi is read once; 0 on devices that do not report it, which makes the
-                    // divisions here infinite or NaN.
-                    m_dpi = Screen.dpi;
+                    // Read once; ScreenUtil uses 96 on devices whose Screen.dpi is 0.
+                    m_dpi = ScreenUtil.GetDpi();
                 }
 
                 return m_dpi;

@@ -174,7 +174,7 @@ namespace GameDefine
         public const string SHADER_MULTIPLY = "FPS/Multiply";
         public const string SHADER_LIGHTPROBE_SPEC= "FPS/LightProbe_Spec";
         public const string SHADER_LIGHTPROBE_SPEC_FLOW = "FPS/LightProbe_Spec_Flow";
-        public const string SHADER_LIGHTPROBE_SPEC_FLOW_TRANSPARENT_2 = " FPS/LightProbe_Spec_Flow_Transparent";
+        public const string SHADER_LIGHTPROBE_SPEC_FLOW_TRANSPARENT_2 = "FPS/LightProbe_Spec_Flow_Transparent";
         public const string SHADER_LIGHTPROBE_SPEC_FLOW_TRANSPARENT = "FPS/LightProbe_Spec_Flow_Transparent";
         public const string SHADER_TEXTURE_BRIGHTNESS = "FPS/Texture_Brightness";
         /// <summary>

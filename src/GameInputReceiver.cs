@@ -77,9 +77,9 @@ public class GameInputReceiver : MonoBehaviour
         {
             SwitchInputReceiver<InputReceiver_Chat>();
         }
-        else
+        else if (mCurrentRec is InputReceiver_Chat)
         {
-            // Closing chat returns to whichever receiver was active when it opened.
+            // Closing chat returns to whichever receiver was active when it opened, unless a scene switch already replaced chat.
             BackInputReceiver();
         }
     }

@@ -96,7 +96,13 @@ namespace GameLogic
             {
                 for (int i = 0; i < m_activeSteps.Count; i++)
                 {
-                    m_activeSteps[i].OnEnd();
+                    GuideStep step = m_activeSteps[i];
+                    if (step.m_line != null && step.m_line.Time > 0f)
+                    {
+                        TimerManager.RemoveTimeOut(new Action(step.Complete));
+                    }
+                    step.OnEnd();
+                    step.m_line = null;
                 }
             }
             // Null rather than cleared, so IsRunning becomes false and UpdateAll stops; StartGuide
@@ -125,6 +131,7 @@ namespace GameLogic
             if (HeroMain.singleton != null)
             {
                 HeroMain.singleton.ForbidMove = false;
+                HeroMain.singleton.ForbidJump = false;
                 HeroMain.singleton.ForbidFire = false;
                 HeroMain.singleton.ForbidLookAround = false;
             }
@@ -208,7 +215,7 @@ namespace GameLogic
             // steps, or stop the guide, during the loop.
             for (int i = m_activeSteps.Count - 1; i >= 0; i--)
             {
-                if (i < m_activeSteps.Count)
+                if (m_activeSteps != null && i < m_activeSteps.Count)
                 {
                     for (int j = 0; j < m_activeSteps[i].Line.ClosePanel.Length; j++)
                     {

@@ -128,8 +128,9 @@ public class GameNetManager
     {
         beginReconect = false;
         string tiptext = string.Format("Poor network connection. Attempt to reconnect");
-        // Clears the UDP failure count so the six-failure prompt does not repeat on every sample.
-        udpTime = 0;
+        // Clears the UDP failure count once it reaches six so the six-failure prompt does not repeat on every sample.
+        if (udpTime >= 6)
+            udpTime = 0;
         UIManager.ShowTipPanel(tiptext, ReconectAnyway, null, false, false, "Reconnect", null, 0f, 0, null);
     }
 

@@ -345,7 +345,7 @@ public class GameObjectHelper
 
             MeshFilter mf = go.GetComponent<MeshFilter>();
             MeshRenderer mr = go.GetComponent<MeshRenderer>();
-            if (mf != null && mr != null)
+            if (mf != null && mr != null && mr.enabled)
             {
                 CMeshCombineElem elem = new CMeshCombineElem();
                 elem.meshFilter = mf;

@@ -263,9 +263,12 @@ public class GlobalBattleParams
 				case KeyCode.Minus://'-' :45
 					result = "-";
 					break;
-				// Plus is shown as "=" and LeftParen/RightParen as brackets; ToPcKey maps them
-				// back, so both switches must change together.
+				// Plus/Equals are shown as "=" and LeftParen/RightParen/LeftBracket/RightBracket as
+				// brackets; ToPcKey maps them back to Equals and the Bracket codes, so both switches must change together.
 				case KeyCode.Plus://'+'  43
+					result = "=";
+					break;
+				case KeyCode.Equals://'='  61
 					result = "=";
 					break;
 				case KeyCode.Backslash://'\\' 92
@@ -275,6 +278,12 @@ public class GlobalBattleParams
 					result = "[";
 					break;
 				case KeyCode.RightParen://']'  41
+					result = "]";
+					break;
+				case KeyCode.LeftBracket://'['  91
+					result = "[";
+					break;
+				case KeyCode.RightBracket://']'  93
 					result = "]";
 					break;
 				case KeyCode.Semicolon://';'  59
@@ -324,17 +333,17 @@ public class GlobalBattleParams
 					case "-"://'-' :45
 						result = KeyCode.Minus.ToString();
 						break;
-					case "="://'+'  43
-						result = KeyCode.Plus.ToString();
+					case "="://'='  61
+						result = KeyCode.Equals.ToString();
 						break;
 					case "\\"://'\\' 92
 						result = KeyCode.Backslash.ToString();
 						break;
-					case "["://'['  40
-						result = KeyCode.LeftParen.ToString();
+					case "["://'['  91
+						result = KeyCode.LeftBracket.ToString();
 						break;
-					case "]"://']'  41
-						result = KeyCode.RightParen.ToString();
+					case "]"://']'  93
+						result = KeyCode.RightBracket.ToString();
 						break;
 					case ";"://';'  59
 						result = KeyCode.Semicolon.ToString();

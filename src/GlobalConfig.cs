@@ -169,9 +169,8 @@ public class GlobalConfig
         {
             SdkManager.appNSLog("Global.Dic[LocalBigVersion]:" + Convert.ToInt32(Global.Dic["LocalBigVersion"]));
         }
-        // LocalBigVersion is read only when ServerBigVersion exists; a missing LocalBigVersion key
-        // then throws.
-        if (Global.Dic.ContainsKey("ServerBigVersion") && Convert.ToInt32(Global.Dic["ServerBigVersion"]) > Convert.ToInt32(Global.Dic["LocalBigVersion"]))
+        // The versions are compared only when both ServerBigVersion and LocalBigVersion exist.
+        if (Global.Dic.ContainsKey("ServerBigVersion") && Global.Dic.ContainsKey("LocalBigVersion") && Convert.ToInt32(Global.Dic["ServerBigVersion"]) > Convert.ToInt32(Global.Dic["LocalBigVersion"]))
         {
             GlobalConfig.clientValue.isThisVersionEn = false;
             SaveClientValue("isThisVersionEn");

@@ -40,8 +40,8 @@ internal class GuideTipPanel : GuideStepBase {
         // The text area is the panel size minus 199 wide and 101 tall.
         content.rectTransform.sizeDelta = new Vector2 (-199, -101);
         content.alignment = TextAnchor.MiddleLeft;
-        // Each newline becomes the two characters backslash and n.
-        content.text = annotation.Content.Replace("\n", "\\n");
+        // Each two-character backslash and n sequence becomes a newline.
+        content.text = annotation.Content.Replace("\\n", "\n");
 
 
     }

@@ -107,8 +107,8 @@ public class HeadHp : HeadBase
         }
         if (m_hpBar2 != null)
         {
-            m_hpBar.WhiteHp = curHp;
-            m_hpBar.MaxHp = maxHp;
+            m_hpBar2.WhiteHp = curHp;
+            m_hpBar2.MaxHp = maxHp;
         }
     }
 
@@ -146,7 +146,9 @@ public class HeadHp : HeadBase
                 // gives ceil 5 against ceil 3, so chunks 5 and 4 spawn loss effects.
                 int showWhiteHpEffCountA = Mathf.CeilToInt((float)m_hpBar.WhiteHp / m_hpBar.HpDelta);
                 // Allies compare with lifeInfo[0] (the white segment), while enemies use CurLife.
-                int showWhiteHpEffCountB = Mathf.CeilToInt((int)m_hero.heroData.lifeInfo[0].life / (float)m_hpBar.HpDelta);
+                int showWhiteHpEffCountB = (m_hero.heroData.lifeInfo != null && m_hero.heroData.lifeInfo.Count >= 5)
+                    ? Mathf.CeilToInt((int)m_hero.heroData.lifeInfo[0].life / (float)m_hpBar.HpDelta)
+                    : showWhiteHpEffCountA;
                 if (showWhiteHpEffCountA > showWhiteHpEffCountB)
                 {
                     for (int i = showWhiteHpEffCountA; i > showWhiteHpEffCountB; i--)
@@ -154,8 +156,7 @@ public class HeadHp : HeadBase
                         ShowReduceEff(i, false, m_hpBar, -15);
                     }
                 }
-                // Ally bars update only when all five life segments exist; the enemy branch
-                // indexes them without checking.
+                // Bars update only when all five life segments exist, for allies and enemies alike.
                 if (m_hero.heroData.lifeInfo != null && m_hero.heroData.lifeInfo.Count >= 5)
                 {
                     m_hpBar.WhiteHp = (int)m_hero.heroData.lifeInfo[0].life;
@@ -177,12 +178,15 @@ public class HeadHp : HeadBase
                         ShowReduceEff(i, true, m_hpBar, -15);
                     }
                 }
-                m_hpBar.WhiteHp = (int)m_hero.heroData.lifeInfo[0].life;
-                m_hpBar.YellowHp = (int)m_hero.heroData.lifeInfo[1].life;
-                m_hpBar.AddYellowHp = (int)m_hero.heroData.lifeInfo[2].life;
-                m_hpBar.BlueHp = (int)m_hero.heroData.lifeInfo[3].life;
-                m_hpBar.DarkBlueHp = (int)m_hero.heroData.lifeInfo[4].life;
-                m_hpBar.MaxHp = m_hero.heroData.MaxLife;
+                if (m_hero.heroData.lifeInfo != null && m_hero.heroData.lifeInfo.Count >= 5)
+                {
+                    m_hpBar.WhiteHp = (int)m_hero.heroData.lifeInfo[0].life;
+                    m_hpBar.YellowHp = (int)m_hero.heroData.lifeInfo[1].life;
+                    m_hpBar.AddYellowHp = (int)m_hero.heroData.lifeInfo[2].life;
+                    m_hpBar.BlueHp = (int)m_hero.heroData.lifeInfo[3].life;
+                    m_hpBar.DarkBlueHp = (int)m_hero.heroData.lifeInfo[4].life;
+                    m_hpBar.MaxHp = m_hero.heroData.MaxLife;
+                }
             }
         }
     }

@@ -245,10 +245,11 @@ public partial class HeroBase : EventDispatcher
                         if (i != 2)
                         {
                             // If the whole amount fits, the full amount is added to this layer,
-                            // and the same amount is still offered to the next layer.
+                            // and nothing is left for the next layer.
                             if (m_heroData.lifeInfo[i].life + totalLifeAddSpeed <= m_heroData.lifeInfo[i].life_max)
                             {
                                 m_heroData.lifeInfo[i].life += totalLifeAddSpeed;
+                                totalLifeAddSpeed = 0;
                             }
                             else
                             {
@@ -265,15 +266,16 @@ public partial class HeroBase : EventDispatcher
                 // Negative total regeneration drains the layers from the last index downward.
                 for (int i = m_heroData.lifeInfo.Count - 1; i >= 0; i--)
                 {
-                    if (m_heroData.lifeInfo[i].life + totalLifeAddSpeed <= m_heroData.lifeInfo[i].life_max)
+                    if (m_heroData.lifeInfo[i].life + totalLifeAddSpeed >= 0)
                     {
                         m_heroData.lifeInfo[i].life += totalLifeAddSpeed;
+                        totalLifeAddSpeed = 0;
                     }
                     else
                     {
-                        //溢出的部分 就不能加到下一层了 要不出现值大于 最大值的情况
-                        totalLifeAddSpeed -= m_heroData.lifeInfo[i].life_max - m_heroData.lifeInfo[i].life;
-                        m_heroData.lifeInfo[i].life = m_heroData.lifeInfo[i].life_max;
+                        //不足的部分 由下一层扣除 本层清零
+                        totalLifeAddSpeed += m_heroData.lifeInfo[i].life;
+                        m_heroData.lifeInfo[i].life = 0;
                     }
 
                 }
@@ -693,6 +695,7 @@ public partial class HeroBase : EventDispatcher
         // The first display-part entry decides the skin. If none is found, the hero falls back to
         // the model in the hero config, which requires m_heroCfg to be set.
         List<int> heroModelList = heroData.GetDispPartData<ConfigItemHeroSkinLine>();
+        m_heroModelCfg = null;
         if (heroModelList != null && heroModelList.Count > 0)
         {
             ConfigItemHeroSkinLine skincfg = ConfigManager.GetConfig<ConfigItemHeroSkin>().GetLine(heroModelList[0]);

@@ -431,7 +431,7 @@ public class HeroModelTv
             int count = this.m_smr.Count;
             int j = 0;
             while(j < count) {
-                if(!this.m_smr[j].name.StartsWith("skin_body")) {
+                if(!this.m_smr[j].name.ToLower().StartsWith("skin_body")) {
                     this.m_smr.RemoveAt(j);
                     j--;
                     count--;

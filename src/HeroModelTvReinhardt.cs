@@ -71,9 +71,9 @@ public class HeroModelTvReinhardt : HeroModelTv
         SEffectTimeout se = SEffectManager.singleton.GetEffect<SEffectTimeout>(str);
         if (se != null)
         {
-            // Placed at the first friendly effect; throws if the slot had no friend effects.
+            // Placed at the first friendly effect, or at the model when the slot has no friend effects.
             se.Init(null,
-                m_goShieldFriendEffects[0].transform.position,
+                (m_goShieldFriendEffects != null && m_goShieldFriendEffects.Length > 0) ? m_goShieldFriendEffects[0].transform.position : transform.position,
                 Space.World,
                 0,
                 -1,

@@ -594,7 +594,7 @@ public class HeroModelUnit
             // so that no element is skipped.
             for (int i = m_smr.Count, j = 0; j < i; j++)
             {
-                if (!m_smr[j].name.StartsWith("skin_body"))
+                if (!m_smr[j].name.ToLower().StartsWith("skin_body"))
                 {
                     m_smr.RemoveAt(j);
                     j--;
@@ -921,6 +921,8 @@ public class HeroModelUnit
             HeroModelUnitMain modelUnit = this as HeroModelUnitMain;
             modelUnit.gravity.Reset();
         }
+
+        status.drag = false;
 
         if (InThirdViewMode())
         {

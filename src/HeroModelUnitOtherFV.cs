@@ -260,8 +260,11 @@ public class HeroModelUnitOtherFV : HeroModelUnitOther
         {
             float newPitch = Mathf.Lerp(m_curPitch, m_targetPitch, SConstValue.RATE_LERP * Time.deltaTime);
             m_curPitch = newPitch;
-            sceneCameraTarget.localEulerAngles =
-                new Vector3(m_curPitch, 0, 0);
+            if (sceneCameraTarget != null)
+            {
+                sceneCameraTarget.localEulerAngles =
+                    new Vector3(m_curPitch, 0, 0);
+            }
         }
     }
 

@@ -102,7 +102,13 @@ public class HeroServer : HeroBase
         {
             Logger.Warning("队列中包太多瞬移到最后一个位置 MoveCnt = " + m_actQueue.moveCount + " MaxNum = " + maxTweenPosNum);
             HeroTweenData a = m_actQueue.DequeueLastPos();
-            ToPos(a, true);
+            m_preTweenPosData = m_curTweenPosData;
+            if (m_curTweenPosData != null && m_curTweenPosData.type == 1)
+            {
+                m_preMoveData = m_curTweenPosData;
+            }
+            m_curTweenPosData = a;
+            SetPosNow(a, true);
             return;
         }
 
@@ -140,7 +146,8 @@ public class HeroServer : HeroBase
         }
 
         //当有人跳跳到没有表现队列的状态，但是服务器队列已经没包，需要手动再加一个地面包
-        if (moveState == MoveActionState.Jump)
+        HeroTweenData lastMove = (m_curTweenPosData != null && m_curTweenPosData.type == 1) ? m_curTweenPosData : m_preMoveData;
+        if (lastMove != null && lastMove.moveState == MoveActionState.Jump)
         {
             // A hero still in Jump with an empty queue would hang in the air. A fake Walk packet
             // at the ground below, found by raycast, lands it. 4399 means the angles are left

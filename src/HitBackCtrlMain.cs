@@ -222,9 +222,9 @@ public class HitBackCtrlMain : IManager
 
         if (!oneTypeHitBack)
         {
-            // The horizontal push ends when speed reaches zero or below, not when m_HitBacktime
-            // runs out, so a negative acc is what brings it to a stop.
-            if (m_HitBackspeed > 0)
+            // The horizontal push ends when speed reaches zero or below; without acc it also ends
+            // when m_HitBacktime runs out, otherwise a negative acc is what brings it to a stop.
+            if (m_HitBackspeed > 0 && (m_HitBackacc != 0 || m_HitBacktime > 0))
             {
                 float dt = Time.smoothDeltaTime;
                 m_HitBacktime -= dt;

@@ -215,6 +215,7 @@ public class HookCtrlMain : IManager
                 turnx += orginalTurnx;
                 m_Unit.transform.Rotate(Vector3.up, turnx);
                 m_isTurn = false;
+                turnx = 0;
             }
             else
             {
@@ -249,9 +250,14 @@ public class HookCtrlMain : IManager
             }
 
             // Beyond DamageMinDis the pull stops at once but hook stays true, so it can resume if
-            // the unit comes back within range before the time runs out.
-            if ((centerPos - NextLerpTie).sqrMagnitude > currentLine.DamageMinDis * currentLine.DamageMinDis && m_Unit.status.hook)
+            // the unit comes back within range before the time runs out. The check starts with the
+            // first pull (isHooking), as until then NextLerpTie may be the caller's placeholder.
+            if ((centerPos - NextLerpTie).sqrMagnitude > currentLine.DamageMinDis * currentLine.DamageMinDis && isHooking)
             {
+                if (!m_Unit.status.hook)
+                {
+                    return;
+                }
                 m_Unit.moveState = MoveActionState.None;
                 m_Unit.status.hook = false;
                 m_Unit.HookFinished();

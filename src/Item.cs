@@ -116,6 +116,7 @@ public class Item : UIBehaviour
 			return;
 		}
 		v_iColorInex = chipColor;
+		v_pitem = null;
 		v_config = item;
 		v_count = count;
 		UpdateView();
@@ -189,6 +190,10 @@ public class Item : UIBehaviour
 				{
 					v_imgChipIcon.enabled = false;
 				}
+			}
+			for (var i = 0; v_arrstar != null && i < v_arrstar.Length; i++)
+			{
+				ExtendFuncHelper.TrySetActive(v_arrstar[i], false);
 			}
 			return;
 		}

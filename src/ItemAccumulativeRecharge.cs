@@ -85,6 +85,8 @@ public class ItemAccumulativeRecharge : ItemRender {
             m_goItemEquip.transform.FindChild("name").GetComponent<Text>().text = m_data.Name;
         }
         else {
+            ExtendFuncHelper.TrySetActive(m_goItemEquip, false);
+            ExtendFuncHelper.TrySetActive(m_goItemList, true);
             // Expects the prefab to have an "itemN" child for each gift entry; FindChild returns
             // null for a missing slot.
             for (int i = 0; i < gift.GiftList.Length; i++) {

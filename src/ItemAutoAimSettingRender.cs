@@ -202,11 +202,13 @@ public partial class ItemAutoAimSettingRender : ItemRender
     private void OnclickToggle(GameObject target, PointerEventData eventData)
     {
         if (cfg == null) return;
+        float previous = GlobalBattleParams.singleton.GetBattleParam(heroAutoAim);
         if (target.name == "OpenKnifeAutoAim")
         {
             SetTargetBattleParam(heroAutoAim, 1);
             GameDispatcher.Dispatch<float>("UI_BATTLEPARAM_SETTING_AUTOAIM", GlobalBattleParams.singleton.GetBattleParam(heroAutoAim));
-            PanelAutoAimSetting.count -= 1;
+            if (previous != 1f)
+                PanelAutoAimSetting.count -= 1;
             SetTargetBattleParam("AutoAim", 1);
             GameDispatcher.Dispatch("UI_BATTLEPARAM_SETTING_ATLEASTONE_OPEN_AUTOAIM");
         }
@@ -214,7 +216,8 @@ public partial class ItemAutoAimSettingRender : ItemRender
         {
             SetTargetBattleParam(heroAutoAim, 0);
             GameDispatcher.Dispatch<float>("UI_BATTLEPARAM_SETTING_AUTOAIM", GlobalBattleParams.singleton.GetBattleParam(heroAutoAim));
-            PanelAutoAimSetting.count += 1;
+            if (previous != 0f)
+                PanelAutoAimSetting.count += 1;
             if (PanelAutoAimSetting.count == PanelAutoAimSetting.heroNumber)
             {
                 SetTargetBattleParam("AutoAim", 0);

@@ -338,6 +338,7 @@ public class ItemBagCellActivity : ItemRender
             }
             else if(itemData is ConfigItemHeroSkinLine || itemData is ConfigItemWeaponSkinLine || itemData is ConfigItemRuneLine)
             {
+                ExtendFuncHelper.TrySetActive(imgPratice.gameObject, false);
                 ExtendFuncHelper.SetSprite(imgIcon, ResourceManager.LoadSprite("Icon", itemData.Icon));
                 imgIcon.transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
                 imgIcon.SetNativeSize();

@@ -43,6 +43,7 @@ public class ItemCorpsMatchCorpsScore : ItemRender
             Num1.transform.parent.GetComponent<GridLayoutGroup>().cellSize = new Vector2(25f, 42f);
             if (rank < 10)
             {
+                ExtendFuncHelper.TrySetActive(Num2.gameObject, false);
                 if (rank <= 3)
                 {
                     Num1.transform.parent.GetComponent<GridLayoutGroup>().cellSize = new Vector2(59f, 52f);
@@ -65,6 +66,8 @@ public class ItemCorpsMatchCorpsScore : ItemRender
         }
         else
         {
+            ExtendFuncHelper.TrySetActive(Num1.gameObject, false);
+            ExtendFuncHelper.TrySetActive(Num2.gameObject, false);
             // Never reached, since 0 takes the digit branch above; callers set "None" for rank 0
             // themselves.
             if (rank == 0)
@@ -89,6 +92,8 @@ public class ItemCorpsMatchCorpsScore : ItemRender
             if (mdata.rank == 0)
             {
                 rank_txt.text = "None";
+                ExtendFuncHelper.TrySetActive(Num1.gameObject, false);
+                ExtendFuncHelper.TrySetActive(Num2.gameObject, false);
             }
             else
             {
@@ -111,6 +116,8 @@ public class ItemCorpsMatchCorpsScore : ItemRender
             if (m_data.m_iQueue == 0)
             {
                 rank_txt.text = "None";
+                ExtendFuncHelper.TrySetActive(Num1.gameObject, false);
+                ExtendFuncHelper.TrySetActive(Num2.gameObject, false);
             }
             else
             {

@@ -64,6 +64,7 @@ public class ItemCorpsMatchSelfScore : ItemRender
             Num1.transform.parent.GetComponent<GridLayoutGroup>().cellSize = new Vector2(25f, 42f);
             if (rank < 10)
             {
+                ExtendFuncHelper.TrySetActive(Num2.gameObject, false);
                 if (rank <= 3)
                 {
                     (Num1.transform.parent).GetComponent<GridLayoutGroup>().cellSize = new Vector2(59f, 52f);
@@ -86,6 +87,8 @@ public class ItemCorpsMatchSelfScore : ItemRender
         }
         else
         {
+            ExtendFuncHelper.TrySetActive(Num1.gameObject, false);
+            ExtendFuncHelper.TrySetActive(Num2.gameObject, false);
             rank_txt.text = rank.ToString();
         }
 

@@ -49,7 +49,7 @@ public class ItemCropsShop : ItemRender
 		// purchase is offered only then.
 		if (m_bCooling)
 		{
-			string msg = string.Format("Spend {0} Corps Coins to buy {1}?", m_mall.CostGroup[0].price, m_mall.Name);
+			string msg = string.Format("Spend {0} Corps Coins to buy {1}?", m_iPrice, m_mall.Name);
 			UIManager.ShowTipPanel(msg, () =>
 			{
 				tos_corps_shop_buy req = new tos_corps_shop_buy();

@@ -158,15 +158,11 @@ public static class ItemDataManager
         {
             m_items = Util.ArrayConcat<p_item>(m_items, item);
             var cfg = GetItem(item.item_id) as ConfigItemOtherLine;
-            // A brand-new stack of an auto-use gift or animal_weapons item schedules the auto-use
-            // after 0.5s. The loop schedules one call per unit, and each call passes the full
-            // item_cnt.
+            // A brand-new stack of an auto-use gift or animal_weapons item schedules one auto-use
+            // of the whole item_cnt after 0.5s.
             if (cfg != null && cfg.AutoUseGift == 1 && (cfg.UseType == "use_giftbag" || cfg.UseType == "animal_weapons"))
             {
-                for (int i = 0; i < item.item_cnt; i++)
-                {
-                    TimerManager.SetTimeOut(0.5f, () => PanelRewardItemTipsWithEffect.AutoUseGiftBag(item.item_id, item.item_cnt), false);
-                }
+                TimerManager.SetTimeOut(0.5f, () => PanelRewardItemTipsWithEffect.AutoUseGiftBag(item.item_id, item.item_cnt), false);
             }
         }
         else if (item.item_cnt > oldItem.item_cnt || item.time_limit > oldItem.time_limit)
@@ -193,7 +189,7 @@ public static class ItemDataManager
                     day = item.time_limit == 0 ? 0 : (int)Mathf.Ceil((float)(item.time_limit - item.create_time) / 86400f)
                 });
             }
-            else if (item.item_cnt > oldItem.item_cnt || (oldItem.time_limit != 0 && item.time_limit > oldItem.time_limit || item.time_limit == 0))
+            else if (item.item_cnt > oldItem.item_cnt || (oldItem.time_limit != 0 && (item.time_limit > oldItem.time_limit || item.time_limit == 0)))
             {
                 item_added_temp_record.value.Add(new ItemInfo()
                 {

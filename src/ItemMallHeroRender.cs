@@ -58,6 +58,7 @@ public class ItemMallHeroRender : ItemRender
         // the branches that are not permanently owned attach a new one.
         Util.Get(transform.Find("Buybtn").gameObject).RemoveAllHandlers();
         HeroMallData mData = data as HeroMallData;
+        isshowdisplay = false;
         ExtendFuncHelper.SetSprite(imgHero, ResourceManager.LoadSprite("Role", "mall" + mData.herodata.ID.ToString()), "");
         txtHeroName.text = mData.herodata.DispName;
         // Hide every price and strike-through widget before picking a layout, so nothing from the
@@ -162,9 +163,13 @@ public class ItemMallHeroRender : ItemRender
                     // When fewer than 5 days remain (getTime rounds up), the tip shows the days
                     // left instead of the ratio. Later discounts overwrite the text of earlier
                     // ones.
+                    if (distime <= 0)
+                    {
+                        continue;
+                    }
                     if (distime < 5)
                     {
-                        txttips.text = "Remaining" + distime + " Days ";
+                        txttips.text = "Remaining" + time + " Days ";
                     }
                     else
                     {

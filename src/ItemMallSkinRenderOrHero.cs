@@ -162,9 +162,9 @@ public class ItemMallSkinRenderOrHero : ItemRender
                     }
                 }
             }
-            // This check runs for both branches. In the hero-only branch, a second handler is
-            // added here that passes the null item, next to the one bound above.
-            if (_txtBuy.text != "Owned")
+            // This check applies only when an item is set. The hero-only branch binds its own
+            // handler above.
+            if (mydata.item != null && _txtBuy.text != "Owned")
             {
                 var listenerButton = UIButtonGetHelper.Get(base.transform.Find("Buybtn").gameObject);
                 listenerButton.onClick((go, eventData) => ItemDataManager.ItemGetWayGoTo(mydata.item));
@@ -246,11 +246,10 @@ public class ItemMallSkinRenderOrHero : ItemRender
 
                 ExtendFuncHelper.SetSprite(_imgtips, ResourceManager.LoadSprite("Common2", "malltab2"));
                 this._txttips.text = "Discount";
-                // 99 is only a starting value for the shortest day count; shorttime is never read
-                // after the loop.
+                // 99 is only a starting value for the shortest day count, which the countdown shows.
                 int shorttime = 99;
-                // Each discount entry overwrites the tag text, so the last entry wins. Fewer than
-                // 5 days left shows a countdown; anything else shows a ratio.
+                // Each active discount entry overwrites the tag text, so the last entry wins; inactive
+                // ones are skipped. Fewer than 5 days left shows a countdown; anything else shows a ratio.
                 for (int i = 0; i < mydata.malldata.DiscountGroup.Length; ++i)
                 {
                     var dotday = this.GetDotDisCountDay(mydata.malldata.DiscountGroup[i]);
@@ -259,9 +258,13 @@ public class ItemMallSkinRenderOrHero : ItemRender
                         if (shorttime > dotday)
                             shorttime = dotday;
                     }
-                    if (dotday < 5 && dotday > 0)
+                    if (dotday <= 0)
                     {
-                        this._txttips.text = "Remaining" + dotday + " Days ";
+                        continue;
+                    }
+                    if (dotday < 5)
+                    {
+                        this._txttips.text = "Remaining" + shorttime + " Days ";
                     }
                     else
                     {

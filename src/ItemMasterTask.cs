@@ -64,7 +64,7 @@ public class ItemMasterTask : ItemRender
         if(data.m_status == SyncMission.MISSION_STATE.DOING || data.m_status == SyncMission.MISSION_STATE.ACCEPT)
         {
             string timeText = "";
-            m_go.TrySetActive(false);
+            m_go.TrySetActive(true);
             bool isCurPeriod = FormateTimeText(out timeText);
             m_txtGo.text = timeText;
 

@@ -240,6 +240,7 @@ public class ItemRenderShopSkin : ItemRender
         else if (item == null)
         {
             ExtendFuncHelper.TrySetActive(_btnBuy, true);
+            _buttonText.text = "Buy";
         }
         else if (!ItemDataManager.IsEquiped(item, PanelHero.SelectedHeroId))
         {
@@ -247,7 +248,8 @@ public class ItemRenderShopSkin : ItemRender
             {
                 if (itemhero.time_limit == 0 || TimeUtil.GetRemainTime(itemhero.time_limit).TotalSeconds > 0)
                 {
-                    ExtendFuncHelper.TrySetActive(_btnBuy, true);
+                    ExtendFuncHelper.TrySetActive(_btnBuy, item.time_limit == 0 || TimeUtil.GetRemainTime(item.time_limit).TotalSeconds > 0);
+                    _buttonText.text = "Equip";
                 }
                 else
                 {
@@ -347,7 +349,7 @@ public class ItemRenderShopSkin : ItemRender
             else
             {
                 TimeSpan span = TimeUtil.GetRemainTime(item.time_limit);
-                if (span.TotalSeconds < 0)
+                if (item.time_limit != 0 && span.TotalSeconds < 0)
                 {
                     ExtendFuncHelper.TrySetActive(_goTrial, true);
                 }
@@ -382,13 +384,15 @@ public class ItemRenderShopSkin : ItemRender
         if (datagrid && datagrid.Data.Length == 3)
         {
             _icon.transform.localScale = new Vector3(1.2f, 1.2f, 1);
-            return;
         }
-        float distance = Mathf.Abs(datagrid.horizonPos - MovePosition);
-        // The icon is 1.2 when centred and shrinks by 0.3 for each full step away. Half a step
-        // away gives 1.05, and one step away gives 0.9.
-        float addSize = 1.2f - distance / (stepPosition) * 0.3f;
-        _icon.transform.localScale = new Vector3(addSize, addSize, 1);
+        else
+        {
+            float distance = Mathf.Abs(datagrid.horizonPos - MovePosition);
+            // The icon is 1.2 when centred and shrinks by 0.3 for each full step away. Half a step
+            // away gives 1.05, and one step away gives 0.9.
+            float addSize = 1.2f - distance / (stepPosition) * 0.3f;
+            _icon.transform.localScale = new Vector3(addSize, addSize, 1);
+        }
 
         if (_limit.activeSelf && limitTime != 0)
         {

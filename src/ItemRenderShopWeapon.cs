@@ -225,7 +225,11 @@ public class ItemRenderShopWeapon : ItemRender
             {
                 if (mallheroitem.time_limit == 0 || TimeUtil.GetRemainTime(mallheroitem.time_limit).TotalSeconds > 0)
                 {
-                    ExtendFuncHelper.TrySetActive(go_Buy, true);
+                    ExtendFuncHelper.TrySetActive(go_Buy, item == null || item.time_limit == 0 || TimeUtil.GetRemainTime(item.time_limit).TotalSeconds > 0);
+                    if (item == null)
+                    {
+                        txt_BuyName.text = "Buy";
+                    }
                 }
                 else
                 {
@@ -320,7 +324,7 @@ public class ItemRenderShopWeapon : ItemRender
             else
             {
                 var cd = TimeUtil.GetRemainTime(item.time_limit);
-                if (cd.TotalSeconds < 0)
+                if (item.time_limit != 0 && cd.TotalSeconds < 0)
                 {
                     ExtendFuncHelper.TrySetActive(button.gameObject, true);
                 }
@@ -356,14 +360,16 @@ public class ItemRenderShopWeapon : ItemRender
         if (dataGrid != null && dataGrid.Data.Length == 3)
         {
             hero_Image.transform.localScale = new Vector3(1.2f, 1.2f, 1f);
-            return;
         }
-        var curshowpos = Mathf.Abs(dataGrid.horizonPos - curMiddle);
-        // The scale falls linearly from 1.2 at the centre to 0.9 one step away and keeps falling
-        // further out. With average 0.25 and an offset of 0.125, the scale is 1.2 - 0.5 * 0.3 =
-        // 1.05.
-        var scale = 1.2f - (curshowpos / average) * (1.2f - 0.9f);
-        hero_Image.transform.localScale = new Vector3(scale, scale, 1f);
+        else
+        {
+            var curshowpos = Mathf.Abs(dataGrid.horizonPos - curMiddle);
+            // The scale falls linearly from 1.2 at the centre to 0.9 one step away and keeps falling
+            // further out. With average 0.25 and an offset of 0.125, the scale is 1.2 - 0.5 * 0.3 =
+            // 1.05.
+            var scale = 1.2f - (curshowpos / average) * (1.2f - 0.9f);
+            hero_Image.transform.localScale = new Vector3(scale, scale, 1f);
+        }
         if(limitGo.activeSelf && limitTimestamp != 0)
         {
             var time = TimeUtil.GetRemainTime(limitTimestamp);

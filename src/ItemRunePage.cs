@@ -38,11 +38,11 @@ public class ItemRunePage : ItemRender
     protected override void OnSetData(object data)
     {
         mData = data as PageInfo;
-        // The open branch never hides lockRoot, so a reused row that was locked keeps its lock
-        // view visible too.
+        // Each branch sets both roots, so a reused row shows only the state of its current page.
         if (mData.isOpen)
         {
             ExtendFuncHelper.TrySetActive(openRoot,true);
+            ExtendFuncHelper.TrySetActive(lockRoot, false);
             levelTxt.text = mData.pageName;
         }
         else

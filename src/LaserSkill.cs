@@ -60,11 +60,15 @@ public class LaserSkill : SkillBase
         List<RocketPos> gunPosList = new List<RocketPos>(gunPosArr);
         List<RocketPos> usingPosList = new List<RocketPos>();
         int needGun = gunNum;
-        // Muzzles are used only when there are no more than gunNum of them; otherwise the list
-        // stays empty, no rockets fire, and an empty packet is sent.
+        // All muzzles are used when there are no more than gunNum of them; otherwise the first
+        // gunNum muzzles are used.
         if (gunPosArr.Length <= needGun)
         {
             usingPosList = gunPosList;
+        }
+        else
+        {
+            usingPosList = gunPosList.GetRange(0, needGun);
         }
 
         p_multi_atk_info[] infoarr = new p_multi_atk_info[usingPosList.Count];

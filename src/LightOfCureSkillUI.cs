@@ -48,6 +48,8 @@ public class LightOfCureSkillUI : SkillUIBase {
             InitSelfUI();
         else
             InitOthersUI();
+        if (_heroRef != null)
+            SetHero(_heroRef);
     }
 
     private void InitSelfUI()
@@ -184,7 +186,9 @@ public class LightOfCureSkillUI : SkillUIBase {
                 // lost cell; for example, 250 to 120 with HpDelta 50 goes from 5 cells to 3, so
                 // two effects.
                 int oldHpGrid = Mathf.CeilToInt((float)_healthBarFg.WhiteHp / (float)_healthBarFg.HpDelta);
-                int newHpGrid = Mathf.CeilToInt((float)(int)_heroRef.heroData.lifeInfo[0].life / (float)_healthBarFg.HpDelta);
+                int newHpGrid = (_heroRef.heroData.lifeInfo != null && _heroRef.heroData.lifeInfo.Count > 0)
+                    ? Mathf.CeilToInt((float)(int)_heroRef.heroData.lifeInfo[0].life / (float)_healthBarFg.HpDelta)
+                    : oldHpGrid;
 
                 if (oldHpGrid > newHpGrid)
                 {
@@ -215,13 +219,16 @@ public class LightOfCureSkillUI : SkillUIBase {
                         HeadHp.ShowReduceEff(i, true, _healthBarFg, -15f);
                 }
 
-                // This branch reads five lifeInfo entries without checking the count.
-                _healthBarFg.WhiteHp = (int)_heroRef.heroData.lifeInfo[0].life;
-                _healthBarFg.YellowHp = (int)_heroRef.heroData.lifeInfo[1].life;
-                _healthBarFg.AddYellowHp = (int)_heroRef.heroData.lifeInfo[2].life;
-                _healthBarFg.BlueHp = (int)_heroRef.heroData.lifeInfo[3].life;
-                _healthBarFg.DarkBlueHp = (int)_heroRef.heroData.lifeInfo[4].life;
-                _healthBarFg.MaxHp = _heroRef.heroData.MaxLife;
+                // This branch reads five lifeInfo entries once the count allows it.
+                if (_heroRef.heroData.lifeInfo != null && _heroRef.heroData.lifeInfo.Count >= 5)
+                {
+                    _healthBarFg.WhiteHp = (int)_heroRef.heroData.lifeInfo[0].life;
+                    _healthBarFg.YellowHp = (int)_heroRef.heroData.lifeInfo[1].life;
+                    _healthBarFg.AddYellowHp = (int)_heroRef.heroData.lifeInfo[2].life;
+                    _healthBarFg.BlueHp = (int)_heroRef.heroData.lifeInfo[3].life;
+                    _healthBarFg.DarkBlueHp = (int)_heroRef.heroData.lifeInfo[4].life;
+                    _healthBarFg.MaxHp = _heroRef.heroData.MaxLife;
+                }
                 #endregion
             }
         }

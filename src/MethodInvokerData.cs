@@ -148,9 +148,8 @@ public class MethodInvokerData : BaseObjectConsoleData
 	{
 		ParameterInfo[] paramInfos = mMethodInfo.GetParameters();
 
-		// Fields are looked up on target's type, not this object's type, so mArgN is filled only
-		// when target itself declares such a field.
-		Type t = target.GetType();
+		// Fields are looked up on this class, where the mArgN slots are declared.
+		Type t = typeof(MethodInvokerData);
 		for(int i=0, imax=paramInfos.Length; i<imax; i++)
 		{
 			string fieldName = GetArgFieldName(i);
@@ -160,7 +159,7 @@ public class MethodInvokerData : BaseObjectConsoleData
 			if(fieldInfo!=null)
 			{
 				object defaultVal = GetArgDefaultValue(paramInfos[i]);
-				fieldInfo.SetValue(target, defaultVal);
+				fieldInfo.SetValue(this, defaultVal);
 			}
 		}
 	}

@@ -116,7 +116,7 @@ public class MotionDragon : MotionLine
         {
             // Grows by 7.5 units per second, so reaching 20 takes about 2.7 seconds; speed is 6
             // while growing and 12 after.
-            float nextScale = m_dragonGo.localScale.y + Time.fixedDeltaTime * 7.5f;
+            float nextScale = m_dragonGo.localScale.y + Time.deltaTime * 7.5f;
             if (nextScale >= 20)
             {
                 nextScale = 20;

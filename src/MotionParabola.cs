@@ -142,6 +142,8 @@ public class MotionParabola : Motion
 
     protected override void OnTriggerEnter(Collider collider)
     {
+        // Hits that arrive after the motion has finished are ignored.
+        if (updateState == E_UpdateState.None) { return; }
         if (m_InitParam.hero == null || m_InitParam.hero.modelUnit == null) { return; }
         // 発射キャラ自身へは飛ばない
         if (m_InitParam.hero.modelUnit.IsColliderSelf(collider.gameObject.GetInstanceID())) { return; }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Spread-shot skill: during the swing the main hero fires a fan of bullets at each relative time
@@ -44,7 +45,7 @@ public class MountsShotSkill : SkillBase
             float temp;
             for (int i = 0; i < strs.Length; i++)
             {
-                if (float.TryParse(strs[i], out temp))
+                if (float.TryParse(strs[i], NumberStyles.Float, CultureInfo.InvariantCulture, out temp))
                 {
                     m_fireSpeedRate[i] = temp;
                 }

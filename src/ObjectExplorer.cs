@@ -362,9 +362,9 @@ public class ObjectExplorer : MonoBehaviour
 							if(MiscUtil.CanConvertFromString(val))
 								continue;
 
-							// Types without static fields are skipped; instance fields alone do
-							// not qualify.
-							if(val.GetType().GetFields(BindingFlags.Public | BindingFlags.Static | BindingFlags.NonPublic).Length==0)
+							// Types without instance fields are skipped; they hold no data to
+							// inspect.
+							if(val.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.NonPublic).Length==0)
 								continue;
 
 

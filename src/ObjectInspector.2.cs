@@ -236,7 +236,7 @@ public class ObjectInspector
 						}
 
 						// is input changed
-						if ( GUI.changed )
+						if ( newStr != str )
 						{
 							mTargetData.inputErrors[ i ] = null;
 							// set from new string
@@ -374,7 +374,7 @@ public class ObjectInspector
 					mTargetData.fieldInputs[ finfoIdx ] = newStr;
 
 					// is input changed
-					if ( GUI.changed )
+					if ( newStr != str )
 					{
 						mTargetData.inputErrors[ finfoIdx ] = null;
 						// set from new string

@@ -47,9 +47,8 @@ public class ObjectConsole : MonoBehaviour
 
 	void Awake()
 	{
-		// Window ids come from whole seconds since startup, so two consoles opened in the same
-		// second share an id.
-		windowId = (int)Time.realtimeSinceStartup;
+		// Window ids come from the component's instance id, so each console has its own id.
+		windowId = GetInstanceID();
 
 		windowRect = new Rect(50,50, 400, 300);
 

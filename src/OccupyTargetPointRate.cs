@@ -67,7 +67,7 @@ public class OccupyTargetPointRate : MonoBehaviour
 			ExtendFuncHelper.TrySetActive (m_imgRate.gameObject, false);
 			return;
 		}
-		if (playModel.targetId == id) 
+		if (playModel.targetId == m_targetId) 
 		{
 			if (playModel.occupyRate > 0) 
 			{
@@ -135,7 +135,7 @@ public class OccupyTargetPointRate : MonoBehaviour
 
 	}
 
-	private void OnDestory()
+	private void OnDestroy()
 	{
 		RemoveEvent ();
 	}

@@ -97,6 +97,7 @@ public class PanelAccumulativeRecharge : BasePanel {
         // matching rows never add up to elapse_days.
         while (bIsExit) {
             int index = beginIndex++ % config.m_dataArr.Length;
+            if (index == 0) eventId = 0;
             if (proto.stage == STAGE_NEW) {
                 if (config.m_dataArr[index].Stage != STAGE_NEW) continue;
                 else if (config.m_dataArr[index].EventId == eventId) continue;

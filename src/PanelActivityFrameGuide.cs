@@ -66,11 +66,12 @@ public class PanelActivityFrameGuide : BasePanel
 
         ConfigEventThemeLine line = ConfigManager.GetConfig<ConfigEventTheme>().GetLine(activityFrameId);
         List<ConfigEventListLine> lines = new List<ConfigEventListLine>();
-        // Event ids with no config line are still added, so the grid may receive null entries.
+        // Event ids with no config line are skipped, so the grid receives no null entries.
         for (int i = 0; i < line.EventList.Length; i++)
         {
             ConfigEventListLine eventListLine = ConfigManager.GetConfig<ConfigEventList>().GetLine(line.EventList[i]);
-            lines.Add(eventListLine);
+            if (eventListLine != null)
+                lines.Add(eventListLine);
         }
         grid.Data = lines.ToArray();
 

@@ -179,10 +179,9 @@ public class PanelActivityFrameList : BasePanel
 
                         if (visible)
                             itemList.Add(elcfg);
-                        // co is an index into cfg.EventList, not into itemList, so it can point at
-                        // a different row when earlier entries are hidden.
-                        if (co == -1 && ActivityFrameDataManager.checkEventSatus(elcfg.Id) == 1)
-                            co = i;
+                        // co is an index into itemList, so only shown entries are counted.
+                        if (visible && co == -1 && ActivityFrameDataManager.checkEventSatus(elcfg.Id) == 1)
+                            co = itemList.Count - 1;
                     }
                 }
                 m_dataGrid.Data = itemList.ToArray();

@@ -147,11 +147,17 @@ public class PanelBadge : BasePanel
         m_txtCurRankLevel.text = !string.IsNullOrEmpty(name) ? name : "None";
 
         List<int> lineIDs = ConfigManager.GetConfig<ConfigDowerAttr>().GetLinesByRankGroup(m_curGroup);
-        // Slots past the group's line count are not cleared, so they keep the data from the
-        // previously shown group.
+        // Slots past the group's line count are hidden and deselected, so none keeps the data from
+        // the previously shown group.
         for (int i = 0; i < lineIDs.Count; i++)
         {
+            m_itemBadges[i].gameObject.SetActive(true);
             m_itemBadges[i].SetData(lineIDs[i]);
+        }
+        for (int i = lineIDs.Count; i < m_itemBadges.Length; i++)
+        {
+            m_itemBadges[i].gameObject.SetActive(false);
+            m_itemBadges[i].Toggle.isOn = false;
         }
         // The toggle that is already on stays selected across pages; if none is on, the first slot
         // is selected and its details are shown.

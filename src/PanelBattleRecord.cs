@@ -47,9 +47,8 @@ public class PanelBattleRecord : BasePanel {
         // grids are walked.
         if (HeroMain.singleton.heroData.camp == 0) {
             data = m_soloDataGrid.Data;
-            // The solo grid's own render list is assigned here, not copied, so the Clear above
-            // empties it on the next call; the team branch copies into a separate list instead.
-            renderArray = m_soloDataGrid.ItemRenders;
+            // The solo grid's renders are copied into a separate list, as in the team branch.
+            renderArray.AddRange(m_soloDataGrid.ItemRenders);
         } else {
             // Data and renders are matched by index, so the concatenation order (Jing then Fei)
             // must be the same in both lists.

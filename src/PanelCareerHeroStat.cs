@@ -141,10 +141,11 @@ public class PanelCareerHeroStat : BasePanel
 
 	public override void OnHide()
 	{
-		// The indices are reset, but dropmode and the dropdowns' shown values are kept, so the
-		// next showing may pick the previous mode by name.
+		// The indices and the sort dropdown are reset, but dropmode and the mode dropdown's shown
+		// value are kept, so the next showing may pick the previous mode by name.
 		m_gameModeDropDownIndex = 0;
 		m_keySortDropDownIndex = 0;
+		m_keySortDropdown.value = 0;
 	}
 
 
@@ -265,9 +266,10 @@ public class PanelCareerHeroStat : BasePanel
 		m_matchTypeOpts = new List<Dropdown.OptionData>();
 
 		p_view_hero_career_data_game_mode_data dataLast = null;
+		int shownIndex = 0;
 		// Used as a fallback when no mode's display name matches dropmode; the index must be
 		// within the reply's mode array.
-		dataLast = mode_datas[m_gameModeDropDownIndex];
+		dataLast = mode_datas.Length > 0 ? mode_datas[m_gameModeDropDownIndex] : new p_view_hero_career_data_game_mode_data { hero_data = new p_view_hero_career_data_hero_data[0] };
 
 		for (int i = 0; i < mode_datas.Length; i++)
 		{
@@ -279,11 +281,15 @@ public class PanelCareerHeroStat : BasePanel
 				if (PanelCareerOverall.GetModeName(mode_datas[i].game_mode_name) == dropmode)
 				{
                     dataLast = mode_datas[i];
+                    shownIndex = m_matchTypeOpts.Count - 1;
 				}
 			}
 		}
 		// Adding options after clearing rebuilds the list from the current reply on each update.
 		m_gameModeDropdown.AddOptions(m_matchTypeOpts);
+		m_gameModeDropdown.onValueChanged.RemoveListener(OnGameModeChagne);
+		m_gameModeDropdown.value = shownIndex;
+		m_gameModeDropdown.onValueChanged.AddListener(OnGameModeChagne);
        
 		p_view_hero_career_data_hero_data[] favorHero = dataLast.hero_data;
 

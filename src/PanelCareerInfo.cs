@@ -98,6 +98,7 @@ public class PanelCareerInfo : BasePanel {
 
             ((viewDic["TogglePlayerInfo"]) as PanelCareerOverall).UpdateCorps(CorpsDataManager.m_corpsData.name);
             ToggleMaster.TrySetActive(PlayerSystem.roleData.level >= 5);
+            ToggleFriendCard.TrySetActive(true);
         }
     }
 

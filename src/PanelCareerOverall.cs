@@ -352,7 +352,8 @@ class PanelCareerOverall:BasePanel
         // with the entry whose display name equals dropMode. The index counts filtered options
         // while career_data is unfiltered, so the two can point at different modes, and an index
         // past the array end throws.
-        var firstData = career_data[m_dropDownIndex];
+        var firstData = career_data.Length > 0 ? career_data[m_dropDownIndex] : new p_view_career_data();
+        int selectedOpt = 0;
         matchTypeOpts = new List<Dropdown.OptionData>();
         // Only modes that GetModeName maps to a display name, and that are not "none_fight",
         // become options; the option list is rebuilt from scratch on every view update.
@@ -366,11 +367,15 @@ class PanelCareerOverall:BasePanel
                 if (GetModeName(career_data[i].game_mode_name) == dropMode)
                 {
                     firstData = career_data[i];
+                    selectedOpt = matchTypeOpts.Count - 1;
                 }
             }
 
         }
         m_matchType.AddOptions(matchTypeOpts);
+        m_matchType.onValueChanged.RemoveListener(OnChangeMatchType);
+        m_matchType.value = selectedOpt;
+        m_matchType.onValueChanged.AddListener(OnChangeMatchType);
 
         m_winCnt.text = FormatString(m_protoData.win_count);
         m_playTime.text = TimeUtil.GetTimeSpanHoursString(firstData.hero_play_time);

@@ -506,7 +506,8 @@ public class PanelCorps : BasePanel
             {
                 if (CorpsDataManager.IsJoinCorps() == true)
                 {
-                    m_toggleCorpsActive.isOn = true;
+                    if (m_toggleCorpsActive != null)
+                        m_toggleCorpsActive.isOn = true;
                     SwitchFrame(FRAME_TYPE.TYPE_ACTIVE);
 
                     if (m_params.Length > 1)
@@ -991,13 +992,16 @@ public class PanelCorps : BasePanel
 
         m_corpsNumber= m_tran.FindChild("right/top_info/member_count").GetComponent<Text>();
         m_corpsNumber.text = CorpsDataManager.m_MemList1.Count.ToString() + "/" + CorpsDataManager.m_corpsData.max_member;
-        // scoreTitle is used here without the null check that guards m_corpGrade above.
-        m_corpRewardAdd.text = scoreTitle.AddCoinPer.ToString() + "%";
-        ConfigReward weekReward = ConfigManager.GetConfig<ConfigReward>();
-        var rewardLine = weekReward.GetLine(scoreTitle.WeekReward);
-        if(rewardLine!=null)
+        // scoreTitle is used here with the same null check that guards m_corpGrade above.
+        if (scoreTitle != null)
         {
-            m_corpRewardWeek.text = rewardLine.ItemList[0].cnt.ToString();
+            m_corpRewardAdd.text = scoreTitle.AddCoinPer.ToString() + "%";
+            ConfigReward weekReward = ConfigManager.GetConfig<ConfigReward>();
+            var rewardLine = weekReward.GetLine(scoreTitle.WeekReward);
+            if(rewardLine!=null)
+            {
+                m_corpRewardWeek.text = rewardLine.ItemList[0].cnt.ToString();
+            }
         }
 
         p_corps_member_toc member = CorpsDataManager.GetMyInfo();

@@ -202,14 +202,18 @@ public class PanelCorpsSetting : BasePanel
     {
         UIManager.HideDropList();
         curType = int.Parse(data.type);
+        if(curType == (int)SETTING_TYPE.NONE && curRank < 1)
+        {
+            curRank = int.Parse(m_settingRankArr[0].type);
+        }
         showViewInfo();
     }
 
     private void OnDropListItemSelectedRank(ItemDropInfo data)
     {
         UIManager.HideDropList();
-        // If NONE is then chosen with curRank still 0 from OnShow, Agree sends 0, which OnShow
-        // reads back as CHECK.
+        // If NONE is then chosen with curRank still 0 from OnShow, OnDropListItemSelected raises it
+        // to the first listed rank.
         curRank = int.Parse(data.type);
         showViewInfo();
     }

@@ -66,8 +66,8 @@ class PanelCrosshairs : BasePanel
         m_crossType = GlobalBattleParams.singleton.GetBattleParam("CrossType");
         if (HeroMain.singleton is HeroMainWidowMaker)
         {
-            // A WidowMaker with weapon id 1, or with no weapon yet, gets no crosshair at all. Only
-            // this path checks for null.
+            // A WidowMaker with weapon id 1, or with no weapon yet, gets no crosshair at all.
+            // OnSwitchWeapon does not check for null.
             if (HeroMain.singleton.weaponMgr.curWeapon == null || HeroMain.singleton.weaponMgr.curWeapon.id == 1)
 
             {
@@ -87,8 +87,8 @@ class PanelCrosshairs : BasePanel
     private void changeCrossType(float type)
     {
         m_crossType = type;
-        // curWeapon is dereferenced here without a null check, unlike OnShow.
-        if (HeroMain.singleton is HeroMainWidowMaker && HeroMain.singleton.weaponMgr.curWeapon.id == 1)
+        // A WidowMaker with weapon id 1, or with no weapon yet, gets no crosshair, as in OnShow.
+        if (HeroMain.singleton is HeroMainWidowMaker && (HeroMain.singleton.weaponMgr.curWeapon == null || HeroMain.singleton.weaponMgr.curWeapon.id == 1))
         {
             ShowcrosshairIcon(false);
         }
@@ -118,6 +118,7 @@ class PanelCrosshairs : BasePanel
     public override void OnDestroy()
     {
         m_crossHairs = null;
+        GameDispatcher.RemoveEventListener<float>("UI_BATTLEPARAM_SETTING_CROSS_TYPE", changeCrossType);
     }
 
     public override void Update()

@@ -545,12 +545,20 @@ public class PanelGameInfo : BasePanel
             RoleGameInfoBox roleInfo;
             if (role.camp == BattleDataCenter.singleton.heroMainCamp)
             {
-                // The box lists hold MAX_PLAYER entries each, so more than five players on one
-                // side throws when the count runs past the list.
+                // The box lists start with MAX_PLAYER entries each; a player past that count on
+                // one side gets a copy of the first box, as the settlement board does.
+                if (myCount >= myBoxList.Count)
+                {
+                    myBoxList.Add(CloneBox(myBoxList[0]));
+                }
                 roleInfo = myBoxList[myCount++];
             }
             else
             {
+                if (enemyCount >= enemyBoxList.Count)
+                {
+                    enemyBoxList.Add(CloneBox(enemyBoxList[0]));
+                }
                 roleInfo = enemyBoxList[enemyCount++];
             }
             roleInfo.Reset(role);
@@ -568,6 +576,14 @@ public class PanelGameInfo : BasePanel
             RoleGameInfoBox roleInfo = enemyBoxList[i];
             roleInfo.Reset(null);
         }
+    }
+
+    private static RoleGameInfoBox CloneBox(RoleGameInfoBox box)
+    {
+        GameObject cell = GameObject.Instantiate<GameObject>(box.gameObject);
+        cell.transform.SetParent(box.gameObject.transform.parent);
+        cell.transform.localScale = box.transform.localScale;
+        return new RoleGameInfoBox(cell);
     }
 
     /// <summary>

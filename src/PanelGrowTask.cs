@@ -249,6 +249,7 @@ public class PanelGrowTask : BasePanel
     {
         UpdateLevReward();
         UpdateLevTask();
+        UpdateFunc();
     }
 
     /// <summary>

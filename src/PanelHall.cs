@@ -1300,9 +1300,9 @@ public class PanelHall : BasePanel
                 serverlistDict = Global.Dic["VersionCheckServerlistDic"] as Dictionary<string, string>;
             }
 
-            // Ordinal string compare: an app version above the current one gets a version-specific
+            // Part-by-part version compare: an app version above the current one gets a version-specific
             // list, or serverlistCheck.txt.
-            if (string.Compare(Global.appVersion, Global.currentVersion, StringComparison.Ordinal) > 0)
+            if (CompareVersion(Global.appVersion, Global.currentVersion) > 0)
             {
                 if (serverlistDict != null && serverlistDict.ContainsKey(Global.appVersion) && !string.IsNullOrEmpty(serverlistDict[Global.appVersion]))
                 {
@@ -1346,6 +1346,21 @@ public class PanelHall : BasePanel
         //国内需要加日期查询条件，server后台不支持Head,不缓存变化过快的下载文件(原先1分钟，当前修改为24小时)
         serverListUrl += "?id=" + (DateTime.Now.AddDays(1).ToUniversalTime().Ticks / 10000000);
         return serverListUrl;
+    }
+
+    internal static int CompareVersion(string a, string b)
+    {
+        string[] pa = (a ?? "").Split('.');
+        string[] pb = (b ?? "").Split('.');
+        for (int i = 0; i < Math.Max(pa.Length, pb.Length); i++)
+        {
+            string sa = i < pa.Length ? pa[i] : "0";
+            string sb = i < pb.Length ? pb[i] : "0";
+            long na, nb;
+            int c = long.TryParse(sa, out na) && long.TryParse(sb, out nb) ? na.CompareTo(nb) : string.Compare(sa, sb, StringComparison.Ordinal);
+            if (c != 0) return c;
+        }
+        return 0;
     }
 
     static string GetAddressMappingUrl()

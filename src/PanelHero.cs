@@ -237,7 +237,7 @@ public class PanelHero : BasePanel
 
         int index = m_heroIds.IndexOf(m_SelectedId);
 
-		if (index == 0) {
+		if (index <= 0) {
 			index = m_heroIds.Count - 1;
 		} else {
 

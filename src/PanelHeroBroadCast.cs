@@ -208,6 +208,7 @@ public class PanelHeroBroadCast : BasePanel
 		private void CheckUseText(p_item pitem,ConfigItemOtherLine info){
 			// Clears any gray left on a reused row before the label is chosen again.
 			use.GetComponent<Image> ().SetNormalShader ();
+			use.TrySetActive (true);
 			if (pitem == null) {
 				// A missing card with no way to get it is grayed out and labeled "Stay tuned". One
 				// with a way to get it can open the mall panel.

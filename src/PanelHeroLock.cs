@@ -38,6 +38,11 @@ public class PanelHeroLock : BasePanel {
         p_item heroSkin = ItemDataManager.GetHeroSkin(PanelHero.SelectedHeroId);
 
         ConfigMallLine mallline = ItemDataManager.GetMallItem(PanelHero.SelectedItemHeroId);
+        if (mallline == null)
+        {
+            (ParentPanel as PanelHero).SetPropVisible(false);
+            return;
+        }
         // Only the first cost entry is shown; an empty CostGroup gives a base price of 0 before
         // GetPrice adjusts it.
         int price = mallline.CostGroup.Length > 0 ? mallline.CostGroup[0].price : 0;

@@ -234,8 +234,8 @@ public class PanelHeroMission : BasePanel
     private void SetHeroAciveNum(SyncMission sm)
     {
         awardMissionId = sm.m_iMissionId;
-        // Requires heroMissionData to be non-null; a hero with no server data throws here.
-        m_text.text = string.Format("{0}/{1}", m_selectHeroMissiondata.heroMissionData.current_activity, sm.m_configCount);
+        // A hero with no server data shows 0 as current activity.
+        m_text.text = string.Format("{0}/{1}", m_selectHeroMissiondata.heroMissionData != null ? (object)m_selectHeroMissiondata.heroMissionData.current_activity : 0, sm.m_configCount);
        
         if (sm.m_status == SyncMission.MISSION_STATE.DONE)
         {

@@ -137,8 +137,7 @@ public class PanelHeroSkin : BasePanel
         {
             suitGo.TrySetActive(true);
             p_item p = ItemDataManager.GetDepotItem(itemId);
-            // A timed item counts as bought only while it is permanent; a timed item stays false
-            // whether or not it has expired.
+            // A timed item counts as bought until it has expired.
             bool isbought = false;
             if (p != null)
             {
@@ -147,6 +146,10 @@ public class PanelHeroSkin : BasePanel
                     if (TimeUtil.GetRemainTime(p.time_limit).TotalDays < 0)
                     {
                         isbought = false;
+                    }
+                    else
+                    {
+                        isbought = true;
                     }
                 }
                 else
@@ -314,7 +317,7 @@ public class PanelHeroSkin : BasePanel
         WeaponDisplay.ShowWeapon(false);
         (ParentPanel as PanelHero).SetPropVisible(false);
         (ParentPanel as PanelHero).ShowPropTab(0);
-        List<string> subStringList = new List<string>(mallline.PropList);
+        List<string> subStringList = mallline.PropList != null ? new List<string>(mallline.PropList) : new List<string>();
         // The "atk" rows are removed for unowned skins; the loop steps i back after RemoveAt so
         // the next entry is not skipped.
         if (ItemDataManager.GetDepotItem(mallline.ID) == null)
@@ -555,6 +558,8 @@ public class PanelHeroSkin : BasePanel
                         return;
                     }
                 }
+                SelectEquipIndex();
+                PlaySoundFx(m_dataGrid.SelectedData<object>());
             }
 
         }

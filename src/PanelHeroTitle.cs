@@ -209,6 +209,7 @@ public class PanelHeroTitle : BasePanel
 
         m_txtChip.text = count + "/6";
         nowCount += count;
+        allCount += 6;
 
         m_txtTotal.text = nowCount + "/" + allCount + "Total unlocked";
 

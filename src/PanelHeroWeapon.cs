@@ -111,6 +111,10 @@ public class PanelHeroWeapon : BasePanel
                     {
                         flag = false;
                     }
+                    else
+                    {
+                        flag = true;
+                    }
                 }
                 else
                 {
@@ -288,7 +292,7 @@ public class PanelHeroWeapon : BasePanel
         (this.ParentPanel as PanelHero).SetPropVisible(false);
         (this.ParentPanel as PanelHero).ShowPropTab(0);
 
-        List<string> listProp = new List<string>(line.PropList);
+        List<string> listProp = new List<string>(line.PropList ?? Enumerable.Empty<string>());
         p_item tInstance = ItemDataManager.GetDepotItem(line.ID);
         //换一把尚未激活的武器，删除属性
         if(tInstance == null)

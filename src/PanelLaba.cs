@@ -89,7 +89,7 @@ class PanelLaba : BasePanel
             startTime = m_startTime
         };
         // Read after the text is assigned, so the scroll bounds fit this message's width.
-        textWidth = m_msg.rectTransform.sizeDelta.x;
+        textWidth = m_msg.preferredWidth;
         // Text centre at half strip width plus half text width puts the left edge of the text
         // exactly at the strip's right edge.
         m_msg.transform.localPosition = new Vector3((boundWidth / 2) + (textWidth/2), 0);

@@ -149,6 +149,10 @@ public class PanelLoginReward : BasePanel
 		{
 			UIManager.GetPanel<PanelShare>().HidePanel();
 		}
+		if(UIManager.GetPanel<PanelShareFrame>()!=null)
+		{
+			UIManager.GetPanel<PanelShareFrame>().HidePanel();
+		}
         if(UIManager.GetPanel<PanelInvestment>()!=null)
         {
             UIManager.GetPanel<PanelInvestment>().HidePanel();

@@ -214,6 +214,7 @@ public class PanelMallItem : BasePanel
                 ExtendFuncHelper.TrySetActive(m_gocost, true);
                 amount = 0;
                 limit = 0;
+                hasDis = false;
                 if (item.Type == "RUNE")
                 {
                     ExtendFuncHelper.SetSprite(icon, ResourceManager.LoadSprite("Rune", core.Icon.ToString()));
@@ -344,9 +345,13 @@ public class PanelMallItem : BasePanel
                             // the price ratio in tenths: 80 against 100 gives 80/100*10 = "8.0
                             // Off". Each later discount entry overwrites the text of the one
                             // before.
+                            if (temp <= 0)
+                            {
+                                continue;
+                            }
                             if (temp < 5)
                             {
-                                tip_txt.text = "Remaining" + temp + " Days ";
+                                tip_txt.text = "Remaining" + mintime + " Days ";
                             }
                             else
                             {

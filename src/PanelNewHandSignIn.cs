@@ -95,6 +95,9 @@ public class PanelNewHandSignIn : BasePanel
     /// </summary>
     void clickBtnGet()
     {
+        if (SignInDataMgr.Instance.isGetToday())
+            return;
+
         var now = TimeUtil.GetNowTime();
         var timeStart = ConfigMisc.GetInt("newer_fourteen_signin_start_time");
         var today = SignInDataMgr.getDayTime(now);
@@ -105,8 +108,8 @@ public class PanelNewHandSignIn : BasePanel
             return;
         }
 
-        // No local guard against a second claim today; the button is disabled by refresh when
-        // isGetToday is true, and the reply handler updates the data.
+        // A second claim today is stopped by the isGetToday check above; the button is also
+        // disabled by refresh, and the reply handler updates the data.
         NetLayer.Send(new tos_player_sign_in() { type = SIGN_IN_TYPE });
     }
 
@@ -138,7 +141,7 @@ public class PanelNewHandSignIn : BasePanel
         if (SignInDataMgr.Instance.isGetToday())
         {
             // Disabling the Button component does not stop the raw click handler registered in
-            // InitEvent, so a claim request can still be sent while greyed.
+            // InitEvent; clickBtnGet checks isGetToday itself.
             Util.SetGoGrayShader(btn_get.gameObject);
             btn_get.enabled = false;
         }
@@ -207,8 +210,8 @@ public class PanelNewHandSignIn : BasePanel
             ConfigNewerFourteenDaysSignInLine line = (ConfigNewerFourteenDaysSignInLine)data;
             var signData = SignInDataMgr.Instance.newer_fourteen_signin;
 
-            // Reads signined_times without a null check, unlike ItemSignReward.
-            if (line.ID <= signData.signined_times)
+            // With no sign-in data yet, no day is ticked.
+            if (signData != null && line.ID <= signData.signined_times)
             {
                 pic_gou.gameObject.SetActive(true);
             }

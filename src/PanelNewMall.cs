@@ -396,7 +396,8 @@ public class PanelNewMall : BasePanel
         {
             isshowhero = false;
             
-            SetSkin();
+            if (m_skinMall != null)
+                SetSkin();
 
             ExtendFuncHelper.TrySetActive(coinpay, false);
             ExtendFuncHelper.TrySetActive(diamondpay, false);
@@ -434,9 +435,8 @@ public class PanelNewMall : BasePanel
                 }
             }
 
-            // m_skinMall is read here outside the null check above, so a missing skin line fails
-            // at this point.
-            var issownskin = ItemDataManager.GetDepotItem((int)m_skinMall.ItemId);
+            // A missing skin line leaves no skin to look up, so it counts as not owned.
+            var issownskin = m_skinMall != null ? ItemDataManager.GetDepotItem((int)m_skinMall.ItemId) : null;
             var isownhero = ItemDataManager.GetItemHeroByID((int)m_heroMall.HeroId);
             // A skin can only be bought with the hero owned permanently; otherwise every pay
             // button is replaced by the "Must have hero" notice. With the hero owned, only a

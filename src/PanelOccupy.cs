@@ -1206,7 +1206,7 @@ public class PanelOccupy: PanelPlayModelBase
                         foreach (int roleId in m_gameOwPlayModel.attCampData.actor_list)
                         {
                             HeroBase hero = global::졶.WorldManager.singleton.GetHero(roleId);
-                            if (hero.isVisible)
+                            if (hero != null && hero.isVisible)
                             {
                                 foreach (HeroBase te in global::졶.WorldManager.singleton.GetHeroDict().Values)
                                 {

@@ -131,7 +131,7 @@ public class OnlineClock
             switch ((PanelSubWelfare.WelfareState)states[i])
             {
                 case PanelSubWelfare.WelfareState.Uncomplete://未满足
-                    if (m_mustOnlineTime < 0)
+                    if (m_mustOnlineTime <= 0)
                         m_mustOnlineTime = configWC.CondParam;
                     break;
                 // A claimed online row resets the target to 0, so a later unmet row can set it

@@ -29,7 +29,7 @@ public class PanelPCKeySetting : BasePanel
 	/// a row is selected is rejected.
 	/// </summary>
 	private List<KeyCode> SPECIAL_KEY = new List<KeyCode>(){
-		KeyCode.Minus,KeyCode.Plus,KeyCode.Backslash,KeyCode.LeftParen,KeyCode.RightParen,KeyCode.Semicolon,KeyCode.Quote,KeyCode.Comma,KeyCode.Period,KeyCode.Slash,
+		KeyCode.Minus,KeyCode.Plus,KeyCode.Equals,KeyCode.Backslash,KeyCode.LeftParen,KeyCode.RightParen,KeyCode.LeftBracket,KeyCode.RightBracket,KeyCode.Semicolon,KeyCode.Quote,KeyCode.Comma,KeyCode.Period,KeyCode.Slash,
 		KeyCode.RightShift,KeyCode.BackQuote,KeyCode.Space,KeyCode.Tab
 	};
 
@@ -97,6 +97,7 @@ public class PanelPCKeySetting : BasePanel
 	void onClickPanelHandler(GameObject target, PointerEventData eventData){
 		if (m_curSelectItem != null) {
 			m_curSelectItem.clearSelect();
+			m_curSelectItem = null;
 		}
 	}
 

@@ -1167,6 +1167,7 @@ public partial class PanelParamSetting : BasePanel
             m_nomoveCheck.TrySetActive(true);
             m_nomoveShop.GetComponent<Toggle>().isOn = true;
         }
+        GlobalBattleParams.singleton.SetBattleParam("Fire", GetParamByKey(source, "Fire").value);
 
 
     }

@@ -209,6 +209,19 @@ public class PanelPersonRoom : BasePanel
 					data.type = (model_1_grid.ItemRenders[1].m_renderData as RoomModelData).type;
 					model_1_grid.ItemRenders[1].SetData(data);
 					Logger.Log("render index 1 setData model=[{0}] name=[{1}] type=[{2}]", new object[] { data.model, data.name, data.type });
+					ConfigMapListLine[] ruleMaps = ConfigManager.GetConfig<ConfigMapList>().m_dataArr;
+					for (int j = 0; j < ruleMaps.Length; j++)
+					{
+						if (Util.ArrayContain<string>(ruleMaps[j].CanUsingMode, data.model) || ruleMaps[j].CanUsingMode.Length == 0)
+						{
+							RoomModelData mapData = new RoomModelData();
+							mapData.model = ruleMaps[j].MapId.ToString();
+							mapData.name = ruleMaps[j].MapName;
+							mapData.type = (model_1_grid.ItemRenders[2].m_renderData as RoomModelData).type;
+							model_1_grid.ItemRenders[2].SetData(mapData);
+							break;
+						}
+					}
 					return;
 				}
 			}
@@ -443,13 +456,14 @@ public class PanelPersonRoom : BasePanel
 		int count = 0;
 		for (int i = 0; i < 5; i++)
 		{
-			if (memberContent.Data[i] != null)
+			if (memberContent.Data[i] == null)
 			{
-				count++;
+				break;
 			}
+			count++;
 		}
-		// This counts occupied slots on side 1 and turns the count into an odd seat number. For
-		// example, 2 occupied slots give pos 5, which is slot index 2.
+		// This finds the first free slot on side 1 and turns its index into an odd seat number. For
+		// example, free slot index 2 gives pos 5.
 		int pos = 2 * count + 1;
 		NetLayer.Send(new tos_room_add_robot { pos = pos });
 	}
@@ -530,13 +544,14 @@ public class PanelPersonRoom : BasePanel
 		int count = 0;
 		for (int i = 0; i < 5; i++)
 		{
-			if (memberContent_2.Data[i] != null)
+			if (memberContent_2.Data[i] == null)
 			{
-				count++;
+				break;
 			}
+			count++;
 		}
-		// This counts occupied slots on side 2 and turns the count into an even seat number. For
-		// example, 2 occupied slots give pos 6, which is slot index 2.
+		// This finds the first free slot on side 2 and turns its index into an even seat number. For
+		// example, free slot index 2 gives pos 6.
 		int pos = 2 * count + 2;
 		NetLayer.Send(new tos_room_add_robot { pos = pos });
 	}

@@ -48,14 +48,14 @@ internal class PanelPlayModelTeamPvp : PanelPlayModelBase
         m_BPointGoGroupParent = m_tran.Find("BWin");
         m_APointGoList = new List<GameObject>();
         m_BPointGoList = new List<GameObject>();
-        // The cast yields null when the current play model is not a TeamPlayModel; Update then
-        // skips, but the rule check just below and SetCampInfo would dereference it.
+        // The cast yields null when the current play model is not a TeamPlayModel; Update and the
+        // rule check just below then skip, but SetCampInfo would dereference it.
         m_gameModel = global::졶.WorldManager.singleton.GetPlayModel() as PlayModels.TeamPlayModel;
         AddView<PanelAttackCd>();
         ShowGroupView<PanelAttackCd>();
 
         // The match-start tip is shown only for rules whose type contains "team_pvp_".
-        if (m_gameModel.gameRuleLine.Type.Contains("team_pvp_"))
+        if (m_gameModel != null && m_gameModel.gameRuleLine.Type.Contains("team_pvp_"))
         {
             // 开局提示
             TipsManager.Instance.ShowTips("Match starts in", default(Vector4), default(Vector2), 3, 3f);
@@ -269,6 +269,7 @@ internal class PanelPlayModelTeamPvp : PanelPlayModelBase
 
     protected override void OnGameBegin()
     {
+        base.OnGameBegin();
         UpdateCampInfo();
     }
 

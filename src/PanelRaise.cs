@@ -121,7 +121,7 @@ public class ItemHeroDegree : ItemRender
 		playerLevel.text = BattleDataCenter.singleton.mainRoleData.level.ToString();
 		ConfigHeroDegreeLine currentLine = cfg.GetCfgHeroDegreeById(this.itemInfo.heroId, this.itemInfo.currentDegree);
 		ConfigHeroDegreeLine serverLine = cfg.GetCfgHeroDegreeByIdTest(this.itemInfo.heroId, this.itemInfo.currentDegree);
-		ConfigHeroLine heroCfgLine = ConfigManager.GetConfig<ConfigHero>().GetLine(serverLine.HeroId);
+		ConfigHeroLine heroCfgLine = ConfigManager.GetConfig<ConfigHero>().GetLine(this.itemInfo.heroId);
 		// GetHeroMaxLv is compared against the degree value itself to decide between the raw count
 		// display and the progress-within-tier display.
 		int totalHeroNum = ConfigManager.GetConfig<ConfigHeroDegree>().GetHeroMaxLv();
@@ -149,7 +149,10 @@ public class ItemHeroDegree : ItemRender
 		}
 		ExtendFuncHelper.SetSprite(img, ResourceManager.LoadSprite("Role", heroCfgLine.Icon));
 		addDegree.text = "+" + itemInfo.addDegree.ToString();
-		Check(serverLine);
+		if (serverLine != null)
+		{
+			Check(serverLine);
+		}
 	}
 	/// <summary>
 	/// Finds the matching hero in the previous hero degree data by rank name and compares the next-tier level for
@@ -169,7 +172,7 @@ public class ItemHeroDegree : ItemRender
 				if (heroConfgLine != null)
 				{
 					ConfigHeroDegreeLine builinLine = cfg.GetCfgHeroDegreeByIdTest(heroConfgLine.ID, builinHero.degree);
-					if (builinLine.Level < cfglist.Level)
+					if (builinLine != null && builinLine.Level < cfglist.Level)
 					{
 						HeroDegree hero = new HeroDegree()
 						{

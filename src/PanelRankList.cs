@@ -207,8 +207,7 @@ public class PanelRankList : BasePanel
         ConfigRanklist cfgRank = ConfigManager.GetConfig<ConfigRanklist>();
         for (int i = 0; i < cfgRank.m_dataArr.Length; i++)
         {
-            if ((cfgRank.m_dataArr[i].Special & eType) != 0
-                && cfgRank.m_dataArr[i].Special != (int)RankSpecial.RankSpecial_CurTeam)
+            if (m_lstRankName.Contains(cfgRank.m_dataArr[i].Name))
             {
                 m_lstRankListLine.Add(cfgRank.m_dataArr[i]);
 
@@ -528,8 +527,8 @@ public class PanelRankList : BasePanel
         if (lstRankData.Count > 0)
         {
             // An empty reply leaves the current page unchanged. The page is applied to the board
-            // currently selected, not to the board in the reply.
-            SetCurPage(m_curRankType, iCurPage);
+            // in the reply.
+            SetCurPage(eType, iCurPage);
         }
         ShowRankList();
     }

@@ -143,9 +143,9 @@ internal class PanelReinhardt : BasePanel {
                     m_CurHpList[1] = m_ChangeHpList[1];
                 }
             }
-            // This check does not test isChanging, so layer 2 also drains in the same frame as
-            // layer 1.
-            if (m_ChangeHpList[2] != m_CurHpList[2]) {
+            // This check also tests isChanging, so layer 2 drains only once layer 1 has reached
+            // its target.
+            if (m_ChangeHpList[2] != m_CurHpList[2] && !isChanging) {
                 isChanging = true;
                 m_CurHpList[2] -= step;
                 if (m_CurHpList[2] < m_ChangeHpList[2]) {

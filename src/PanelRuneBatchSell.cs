@@ -223,6 +223,7 @@ public class PanelRuneBatchSell : BasePanel
 		// choices never carry into a new sale.
 		levelList.Clear ();
 		unSelectItemIdList.Clear ();
+		dicUnselectItemID.Clear ();
 		//清空所有未选中的符文道具id
 		RuneDataManager.UnSelectRuneIds.Clear ();
 		levelSelectObj.SetActive (true);

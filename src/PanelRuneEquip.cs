@@ -385,7 +385,7 @@ public class PanelRuneEquip : BasePanel
                 {
                     // Entries are keyed by config ID, so each chip type appears once, whatever the
                     // number of stacks.
-                    m_haveRune.Add(rline.ID, rline);
+                    m_haveRune[rline.ID] = rline;
                 }
             }
         }
@@ -691,9 +691,11 @@ public class PanelRuneEquip : BasePanel
         {
             SetRightOject(CONST_OBJECT[0]);
             UpdateRightChangeView();
-            // This branch needs m_lastRuneItem to be set. lastIndex is non-zero only after a click
-            // in ClickRune assigned it.
-            m_lastRuneItem.setClick(true);
+            // The highlight is restored only when this instance has a selected slot item.
+            if (m_lastRuneItem != null)
+            {
+                m_lastRuneItem.setClick(true);
+            }
         }
                
             

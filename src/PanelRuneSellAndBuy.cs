@@ -111,8 +111,8 @@ public class PanelRuneSellAndBuy : BasePanel
         m_txtDesc.text = RuneDataManager.GerRuneAttr(citL.ID);
 
         ConfigMallLine cml = ItemDataManager.GetMallItem(runeId);
-        // If the mall entry has no cost groups, the buy price shows "0".
-        m_txtBuyPrice.text = cml.CostGroup.Length > 0 ? cml.CostGroup[0].price.ToString() : "0";
+        // If there is no mall entry or it has no cost groups, the buy price shows "0".
+        m_txtBuyPrice.text = cml != null && cml.CostGroup.Length > 0 ? cml.CostGroup[0].price.ToString() : "0";
         m_txtSellPrice.text = citL.SellPrice.ToString();
 
         int num = ItemDataManager.GetDepotItemNum(citL.ID);
@@ -162,7 +162,7 @@ public class PanelRuneSellAndBuy : BasePanel
         m_txtDesc.text = RuneDataManager.GerRuneAttr(citL.ID);
 
         ConfigMallLine cml = ItemDataManager.GetMallItem(runeId);
-        m_txtBuyPrice.text = cml.CostGroup.Length > 0 ? cml.CostGroup[0].price.ToString() : "0";
+        m_txtBuyPrice.text = cml != null && cml.CostGroup.Length > 0 ? cml.CostGroup[0].price.ToString() : "0";
         m_txtSellPrice.text = citL.SellPrice.ToString();
 
         int num = ItemDataManager.GetDepotItemNum(citL.ID);

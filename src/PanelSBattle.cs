@@ -1456,6 +1456,9 @@ public partial class PanelSBattle : BasePanel
 		// This listener was added through GameDispatcher directly, so it has to be removed by
 		// hand.
 		GameDispatcher.RemoveEventListener("battle_input_tab_up", ShowGameInfoPanelUp);
+		GameDispatcher.RemoveEventListener<bool>("ui_show_hpsign", UpdateSongSign);
+		GameDispatcher.RemoveEventListener<bool>("ui_show_songvol", ShowSongVal);
+		GameDispatcher.RemoveEventListener<float>("ui_set_songvol", SetSongVal);
 		// The settings event holds a reference to this panel and has to be unsubscribed.
 		GlobalBattleParams.singleton.NotifyEvent -= OnPlayerChangeBattleParamSetting;
 		InputController.TryReleasKeyDown();
@@ -1750,8 +1753,13 @@ public partial class PanelSBattle : BasePanel
 			m_goJoystick.GetComponent<RectTransform>().anchoredPosition = vector;
 		}
 		// Length of the shown offset. It is zero when the finger rests exactly on the rest
-		// position, and the division below then yields NaN for the direction.
+		// position, and the direction is then zero.
 		float num2 = Mathf.Sqrt(Mathf.Pow(vector.x - m_kOrigStickPos.x, 2f) + Mathf.Pow(vector.y - m_kOrigStickPos.y, 2f));
+		if (num2 == 0f)
+		{
+			m_moveDir = Vector3.zero;
+			return;
+		}
 		// Screen x maps to world x and screen y maps to world z, so the result is a flat move
 		// direction of unit length.
 		m_moveDir.x = (vector.x - m_kOrigStickPos.x) / num2;
@@ -2263,7 +2271,7 @@ public partial class PanelSBattle : BasePanel
 					m_CurHpList[1] = m_ChangeHpList[1];
 				}
 			}
-			if (m_ChangeHpList[2] != m_CurHpList[2])
+			if (m_ChangeHpList[2] != m_CurHpList[2] && !flag)
 			{
 				flag = true;
 				m_CurHpList[2] = m_CurHpList[2] - num;
@@ -3434,7 +3442,9 @@ public partial class PanelSBattle : BasePanel
 		{
 			if (m_killInfoList[i].IsComplete)
 			{
-				return m_killInfoList[i];
+				KillInfo killInfo = m_killInfoList[i];
+				m_killInfoList.RemoveAt(i);
+				return killInfo;
 			}
 		}
 		// When the pool is used up a new entry is cloned. It is not added to m_killInfoList until
@@ -4220,8 +4230,10 @@ public partial class PanelSBattle : BasePanel
 						m_speedbuff.gameObject.TrySetActive(true);
 					}
 				}
-				// These listeners are added every time the song sign is shown, and nothing here
-				// removes them.
+				// These listeners are removed before being added again, so they are held once.
+				GameDispatcher.RemoveEventListener<bool>("ui_show_hpsign", UpdateSongSign);
+				GameDispatcher.RemoveEventListener<bool>("ui_show_songvol", ShowSongVal);
+				GameDispatcher.RemoveEventListener<float>("ui_set_songvol", SetSongVal);
 				GameDispatcher.AddEventListener<bool>("ui_show_hpsign", UpdateSongSign);
 				GameDispatcher.AddEventListener<bool>("ui_show_songvol", ShowSongVal);
 				GameDispatcher.AddEventListener<float>("ui_set_songvol", SetSongVal);

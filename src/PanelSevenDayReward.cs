@@ -182,7 +182,7 @@ public class PanelSevenDayReward : BasePanel
         {
             day_signin=data.data
         });
-        if (instance != null)
+        if (instance != null && instance.dateGrid != null)
         {
             instance.dateGrid.Data = SevenDayRewardCache.instance.list.ToArray();
         }

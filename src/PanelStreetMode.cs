@@ -276,15 +276,18 @@ public class PanelStreetMode : BasePanel
 		};
 		UGUIClickHandler.Get(this.m_bigstreet).onPointerClick += delegate(GameObject param0, PointerEventData param1)
 		{
-            // While the featured mode's lock object is active, the request is sent at once with no
-            // wait panel or timer. Otherwise the request goes through the delayed path below.
+            // While the featured mode's lock object is active, no request is sent and a tip is
+            // shown instead. Otherwise the request goes through the delayed path below.
             if (this.m_lockObj.active)
 			{
-				NetLayer.Send(new tos_player_start_match
+				if (this.bigModeLine.LevelLimit.Length > 0 && Global.knight.level < this.bigModeLine.LevelLimit[0])
 				{
-					match_type = string.Format("pvp_{0}_{1}", this.bigModeLine.Group, this.bigModeLine.ModeId),
-					rules = PanelStreetMode.rule
-				});
+					TipsManager.Instance.ShowTips(string.Format("Open at Lv.{0}", this.bigModeLine.LevelLimit[0]), default(Vector4), default(Vector2), 3, 1f);
+				}
+				else
+				{
+					TipsManager.Instance.ShowTips("Not open date", default(Vector4), default(Vector2), 3, 1f);
+				}
 				return;
 			}
 			UIManager.PopPanel<PanelMatchingTips>(null, false, null, false, LayerType.Chat, true, 0.5f);

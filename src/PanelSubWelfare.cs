@@ -318,7 +318,11 @@ public class PanelSubWelfare: BasePanel
         int rest_time = m_resttime - now_time;
 
         // The refresh request fires only on the frame where the rounded countdown is exactly zero,
-        // and m_send keeps it to once per panel instance since nothing here sets it back to true.
+        // and m_send keeps it to once per countdown; it is set back to true while time remains.
+        if (rest_time > 0)
+        {
+            m_send = true;
+        }
         if (rest_time == 0 && m_send)
         {
             m_send = false;

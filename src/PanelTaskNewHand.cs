@@ -238,8 +238,8 @@ public class PanelTaskNewHand : BasePanel
                 }
             }
 
-            // Everything below sets the button state. Missing or already rewarded missions return
-            // early and keep the buttons as they were.
+            // Everything below sets the button state. Missing missions return early and keep the
+            // buttons as they were, and rewarded missions hide both buttons.
             SyncMission mission = global::졶.PlayerMissionData.singleton.GetMission(levelTask.ID);
             if (mission == null)
             {
@@ -248,6 +248,8 @@ public class PanelTaskNewHand : BasePanel
 
             if (mission.m_status == SyncMission.MISSION_STATE.GOTREWARD)
             {
+                ExtendFuncHelper.TrySetActive(m_btnGet, false);
+                ExtendFuncHelper.TrySetActive(m_btnGo, false);
                 return;
             }
 

@@ -217,9 +217,15 @@ public class PanelUserDefine:BasePanel
     
 	private void OnClickConfirm(GameObject target, PointerEventData eventData)
 	{
-		// If the saved layout has a different number of lines than the defaults, it is rebuilt
-		// from them before the clone values are copied in.
-		if (m_defaultControlPosInfo.m_dataArr.Length != m_userSetControlPosInfo.m_dataArr.Length)
+		// If the saved layout has a different number of lines than the defaults, or lacks a default
+		// key, it is rebuilt from them before the clone values are copied in.
+		bool rebuild = m_defaultControlPosInfo.m_dataArr.Length != m_userSetControlPosInfo.m_dataArr.Length;
+		foreach (var defLine in m_defaultControlPosInfo.m_dataArr)
+		{
+			if (m_userSetControlPosInfo.GetLine(defLine.key) == null)
+				rebuild = true;
+		}
+		if (rebuild)
 		{
 			m_userSetControlPosInfo.Load(m_defaultControlPosInfo);
 		}

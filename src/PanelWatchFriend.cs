@@ -129,8 +129,8 @@ public class ItemFriendWatch : ItemRender
         rankLevel.Show(temp.m_data.honor, false);
         rankTex.SetNativeSize();
         TryOnlineState(temp.m_data);
-        // Subscribed on every SetData. With reuse, one click can send the follow request several
-        // times.
+        // Removed and re-added on every SetData, so a reused entry keeps a single subscription.
+        UGUIClickHandler.Get(m_watch).onPointerClick -= onClickBtnHandler;
         UGUIClickHandler.Get(m_watch).onPointerClick += onClickBtnHandler;
     }
 

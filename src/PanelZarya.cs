@@ -130,9 +130,10 @@ public class PanelZarya : BasePanel
     {
         if (IsWatchFVOrMainZarya())
         {
-            // Fire-type buttons stay hidden in both branches; only the counter text differs, "0"
-            // for Zarya and empty otherwise.
+            // Fire-type buttons stay hidden in both branches; the counter is shown with "0" for
+            // Zarya and left empty otherwise.
             m_fireType.TrySetActive(false);
+            m_energyTxt.gameObject.TrySetActive(true);
             m_energyTxt.text = "0";
             oldEnergy = 0;
             return;

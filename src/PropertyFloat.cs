@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Float stat whose stored value combines contributions using the "add" or "set" rule chosen in
@@ -60,7 +61,7 @@ public class PropertyFloat
         var t = 0f;
         // Text that fails to parse counts as 0, which with "add" leaves the value unchanged and
         // with "set" stores zero.
-        float.TryParse(v, out t);
+        float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out t);
         SetValue(t,true);
     }
 

@@ -293,7 +293,7 @@ public static class ProtoExport
       return;
     }
 
-		Assert(!tp.IsSubclassOf(typeof(System.Collections.IEnumerable)), "unsupported IEnumerable:", tp);
+		Assert(!typeof(System.Collections.IEnumerable).IsAssignableFrom(tp), "unsupported IEnumerable:", tp);
 
 		// class
 		string cls = GenVal("cls");

@@ -67,7 +67,8 @@ public class QuantumShildSkill : SkillBase
     }
     public void OPUseBullet(Vector3 startPos, Vector3 dir)
     {
-        PlayFireLine(m_heroRoadHog.AssistSelectFriend.modelUnit.centerPos, EUnitViewMode.TV);
+        if (m_heroRoadHog != null && m_heroRoadHog.AssistSelectFriend != null && m_heroRoadHog.AssistSelectFriend.modelUnit != null)
+            PlayFireLine(m_heroRoadHog.AssistSelectFriend.modelUnit.centerPos, EUnitViewMode.TV);
     }
 
     protected virtual void PlayFireLine(Vector3 hitPos, EUnitViewMode viewMode)

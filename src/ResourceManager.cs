@@ -2005,7 +2005,7 @@ public static class ResourceManager
 			{
 				// Entries that are also outside resources get an "=outside" suffix so the file
 				// list keeps that marker.
-				if (s_DicOutsideDictionary.ContainsKey(item.Key))
+				if (s_DicOutsideDictionary != null && s_DicOutsideDictionary.ContainsKey(item.Key))
 				{
 					sb.AppendLine(item.Key + "=" + item.Value + "=outside");
 				}

@@ -329,14 +329,16 @@ public class RoadDataManager
         // Repeat keeps metres inside [0, length) so the search below stops within the list.
         m_metres = Mathf.Repeat(m_metres, roadMetersCount);
 
-        int lastWayPoints = dicWayPoints[w_targetId].Count;
+        int lastWayPoints = dicWayPoints.ContainsKey(w_targetId) && dicWayPoints[w_targetId] != null ? dicWayPoints[w_targetId].Count : 0;
         if (!dicWayPoints.ContainsKey(w_targetId))
         {
             Logger.Error(string.Format(" dicWayPoints rate = {0} , w_targetId = {1} , m_dist = {2}, roadMetersCount = {3}", rate, w_targetId, m_metres, roadMetersCount));
+            return Vector3.zero;
         }
         if (!dicWayPointsDistances.ContainsKey(w_targetId))
         {
             Logger.Error(string.Format(" dicWayPointsDistances rate = {0} , w_targetId = {1} , m_dist = {2}, roadMetersCount = {3}", rate, w_targetId, m_metres, roadMetersCount));
+            return Vector3.zero;
         }
         // Finds the first cumulative distance not below m_metres; that index is the next waypoint
         // and the one before it the last.

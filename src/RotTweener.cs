@@ -136,10 +136,13 @@ public class RotTweener : MonoBehaviour
         m_zFinished = false;
     }
     void OnDisable() {
+        Transform target = m_targetTrans;
         Stop();
+        m_targetTrans = target;
     }
 
     public void Stop() {
+        m_targetTrans = null;
         x = 0f;
         y = 0f;
         z = 0f;
@@ -166,6 +169,11 @@ public class RotTweener : MonoBehaviour
                 m_totaldeltaSecond = 0f;
                 if (m_tweenTime < 0) {
                     m_tweenTime = 0f;
+                }
+                if (m_tweenTime == 0f && isFinished) {
+                    m_trans.eulerAngles = m_targetTrans.eulerAngles;
+                    m_targetTrans = null;
+                    return;
                 }
                 TweenRot(m_tweenTime, m_targetTrans);
                 return;

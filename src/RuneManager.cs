@@ -113,7 +113,7 @@ public class RuneManager
 			return;
 		}
 		value.RemoveAt(value.Count - 1);
-		main.heroProperty.SetRuneProperty(id, isAdd: false);
+		m_hero.heroProperty.SetRuneProperty(id, isAdd: false);
 	}
 
 	public void Release()

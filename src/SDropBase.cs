@@ -50,6 +50,7 @@ public class SDropBase
         _OnInitDropObjectTransform();
         _OnComputeHeight();
         _Init();
+        m_updateShowingThroughTheWall = true;
     }
     /// <summary>
     /// 在道具销毁的时候调用，负责隐藏所有道具对象，以及销毁其他资源
@@ -139,7 +140,9 @@ public class SDropBase
         if (ExtendFuncHelper.IsNullOrEmpty(effectName))
             return;
 
+        _OnReleaseEffect();
         SEffect effect = SEffectManager.singleton.GetEffect<SEffect>(effectName);
+        m_effect = effect;
         effect.Init(m_transform, Vector3.zero, Space.Self, 0);//摆正角度
         effect.Play();
     }
@@ -236,6 +239,10 @@ public class SDropBase
             // A zero LogoOffSet in config falls back to 1.2 units above the item.
             m_throughTheWall.play("Battle", modelPath, m_gameObject.transform, 
                 m_dropItemConfigLine.LogoOffSet != Vector3.zero ? m_dropItemConfigLine.LogoOffSet : new Vector3(0, 1.2f, 0), prop);
+        }
+        else if (m_throughTheWall != null)
+        {
+            m_throughTheWall.stop();
         }
     }
 

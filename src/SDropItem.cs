@@ -56,14 +56,18 @@ public class SDropItem
             {
                 m_go.GetComponent<SDropItemEvent>().enabled = true;
             }
-            if (m_collider != null)
+            if (m_collider == null)
             {
-                m_collider.enabled = true;
+                m_collider = m_go.AddComponent<SphereCollider>();
+                m_collider.isTrigger = true;
+                m_collider.radius = m_dropItemConfigLine.Radius;
             }
+            m_collider.enabled = true;
 
             SetTransform();
             PlayDropEffect();
             OnInit();
+            launching = true;
 
         }
     }
@@ -222,12 +226,14 @@ public class SDropItem
                 break;
             }
         }
-        if (dropItemConfigLine.Effect.Length >= fullResIndex + 1)
+        if (fullResIndex >= 0 && dropItemConfigLine.Effect.Length >= fullResIndex + 1)
         {
             string effect = dropItemConfigLine.Effect[fullResIndex];
             if (!effect.IsNullOrEmpty())
             {
+                RemoveLookAtEffect();
                 SEffect tempEffect = SEffectManager.singleton.GetEffect<SEffect>(effect);
+                lookAtEffect = tempEffect;
                 tempEffect.Init(m_transform, Vector3.zero, Space.Self);
                 tempEffect.Play();
             }
@@ -326,6 +332,10 @@ public class SDropItem
             // model.
             Vector3 offset = m_dropItemConfigLine.LogoOffSet != Vector3.zero ? m_dropItemConfigLine.LogoOffSet : new Vector3(0, 1.2f, 0);
             m_throughTheWall.play("Battle", logoName, m_go.transform, offset, prop);
+        }
+        else if (m_throughTheWall != null)
+        {
+            m_throughTheWall.stop();
         }
     }
 

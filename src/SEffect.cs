@@ -263,11 +263,12 @@ public class SEffect
 			// because SetGO applies m_active.
 			m_active = false;
 		}
-		if (null == gameObject || !m_playing)
+		bool wasPlaying = m_playing;
+		m_playing = false;
+		if (null == gameObject || !wasPlaying)
 		{
 			return;
 		}
-		m_playing = false;
 		if (!keepActive)
 		{
 			ExtendFuncHelper.TrySetActive(gameObject, false);

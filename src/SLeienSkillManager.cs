@@ -101,12 +101,12 @@ public class SLeienSkillManager : SSkillManager
 			HeroMain heroMain = m_hero as HeroMain;
 			// Forbid flags are checked by slot index; the keyboard skills here use indexes 1, 2, 3
 			// and 5.
-			if ((index == 1 && heroMain.ForbidSkill1)
-				|| (index == 2 && heroMain.ForbidSkill2)
-				|| (index == 3 && heroMain.ForbidSkill3)
-				|| (index == 4 && heroMain.ForbidSkill4)
-				|| (index == 5 && heroMain.ForbidSkill5)
-				|| (index == 6 && heroMain.ForbidSkill6))
+			if ((index == 0 && heroMain.ForbidSkill1)
+				|| (index == 1 && heroMain.ForbidSkill2)
+				|| (index == 2 && heroMain.ForbidSkill3)
+				|| (index == 3 && heroMain.ForbidSkill4)
+				|| (index == 4 && heroMain.ForbidSkill5)
+				|| (index == 5 && heroMain.ForbidSkill6))
 			{
 				return;
 			}

@@ -117,6 +117,15 @@ public class SSceneBloodBag : SSceneItemBase
         if (go != null)
         {
 
+            if (m_released)
+            {
+                GameObject.Destroy(go);
+                return;
+            }
+            if (m_cdGo != null)
+            {
+                GameObject.Destroy(m_cdGo);
+            }
             m_cdGo = go;
             m_cdTran = go.transform;
             //进入到equip的sceneCamera scene下跟随相机

@@ -14,6 +14,7 @@ public class SSceneItemBase
     //延迟加载模型
     protected bool m_startLoad;
     protected bool m_released;
+    private bool m_destroyed;
     protected bool isInited;
     protected bool m_update;
 
@@ -33,6 +34,7 @@ public class SSceneItemBase
     public virtual void Init(int uid, int itemId, Vector3 pos, int ownerId)
     {
         m_released = false;
+        m_destroyed = false;
 
         m_uid = uid;
         m_itemId = itemId;
@@ -88,6 +90,12 @@ public class SSceneItemBase
         if (m_released)
         {
             Release();
+            if (m_destroyed)
+            {
+                GameObject.Destroy(go);
+                m_go = null;
+                m_transform = null;
+            }
             return;
         }
 
@@ -132,6 +140,7 @@ public class SSceneItemBase
     public virtual void Destory()
     {
         Release();
+        m_destroyed = true;
         GameObject.Destroy(m_go);
         m_go = null;
     }

@@ -135,7 +135,7 @@ public class SceneCameraMode_HeroMainDie : SceneCameraModeBase
 		if (wolf.isShowModel)
 		{
 		}
-		if (m_wolf.killer.isHeroMain)
+		if (m_wolf.killer != null && m_wolf.killer.isHeroMain)
 		{
 			m_cameraTransform.LookAt(m_wolf.pos);
 			m_cameraTransform.position = m_wolf.pos;

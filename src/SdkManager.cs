@@ -261,7 +261,7 @@ public class SdkManager : MonoBehaviour
                 return true;
         }
         else if ((functionName == "showSpeaker2" || functionName == "showSpeaker") &&
-            Driver.m_platform == EnumPlatform.web || Driver.m_platform == EnumPlatform.ios)
+            (Driver.m_platform == EnumPlatform.web || Driver.m_platform == EnumPlatform.ios))
             return true;
         return (_currentSdk is AndroidSdkBase) ? (_currentSdk as AndroidSdkBase).IsSupportFunction(functionName) : false;
     }

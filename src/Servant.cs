@@ -242,8 +242,9 @@ public partial class Servant : HeroBase
 
 	public override UnityEngine.Vector3 position{
 		get{
-			// Always reports the origin, whatever value was set.
-			return Vector3.zero;
+			// The servant has no model to read a position from, so this reports the one the server
+			// last sent.
+			return servantData.pos;
 		}
 
 		protected set{

@@ -48,7 +48,8 @@ public class ServantData
       this.SetLifeInfo(actorBase.life, actorBase.life);
     }
     // The server's life_info replaces the single layer built just above whenever it is provided.
-    this.SetLifeInfo(actorBase.life_info);
+    if (actorBase.life_info != null && actorBase.life_info.Length > 0)
+      this.SetLifeInfo(actorBase.life_info);
   }
 
   /// <summary>
@@ -147,6 +148,14 @@ public class ServantData
     get
     {
       return this.m_actorBase;
+    }
+  }
+
+  public Vector3 pos
+  {
+    get
+    {
+      return this.m_pos;
     }
   }
 

@@ -13,6 +13,7 @@ public class ShadowAvatarSkill : SkillBase
     float m_starttime = 0f;
     float m_endTime = 0f;
     float m_movingForce = 10f;
+    bool m_forbidAdded = false;
 
     public override void Init(int skillID, HeroBase hero, TDSSKillInfo info)
     {
@@ -43,9 +44,9 @@ public class ShadowAvatarSkill : SkillBase
         if (m_hero.isHeroMain)
         {
             EndSkill();
-            if (m_skillUI != null)
-                m_skillUI.Release();
         }
+        if (m_skillUI != null)
+            m_skillUI.Release();
     }
 
     protected override void OnBeginBackSwing()
@@ -98,7 +99,9 @@ public class ShadowAvatarSkill : SkillBase
             }
             else
             {
+                m_hero.modelUnit.SetMatAlpha(1f);
                 wpBase.modelUnitMgr.ShowBanding(false, -1);
+                wpBase.SetMatAlpha(1f);
             }
         }
         else
@@ -179,10 +182,14 @@ public class ShadowAvatarSkill : SkillBase
     }
 
     /// <summary>
-    /// Add and Del calls must stay paired; both cast and swing paths call the release half.
+    /// Add and Del calls must stay paired; both swing and end paths call the release half, so only
+    /// the first one after an Add takes effect.
     /// </summary>
     void PlayHeroAni(bool active)
     {
+        if (active == m_forbidAdded)
+            return;
+        m_forbidAdded = active;
         if (active)
         {
             m_heroMain.AddForbidMove();

@@ -28,12 +28,12 @@ public class ShakeControl : MonoBehaviour {
 			m_cycleCounter--;
 			// The counter drops every frame, but the position only moves once per tick; the count
 			// caps the number of frames, not elapsed time.
-			if(Time.time - m_timeCounter >= m_tickTimespan){
+			if(m_cycleCounter == 0 || Time.time - m_timeCounter >= m_tickTimespan){
 				m_timeCounter = Time.time;
 				Vector2 pos = m_rectTransform.anchoredPosition;
 				if (m_cycleCounter != 0){
-					pos.x = m_orgPoint.x + (pos.x >= 0 ? -m_amplitude : m_amplitude) * (1.0f * m_cycleCounter / m_cycleCount);
-					pos.y = m_orgPoint.y + (pos.y >= 0 ? -m_amplitude : m_amplitude) * (1.0f * m_cycleCounter / m_cycleCount);
+					pos.x = m_orgPoint.x + (pos.x >= m_orgPoint.x ? -m_amplitude : m_amplitude) * (1.0f * m_cycleCounter / m_cycleCount);
+					pos.y = m_orgPoint.y + (pos.y >= m_orgPoint.y ? -m_amplitude : m_amplitude) * (1.0f * m_cycleCounter / m_cycleCount);
 				}
 				else {
 					pos = m_orgPoint;

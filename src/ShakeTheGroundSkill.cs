@@ -51,6 +51,8 @@ public class ShakeTheGroundSkill : SkillBase
     {
         base.MPUseSkill(pos, target_ids);
         m_jumpGround = false;
+        m_afterTime = false;
+        m_startDownTime = 0;
         ActiveDisableMove(true);
         heroModelUnitMain.aniCtrl.PlayAni("shakeTheGround", true);
     }

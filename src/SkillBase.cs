@@ -751,7 +751,7 @@ public partial class SkillBase
             if (field.FieldType == typeof(int))
                 field.SetValue(this, Convert.ToInt32(cfgItemParams[1]));
             else if (field.FieldType == typeof(float))
-                field.SetValue(this, Convert.ToSingle(cfgItemParams[1]));
+                field.SetValue(this, Convert.ToSingle(cfgItemParams[1], System.Globalization.CultureInfo.InvariantCulture));
             else
                 field.SetValue(this, cfgItemParams[1]);
         }

@@ -11,11 +11,11 @@ public class SpeechSoundService :ISoundService
         set{
             if(m_Playable != value)
             {
-                m_Playable = value;
-                if(!m_Playable)
+                if(!value)
                 {
                     Stop();
                 }
+                m_Playable = value;
             }
         }
     }

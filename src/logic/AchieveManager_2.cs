@@ -64,6 +64,7 @@ namespace logic
             m_levelRewarded.Clear();
             m_levelRewarded.AddRange(proto.level_rewarded);
             m_dicAchievement.Clear();
+            m_rewardNum = 0;
 
             for (int i = 0; i < proto.achieve_list.Length; i++)
             {
@@ -75,7 +76,7 @@ namespace logic
 
                 if (proto.achieve_list[i].stat == (int)Achieve_Stat.AS_FINISH)
                 {
-                    // m_rewardNum is never reset here, so it keeps counting across replies.
+                    // m_rewardNum is reset before this loop, so a repeated reply counts only once.
                     m_rewardNum++;
                 }
             }

@@ -658,9 +658,7 @@ public class PanelWatch : BasePanel
                     }
                 }
 
-                // This check has no !changeValue guard, so added yellow can drain in the same
-                // frame as yellow.
-                if (m_ChangeHpList[2] != m_CurHpList[2])
+                if (m_ChangeHpList[2] != m_CurHpList[2] && !changeValue)
                 {
                     changeValue = true;
                     m_CurHpList[2] -= changeHp;

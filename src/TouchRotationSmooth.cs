@@ -137,8 +137,9 @@ public class TouchRotationSmooth
     /// </summary>
     private float CalcSpeedFactor(Vector2 tp, float m_fSensitivity)
     {
-        // Only horizontal distance from the touch start drives acceleration.
-        var d = Mathf.Abs(tp.x - m_beginPosition.x) / Dpi;
+        // Only horizontal distance from the touch start drives acceleration; ScreenUtil uses 96
+        // where Dpi is 0.
+        var d = Mathf.Abs(tp.x - m_beginPosition.x) / ScreenUtil.GetDpi();
         float speed = 0;
         // 在初速度阶段做处理，需要跨过初速度阶段
         if (d < s_threshold)

@@ -94,6 +94,22 @@ namespace Game.Tests
                 other.Send("tos_player_view_honor_badge", "player_id", me.id);
                 server::p_honor_badge_info mvp = ((server::p_honor_badge_info[])RawPlayer.Field(other.WaitFor("toc_player_view_honor_badge"), "infos"))[0];
                 Assert.Equal(("mvp", mvps), (mvp.reason, mvp.times));
+                // his own count is not shown on the career of a player without a badge
+                other.Send("tos_player_chat", "channel", 1, "msg", "t21 look me up");
+                Assert.NotNull(other.WaitFor("toc_player_chat_msg", "msg", "t21 look me up"));
+                m_session.Frames(20);
+                m_session.Click("PanelMain2/PanelChat");
+                m_session.Frames(20);
+                m_session.Click("PanelChatSmall/frame/chat_info/content/ItemChat(Clone)/head");
+                m_session.Frames(10);
+                m_session.Click("PanelPopMenu/dropList/content/LOOKUP");
+                m_session.Frames(30);
+                m_session.Click("PanelCareerInfo/TitleList/ScrollDataGrid/Title/ToggleHonorInfo");
+                m_session.Frames(20);
+                string screen = m_session.Screen();
+                m_session.Click("PanelCareerInfo/btnback");
+                m_session.Frames(10);
+                Assert.Contains("txt_num \"MVP 0/1\"", screen);
             }
         }
 

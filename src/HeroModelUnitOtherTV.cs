@@ -646,7 +646,10 @@ public class HeroModelUnitOtherTV : HeroModelUnitOther
         // gives 0.25, 0 gives 0.5, and 90 gives 1.
         float aniNum = (angle + 90) / 180;
         aniCtrl.SetFloat("pitchAngle", aniNum);
-        sceneCameraTarget.localEulerAngles = new Vector3(angle, 0f, 0f);
+        if(sceneCameraTarget != null)
+        {
+            sceneCameraTarget.localEulerAngles = new Vector3(angle, 0f, 0f);
+        }
         m_curPitchAngle = angle;
     }
 

@@ -489,7 +489,7 @@ namespace gz_x6_ctk
                     Global.Dic["ServerSmallVersion"] = "0";
                     LogBuildIn("VersionCheckDic匹配：包内" + Global.appVersion + "-->" + checkDic[Global.appVersion]);
                 }
-                else if (Global.appVersion.CompareTo(Global.Dic["ServerVersion"]) > 0)
+                else if (PanelHall.CompareVersion(Global.appVersion, Global.Dic["ServerVersion"] as string) > 0)
                 {
                     Global.Dic["ServerVersion"] = Global.currentVersion;
                     Global.Dic["ServerBigVersion"] = Global.Dic["LocalBigVersion"];

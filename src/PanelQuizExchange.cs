@@ -220,8 +220,8 @@ public class PanelQuizExchange : BasePanel
                 ExtendFuncHelper.TrySetActive(tips.gameObject, true);
                 ExtendFuncHelper.SetSprite(tips, ResourceManager.LoadSprite("Common2", "malltab2"));
                 tip_txt.text = "Discount";
-                // max tracks the shortest positive day count but is never read afterwards. The
-                // label shown comes from the last discount entry processed.
+                // max tracks the shortest positive day count so far, which the countdown shows. The
+                // label shown comes from the last active discount entry processed.
                 var max = 99;
                 for (var i = 0; i < itemData.DiscountGroup.Length; i++)
                 {
@@ -230,12 +230,16 @@ public class PanelQuizExchange : BasePanel
                     {
                         max = day;
                     }
-                    // Any entry with fewer than 5 days, including inactive ones where day is -1,
-                    // shows a countdown; otherwise the price ratio is shown. For example, price 80
+                    // Inactive entries (day -1) are skipped. An entry with fewer than 5 days shows a
+                    // countdown; otherwise the price ratio is shown. For example, price 80
                     // against cost 100 gives "8.0 Off".
+                    if (day <= 0)
+                    {
+                        continue;
+                    }
                     if (day < 5)
                     {
-                        tip_txt.text = "Remaining" + day +" Days ";
+                        tip_txt.text = "Remaining" + max +" Days ";
                     }
                     else
                     {

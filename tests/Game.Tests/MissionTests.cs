@@ -135,6 +135,7 @@ namespace Game.Tests
                 m_session.Click("PanelMissionAndAchieve/frame_corps_list/title/ToggleGrowTask");
                 m_session.Frames(20);
                 Assert.Contains("title \"Lv.5 Reward\"", m_session.Screen());
+                Assert.Contains("title \"Unlock function at Lv.5\"", m_session.Screen());
                 Assert.Equal(2, Me(m_session).missions[9500].status);
                 int before = Count(m_session, 5001);
                 m_session.Click("PanelGrowTask/right_lvreward/gainreward");

@@ -52,15 +52,15 @@ public class HuiXueSkill : SkillBase
 				{
 					if (array2[0] == "maxEngery")
 					{
-						maxEngery = float.Parse(array2[1]);
+						maxEngery = float.Parse(array2[1], System.Globalization.CultureInfo.InvariantCulture);
 					}
 					else if (array2[0] == "consumeUnit")
 					{
-						consumeUnit = float.Parse(array2[1]);
+						consumeUnit = float.Parse(array2[1], System.Globalization.CultureInfo.InvariantCulture);
 					}
 					else if (array2[0] == "restoreUnit")
 					{
-						restoreUnit = float.Parse(array2[1]);
+						restoreUnit = float.Parse(array2[1], System.Globalization.CultureInfo.InvariantCulture);
 					}
 				}
 			}

@@ -62,15 +62,15 @@ public class SuspensionSkill : SkillBase
                         if (itemArr.Length == 2)
                         {
                             if (itemArr[0] == "suspensionStrength")
-                                this.m_gravityNegaVal = float.Parse(itemArr[1]);
+                                this.m_gravityNegaVal = float.Parse(itemArr[1], System.Globalization.CultureInfo.InvariantCulture);
                             else if (itemArr[0] == "minSuspensionUnit")
-                                this.m_gravtyDownTime = float.Parse(itemArr[1]);
+                                this.m_gravtyDownTime = float.Parse(itemArr[1], System.Globalization.CultureInfo.InvariantCulture);
                             else if (itemArr[0] == "maxEngery")
-                                this.maxEngery = float.Parse(itemArr[1]);
+                                this.maxEngery = float.Parse(itemArr[1], System.Globalization.CultureInfo.InvariantCulture);
                             else if (itemArr[0] == "consumeUnit")
-                                this.consumeUnit = float.Parse(itemArr[1]);
+                                this.consumeUnit = float.Parse(itemArr[1], System.Globalization.CultureInfo.InvariantCulture);
                             else if (itemArr[0] == "restoreUnit")
-                                this.restoreUnit = float.Parse(itemArr[1]);
+                                this.restoreUnit = float.Parse(itemArr[1], System.Globalization.CultureInfo.InvariantCulture);
                         }
                     }
                 }

@@ -141,9 +141,9 @@ public class PanelQuizTask : BasePanel {
                     }
                     //第一个可服用者
                     if (recommendEventIndex == -1 && ActivityFrameDataManager.checkEventSatus(eventData.Id) == 1) {
-                        // The index counts all configured events, including ones left out of
-                        // eventList, so it can point at a different row or go past the end.
-                        recommendEventIndex = i;
+                        // The index is into eventList; a claimable event always has data, so
+                        // it was just added.
+                        recommendEventIndex = eventList.Count - 1;
                     }
                 }
             }

@@ -25,7 +25,7 @@ public class HookSkill : SkillBase
     /// Read once when the class is first used. A missing or non-numeric config value throws at that
     /// point.
     /// </summary>
-    public static float HookFaceDistance = float.Parse(ConfigMisc.GetValue("luba_hook_face_distance"));
+    public static float HookFaceDistance = float.Parse(ConfigMisc.GetValue("luba_hook_face_distance"), System.Globalization.CultureInfo.InvariantCulture);
 
     private SBulletBase m_bullet;
 

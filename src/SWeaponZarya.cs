@@ -23,7 +23,7 @@ public class SZaryaWeaponModelUnitManager: SWeaponModelUnitManager
 {
 
     private float m_timeSinceStartup = 0;
-    private float m_connAniTime = float.Parse(ConfigMisc.GetValue("zarya_weapon_line_alive_time"));
+    private float m_connAniTime = float.Parse(ConfigMisc.GetValue("zarya_weapon_line_alive_time"), System.Globalization.CultureInfo.InvariantCulture);
     protected override WeaponModelUnit GetModelUnitInstance()
     {
         return new WeaponModelUnitZarya();
@@ -48,7 +48,7 @@ public class WeaponModelUnitZarya : WeaponModelUnit
 {
     private SEffect m_gunLoopFireEffect;
 
-    public float m_connAfterTime = float.Parse(ConfigMisc.GetValue("zarya_weapon_line_alive_time"));
+    public float m_connAfterTime = float.Parse(ConfigMisc.GetValue("zarya_weapon_line_alive_time"), System.Globalization.CultureInfo.InvariantCulture);
     private float m_timeSinceStartup;
     protected int m_timeoutIndex;
 

@@ -22,7 +22,7 @@ public class WeaponUnitGunZarya : WeaponUnitGun
     /// Read once when the class is first used; a missing or non-numeric config value makes
     /// float.Parse throw at that point.
     /// </summary>
-    private static float m_Line_Width = float.Parse(ConfigMisc.GetValue("zarya_line_width"));     //光柱的宽度
+    private static float m_Line_Width = float.Parse(ConfigMisc.GetValue("zarya_line_width"), System.Globalization.CultureInfo.InvariantCulture);     //光柱的宽度
 
     private global::졶.WeaponLine m_pLine;
     private bool m_bLineLoading;

@@ -21,7 +21,7 @@ namespace 졶
 		/// Read once per instance from config; a missing or non-numeric value throws at
 		/// construction.
 		/// </summary>
-		public float maxAliveTime = float.Parse(ConfigMisc.GetValue("zarya_weapon_line_alive_time"));
+		public float maxAliveTime = float.Parse(ConfigMisc.GetValue("zarya_weapon_line_alive_time"), System.Globalization.CultureInfo.InvariantCulture);
 
 		public float m_currentWidth = 1f;
 

@@ -755,11 +755,11 @@ namespace 졶 {
                         }
                         string path = listName[0]; //文件路径
                         float springDiameter = 0; //弹簧直径
-                        float.TryParse(listName[1], out springDiameter);
+                        float.TryParse(listName[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out springDiameter);
                         float heightmove = 0;
-                        float.TryParse(listName[2], out heightmove);
+                        float.TryParse(listName[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out heightmove);
                         float jumpheight = 0; //跳跃高度
-                        float.TryParse(listName[3], out jumpheight);
+                        float.TryParse(listName[3], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out jumpheight);
 
                         // A part that fails to parse stays 0. A zero diameter or jump height is
                         // rejected, while a zero height offset is accepted.
@@ -771,7 +771,7 @@ namespace 졶 {
                         float speed = 0; //特殊速度
                         if (listName.Length == 6) {
                             int.TryParse(listName[4], out isForward);
-                            float.TryParse(listName[5], out speed);
+                            float.TryParse(listName[5], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out speed);
                         }
                         springEvent.Init(path, springDiameter, heightmove, jumpheight, isForward == 1, child.transform.forward, speed);
                     }, false);

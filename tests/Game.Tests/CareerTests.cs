@@ -94,7 +94,8 @@ namespace Game.Tests
                 other.Send("tos_player_view_honor_badge", "player_id", me.id);
                 server::p_honor_badge_info mvp = ((server::p_honor_badge_info[])RawPlayer.Field(other.WaitFor("toc_player_view_honor_badge"), "infos"))[0];
                 Assert.Equal(("mvp", mvps), (mvp.reason, mvp.times));
-                // his own count is not shown on the career of a player without a badge
+                // his own count is not shown on the career of a player without a badge, and that player's hidden
+                // friend card tab is back on his own career after
                 other.Send("tos_player_chat", "channel", 1, "msg", "t21 look me up");
                 Assert.NotNull(other.WaitFor("toc_player_chat_msg", "msg", "t21 look me up"));
                 m_session.Frames(20);
@@ -110,6 +111,18 @@ namespace Game.Tests
                 m_session.Click("PanelCareerInfo/btnback");
                 m_session.Frames(10);
                 Assert.Contains("txt_num \"MVP 0/1\"", screen);
+                Assert.DoesNotContain("ToggleFriendCard", screen);
+                if (Player.Host.Find("PanelChatSmall/frame/btnClose") != null)
+                {
+                    m_session.Click("PanelChatSmall/frame/btnClose");
+                    m_session.Frames(10);
+                }
+                m_session.Click("PanelHall/head");
+                m_session.Frames(30);
+                screen = m_session.Screen();
+                m_session.Click("PanelCareerInfo/btnback");
+                m_session.Frames(10);
+                Assert.Contains("ToggleFriendCard", screen);
             }
         }
 

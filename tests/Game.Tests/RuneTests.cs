@@ -85,47 +85,10 @@ namespace Game.Tests
             }
         }
 
-        // Job 7: batch sell of the level-1 chips from the chip shop: each sold for its SellPrice in chip dust.
+        // Job 7: batch sell of the level-1 chips from the chip shop: each sold for its SellPrice in chip dust; a chip
+        // kept in a sale that was closed unsold is sold the next time, as the panel opens again with every chip ticked.
         [Fact]
         public void BatchSellTurnsChipsIntoDust()
-        {
-            m_session.LogIn();
-            server::GameServer.Player me = MissionTests.Me(m_session);
-            int level = me.data.level;
-            NetClient.Send(new tos_player_gm { cmd = "level 10" });
-            NetClient.Send(new tos_player_gm { cmd = "add_item 7001 2" });
-            m_session.Frames(10);
-            m_session.Click("count/downBarContent/btnRune");
-            m_session.Frames(30);
-            try
-            {
-                m_session.Click("frame/group/content/RuneShop");
-                m_session.Frames(30);
-                m_session.Click("bottomObj/btnSell");
-                m_session.Frames(30);
-                int dust = me.data.rune_chip, chips = Chips(m_session);
-                m_session.Click("itemCount/levelItem0");
-                m_session.Click("selectLevelObj/btnSell");
-                m_session.Frames(30);
-
-                Assert.Equal(0, Chips(m_session));
-                Assert.Equal(dust + 10 * chips, me.data.rune_chip);
-                Assert.Contains("Text \"Chip Dust\"", m_session.Screen());
-            }
-            finally
-            {
-                UIManager.HidePanel("PanelGetItemSimple");
-                UIManager.HidePanel<PanelLevelOpenTip>();
-                UIManager.ShowPanel<PanelMain2>();
-                NetClient.Send(new tos_player_gm { cmd = "level " + level });
-                m_session.Frames(10);
-            }
-        }
-
-        // Job 7: a chip kept in a batch sell that was closed unsold is sold the next time: the panel opens again with
-        // every chip ticked, and confirming a level's list as shown does not bring the old keep back.
-        [Fact]
-        public void BatchSellForgetsTheKeepOfAnEarlierOpening()
         {
             m_session.LogIn();
             server::GameServer.Player me = MissionTests.Me(m_session);
@@ -163,6 +126,7 @@ namespace Game.Tests
 
                 Assert.Equal(0, Chips(m_session));
                 Assert.Equal(dust + 10 * chips, me.data.rune_chip);
+                Assert.Contains("Text \"Chip Dust\"", m_session.Screen());
             }
             finally
             {

@@ -70,14 +70,13 @@ public class SkillUIItem
         ExtendFuncHelper.TrySetActive(goEnergy, false);
 
 
-        // SkillEnergy is read as {cost, unit}; a one-element array passes this check but throws on
-        // index 1.
+        // SkillEnergy is read as {cost, unit}; a one-element array keeps the default unit.
         if (skillInfo.SkillEnergy != null && skillInfo.SkillEnergy.Length > 0)
         {
             hasEnergy = true;
             ExtendFuncHelper.TrySetActive(goEnergy, true);
             needEnergy = skillInfo.SkillEnergy[0];
-            energyNum = skillInfo.SkillEnergy[1];
+            energyNum = skillInfo.SkillEnergy.Length > 1 ? skillInfo.SkillEnergy[1] : energyNum;
 
             if (HeroMain.singleton != null && HeroMain.singleton.heroData != null)
             {

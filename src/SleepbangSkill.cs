@@ -52,8 +52,12 @@ public class SleepbangSkill : SkillBase
         }
         //详细的开枪逻辑引用技能操作
         TimerManager.SetTimeOut(m_bulletLine.DelayTime * 0.001f, MPUseBullet);
-        // Weapon slot 1 is read again here without a null check.
-        m_hero.weaponMgr.GetWeapon(1).ReloadAmmoComplete(true);
+        // Weapon slot 1 is read again here and reloaded only if present.
+        SWeaponBase reloadWeapon = m_hero.weaponMgr.GetWeapon(1);
+        if (reloadWeapon != null)
+        {
+            reloadWeapon.ReloadAmmoComplete(true);
+        }
     }
 
     public override void MPUseSkill(float[] pos, int[] target_ids)

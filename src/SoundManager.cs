@@ -255,7 +255,7 @@ public class SoundManager
     }
     // Within 4 seconds of the last sound, a group at the same or higher list position is dropped;
     // e.g. after group 2, group 4 plays but 2, 1 or 3 wait.
-    if (SoundManager.s_GroupPriority.IndexOf(groupId) <= SoundManager.s_GroupPriority.IndexOf(SoundManager.s_LastGroupId) && (double) Time.realtimeSinceStartup - (double) SoundManager.s_LastSoundTime < 4.0)
+    if (SoundManager.s_GroupPriority.IndexOf(groupId) >= SoundManager.s_GroupPriority.IndexOf(SoundManager.s_LastGroupId) && (double) Time.realtimeSinceStartup - (double) SoundManager.s_LastSoundTime < 4.0)
     {
       Logger.Log("音效触发group优先级或组内cd,不再播放,lastGroupId={0},lastSoundTime={1},groupId={2}", (object) SoundManager.s_LastGroupId, (object) SoundManager.s_LastSoundTime, (object) groupId);
     }

@@ -32,9 +32,9 @@ public class StepUpdate {
         m_initValue = initValue;
         m_targetValue = targetValue;
 
-        if (time <= 0)
+        if (time <= 0 || initValue == targetValue)
         {
-            // A time of zero or less reaches the target on the first Update. A falling range with
+            // A time of zero or less, or an empty range, reaches the target on the first Update. A falling range with
             // this huge positive speed only finishes once the value passes the target upward.
             m_speed = 1000000000;
             return;

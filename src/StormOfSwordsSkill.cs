@@ -124,8 +124,8 @@ public class StormOfSwordsSkill : SkillBase
 	}
 
 	/// <summary>
-	/// Nothing is torn down while the hero is dead, so m_tvEffectPlaying can stay true across a
-	/// death.
+	/// Nothing is torn down while the hero is dead, but m_tvEffectPlaying is still cleared so the
+	/// next start plays the effect again.
 	/// </summary>
 	private void StopStorm()
 	{
@@ -144,6 +144,10 @@ public class StormOfSwordsSkill : SkillBase
 				}
 				m_tvEffectPlaying = false;
 			}
+		}
+		else
+		{
+			m_tvEffectPlaying = false;
 		}
 	}
 

@@ -29,7 +29,7 @@ namespace TeamItems
 			// The title is looked up by the member's range ID, whereas the other member row looks
 			// it up by honor.
 			TDScoreTitle line = ConfigManager.GetConfig<ConfigScoreTitle>().GetLine(this.m_data.range);
-			this.txt_technic_value.text = line.Name;
+			this.txt_technic_value.text = (line != null) ? line.Name : "";
 		}
 
 		private Image img_head;

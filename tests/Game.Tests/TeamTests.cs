@@ -58,9 +58,17 @@ namespace Game.Tests
                 m_session.Type("PanelTeamChat/input/InputField", "t4 hi mate");
                 m_session.Click("PanelTeamChat/input/send_back");
                 Assert.NotNull(mate.WaitFor("toc_team_chat", "msg", "t4 hi mate"));
-                // the settings' verification list: its third item, "Verification required" (3)
                 m_session.Click("ToggleTeamList");
                 m_session.Frames(20);
+                // a tap on the team's row in the list shows its members, the mate among them
+                UnityEngine.Transform rows = Player.Host.Find("PanelTeamList/ScrollDataGrid/content").transform;
+                int row = Enumerable.Range(0, rows.childCount).First(i => rows.GetChild(i).gameObject.activeSelf && rows.GetChild(i).Find("txt_team_name").GetComponent<UnityEngine.UI.Text>().text == "t3team");
+                m_session.Click("PanelTeamList/ScrollDataGrid/content/" + rows.GetChild(row).name);
+                m_session.Frames(20);
+                Assert.Contains("txt_name \"T4Mate\"", m_session.Screen());
+                m_session.Click("PanelTeamDetail/mask");
+                m_session.Frames(10);
+                // the settings' verification list: its third item, "Verification required" (3)
                 m_session.Click("PanelTeamList/btn_setUp");
                 m_session.Frames(20);
                 Assert.True(Player.Host.Pick("PanelCreateTeam/root/msg/line_2/need_check", 2, m_session.Output), m_session.Output.ToString());

@@ -353,7 +353,7 @@ static public class TeamModel
         if (typeName == "newer")
             return InviteType.Newer;
         if (typeName == "nearby")
-            return InviteType.Newer;
+            return InviteType.NearBy;
         return InviteType.None;
     }
     #endregion

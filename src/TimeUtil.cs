@@ -435,11 +435,11 @@ public static class TimeUtil
     public static string LastStateString(int timeStamp)
     {
         TimeSpan timeSpan = GetPassTime(timeStamp);
-        // The threshold here is 30 days, but the text shown is still "15 days". From 15 to 29 days
+        // At 30 days or more the text stays fixed at "30 days". From 15 to 29 days
         // the real count is shown.
         if (timeSpan.TotalDays >= 30.0d)
         {
-            return "15 days";
+            return "30 days";
         }
         else if (timeSpan.TotalDays >= 1.0d)
         {

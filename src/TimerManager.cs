@@ -180,14 +180,15 @@ public static class TimerManager
             {
                 action2(param);
             }
+
+            return 0;
         }
         else
         {
             throw new Exception("Registration time management function parameter error!");
         }
 
-        // After an immediate run no uid was given out, so this returns the previous timer's id.
-        // Passing it to RemoveTimeOut could remove a different timer.
+        // Only a queued timer reaches here. An immediate run returns 0, which matches no timer.
         return s_uid;
     }
 

@@ -174,7 +174,7 @@ public class UIEffect
 				// Toggling active off and on restarts the particle and animation components after
 				// the reparenting and the new sorting order.
 				effect.m_goEffect.SetActive(false);
-                effect.m_goEffect.SetActive(true);
+                effect.m_goEffect.SetActive(!effect.m_bHide);
 				
                 if(effect.m_onLoadedCallBack != null)
                     effect.m_onLoadedCallBack(effect.m_goEffect, effect.m_onLoadedParam);

@@ -119,8 +119,8 @@ public class UIImgNumText
 		string value_str = value.ToString();
 
 		int chip_count = chipList.Count;
-		// fixed_bit sets a minimum digit count; extra positions past the digits get the zero
-		// sprite, so 7 with fixed_bit 3 draws "700", not "007".
+		// fixed_bit sets a minimum digit count; extra positions before the digits get the zero
+		// sprite, so 7 with fixed_bit 3 draws "007", not "700".
 		int maxIdx = Mathf.Max(value_str.Length, fixed_bit); 
 		for (int i = 0; i < maxIdx; i++)
 		{ 
@@ -134,7 +134,8 @@ public class UIImgNumText
 				chipList.Add(chip);
 			}
 			chip.gameObject.TrySetActive(true);
-			int num = i >= value_str.Length ? 0 : int.Parse(value_str[i].ToString());
+			int pad = maxIdx - value_str.Length;
+			int num = i < pad ? 0 : int.Parse(value_str[i - pad].ToString());
 			chip.SetSprite(num_sprits[num], "");
 			chip.SetNativeSize();
 		}

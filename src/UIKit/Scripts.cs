@@ -349,11 +349,14 @@ namespace UIKit
         }
 
         /// <summary>
-        /// Ends the tip at once. Calling it on a tip that has already finished invokes OnFinished
-        /// again, which would pool the object twice and decrement activeCount twice.
+        /// Ends the tip at once. Calling it on a tip that has already finished does nothing.
         /// </summary>
         public void Finish()
         {
+            if (this.state == -1)
+            {
+                return;
+            }
             this.state = -1;
             if (this.data.OnFinished != null)
             {
@@ -645,8 +648,11 @@ public class EasyImgAnimation : MonoBehaviour
         this.frameInterval = 1f / frameRate;
         this.frameTimer = this.frameInterval;
         this.m_listAnimationSprite = listSprite;
-        // An empty list leaves frameCount at its old value, so Update keeps indexing the new,
-        // empty array once that count is non-zero.
+        // An empty list sets frameCount to zero, so Update stops changing frames.
+        if (listSprite.Length == 0)
+        {
+            this.frameCount = 0;
+        }
         if (listSprite.Length > 0)
         {
             if (this.image == null)
@@ -795,7 +801,8 @@ public class ImageDownWatch : MonoBehaviour
         {
             // Sprites arrive through a callback, so slots can still be null when Update first
             // draws them.
-            ResourceManager.LoadSprite(this.atlasName, (this.spriteName + i), (Sprite sprite) => { this.digitSprites[i] = sprite; });
+            int digit = i;
+            ResourceManager.LoadSprite(this.atlasName, (this.spriteName + i), (Sprite sprite) => { this.digitSprites[digit] = sprite; });
         }
     }
 

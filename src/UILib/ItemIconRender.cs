@@ -14,6 +14,7 @@ namespace UILib
         private Image m_imgSelected;
         private CDItemData m_data;
         private int m_sizeType;
+        private float m_fitHeight;
 
         /// <summary>
         /// Frame and Image are required children; Text, Num and Selected are optional, and every
@@ -115,7 +116,7 @@ namespace UILib
                     m_imgIcon.transform.localEulerAngles = new Vector3(0f, 0f, 0f);
                 }
 
-                // Size type 0 uses the sprite's native size, 2 scales it to fit the current height
+                // Size type 0 uses the sprite's native size, 2 scales it to fit the rect's first height
                 // without enlarging, and any other value leaves the rect as it is.
                 if (m_sizeType == 0)
                 {
@@ -125,7 +126,11 @@ namespace UILib
                 {
                     // A 200-high sprite in a 100-high rect gives sc 0.5, and a 50-high sprite
                     // gives 1, so small icons keep their own size.
-                    float sc = Mathf.Min(m_imgIcon.rectTransform.sizeDelta.y / m_imgIcon.sprite.rect.height, 1);
+                    if (m_fitHeight <= 0)
+                    {
+                        m_fitHeight = m_imgIcon.rectTransform.sizeDelta.y;
+                    }
+                    float sc = Mathf.Min(m_fitHeight / m_imgIcon.sprite.rect.height, 1);
                     m_imgIcon.rectTransform.sizeDelta = new Vector2(m_imgIcon.sprite.rect.width * sc, m_imgIcon.sprite.rect.height * sc);
                 }
             }

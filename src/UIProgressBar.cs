@@ -97,12 +97,13 @@ public class UIProgressBar : MonoBehaviour
 		// 0.5.
 		from_num = (from + playState / time * (pos - from)) / 100;
 		if (img != null)img.fillAmount = Math.Min(from_num, to_num);
-		// The callback runs before stop, which clears it, so it fires at most once per play; a
+		// Stop clears the callback before it runs, so it fires at most once per play; a
 		// duration of zero ends on the first frame.
 		if (playState > time || from_num > to_num)
 		{
-			if (_ontimeout != null)_ontimeout();
+			Action ontimeout = _ontimeout;
 			stop();
+			if (ontimeout != null)ontimeout();
 		}
 	}
 

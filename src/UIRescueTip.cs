@@ -62,7 +62,12 @@ public class UIRescueTip : MonoBehaviour
     /// </summary>
     public void SetLiveTime(float fLiveTime)
     {
-        // Passing -1 here does not give endless life: it sets an end time one second in the past.
+        // Passing -1 keeps the tip alive forever; any other value becomes an absolute end time.
+        if (fLiveTime == -1)
+        {
+            mAliveTime = -1;
+            return;
+        }
         mAliveTime = Time.time + fLiveTime;        
     }
 
@@ -233,7 +238,7 @@ public class UIRescueTip : MonoBehaviour
     {
         get
         {
-            // This compares floats for exact equality, so only the untouched default of -1 counts
+            // This compares floats for exact equality, so only a value of exactly -1 counts
             // as living forever.
             return mAliveTime == -1 || Time.time < mAliveTime;
         }

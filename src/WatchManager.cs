@@ -414,7 +414,7 @@ public class WatchManager
             {
                 this.SwitchWatchHero(newHeroLoaded as HeroOther);
             }
-            else if (newHeroLoaded.heroData.alive == true)
+            else if (newHeroLoaded.heroData.alive == true && m_ViewMode != EWatchViewMode.FREE)
             {
                 // Same object reloaded: the current view mode is reapplied so the camera
                 // reattaches to the new model.

@@ -127,6 +127,10 @@ internal static class WeaponDisplay
 				new ResourceItem("Weapons/" + modelPanelShow, false)
 			}, null, delegate
 			{
+				if (m_config != configWeapon)
+				{
+					return;
+				}
 				// The load finishes later; if this check is true the new model is dropped and the
 				// old one kept.
 				if (global::졶.젗.졒졆 != null && global::졶.젗.졒졆.조())

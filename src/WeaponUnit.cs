@@ -181,7 +181,7 @@ public abstract partial class WeaponUnit : IManager
                 if (GetMainHeroPkg() == null || ((j == 0 && GetMainHeroPkg().ForbidFire) == false && (j == 1 && GetMainHeroPkg().ForbidSkill5) == false))
                     SimulateMouseKeyInput(j, true);
             }
-            else if (InputController.GetMouseButtonUp(j) || (GetMainHeroPkg() != null && GetMainHeroPkg().ForbidFire))
+            else if (InputController.GetMouseButtonUp(j) || (GetMainHeroPkg() != null && ((j == 0 && GetMainHeroPkg().ForbidFire) || (j == 1 && GetMainHeroPkg().ForbidSkill5))))
             {
                 SimulateMouseKeyInput(j, false);
             }

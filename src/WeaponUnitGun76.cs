@@ -53,7 +53,7 @@ public class WeaponUnitGun76 : WeaponUnitGun
             this.젠졸 = 0;
             text = this.졫().GunFireSlot[this.젝()];
         }
-        if ((this.졈() as SWeaponGun76).UsingUltimateSkill)
+        if (this.졈() != null && (this.졈() as SWeaponGun76).UsingUltimateSkill)
         {
             return text + (this.졈() as SWeaponGun76).m_fireMechineIndex;
         }

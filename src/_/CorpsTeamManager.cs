@@ -330,10 +330,9 @@ namespace 졶
 						if (config.ItemList[j].ID == 5052)
 						{
                             rewardItemTotal += config.ItemList[j].cnt;
-							// This reads mission_list at the reward item index j, not at the tier
-							// index i, so it relies on mission_list having at least as many
-							// entries as the item list.
-							if (rmo.mission_list[j].status == 2)
+							// A tier is claimable when its activeness is reached and its ID is
+							// not in rewarded_list, as RefreshTaskRewardTip reads it.
+							if (rmo.activeness >= m_dataArr[i].Activeness && Array.IndexOf(rmo.rewarded_list, m_dataArr[i].ID) < 0)
 							{
                                 rewardItemCanGet += config.ItemList[j].cnt;
 							}

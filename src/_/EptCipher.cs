@@ -33,7 +33,7 @@ namespace 졶
         /// </summary>
         public void Encrypt(ref float value)
         {
-            value = (int)(value * Scale + 0.5f) ^ this.instanceKey;
+            value = BitConverter.ToSingle(BitConverter.GetBytes((int)(value * Scale + 0.5f) ^ this.instanceKey), 0);
         }
 
         public static float Decrypt(long value, int key)
@@ -44,7 +44,7 @@ namespace 졶
 
         public float Decrypt(float value)
         {
-            return ((int) value ^ this.instanceKey)/ Scale;
+            return (BitConverter.ToInt32(BitConverter.GetBytes(value), 0) ^ this.instanceKey)/ Scale;
         }
 
         public static void Xor(ref int value, int key)

@@ -290,6 +290,8 @@ namespace 졟
 						ExtendFuncHelper.TrySetActive(m_mask.gameObject, false);
 						return;
 					}
+
+					ExtendFuncHelper.TrySetActive(m_mask.gameObject, true);
 				}
 			}
 			else if (null == m_uiArrow && !object.ReferenceEquals(m_uiArrow, null))

@@ -17,7 +17,7 @@ namespace 졟
 
 		protected override void 졟()
 		{
-
+			GameDispatcher.RemoveEventListener("guideGameIn", 졑);
 		}
 
 		protected override void Update()

@@ -36,6 +36,7 @@ namespace 졟
 
 		protected override void 졟()
 		{
+			GameDispatcher.RemoveEventListener("mainplayer_heal_end", OnHealEnd);
 		}
 	}
 }

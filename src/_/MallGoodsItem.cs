@@ -32,8 +32,8 @@ namespace 졟
             {
                 return;
             }
-            // The item lookup can return null; the scale branch tolerates that, but the icon lines
-            // below read itemLine without a check.
+            // The item lookup can return null; the scale branch and the icon line below both
+            // tolerate that.
             ConfigItemLine itemLine = ItemDataManager.GetItem(m_config.ItemId);
             if (itemLine != null && (itemLine.SubType == 졶.졀.젣젳 || itemLine.SubType == 졶.졀.젣젫 || itemLine.SubType == 졶.졀.젣제))
             {
@@ -46,7 +46,10 @@ namespace 졟
                 item_img.rectTransform.localScale = Vector3.one;
             }
 
-            ExtendFuncHelper.SetSprite(item_img, ResourceManager.LoadIcon(itemLine.Icon), itemLine.SubType);
+            if (itemLine != null)
+            {
+                ExtendFuncHelper.SetSprite(item_img, ResourceManager.LoadIcon(itemLine.Icon), itemLine.SubType);
+            }
             // SetNativeSize runs after the sprite is set, so the image takes the new sprite's
             // pixel size before the scale above applies.
             item_img.SetNativeSize();
@@ -87,7 +90,7 @@ namespace 졟
         {
             p_item depotItem = ItemDataManager.GetDepotItem(m_config.ItemId);
             ConfigItemLine itemLine = ItemDataManager.GetItem(m_config.ItemId);
-            if (itemLine.Type == 졶.졀.젣좇 || itemLine.Type == 졶.졀.젣졯)
+            if (itemLine != null && (itemLine.Type == 졶.졀.젣좇 || itemLine.Type == 졶.졀.젣졯))
             {
                 // Items with add rule 4 never count as owned, whatever is in the depot.
                 if (itemLine.AddRule != 4)

@@ -128,7 +128,7 @@ namespace 졶
 			if (weapon.hero != null)
 			{
                 CameraManager.singleton.SetFOV((float)zoomInFov);
-				if (weapon.hero.isFV) weapon.hero.fvCamera.SetFOV((float)zoomInFov);
+				if (weapon.hero.isFV) weapon.hero.fvCamera.SetFOV((float)zoomInFov2);
 			}
 
 			status = (EptInt)STATUS_ZOOMED;

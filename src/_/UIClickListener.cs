@@ -65,11 +65,19 @@ namespace 졶
 			m_isLongPressed = false;
 			durationT = 0.5f;
 			m_pressEventData = a;
+			if (onDown != null)
+			{
+				onDown(base.gameObject, a);
+			}
 		}
 
 		public void OnPointerUp(PointerEventData a)
 		{
 			m_isPressed = false;
+			if (onUp != null)
+			{
+				onUp(base.gameObject, a);
+			}
 			if (m_isLongPressed && onLongPress != null)
 			{
 				onLongPress(base.gameObject, m_pressEventData, false);

@@ -83,6 +83,7 @@ namespace 졶
 				{
 					m_points[0] = followTarget.position;
 					vector = m_points[0] - m_slotBack.position;
+					vector.Normalize();
 				}
 				// Keeps the previous length: the end point moves to the new direction but stays as
 				// far away as Show placed it.

@@ -73,7 +73,7 @@ namespace 졶 {
             if (젲좈)
             {
                 string text = GlobalConfig.addressMapping.Str(host + ":" + port, "");
-                if (text != null)
+                if (!string.IsNullOrEmpty(text))
                 {
                     string[] array = text.Split(':');
                     host = array[0];
@@ -169,7 +169,7 @@ namespace 졶 {
                     catch (System.Exception){}
                     connector.졺졤.Close();
                     젲젱 = ConnectErrorType.졺졷;
-                    Driver.SendLogServer(1302, "超时2 {0}", new object[]{connector.졺졤.RemoteEndPoint});
+                    Driver.SendLogServer(1302, "超时2 {0}", new object[]{젲젳});
                     return false;
                 }
                 System.Threading.Thread.Sleep(1);
@@ -403,7 +403,13 @@ namespace 졶 {
                 if (젲졥 + 6 > 젲좀)
                 {
                     Logger.Error(string.Format("udp part error len: {0} + {1} > {2}", 젲졥, 6, 젲좀), null);
-                    젲졥 = 젲좀;
+                    int next = 젲졣 + 1;
+                    if (next >= 젲졬.Length)
+                    {
+                        next = 0;
+                    }
+                    젲졣 = next;
+                    젲졥 = 0;
                     length = 0;
                     return false;
                 }

@@ -107,6 +107,7 @@ namespace fps.game
                     orgColor.a = orgColor.a - fadeSpeed * Time.deltaTime;
                     orgColor.a = orgColor.a < 0 ? 0 : orgColor.a;
                     orgColors[i] = orgColor;
+                    mats[i].SetColor(colorPropertyName, orgColor);
                     isDone = false;
                 }
             }

@@ -209,9 +209,12 @@ namespace logic
                 {
                     // title can be null here, because GetTeamTitle returns null when nothing
                     // matches.
-                    title.un_get_num++;
-                    AchieveModuleData moduleData = GetModuleData(line.ModuleTag);
-                    moduleData.un_get_num++;
+                    if (title != null)
+                    {
+                        title.un_get_num++;
+                        AchieveModuleData moduleData = GetModuleData(line.ModuleTag);
+                        moduleData.un_get_num++;
+                    }
                 }
                 foreach (var i in list)
                 {

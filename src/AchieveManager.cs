@@ -191,11 +191,14 @@ public partial class AchieveManager
             // 完成状态
             if (achieve.stat == (int)Achieve_Stat.AS_FINISHED)
             {
-                // teamTitle is used without a null check here, unlike the rewarded branch below.
-                ++teamTitle.un_get_num;
-                AchieveModuleData moduleData = GetModuleData(line.ModuleTag);
+                // teamTitle can be null, as in the rewarded branch below.
+                if (teamTitle != null)
+                {
+                    ++teamTitle.un_get_num;
+                    AchieveModuleData moduleData = GetModuleData(line.ModuleTag);
 
-                ++moduleData.un_get_num;
+                    ++moduleData.un_get_num;
+                }
             }
         
             foreach (AchivementData achieveData in lstAchieveData)

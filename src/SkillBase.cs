@@ -137,13 +137,14 @@ public partial class SkillBase
     {
         if (SkillInfo.SkillEnergy != null && SkillInfo.SkillEnergy.Length > 0)
         {
-            // SkillEnergy[1] is the energy threshold, so the array needs at least two entries; a
-            // length-1 array would throw.
-            if ((int)m_hero.heroData.Energy < SkillInfo.SkillEnergy[1])
+            // SkillEnergy[1] is the energy threshold; a one-element array keeps the default unit
+            // of 1, as the skill button does.
+            int energyNum = SkillInfo.SkillEnergy.Length > 1 ? SkillInfo.SkillEnergy[1] : 1;
+            if ((int)m_hero.heroData.Energy < energyNum)
                 Logger.Log(string.Format("<color=#2ECAB7>【菲亚】瞬步，不够能量，能量值: {0}</color>", (int)m_hero.heroData.Energy));
             else
                 Logger.Log(string.Format("<color=#2ECAB7>【菲亚】瞬步，够能量.....，进去CD判断</color>"));
-            return (int)m_hero.heroData.Energy < SkillInfo.SkillEnergy[1];
+            return (int)m_hero.heroData.Energy < energyNum;
         }
         return false;
     }

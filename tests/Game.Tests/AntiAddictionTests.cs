@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 26's anti-addiction: the game time the server counts for the account reaches the hall's real-name check.
+    // Anti-addiction: the game time the server counts for the account reaches the hall's real-name check.
     [Collection("game")]
     public class AntiAddictionTests
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 6: the bag (the main hall's bag button) lists the player's items; picking one shows it, and selling it
+    // The bag (the main hall's bag button) lists the player's items; picking one shows it, and selling it
     // through the sell panel takes the item and pays its sell price.
     [Collection("game")]
     public class BagTests
@@ -43,7 +43,7 @@ namespace Game.Tests
             m_session.Frames(20);
         }
 
-        // Job 6: using a rename card from the bag renames the role and uses the card up.
+        // Using a rename card from the bag renames the role and uses the card up.
         [Fact]
         public void RenameCardIsUsedUp()
         {
@@ -99,7 +99,7 @@ namespace Game.Tests
             return pal;
         }
 
-        // Job 6: a skin gifted to a friend from the mall is charged to the sender and delivered to the friend.
+        // A skin gifted to a friend from the mall is charged to the sender and delivered to the friend.
         [Fact]
         public void GiftToAFriendIsChargedAndDelivered()
         {
@@ -149,7 +149,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 6: a gift code typed in the login rewards' key page gives its pack once and is refused the second time.
+        // A gift code typed in the login rewards' key page gives its pack once and is refused the second time.
         [Fact]
         public void GiftCodeIsTakenOnce()
         {
@@ -179,7 +179,7 @@ namespace Game.Tests
             Assert.Equal(cards + 1, MallTests.Count(m_session, 5001));
         }
 
-        // Job 6: the bag's Gift tab lists a starter pack; using it takes the pack and gives what it holds.
+        // The bag's Gift tab lists a starter pack; using it takes the pack and gives what it holds.
         [Fact]
         public void StarterPackIsUsedFromTheGiftTab()
         {
@@ -212,7 +212,7 @@ namespace Game.Tests
             Assert.Equal(cards + 1, MallTests.Count(m_session, 5001));
         }
 
-        // Job 6: the daily "Finish 3 games" gives a Friend Gift; the bag offers to send it, and the friend row's gift
+        // The daily "Finish 3 games" gives a Friend Gift; the bag offers to send it, and the friend row's gift
         // button sends it to the friend.
         [Fact]
         public void FriendGiftOfTheDailyGamesIsSentToAFriend()

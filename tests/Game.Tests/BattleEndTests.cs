@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 14, 15, 17 and 26 inside and after a battle: the settlement, recordings, fight videos, watching a
+    // Inside and after a battle: the settlement, recordings, fight videos, watching a
     // friend, battle chat and the vote kick.
     [Collection("game")]
     public class BattleEndTests
@@ -81,8 +81,8 @@ namespace Game.Tests
             m_session.Frames(30);
         }
 
-        // Job 14: a battle played to its end shows the round result, the play of the game, then the settlement
-        // with its time and reward; back in the hall (job 15) the recording is in PlayBack's Mine tab and the
+        // A battle played to its end shows the round result, the play of the game, then the settlement
+        // with its time and reward; back in the hall the recording is in PlayBack's Mine tab and the
         // Battle tab lists the battle.
         [Fact]
         public void BattleEndShowsPlayOfTheGameSettlementAndRecording()
@@ -111,7 +111,7 @@ namespace Game.Tests
             m_session.Frames(20);
         }
 
-        // Job 14: a battle ended while the hero pick is open destroys all panels without the hero pick
+        // A battle ended while the hero pick is open destroys all panels without the hero pick
         // changing the panel list in the middle (the mini tip was made there), and the settlement shows
         // without the play of the game (its battle HUD reads the player's own hero, and he has none).
         [Fact]
@@ -128,7 +128,7 @@ namespace Game.Tests
             m_battle.EndAndLeave();
         }
 
-        // Jobs 14, 20: a ladder win from a rank score of 0 shows the score's change on the settlement and pops the
+        // A ladder win from a rank score of 0 shows the score's change on the settlement and pops the
         // rank-up; the career's best score follows the score up. A ladder search made while another player's ladder
         // battle is in its hero pick joins it on camp 2; he wins it (the GM end on a 0:0 tie goes to its caller's
         // camp) and the player's score drops by 10, in red on the settlement, in the career below the best.
@@ -169,7 +169,7 @@ namespace Game.Tests
             CareerShowsScore(5, 15);
         }
 
-        // Job 14: when the other player leaves a ladder battle midway, the one who stays sees PanelMatchEndTip's
+        // When the other player leaves a ladder battle midway, the one who stays sees PanelMatchEndTip's
         // countdown, and the battle ends when it runs out, moving no rank score.
         [Fact]
         public void LadderBattleLeftByTheOtherEndsWithoutRankScore()
@@ -224,7 +224,7 @@ namespace Game.Tests
             m_session.Frames(30);
         }
 
-        // Job 17 in a battle: two chat lines show, an empty one is not sent, and a quick phrase goes to the team.
+        // Chat in a battle: two chat lines show, an empty one is not sent, and a quick phrase goes to the team.
         [Fact]
         public void BattleChatShowsLinesAndQuickPhrase()
         {
@@ -252,7 +252,7 @@ namespace Game.Tests
             m_battle.EndAndLeave();
         }
 
-        // Job 15: a friend's battle on the stand-in is listed in PlayBack's Friend tab and can be watched; the
+        // A friend's battle on the stand-in is listed in PlayBack's Friend tab and can be watched; the
         // watcher goes back to the hall when it ends.
         [Fact]
         public void FriendsBattleCanBeWatched()
@@ -278,7 +278,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 26: in a room battle with a robot on each side, the settlement's menu on a robot's head offers the
+        // In a room battle with a robot on each side, the settlement's menu on a robot's head offers the
         // report, on the player's own head it does not.
         [Fact]
         public void SettlementOffersReportOnRobotNotOnOwnHead()
@@ -308,7 +308,7 @@ namespace Game.Tests
             LeaveRoom();
         }
 
-        // Job 14: the battle's result follows the camps' kills: the player kills the player of the other side, who
+        // The battle's result follows the camps' kills: the player kills the player of the other side, who
         // then ends the battle (GM) and loses it; the player's settlement shows the victory.
         [Fact]
         public void ResultGoesToTheCampWithMoreKills()
@@ -358,7 +358,7 @@ namespace Game.Tests
             Assert.True(m_battle.WaitFor("PanelMain2"), m_session.Screen());
         }
 
-        // Job 13: another player's shots at the player lower the life on the player's HUD, to the server's life.
+        // Another player's shots at the player lower the life on the player's HUD, to the server's life.
         [Fact]
         public void OtherPlayersHitLowersTheHudsLife()
         {
@@ -376,7 +376,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 14: a player who never picked a hero is not the play of the game (its fight video is the foe's), though
+        // A player who never picked a hero is not the play of the game (its fight video is the foe's), though
         // his side wins; he is left out of it and goes to the settlement.
         [Fact]
         public void PlayerWithoutHeroIsNotTheBest()
@@ -392,7 +392,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 26: in a battle with a teammate and a robot on the player's side, the scoreboard (Z) offers the vote
+        // In a battle with a teammate and a robot on the player's side, the scoreboard (Z) offers the vote
         // kick against each; the vote runs among the camp's players (robots don't vote: against the robot both
         // players vote, against the teammate the sponsor alone is the majority) and its result is shown and carried out.
         [Fact]
@@ -437,7 +437,7 @@ namespace Game.Tests
             }
         }
 
-        // Jobs 14, 20: the settlement's personal page shows the battle's hero degree gain on the degree before it (the
+        // The settlement's personal page shows the battle's hero degree gain on the degree before it (the
         // battles played with the hero); the battle that reaches the first ConfigHeroDegree level (10) pops its rise.
         [Fact]
         public void SettlementShowsTheHerosDegreeGain()

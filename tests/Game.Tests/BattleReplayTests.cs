@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 15: the recording of a battle played on the stand-in plays back from PlayBack's Mine tab. Named to run
+    // The recording of a battle played on the stand-in plays back from PlayBack's Mine tab. Named to run
     // among the battle tests (test files run in reverse name order), after the hall tests that expect no hero owned.
     [Collection("game")]
     public class BattleReplayTests
@@ -26,7 +26,7 @@ namespace Game.Tests
             PlayNewestMineRecording();
         }
 
-        // Issue 33: a room battle in which the player kills the robot plays back past the kill (the kill feed's own
+        // A room battle in which the player kills the robot plays back past the kill (the kill feed's own
         // lines are the player's, not the hero a playback follows) and goes back to the hall.
         [Fact]
         public void RecordingWithAKillPlaysBack()

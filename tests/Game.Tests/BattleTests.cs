@@ -5,8 +5,8 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 11, 13 and 14: a quick match from the main hall, picking a hero in the battle, and the battle's end; a room
-    // battle's occupation HUD (jobs 11, 13) and an attack_rank round's score (job 20).
+    // A quick match from the main hall, picking a hero in the battle, and the battle's end; a room
+    // battle's occupation HUD and an attack_rank round's score.
     [Collection("game")]
     public class BattleTests
     {
@@ -54,7 +54,7 @@ namespace Game.Tests
             Assert.True(WaitFor(back), m_session.Screen());
         }
 
-        // Job 11: quick match from the main hall searches, then enters a battle on the mode's map.
+        // Quick match from the main hall searches, then enters a battle on the mode's map.
         [Fact]
         public void QuickMatchEntersABattle()
         {
@@ -66,7 +66,7 @@ namespace Game.Tests
             EndAndLeave();
         }
 
-        // Job 13: the picked hero is changed on the server and spawns alive at full life (the spawn's life comes after
+        // The picked hero is changed on the server and spawns alive at full life (the spawn's life comes after
         // the change) with its weapon loaded.
         [Fact]
         public void PickedHeroSpawnsArmed()
@@ -81,7 +81,7 @@ namespace Game.Tests
             EndAndLeave();
         }
 
-        // Job 14: the battle's end shows the result, counts the match and its win, and leads back to the hall.
+        // The battle's end shows the result, counts the match and its win, and leads back to the hall.
         [Fact]
         public void BattleEndShowsResultAndCounts()
         {
@@ -137,7 +137,7 @@ namespace Game.Tests
             m_session.Frames(20);
         }
 
-        // Jobs 11 and 13: the occupation HUD of a Payload battle starts with no point held, in the second battle
+        // The occupation HUD of a Payload battle starts with no point held, in the second battle
         // too (its panel is then at hand before the point's state comes, which carries the point's control time).
         [Fact]
         public void OccupationHudStartsAtZero()
@@ -158,7 +158,7 @@ namespace Game.Tests
             LeaveRoom();
         }
 
-        // Job 20: a room battle on the Competition group's attack_rank rule ends its round in PanelRankScore with
+        // A room battle on the Competition group's attack_rank rule ends its round in PanelRankScore with
         // each camp's score, its kills: the player's 1 (the robot killed) and the robot's side's 0, on its board
         // before the play of the game.
         [Fact]

@@ -10,7 +10,7 @@ namespace Game.Tests
 
         public CareerTests(Session session) { m_session = session; }
 
-        // Job 21: the hall's head opens the career overview with the role's name, id, level and
+        // The hall's head opens the career overview with the role's name, id, level and
         // battle count from the server; its portrait opens the icon picker, and the chosen icon is
         // saved on the server.
         [Fact]
@@ -40,7 +40,7 @@ namespace Game.Tests
             Assert.DoesNotContain("PanelCareerInfo", m_session.Screen());
         }
 
-        // Job 21: a quick match played shows in the career: its hero (Medic) in the quick matches' hero stats and the
+        // A quick match played shows in the career: its hero (Medic) in the quick matches' hero stats and the
         // battle, won, at the head of the history as a quick match.
         [Fact]
         public void PlayedBattleFillsHeroStatsAndHistory()
@@ -64,7 +64,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 21: a battle the player ends as its best (the play of the game) counts on the honour screen's MVP badge,
+        // A battle the player ends as its best (the play of the game) counts on the honour screen's MVP badge,
         // and another player asking about him is told the same count.
         [Fact]
         public void BattleAsItsBestCountsOnTheMvpBadge()
@@ -126,7 +126,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 21: the overview's Mode pick shows on its caption, though the overview rebuilds the options on the pick.
+        // The overview's Mode pick shows on its caption, though the overview rebuilds the options on the pick.
         [Fact]
         public void ModePickShowsOnTheCaption()
         {
@@ -147,7 +147,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 21: the shop's hero screen has a badge tab, which shows the badge (talent) view it preloads.
+        // The shop's hero screen has a badge tab, which shows the badge (talent) view it preloads.
         [Fact]
         public void BadgeTabOpensTheBadgeScreen()
         {

@@ -4,7 +4,7 @@ using Srv = server::GameServer;
 
 namespace Game.Tests
 {
-    // Job 17: chat, through PanelLabaInput, ChatHandler and the main hall's PanelChat.
+    // Chat, through PanelLabaInput, ChatHandler and the main hall's PanelChat.
     [Collection("game")]
     public class ChatTests
     {
@@ -84,7 +84,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 17: a friend's private message puts him in the chat window's contacts (ChatHandler's recentlyFriend),
+        // A friend's private message puts him in the chat window's contacts (ChatHandler's recentlyFriend),
         // and his row opens the private chat with him.
         [Fact]
         public void AFriendsPrivateMessagePutsHimInTheChatWindowsContacts()
@@ -119,7 +119,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 17: a private chat opened from a world row's head starts empty; the answer that arrives while the window
+        // A private chat opened from a world row's head starts empty; the answer that arrives while the window
         // stays open shows at once (the window's viewport and its scrolled content, assets/Views.txt, hold the rows).
         [Fact]
         public void AnAnswerThatArrivesWhileTheChatWindowIsOpenShowsAtOnce()

@@ -4,7 +4,7 @@ using Srv = server::GameServer;
 
 namespace Game.Tests
 {
-    // Job 18: corps, through PanelCorpsList, PanelCorpsCreate, PanelCorps and CorpsDataManager: sign-in, applications, the match.
+    // Corps, through PanelCorpsList, PanelCorpsCreate, PanelCorps and CorpsDataManager: sign-in, applications, the match.
     [Collection("game")]
     public class CorpsTests
     {
@@ -121,7 +121,7 @@ namespace Game.Tests
             Assert.DoesNotContain(me.items, i => i.item_id == 9400);
         }
 
-        // Job 18: the player joins another's corps and its match team; his ready is sent (the corps match event 1701
+        // The player joins another's corps and its match team; his ready is sent (the corps match event 1701
         // is on) and the captain's start takes the team of two into the battle.
         [Fact]
         public void MemberReadyLetsTheCaptainStartTheMatch()

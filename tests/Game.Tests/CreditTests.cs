@@ -10,7 +10,7 @@ namespace Game.Tests
 
         public CreditTests(Session session) { m_session = session; }
 
-        // Job 21: quick matches left midway lower the credit, each change logged with its reason, until the credit's tier
+        // Quick matches left midway lower the credit, each change logged with its reason, until the credit's tier
         // limits the ladder: its match is refused with the credit message, whose OK opens the career; a finished quick
         // match gives the credit back and lifts the limit.
         [Fact]

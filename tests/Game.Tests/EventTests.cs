@@ -10,7 +10,7 @@ namespace Game.Tests
 
         public EventTests(Session session) { m_session = session; }
 
-        // Job 10: the seven-day sign-in: today's day is claimed from the list and its reward given.
+        // The seven-day sign-in: today's day is claimed from the list and its reward given.
         [Fact]
         public void SevenDaySignInGivesTheDaysReward()
         {
@@ -37,7 +37,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 10: an event of the list page is claimed from its row; the row then shows it finished.
+        // An event of the list page is claimed from its row; the row then shows it finished.
         [Fact]
         public void EventRewardIsClaimedFromItsRow()
         {
@@ -68,7 +68,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 10: the login rewards' online tab lists the online rewards; one reached is claimed.
+        // The login rewards' online tab lists the online rewards; one reached is claimed.
         [Fact]
         public void OnlineRewardReachedIsClaimed()
         {
@@ -98,7 +98,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 10: the login rewards' tabs are one group; signing in the month's page counts the day at once; the
+        // The login rewards' tabs are one group; signing in the month's page counts the day at once; the
         // level tab lists the level rewards.
         [Fact]
         public void MonthlySignInCountsTheDayAndTabsSwitch()

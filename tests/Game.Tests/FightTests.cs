@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Jobs 11 and 13: a room with a robot, the fight link to the battle stand-in (life, shots, death,
+    // A room with a robot, the fight link to the battle stand-in (life, shots, death,
     // revive, ammo, a kill's hero broadcast), cancelling a search and the leisure mode.
     [Collection("game")]
     public class FightTests
@@ -74,7 +74,7 @@ namespace Game.Tests
             return global::졶.WorldManager.singleton.GetHeroList().FirstOrDefault(h => h != HeroMain.singleton);
         }
 
-        // Job 11: the robot added on side 2 stands in the battle as a hero of the other side.
+        // The robot added on side 2 stands in the battle as a hero of the other side.
         [Fact]
         public void RobotRoomStartsWithTheRobotOnTheOtherSide()
         {
@@ -86,7 +86,7 @@ namespace Game.Tests
             Leave();
         }
 
-        // Job 13: during the hero pick the fight link's first answer tells where the heroes stand: the robot's place
+        // During the hero pick the fight link's first answer tells where the heroes stand: the robot's place
         // comes as a move, which ends the client's idle check of the link.
         [Fact]
         public void HeroPickHearsWhereTheRobotStands()
@@ -98,7 +98,7 @@ namespace Game.Tests
             Leave();
         }
 
-        // Job 13: the hero pick counts down the rule's begin time (Team Battle: 30 s) and the battle's clock starts at 0.
+        // The hero pick counts down the rule's begin time (Team Battle: 30 s) and the battle's clock starts at 0.
         [Fact]
         public void HeroPickCountsDownAndTheClockStartsAtZero()
         {
@@ -109,7 +109,7 @@ namespace Game.Tests
             Leave();
         }
 
-        // Job 13: the picked hero spawns with its full life on the HUD.
+        // The picked hero spawns with its full life on the HUD.
         [Fact]
         public void PickedHeroSpawnsWithFullLife()
         {
@@ -124,7 +124,7 @@ namespace Game.Tests
             Assert.True(Player.Host.Hold(path, frames, m_session.Output), m_session.Output.ToString());
         }
 
-        // Job 13: holding fire at the robot lowers its life by the bullet's damage until it dies (a
+        // Holding fire at the robot lowers its life by the bullet's damage until it dies (a
         // kill for the player), and it revives with full life after the rule's revive time.
         [Fact]
         public void ShotsKillTheRobotAndItRevives()
@@ -152,7 +152,7 @@ namespace Game.Tests
             Leave();
         }
 
-        // Job 13: a finger's drag on the joystick (in the editor the mouse with Alpha1 is the touch) walks the hero
+        // A finger's drag on the joystick (in the editor the mouse with Alpha1 is the touch) walks the hero
         // aside on the scene's floor, off the line to the robot: the stand-in's hit test then misses it.
         [Fact]
         public void JoystickDragMovesTheHeroOnTheGround()
@@ -170,7 +170,7 @@ namespace Game.Tests
             Leave();
         }
 
-        // Job 27: with a hero broadcast card in use, killing the robot shows the card's broadcast to the battle.
+        // With a hero broadcast card in use, killing the robot shows the card's broadcast to the battle.
         [Fact]
         public void KillShowsTheHeroBroadcast()
         {
@@ -195,7 +195,7 @@ namespace Game.Tests
             Leave();
         }
 
-        // Job 13: firing takes ammo from the clip on the HUD, and the reload button fills it again.
+        // Firing takes ammo from the clip on the HUD, and the reload button fills it again.
         [Fact]
         public void FiringSpendsAmmoAndReloadRefills()
         {
@@ -209,7 +209,7 @@ namespace Game.Tests
             Leave();
         }
 
-        // Job 11: a quick match cancelled while it searches never starts.
+        // A quick match cancelled while it searches never starts.
         [Fact]
         public void CancelledMatchDoesNotStart()
         {
@@ -224,7 +224,7 @@ namespace Game.Tests
             Assert.DoesNotContain("PanelSelectHero", m_session.Screen());
         }
 
-        // Job 11: the leisure (street) mode's featured mode searches and starts a match with its groups' rules.
+        // The leisure (street) mode's featured mode searches and starts a match with its groups' rules.
         [Fact]
         public void LeisureModeStartsAMatch()
         {

@@ -4,7 +4,7 @@ using Srv = server::GameServer;
 
 namespace Game.Tests
 {
-    // Job 16: friends, through PanelFriend, PanelFindFriend and FriendModel; a friend's career through PanelCareerInfo.
+    // Friends, through PanelFriend, PanelFindFriend and FriendModel; a friend's career through PanelCareerInfo.
     [Collection("game")]
     public class FriendTests
     {
@@ -79,7 +79,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 16: a world chat row's menu asks its player to be a friend, and the menu closes after the pick.
+        // A world chat row's menu asks its player to be a friend, and the menu closes after the pick.
         [Fact]
         public void AddingAFriendFromAChatRowMenuClosesTheMenu()
         {

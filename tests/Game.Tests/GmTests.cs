@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 28: the editor's GM panel (UIGmPanel on Driver, drawn with OnGUI) runs the server's GM commands.
+    // The editor's GM panel (UIGmPanel on Driver, drawn with OnGUI) runs the server's GM commands.
     [Collection("game")]
     public class GmTests
     {

@@ -11,7 +11,7 @@ namespace Game.Tests
 
         public GuideTests(Session session) { m_session = session; }
 
-        // Jobs 24 and 3: a training row shows its mission's reward and starts its guide chapter; each guide page
+        // A training row shows its mission's reward and starts its guide chapter; each guide page
         // shows its step's title and text, closing it moves on, and the last one starts the training battle, where
         // the guide ends. The battle played to its end (no settlement: back to the hall) makes the row's Claim,
         // which gives the reward; the row then shows it claimed.
@@ -59,7 +59,7 @@ namespace Game.Tests
             m_session.Frames(10);
         }
 
-        // Job 24: the new player's "Guide" chapter (started as PanelGuideAsk's yes starts it) leads by
+        // The new player's "Guide" chapter (started as PanelGuideAsk's yes starts it) leads by
         // clicks through its welcome page, the new-hand sign-in it opens and claims, and the daily missions.
         [Fact]
         public void NewPlayerGuideRunsToItsEndByClicks()
@@ -85,7 +85,7 @@ namespace Game.Tests
             m_session.Frames(10);
         }
 
-        // Job 24: the "Setting" chapter opens the fire-mode guide page; picking steady fire and closing it ends the guide.
+        // The "Setting" chapter opens the fire-mode guide page; picking steady fire and closing it ends the guide.
         [Fact]
         public void SettingGuideEndsWhenItsPageIsClosed()
         {

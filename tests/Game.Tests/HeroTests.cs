@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 3: the heroes screen (the main hall's shop button): the hero list, one hero's info, skills and skins.
+    // The heroes screen (the main hall's shop button): the hero list, one hero's info, skills and skins.
     [Collection("game")]
     public class HeroTests
     {
@@ -70,7 +70,7 @@ namespace Game.Tests
             return panel + "/ScrollDataGrid/content/" + m.Groups[1].Value;
         }
 
-        // Job 3: bought heroes come with their default skin and weapon equipped; picking Medic after Striker
+        // Bought heroes come with their default skin and weapon equipped; picking Medic after Striker
         // shows Medic's skin, degree, weapon and skills.
         [Fact]
         public void OwnedHeroOpensWithItsSkinDegreeWeaponAndSkills()
@@ -119,7 +119,7 @@ namespace Game.Tests
             m_session.Frames(20);
         }
 
-        // Job 3: a chip goes to the slot its SubType names: the Assault Chip (CHIP01) to slot 1, the Support Chip
+        // A chip goes to the slot its SubType names: the Assault Chip (CHIP01) to slot 1, the Support Chip
         // (CHIP03) to slot 3, whose tooltip then shows it; slot 2 stays empty.
         [Fact]
         public void ChipIsEquippedInTheSlotItsSubTypeNames()
@@ -153,7 +153,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 9: Striker owned for good opens his missions (ConfigMission 9510: four stages of games played with him,
+        // Striker owned for good opens his missions (ConfigMission 9510: four stages of games played with him,
         // a game with another hero doesn't count); a battle with him finishes the first stage, which is claimed: its
         // activity (5) shows on his reward box.
         [Fact]
@@ -216,7 +216,7 @@ namespace Game.Tests
             return int.Parse(count.Groups[1].Value);
         }
 
-        // Job 3: the share shop's weapon is Sniper's own (no other shop sells it): buying it adds one to the
+        // The share shop's weapon is Sniper's own (no other shop sells it): buying it adds one to the
         // weapons the title counts.
         [Fact]
         public void WeaponBoughtInTheShareShopAddsOneToTheHerosCount()

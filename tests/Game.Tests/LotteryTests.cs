@@ -11,7 +11,7 @@ namespace Game.Tests
 
         public LotteryTests(Session session) { m_session = session; }
 
-        // Job 8: the mall's lottery (open from level 8): one gold draw is paid, its prize given and shown.
+        // The mall's lottery (open from level 8): one gold draw is paid, its prize given and shown.
         [Fact]
         public void GoldDrawPaysAndGivesAPrize()
         {
@@ -51,7 +51,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 8: the lottery's 10-point box, clicked with fewer points, shows its reward and how many draws are missing.
+        // The lottery's 10-point box, clicked with fewer points, shows its reward and how many draws are missing.
         [Fact]
         public void PointsBoxShowsItsReward()
         {
@@ -84,7 +84,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 8: a won battle adds a crown (up to the box's three) and a win box; the box unlocks into its hour and
+        // A won battle adds a crown (up to the box's three) and a win box; the box unlocks into its hour and
         // opens at once for the GM's vouchers.
         [Fact]
         public void WonBattleAddsACrownAndAWinBoxOpenedForVouchers()

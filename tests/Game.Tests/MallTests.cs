@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 4: the mall's hero tab, buying a hero with game money through the buy panel and its confirm tip.
+    // The mall's hero tab, buying a hero with game money through the buy panel and its confirm tip.
     [Collection("game")]
     public class MallTests
     {
@@ -115,7 +115,7 @@ namespace Game.Tests
             Close();
         }
 
-        // Job 4: Striker's skin (diamonds) and a weapon skin (gold) are bought in their tabs and listed as owned.
+        // Striker's skin (diamonds) and a weapon skin (gold) are bought in their tabs and listed as owned.
         [Fact]
         public void SkinAndWeaponBoughtShowAsOwned()
         {
@@ -152,7 +152,7 @@ namespace Game.Tests
             Close();
         }
 
-        // Job 4: the mall opens on its recommended tab: the adverts, the new hero and the hot item.
+        // The mall opens on its recommended tab: the adverts, the new hero and the hot item.
         [Fact]
         public void RecommendedTabShowsAdvertsNewAndHotRows()
         {
@@ -224,7 +224,7 @@ namespace Game.Tests
             Close();
         }
 
-        // Job 4: the Starter Pack (limit 1) bought once shows its limit reached at once and after reopening; a
+        // The Starter Pack (limit 1) bought once shows its limit reached at once and after reopening; a
         // second buy is refused.
         [Fact]
         public void StarterPackLimitIsKept()
@@ -266,7 +266,7 @@ namespace Game.Tests
             Assert.Equal(packs + 1, Count(m_session, 6001));
         }
 
-        // Job 4: the New tab's piece shop lists its goods; Striker's skin is bought with skin fragments.
+        // The New tab's piece shop lists its goods; Striker's skin is bought with skin fragments.
         [Fact]
         public void PieceShopSellsASkinForFragments()
         {
@@ -293,7 +293,7 @@ namespace Game.Tests
             Assert.Equal(souls - 80, Me(m_session).data.skin_soul);
         }
 
-        // Job 4: the piece shop's Weapon tab sells Striker's Frost rifle for weapon-skin fragments; too few are refused.
+        // The piece shop's Weapon tab sells Striker's Frost rifle for weapon-skin fragments; too few are refused.
         [Fact]
         public void PieceShopWeaponTabRefusesTooFewWeaponSkinFragments()
         {
@@ -317,7 +317,7 @@ namespace Game.Tests
             Assert.Equal(souls, Me(m_session).data.weapon_skin_soul);
         }
 
-        // Job 4: the New tab's featured hero (Medic, COIN#3000;DIAMOND#300) is bought on its diamond button with diamonds;
+        // The New tab's featured hero (Medic, COIN#3000;DIAMOND#300) is bought on its diamond button with diamonds;
         // the tab's skin card, his skin Medic Nightfall, says "Must have hero" until then and sells for 600 diamonds after.
         // (xunit runs a class's tests in the order of their ids: this one after BuyingWithoutEnoughDiamonds..., which
         // wants Medic not owned.)

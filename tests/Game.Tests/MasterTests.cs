@@ -5,7 +5,7 @@ using Srv = server::GameServer;
 
 namespace Game.Tests
 {
-    // Job 19: master and apprentice, through PanelFriend's master tab, PanelMaster, PanelMasterRecommend,
+    // Master and apprentice, through PanelFriend's master tab, PanelMaster, PanelMasterRecommend,
     // PanelMasterVerify and MasterManager.
     [Collection("game")]
     public class MasterTests
@@ -110,7 +110,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 19: the master tasks show the group of the player's side (an apprentice's, else a tutor's), counted by
+        // The master tasks show the group of the player's side (an apprentice's, else a tutor's), counted by
         // his games; its reward is claimed once and the group is gone.
         [Fact]
         public void MasterTaskGroupCountsGamesAndIsClaimedOnce()

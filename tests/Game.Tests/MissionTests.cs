@@ -42,7 +42,7 @@ namespace Game.Tests
             battle.EndAndLeave();
         }
 
-        // Job 9: a quick match won (GM end_fight) finishes the daily "Win a game"; back in the hall its row offers
+        // A quick match won (GM end_fight) finishes the daily "Win a game"; back in the hall its row offers
         // the reward, which is taken from the row: the row shows it taken and the day's activity grows by the row's.
         [Fact]
         public void DailyMissionWonInABattleIsClaimed()
@@ -76,7 +76,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 9: an achievement stage reached by games played is claimed from its module's stage view (the
+        // An achievement stage reached by games played is claimed from its module's stage view (the
         // missions screen's achievement tab): its reward pops up, the view moves on and the points raise the level.
         [Fact]
         public void ReachedAchievementStageGivesItsReward()
@@ -118,7 +118,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 9: reaching Lv.5 (the GM's level command, as the stand-in counts a level today) finishes the
+        // Reaching Lv.5 (the GM's level command, as the stand-in counts a level today) finishes the
         // Lv.5 grow task, whose reward is taken from the grow-task screen.
         [Fact]
         public void GrowTaskRewardIsTakenOnceItsLevelIsReached()
@@ -157,7 +157,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 9: the missions screen's Get Gold tab lists the resource guide's gold rows; a row's Go leads where it
+        // The missions screen's Get Gold tab lists the resource guide's gold rows; a row's Go leads where it
         // says, here into the daily missions' own panel (PanelDailyMission), whose back leads to the hall.
         [Fact]
         public void GetGoldRowGoesToDailyMissions()
@@ -183,7 +183,7 @@ namespace Game.Tests
             Assert.NotNull(UnityEngine.GameObject.Find("PanelMain2/count/downBarContent/btnDailyTask"));
         }
 
-        // Job 9: a quick match finishes the new-hand task "Finish your first game", whose reward is taken from the
+        // A quick match finishes the new-hand task "Finish your first game", whose reward is taken from the
         // hall's new-hand task list: the row shows it taken.
         [Fact]
         public void NewHandTaskFinishedInABattleIsClaimed()

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 27: notices and tips: the update bulletin and the tip that a level opens a feature.
+    // Notices and tips: the update bulletin and the tip that a level opens a feature.
     [Collection("game")]
     public class NoticeTests
     {

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 11: the PvP missions' go (ConfigMission GoSystem) is UIManager.GotoPanel's "pvp" key: the PvP mode screen
+    // The PvP missions' go (ConfigMission GoSystem) is UIManager.GotoPanel's "pvp" key: the PvP mode screen
     // opens and its team mode enters a battle.
     [Collection("game")]
     public class PvPModeTests

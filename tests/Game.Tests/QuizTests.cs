@@ -10,7 +10,7 @@ namespace Game.Tests
 
         public QuizTests(Session session) { m_session = session; }
 
-        // Job 22: the season quiz lists the matches of the quiz web API's stand-in; a stake above the
+        // The season quiz lists the matches of the quiz web API's stand-in; a stake above the
         // player's quiz coins is refused, a quiz task gives coins, a bet within them is placed, and the
         // exchange tab trades quiz coins for an item.
         [Fact]

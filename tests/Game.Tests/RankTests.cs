@@ -11,7 +11,7 @@ namespace Game.Tests
 
         public RankTests(Session session) { m_session = session; }
 
-        // Job 20: the rank list opens from the main hall; picking the coin board fetches that board
+        // The rank list opens from the main hall; picking the coin board fetches that board
         // and shows the player's own place and coin as the server ranks them.
         [Fact]
         public void RankListShowsThePlayersPlaceOnTheChosenBoard()
@@ -32,7 +32,7 @@ namespace Game.Tests
             Assert.DoesNotContain("PanelRankList2", m_session.Screen());
         }
 
-        // Job 20: below level 10 the level board is the "newer_" board of the players below level 10,
+        // Below level 10 the level board is the "newer_" board of the players below level 10,
         // and the player's line shows the place on it.
         [Fact]
         public void LevelBoardBelowLevelTenShowsThePlayersPlace()
@@ -52,7 +52,7 @@ namespace Game.Tests
             m_session.Frames(10);
         }
 
-        // Job 20: the rank score board ranks the players by rank score, each row with its score's tier; another
+        // The rank score board ranks the players by rank score, each row with its score's tier; another
         // player's ladder win (15) puts him above the player.
         [Fact]
         public void RankScoreBoardShowsScoresWithTiers()
@@ -81,7 +81,7 @@ namespace Game.Tests
             m_session.Frames(10);
         }
 
-        // Job 20: a finished season (ConfigRankSeason) brings its reward screen; the reward is taken and
+        // A finished season (ConfigRankSeason) brings its reward screen; the reward is taken and
         // the next season's screen follows. Its honor reset came with the login, whose check showed last season's rank.
         [Fact]
         public void FinishedSeasonRewardIsTaken()

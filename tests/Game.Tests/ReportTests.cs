@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 26: report, advice and chat ban, through the screens their callers open (anti-addiction: AntiAddictionTests).
+    // Report, advice and chat ban, through the screens their callers open (anti-addiction: AntiAddictionTests).
     [Collection("game")]
     public class ReportTests
     {

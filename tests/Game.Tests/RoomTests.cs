@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 11, rooms: the main hall's room button makes the player the leader of a new room; leaving it closes the room.
+    // Rooms: the main hall's room button makes the player the leader of a new room; leaving it closes the room.
     [Collection("game")]
     public class RoomTests
     {
@@ -32,7 +32,7 @@ namespace Game.Tests
             Assert.False(UIManager.IsOpen<PanelPersonRoom>());
         }
 
-        // Job 11: street mode's filter is saved with its four mode groups picked (ConfigMisc jokematch_group_num).
+        // Street mode's filter is saved with its four mode groups picked (ConfigMisc jokematch_group_num).
         [Fact]
         public void StreetModeFilterSavesWithFourGroups()
         {

@@ -15,7 +15,7 @@ namespace Game.Tests
             return MissionTests.Count(session, 7001) + MissionTests.Count(session, 7002) + MissionTests.Count(session, 7003);
         }
 
-        // Job 7: the chip shop's gold draw (chips open at level 10): paid, a chip given and shown.
+        // The chip shop's gold draw (chips open at level 10): paid, a chip given and shown.
         [Fact]
         public void GoldChipDrawPaysAndGivesAChip()
         {
@@ -51,7 +51,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 7: the chip slot two levels above the role's (slot 11 at level 10) is bought for its ConfigRuneLevel cost.
+        // The chip slot two levels above the role's (slot 11 at level 10) is bought for its ConfigRuneLevel cost.
         [Fact]
         public void ChipSlotIsBought()
         {
@@ -85,7 +85,7 @@ namespace Game.Tests
             }
         }
 
-        // Job 7: batch sell of the level-1 chips from the chip shop: each sold for its SellPrice in chip dust; a chip
+        // Batch sell of the level-1 chips from the chip shop: each sold for its SellPrice in chip dust; a chip
         // kept in a sale that was closed unsold is sold the next time, as the panel opens again with every chip ticked.
         [Fact]
         public void BatchSellTurnsChipsIntoDust()

@@ -12,7 +12,7 @@ namespace Game.Tests
 
         public SettingsTests(Session session) { m_session = session; }
 
-        // Job 23: the hall's settings open the parameter page; a crosshair choice goes into the
+        // The hall's settings open the parameter page; a crosshair choice goes into the
         // battle parameters, and the city option is saved on the server.
         [Fact]
         public void SettingsChangeTheCrosshairAndSaveOptions()
@@ -52,7 +52,7 @@ namespace Game.Tests
 
         static bool IsOn(string path) { return Player.Host.Find(path).GetComponent<Toggle>().isOn; }
 
-        // Job 23: slid values, the hand toggles (one of a pair) and a hero's aim assist read the same after the
+        // Slid values, the hand toggles (one of a pair) and a hero's aim assist read the same after the
         // settings are closed and opened again; the music volume follows.
         [Fact]
         public void SettingsAreKeptAfterCloseAndReopen()
@@ -90,7 +90,7 @@ namespace Game.Tests
             m_session.Frames(10);
         }
 
-        // Job 23: each pair of options shows one side on at a time, and the choice reads the same after the
+        // Each pair of options shows one side on at a time, and the choice reads the same after the
         // settings are closed and opened again.
         [Fact]
         public void PairedOptionsShowOneSideOnAndKeepIt()
@@ -119,7 +119,7 @@ namespace Game.Tests
             m_session.Frames(20);
         }
 
-        // Job 23: Restore Default (the defaults a fresh device starts with) turns one crosshair and one fight
+        // Restore Default (the defaults a fresh device starts with) turns one crosshair and one fight
         // direction on.
         [Fact]
         public void RestoreDefaultTurnsOnOneCrosshairAndOneFightDirection()
@@ -136,7 +136,7 @@ namespace Game.Tests
             m_session.Frames(20);
         }
 
-        // Job 23: in the battle's hero pick, Escape opens the exit menu and its game settings; after their Return
+        // In the battle's hero pick, Escape opens the exit menu and its game settings; after their Return
         // Escape opens the menu again and the settings read the typed value (above 1: the slider's range,
         // assets/Views.txt). Back in the hall, no login form shows.
         [Fact]

@@ -10,7 +10,7 @@ namespace Game.Tests
 
         public ShareTests(Session session) { m_session = session; }
 
-        // Job 25: the share page shows the share coins the server counts for the role; without a
+        // The share page shows the share coins the server counts for the role; without a
         // share link from the platform, sharing is refused with a tip.
         [Fact]
         public void SharePageShowsTheServersShareCoinsAndRefusesWithoutALink()
@@ -31,7 +31,7 @@ namespace Game.Tests
             Assert.DoesNotContain("PanelShare", m_session.Screen());
         }
 
-        // Job 25: the share mall lists its share-coin goods under each of its tabs, and sells them for the
+        // The share mall lists its share-coin goods under each of its tabs, and sells them for the
         // share coins the server holds (the GM panel gives some).
         [Fact]
         public void ShareMallListsItsGoodsByTypeAndSellsThemForShareCoins()

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 31: sound: the hall's background music and the music volume setting.
+    // Sound: the hall's background music and the music volume setting.
     [Collection("game")]
     public class SoundTests
     {

@@ -9,7 +9,7 @@ namespace Game.Tests
 
         public StartTests(Session session) { m_session = session; }
 
-        // Job 1: boot, configs and resources loaded, the hall's login screen shown.
+        // Boot, configs and resources loaded, the hall's login screen shown.
         [Fact]
         public void BootShowsTheHallLoginScreen()
         {
@@ -19,7 +19,7 @@ namespace Game.Tests
             Assert.Contains("\"Local\"", m_session.BootScreen);
         }
 
-        // Job 2: server list, connect, verify, create the role and reach the main hall with the role's data.
+        // Server list, connect, verify, create the role and reach the main hall with the role's data.
         [Fact]
         public void LoginReachesTheMainHall()
         {

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 12: creating a team from the create-team screen makes the player its leader on the server; an invite shows its tip;
+    // Creating a team from the create-team screen makes the player its leader on the server; an invite shows its tip;
     // an application joins at once or waits for the leader as the team's verify_join says.
     [Collection("game")]
     public class TeamTests

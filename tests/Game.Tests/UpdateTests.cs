@@ -9,7 +9,7 @@ namespace Game.Tests
     /// start) against the update-server stand-in, on a fresh device.</summary>
     public class UpdateTests
     {
-        // Job 29: the first start downloads what the package lacks (the built game among it), checks it, writes the
+        // The first start downloads what the package lacks (the built game among it), checks it, writes the
         // version files and starts the game from the downloaded bytes; a file changed on the server is then
         // downloaded alone; then nothing is.
         [Fact]

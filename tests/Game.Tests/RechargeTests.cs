@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    // Job 5: the recharge screen (the hall's cash button) lists the recharge offers; with the payment stand-in
+    // The recharge screen (the hall's cash button) lists the recharge offers; with the payment stand-in
     // unpaid, a recharge attempt grants nothing; the VIP screen shows the VIP levels and their gifts.
     [Collection("game")]
     public class RechargeTests
@@ -44,7 +44,7 @@ namespace Game.Tests
             Assert.DoesNotContain("PanelRecharge", m_session.Screen());
         }
 
-        // Job 5: the recharge and VIP screens' rule buttons show the VIP rule's text (ConfigRuleIntro vip_tips).
+        // The recharge and VIP screens' rule buttons show the VIP rule's text (ConfigRuleIntro vip_tips).
         [Fact]
         public void RuleButtonsShowTheVipRule()
         {
@@ -69,7 +69,7 @@ namespace Game.Tests
             Assert.Matches("PanelTipMulText\\s+background\\s+title \"VIP Rules\"", vip);
         }
 
-        // Job 5: the hall's first-pay button opens the first top-up gift (event 1607) with its pay button, which
+        // The hall's first-pay button opens the first top-up gift (event 1607) with its pay button, which
         // leads to recharge packs that stay unpaid; the events list the accumulated top-up page, nothing reached.
         [Fact]
         public void FirstPayAndAccumulatedTopUpPagesOpenUnpaid()

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: jobs 14 and 15, the end of a battle (round result, highlights, play of
+// Stand-in for the game's server: the end of a battle (round result, highlights, play of
 // the game video, settlement and its reward), fight videos, and inside a battle: chat, the objective's
 // state and hero broadcasts. All is computed from the battle the stand-in ran (its roles, kills, times).
 using System;

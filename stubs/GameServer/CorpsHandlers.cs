@@ -1,4 +1,4 @@
-// Stand-in for the game's server: job 18, corps management (announcement, positions, applications,
+// Stand-in for the game's server: corps management (announcement, positions, applications,
 // donations, rename, log, tasks, shop, the corps match team) for the player's own corps.
 using System.Collections.Generic;
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: helpers the job handlers share (item table rows, giving items,
+// Stand-in for the game's server: helpers the handlers share (item table rows, giving items,
 // rewards and charging money, error replies).
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: job 3, heroes (equip skins and weapons, titles, default role,
+// Stand-in for the game's server: heroes (equip skins and weapons, titles, default role,
 // degrees, chips). Heroes themselves are bought in the mall (buy_mall_item).
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: job 8, lotteries (old and new), lottery points exchange, and the
+// Stand-in for the game's server: lotteries (old and new), lottery points exchange, and the
 // win boxes a won battle gives (4 slots; status 0 empty, 1 locked, 2 opening, 3 can open).
 using System;
 using System.Collections.Generic;

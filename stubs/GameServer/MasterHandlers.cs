@@ -1,4 +1,4 @@
-// Stand-in for the game's server: job 19, master and apprentice (recommended masters and apprentices,
+// Stand-in for the game's server: master and apprentice (recommended masters and apprentices,
 // applying to one, the applications, accepting one, and both sides' lists).
 using System.Collections.Generic;
 

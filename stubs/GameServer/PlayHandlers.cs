@@ -1,4 +1,4 @@
-// Stand-in for the game's server: jobs 11-14, play modes and matchmaking (a match starts at once
+// Stand-in for the game's server: play modes and matchmaking (a match starts at once
 // with whoever is in the team or room), rooms, teams, and the battle entry and end (enter, game
 // info, hero pick, settlement, result). The battle itself (moves, shots, robots) is in Battle.cs.
 using System;

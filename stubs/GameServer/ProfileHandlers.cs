@@ -1,4 +1,4 @@
-// Stand-in for the game's server: jobs 20-28 that read or set the player's profile: rank lists and
+// Stand-in for the game's server: what reads or sets the player's profile: rank lists and
 // seasons, career and cards, quiz, settings, report, chat ban, anti-addiction, vote kick, GM commands.
 using System;
 using System.Collections.Generic;

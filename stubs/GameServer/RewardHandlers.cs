@@ -1,4 +1,4 @@
-// Stand-in for the game's server: jobs 9 and 10, missions, achievements, events, sign-in and
+// Stand-in for the game's server: missions, achievements, events, sign-in and
 // online rewards. Progress comes from what the stand-in tracks (battles fought and won, level,
 // VIP level); each reward is granted once and then marked taken.
 using System;

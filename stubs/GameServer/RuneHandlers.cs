@@ -1,4 +1,4 @@
-// Stand-in for the game's server: job 7, runes (chips): pages, slots, equipping, hero binding,
+// Stand-in for the game's server: runes (chips): pages, slots, equipping, hero binding,
 // selling and the rune lottery.
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-// Stand-in for the game's server: job 15, watching a friend's battle that runs on this stand-in. The watcher
+// Stand-in for the game's server: watching a friend's battle that runs on this stand-in. The watcher
 // enters the battle as a spectator (actor 0) with its game info, gets what the battle sends its players, and
 // goes back to the hall when he leaves or the battle ends.
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): not part of Unity. A blank placeholder prefab can't know its prefab's
-// starting state; where a job needs it the project holds it in assets/Views.txt, and this applies it to each child
+// starting state; where the game needs it the project holds it in assets/Views.txt, and this applies it to each child
 // the placeholder makes. A line: PREFAB PATH WHAT [VALUE] (PATH from the prefab's root), WHAT one of
 //   hidden          the child starts hidden
 //   input TEXT      the child is an InputField whose text component is its child TEXT

@@ -30,7 +30,7 @@ namespace ComponentAce.Compression.Libs.zlib
             this.out_Renamed = out_Renamed;
             CompressionLevel l = level == 0 ? CompressionLevel.NoCompression
                 : level == 1 ? CompressionLevel.Fastest
-                : level == 9 ? CompressionLevel.SmallestSize : CompressionLevel.Optimal;
+                : level == zlibConst.Z_BEST_COMPRESSION ? CompressionLevel.SmallestSize : CompressionLevel.Optimal;
             deflater = new ZLibStream(out_Renamed, l, true);
         }
 

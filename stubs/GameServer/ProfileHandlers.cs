@@ -559,13 +559,13 @@ namespace GameServer
                     voters++;
             foreach (bool v in f.kickVote.Values)
                 pro += v ? 1 : 0;
-            bool out_ = pro * 2 > voters;
-            if (!out_ && !timeUp && f.kickVote.Count < voters)
+            bool kickedOut = pro * 2 > voters;
+            if (!kickedOut && !timeUp && f.kickVote.Count < voters)
                 return;
             f.kickVote = null;
             s.ReplySid = 0;
-            FightSend(s, f, new toc_fight_vote_kick_result { from = out_ ? kicked.id : 0 });
-            if (!out_)
+            FightSend(s, f, new toc_fight_vote_kick_result { from = kickedOut ? kicked.id : 0 });
+            if (!kickedOut)
                 return;
             Session target = s.Server.Find(kicked.pid);
             if (target != null)

@@ -538,10 +538,10 @@ namespace UnityEngine
 		public static float SmoothDamp(float current, float target, ref float vel, float smoothTime, float maxSpeed, float deltaTime)
 		{
 			smoothTime = Max(0.0001f, smoothTime);
-			float num = 2f / smoothTime, x = num * deltaTime, e = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
+			float omega = 2f / smoothTime, x = omega * deltaTime, e = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
 			float change = current - target, orig = target, maxChange = maxSpeed * smoothTime;
 			change = Clamp(change, -maxChange, maxChange); target = current - change;
-			float temp = (vel + num * change) * deltaTime; vel = (vel - num * temp) * e;
+			float temp = (vel + omega * change) * deltaTime; vel = (vel - omega * temp) * e;
 			float r = target + (change + temp) * e;
 			if (orig - current > 0f == r > orig) { r = orig; vel = (r - orig) / deltaTime; }
 			return r;

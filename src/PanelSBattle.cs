@@ -1108,22 +1108,22 @@ public partial class PanelSBattle : BasePanel
 	{
 		QueueList<Message> messageListByType = ChatModel.singleton.GetMessageListByType(ChannelType.World);
 		List<BattleChat.BattleChatItemData> list = new List<BattleChat.BattleChatItemData>();
-		// Take at most the last three messages; with 2 messages num is 2 and the loop starts at
+		// Take at most the last three messages; with 2 messages shownCount is 2 and the loop starts at
 		// index 0.
-		int num = 3 > messageListByType.Count ? messageListByType.Count : 3;
+		int shownCount = 3 > messageListByType.Count ? messageListByType.Count : 3;
 		// When the channel has no messages the grid is not touched, so whatever it showed before
 		// stays on screen.
 		if (messageListByType.Count > 0)
 		{
-			for (int num2 = messageListByType.Count - num; num2 < messageListByType.Count; num2++)
+			for (int i = messageListByType.Count - shownCount; i < messageListByType.Count; i++)
 			{
-				float createTime = messageListByType[num2].createTime;
+				float createTime = messageListByType[i].createTime;
 				// Messages older than DELAY_REMOVE_CHAT_MSG (15 s) are left out. If every message
 				// is too old the grid is set to an empty array.
 				if (!(Time.realtimeSinceStartup - createTime > DELAY_REMOVE_CHAT_MSG))
 				{
 					BattleChat.BattleChatItemData panelChatItemData = new BattleChat.BattleChatItemData();
-					panelChatItemData.message = messageListByType[num2];
+					panelChatItemData.message = messageListByType[i];
 					list.Add(panelChatItemData);
 				}
 			}
@@ -1678,11 +1678,11 @@ public partial class PanelSBattle : BasePanel
 
 	private bool IsInShootArea(Vector2 pos)
 	{
-		float num = 10f;
+		float margin = 10f;
 		Rect rect = m_parentRectTransform.rect;
 		pos.x -= rect.xMin;
 		pos.y -= rect.yMin;
-		if (pos.x < num || pos.x > rect.width - num || pos.y < num || pos.y > rect.height - num)
+		if (pos.x < margin || pos.x > rect.width - margin || pos.y < margin || pos.y > rect.height - margin)
 		{
 			return false;
 		}
@@ -1698,9 +1698,9 @@ public partial class PanelSBattle : BasePanel
 					Rect rect2 = component.rect;
 					// Position of the child's lower-left corner measured from the parent's
 					// lower-left corner, using the same frame as pos.
-					float num2 = rect.width * component.anchorMin.x + component.anchoredPosition.x + rect2.xMin;
-					float num3 = rect.height * component.anchorMin.y + component.anchoredPosition.y + rect2.yMin;
-					if (pos.x > num2 - num && pos.x < num2 + rect2.width + num && pos.y > num3 - num && pos.y < num3 + rect2.height + num)
+					float childLeft = rect.width * component.anchorMin.x + component.anchoredPosition.x + rect2.xMin;
+					float childBottom = rect.height * component.anchorMin.y + component.anchoredPosition.y + rect2.yMin;
+					if (pos.x > childLeft - margin && pos.x < childLeft + rect2.width + margin && pos.y > childBottom - margin && pos.y < childBottom + rect2.height + margin)
 					{
 						return false;
 					}
@@ -1723,18 +1723,18 @@ public partial class PanelSBattle : BasePanel
 		float y = loaclPos.y;
 		// Squared distance from the stick's rest position; it is compared against squared limits
 		// so no square root is needed for the range checks.
-		float a = Mathf.Pow(x - m_kOrigStickPos.x, 2f) + Mathf.Pow(y - m_kOrigStickPos.y, 2f);
+		float distSqr = Mathf.Pow(x - m_kOrigStickPos.x, 2f) + Mathf.Pow(y - m_kOrigStickPos.y, 2f);
 		Vector2 vector;
 		// Inside the ring radius the stick follows the finger exactly. Example: a back image 200
 		// wide gives a radius of 100, so a finger 60 right and 80 up (squared distance 10000) sits
 		// right on the edge and is clamped.
-		if (a < m_fMaxJoyDisPow)
+		if (distSqr < m_fMaxJoyDisPow)
 		{
 			vector = new Vector2(m_kOrigStickPos.x + (x - m_kOrigStickPos.x), m_kOrigStickPos.y + (y - m_kOrigStickPos.y));
 			m_goJoystick.GetComponent<RectTransform>().anchoredPosition = vector;
 			// Within 70% of the radius the hero walks slowly; with radius 100 that is any offset
 			// under 70 units (squared 4900).
-			if (a < m_fSlowJoyDisPow)
+			if (distSqr < m_fSlowJoyDisPow)
 			{
 				GameDispatcher.Dispatch("input_move_slow", true);
 			}
@@ -1748,22 +1748,22 @@ public partial class PanelSBattle : BasePanel
 			GameDispatcher.Dispatch("input_move_slow", false);
 			// Outside the ring the stick is pinned to the rim along the finger's direction, so its
 			// offset length always equals the radius.
-			float num = Mathf.Atan2(y - m_kOrigStickPos.y, x - m_kOrigStickPos.x);
-			vector = new Vector3(m_kOrigStickPos.x + Mathf.Cos(num) * m_fMaxJoyDis, m_kOrigStickPos.y + Mathf.Sin(num) * m_fMaxJoyDis);
+			float angle = Mathf.Atan2(y - m_kOrigStickPos.y, x - m_kOrigStickPos.x);
+			vector = new Vector3(m_kOrigStickPos.x + Mathf.Cos(angle) * m_fMaxJoyDis, m_kOrigStickPos.y + Mathf.Sin(angle) * m_fMaxJoyDis);
 			m_goJoystick.GetComponent<RectTransform>().anchoredPosition = vector;
 		}
 		// Length of the shown offset. It is zero when the finger rests exactly on the rest
 		// position, and the direction is then zero.
-		float num2 = Mathf.Sqrt(Mathf.Pow(vector.x - m_kOrigStickPos.x, 2f) + Mathf.Pow(vector.y - m_kOrigStickPos.y, 2f));
-		if (num2 == 0f)
+		float length = Mathf.Sqrt(Mathf.Pow(vector.x - m_kOrigStickPos.x, 2f) + Mathf.Pow(vector.y - m_kOrigStickPos.y, 2f));
+		if (length == 0f)
 		{
 			m_moveDir = Vector3.zero;
 			return;
 		}
 		// Screen x maps to world x and screen y maps to world z, so the result is a flat move
 		// direction of unit length.
-		m_moveDir.x = (vector.x - m_kOrigStickPos.x) / num2;
-		m_moveDir.z = (vector.y - m_kOrigStickPos.y) / num2;
+		m_moveDir.x = (vector.x - m_kOrigStickPos.x) / length;
+		m_moveDir.z = (vector.y - m_kOrigStickPos.y) / length;
 	}
 
 	public Vector3 GetDir()
@@ -2016,18 +2016,18 @@ public partial class PanelSBattle : BasePanel
 		{
 			float x = UIManager.m_resolution.x;
 			float y = UIManager.m_resolution.y;
-			float num = x / y;
-			float num2 = (float)Screen.width / (float)Screen.height;
-			float num3 = 0f;
-			if (num < num2)
+			float designAspect = x / y;
+			float screenAspect = (float)Screen.width / (float)Screen.height;
+			float scale = 0f;
+			if (designAspect < screenAspect)
 			{
-				num3 = (float)Screen.width * y / (float)Screen.height / x;
-				m_pinsiEffectParent.transform.localScale = new Vector3(num3, 1f, 1f);
+				scale = (float)Screen.width * y / (float)Screen.height / x;
+				m_pinsiEffectParent.transform.localScale = new Vector3(scale, 1f, 1f);
 			}
 			else
 			{
-				num3 = (float)Screen.height * x / (float)Screen.width / y;
-				m_pinsiEffectParent.transform.localScale = new Vector3(1f, num3, 1f);
+				scale = (float)Screen.height * x / (float)Screen.width / y;
+				m_pinsiEffectParent.transform.localScale = new Vector3(1f, scale, 1f);
 			}
 		}
 	}
@@ -2148,15 +2148,15 @@ public partial class PanelSBattle : BasePanel
 	{
 		// Number of HpDelta-sized segments the bar showed before and will show now. Each lost
 		// segment plays a break effect, except when the new white value equals the maximum.
-		int num = Mathf.CeilToInt((float)m_HpBar.WhiteHp / (float)m_HpBar.HpDelta);
+		int oldSegments = Mathf.CeilToInt((float)m_HpBar.WhiteHp / (float)m_HpBar.HpDelta);
 		// Example: with HpDelta 25, going from 100 to 60 white gives 4 and 3 segments, so the
 		// break effect plays once for segment 4.
-		int num2 = Mathf.CeilToInt(whiteHp / m_HpBar.HpDelta);
-		if (num > num2 && whiteHp != maxHp)
+		int newSegments = Mathf.CeilToInt(whiteHp / m_HpBar.HpDelta);
+		if (oldSegments > newSegments && whiteHp != maxHp)
 		{
-			for (int num3 = num; num3 > num2; num3--)
+			for (int segment = oldSegments; segment > newSegments; segment--)
 			{
-				HeadHp.ShowReduceEff(num3, false, m_HpBar, 222f);
+				HeadHp.ShowReduceEff(segment, false, m_HpBar, 222f);
 			}
 		}
 		m_HpBar.WhiteHp = Mathf.CeilToInt(whiteHp);
@@ -3273,12 +3273,12 @@ public partial class PanelSBattle : BasePanel
 		{
 			return;
 		}
-		string text = "";
-		string text2 = "";
+		string nameText = "";
+		string harmText = "";
 		int count = list.Count;
-		int num = 0;
-		int num2 = -1;
-		int num3 = 0;
+		int row = 0;
+		int killByMyself = -1;
+		int harm = 0;
 		for (int i = 0; i < list.Count; i++)
 		{
 			// Entries whose target is still a known hero are dropped; only the others are listed.
@@ -3298,21 +3298,21 @@ public partial class PanelSBattle : BasePanel
 			{
 				continue;
 			}
-			num2 = list[j].killByMyself;
+			killByMyself = list[j].killByMyself;
 			// A harm value without a pid that is above 100 has 100 subtracted; 130 becomes 30.
-			num3 = ((list[j].pid > 0) ? list[j].harm : ((list[j].harm <= 100) ? list[j].harm : (list[j].harm - 100)));
-			if (list[j].die && num2 == 1)
+			harm = ((list[j].pid > 0) ? list[j].harm : ((list[j].harm <= 100) ? list[j].harm : (list[j].harm - 100)));
+			if (list[j].die && killByMyself == 1)
 			{
-				text = "<color=#f19900>" + list[j].beActorName + "</color>\n";
-				text2 = "<color=#f19900>" + num3 + "</color>\n";
+				nameText = "<color=#f19900>" + list[j].beActorName + "</color>\n";
+				harmText = "<color=#f19900>" + harm + "</color>\n";
 			}
 			else
 			{
-				text = "<color=#b1b1b1>" + list[j].beActorName + "</color>\n";
-				text2 = "<color=#b1b1b1>" + num3 + "</color>\n";
+				nameText = "<color=#b1b1b1>" + list[j].beActorName + "</color>\n";
+				harmText = "<color=#b1b1b1>" + harm + "</color>\n";
 			}
-			SetHarmListInfo(num, text, text2, list[j].part, num2);
-			num++;
+			SetHarmListInfo(row, nameText, harmText, list[j].part, killByMyself);
+			row++;
 		}
 		list.Clear();
 	}

@@ -191,19 +191,19 @@ public class PanelStreetMode : BasePanel
 			DateTime nowTime = TimeUtil.GetNowTime();
 			for (int i = 0; i < array.Length; i++)
 			{
-				int num2 = int.Parse(array[i].Split(new char[]
+				int startHour = int.Parse(array[i].Split(new char[]
 				{
 					'#'
 				})[0]);
-				DateTime todayTime = TimeUtil.GetTodayTime(num2 / 100, num2 % 100, 0);
-				int num3 = int.Parse(array[i].Split(new char[]
+				DateTime startTime = TimeUtil.GetTodayTime(startHour / 100, startHour % 100, 0);
+				int endHour = int.Parse(array[i].Split(new char[]
 				{
 					'#'
 				})[1]);
-				DateTime todayTime2 = TimeUtil.GetTodayTime(num3 / 100, num3 % 100, 0);
+				DateTime endTime = TimeUtil.GetTodayTime(endHour / 100, endHour % 100, 0);
 				// Both ends of the window are inclusive. When the current time falls inside any
 				// window, the click is rejected.
-				if (nowTime >= todayTime && nowTime <= todayTime2)
+				if (nowTime >= startTime && nowTime <= endTime)
 				{
 					TipsManager.Instance.ShowTips("Not open time", default(Vector4), default(Vector2), 3, 1f);
 					return;
@@ -413,27 +413,27 @@ public class PanelStreetMode : BasePanel
 			this.m_btnRoom.enabled = flag;
 			ExtendFuncHelper.TrySetActive(this.m_lockRoom, !flag);
 		}
-        // flag1 is the weekday gate and flag2 is the level gate. The featured mode is locked if
+        // weekdayOk is the weekday gate and levelOk is the level gate. The featured mode is locked if
         // either fails. Time windows are not checked here, unlike grid items.
-        bool flag1 = true;
+        bool weekdayOk = true;
         if (this.bigModeLine.WeekLimit.Length > 0)
         {
-            int num5 = (int)TimeUtil.GetNowTime().DayOfWeek;
-            if (num5 == 0)
+            int weekday = (int)TimeUtil.GetNowTime().DayOfWeek;
+            if (weekday == 0)
             {
-                num5 = 7;
+                weekday = 7;
             }
-            if (Array.IndexOf<int>(this.bigModeLine.WeekLimit, num5) == -1)
+            if (Array.IndexOf<int>(this.bigModeLine.WeekLimit, weekday) == -1)
             {
-                flag1 = false;
+                weekdayOk = false;
             }
         }
-        bool flag2 = true;
+        bool levelOk = true;
         if (this.bigModeLine.LevelLimit.Length > 0 && Global.knight.level < this.bigModeLine.LevelLimit[0])
         {
-            flag2 = false;
+            levelOk = false;
         }
-        if (flag1 && flag2)
+        if (weekdayOk && levelOk)
         {
             ExtendFuncHelper.TrySetActive(this.m_lockObj, false);
         }
@@ -449,36 +449,36 @@ public class PanelStreetMode : BasePanel
 	/// </summary>
 	public void SetMissionUIByData()
 	{
-		int num = 0;
+		int doneCount = 0;
 		SyncMission mission = PlayerMissionData.singleton.GetMission(this.weeklymissionGroup[0]);
 		SyncMission mission2 = PlayerMissionData.singleton.GetMission(this.weeklymissionGroup[1]);
 		SyncMission mission3 = PlayerMissionData.singleton.GetMission(this.weeklymissionGroup[2]);
-		num = mission3.m_doneCount;
+		doneCount = mission3.m_doneCount;
 		this.WinNum.text = string.Concat(new object[]
 		{
 			"Win:",
-			num.ToString(),
+			doneCount.ToString(),
 			"/",
 			mission3.m_configCount
 		});
-		this.winbar.fillAmount = (float)(num - 1) / (float)(mission3.m_configCount - 1);
+		this.winbar.fillAmount = (float)(doneCount - 1) / (float)(mission3.m_configCount - 1);
 		// Markers are only ever switched on here, never off. The loop indexes winGroup by the done
 		// count, so that count is bounded by the nine slots.
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < doneCount; i++)
 		{
 			ExtendFuncHelper.TrySetActive(this.winGroup[i].gameObject, true);
 		}
 		this.SetRewardData(this.rewardGroup[0], mission);
 		this.SetRewardData(this.rewardGroup[1], mission2);
 		this.SetRewardData(this.rewardGroup[2], mission3);
-		int num2 = (int)TimeUtil.GetNowTime().DayOfWeek;
-		if (num2 == 0)
+		int weekday = (int)TimeUtil.GetNowTime().DayOfWeek;
+		if (weekday == 0)
 		{
-			num2 = 7;
+			weekday = 7;
 		}
 		// Days remaining until the weekly reset, counted with Monday as 1. Monday shows 7 days and
 		// Sunday shows 1.
-		this.CDtime.text = (8 - num2).ToString() + " Days ";
+		this.CDtime.text = (8 - weekday).ToString() + " Days ";
 	}
 
 	/// <summary>
@@ -586,17 +586,17 @@ public class PanelStreetMode : BasePanel
             {
                 ExtendFuncHelper.TrySetActive(this.m_openTips, false);
             }
-            bool flag1 = true;
+            bool timeOk = true;
             if (cInfo.WeekLimit.Length > 0)
             {
-                int num5 = (int)TimeUtil.GetNowTime().DayOfWeek;
-                if (num5 == 0)
+                int weekday = (int)TimeUtil.GetNowTime().DayOfWeek;
+                if (weekday == 0)
                 {
-                    num5 = 7;
+                    weekday = 7;
                 }
-                if (Array.IndexOf<int>(cInfo.WeekLimit, num5) == -1)
+                if (Array.IndexOf<int>(cInfo.WeekLimit, weekday) == -1)
                 {
-                    flag1 = false;
+                    timeOk = false;
                 }
             }
             // Same HHMM "start#end" window format as the click handler. If the current time falls
@@ -610,11 +610,11 @@ public class PanelStreetMode : BasePanel
                 DateTime nowTime = TimeUtil.GetNowTime();
                 for (int i = 0; i < openTimes.Length; i++)
                 {
-                    int num6 = int.Parse(openTimes[i].Split(new char[]
+                    int startHour = int.Parse(openTimes[i].Split(new char[]
                     {
                         '#'
                     })[0]);
-                    DateTime startTime = TimeUtil.GetTodayTime(num6 / 100, num6 % 100, 0);
+                    DateTime startTime = TimeUtil.GetTodayTime(startHour / 100, startHour % 100, 0);
                     int endHour = int.Parse(openTimes[i].Split(new char[]
                     {
                         '#'
@@ -622,17 +622,17 @@ public class PanelStreetMode : BasePanel
                     DateTime endTime = TimeUtil.GetTodayTime(endHour / 100, endHour % 100, 0);
                     if (nowTime >= startTime && nowTime <= endTime)
                     {
-                        flag1 = false;
+                        timeOk = false;
                     }
                 }
             }
 
-            bool flag2 = true;
+            bool levelOk = true;
             if (cInfo.LevelLimit.Length > 0 && Global.knight.level < cInfo.LevelLimit[0])
             {
-                flag2 = false;
+                levelOk = false;
             }
-            if (flag1 && flag2)
+            if (timeOk && levelOk)
             {
                 ExtendFuncHelper.TrySetActive(this.m_lockObj, false);
             }

@@ -418,8 +418,8 @@ public partial class PanelParamSetting : BasePanel
         }
 
         string showText = "You will withdraw from the match and leave your team if you force to leave the battle. Continue?";
-        string text1 = "Quit";
-        string text2 = "Back";
+        string okLabel = "Quit";
+        string cancelLabel = "Back";
 
         // The later checks override the earlier ones: a rank match message wins over the tutorial
         // message, which wins over the single-player message.
@@ -427,23 +427,23 @@ public partial class PanelParamSetting : BasePanel
             || BattleDataCenter.singleton.gameState == GameState.None)
         {
             showText = "Confirm to quit?";
-            text1 = "Quit";
-            text2 = "Cancel";
+            okLabel = "Quit";
+            cancelLabel = "Cancel";
         }
 
         if (global::졶.WorldManager.singleton.GetGameRule() == "ow_teach")
         {
             showText = "You can't go back to the tutorial again if you leave. Continue?";
-            text1 = "Quit";
-            text2 = "Cancel";
+            okLabel = "Quit";
+            cancelLabel = "Cancel";
         }
 
         // Rank mode is detected by the substring "rank" in the rule name.
         if (global::졶.WorldManager.singleton.GetGameRuleLine().CampPlayersMax > 1 && global::졶.WorldManager.singleton.GetGameRule() != null && global::졶.WorldManager.singleton.GetGameRule().Contains("rank"))
         {
             showText = "Tons of Ladder Score will be deducted if you withdraw from Ladder Match midway. Continue?";
-            text1 = "Quit";
-            text2 = "Back";
+            okLabel = "Quit";
+            cancelLabel = "Back";
         }
 
 
@@ -473,7 +473,7 @@ public partial class PanelParamSetting : BasePanel
                 if (panel != null)
                     panel.HidePanel();
             }
-            , () => { OnClickBackBattle(target, eventData); }, false, true, text1, text2);
+            , () => { OnClickBackBattle(target, eventData); }, false, true, okLabel, cancelLabel);
     }
 
 

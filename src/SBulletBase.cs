@@ -406,7 +406,7 @@ public abstract class SBulletBase
 		{
 			List<p_hitg_info_toc> list = new List<p_hitg_info_toc>();
 			HeroBase heroBase2 = null;
-			int num = 0;
+			int tipBodyPart = 0;
 			// A direct collision takes precedence over the terrain collider when both exist.
 			Collider collider = ((param.collision != null) ? param.collision.collider : param.terrain);
 			if (collider != null)
@@ -417,7 +417,7 @@ public abstract class SBulletBase
 				if (heroBase2 != null)
 				{
 					int id = heroBase2.id;
-					int num2 = HeroBase.GetBodyPartID(collider2.name);
+					int bodyPartId = HeroBase.GetBodyPartID(collider2.name);
 					foreach (Servant value in heroBase2.servants.Values)
 					{
 						if (value is ServantZarya)
@@ -431,36 +431,36 @@ public abstract class SBulletBase
 							};
 							list.Add(item);
 							// A Zarya servant on the target is reported as its own body-hit entry.
-							num2 = 2;
+							bodyPartId = 2;
 						}
 					}
-					// Body part 4 redirects the hit to servant 0 when there is one, and marks num
+					// Body part 4 redirects the hit to servant 0 when there is one, and marks tipBodyPart
 					// so the range search below is skipped.
-					if (num2 == 4)
+					if (bodyPartId == 4)
 					{
 						if (heroBase2.GetServant(0) != null)
 						{
 							id = heroBase2.GetServant(0).id;
 						}
-						num = 4;
+						tipBodyPart = 4;
 					}
 					// The direct target is always reported as body part 2 in an explosion,
 					// whatever collider was hit.
-					num2 = 2;
+					bodyPartId = 2;
 					p_hitg_info_toc item2 = new p_hitg_info_toc
 					{
 						id = id,
 						pos = vector,
-						bodyPart = num2,
+						bodyPart = bodyPartId,
 						timeStamp = heroBase2.lastRecvUDPTime
 					};
 					list.Add(item2);
-					num2 = HeroBase.GetBodyPartID(collider2.name);
+					bodyPartId = HeroBase.GetBodyPartID(collider2.name);
 				}
 			}
-			if (num == 4)
+			if (tipBodyPart == 4)
 			{
-				num = 2;
+				tipBodyPart = 2;
 			}
 			else
 			{
@@ -491,7 +491,7 @@ public abstract class SBulletBase
 						timeStamp = heroBase3.lastRecvUDPTime
 					};
 					list.Add(item3);
-					num = 2;
+					tipBodyPart = 2;
 				}
 			}
 			// Hit tips are shown only when there was a direct target, using the distance from the
@@ -499,7 +499,7 @@ public abstract class SBulletBase
 			if (list.Count > 0 && heroBase2 != null)
 			{
 				float dist = Vector3.Distance(position, heroBase2.position);
-				GameUtil.ShowHitTipsAndSound(bulletMgr.hero, num, bulletCfg.ID, dist, 0f, heroBase2);
+				GameUtil.ShowHitTipsAndSound(bulletMgr.hero, tipBodyPart, bulletCfg.ID, dist, 0f, heroBase2);
 			}
 			NetManager.Send(new tos_fight_fireg
 			{
@@ -586,29 +586,29 @@ public abstract class SBulletBase
 				{
 					return;
 				}
-				int num = heroBase.id;
-				int num2 = HeroBase.GetBodyPartID(collider.name);
+				int targetId = heroBase.id;
+				int bodyPartId = HeroBase.GetBodyPartID(collider.name);
 				// A Zarya servant takes the hit in place of the hero; the last one found wins.
 				foreach (Servant value in heroBase.servants.Values)
 				{
 					if (value is ServantZarya)
 					{
-						num = value.id;
-						num2 = 2;
+						targetId = value.id;
+						bodyPartId = 2;
 					}
 				}
-				if (num2 == 4)
+				if (bodyPartId == 4)
 				{
 					if (heroBase.GetServant(0) != null)
 					{
-						num = heroBase.GetServant(0).id;
+						targetId = heroBase.GetServant(0).id;
 					}
-					num2 = 2;
+					bodyPartId = 2;
 				}
 				// ForbidHeadShot turns head hits (part 1) into body hits.
-				if (num2 == 1 && bulletCfg.ForbidHeadShot)
+				if (bodyPartId == 1 && bulletCfg.ForbidHeadShot)
 				{
-					num2 = 2;
+					bodyPartId = 2;
 				}
 				if (isHeroMain)
 				{
@@ -616,9 +616,9 @@ public abstract class SBulletBase
 					{
 						new p_hitg_info_toc
 						{
-							id = num,
+							id = targetId,
 							pos = vector,
-							bodyPart = num2,
+							bodyPart = bodyPartId,
 							timeStamp = heroBase.lastRecvUDPTime
 						}
 					};
@@ -651,7 +651,7 @@ public abstract class SBulletBase
 				}
 				float dist = 0f;
 				dist = Vector3.Distance(position, heroBase.position);
-				GameUtil.ShowHitTipsAndSound(bulletMgr.hero, num2, bulletCfg.ID, dist, 0f, heroBase);
+				GameUtil.ShowHitTipsAndSound(bulletMgr.hero, bodyPartId, bulletCfg.ID, dist, 0f, heroBase);
 				return;
 			}
 			p_hitg_info_toc[] hitList2 = new p_hitg_info_toc[0];

@@ -61,17 +61,17 @@ public class SWeaponGun76 : SWeaponGun
 		lockedTarget = null;
 	}
 
-	private void OnUltimateStateChanged(bool a, HeroBase b)
+	private void OnUltimateStateChanged(bool active, HeroBase eventHero)
 	{
 		// Every gun hears this event, so it only reacts when the event is about its own hero.
-		if (hero != b)
+		if (hero != eventHero)
 		{
 			return;
 		}
-		ultimateActive = a;
+		ultimateActive = active;
 		if (!hero.isHeroMain)
 		{
-			if (a)
+			if (active)
 			{
 				this.ReloadAmmoComplete(false);
 				hero.modelUnit.aniCtrl.졶("Ultimate", -1, 0f);
@@ -87,7 +87,7 @@ public class SWeaponGun76 : SWeaponGun
 			}
 			return;
 		}
-		if (a)
+		if (active)
 		{
 			this.ReloadAmmoComplete(false);
 			HeroMain.singleton.modelUnit.aniCtrl.졶("Ultimate", -1, 0f);
@@ -168,11 +168,11 @@ public class SWeaponGun76 : SWeaponGun
 		}
 	}
 
-	private bool TryLockNearestTarget(out Ray a)
+	private bool TryLockNearestTarget(out Ray ray)
 	{
 		this.lockedTarget = null;
 		// Keeps the closest candidate by squared screen distance.
-		float num = float.MaxValue;
+		float bestDistSqr = float.MaxValue;
 		Dictionary<int, HeroBase> dictionary = global::졶.젗.졒졆.졊();
 		foreach (KeyValuePair<int, HeroBase> current in dictionary)
 		{
@@ -186,25 +186,25 @@ public class SWeaponGun76 : SWeaponGun
 						if (value.isVisible)
 						{
 							Vector2 vector = this.GetScreenOffset(value);
-							float num2 = Mathf.Abs(vector.x);
-							float num3 = Mathf.Abs(vector.y);
+							float offsetX = Mathf.Abs(vector.x);
+							float offsetY = Mathf.Abs(vector.y);
 							// Lock radius is 0.378125 screen heights from the centre, and squares
 							// are compared to avoid a square root.
-							float num4 = 0.378125f;
-							float num5 = num2 * num2 + num3 * num3;
-							if (num5 <= num4 * num4)
+							float lockRadius = 0.378125f;
+							float distSqr = offsetX * offsetX + offsetY * offsetY;
+							if (distSqr <= lockRadius * lockRadius)
 							{
-								if (num5 < num)
+								if (distSqr < bestDistSqr)
 								{
 									if (this.HasLineOfSight(value))
 									{
-										num = num5;
+										bestDistSqr = distSqr;
 										this.lockedTarget = value;
 										// The aim angle eases toward each closer candidate found
 										// in turn, not only toward the final one.
-										float num6 = Time.deltaTime * aimLerpSpeed;
-										fireAngleX = Mathf.Lerp(fireAngleX, vector.x * 2f, num6);
-										fireAngleY = Mathf.Lerp(fireAngleY, vector.y * 2f, num6);
+										float lerpT = Time.deltaTime * aimLerpSpeed;
+										fireAngleX = Mathf.Lerp(fireAngleX, vector.x * 2f, lerpT);
+										fireAngleY = Mathf.Lerp(fireAngleY, vector.y * 2f, lerpT);
 										hero.modelUnit.SetFireAngle(fireAngleX, fireAngleY);
 									}
 								}
@@ -217,14 +217,14 @@ public class SWeaponGun76 : SWeaponGun
 		if (this.lockedTarget == null)
 		{
 			// With no target the out ray is the default and the aim angle eases back to zero.
-			a = default(Ray);
-			float num7 = Time.deltaTime * aimLerpSpeed;
-			fireAngleX = Mathf.Lerp(fireAngleX, 0f, num7);
-			fireAngleY = Mathf.Lerp(fireAngleY, 0f, num7);
+			ray = default(Ray);
+			float lerpT = Time.deltaTime * aimLerpSpeed;
+			fireAngleX = Mathf.Lerp(fireAngleX, 0f, lerpT);
+			fireAngleY = Mathf.Lerp(fireAngleY, 0f, lerpT);
 			hero.modelUnit.SetFireAngle(fireAngleX, fireAngleY);
 			return false;
 		}
-		a = global::졟.졟졟.singleton.GetRay(this.lockedTarget.centerPos);
+		ray = global::졟.졟졟.singleton.GetRay(this.lockedTarget.centerPos);
 		return true;
 	}
 
@@ -261,17 +261,17 @@ public class SWeaponGun76 : SWeaponGun
 		return base.ReloadAmmo();
 	}
 
-	private bool HasLineOfSight(HeroBase a)
+	private bool HasLineOfSight(HeroBase target)
 	{
 		Vector3 positionSlot = global::졟.졟졟.singleton.positionSlot;
-		Vector3 vector = a.centerPos - positionSlot;
-        int num = global::졶.젎.젭젾 | global::졶.젎.젭젱;
+		Vector3 vector = target.centerPos - positionSlot;
+        int layerMask = global::졶.젎.젭젾 | global::졶.젎.젭젱;
 		RaycastHit hit;
 		// Range is 1.5 times the distance; a 0.5 radius sphere cast catches thin hitboxes that the
 		// ray misses.
-		if (!Physics.Raycast(positionSlot, vector, out hit, vector.magnitude * 1.5f, num))
+		if (!Physics.Raycast(positionSlot, vector, out hit, vector.magnitude * 1.5f, layerMask))
 		{
-			if (!Physics.SphereCast(positionSlot, 0.5f, vector, out hit, vector.magnitude * 1.5f, num))
+			if (!Physics.SphereCast(positionSlot, 0.5f, vector, out hit, vector.magnitude * 1.5f, layerMask))
 			{
 				return false;
 			}
@@ -281,7 +281,7 @@ public class SWeaponGun76 : SWeaponGun
 		// the collider.
 		while (transform != null)
 		{
-			if (transform == a.modelUnit.transform)
+			if (transform == target.modelUnit.transform)
 			{
 				break;
 			}
@@ -294,9 +294,9 @@ public class SWeaponGun76 : SWeaponGun
 		return true;
 	}
 
-	private Vector2 GetScreenOffset(HeroBase a)
+	private Vector2 GetScreenOffset(HeroBase target)
 	{
-		Vector3 centerPos = a.modelUnit.centerPos;
+		Vector3 centerPos = target.modelUnit.centerPos;
 		Vector3 vector = Camera.main.WorldToScreenPoint(centerPos);
 		Vector2 result;
 		// Both axes are divided by screen height, so the offset keeps the same scale on any aspect
@@ -308,7 +308,7 @@ public class SWeaponGun76 : SWeaponGun
 
 	private void UpdateUltimateAim()
 	{
-		Ray a;
+		Ray ray;
 		if (aimedTarget != null && !aimedTarget.released && aimedTarget.heroData.alive && aimedTarget.isVisible && this.HasLineOfSight(aimedTarget))
 		{
 			GameDispatcher.Dispatch<Vector3, int>("skill_76_get_target_pos", aimedTarget.modelUnit.centerPos, aimedTarget.id);
@@ -328,7 +328,7 @@ public class SWeaponGun76 : SWeaponGun
 		}
 		else
 		{
-			this.TryLockNearestTarget(out a);
+			this.TryLockNearestTarget(out ray);
 			if (this.lockedTarget != null)
 			{
 				GameDispatcher.Dispatch<Vector3, int>("skill_76_get_target_pos", this.lockedTarget.modelUnit.centerPos, this.lockedTarget.id);
@@ -343,8 +343,8 @@ public class SWeaponGun76 : SWeaponGun
 		}
 		Dictionary<int, HeroBase> dictionary = global::졶.젗.졒졆.졊();
 		List<Vector3> list = new List<Vector3>();
-		float num = 0.378125f;
-		float num2 = num * num;
+		float lockRadius = 0.378125f;
+		float lockRadiusSqr = lockRadius * lockRadius;
 		foreach (KeyValuePair<int, HeroBase> current in dictionary)
 		{
 			HeroBase value = current.Value;
@@ -367,10 +367,10 @@ public class SWeaponGun76 : SWeaponGun
 										if (this.HasLineOfSight(value))
 										{
 											Vector2 vector = this.GetScreenOffset(value);
-											float num3 = Mathf.Abs(vector.x);
-											float num4 = Mathf.Abs(vector.y);
-											float num5 = num3 * num3 + num4 * num4;
-											if (num5 <= num2)
+											float offsetX = Mathf.Abs(vector.x);
+											float offsetY = Mathf.Abs(vector.y);
+											float distSqr = offsetX * offsetX + offsetY * offsetY;
+											if (distSqr <= lockRadiusSqr)
 											{
 												list.Add(value.modelUnit.centerPos);
 											}

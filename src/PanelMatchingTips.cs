@@ -75,10 +75,10 @@ public class PanelMatchingTips : BasePanel
 	{
 		m_fCostTime += Time.deltaTime;
 		// Elapsed time as hh:mm:ss, truncated to whole seconds; e.g. 3725.4 s gives 01:02:05.
-		int num = (int)m_fCostTime / 3600;
-		int num2 = ((int)m_fCostTime - num * 3600) / 60;
-		int num3 = (int)m_fCostTime % 60;
-		m_txtCostTime.text = string.Format(GetTimeStr(num) + ":" + GetTimeStr(num2) + ":" + GetTimeStr(num3));
+		int hours = (int)m_fCostTime / 3600;
+		int minutes = ((int)m_fCostTime - hours * 3600) / 60;
+		int seconds = (int)m_fCostTime % 60;
+		m_txtCostTime.text = string.Format(GetTimeStr(hours) + ":" + GetTimeStr(minutes) + ":" + GetTimeStr(seconds));
 		// Negative angle spins the loader clockwise at 500 degrees per second, independent of
 		// frame rate.
 		m_rotLoad.transform.Rotate(0f, 0f, (0f - Time.deltaTime) * 500f, Space.Self);

@@ -482,7 +482,7 @@ public class PanelHeroSkin : BasePanel
         // 1. With n = 1 this divides by zero.
         for (int i = 0; i < list.Count - 2; i++)
         {
-            perdistances.Add(((float)1 / (list.Count - 3)) * i);
+            perdistances.Add((1f / (list.Count - 3)) * i);
         }
 
     }

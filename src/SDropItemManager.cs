@@ -176,7 +176,7 @@ public partial class SDropItemManager
             new Vector3()
                 {
                     x = item.pos[0],
-                    y = item.pos[1] + (float)0.05,
+                    y = item.pos[1] + 0.05f,
                     z = item.pos[2]
                 }, item.disappear_cd);
         }
@@ -187,7 +187,7 @@ public partial class SDropItemManager
             new Vector3()
             {
                 x = addDropItem.drop.pos[0],
-                y = addDropItem.drop.pos[1] + (float)0.05,
+                y = addDropItem.drop.pos[1] + 0.05f,
                 z = addDropItem.drop.pos[2]
             }, 0);
     }

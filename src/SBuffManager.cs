@@ -477,14 +477,14 @@ public class SBuffManager
           Logger.Error("Buff Config id = " + (object) buffData.id + " is null!!");
           break;
         }
-        float num1 = (float) buffData.endTime / 1000f - (Time.realtimeSinceStartup - global::졶.WorldManager.singleton.GetServerTimeDelta());
-        if ((double) num1 <= 0.0)
+        float remainingTime = (float) buffData.endTime / 1000f - (Time.realtimeSinceStartup - global::졶.WorldManager.singleton.GetServerTimeDelta());
+        if ((double) remainingTime <= 0.0)
         {
           Logger.Error("Buff Config id = " + buffData.effectName + " is over!!");
           break;
         }
         SBuffManager.BuffData buffData1 = this.m_buffDataList[buffData.id];
-        buffData1.buffTime = num1;
+        buffData1.buffTime = remainingTime;
         buffData1.from_ids = buffData.from_ids;
         SBuffManager.BuffType buffType = (SBuffManager.BuffType) data.EffectType;
         bool flag = !this.m_hero.isServant && !this.m_hero.modelUnit.InThirdViewMode();

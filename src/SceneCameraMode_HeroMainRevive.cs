@@ -155,11 +155,11 @@ public class SceneCameraMode_HeroMainRevive : SceneCameraModeBase
 
 	protected void updatePos()
 	{
-		float num = desiredZoom;
+		float targetZoom = desiredZoom;
 		// Start the cast just in front of the pivot so colliders at the pivot itself are caught.
 		ray.origin = mTranform_Pivot.position + mTranform_Pivot.forward * playerMargin;
 		ray.direction = -mTranform_Pivot.forward;
-		bool flag = false;
+		bool startOverlaps = false;
 		// If a solid, non-rigidbody collider already overlaps the start, a sphere cast would
 		// report it at distance 0, so a thin ray from further forward is used instead.
 		Collider[] array = Physics.OverlapSphere(ray.origin, playerMargin, interactiveLayers);
@@ -167,11 +167,11 @@ public class SceneCameraMode_HeroMainRevive : SceneCameraModeBase
 		{
 			if (!array[i].isTrigger && !(array[i].attachedRigidbody != null))
 			{
-				flag = true;
+				startOverlaps = true;
 				break;
 			}
 		}
-		if (flag)
+		if (startOverlaps)
 		{
 			ray.origin += mTranform_Pivot.forward * playerMargin;
 			rayHits = Physics.RaycastAll(ray, desiredZoom - playerMargin, interactiveLayers);
@@ -181,27 +181,27 @@ public class SceneCameraMode_HeroMainRevive : SceneCameraModeBase
 			rayHits = Physics.SphereCastAll(ray, playerMargin, desiredZoom + playerMargin, interactiveLayers);
 		}
 		Array.Sort(rayHits, rayHitComparer);
-		float num2 = float.PositiveInfinity;
+		float nearestDist = float.PositiveInfinity;
 		for (int j = 0; j < rayHits.Length; j++)
 		{
 			// Triggers and rigidbody colliders never block the camera.
-			if (rayHits[j].distance < num2 && !rayHits[j].collider.isTrigger && !(rayHits[j].collider.attachedRigidbody != null))
+			if (rayHits[j].distance < nearestDist && !rayHits[j].collider.isTrigger && !(rayHits[j].collider.attachedRigidbody != null))
 			{
-				num2 = rayHits[j].distance;
+				nearestDist = rayHits[j].distance;
 				// Zoom becomes the hit's depth behind the pivot in pivot space.
-				num = 0f - mTranform_Pivot.InverseTransformPoint(rayHits[j].point).z;
+				targetZoom = 0f - mTranform_Pivot.InverseTransformPoint(rayHits[j].point).z;
 			}
 		}
 		// Moving out is damped at 0.1 and capped between nearZoomLimit and desiredZoom. Moving in
 		// is damped at 0.15 with no clamp, so it can go below nearZoomLimit.
-		if (currentZoom < num)
+		if (currentZoom < targetZoom)
 		{
-			currentZoom = Mathf.SmoothDamp(currentZoom, num, ref zoomVelocity, 0.1f);
+			currentZoom = Mathf.SmoothDamp(currentZoom, targetZoom, ref zoomVelocity, 0.1f);
 			currentZoom = Mathf.Clamp(currentZoom, nearZoomLimit, desiredZoom);
 		}
 		else
 		{
-			currentZoom = Mathf.SmoothDamp(currentZoom, num, ref zoomVelocity, 0.15f);
+			currentZoom = Mathf.SmoothDamp(currentZoom, targetZoom, ref zoomVelocity, 0.15f);
 		}
 		mTranform_Camera.localPosition = (-Vector3.forward) * currentZoom;
 	}

@@ -113,8 +113,8 @@ public class HeroItem
             int id = this.config.ID;
             // Remaining trial time is the trial end timestamp minus now; any positive value means
             // a trial card is active.
-            int num4 = ItemDataManager.GetExperienceTime(id) - TimeUtil.GetNowTimeStamp();//剩余时间
-            if (num4 > 0)//使用中
+            int remainingTime = ItemDataManager.GetExperienceTime(id) - TimeUtil.GetNowTimeStamp();//剩余时间
+            if (remainingTime > 0)//使用中
             {
                 inExperice = true;
             }
@@ -161,8 +161,8 @@ public class HeroItem
         if (p == null || p.time_limit != 0)
         {
             int id = this.config.ID;
-            int num4 = ItemDataManager.GetExperienceTime(id) - TimeUtil.GetNowTimeStamp();//剩余时间
-            if (num4 > 0)//使用中
+            int remainingTime = ItemDataManager.GetExperienceTime(id) - TimeUtil.GetNowTimeStamp();//剩余时间
+            if (remainingTime > 0)//使用中
             {
                 inExperice = true;
             }

@@ -158,10 +158,10 @@ public class StormOfSwordsSkill : SkillBase
 		// the storm on other clients.
 		if (m_hero.isHeroMain)
 		{
-			bool flag = (m_heroMain as HeroMainGenji).졠졍 || (m_heroMain as HeroMainGenji).졠졉;
+			bool anySwordFlag = (m_heroMain as HeroMainGenji).졠졍 || (m_heroMain as HeroMainGenji).졠졉;
 			if (m_hero.weaponMgr.curWeapon.id == 3)
 			{
-				if (flag)
+				if (anySwordFlag)
 				{
 					m_heroMain.weaponMgr.SwitchWeapon(2, true);
 				}
@@ -183,8 +183,8 @@ public class StormOfSwordsSkill : SkillBase
 		}
 		else if (m_hero is HeroOtherGenji)
 		{
-			bool flag2 = (m_hero as HeroOtherGenji).졠졼 || (m_hero as HeroOtherGenji).졠졂;
-			if (flag2)
+			bool anySwordFlag = (m_hero as HeroOtherGenji).졠졼 || (m_hero as HeroOtherGenji).졠졂;
+			if (anySwordFlag)
 			{
 				m_hero.weaponMgr.SwitchWeaponForce(2);
 			}
@@ -192,7 +192,7 @@ public class StormOfSwordsSkill : SkillBase
 			{
 				m_hero.weaponMgr.SwitchWeaponForce(1);
 			}
-			m_hero.modelUnit.aniCtrl.졶("sword", flag2);
+			m_hero.modelUnit.aniCtrl.졶("sword", anySwordFlag);
 			this.StopStorm();
 		}
 		base.OnEnded();

@@ -298,8 +298,8 @@ public class WeaponModelUnit
                     ';'
                 });
                 int i3 = 0;
-                int num4 = array.Length;
-                while (i3 < num4)
+                int paramCount = array.Length;
+                while (i3 < paramCount)
                 {
                     string text = array[i3];
                     if (!string.IsNullOrEmpty(text))
@@ -325,22 +325,22 @@ public class WeaponModelUnit
         ExtendFuncHelper.VisitChild(geBipRootTrans(), delegate (GameObject go)
         {
             go.layer = GetModelUnitGameLayer();
-            string text2 = go.name.ToLower();
+            string lowerName = go.name.ToLower();
             // Children named effect_* or slot_fire* are cached even when no bullet lists them.
-            if (needRegistCacheGoList.Contains(text2) || text2.StartsWith("effect_") || text2.StartsWith("slot_fire"))
+            if (needRegistCacheGoList.Contains(lowerName) || lowerName.StartsWith("effect_") || lowerName.StartsWith("slot_fire"))
             {
-                if (!_slotCache.ContainsKey(text2))
+                if (!_slotCache.ContainsKey(lowerName))
                 {
-                    _slotCache.Add(text2, go.transform);
+                    _slotCache.Add(lowerName, go.transform);
                 }
                 else
                 {
                     // When two children share a lowercased name, the first one seen stays in the
                     // cache.
-                    Logger.Error("HandleGOChild name:" + text2 + "  is already exist!!");
+                    Logger.Error("HandleGOChild name:" + lowerName + "  is already exist!!");
                 }
             }
-            else if (text2 == "b_root" || text2 == "bip_root")
+            else if (lowerName == "b_root" || lowerName == "bip_root")
             {
                 _transBip001 = go.transform;
             }
@@ -351,7 +351,7 @@ public class WeaponModelUnit
                 _materialList.Add(component.material);
                 // A renderer named skin_body* becomes the weapon renderer; otherwise the first
                 // renderer found is used.
-                if (text2.StartsWith("skin_body"))
+                if (lowerName.StartsWith("skin_body"))
                 {
                     _weaponRenderer = component;
                     return;

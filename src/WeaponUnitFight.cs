@@ -92,7 +92,7 @@ public class WeaponUnitFight : WeaponUnit
 		float damageMinDis = 졫().DamageMinDis;
 		Ray ray2 = default(Ray);
 		Dictionary<int, RaycastHit> dictionary = new Dictionary<int, RaycastHit>();
-		int num = 0;
+		int hitCount = 0;
 		RaycastHit hitInfo;
 		int weaponUnitTargetLayerMask = LayerUtil.GetWeaponUnitTargetLayerMask(졫().DamageTarget) | LayerUtil.GetBuildingLayerMask() | global::졶.젎.젭젷;
 		Vector3 vector = ray.origin;
@@ -131,9 +131,9 @@ public class WeaponUnitFight : WeaponUnit
 				if (!dictionary.ContainsKey(transform.GetInstanceID()))
 				{
 					dictionary.Add(transform.GetInstanceID(), hitInfo);
-					int num2 = MaxHitCount;
-					num++;
-					if (num >= num2 && num2 != 0)
+					int maxHits = MaxHitCount;
+					hitCount++;
+					if (hitCount >= maxHits && maxHits != 0)
 					{
 						reachedMax = true;
 						break;
@@ -147,7 +147,7 @@ public class WeaponUnitFight : WeaponUnit
 		}
 		// On a miss, a surface impact effect is played, and the local hero still reports an empty
 		// hit list.
-		if (num <= 0)
+		if (hitCount <= 0)
 		{
 			if (Physics.Raycast(ray, out hitInfo, damageMinDis, global::졶.젎.젭젾))
 			{
@@ -198,19 +198,19 @@ public class WeaponUnitFight : WeaponUnit
 			if (heroBase != null)
 			{
 				// Head hits are counted as body hits when the weapon forbids headshots.
-				int num = HeroBase.GetBodyPartID(gameObject2.name);
-				if (num == 1 && 졫().ForbidHeadShot)
+				int bodyPartId = HeroBase.GetBodyPartID(gameObject2.name);
+				if (bodyPartId == 1 && 졫().ForbidHeadShot)
 				{
-					num = 2;
+					bodyPartId = 2;
 				}
 				if (LayerUtil.IsWeaponUnitFightTargetLayer(value.collider.gameObject.layer, 졫().DamageTarget))
 				{
 					if (졪().isHeroMain)
 					{
-						float num2 = Vector3.Distance(졪().position, value.point);
-						GameUtil.ShowHitTipsAndSound(졪(), num, 졅(), num2, 0f, heroBase);
+						float dist = Vector3.Distance(졪().position, value.point);
+						GameUtil.ShowHitTipsAndSound(졪(), bodyPartId, 졅(), dist, 0f, heroBase);
 					}
-					졶(heroBase, value.point, value.normal, 졅(), num, "mat_effect_knife");
+					졶(heroBase, value.point, value.normal, 졅(), bodyPartId, "mat_effect_knife");
 				}
 				int id = heroBase.id;
 				// While the hero has a ServantZarya servant, the hit is credited to that servant
@@ -220,7 +220,7 @@ public class WeaponUnitFight : WeaponUnit
 					if (value2 is ServantZarya)
 					{
 						id = value2.id;
-						num = 2;
+						bodyPartId = 2;
 					}
 				}
 				if (LayerUtil.IsEnemyShieldLayer(value.collider.gameObject.layer))
@@ -229,12 +229,12 @@ public class WeaponUnitFight : WeaponUnit
 					{
 						id = heroBase.GetServant(0).id;
 					}
-					num = 2;
+					bodyPartId = 2;
 				}
 				p_hit_info item = new p_hit_info
 				{
 					actorId = id,
-					bodyPart = num,
+					bodyPart = bodyPartId,
 					pos = heroBase.position,
 					timeStamp = heroBase.lastRecvUDPTime
 				};

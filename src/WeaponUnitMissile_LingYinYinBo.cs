@@ -43,33 +43,33 @@ public class WeaponUnitMissile_LingYinYinBo : WeaponUnit
         Vector3 direction = ray.direction;
         Ray ray2 = default(Ray);
         Dictionary<int, RaycastHit> dictionary = new Dictionary<int, RaycastHit>();
-        int num4 = 0;
+        int hitCount = 0;
         RaycastHit raycastHit;
         int layerMask = LayerUtil.GetBuildingLayerMask() | (LayerUtil.GetEnemyLayerMask() | LayerUtil.GetFriendLayerMask());
         ray2.origin = origin;
-        float num5 = 0f;
-        bool flag = true;
+        float angle = 0f;
+        bool sweepingDown = true;
         // Sweeps from 0 down to -30 in 2-degree steps, then from 0 up to +30. Each ray uses the
         // angle set on the previous pass, so -30 itself is never cast and 0 is cast twice.
         while (true)
         {
-            ray2.direction = RotateAroundUp(direction, num5);
-            if (num5 >= 30f && !flag)
+            ray2.direction = RotateAroundUp(direction, angle);
+            if (angle >= 30f && !sweepingDown)
             {
                 break;
             }
-            if (flag)
+            if (sweepingDown)
             {
-                num5 = ((num5 - ANGLE_STEP < -30f) ? (-30f) : (num5 - ANGLE_STEP));
-                if (num5 <= -30f)
+                angle = ((angle - ANGLE_STEP < -30f) ? (-30f) : (angle - ANGLE_STEP));
+                if (angle <= -30f)
                 {
-                    flag = false;
-                    num5 = 0f;
+                    sweepingDown = false;
+                    angle = 0f;
                 }
             }
             else
             {
-                num5 = ((num5 + ANGLE_STEP > 30f) ? 30f : (num5 + ANGLE_STEP));
+                angle = ((angle + ANGLE_STEP > 30f) ? 30f : (angle + ANGLE_STEP));
             }
             Color redColor = Color.red;
             Debug.DrawLine(ray2.origin, ray2.origin + ray2.direction * minDis, redColor, 5);
@@ -86,14 +86,14 @@ public class WeaponUnitMissile_LingYinYinBo : WeaponUnit
                 {
                     dictionary.Add(transform.GetInstanceID(), raycastHit);
                     // Stops after ten distinct roots.
-                    if (++num4 >= MAX_HIT_COUNT && MAX_HIT_COUNT != 0)
+                    if (++hitCount >= MAX_HIT_COUNT && MAX_HIT_COUNT != 0)
                     {
                         break;
                     }
                 }
             }
         }
-        if (num4 > 0)
+        if (hitCount > 0)
         {
             SendHits(dictionary, origin);
         }
@@ -101,8 +101,8 @@ public class WeaponUnitMissile_LingYinYinBo : WeaponUnit
 
     protected void SendHits(Dictionary<int, RaycastHit> hits, Vector3 firePos)
     {
-        List<int> list2 = new List<int>();
-        List<p_hitg_info_toc> list3 = new List<p_hitg_info_toc>();
+        List<int> seenIds = new List<int>();
+        List<p_hitg_info_toc> hitInfos = new List<p_hitg_info_toc>();
         foreach (RaycastHit value in hits.Values)
         {
             GameObject gameObject = null;
@@ -122,10 +122,10 @@ public class WeaponUnitMissile_LingYinYinBo : WeaponUnit
             {
                 int id = heroBase.id;
                 // One entry per hero id even if two roots map to the same hero.
-                if (list2.IndexOf(id) == -1)
+                if (seenIds.IndexOf(id) == -1)
                 {
-                    list2.Add(id);
-                    int num = heroBase.id;
+                    seenIds.Add(id);
+                    int targetId = heroBase.id;
                     int bodyPartID = HeroBase.GetBodyPartID(value.collider.gameObject.name);
                     // Body part 4 redirects the hit to a servant: a collider named "quantumShield"
                     // goes to the owner's ServantZarya, otherwise to the hit hero's first servant.
@@ -138,41 +138,41 @@ public class WeaponUnitMissile_LingYinYinBo : WeaponUnit
                             {
                                 if (item is ServantZarya)
                                 {
-                                    num = item.id;
+                                    targetId = item.id;
                                 }
                             }
                         }
                         else if (heroBase.GetServant(0) != null)
                         {
-                            num = heroBase.GetServant(0).id;
+                            targetId = heroBase.GetServant(0).id;
                         }
                         bodyPartID = 2;
                     }
                     p_hitg_info_toc item2 = new p_hitg_info_toc
                     {
-                        id = num,
+                        id = targetId,
                         pos = heroBase.position,
                         bodyPart = bodyPartID,
                         timeStamp = heroBase.lastRecvUDPTime
                     };
-                    list3.Add(item2);
+                    hitInfos.Add(item2);
                 }
             }
         }
-        if (list3.Count > 0)
+        if (hitInfos.Count > 0)
         {
             ConfigBulletLine line = ConfigManager.GetConfig<ConfigBullet>().GetLine(GetBulletID());
             NetClient.Send(new tos_fight_fireg
             {
                 fromPos = firePos,
-                hitList = list3.ToArray(),
+                hitList = hitInfos.ToArray(),
                 index = mMissileIndex,
                 firePos = firePos,
                 bullet_id = line.ID,
                 is_instance = line.is_instance,
                 time = Time.realtimeSinceStartup - BattleDataCenter.singleton.StartClientTime
             });
-            Logger.Log("Fight Hit {0}", list3.Count);
+            Logger.Log("Fight Hit {0}", hitInfos.Count);
         }
     }
 

@@ -47,24 +47,24 @@ internal class toc_player_game_reward : toc_base
 		medal = br.ReadInt32();
 		// Each count prefix is a UInt16, so no list can exceed 65535 entries; a count of zero
 		// yields an empty array, never null.
-		int num = (int)br.ReadUInt16();
-		int[][] array = new int[num][];
-		for (int i = 0; i < num; i++)
+		int weaponExpRewardCount = (int)br.ReadUInt16();
+		int[][] weaponExpReward = new int[weaponExpRewardCount][];
+		for (int i = 0; i < weaponExpRewardCount; i++)
 		{
 			// Jagged array: every inner row carries its own UInt16 count, so rows may differ in
 			// length, including zero.
-			int num2 = (int)br.ReadUInt16();
-			int[] array2 = new int[num2];
-			for (int j = 0; j < num2; j++)
+			int rowLength = (int)br.ReadUInt16();
+			int[] row = new int[rowLength];
+			for (int j = 0; j < rowLength; j++)
 			{
-				array2[j] = br.ReadInt32();
+				row[j] = br.ReadInt32();
 			}
-			array[i] = array2;
+			weaponExpReward[i] = row;
 		}
-		weapon_exp_reward = array;
-		int num3 = (int)br.ReadUInt16();
-		ItemInfo[] array3 = new ItemInfo[num3];
-		for (int k = 0; k < num3; k++)
+		weapon_exp_reward = weaponExpReward;
+		int itemRewardCount = (int)br.ReadUInt16();
+		ItemInfo[] itemReward = new ItemInfo[itemRewardCount];
+		for (int k = 0; k < itemRewardCount; k++)
 		{
 			ItemInfo itemInfo = new ItemInfo();
 			itemInfo.ID = br.ReadInt32();
@@ -72,16 +72,16 @@ internal class toc_player_game_reward : toc_base
 			// day is read as a 4-byte float, not an Int32, so ItemInfo occupies 12 bytes per entry
 			// on the wire.
 			itemInfo.day = br.ReadSingle();
-			array3[k] = itemInfo;
+			itemReward[k] = itemInfo;
 		}
-		item_reward = array3;
-		int num4 = (int)br.ReadUInt16();
-		int[] array4 = new int[num4];
-		for (int l = 0; l < num4; l++)
+		item_reward = itemReward;
+		int durabilityReduceCount = (int)br.ReadUInt16();
+		int[] durabilityReduce = new int[durabilityReduceCount];
+		for (int l = 0; l < durabilityReduceCount; l++)
 		{
-			array4[l] = br.ReadInt32();
+			durabilityReduce[l] = br.ReadInt32();
 		}
-		weapon_durability_reduce = array4;
+		weapon_durability_reduce = durabilityReduce;
 		// sid is always the last field of every message in this file, written after the body by
 		// Save and read after it by Load.
 		this.sid = br.ReadUInt32();
@@ -422,16 +422,16 @@ internal class toc_player_test_accessory_meterial : toc_base
 	/// </summary>
 	public override void Load(BinaryReader br)
 	{
-		int num = (int)br.ReadUInt16();
-		int[] array = new int[num];
-		for (int i = 0; i < num; i++)
+		int meterialCount = (int)br.ReadUInt16();
+		int[] meterials = new int[meterialCount];
+		for (int i = 0; i < meterialCount; i++)
 		{
-			array[i] = br.ReadInt32();
+			meterials[i] = br.ReadInt32();
 		}
-		this.meterial_list = array;
-		int num2 = (int)br.ReadUInt16();
-		p_item[] array2 = new p_item[num2];
-		for (int j = 0; j < num2; j++)
+		this.meterial_list = meterials;
+		int itemCount = (int)br.ReadUInt16();
+		p_item[] items = new p_item[itemCount];
+		for (int j = 0; j < itemCount; j++)
 		{
 			p_item p_item = new p_item();
 			p_item.uid = br.ReadInt32();
@@ -441,71 +441,71 @@ internal class toc_player_test_accessory_meterial : toc_base
 			// buff_list.
 			p_item.create_time = br.ReadUInt32();
 			p_item.time_limit = br.ReadUInt32();
-			int num3 = (int)br.ReadUInt16();
-			int[] array3 = new int[num3];
-			for (int k = 0; k < num3; k++)
+			int itemValueCount = (int)br.ReadUInt16();
+			int[] itemValues = new int[itemValueCount];
+			for (int k = 0; k < itemValueCount; k++)
 			{
-				array3[k] = br.ReadInt32();
+				itemValues[k] = br.ReadInt32();
 			}
-			p_item.accessory_values = array3;
-			int num4 = (int)br.ReadUInt16();
+			p_item.accessory_values = itemValues;
+			int chipCount = (int)br.ReadUInt16();
 			// Chip data nests two more levels of counted lists; every nested count is its own
 			// UInt16 read at exactly this point in the stream.
-			p_chip_data[] array4 = new p_chip_data[num4];
-			for (int l = 0; l < num4; l++)
+			p_chip_data[] chips = new p_chip_data[chipCount];
+			for (int l = 0; l < chipCount; l++)
 			{
 				p_chip_data p_chip_data = new p_chip_data();
 				p_chip_data.level = br.ReadInt32();
 				p_chip_data.color = br.ReadInt32();
 				// base_attr and extra_attr are always present as fixed Int32 + float pairs (8
 				// bytes each) with no count prefix; only add_attr is counted.
-				p_chip_attr p_chip_attr = new p_chip_attr();
-				p_chip_attr.id = br.ReadInt32();
-				p_chip_attr.value = br.ReadSingle();
-				p_chip_data.base_attr = p_chip_attr;
-				p_chip_attr p_chip_attr2 = new p_chip_attr();
-				p_chip_attr2.id = br.ReadInt32();
-				p_chip_attr2.value = br.ReadSingle();
-				p_chip_data.extra_attr = p_chip_attr2;
-				int num5 = (int)br.ReadUInt16();
-				p_chip_attr[] array5 = new p_chip_attr[num5];
-				for (int m = 0; m < num5; m++)
+				p_chip_attr baseAttr = new p_chip_attr();
+				baseAttr.id = br.ReadInt32();
+				baseAttr.value = br.ReadSingle();
+				p_chip_data.base_attr = baseAttr;
+				p_chip_attr extraAttr = new p_chip_attr();
+				extraAttr.id = br.ReadInt32();
+				extraAttr.value = br.ReadSingle();
+				p_chip_data.extra_attr = extraAttr;
+				int addAttrCount = (int)br.ReadUInt16();
+				p_chip_attr[] addAttrs = new p_chip_attr[addAttrCount];
+				for (int m = 0; m < addAttrCount; m++)
 				{
-					p_chip_attr p_chip_attr3 = new p_chip_attr();
-					p_chip_attr3.id = br.ReadInt32();
-					p_chip_attr3.value = br.ReadSingle();
-					array5[m] = p_chip_attr3;
+					p_chip_attr addAttr = new p_chip_attr();
+					addAttr.id = br.ReadInt32();
+					addAttr.value = br.ReadSingle();
+					addAttrs[m] = addAttr;
 				}
-				p_chip_data.add_attr = array5;
-				array4[l] = p_chip_data;
+				p_chip_data.add_attr = addAttrs;
+				chips[l] = p_chip_data;
 			}
-			p_item.chip = array4;
-			int num6 = (int)br.ReadUInt16();
+			p_item.chip = chips;
+			int accessoryCount = (int)br.ReadUInt16();
 			// Each accessory is pos, item_id, then its own counted value list, so the size of each
 			// entry depends on that count.
-			accessory[] array6 = new accessory[num6];
-			for (int n = 0; n < num6; n++)
+			accessory[] accessories = new accessory[accessoryCount];
+			for (int n = 0; n < accessoryCount; n++)
 			{
 				accessory accessory = new accessory();
 				accessory.pos = br.ReadInt32();
 				accessory.item_id = br.ReadInt32();
-				int num7 = (int)br.ReadUInt16();
-				int[] array7 = new int[num7];
-				for (int num8 = 0; num8 < num7; num8++)
+				int valueCount = (int)br.ReadUInt16();
+				int[] values = new int[valueCount];
+				for (int v = 0; v < valueCount; v++)
 				{
-					array7[num8] = br.ReadInt32();
+					values[v] = br.ReadInt32();
 				}
-				accessory.accessory_values = array7;
-				array6[n] = accessory;
+				accessory.accessory_values = values;
+				accessories[n] = accessory;
 			}
-			p_item.accessory_list = array6;
+			p_item.accessory_list = accessories;
 			// durability and is_arsenal follow all of the nested lists, so any change to a list
 			// layout above shifts these fields.
 			p_item.durability = br.ReadInt32();
 			p_item.is_arsenal = br.ReadBoolean();
-			array2[j] = p_item;
+			items[j] = p_item;
 		}
-		this.accessory_list = array2;
+		this.accessory_list = items;
 		this.sid = br.ReadUInt32();
 	}
 }

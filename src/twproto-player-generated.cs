@@ -297,9 +297,9 @@ internal class toc_player_new_lottery : toc_base
     {
         lottery_type = br.ReadInt32();
         time = br.ReadInt32();
-        ushort num = br.ReadUInt16();
-        items = new ItemInfo[(int)num];
-        for (int i = 0; i < (int)num; i++)
+        ushort itemCount = br.ReadUInt16();
+        items = new ItemInfo[(int)itemCount];
+        for (int i = 0; i < (int)itemCount; i++)
         {
             items[i] = new ItemInfo();
             items[i].ID = br.ReadInt32();
@@ -313,9 +313,9 @@ internal class toc_player_new_lottery : toc_base
         current_lottery_times = br.ReadInt32();
         // The second count is independent of the first; a draw can return items with no reward
         // ids, or the reverse.
-        ushort num2 = br.ReadUInt16();
-        reward_id = new int[(int)num2];
-        for (int j = 0; j < (int)num2; j++)
+        ushort rewardIdCount = br.ReadUInt16();
+        reward_id = new int[(int)rewardIdCount];
+        for (int j = 0; j < (int)rewardIdCount; j++)
         {
             reward_id[j] = br.ReadInt32();
         }
@@ -484,18 +484,18 @@ internal class toc_player_event_list : toc_base
     /// </summary>
     public override void Load(BinaryReader br)
     {
-        ushort num = br.ReadUInt16();
-        this.events = new p_event[(int)num];
-        for (int i = 0; i < (int)num; i++)
+        ushort eventCount = br.ReadUInt16();
+        this.events = new p_event[(int)eventCount];
+        for (int i = 0; i < (int)eventCount; i++)
         {
             this.events[i] = new p_event();
             this.events[i].id = br.ReadInt32();
             this.events[i].status = br.ReadInt32();
             this.events[i].extend = br.ReadInt32();
         }
-        ushort num2 = br.ReadUInt16();
-        this.items = new ItemInfo[(int)num2];
-        for (int j = 0; j < (int)num2; j++)
+        ushort itemCount = br.ReadUInt16();
+        this.items = new ItemInfo[(int)itemCount];
+        for (int j = 0; j < (int)itemCount; j++)
         {
             this.items[j] = new ItemInfo();
             this.items[j].ID = br.ReadInt32();
@@ -657,9 +657,9 @@ internal class toc_player_friend_data : toc_base
 
     public override void Load(BinaryReader br)
     {
-        ushort num = br.ReadUInt16();
-        this.friend_list = new p_friend_data[(int)num];
-        for (int i = 0; i < (int)num; i++)
+        ushort friendCount = br.ReadUInt16();
+        this.friend_list = new p_friend_data[(int)friendCount];
+        for (int i = 0; i < (int)friendCount; i++)
         {
             this.friend_list[i] = new p_friend_data();
             this.friend_list[i].player_id = br.ReadInt64();
@@ -675,9 +675,9 @@ internal class toc_player_friend_data : toc_base
             this.friend_list[i].vip_level = br.ReadInt32();
             this.friend_list[i].head_frame_id = br.ReadInt32();
         }
-        ushort num2 = br.ReadUInt16();
-        this.fans_list = new p_friend_data[(int)num2];
-        for (int j = 0; j < (int)num2; j++)
+        ushort fanCount = br.ReadUInt16();
+        this.fans_list = new p_friend_data[(int)fanCount];
+        for (int j = 0; j < (int)fanCount; j++)
         {
             this.fans_list[j] = new p_friend_data();
             this.fans_list[j].player_id = br.ReadInt64();
@@ -693,9 +693,9 @@ internal class toc_player_friend_data : toc_base
             this.fans_list[j].vip_level = br.ReadInt32();
             this.fans_list[j].head_frame_id = br.ReadInt32();
         }
-        ushort num3 = br.ReadUInt16();
-        this.black_list = new p_friend_data[(int)num3];
-        for (int k = 0; k < (int)num3; k++)
+        ushort blackCount = br.ReadUInt16();
+        this.black_list = new p_friend_data[(int)blackCount];
+        for (int k = 0; k < (int)blackCount; k++)
         {
             this.black_list[k] = new p_friend_data();
             this.black_list[k].player_id = br.ReadInt64();

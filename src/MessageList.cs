@@ -50,10 +50,10 @@ class toc_player_mall_record : toc_base//131167
         var ary1 = new p_mall_record[_g1_sz];
         for (int idx2 = 0; idx2 < _g1_sz; idx2++)
         {
-            var obj3 = new p_mall_record();
-            obj3.mall_id = br.ReadInt32();
-            obj3.amount = br.ReadInt32();
-            ary1[idx2] = obj3;
+            var record = new p_mall_record();
+            record.mall_id = br.ReadInt32();
+            record.amount = br.ReadInt32();
+            ary1[idx2] = record;
         }
         p_record = ary1;
         sid = br.ReadUInt32();
@@ -114,10 +114,10 @@ class toc_player_get_zone_info : toc_base//131169
         var ary1 = new p_zone_info_item[_g1_sz];
         for (int idx2 = 0; idx2 < _g1_sz; idx2++)
         {
-            var obj3 = new p_zone_info_item();
-            obj3.key = LoadString(br);
-            obj3.value = LoadString(br);
-            ary1[idx2] = obj3;
+            var item = new p_zone_info_item();
+            item.key = LoadString(br);
+            item.value = LoadString(br);
+            ary1[idx2] = item;
         }
         p_zone_info = ary1;
         sid = br.ReadUInt32();
@@ -177,10 +177,10 @@ class tos_player_edit_zone : tos_base//131170
         bw.Write((ushort)ary1.Length);
         for (int idx2 = 0; idx2 < ary1.Length; idx2++)
         {
-            var obj3 = ary1[idx2];
-            Assert(obj3 != null, "null value: ary1[idx2]");
-            SaveString(bw, obj3.key);
-            SaveString(bw, obj3.value);
+            var item = ary1[idx2];
+            Assert(item != null, "null value: ary1[idx2]");
+            SaveString(bw, item.key);
+            SaveString(bw, item.value);
         }
         // The sid goes last, after the array, just as every Load in this file reads it last. If
         // the server expects it in another place, every field after the array would be misread.
@@ -245,11 +245,11 @@ class toc_player_achievement_data : toc_base//131171
         var ary1 = new p_achievement[_g1_sz];
         for (int idx2 = 0; idx2 < _g1_sz; idx2++)
         {
-            var obj3 = new p_achievement();
-            obj3.id = br.ReadInt32();
-            obj3.val = br.ReadInt32();
-            obj3.stat = br.ReadInt32();
-            ary1[idx2] = obj3;
+            var achievement = new p_achievement();
+            achievement.id = br.ReadInt32();
+            achievement.val = br.ReadInt32();
+            achievement.stat = br.ReadInt32();
+            ary1[idx2] = achievement;
         }
         achieve_list = ary1;
         ushort _g4_sz = br.ReadUInt16();
@@ -325,10 +325,10 @@ class toc_player_achieve_add : toc_base//131173
         var ary1 = new p_achieve_add_item[_g1_sz];
         for (int idx2 = 0; idx2 < _g1_sz; idx2++)
         {
-            var obj3 = new p_achieve_add_item();
-            obj3.tag = LoadString(br);
-            obj3.val = br.ReadInt32();
-            ary1[idx2] = obj3;
+            var item = new p_achieve_add_item();
+            item.tag = LoadString(br);
+            item.val = br.ReadInt32();
+            ary1[idx2] = item;
         }
         item_add_list = ary1;
         sid = br.ReadUInt32();
@@ -388,10 +388,10 @@ class toc_player_survival_data : toc_base//131178
         var ary1 = new p_survival_type_data[_g1_sz];
         for (int idx2 = 0; idx2 < _g1_sz; idx2++)
         {
-            var obj3 = new p_survival_type_data();
-            obj3.type = LoadString(br);
-            obj3.top_level = br.ReadInt32();
-            ary1[idx2] = obj3;
+            var typeData = new p_survival_type_data();
+            typeData.type = LoadString(br);
+            typeData.top_level = br.ReadInt32();
+            ary1[idx2] = typeData;
         }
         types_data = ary1;
         sid = br.ReadUInt32();
@@ -459,14 +459,14 @@ class toc_player_eventlist : toc_base//131179
         var ary1 = new p_player_event[_g1_sz];
         for (int idx2 = 0; idx2 < _g1_sz; idx2++)
         {
-            var obj3 = new p_player_event();
-            obj3.id = br.ReadInt32();
+            var playerEvent = new p_player_event();
+            playerEvent.id = br.ReadInt32();
             // BinaryReader.ReadBoolean uses exactly one byte and treats any nonzero value as true.
-            obj3.open = br.ReadBoolean();
-            obj3.progress = br.ReadInt32();
-            obj3.total = br.ReadInt32();
-            obj3.reward = br.ReadInt32();
-            ary1[idx2] = obj3;
+            playerEvent.open = br.ReadBoolean();
+            playerEvent.progress = br.ReadInt32();
+            playerEvent.total = br.ReadInt32();
+            playerEvent.reward = br.ReadInt32();
+            ary1[idx2] = playerEvent;
         }
         list = ary1;
         sid = br.ReadUInt32();
@@ -525,11 +525,11 @@ class toc_player_mission_data : toc_base//131183
         var ary1 = new p_mission_data_toc[_g1_sz];
         for (int idx2 = 0; idx2 < _g1_sz; idx2++)
         {
-            var obj3 = new p_mission_data_toc();
-            obj3.id = br.ReadInt32();
-            obj3.status = br.ReadInt32();
-            obj3.progress = br.ReadInt32();
-            ary1[idx2] = obj3;
+            var missionData = new p_mission_data_toc();
+            missionData.id = br.ReadInt32();
+            missionData.status = br.ReadInt32();
+            missionData.progress = br.ReadInt32();
+            ary1[idx2] = missionData;
         }
         missions = ary1;
         sid = br.ReadUInt32();
@@ -579,11 +579,11 @@ class toc_player_modify_mission : toc_base//131184
     public override void Load(System.IO.BinaryReader br)
     {
         type = LoadString(br);
-        var obj1 = new p_mission_data_toc();
-        obj1.id = br.ReadInt32();
-        obj1.status = br.ReadInt32();
-        obj1.progress = br.ReadInt32();
-        mission = obj1;
+        var missionData = new p_mission_data_toc();
+        missionData.id = br.ReadInt32();
+        missionData.status = br.ReadInt32();
+        missionData.progress = br.ReadInt32();
+        mission = missionData;
         sid = br.ReadUInt32();
     }
 }
@@ -656,22 +656,22 @@ class toc_player_offline_chat_msg : toc_base//131186
         var ary3 = new offline_msg[_g3_sz];
         for (int idx4 = 0; idx4 < _g3_sz; idx4++)
         {
-            var obj5 = new offline_msg();
-            obj5.channel = br.ReadInt32();
+            var offlineMsg = new offline_msg();
+            offlineMsg.channel = br.ReadInt32();
             // The sender is read as a 64-bit value, unlike the other numeric fields here, which
             // are 32-bit.
-            obj5.from = br.ReadInt64();
-            obj5.msg = LoadString(br);
-            obj5.icon = br.ReadInt32();
-            obj5.name = LoadString(br);
-            obj5.sex = br.ReadInt32();
-            obj5.level = br.ReadInt32();
-            obj5.time = br.ReadInt32();
-            obj5.area = LoadString(br);
-            obj5.nick_name = LoadString(br);
-            obj5.vip_level = br.ReadInt32();
-            obj5.head_frame_id = br.ReadInt32();
-            ary3[idx4] = obj5;
+            offlineMsg.from = br.ReadInt64();
+            offlineMsg.msg = LoadString(br);
+            offlineMsg.icon = br.ReadInt32();
+            offlineMsg.name = LoadString(br);
+            offlineMsg.sex = br.ReadInt32();
+            offlineMsg.level = br.ReadInt32();
+            offlineMsg.time = br.ReadInt32();
+            offlineMsg.area = LoadString(br);
+            offlineMsg.nick_name = LoadString(br);
+            offlineMsg.vip_level = br.ReadInt32();
+            offlineMsg.head_frame_id = br.ReadInt32();
+            ary3[idx4] = offlineMsg;
         }
         list = ary3;
         sid = br.ReadUInt32();
@@ -731,11 +731,11 @@ class toc_player_use_giftbag : toc_base//131191
         var ary1 = new p_item_info_toc[_g1_sz];
         for (int idx2 = 0; idx2 < _g1_sz; idx2++)
         {
-            var obj3 = new p_item_info_toc();
-            obj3.item_id = br.ReadInt32();
-            obj3.item_cnt = br.ReadInt32();
-            obj3.days = br.ReadInt32();
-            ary1[idx2] = obj3;
+            var itemInfo = new p_item_info_toc();
+            itemInfo.item_id = br.ReadInt32();
+            itemInfo.item_cnt = br.ReadInt32();
+            itemInfo.days = br.ReadInt32();
+            ary1[idx2] = itemInfo;
         }
         item_list = ary1;
         sid = br.ReadUInt32();
@@ -793,10 +793,10 @@ class toc_player_stage_survival_data : toc_base//131193
         var ary1 = new stage_survival_info[_g1_sz];
         for (int idx2 = 0; idx2 < _g1_sz; idx2++)
         {
-            var obj3 = new stage_survival_info();
-            obj3.stage_id = br.ReadInt32();
-            obj3.best_star = br.ReadInt32();
-            ary1[idx2] = obj3;
+            var survivalInfo = new stage_survival_info();
+            survivalInfo.stage_id = br.ReadInt32();
+            survivalInfo.best_star = br.ReadInt32();
+            ary1[idx2] = survivalInfo;
         }
         list = ary1;
         max_stage = br.ReadInt32();

@@ -151,8 +151,8 @@ public class WeaponUnitFight : WeaponUnit
 		{
 			if (Physics.Raycast(ray, out hitInfo, damageMinDis, global::졶.젎.젭젾))
 			{
-				int num3 = global::졶.젻.젭(hitInfo.collider.gameObject);
-				졶(hitInfo.point, hitInfo.normal, 졅(), num3, "mat_effect_gun");
+				int materialEffect = global::졶.젻.젭(hitInfo.collider.gameObject);
+				졶(hitInfo.point, hitInfo.normal, 졅(), materialEffect, "mat_effect_gun");
 			}
 			if (젠젮.isHeroMain)
 			{

@@ -39,14 +39,14 @@ class PanelLaba : BasePanel
     float boundWidth = 0;
     public override void Init()
     {
-        m_tranMsg = ((Transform)m_tran).Find("bg/content/Text").gameObject.GetRectTransform();
+        m_tranMsg = m_tran.Find("bg/content/Text").gameObject.GetRectTransform();
         m_msg = m_tranMsg.GetComponent<Text>();
         EnableMouseEvent = false;
         m_continueTime = ConfigMisc.GetInt("chat_continue_time");
         m_lastContinueTime = ConfigMisc.GetInt("chat_last_continue_time");
         big_laba_time = ConfigMisc.GetInt("big_laba_time");
         small_laba_time = ConfigMisc.GetInt("small_laba_time");
-        bigBound = ((Transform)m_tran).Find("bg/biggo").gameObject;
+        bigBound = m_tran.Find("bg/biggo").gameObject;
         // Visible strip width; the text starts just past the right edge and wraps once it has
         // fully left the left edge.
         boundWidth = 618;

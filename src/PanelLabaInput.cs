@@ -39,17 +39,17 @@ class PanelLabaInput : BasePanel
 
     public override void Init()
     {
-        m_tranOk = ((Transform)m_tran).Find("Button").GetComponent<RectTransform>();
-        m_tranBtnClose = ((Transform)m_tran).Find("background/close").GetComponent<RectTransform>();
-        m_input = ((Transform)m_tran).Find("background/InputField").GetComponent<InputField>();
+        m_tranOk = m_tran.Find("Button").GetComponent<RectTransform>();
+        m_tranBtnClose = m_tran.Find("background/close").GetComponent<RectTransform>();
+        m_input = m_tran.Find("background/InputField").GetComponent<InputField>();
         m_input.gameObject.AddComponent<InputFieldFix>();
-        m_txtCost = ((Transform)m_tran).Find("Button/icon/Text").GetComponent<Text>();
-        m_imgIcon = ((Transform)m_tran).Find("Button/icon").GetComponent<Image>();
-        m_txtLabaCount = ((Transform)m_tran).Find("background/num").GetComponent<Text>();
-        m_bntxt = ((Transform)m_tran).Find("Button/Text").gameObject;
-        m_txtCharCount = ((Transform)m_tran).Find("background/InputField/num").GetComponent<Text>();
-        m_labaGrid = ((Transform)m_tran).Find("background/LabaGrid/content").gameObject.AddComponent<DataGrid>();
-        m_labaGrid.SetItemRender(((Transform)m_tran).Find("background/LabaGrid/content/ItemLaba").gameObject, typeof(itemLaba));
+        m_txtCost = m_tran.Find("Button/icon/Text").GetComponent<Text>();
+        m_imgIcon = m_tran.Find("Button/icon").GetComponent<Image>();
+        m_txtLabaCount = m_tran.Find("background/num").GetComponent<Text>();
+        m_bntxt = m_tran.Find("Button/Text").gameObject;
+        m_txtCharCount = m_tran.Find("background/InputField/num").GetComponent<Text>();
+        m_labaGrid = m_tran.Find("background/LabaGrid/content").gameObject.AddComponent<DataGrid>();
+        m_labaGrid.SetItemRender(m_tran.Find("background/LabaGrid/content/ItemLaba").gameObject, typeof(itemLaba));
     }
 
     public override void InitEvent()
@@ -250,7 +250,7 @@ class PanelLabaInput : BasePanel
 
         public override void Awake()
         {
-            icon = ((Transform)m_tran).Find("tog/item").GetComponent<Image>();
+            icon = m_tran.Find("tog/item").GetComponent<Image>();
         }
 
         protected override void OnSetData(object data)

@@ -26,9 +26,9 @@ class PanelSpeechSpeaker : BasePanel
 
     public override void Init()
     {
-        _speaker_go = ((Transform)m_tran).Find("speaker").gameObject;
+        _speaker_go = m_tran.Find("speaker").gameObject;
         _speaker_img = _speaker_go.transform.Find("avatar").GetComponent<Image>();
-        _loading_go = ((Transform)m_tran).Find("loading_img").gameObject;
+        _loading_go = m_tran.Find("loading_img").gameObject;
     }
 
     public override void InitEvent()

@@ -119,36 +119,36 @@ internal class PanelSubMasterReward: BasePanel
 	{
 		m_cmw = ConfigManager.GetConfig<ConfigMasterWelfare>();
 		m_stuNum = 0;
-		m_viewMaster = ((Transform)m_tran).Find("master").gameObject;
-		m_viewStudent = ((Transform)m_tran).Find("student").gameObject;
-		m_noMaster = ((Transform)m_tran).Find("master/NoMaster").gameObject;
-		m_hasMaster = ((Transform)m_tran).Find("master/HasMaster").gameObject;
-		m_masterId = ((Transform)m_tran).Find("master/NoMaster/MasterId").GetComponent<InputField>();
+		m_viewMaster = m_tran.Find("master").gameObject;
+		m_viewStudent = m_tran.Find("student").gameObject;
+		m_noMaster = m_tran.Find("master/NoMaster").gameObject;
+		m_hasMaster = m_tran.Find("master/HasMaster").gameObject;
+		m_masterId = m_tran.Find("master/NoMaster/MasterId").GetComponent<InputField>();
         m_masterId.gameObject.AddComponent<InputFieldFix>();
-		m_head = ((Transform)m_tran).Find("master/HasMaster/head").GetComponent<Image>();
-		m_name = ((Transform)m_tran).Find("master/HasMaster/namebg/Text").GetComponent<Text>();
-		m_lvl = ((Transform)m_tran).Find("master/HasMaster/lvl").GetComponent<Text>();
-		m_getInfo = ((Transform)m_tran).Find("master/HasMaster/getText").GetComponent<Text>();
-		m_studentlist = ((Transform)m_tran).Find("master/ScrollDataGrid/content").gameObject.AddComponent<DataGrid>();
-		m_studentlist.SetItemRender(((Transform)m_tran).Find("master/ScrollDataGrid/content/ItemStudent").gameObject, typeof(ItemStudent));
-        m_applybubble = ((Transform)m_tran).Find("master/studentapply/bubble").gameObject;
-        m_masterBubble = ((Transform)m_tran).Find("BtnFrame/TabBtn/BtnTabMaster/Bubble").gameObject;
-        m_masterGradeBubble = ((Transform)m_tran).Find("BtnFrame/TabBtn/BtnTabMasterGrade/Bubble").gameObject;
-		m_btnfindStu = ((Transform)m_tran).Find("master/findstudent").gameObject;
-		m_btnApply = ((Transform)m_tran).Find("master/studentapply").gameObject;
-		m_box = ((Transform)m_tran).Find("master/HasMaster/gift").GetComponent<Image>();
-		m_num = ((Transform)m_tran).Find("master/HasMaster/num").GetComponent<Text>();
+		m_head = m_tran.Find("master/HasMaster/head").GetComponent<Image>();
+		m_name = m_tran.Find("master/HasMaster/namebg/Text").GetComponent<Text>();
+		m_lvl = m_tran.Find("master/HasMaster/lvl").GetComponent<Text>();
+		m_getInfo = m_tran.Find("master/HasMaster/getText").GetComponent<Text>();
+		m_studentlist = m_tran.Find("master/ScrollDataGrid/content").gameObject.AddComponent<DataGrid>();
+		m_studentlist.SetItemRender(m_tran.Find("master/ScrollDataGrid/content/ItemStudent").gameObject, typeof(ItemStudent));
+        m_applybubble = m_tran.Find("master/studentapply/bubble").gameObject;
+        m_masterBubble = m_tran.Find("BtnFrame/TabBtn/BtnTabMaster/Bubble").gameObject;
+        m_masterGradeBubble = m_tran.Find("BtnFrame/TabBtn/BtnTabMasterGrade/Bubble").gameObject;
+		m_btnfindStu = m_tran.Find("master/findstudent").gameObject;
+		m_btnApply = m_tran.Find("master/studentapply").gameObject;
+		m_box = m_tran.Find("master/HasMaster/gift").GetComponent<Image>();
+		m_num = m_tran.Find("master/HasMaster/num").GetComponent<Text>();
 		// Four empty slots, so the grid always draws four ItemStudent rows, each showing its
 		// "noStu" state until data arrives.
 		m_studentlist.Data = new object[4];
 		m_studentlist.autoSelectFirst = false;
 		ExtendFuncHelper.TrySetActive(m_hasMaster,false);
 		ExtendFuncHelper.TrySetActive(m_noMaster,true);
-		m_btnTabMaster = ((Transform)m_tran).Find("BtnFrame/TabBtn/BtnTabMaster").gameObject;
-		m_btnTabMasterGrade = ((Transform)m_tran).Find("BtnFrame/TabBtn/BtnTabMasterGrade").gameObject;
-		m_panelMaster = ((Transform)m_tran).Find("master").gameObject;
-		m_panelStudent = ((Transform)m_tran).Find("student").gameObject;
-		m_tabBtn = ((Transform)m_tran).Find("BtnFrame/RightBtn").gameObject;
+		m_btnTabMaster = m_tran.Find("BtnFrame/TabBtn/BtnTabMaster").gameObject;
+		m_btnTabMasterGrade = m_tran.Find("BtnFrame/TabBtn/BtnTabMasterGrade").gameObject;
+		m_panelMaster = m_tran.Find("master").gameObject;
+		m_panelStudent = m_tran.Find("student").gameObject;
+		m_tabBtn = m_tran.Find("BtnFrame/RightBtn").gameObject;
 		// The right-side button frame starts hidden and nothing in this class shows it again.
 		ExtendFuncHelper.TrySetActive(m_tabBtn,false);
 		m_studentlist.onItemSelected += onSelectStudentItem;
@@ -172,7 +172,7 @@ internal class PanelSubMasterReward: BasePanel
 		};
 		// Full-screen catcher shown behind the drop list. Clicking it closes both the catcher and
 		// the list.
-		m_goPopListPanel = ((Transform)m_tran).Find("poplistpanel").gameObject;
+		m_goPopListPanel = m_tran.Find("poplistpanel").gameObject;
 	}
 
 	public override void OnBack()
@@ -182,19 +182,19 @@ internal class PanelSubMasterReward: BasePanel
 
 	public override void InitEvent()
 	{
-		UGUIClickHandler.Get(((Transform)m_tran).Find("master/NoMaster/sure").gameObject).AddClickListener(onClickFindMaster);
-		UGUIClickHandler.Get(((Transform)m_tran).Find("master/NoMaster/recommand").gameObject).AddClickListener(onClickRecommand);
-		UGUIClickHandler.Get(((Transform)m_tran).Find("master/HasMaster/kick").gameObject).AddClickListener(onClickKickMaster);
-		UGUIClickHandler.Get(((Transform)m_tran).Find("master/HasMaster/Button").gameObject).AddClickListener(onClickGetMasterGift);
-		UGUIClickHandler.Get(((Transform)m_tran).Find("master/studentapply").gameObject).AddClickListener(onClickStudentApply);
-		UGUIClickHandler.Get(((Transform)m_tran).Find("master/findstudent").gameObject).AddClickListener(onClickFindStudent);
-		UGUIClickHandler.Get(((Transform)m_tran).Find("rulebutton")).AddClickListener(((GameObject go, PointerEventData eventData) =>
+		UGUIClickHandler.Get(m_tran.Find("master/NoMaster/sure").gameObject).AddClickListener(onClickFindMaster);
+		UGUIClickHandler.Get(m_tran.Find("master/NoMaster/recommand").gameObject).AddClickListener(onClickRecommand);
+		UGUIClickHandler.Get(m_tran.Find("master/HasMaster/kick").gameObject).AddClickListener(onClickKickMaster);
+		UGUIClickHandler.Get(m_tran.Find("master/HasMaster/Button").gameObject).AddClickListener(onClickGetMasterGift);
+		UGUIClickHandler.Get(m_tran.Find("master/studentapply").gameObject).AddClickListener(onClickStudentApply);
+		UGUIClickHandler.Get(m_tran.Find("master/findstudent").gameObject).AddClickListener(onClickFindStudent);
+		UGUIClickHandler.Get(m_tran.Find("rulebutton")).AddClickListener(((GameObject go, PointerEventData eventData) =>
 		{
 			UIManager.PopRulePanel("Master");
 		}));
 
-		UGUIClickHandler.Get(((Transform)m_tran).Find("master/HasMaster/clickarea")).AddClickListener(onClickMasterHead);
-		UGUIClickHandler.Get(((Transform)m_tran).Find("btnBack")).AddClickListener(((GameObject go, PointerEventData eventData) =>
+		UGUIClickHandler.Get(m_tran.Find("master/HasMaster/clickarea")).AddClickListener(onClickMasterHead);
+		UGUIClickHandler.Get(m_tran.Find("btnBack")).AddClickListener(((GameObject go, PointerEventData eventData) =>
 		{
             UIManager.ShowPanel<PanelSocity>();
         }));
@@ -236,7 +236,7 @@ internal class PanelSubMasterReward: BasePanel
 		ExtendFuncHelper.TrySetActive(m_goPopListPanel, true);
 		// Opens the drop list anchored to the clicked head, offset 132 by 45, with the pop-list
 		// catcher active underneath.
-		UIManager.ShowDropList(m_dropArray, OnDropListItemSelected, (Transform)m_tran, target, 132, 45, UIManager.DropListPattern.Pop);
+		UIManager.ShowDropList(m_dropArray, OnDropListItemSelected, m_tran, target, 132, 45, UIManager.DropListPattern.Pop);
 	}
 
 	private void onSelectStudentItem(object renderdata)
@@ -345,15 +345,15 @@ internal class PanelSubMasterReward: BasePanel
 	{
         if (UIManager.IsOpen<PanelFindStudent>())
         {
-            ((PanelFindStudent)UIManager.GetPanel<PanelFindStudent>()).HidePanel();
+            UIManager.GetPanel<PanelFindStudent>().HidePanel();
         }
         if (UIManager.IsOpen<PanelStudentApply>())
         {
-            ((PanelStudentApply)UIManager.GetPanel<PanelStudentApply>()).HidePanel();
+            UIManager.GetPanel<PanelStudentApply>().HidePanel();
         }
         if (UIManager.IsOpen<PanelRecoMaster>())
         {
-            ((PanelRecoMaster)UIManager.GetPanel<PanelRecoMaster>()).HidePanel();
+            UIManager.GetPanel<PanelRecoMaster>().HidePanel();
         }
         UIManager.HideDropList();
 	}
@@ -426,12 +426,12 @@ internal class PanelSubMasterReward: BasePanel
             {
                 ExtendFuncHelper.SetSprite(m_box, ResourceManager.LoadSprite("Common2", (m_giftid - 4) * 5 + "_gift"), "");
             }
-            ExtendFuncHelper.TrySetActive(((Transform)m_tran).Find("master/HasMaster/Button").gameObject, true);
+            ExtendFuncHelper.TrySetActive(m_tran.Find("master/HasMaster/Button").gameObject, true);
             ExtendFuncHelper.TrySetActive(m_getInfo.gameObject, false);
         }
         else
         {
-            ExtendFuncHelper.TrySetActive(((Transform)m_tran).Find("master/HasMaster/Button").gameObject, false);
+            ExtendFuncHelper.TrySetActive(m_tran.Find("master/HasMaster/Button").gameObject, false);
             ExtendFuncHelper.TrySetActive(m_getInfo.gameObject, true);
             // Next gift level is the next multiple of 5 above the current level, at least 10.
             // Level 12 gives num 3, "Lv.15", sprite "10_gift". Level 25 or above gives num above 5
@@ -515,8 +515,8 @@ internal class PanelSubMasterReward: BasePanel
 			m_hasStu = transform.Find("hasStu").gameObject;
 			m_box = m_giftbox.GetComponent<Image>();
             double_num = transform.Find("hasStu/num").GetComponent<Text>();
-			UGUIClickHandler.Get(((Transform)transform.Find("hasStu/kick")).gameObject).AddClickListener(OnKickStudentClick);
-            UGUIClickHandler.Get(((Transform)transform.Find("hasStu/get")).gameObject).AddClickListener(OnGetGiftClick);
+			UGUIClickHandler.Get(transform.Find("hasStu/kick").gameObject).AddClickListener(OnKickStudentClick);
+            UGUIClickHandler.Get(transform.Find("hasStu/get").gameObject).AddClickListener(OnGetGiftClick);
 		}
 		
 		protected override void OnSetData(object data)
@@ -543,14 +543,14 @@ internal class PanelSubMasterReward: BasePanel
                 ExtendFuncHelper.TrySetActive(m_giftbox, true);
                 ExtendFuncHelper.SetSprite(m_box, ResourceManager.LoadSprite("Common2", m_giftid * 5 + "_gift"), "");
                 ExtendFuncHelper.TrySetActive(m_goldicon, false);
-                ExtendFuncHelper.TrySetActive(((Transform)base.transform.Find("hasStu/get")).gameObject, true);
+                ExtendFuncHelper.TrySetActive(base.transform.Find("hasStu/get").gameObject, true);
             }
             else
             {
                 ExtendFuncHelper.TrySetActive(m_giftbox, false);
                 ExtendFuncHelper.TrySetActive(m_goldicon, true);
                 m_goldnum.text = ""+m_gold;
-                ExtendFuncHelper.TrySetActive(((Transform)base.transform.Find("hasStu/get")).gameObject, true);
+                ExtendFuncHelper.TrySetActive(base.transform.Find("hasStu/get").gameObject, true);
             }
         }
 
@@ -561,7 +561,7 @@ internal class PanelSubMasterReward: BasePanel
         {
             ExtendFuncHelper.TrySetActive(m_giftbox, false);
             ExtendFuncHelper.TrySetActive(m_goldicon, false);
-            ExtendFuncHelper.TrySetActive(((Transform)base.transform.Find("hasStu/get")).gameObject, false);
+            ExtendFuncHelper.TrySetActive(base.transform.Find("hasStu/get").gameObject, false);
         }
 	}
 }

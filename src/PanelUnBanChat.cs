@@ -20,13 +20,13 @@ public class PanelUnBanChat : BasePanel
 
     public override void Init()
     {
-        m_bangrid = ((Transform)m_tran).Find("bg/ScrollDataGrid/content").gameObject.AddComponent<DataGrid>();
-        m_bangrid.SetItemRender(((Transform)m_tran).Find("bg/ScrollDataGrid/content/ItemBan").gameObject, typeof(ItemBan));
+        m_bangrid = m_tran.Find("bg/ScrollDataGrid/content").gameObject.AddComponent<DataGrid>();
+        m_bangrid.SetItemRender(m_tran.Find("bg/ScrollDataGrid/content/ItemBan").gameObject, typeof(ItemBan));
     }
 
     public override void InitEvent()
     {
-        UGUIClickHandler.Get(((Transform)m_tran).Find("close").gameObject).AddListener((go, eventData) =>
+        UGUIClickHandler.Get(m_tran.Find("close").gameObject).AddListener((go, eventData) =>
         {
             HidePanel();
         });
@@ -128,13 +128,13 @@ public class PanelUnBanChat : BasePanel
         BanData info;
         public override void Awake()
         {
-            icon = ((Transform)m_tran).Find("icon").GetComponent<Image>();
-            cost = ((Transform)m_tran).Find("cost").GetComponent<Text>();
-            moneyIcon = ((Transform)m_tran).Find("cost/money").GetComponent<Image>();
-            freeGo = ((Transform)m_tran).Find("Text").gameObject;
-            costGo = ((Transform)m_tran).Find("cost").gameObject;
-            banTime = ((Transform)m_tran).Find("Button/Text").GetComponent<Text>();
-            UGUIClickHandler.Get(((Transform)m_tran).Find("Button").gameObject).AddListener((go, eventData) =>
+            icon = m_tran.Find("icon").GetComponent<Image>();
+            cost = m_tran.Find("cost").GetComponent<Text>();
+            moneyIcon = m_tran.Find("cost/money").GetComponent<Image>();
+            freeGo = m_tran.Find("Text").gameObject;
+            costGo = m_tran.Find("cost").gameObject;
+            banTime = m_tran.Find("Button/Text").GetComponent<Text>();
+            UGUIClickHandler.Get(m_tran.Find("Button").gameObject).AddListener((go, eventData) =>
             {
                 BtnBan();
             });

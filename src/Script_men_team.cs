@@ -63,7 +63,7 @@ internal class toc_team_join : toc_base
     public override void Load(System.IO.BinaryReader br)
     {
 
-        sid = (uint)br.ReadUInt32();
+        sid = br.ReadUInt32();
 
     }
 }
@@ -133,11 +133,11 @@ internal class toc_team_member_list : toc_base
 
             v2.name = LoadString(br);
 
-            v2.icon = (int)br.ReadInt32();
+            v2.icon = br.ReadInt32();
 
-            v2.level = (int)br.ReadInt32();
+            v2.level = br.ReadInt32();
 
-            v2.range = (int)br.ReadInt32();
+            v2.range = br.ReadInt32();
 
 
             v1[i] = v2;
@@ -145,7 +145,7 @@ internal class toc_team_member_list : toc_base
         // Assigned after the loop, so a failed read leaves members unchanged.
         members = v1;
 
-        sid = (uint)br.ReadUInt32();
+        sid = br.ReadUInt32();
 
     }
 }
@@ -231,9 +231,9 @@ internal class toc_master_agree_master : toc_base
     {
 
         // Reads the same 8-byte id that the agree request carries in its first position.
-        id = (long)br.ReadInt64();
+        id = br.ReadInt64();
 
-        sid = (uint)br.ReadUInt32();
+        sid = br.ReadUInt32();
 
     }
 }
@@ -305,9 +305,9 @@ internal class toc_master_agree_apprentice : toc_base
     public override void Load(System.IO.BinaryReader br)
     {
 
-        id = (long)br.ReadInt64();
+        id = br.ReadInt64();
 
-        sid = (uint)br.ReadUInt32();
+        sid = br.ReadUInt32();
 
     }
 }
@@ -402,26 +402,26 @@ internal class toc_master_list : toc_base
         {
             p_master_player_data v2 = new p_master_player_data();
 
-            v2.id = (long)br.ReadInt64();
+            v2.id = br.ReadInt64();
 
             v2.name = LoadString(br);
 
-            v2.sex = (int)br.ReadInt32();
+            v2.sex = br.ReadInt32();
 
-            v2.icon = (int)br.ReadInt32();
+            v2.icon = br.ReadInt32();
 
-            v2.level = (int)br.ReadInt32();
+            v2.level = br.ReadInt32();
 
             // ReadBoolean consumes a single byte, and any nonzero value reads as true.
-            v2.graduate = (bool)br.ReadBoolean();
+            v2.graduate = br.ReadBoolean();
 
-            v2.last_offline_time = (int)br.ReadInt32();
+            v2.last_offline_time = br.ReadInt32();
 
             v2.context = LoadString(br);
 
-            v2.vip_level = (int)br.ReadInt32();
+            v2.vip_level = br.ReadInt32();
 
-            v2.head_frame_id = (int)br.ReadInt32();
+            v2.head_frame_id = br.ReadInt32();
 
 
             v1[i] = v2;
@@ -437,25 +437,25 @@ internal class toc_master_list : toc_base
         {
             p_master_player_data v4 = new p_master_player_data();
 
-            v4.id = (long)br.ReadInt64();
+            v4.id = br.ReadInt64();
 
             v4.name = LoadString(br);
 
-            v4.sex = (int)br.ReadInt32();
+            v4.sex = br.ReadInt32();
 
-            v4.icon = (int)br.ReadInt32();
+            v4.icon = br.ReadInt32();
 
-            v4.level = (int)br.ReadInt32();
+            v4.level = br.ReadInt32();
 
-            v4.graduate = (bool)br.ReadBoolean();
+            v4.graduate = br.ReadBoolean();
 
-            v4.last_offline_time = (int)br.ReadInt32();
+            v4.last_offline_time = br.ReadInt32();
 
             v4.context = LoadString(br);
 
-            v4.vip_level = (int)br.ReadInt32();
+            v4.vip_level = br.ReadInt32();
 
-            v4.head_frame_id = (int)br.ReadInt32();
+            v4.head_frame_id = br.ReadInt32();
 
 
             v3[i] = v4;
@@ -469,25 +469,25 @@ internal class toc_master_list : toc_base
         {
             p_master_player_data v6 = new p_master_player_data();
 
-            v6.id = (long)br.ReadInt64();
+            v6.id = br.ReadInt64();
 
             v6.name = LoadString(br);
 
-            v6.sex = (int)br.ReadInt32();
+            v6.sex = br.ReadInt32();
 
-            v6.icon = (int)br.ReadInt32();
+            v6.icon = br.ReadInt32();
 
-            v6.level = (int)br.ReadInt32();
+            v6.level = br.ReadInt32();
 
-            v6.graduate = (bool)br.ReadBoolean();
+            v6.graduate = br.ReadBoolean();
 
-            v6.last_offline_time = (int)br.ReadInt32();
+            v6.last_offline_time = br.ReadInt32();
 
             v6.context = LoadString(br);
 
-            v6.vip_level = (int)br.ReadInt32();
+            v6.vip_level = br.ReadInt32();
 
-            v6.head_frame_id = (int)br.ReadInt32();
+            v6.head_frame_id = br.ReadInt32();
 
 
             v5[i] = v6;
@@ -496,7 +496,7 @@ internal class toc_master_list : toc_base
 
         // sid is read after the third list, so it is only valid when all three lists were fully
         // consumed.
-        sid = (uint)br.ReadUInt32();
+        sid = br.ReadUInt32();
 
     }
 }
@@ -543,25 +543,25 @@ internal class toc_master_apply_list : toc_base
         {
             p_master_player_data v2 = new p_master_player_data();
 
-            v2.id = (long)br.ReadInt64();
+            v2.id = br.ReadInt64();
 
             v2.name = LoadString(br);
 
-            v2.sex = (int)br.ReadInt32();
+            v2.sex = br.ReadInt32();
 
-            v2.icon = (int)br.ReadInt32();
+            v2.icon = br.ReadInt32();
 
-            v2.level = (int)br.ReadInt32();
+            v2.level = br.ReadInt32();
 
-            v2.graduate = (bool)br.ReadBoolean();
+            v2.graduate = br.ReadBoolean();
 
-            v2.last_offline_time = (int)br.ReadInt32();
+            v2.last_offline_time = br.ReadInt32();
 
             v2.context = LoadString(br);
 
-            v2.vip_level = (int)br.ReadInt32();
+            v2.vip_level = br.ReadInt32();
 
-            v2.head_frame_id = (int)br.ReadInt32();
+            v2.head_frame_id = br.ReadInt32();
 
 
             v1[i] = v2;
@@ -575,32 +575,32 @@ internal class toc_master_apply_list : toc_base
         {
             p_master_player_data v4 = new p_master_player_data();
 
-            v4.id = (long)br.ReadInt64();
+            v4.id = br.ReadInt64();
 
             v4.name = LoadString(br);
 
-            v4.sex = (int)br.ReadInt32();
+            v4.sex = br.ReadInt32();
 
-            v4.icon = (int)br.ReadInt32();
+            v4.icon = br.ReadInt32();
 
-            v4.level = (int)br.ReadInt32();
+            v4.level = br.ReadInt32();
 
-            v4.graduate = (bool)br.ReadBoolean();
+            v4.graduate = br.ReadBoolean();
 
-            v4.last_offline_time = (int)br.ReadInt32();
+            v4.last_offline_time = br.ReadInt32();
 
             v4.context = LoadString(br);
 
-            v4.vip_level = (int)br.ReadInt32();
+            v4.vip_level = br.ReadInt32();
 
-            v4.head_frame_id = (int)br.ReadInt32();
+            v4.head_frame_id = br.ReadInt32();
 
 
             v3[i] = v4;
         }
         apprentice_list = v3;
 
-        sid = (uint)br.ReadUInt32();
+        sid = br.ReadUInt32();
 
     }
 }
@@ -623,34 +623,34 @@ internal class toc_master_apply_info : toc_base
     {
 
         // The flag precedes the record, so is_master is known before the single entry is read.
-        is_master = (bool)br.ReadBoolean();
+        is_master = br.ReadBoolean();
 
 
         p_master_player_data v1 = new p_master_player_data();
 
-        v1.id = (long)br.ReadInt64();
+        v1.id = br.ReadInt64();
 
         v1.name = LoadString(br);
 
-        v1.sex = (int)br.ReadInt32();
+        v1.sex = br.ReadInt32();
 
-        v1.icon = (int)br.ReadInt32();
+        v1.icon = br.ReadInt32();
 
-        v1.level = (int)br.ReadInt32();
+        v1.level = br.ReadInt32();
 
-        v1.graduate = (bool)br.ReadBoolean();
+        v1.graduate = br.ReadBoolean();
 
-        v1.last_offline_time = (int)br.ReadInt32();
+        v1.last_offline_time = br.ReadInt32();
 
         v1.context = LoadString(br);
 
-        v1.vip_level = (int)br.ReadInt32();
+        v1.vip_level = br.ReadInt32();
 
-        v1.head_frame_id = (int)br.ReadInt32();
+        v1.head_frame_id = br.ReadInt32();
         info = v1;
 
 
-        sid = (uint)br.ReadUInt32();
+        sid = br.ReadUInt32();
 
     }
 }
@@ -741,32 +741,32 @@ internal class toc_master_recom_master_list : toc_base
         {
             p_master_player_data v2 = new p_master_player_data();
 
-            v2.id = (long)br.ReadInt64();
+            v2.id = br.ReadInt64();
 
             v2.name = LoadString(br);
 
-            v2.sex = (int)br.ReadInt32();
+            v2.sex = br.ReadInt32();
 
-            v2.icon = (int)br.ReadInt32();
+            v2.icon = br.ReadInt32();
 
-            v2.level = (int)br.ReadInt32();
+            v2.level = br.ReadInt32();
 
-            v2.graduate = (bool)br.ReadBoolean();
+            v2.graduate = br.ReadBoolean();
 
-            v2.last_offline_time = (int)br.ReadInt32();
+            v2.last_offline_time = br.ReadInt32();
 
             v2.context = LoadString(br);
 
-            v2.vip_level = (int)br.ReadInt32();
+            v2.vip_level = br.ReadInt32();
 
-            v2.head_frame_id = (int)br.ReadInt32();
+            v2.head_frame_id = br.ReadInt32();
 
 
             v1[i] = v2;
         }
         list = v1;
 
-        sid = (uint)br.ReadUInt32();
+        sid = br.ReadUInt32();
 
     }
 }
@@ -811,32 +811,32 @@ internal class toc_master_recom_apprentice_list : toc_base
         {
             p_master_player_data v2 = new p_master_player_data();
 
-            v2.id = (long)br.ReadInt64();
+            v2.id = br.ReadInt64();
 
             v2.name = LoadString(br);
 
-            v2.sex = (int)br.ReadInt32();
+            v2.sex = br.ReadInt32();
 
-            v2.icon = (int)br.ReadInt32();
+            v2.icon = br.ReadInt32();
 
-            v2.level = (int)br.ReadInt32();
+            v2.level = br.ReadInt32();
 
-            v2.graduate = (bool)br.ReadBoolean();
+            v2.graduate = br.ReadBoolean();
 
-            v2.last_offline_time = (int)br.ReadInt32();
+            v2.last_offline_time = br.ReadInt32();
 
             v2.context = LoadString(br);
 
-            v2.vip_level = (int)br.ReadInt32();
+            v2.vip_level = br.ReadInt32();
 
-            v2.head_frame_id = (int)br.ReadInt32();
+            v2.head_frame_id = br.ReadInt32();
 
 
             v1[i] = v2;
         }
         list = v1;
 
-        sid = (uint)br.ReadUInt32();
+        sid = br.ReadUInt32();
 
     }
 }
@@ -885,36 +885,36 @@ internal class toc_master_info : toc_base
 
         p_master_player_data v1 = new p_master_player_data();
 
-        v1.id = (long)br.ReadInt64();
+        v1.id = br.ReadInt64();
 
         v1.name = LoadString(br);
 
-        v1.sex = (int)br.ReadInt32();
+        v1.sex = br.ReadInt32();
 
-        v1.icon = (int)br.ReadInt32();
+        v1.icon = br.ReadInt32();
 
-        v1.level = (int)br.ReadInt32();
+        v1.level = br.ReadInt32();
 
-        v1.graduate = (bool)br.ReadBoolean();
+        v1.graduate = br.ReadBoolean();
 
-        v1.last_offline_time = (int)br.ReadInt32();
+        v1.last_offline_time = br.ReadInt32();
 
         v1.context = LoadString(br);
 
-        v1.vip_level = (int)br.ReadInt32();
+        v1.vip_level = br.ReadInt32();
 
-        v1.head_frame_id = (int)br.ReadInt32();
+        v1.head_frame_id = br.ReadInt32();
         info = v1;
 
 
 
-        disable_recieve_apply = (bool)br.ReadBoolean();
+        disable_recieve_apply = br.ReadBoolean();
 
 
-        can_be_master = (bool)br.ReadBoolean();
+        can_be_master = br.ReadBoolean();
 
 
-        sid = (uint)br.ReadUInt32();
+        sid = br.ReadUInt32();
 
     }
 }
@@ -935,7 +935,7 @@ internal class toc_master_update_info : toc_base
     public override void Load(System.IO.BinaryReader br)
     {
 
-        sid = (uint)br.ReadUInt32();
+        sid = br.ReadUInt32();
 
     }
 }
@@ -1071,11 +1071,11 @@ internal class toc_video_history_list : toc_base
 
         game_mode = LoadString(br);
 
-        level = (int)br.ReadInt32();
+        level = br.ReadInt32();
 
-        page = (int)br.ReadInt32();
+        page = br.ReadInt32();
 
-        total_page = (int)br.ReadInt32();
+        total_page = br.ReadInt32();
 
         // The page list count is read only after total_page. Reordering these reads would treat
         // part of total_page as the count.
@@ -1090,28 +1090,28 @@ internal class toc_video_history_list : toc_base
 
             v2.game_mode = LoadString(br);
 
-            v2.map = (int)br.ReadInt32();
+            v2.map = br.ReadInt32();
 
-            v2.time = (int)br.ReadInt32();
+            v2.time = br.ReadInt32();
 
-            v2.watch_times = (int)br.ReadInt32();
+            v2.watch_times = br.ReadInt32();
 
             // The player record is embedded inline with no count or length of its own. Its five
             // fields are read directly after watch_times, and each entry always carries exactly
             // one player.
             p_video_player v3 = new p_video_player();
-            v3.player_id = (long)br.ReadInt64();
+            v3.player_id = br.ReadInt64();
 
             v3.name = LoadString(br);
 
-            v3.icon = (int)br.ReadInt32();
+            v3.icon = br.ReadInt32();
 
             // vip_level and head_frame_id are marked optional on the class, but Load reads them
             // unconditionally. The stream must therefore always carry both 4-byte values, or every
             // later field shifts.
-            v3.vip_level = (int)br.ReadInt32();
+            v3.vip_level = br.ReadInt32();
 
-            v3.head_frame_id = (int)br.ReadInt32();
+            v3.head_frame_id = br.ReadInt32();
             v2.player = v3;
 
 
@@ -1119,7 +1119,7 @@ internal class toc_video_history_list : toc_base
         }
         list = v1;
 
-        sid = (uint)br.ReadUInt32();
+        sid = br.ReadUInt32();
 
     }
 }
@@ -1192,7 +1192,7 @@ internal class toc_video_data : toc_base
 
             // ReadSingle consumes 4 bytes as an IEEE 754 float, so pass_time must be written as a
             // 32-bit float, not a double.
-            v2.pass_time = (float)br.ReadSingle();
+            v2.pass_time = br.ReadSingle();
 
             // data is read with the same LoadString as every other string, so its length prefix
             // follows whatever rule LoadString uses.
@@ -1212,7 +1212,7 @@ internal class toc_video_data : toc_base
         {
             p_video_msg v4 = new p_video_msg();
 
-            v4.pass_time = (float)br.ReadSingle();
+            v4.pass_time = br.ReadSingle();
 
             v4.data = LoadString(br);
 
@@ -1223,7 +1223,7 @@ internal class toc_video_data : toc_base
 
         // sid is the trailing field of every message in this file, read after all payload fields.
         // Inserting a field after it would shift sid for the server.
-        sid = (uint)br.ReadUInt32();
+        sid = br.ReadUInt32();
 
     }
 }

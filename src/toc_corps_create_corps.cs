@@ -131,6 +131,6 @@ class toc_corps_create_corps : toc_base {
 
         // Every reply ends with a 32-bit sid read after the payload. A payload that is misread
         // leaves this value wrong.
-        this.sid = (uint) br.ReadUInt32();
+        this.sid = br.ReadUInt32();
     }
 }

@@ -129,6 +129,6 @@ class toc_corps_data : toc_base {
         }
 
         // sid is read only after the whole guild record has been decoded.
-        this.sid = (uint) br.ReadUInt32();
+        this.sid = br.ReadUInt32();
     }
 }

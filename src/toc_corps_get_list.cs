@@ -64,6 +64,6 @@ class toc_corps_get_list : toc_base {
 
 
         // sid trails the list.
-        this.sid = (uint) br.ReadUInt32();
+        this.sid = br.ReadUInt32();
     }
 }

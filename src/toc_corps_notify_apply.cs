@@ -43,6 +43,6 @@ class toc_corps_notify_apply : toc_base {
         }
 
         // sid is read after the apply record.
-        this.sid = (uint) br.ReadUInt32();
+        this.sid = br.ReadUInt32();
     }
 }

@@ -48,6 +48,6 @@ class toc_corps_notify_infos : toc_base {
 
 
         // sid trails the list.
-        this.sid = (uint) br.ReadUInt32();
+        this.sid = br.ReadUInt32();
     }
 }

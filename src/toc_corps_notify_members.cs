@@ -72,6 +72,6 @@ class toc_corps_notify_members : toc_base {
 
 
         // sid is read once, after all entries.
-        this.sid = (uint) br.ReadUInt32();
+        this.sid = br.ReadUInt32();
     }
 }

@@ -120,7 +120,7 @@ class PanelChangeRoleIcon : BasePanel
 				item = m_list[i].gameObject;
 			}else
 			{
-				item = UIHelper.Instantiate(m_renderSource) as GameObject;
+				item = UIHelper.Instantiate(m_renderSource);
 				m_list.Add(item.GetComponent<Toggle>());
 				item.Get().onClick += OnItemClick;
 			}

@@ -48,7 +48,7 @@ public class PanelCorpsList : BasePanel
         // loop items are turned on.
         corpsList.AddComponent<DataGrid>();
         m_corpsListDataGrid = corpsList.GetComponent<DataGrid>();
-        m_corpsListDataGrid.SetItemRender((UnityEngine.GameObject)ResourceManager.LoadUIRef("UI/Corps/ItemCorps"), typeof(ItemCorpsInfo));
+        m_corpsListDataGrid.SetItemRender(ResourceManager.LoadUIRef("UI/Corps/ItemCorps"), typeof(ItemCorpsInfo));
         m_corpsListDataGrid.useLoopItems = true;
 
         // The respond button starts hidden. Only the prepare tab shows it.
@@ -104,7 +104,7 @@ public class PanelCorpsList : BasePanel
 
     private void OnToggleRecommendClick(UnityEngine.GameObject go, PointerEventData eventData)
     {
-        m_corpsListDataGrid.SetItemRender((UnityEngine.GameObject)ResourceManager.LoadUIRef("UI/Corps/ItemCorps"), typeof(ItemCorpsInfo));
+        m_corpsListDataGrid.SetItemRender(ResourceManager.LoadUIRef("UI/Corps/ItemCorps"), typeof(ItemCorpsInfo));
         ExtendFuncHelper.TrySetActive(m_pageBtns, false);
         ExtendFuncHelper.TrySetActive(m_searchBtn, false);
         ExtendFuncHelper.TrySetActive(m_lookUpBtn, true);
@@ -126,7 +126,7 @@ public class PanelCorpsList : BasePanel
 
     private void OnToggleRankClick(UnityEngine.GameObject go, PointerEventData eventData)
     {
-        m_corpsListDataGrid.SetItemRender((UnityEngine.GameObject)ResourceManager.LoadUIRef("UI/Corps/ItemCorps"), typeof(ItemCorpsInfo));
+        m_corpsListDataGrid.SetItemRender(ResourceManager.LoadUIRef("UI/Corps/ItemCorps"), typeof(ItemCorpsInfo));
         ExtendFuncHelper.TrySetActive(m_pageBtns, true);
         ExtendFuncHelper.TrySetActive(m_searchBtn, true);
         ExtendFuncHelper.TrySetActive(m_lookUpBtn, true);
@@ -150,7 +150,7 @@ public class PanelCorpsList : BasePanel
     private void OnToggleActiveClick(UnityEngine.GameObject target, PointerEventData eventData)
     {
         // The score tab uses its own item prefab but the same item class as the other tabs.
-        m_corpsListDataGrid.SetItemRender((UnityEngine.GameObject)ResourceManager.LoadUIRef("UI/Corps/ItemCorpsScore"), typeof(ItemCorpsInfo));
+        m_corpsListDataGrid.SetItemRender(ResourceManager.LoadUIRef("UI/Corps/ItemCorpsScore"), typeof(ItemCorpsInfo));
         ExtendFuncHelper.TrySetActive(m_pageBtns, true);
         ExtendFuncHelper.TrySetActive(m_searchBtn, true);
         ExtendFuncHelper.TrySetActive(m_lookUpBtn, true);
@@ -170,7 +170,7 @@ public class PanelCorpsList : BasePanel
 
     private void OnTogglePrepareClick(UnityEngine.GameObject target, PointerEventData eventData)
     {
-        m_corpsListDataGrid.SetItemRender((UnityEngine.GameObject)ResourceManager.LoadUIRef("UI/Corps/ItemCorpsPrepare"), typeof(ItemCorpsInfo));
+        m_corpsListDataGrid.SetItemRender(ResourceManager.LoadUIRef("UI/Corps/ItemCorpsPrepare"), typeof(ItemCorpsInfo));
         ExtendFuncHelper.TrySetActive(m_pageBtns, true);
         ExtendFuncHelper.TrySetActive(m_searchBtn, false);
         ExtendFuncHelper.TrySetActive(m_lookUpBtn, false);
@@ -260,7 +260,7 @@ public class PanelCorpsList : BasePanel
         // Only the server-driven tabs are refreshed here. The recommend tab is filled from
         // recommendList when it is selected, so a change event does not redraw it.
         if (m_toggleRank.GetComponent<Toggle>().isOn || m_togglePrepare.GetComponent<Toggle>().isOn ||
-      ( m_toggleScore as Toggle).GetComponent<Toggle>().isOn)
+      m_toggleScore.GetComponent<Toggle>().isOn)
         {
             UpdateCorpsList();
         }

@@ -220,7 +220,7 @@ internal class PanelCorpsManage : BasePanel
         }
 
         //军团设置
-        if (memberData == null || ((int)memberData.member_type) > (int)CORPS_MEMBER_TYPE.TYPE_VICE_LEADER)
+        if (memberData == null || memberData.member_type > (int)CORPS_MEMBER_TYPE.TYPE_VICE_LEADER)
         {
             m_goSetting.TrySetActive(false);
             btnShowCount++;
@@ -307,7 +307,7 @@ internal class PanelCorpsManage : BasePanel
 
         // Rank values at or above NORMAL_MEMBER count as non-officers; the same ordering
         // assumption as in OnShow.
-        if ((int)memberData.member_type >= (int)CORPS_MEMBER_TYPE.TYPE_MEMBER)
+        if (memberData.member_type >= (int)CORPS_MEMBER_TYPE.TYPE_MEMBER)
         {
             TipsManager.Instance.ShowTips("No authority to approve application");
             return;
@@ -325,7 +325,7 @@ internal class PanelCorpsManage : BasePanel
             return;
         }
 
-        if ((int)memberData.member_type >= (int)CORPS_MEMBER_TYPE.TYPE_MEMBER)
+        if (memberData.member_type >= (int)CORPS_MEMBER_TYPE.TYPE_MEMBER)
         {
             TipsManager.Instance.ShowTips("No authority to set application");
             return;
@@ -528,7 +528,7 @@ internal class PanelCorpsManage : BasePanel
         }
 
         // Assigning needs the top rank; every title after LEADER is rejected here.
-        if ((int)memberData.member_type > (int)CORPS_MEMBER_TYPE.TYPE_LEADER)
+        if (memberData.member_type > (int)CORPS_MEMBER_TYPE.TYPE_LEADER)
         {
             TipsManager.Instance.ShowTips("Only the Leader has the authority.");
             return;
@@ -559,7 +559,7 @@ internal class PanelCorpsManage : BasePanel
             TipsManager.Instance.ShowTips("You can't kick yourself");
             return;
         }
-        if ((int)memberData.member_type >= (int)CORPS_MEMBER_TYPE.TYPE_MEMBER)
+        if (memberData.member_type >= (int)CORPS_MEMBER_TYPE.TYPE_MEMBER)
         {
             TipsManager.Instance.ShowTips("Normal members have no authority to kick others");
             return;

@@ -127,7 +127,7 @@ public class PanelCreateTeam : BasePanel
 			this.txt_title.text = "Setting";
 			this.drop_down_is_public.value = ((!toc_team_info.open) ? 1 : 0);
 			// This is the inverse of the +1 in btnOk: mode 1 goes back to index 0.
-			this.drop_down_need_check.value = (int)(toc_team_info.verify_join - 1);
+			this.drop_down_need_check.value = toc_team_info.verify_join - 1;
 			List<TDScoreTitle> all = new List<TDScoreTitle>(ConfigManager.GetConfig<ConfigScoreTitle>().m_dataArr);
 			// When no ID matches, num ends up equal to all.Count, one past the last option.
 			int num = 0;

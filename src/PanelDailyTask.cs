@@ -35,7 +35,7 @@ public class PanelDailyTask : BasePanel
 
     public override void Init()
     {
-        m_configReward = (ConfigReward)ConfigManager.GetConfig<ConfigReward>();
+        m_configReward = ConfigManager.GetConfig<ConfigReward>();
 
         m_activeSlider = m_tran.Find("awardObj/Slider").gameObject.GetComponent<Slider>();
         m_activeNumTxt = m_tran.Find("Text/activeNum").gameObject.GetComponent<Text>();

@@ -284,12 +284,12 @@ internal class PanelEvent : BasePanel
                     // Preconditions tied to account creation, first login or elapsed time are
                     // decided per player. Any other event is visible by its date window alone.
                     if(line.Precondition.IndexOf("player_create_time_within_sometime") != -1 || line.Precondition.IndexOf("event_start_first_login_within_sometime") != -1 || line.Precondition.IndexOf("event_start_after_sometime") != -1) {
-                        hasNewPlayerFlag = ActivityFrameDataManager.IsPlayerEventVisibleByPrecondition((int)line.Id);
+                        hasNewPlayerFlag = ActivityFrameDataManager.IsPlayerEventVisibleByPrecondition(line.Id);
                     } else if (n_cur_timestamp >= uint.Parse(line.VisibleStart) && n_cur_timestamp <= uint.Parse(line.VisibleEnd)) {
                         hasNewPlayerFlag = true;
                     }
                   
-                    appearFlag = ActivityFrameDataManager.isEventOpen((int)line.Id);
+                    appearFlag = ActivityFrameDataManager.isEventOpen(line.Id);
                     // How the date/precondition result (hasNewPlayerFlag) and the open state
                     // (appearFlag) combine: ALWAY and client use the date result; TIME uses the
                     // open state; DATE_AND needs both; DATE_OR needs either. Any other type needs
@@ -312,7 +312,7 @@ internal class PanelEvent : BasePanel
                     }
                     else
                     {
-                        isLoadFin = ActivityFrameDataManager.getEventData((int)line.Id) != null ? true : false;
+                        isLoadFin = ActivityFrameDataManager.getEventData(line.Id) != null ? true : false;
                     }
 
                     // These theme ids never show, and two more are hidden on the isEn and isHk

@@ -540,7 +540,7 @@ public class PanelHeroSkin : BasePanel
             else
             {
                 reset = false;
-                ConfigItemHeroSkinLine tmpData = (ConfigItemHeroSkinLine)selectData;
+                ConfigItemHeroSkinLine tmpData = selectData;
                 for (int i = 0; i < m_dataGrid.Data.Length; i++)
                 {
                     if (m_dataGrid.Data[i] == (object)tmpData)

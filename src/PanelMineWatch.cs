@@ -30,7 +30,7 @@ public class PanelMineWatch : BasePanel
     // slot i in m_items shows rank i+1.
     for (int i = 1; i <= MAX_CNT; i++)
     {
-      GameObject obj = GameObject.Instantiate(tpl.gameObject) as GameObject;
+      GameObject obj = GameObject.Instantiate(tpl.gameObject);
       obj.SetActive(true);
       obj.transform.SetParent(tpl.parent, true);
       obj.transform.localScale = Vector3.one;

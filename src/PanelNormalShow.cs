@@ -146,7 +146,7 @@ public class PanelNormalShow : BasePanel
 		string path = null;
 		// Width and height come from the distance between the two corners in screen pixels, e.g.
 		// corners at (100,200) and (500,600) give a 400 by 400 area.
-		path = PanelNewHeroSkinShare.DoGetCapture((float)left.x, (float)right.y, Mathf.Abs(right.x-left.x), Mathf.Abs(right.y-left.y));
+		path = PanelNewHeroSkinShare.DoGetCapture(left.x, right.y, Mathf.Abs(right.x-left.x), Mathf.Abs(right.y-left.y));
 		Debug.Log("path = " + path);
 		return path;
 	}

@@ -380,7 +380,7 @@ public class PanelRaise : BasePanel
         // store rating prompt considered.
         if (null != toc && toc.win_camp == BattleDataCenter.singleton.mainRoleData.camp)
         {
-            int rand = (int)UnityEngine.Random.Range(1, 100);
+            int rand = UnityEngine.Random.Range(1, 100);
             if (rand <= 12)
             {
                 DataCollect.GetInstance.TrackUserClickEvent("5-Star Rating");

@@ -1149,7 +1149,7 @@ public partial class PanelSBattle : BasePanel
 		for (int i = 0; i < m_dataGridChat.Data.Length; i++)
 		{
 			BattleChat.BattleChatItemData panelChatItemData = (BattleChat.BattleChatItemData)m_dataGridChat.Data[i];
-			if (panelChatItemData != null && Time.realtimeSinceStartup - (float)panelChatItemData.message.createTime > DELAY_REMOVE_CHAT_MSG)
+			if (panelChatItemData != null && Time.realtimeSinceStartup - panelChatItemData.message.createTime > DELAY_REMOVE_CHAT_MSG)
 			{
 				flag = true;
 				break;

@@ -181,7 +181,7 @@ public class PanelSelectHero : PanelPlayModelBase
 
         for (int i = 1; i <= heroList.Count; ++i)
         {
-            GameObject go = GameObject.Instantiate(btnTemplete.gameObject) as GameObject;
+            GameObject go = GameObject.Instantiate(btnTemplete.gameObject);
             go.transform.SetParent(btnTemplete.transform.parent);
             go.transform.localPosition = btnTemplete.localPosition;
             go.transform.localScale = btnTemplete.localScale;
@@ -240,7 +240,7 @@ public class PanelSelectHero : PanelPlayModelBase
             return;
         }
 
-        GameObject go = GameObject.Instantiate(skillPrefab) as GameObject;
+        GameObject go = GameObject.Instantiate(skillPrefab);
         go.transform.SetParent(skillPrefab.transform.parent);
         go.transform.localScale = Vector3.one;
         ExtendFuncHelper.TrySetActive(go, true);

@@ -245,7 +245,7 @@ public class PanelWatch : BasePanel
 
     void SetSkillCd(p_fight_skill_cd data)
     {
-        SetSkillCD(data.id, (int)data.cd_time);
+        SetSkillCD(data.id, data.cd_time);
     }
 
     private void btnHideClick(GameObject target, PointerEventData eventData)

@@ -60,12 +60,12 @@ public class QualityManager
     {
         // Unity expects one entry per layer (32); any layer left at 0 falls back to farClipPlane.
         float[] cullArr = new float[32];
-        cullArr[(int)RDefine.SkyBox] = mQualityLine.CullDisSkyBox;
-        cullArr[(int)RDefine.Building] = mQualityLine.CullDisBuilding;
-        cullArr[(int)RDefine.Player] = mQualityLine.CullDisPlayer;
-        cullArr[(int)RDefine.SelfPlayerHide] = mQualityLine.CullDisPlayer;
-        cullArr[(int)RDefine.BattleEff] = mQualityLine.CullDisBattleEffect;
-        cullArr[(int)RDefine.SceneEffect] = mQualityLine.CullDisSceneEffect;
+        cullArr[RDefine.SkyBox] = mQualityLine.CullDisSkyBox;
+        cullArr[RDefine.Building] = mQualityLine.CullDisBuilding;
+        cullArr[RDefine.Player] = mQualityLine.CullDisPlayer;
+        cullArr[RDefine.SelfPlayerHide] = mQualityLine.CullDisPlayer;
+        cullArr[RDefine.BattleEff] = mQualityLine.CullDisBattleEffect;
+        cullArr[RDefine.SceneEffect] = mQualityLine.CullDisSceneEffect;
 
         camera.layerCullDistances = cullArr;
         camera.farClipPlane = mQualityLine.CullDisFar;

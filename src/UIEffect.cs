@@ -113,7 +113,7 @@ public class UIEffect
                 if (effect.m_isDestroy || prefab == null || target == null)
                     return;
 
-                effect.m_goEffect = UnityEngine.Object.Instantiate(prefab) as GameObject;
+                effect.m_goEffect = UnityEngine.Object.Instantiate(prefab);
                 if (effect.m_goEffect == null)
 					return;
                 

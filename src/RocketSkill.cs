@@ -248,7 +248,7 @@ public class RocketSkill : SkillBase
             firePos = startpos,
             fireDir = dirParam.fireDir,
             missleIndex = mLastBulletModelIndex,
-            skillId = (int)Skillid,
+            skillId = Skillid,
             speedDir = speedDir
 
         };

@@ -466,7 +466,7 @@ public static class UIManager
 
 		m_curContentPanel = m_dicPanel[panelName];
 
-		var baseCreateView = (BasePanel)m_dicPanel[panelName];
+		var baseCreateView = m_dicPanel[panelName];
 		baseCreateView.SetParams(@params);
 		baseCreateView.ShowPanel(m_contentLayer, false, null, 0.75f, false, tweenAlpha);
 		return baseCreateView;

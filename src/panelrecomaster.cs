@@ -48,7 +48,7 @@ public class PanelRecoMaster : BasePanel
 		private void SendApply(GameObject target, PointerEventData data){
 			// Stores the player id in the panel's static m_index; changeView later uses it to find
 			// the row to mark as applied.
-			m_index = (long)m_id;
+			m_index = m_id;
 		}
 
 

@@ -53,9 +53,9 @@ class tos_player_log_misc : tos_base
     /// </summary>
     public override void Save(BinaryWriter bw)
     {
-        bw.Write((Int32)this.log_typ);
-        bw.Write((Int32)this.log_n1);
-        bw.Write((Int32)this.log_n2);
+        bw.Write(this.log_typ);
+        bw.Write(this.log_n1);
+        bw.Write(this.log_n2);
         // SaveString is handed the fields as they stand, so whatever it does with null strings
         // applies here too.
         SaveString(bw, this.log_s1);

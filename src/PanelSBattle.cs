@@ -985,8 +985,8 @@ public partial class PanelSBattle : BasePanel
 			if (m_goFps.activeSelf)
 			{
 				int lastFps = Driver.LastFps;
-				string text = (lastFps >= 25) ? "#FFFFFF" : "#FF0000";
-				m_txtFps.text = $"<color='{text}'>FPS:{lastFps}</color>  Ping:{_PingTxt(NetLayer.netWorkDelay)}/{_PingTxt(NetLayer.netWorkDelayBattle)}/{_PingTxt(NetLayer.netWorkDelayActorHandle)}";
+				string fpsColor = (lastFps >= 25) ? "#FFFFFF" : "#FF0000";
+				m_txtFps.text = $"<color='{fpsColor}'>FPS:{lastFps}</color>  Ping:{_PingTxt(NetLayer.netWorkDelay)}/{_PingTxt(NetLayer.netWorkDelayBattle)}/{_PingTxt(NetLayer.netWorkDelayActorHandle)}";
 				m_mem.text = "mem:" + UnityEngine.Profiler.GetTotalAllocatedMemory() / 1000000;
 				m_memuse.text = "menleft:" + Util.GetFreeMemory();
 			}
@@ -1021,8 +1021,8 @@ public partial class PanelSBattle : BasePanel
 	private string _PingTxt(int val)
 	{
 		// In the debug text, exactly 100 is green but 200 is red, unlike the ping bar.
-		string text = ((val > 100 && val < 200) ? "#FFA500" : ((val >= 200) ? "#FF0000" : "#00FF00"));
-		return $"<color='{text}'>{val}</color>";
+		string color = ((val > 100 && val < 200) ? "#FFA500" : ((val >= 200) ? "#FF0000" : "#00FF00"));
+		return $"<color='{color}'>{val}</color>";
 	}
 
 	private void OnChatEditEnd(string s)
@@ -1145,17 +1145,17 @@ public partial class PanelSBattle : BasePanel
 		{
 			return;
 		}
-		bool flag = false;
+		bool hasExpired = false;
 		for (int i = 0; i < m_dataGridChat.Data.Length; i++)
 		{
 			BattleChat.BattleChatItemData panelChatItemData = (BattleChat.BattleChatItemData)m_dataGridChat.Data[i];
 			if (panelChatItemData != null && Time.realtimeSinceStartup - panelChatItemData.message.createTime > DELAY_REMOVE_CHAT_MSG)
 			{
-				flag = true;
+				hasExpired = true;
 				break;
 			}
 		}
-		if (flag)
+		if (hasExpired)
 		{
 			refreshChat();
 		}
@@ -1504,7 +1504,7 @@ public partial class PanelSBattle : BasePanel
 		}
 		float battleParam = GlobalBattleParams.singleton.GetBattleParam("Sensity");
 		GlobalBattleParams.singleton.GetBattleParam("AimAccTimes");
-		bool flag = false;
+		bool heroReady = false;
 		if (global::졶.WorldManager.singleton.IsWatch())
 		{
 			if (WatchManager.singleton.watchInputCtrl == null)
@@ -1522,8 +1522,8 @@ public partial class PanelSBattle : BasePanel
 		}
 		else
 		{
-			flag = (HeroMain.singleton != null && HeroMain.singleton.heroCtrl != null && HeroMain.singleton.modelUnit.modelLoaded);
-			if (!flag)
+			heroReady = (HeroMain.singleton != null && HeroMain.singleton.heroCtrl != null && HeroMain.singleton.modelUnit.modelLoaded);
+			if (!heroReady)
 			{
 				return;
 			}
@@ -1534,7 +1534,7 @@ public partial class PanelSBattle : BasePanel
 			Logger.Error("allTouch");
 			return;
 		}
-		if (touchs.Count > 0 && flag)
+		if (touchs.Count > 0 && heroReady)
 		{
 			HeroMain.singleton.SetLastAction(ActionType.TOUCH);
 		}
@@ -1584,7 +1584,7 @@ public partial class PanelSBattle : BasePanel
 				{
 					// While looking around is forbidden, touches on the right half are ignored and
 					// no aim finger is assigned.
-					if (flag && HeroMain.singleton.ForbidLookAround)
+					if (heroReady && HeroMain.singleton.ForbidLookAround)
 					{
 						continue;
 					}
@@ -1594,9 +1594,9 @@ public partial class PanelSBattle : BasePanel
 					{
 						m_iAimFingerId = myTouch.fingerId;
 						m_touchRotationSmooth.TouchBegan(myTouch.position);
-						if (GlobalBattleParams.singleton.GetBattleParam("Fire") == 0f && (!flag || HeroMain.singleton != null) && obj == null && m_needMoveAimImage)
+						if (GlobalBattleParams.singleton.GetBattleParam("Fire") == 0f && (!heroReady || HeroMain.singleton != null) && obj == null && m_needMoveAimImage)
 						{
-							if (flag && HeroMain.singleton.ForbidLookLeftRight)
+							if (heroReady && HeroMain.singleton.ForbidLookLeftRight)
 							{
 								localPoint.x = 0f;
 							}
@@ -1622,10 +1622,10 @@ public partial class PanelSBattle : BasePanel
 					SetJoyPos(localPoint2);
 					GameDispatcher.Dispatch("input_move", true);
 				}
-				else if (myTouch.fingerId == m_iAimFingerId && (!flag || !HeroMain.singleton.ForbidLookAround))
+				else if (myTouch.fingerId == m_iAimFingerId && (!heroReady || !HeroMain.singleton.ForbidLookAround))
 				{
 					m_touchRotationSmooth.TouchMove(myTouch, battleParam);
-					if (flag)
+					if (heroReady)
 					{
 						HeroMain.singleton.heroCtrl.TouchLookRotate(m_touchRotationSmooth.PitchAdd, m_touchRotationSmooth.YawAdd);
 					}
@@ -1637,7 +1637,7 @@ public partial class PanelSBattle : BasePanel
 					// buttons or within 10 units of the edges.
 					if (!IsInJoyArea(vec) && IsInShootArea(localPoint) && GlobalBattleParams.singleton.GetBattleParam("Fire") == 0f)
 					{
-						if (flag && HeroMain.singleton.ForbidLookLeftRight)
+						if (heroReady && HeroMain.singleton.ForbidLookLeftRight)
 						{
 							localPoint.x = 0f;
 						}
@@ -2070,7 +2070,7 @@ public partial class PanelSBattle : BasePanel
 		List<LifeInfo> lifeInfo = HeroMain.singleton.heroData.lifeInfo;
 		// The total assumes lifeInfo has exactly five entries; both HP lists were sized to five in
 		// InitRoleInfoUI.
-		float num = lifeInfo[0].life_max + lifeInfo[1].life_max + lifeInfo[2].life_max + lifeInfo[3].life_max + lifeInfo[4].life_max;
+		float maxHp = lifeInfo[0].life_max + lifeInfo[1].life_max + lifeInfo[2].life_max + lifeInfo[3].life_max + lifeInfo[4].life_max;
 		float totalHp = 0f;
 		for (int i = 0; i < 5; i++)
 		{
@@ -2078,11 +2078,11 @@ public partial class PanelSBattle : BasePanel
 			m_ChangeHpList[i] = lifeInfo[i].life;
 			totalHp += m_CurHpList[i];
 		}
-		SetHpInfo(num, m_CurHpList[0], m_CurHpList[1], m_CurHpList[2], m_CurHpList[3], m_CurHpList[4]);
-		SetBarProgress(m_CurHpList[0], m_CurHpList[1], m_CurHpList[2], m_CurHpList[3], m_CurHpList[4], num);
+		SetHpInfo(maxHp, m_CurHpList[0], m_CurHpList[1], m_CurHpList[2], m_CurHpList[3], m_CurHpList[4]);
+		SetBarProgress(m_CurHpList[0], m_CurHpList[1], m_CurHpList[2], m_CurHpList[3], m_CurHpList[4], maxHp);
 		// This runs after the six-argument SetHpInfo so that the text shows the actual sum rather
 		// than the value the overload computed.
-		SetHpInfo(totalHp, num);
+		SetHpInfo(totalHp, maxHp);
 	}
 
 	private void SetHpInfo(float totalHp, float whiteHp, float yellowHp, float addyellowHp, float blueHp, float unknownHp)
@@ -2178,12 +2178,12 @@ public partial class PanelSBattle : BasePanel
 
 	private float GetChangeHp()
 	{
-		float num = 0f;
+		float change = 0f;
 		for (int i = 0; i < 5; i++)
 		{
-			num += Math.Abs(m_ChangeHpList[i] - m_CurHpList[i]);
+			change += Math.Abs(m_ChangeHpList[i] - m_CurHpList[i]);
 		}
-		return num;
+		return change;
 	}
 
 	private void OnUpdate()
@@ -2195,121 +2195,121 @@ public partial class PanelSBattle : BasePanel
 		m_HpChangeTime += Time.deltaTime;
 		// The step grows with elapsed time and reaches the full delta after 0.1 s. Example: a
 		// delta of -50 with 0.05 s elapsed moves 25 points this frame.
-		float num = Mathf.Abs(m_ChangeHpDelta) * Mathf.Min(m_HpChangeTime / 0.1f, 1f);
-		bool flag = false;
+		float step = Mathf.Abs(m_ChangeHpDelta) * Mathf.Min(m_HpChangeTime / 0.1f, 1f);
+		bool layerMoved = false;
 		// Healing fills layers in the order 0, 2, 1, 3, 4. Only one layer moves per frame, and any
 		// leftover from layer 0 is carried into the next layer.
 		if (m_ChangeHpDelta > 0f)
 		{
 			if (m_ChangeHpList[0] != m_CurHpList[0])
 			{
-				flag = true;
-				m_CurHpList[0] = m_CurHpList[0] + num;
+				layerMoved = true;
+				m_CurHpList[0] = m_CurHpList[0] + step;
 				if (m_CurHpList[0] > m_ChangeHpList[0])
 				{
-					flag = false;
-					num = m_CurHpList[0] - m_ChangeHpList[0];
+					layerMoved = false;
+					step = m_CurHpList[0] - m_ChangeHpList[0];
 					m_CurHpList[0] = m_ChangeHpList[0];
 				}
 			}
-			if (m_ChangeHpList[2] != m_CurHpList[2] && !flag)
+			if (m_ChangeHpList[2] != m_CurHpList[2] && !layerMoved)
 			{
-				flag = true;
-				m_CurHpList[2] = m_CurHpList[2] + num;
+				layerMoved = true;
+				m_CurHpList[2] = m_CurHpList[2] + step;
 				if (m_CurHpList[2] > m_ChangeHpList[2])
 				{
 					m_CurHpList[2] = m_ChangeHpList[2];
 				}
 			}
-			if (m_ChangeHpList[1] != m_CurHpList[1] && !flag)
+			if (m_ChangeHpList[1] != m_CurHpList[1] && !layerMoved)
 			{
-				flag = true;
-				m_CurHpList[1] = m_CurHpList[1] + num;
+				layerMoved = true;
+				m_CurHpList[1] = m_CurHpList[1] + step;
 				if (m_CurHpList[1] > m_ChangeHpList[1])
 				{
-					flag = false;
+					layerMoved = false;
 					m_CurHpList[1] = m_ChangeHpList[1];
 				}
 			}
-			if (m_ChangeHpList[3] != m_CurHpList[3] && !flag)
+			if (m_ChangeHpList[3] != m_CurHpList[3] && !layerMoved)
 			{
-				flag = true;
-				m_CurHpList[3] = m_CurHpList[3] + num;
+				layerMoved = true;
+				m_CurHpList[3] = m_CurHpList[3] + step;
 				if (m_CurHpList[3] > m_ChangeHpList[3])
 				{
-					flag = false;
+					layerMoved = false;
 					m_CurHpList[3] = m_ChangeHpList[3];
 				}
 			}
-			if (m_ChangeHpList[4] != m_CurHpList[4] && !flag)
+			if (m_ChangeHpList[4] != m_CurHpList[4] && !layerMoved)
 			{
-				flag = true;
-				m_CurHpList[4] = m_CurHpList[4] + num;
+				layerMoved = true;
+				m_CurHpList[4] = m_CurHpList[4] + step;
 				if (m_CurHpList[4] > m_ChangeHpList[4])
 				{
-					flag = false;
+					layerMoved = false;
 					m_CurHpList[4] = m_ChangeHpList[4];
 				}
 			}
 			// When no layer moved this frame, every layer has reached its target and the animation
 			// stops.
-			if (!flag)
+			if (!layerMoved)
 			{
 				m_ChangeHpDelta = 0f;
 			}
 		}
 		else if (m_ChangeHpDelta < 0f)
 		{
-			if (m_ChangeHpList[1] != m_CurHpList[1] && !flag)
+			if (m_ChangeHpList[1] != m_CurHpList[1] && !layerMoved)
 			{
-				flag = true;
-				m_CurHpList[1] = m_CurHpList[1] - num;
+				layerMoved = true;
+				m_CurHpList[1] = m_CurHpList[1] - step;
 				if (m_CurHpList[1] < m_ChangeHpList[1])
 				{
-					flag = false;
-					num = m_ChangeHpList[1] - m_CurHpList[1];
+					layerMoved = false;
+					step = m_ChangeHpList[1] - m_CurHpList[1];
 					m_CurHpList[1] = m_ChangeHpList[1];
 				}
 			}
-			if (m_ChangeHpList[2] != m_CurHpList[2] && !flag)
+			if (m_ChangeHpList[2] != m_CurHpList[2] && !layerMoved)
 			{
-				flag = true;
-				m_CurHpList[2] = m_CurHpList[2] - num;
+				layerMoved = true;
+				m_CurHpList[2] = m_CurHpList[2] - step;
 				if (m_CurHpList[2] < m_ChangeHpList[2])
 				{
-					flag = false;
-					num = m_ChangeHpList[2] - m_CurHpList[2];
+					layerMoved = false;
+					step = m_ChangeHpList[2] - m_CurHpList[2];
 					m_CurHpList[2] = m_ChangeHpList[2];
 				}
 			}
-			if (m_ChangeHpList[0] != m_CurHpList[0] && !flag)
+			if (m_ChangeHpList[0] != m_CurHpList[0] && !layerMoved)
 			{
-				flag = true;
-				m_CurHpList[0] = m_CurHpList[0] - num;
+				layerMoved = true;
+				m_CurHpList[0] = m_CurHpList[0] - step;
 				if (m_CurHpList[0] < m_ChangeHpList[0])
 				{
 					m_CurHpList[0] = m_ChangeHpList[0];
 				}
 			}
-			if (m_ChangeHpList[3] != m_CurHpList[3] && !flag)
+			if (m_ChangeHpList[3] != m_CurHpList[3] && !layerMoved)
 			{
-				flag = true;
-				m_CurHpList[3] = m_CurHpList[3] - num;
+				layerMoved = true;
+				m_CurHpList[3] = m_CurHpList[3] - step;
 				if (m_CurHpList[3] < m_ChangeHpList[3])
 				{
 					m_CurHpList[3] = m_ChangeHpList[3];
 				}
 			}
-			if (m_ChangeHpList[4] != m_CurHpList[4] && !flag)
+			if (m_ChangeHpList[4] != m_CurHpList[4] && !layerMoved)
 			{
-				flag = true;
-				m_CurHpList[4] = m_CurHpList[4] - num;
+				layerMoved = true;
+				m_CurHpList[4] = m_CurHpList[4] - step;
 				if (m_CurHpList[4] < m_ChangeHpList[4])
 				{
 					m_CurHpList[4] = m_ChangeHpList[4];
 				}
 			}
-			if (!flag)
+			if (!layerMoved)
 			{
 				m_ChangeHpDelta = 0f;
 			}
@@ -2489,7 +2489,7 @@ public partial class PanelSBattle : BasePanel
 		// The saved layout is URL-escaped. If it fails to parse, the key is deleted and the
 		// defaults are used, so a bad value does not fail again on the next start.
 		string @string = PlayerPrefs.GetString(SAVE_BATTLE_UI_POS_KEY, "");
-		bool flag = false;
+		bool loadFailed = false;
 		if (@string != "")
 		{
 			try
@@ -2498,11 +2498,11 @@ public partial class PanelSBattle : BasePanel
 			}
 			catch
 			{
-				flag = true;
+				loadFailed = true;
 				PlayerPrefs.DeleteKey(SAVE_BATTLE_UI_POS_KEY);
 			}
 		}
-		if (flag || @string == "")
+		if (loadFailed || @string == "")
 		{
 			scriptableObject.Load(m_defaultControlPosInfo);
 		}
@@ -2969,10 +2969,10 @@ public partial class PanelSBattle : BasePanel
 
 	private void UpdateHitInfoState(bool isHead, int bulletId, float dis, float chargeTime)
 	{
-		int num = GameUtil.CaculateDamage(isHead, bulletId, dis, chargeTime);
-		if (num > 0)
+		int damage = GameUtil.CaculateDamage(isHead, bulletId, dis, chargeTime);
+		if (damage > 0)
 		{
-			ShowHitInfoState(isHead, bulletId, num);
+			ShowHitInfoState(isHead, bulletId, damage);
 		}
 	}
 
@@ -3425,12 +3425,12 @@ public partial class PanelSBattle : BasePanel
 		}
 		// Index 0 is never reclaimed here; it is finished by SetFinish and returned through the
 		// RecoveryKillInfo callback.
-		for (int num = m_showKillInfoList.Count - 1; num > 0; num--)
+		for (int i = m_showKillInfoList.Count - 1; i > 0; i--)
 		{
-			if (m_showKillInfoList[num].IsComplete)
+			if (m_showKillInfoList[i].IsComplete)
 			{
-				KillInfo item = m_showKillInfoList[num];
-				m_showKillInfoList.RemoveAt(num);
+				KillInfo item = m_showKillInfoList[i];
+				m_showKillInfoList.RemoveAt(i);
 				m_killInfoList.Add(item);
 			}
 		}
@@ -3572,12 +3572,12 @@ public partial class PanelSBattle : BasePanel
 					int nearestHarm = beAttckHarmList[i].nearestHarm;
 					// Share of the victim's maximum life taken by the nearest hit, capped at 100.
 					// Example: 180 harm on 200 max life gives 90.
-					int num = 100 * nearestHarm / heroBase.heroData.MaxLife;
-					if (num > 100)
+					int harmPercent = 100 * nearestHarm / heroBase.heroData.MaxLife;
+					if (harmPercent > 100)
 					{
-						num = 100;
+						harmPercent = 100;
 					}
-					string item = $"Killed <color=#f64440>{heroBase.heroData.mRoleData.name}</color> {num}";
+					string item = $"Killed <color=#f64440>{heroBase.heroData.mRoleData.name}</color> {harmPercent}";
 					contributeStringList.Add(item);
 					m_selfKillName.Add(heroBase.heroData.mRoleData.name);
 					if (Time.timeSinceLevelLoad - lastUpdateContributeInfoTime >= 1f)
@@ -4448,8 +4448,8 @@ public partial class PanelSBattle : BasePanel
 		}
 		// Markers are pooled. Extra markers are hidden, and new ones are cloned only when there
 		// are more targets than markers.
-		int num = Mathf.Max(posList.Count, m_canHitCatchGo.Count);
-		for (int i = 0; i < num; i++)
+		int count = Mathf.Max(posList.Count, m_canHitCatchGo.Count);
+		for (int i = 0; i < count; i++)
 		{
 			if (i > posList.Count - 1)
 			{

@@ -405,7 +405,7 @@ public abstract class SBulletBase
 		if (isHeroMain && (param.isTerrain || param.secondaryLayer == 1 || param.terrain != null))
 		{
 			List<p_hitg_info_toc> list = new List<p_hitg_info_toc>();
-			HeroBase heroBase2 = null;
+			HeroBase directTarget = null;
 			int tipBodyPart = 0;
 			// A direct collision takes precedence over the terrain collider when both exist.
 			Collider collider = ((param.collision != null) ? param.collision.collider : param.terrain);
@@ -413,12 +413,12 @@ public abstract class SBulletBase
 			{
 				Collider collider2 = collider;
 				int instanceID2 = collider2.transform.root.gameObject.GetInstanceID();
-				heroBase2 = global::졶.WorldManager.singleton.GetHeroByHash(instanceID2);
-				if (heroBase2 != null)
+				directTarget = global::졶.WorldManager.singleton.GetHeroByHash(instanceID2);
+				if (directTarget != null)
 				{
-					int id = heroBase2.id;
+					int id = directTarget.id;
 					int bodyPartId = HeroBase.GetBodyPartID(collider2.name);
-					foreach (Servant value in heroBase2.servants.Values)
+					foreach (Servant value in directTarget.servants.Values)
 					{
 						if (value is ServantZarya)
 						{
@@ -427,7 +427,7 @@ public abstract class SBulletBase
 								id = value.id,
 								pos = vector,
 								bodyPart = 2,
-								timeStamp = heroBase2.lastRecvUDPTime
+								timeStamp = directTarget.lastRecvUDPTime
 							};
 							list.Add(item);
 							// A Zarya servant on the target is reported as its own body-hit entry.
@@ -438,9 +438,9 @@ public abstract class SBulletBase
 					// so the range search below is skipped.
 					if (bodyPartId == 4)
 					{
-						if (heroBase2.GetServant(0) != null)
+						if (directTarget.GetServant(0) != null)
 						{
-							id = heroBase2.GetServant(0).id;
+							id = directTarget.GetServant(0).id;
 						}
 						tipBodyPart = 4;
 					}
@@ -452,7 +452,7 @@ public abstract class SBulletBase
 						id = id,
 						pos = vector,
 						bodyPart = bodyPartId,
-						timeStamp = heroBase2.lastRecvUDPTime
+						timeStamp = directTarget.lastRecvUDPTime
 					};
 					list.Add(item2);
 					bodyPartId = HeroBase.GetBodyPartID(collider2.name);
@@ -464,31 +464,31 @@ public abstract class SBulletBase
 			}
 			else
 			{
-				List<HeroBase> enemiesInRange = global::졶.WorldManager.singleton.GetEnemiesInRange(vector, bulletCfg.DamageMinDis, bulletCfg.HurtSelf, bulletCfg.DamageTarget, heroBase2, bulletCfg.PenetrateWall != 0);
+				List<HeroBase> enemiesInRange = global::졶.WorldManager.singleton.GetEnemiesInRange(vector, bulletCfg.DamageMinDis, bulletCfg.HurtSelf, bulletCfg.DamageTarget, directTarget, bulletCfg.PenetrateWall != 0);
 				for (int j = 0; j < enemiesInRange.Count; j++)
 				{
-					HeroBase heroBase3 = enemiesInRange[j];
-					Vector3 vector2 = heroBase3.position;
+					HeroBase enemy = enemiesInRange[j];
+					Vector3 hitPos = enemy.position;
 					// Clamps the reported hit height into the target's vertical span. Example:
 					// with a blast at y=5 and a target at y=0 with height 2, y=2 is reported.
-					if (vector.y > heroBase3.position.y + heroBase3.modelUnit.height)
+					if (vector.y > enemy.position.y + enemy.modelUnit.height)
 					{
-						vector2.y = heroBase3.position.y + heroBase3.modelUnit.height;
+						hitPos.y = enemy.position.y + enemy.modelUnit.height;
 					}
-					else if (vector.y < heroBase3.position.y)
+					else if (vector.y < enemy.position.y)
 					{
-						vector2.y = heroBase3.position.y;
+						hitPos.y = enemy.position.y;
 					}
 					else
 					{
-						vector2.y = vector.y;
+						hitPos.y = vector.y;
 					}
 					p_hitg_info_toc item3 = new p_hitg_info_toc
 					{
-						id = heroBase3.id,
-						pos = vector2,
+						id = enemy.id,
+						pos = hitPos,
 						bodyPart = 2,
-						timeStamp = heroBase3.lastRecvUDPTime
+						timeStamp = enemy.lastRecvUDPTime
 					};
 					list.Add(item3);
 					tipBodyPart = 2;
@@ -496,10 +496,10 @@ public abstract class SBulletBase
 			}
 			// Hit tips are shown only when there was a direct target, using the distance from the
 			// bullet to that target.
-			if (list.Count > 0 && heroBase2 != null)
+			if (list.Count > 0 && directTarget != null)
 			{
-				float dist = Vector3.Distance(position, heroBase2.position);
-				GameUtil.ShowHitTipsAndSound(bulletMgr.hero, tipBodyPart, bulletCfg.ID, dist, 0f, heroBase2);
+				float dist = Vector3.Distance(position, directTarget.position);
+				GameUtil.ShowHitTipsAndSound(bulletMgr.hero, tipBodyPart, bulletCfg.ID, dist, 0f, directTarget);
 			}
 			NetManager.Send(new tos_fight_fireg
 			{

@@ -1370,11 +1370,11 @@ public partial class PanelSBattle : BasePanel
 		m_joystickMoveType = 0.2f;
 		RectTransform component = m_goJoyback.GetComponent<RectTransform>();
 		Vector2 sizeDelta = component.sizeDelta;
-		RectTransform component2 = m_goJoystick.GetComponent<RectTransform>();
+		RectTransform stickRect = m_goJoystick.GetComponent<RectTransform>();
 		m_fMaxJoyDis = sizeDelta.x * 0.5f;
 		m_fMaxJoyDisPow = Mathf.Pow(m_fMaxJoyDis, 2f);
 		m_fSlowJoyDisPow = Mathf.Pow(m_fMaxJoyDis * 0.7f, 2f);
-		m_kOrigStickPos = component2.anchoredPosition;
+		m_kOrigStickPos = stickRect.anchoredPosition;
 		m_goReload = m_tran.FindChild("ReloadBullet").gameObject;
 		m_goJump = m_tran.FindChild("Jump").gameObject;
 		m_goJumpLeft = m_tran.FindChild("JumpLeft").gameObject;
@@ -2656,12 +2656,12 @@ public partial class PanelSBattle : BasePanel
 		}
 		HeroBase heroBase = heros[attackId];
 		Transform transform = HeroMain.singleton.modelUnit.transform;
-		Transform transform2 = heroBase.modelUnit.transform;
-		attackerPos = transform2.position;
+		Transform attackerTransform = heroBase.modelUnit.transform;
+		attackerPos = attackerTransform.position;
 		lastBeHitPos = transform.position;
 		lastMainDir = transform.forward;
 		Vector3 forward = transform.forward;
-		Vector3 normalized = (transform2.position - transform.position).normalized;
+		Vector3 normalized = (attackerTransform.position - transform.position).normalized;
 		// The angle is mapped so that 0 means the attacker is straight behind and ±180 means
 		// straight ahead; the sign of the cross product gives the side.
 		float degree = Vector3.Angle(forward, normalized) - 180f;
@@ -4472,16 +4472,16 @@ public partial class PanelSBattle : BasePanel
 				gameObject.GetComponent<Animator>().PlayInFixedTime("", -1);
 				continue;
 			}
-			GameObject gameObject2 = m_canHitCatchGo[i];
-			if (!gameObject2.activeSelf)
+			GameObject marker = m_canHitCatchGo[i];
+			if (!marker.activeSelf)
 			{
-				gameObject2.GetComponent<Animator>().PlayInFixedTime("", -1);
+				marker.GetComponent<Animator>().PlayInFixedTime("", -1);
 			}
-			gameObject2.TrySetActive(true);
-			Vector3 position2 = CameraManager.singleton.WorldToScreenPoint(posList[i]);
-			position2 = UIManager.m_uiCamera.ScreenToWorldPoint(position2);
-			position2.z = 0f;
-			gameObject2.transform.position = position2;
+			marker.TrySetActive(true);
+			Vector3 markerPos = CameraManager.singleton.WorldToScreenPoint(posList[i]);
+			markerPos = UIManager.m_uiCamera.ScreenToWorldPoint(markerPos);
+			markerPos.z = 0f;
+			marker.transform.position = markerPos;
 		}
 	}
 
@@ -4515,9 +4515,9 @@ public partial class PanelSBattle : BasePanel
 		else if (value == null)
 		{
 			Transform parent = (!string.IsNullOrEmpty(path)) ? m_tran.Find(path) : m_tran;
-			UIEffect value2 = UIEffect.ShowEffect(parent, effectName, false);
-			m_skillEffectDic.Add(skillBase, value2);
-			value2.Play();
+			UIEffect effect = UIEffect.ShowEffect(parent, effectName, false);
+			m_skillEffectDic.Add(skillBase, effect);
+			effect.Play();
 		}
 		else
 		{

@@ -3060,8 +3060,7 @@ public partial class PanelSBattle : BasePanel
 				size = x;
 			}, 0f, 0.083f).OnComplete(delegate
 			{
-				Image[] array2 = hitImage;
-				foreach (Image image in array2)
+				foreach (Image image in hitImage)
 				{
 					ExtendFuncHelper.SetSprite(image, ResourceManager.LoadSprite("Battle2", imageSrc));
 					image.SetNativeSize();
@@ -3168,8 +3167,7 @@ public partial class PanelSBattle : BasePanel
 				size = x;
 			}, 0f, 0.083f).OnComplete(delegate
 			{
-				Image[] array2 = hitImage;
-				foreach (Image image in array2)
+				foreach (Image image in hitImage)
 				{
 					ExtendFuncHelper.SetSprite(image, ResourceManager.LoadSprite("Battle2", imageSrc));
 					image.SetNativeSize();

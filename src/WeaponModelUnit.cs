@@ -275,21 +275,21 @@ public class WeaponModelUnit
         action.Invoke(_configWeapon.Bullet1);
         action.Invoke(_configWeapon.Bullet2);
         var hero = _heroModelUnit.hero;
-        List<int> list2 = new List<int>();
-        list2.Add(hero.heroCfg.Skill1);
-        list2.Add(hero.heroCfg.Skill2);
-        list2.Add(hero.heroCfg.Skill3);
-        list2.Add(hero.heroCfg.Skill4);
-        list2.Add(hero.heroCfg.Skill5);
-        list2.Add(hero.heroCfg.Skill6);
+        List<int> skillIds = new List<int>();
+        skillIds.Add(hero.heroCfg.Skill1);
+        skillIds.Add(hero.heroCfg.Skill2);
+        skillIds.Add(hero.heroCfg.Skill3);
+        skillIds.Add(hero.heroCfg.Skill4);
+        skillIds.Add(hero.heroCfg.Skill5);
+        skillIds.Add(hero.heroCfg.Skill6);
         // Skill CfgParms look like "key|value;bulletId|123"; only well-formed "bulletId|int" pairs
         // add slots.
-        list2.Add(hero.heroCfg.SkillPassive);
+        skillIds.Add(hero.heroCfg.SkillPassive);
         int i2 = 0;
-        int count = list2.Count;
+        int count = skillIds.Count;
         while (i2 < count)
         {
-            int id = list2[i2];
+            int id = skillIds[i2];
             TDSSKillInfo line = SGlobalConfig.skill.GetLine(id);
             if (line != null && !string.IsNullOrEmpty(line.CfgParms) && line.CfgParms.Contains("bulletId"))
             {
@@ -304,16 +304,16 @@ public class WeaponModelUnit
                     string text = array[i3];
                     if (!string.IsNullOrEmpty(text))
                     {
-                        string[] array2 = text.Split(new char[]
+                        string[] pair = text.Split(new char[]
                         {
                             '|'
                         });
-                        if (array2.Length == 2 && array2[0] == "bulletId")
+                        if (pair.Length == 2 && pair[0] == "bulletId")
                         {
-                            int id2 = 0;
-                            if (int.TryParse(array2[1], out id2))
+                            int bulletId = 0;
+                            if (int.TryParse(pair[1], out bulletId))
                             {
-                                action(id2);
+                                action(bulletId);
                             }
                         }
                     }

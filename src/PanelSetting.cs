@@ -196,25 +196,25 @@ public class PanelSetting : BasePanel
 
 	void OnClickQuitBattle(GameObject target, PointerEventData eventData)
 	{
-		string str = Lanratix.FightManager.Instance.battle_info.channel_type == "match" ? "You will be deducted double Score if you quit midway. Do you want to quit now?" : "You won't be able to get any reward if you quit midway. Do you want to quit now?";
-		string str2 = "Quit";
-		string str3 = "Back";
+		string message = Lanratix.FightManager.Instance.battle_info.channel_type == "match" ? "You will be deducted double Score if you quit midway. Do you want to quit now?" : "You won't be able to get any reward if you quit midway. Do you want to quit now?";
+		string okLabel = "Quit";
+		string cancelLabel = "Back";
 		// The plain prompt covers a dead player, a missing battle state, or state 0.
 		if ((HeroMain.singleton != null && !HeroMain.singleton.heroData.alive) || Lanratix.FightManager.Instance.battle_state == null || Lanratix.FightManager.Instance.battle_state.state == 0)
 		{
-			str = "Confirm to quit?";
-			str2 = "Quit";
-			str3 = "Cancel";
+			message = "Confirm to quit?";
+			okLabel = "Quit";
+			cancelLabel = "Cancel";
 		}
 		// Ranked fights are found by the fight type containing "rank"; this wording replaces
 		// either earlier choice.
 		if (!(HeroMain.singleton != null && !HeroMain.singleton.heroData.alive) && global::졶.WorldManager.singleton.GetFightType().Contains("rank"))
 		{
-			str = "Tons of Ladder Score will be deducted if you withdraw from Ladder Match midway. Continue?";
-			str2 = "Quit";
-			str3 = "Back";
+			message = "Tons of Ladder Score will be deducted if you withdraw from Ladder Match midway. Continue?";
+			okLabel = "Quit";
+			cancelLabel = "Back";
 		}
-		UIManager.ShowTipPanel(str, delegate ()
+		UIManager.ShowTipPanel(message, delegate ()
 		{
 			// Leave is sent to the server before the local panels close.
 			tos_fight_leave pro = new tos_fight_leave();
@@ -224,7 +224,7 @@ public class PanelSetting : BasePanel
 		}, delegate ()
 		{
 			OnClickBackBattle(target, eventData);
-		}, false, true, str2, str3);
+		}, false, true, okLabel, cancelLabel);
 	}
 
 	public void OnClickBackBattle(GameObject target, PointerEventData eventData)

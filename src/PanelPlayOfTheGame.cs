@@ -74,29 +74,29 @@ public class PanelPlayOfTheGame : BasePanel
         // animation.
         if (m_params != null && m_params.Length >= 6)
         {
-            string str1 = m_params[0] as string;
-            string str2 = m_params[1] as string;
+            string playerName = m_params[0] as string;
+            string heroName = m_params[1] as string;
             ConfigItemHeroSkinLine heroSkinLine = m_params[2] as ConfigItemHeroSkinLine;
             ConfigItemWeaponSkinLine weaponSkinLine = m_params[3] as ConfigItemWeaponSkinLine;
-            string str3 = m_params[4] as string;
-            string str4 = m_params[5] as string;
+            string highlightType = m_params[4] as string;
+            string labelText = m_params[5] as string;
 
-            m_interludePlayerName.text = str1;
-            m_interludeHeroName.text = str2;
+            m_interludePlayerName.text = playerName;
+            m_interludeHeroName.text = heroName;
             string typeString = "";
             // Only "hit" and "help" produce a title; any other type leaves the title empty.
-            if (str3 == "hit")
+            if (highlightType == "hit")
             {         
                 typeString = "Marksman ";
             }
-            else if (str3 == "help")
+            else if (highlightType == "help")
             {             
                 typeString = "Savior";
             }
             m_interludeTitle.text = typeString;
-            m_replayPlayerName.text = str1;
-            m_replayHeroName.text = str2;
-            m_interludeLable.text = str4;
+            m_replayPlayerName.text = playerName;
+            m_replayHeroName.text = heroName;
+            m_interludeLable.text = labelText;
             FightRolePreview.UpdateSkin(heroSkinLine, weaponSkinLine, true);
             // Both units are placed at the same far-off position, away from the battle scene, for
             // the render texture camera.

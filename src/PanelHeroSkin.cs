@@ -482,7 +482,7 @@ public class PanelHeroSkin : BasePanel
         // 1. With n = 1 this divides by zero.
         for (int i = 0; i < list.Count - 2; i++)
         {
-            perdistances.Add(((float)1 / (list.Count - 3)) * i);
+            perdistances.Add((1f / (list.Count - 3)) * i);
         }
 
     }
@@ -540,7 +540,7 @@ public class PanelHeroSkin : BasePanel
             else
             {
                 reset = false;
-                ConfigItemHeroSkinLine tmpData = (ConfigItemHeroSkinLine)selectData;
+                ConfigItemHeroSkinLine tmpData = selectData;
                 for (int i = 0; i < m_dataGrid.Data.Length; i++)
                 {
                     if (m_dataGrid.Data[i] == (object)tmpData)

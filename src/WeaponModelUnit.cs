@@ -275,21 +275,21 @@ public class WeaponModelUnit
         action.Invoke(_configWeapon.Bullet1);
         action.Invoke(_configWeapon.Bullet2);
         var hero = _heroModelUnit.hero;
-        List<int> list2 = new List<int>();
-        list2.Add(hero.heroCfg.Skill1);
-        list2.Add(hero.heroCfg.Skill2);
-        list2.Add(hero.heroCfg.Skill3);
-        list2.Add(hero.heroCfg.Skill4);
-        list2.Add(hero.heroCfg.Skill5);
-        list2.Add(hero.heroCfg.Skill6);
+        List<int> skillIds = new List<int>();
+        skillIds.Add(hero.heroCfg.Skill1);
+        skillIds.Add(hero.heroCfg.Skill2);
+        skillIds.Add(hero.heroCfg.Skill3);
+        skillIds.Add(hero.heroCfg.Skill4);
+        skillIds.Add(hero.heroCfg.Skill5);
+        skillIds.Add(hero.heroCfg.Skill6);
         // Skill CfgParms look like "key|value;bulletId|123"; only well-formed "bulletId|int" pairs
         // add slots.
-        list2.Add(hero.heroCfg.SkillPassive);
+        skillIds.Add(hero.heroCfg.SkillPassive);
         int i2 = 0;
-        int count = list2.Count;
+        int count = skillIds.Count;
         while (i2 < count)
         {
-            int id = list2[i2];
+            int id = skillIds[i2];
             TDSSKillInfo line = SGlobalConfig.skill.GetLine(id);
             if (line != null && !string.IsNullOrEmpty(line.CfgParms) && line.CfgParms.Contains("bulletId"))
             {
@@ -298,22 +298,22 @@ public class WeaponModelUnit
                     ';'
                 });
                 int i3 = 0;
-                int num4 = array.Length;
-                while (i3 < num4)
+                int paramCount = array.Length;
+                while (i3 < paramCount)
                 {
                     string text = array[i3];
                     if (!string.IsNullOrEmpty(text))
                     {
-                        string[] array2 = text.Split(new char[]
+                        string[] pair = text.Split(new char[]
                         {
                             '|'
                         });
-                        if (array2.Length == 2 && array2[0] == "bulletId")
+                        if (pair.Length == 2 && pair[0] == "bulletId")
                         {
-                            int id2 = 0;
-                            if (int.TryParse(array2[1], out id2))
+                            int bulletId = 0;
+                            if (int.TryParse(pair[1], out bulletId))
                             {
-                                action(id2);
+                                action(bulletId);
                             }
                         }
                     }
@@ -325,22 +325,22 @@ public class WeaponModelUnit
         ExtendFuncHelper.VisitChild(geBipRootTrans(), delegate (GameObject go)
         {
             go.layer = GetModelUnitGameLayer();
-            string text2 = go.name.ToLower();
+            string lowerName = go.name.ToLower();
             // Children named effect_* or slot_fire* are cached even when no bullet lists them.
-            if (needRegistCacheGoList.Contains(text2) || text2.StartsWith("effect_") || text2.StartsWith("slot_fire"))
+            if (needRegistCacheGoList.Contains(lowerName) || lowerName.StartsWith("effect_") || lowerName.StartsWith("slot_fire"))
             {
-                if (!_slotCache.ContainsKey(text2))
+                if (!_slotCache.ContainsKey(lowerName))
                 {
-                    _slotCache.Add(text2, go.transform);
+                    _slotCache.Add(lowerName, go.transform);
                 }
                 else
                 {
                     // When two children share a lowercased name, the first one seen stays in the
                     // cache.
-                    Logger.Error("HandleGOChild name:" + text2 + "  is already exist!!");
+                    Logger.Error("HandleGOChild name:" + lowerName + "  is already exist!!");
                 }
             }
-            else if (text2 == "b_root" || text2 == "bip_root")
+            else if (lowerName == "b_root" || lowerName == "bip_root")
             {
                 _transBip001 = go.transform;
             }
@@ -351,7 +351,7 @@ public class WeaponModelUnit
                 _materialList.Add(component.material);
                 // A renderer named skin_body* becomes the weapon renderer; otherwise the first
                 // renderer found is used.
-                if (text2.StartsWith("skin_body"))
+                if (lowerName.StartsWith("skin_body"))
                 {
                     _weaponRenderer = component;
                     return;

@@ -297,18 +297,18 @@ public class AndroidSdkBase : SdkBase
 			ConfigLocalPushLine configLocalPushLine = dataArr[i];
 			// int.Parse throws on an empty or non-numeric config field, which stops the whole
 			// batch.
-			int num = int.Parse(configLocalPushLine.month);
-			num = ((num == 0) ? nowTime.Month : num);
-			int num2 = int.Parse(configLocalPushLine.day);
-			num2 = ((num2 == 0) ? nowTime.Day : num2);
-			int num3 = int.Parse(configLocalPushLine.hour);
-			num3 = ((num3 == 0) ? nowTime.Hour : num3);
-			int num4 = int.Parse(configLocalPushLine.minute);
-			num4 = ((num4 == 0) ? nowTime.Minute : num4);
+			int month = int.Parse(configLocalPushLine.month);
+			month = ((month == 0) ? nowTime.Month : month);
+			int day = int.Parse(configLocalPushLine.day);
+			day = ((day == 0) ? nowTime.Day : day);
+			int hour = int.Parse(configLocalPushLine.hour);
+			hour = ((hour == 0) ? nowTime.Hour : hour);
+			int minute = int.Parse(configLocalPushLine.minute);
+			minute = ((minute == 0) ? nowTime.Minute : minute);
 			// A zero month, day, hour or minute in config means "use the current value". For
 			// example, at 14:37 on 5 March, month 0, day 0, hour 20, minute 0 gives 5 March 20:37.
 			// The year is always the current one.
-			DateTime dateTime = new DateTime(nowTime.Year, num, num2, num3, num4, 0);
+			DateTime dateTime = new DateTime(nowTime.Year, month, day, hour, minute, 0);
 			// The config times are on server time and are shifted to the device clock before they
 			// are sent.
 			dateTime = TimeUtil.ServerToClientTime(dateTime);
@@ -328,11 +328,11 @@ public class AndroidSdkBase : SdkBase
 			});
 			this.DebugLog("noticeInfo:" + configLocalPushLine.ID);
 		}
-		string text = string.Join("@", array);
-		this.DebugLog(text);
+		string notices = string.Join("@", array);
+		this.DebugLog(notices);
 		PlatformAPI.Call("localPushStart", new object[]
 		{
-			text
+			notices
 		});
 	}
 
@@ -467,18 +467,18 @@ public class AndroidSdkBase : SdkBase
 
 	public string GetIconPath(string fileName = "icon.png")
 	{
-		string text = Application.streamingAssetsPath + "/Icon/" + fileName;
-		Logger.Error("src icon path:" + text, null);
-		Logger.Error("file exist" + ((!File.Exists(text)) ? "no" : "yes"), null);
-		string text2 = ResourceManager.ExternalCacheDir + fileName;
-		Logger.Error("target icon path:" + text2, null);
+		string srcPath = Application.streamingAssetsPath + "/Icon/" + fileName;
+		Logger.Error("src icon path:" + srcPath, null);
+		Logger.Error("file exist" + ((!File.Exists(srcPath)) ? "no" : "yes"), null);
+		string targetPath = ResourceManager.ExternalCacheDir + fileName;
+		Logger.Error("target icon path:" + targetPath, null);
 		// The icon is copied into the external cache only once. A file that already exists there
 		// is reused even if the source has changed.
-		if (!File.Exists(text2))
+		if (!File.Exists(targetPath))
 		{
-			File.Copy(text, text2);
+			File.Copy(srcPath, targetPath);
 		}
-		return text2;
+		return targetPath;
 	}
 
 	public void SwitchUser()
@@ -840,25 +840,25 @@ public class AndroidSdkBase : SdkBase
 		// count stops at the unpaired name, and pairs already read stay applied.
 		for (int i = 0; i < array.Length; i += 2)
 		{
-			string text = array[i];
+			string funcName = array[i];
 			if (i + 1 >= array.Length)
 			{
 				base.DebugError("AndroidSdkInitSupprotFunction 数组越界");
 				return;
 			}
-			string text2 = array[i + 1];
+			string valueText = array[i + 1];
 			// Only the exact lowercase string "true" enables a function; "True", "1" or anything
 			// else stores false.
-			bool value = text2 == "true";
+			bool value = valueText == "true";
 			// A name sent twice keeps the last value, so a later support list can turn a function
 			// off again.
-			if (!this.m_supportFuncDic.ContainsKey(text))
+			if (!this.m_supportFuncDic.ContainsKey(funcName))
 			{
-				this.m_supportFuncDic.Add(text, value);
+				this.m_supportFuncDic.Add(funcName, value);
 			}
 			else
 			{
-				this.m_supportFuncDic[text] = value;
+				this.m_supportFuncDic[funcName] = value;
 			}
 		}
 	}

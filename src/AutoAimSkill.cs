@@ -114,28 +114,28 @@ public class AutoAimSkill : SkillBase
 				}
 				return;
 			}
-			float num = swingEndTime - Time.timeSinceLevelLoad;
+			float remaining = swingEndTime - Time.timeSinceLevelLoad;
 			if (m_hero.isHeroMain)
 			{
 				// Remaining fraction is squeezed into 0.06..0.94, so a full bar sends 0.94 and a
 				// half bar sends 0.5.
-				float num2 = num / SkillInfo.SwingTime;
-				float num3 = 0.06f;
-				float num4 = num2 * (1f - num3 * 2f) + num3;
-				GameDispatcher.Dispatch("ui_update_autoaim_progress", num4);
+				float fraction = remaining / SkillInfo.SwingTime;
+				float margin = 0.06f;
+				float progress = fraction * (1f - margin * 2f) + margin;
+				GameDispatcher.Dispatch("ui_update_autoaim_progress", progress);
 			}
 			else
 			{
 				if (WatchManager.singleton != null && WatchManager.singleton.watchHero != null && WatchManager.singleton.watchHero.id == m_hero.id)
 				{
-					float num5 = num / SkillInfo.SwingTime;
-					float num6 = 0.06f;
-					float num7 = num5 * (1f - num6 * 2f) + num6;
-					GameDispatcher.Dispatch("ui_update_autoaim_progress", num7);
+					float fraction = remaining / SkillInfo.SwingTime;
+					float margin = 0.06f;
+					float progress = fraction * (1f - margin * 2f) + margin;
+					GameDispatcher.Dispatch("ui_update_autoaim_progress", progress);
 				}
 			}
 			// Zeroing swingEndTime makes this block run once; later frames skip it.
-			if (num <= 0f)
+			if (remaining <= 0f)
 			{
 				swingEndTime = 0f;
 				GameDispatcher.Dispatch("ui_update_autoaim_progress", 0);

@@ -236,8 +236,8 @@ public class ChatModel
         {
             return false;
         }
-        string text2 = subMsgs[1].ToLower();
-        if (text2 == "fpsdebugpanel")
+        string subCommand = subMsgs[1].ToLower();
+        if (subCommand == "fpsdebugpanel")
         {
             Driver.singleton.gameObject.AddComponent<UIGmPanel>();
         }

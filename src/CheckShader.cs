@@ -158,14 +158,14 @@ public class CheckShader : MonoBehaviour
         var current = RenderTexture.active;
         RenderTexture.active = renderTarget;
         readbackTexture.ReadPixels(new Rect(0, 0, readbackTexture.width, readbackTexture.height), 0, 0);
-        // For 512: num=168 and num2=344. Rows are 426 and 256, and the lower pair is sampled at
+        // For 512: leftX=168 and rightX=344. Rows are 426 and 256, and the lower pair is sampled at
         // x=86 and x=426 on row 85.
-        int num = readbackTexture.width / 4 + 40;
-        int num2 = readbackTexture.width - num;
-        Color pixel = readbackTexture.GetPixel(num, readbackTexture.height * 5 / 6);
-        Color pixel2 = readbackTexture.GetPixel(num2, readbackTexture.height * 5 / 6);
-        Color pixel3 = readbackTexture.GetPixel(num, readbackTexture.height / 2);
-        Color pixel4 = readbackTexture.GetPixel(num2, readbackTexture.height / 2);
+        int leftX = readbackTexture.width / 4 + 40;
+        int rightX = readbackTexture.width - leftX;
+        Color pixel = readbackTexture.GetPixel(leftX, readbackTexture.height * 5 / 6);
+        Color pixel2 = readbackTexture.GetPixel(rightX, readbackTexture.height * 5 / 6);
+        Color pixel3 = readbackTexture.GetPixel(leftX, readbackTexture.height / 2);
+        Color pixel4 = readbackTexture.GetPixel(rightX, readbackTexture.height / 2);
         Color pixel5 = readbackTexture.GetPixel(readbackTexture.width / 8 + 22, readbackTexture.height / 6);
         Color pixel6 = readbackTexture.GetPixel(readbackTexture.width - (readbackTexture.width / 8 + 22), readbackTexture.height / 6);
         RenderTexture.active = current;

@@ -116,14 +116,11 @@ public class CheckShader : MonoBehaviour
             List<HeroBase> bases = global::졶.젗.졒졆.졁();
             while (heroIndex < bases.Count)
             {
-                List<HeroBase> heroes = bases;
-                int num;
-                
-                HeroBase @base = heroes[(num = heroIndex)];
+                HeroBase @base = bases[heroIndex];
 
                 // The index moves on before the test, so the next call resumes at the following
                 // hero.
-                heroIndex = num + 1;
+                heroIndex++;
                 // Only heroes that pass every flag here and have at least one skinned renderer are
                 // tested.
                 if (@base != null && @base is HeroOther && !@base.isAI && @base.isEnemy && !@base.isFV && @base.modelUnit != null && !@base.modelUnit.canESP && @base.modelUnit.smr != null && @base.modelUnit.smr.Count > 0)

@@ -25,35 +25,35 @@ public class ConfigBigHeadLevel : ConfigBase<ConfigBigHeadLevelLine>
 	/// </summary>
 	public ConfigBigHeadLevelLine GetBigHeadConfig(int score)
 	{
-		int num = 0;
-		int num2 = this.m_dataArr.Length - 1;
-		int num3 = 0;
-		while (num <= num2)
+		int low = 0;
+		int high = this.m_dataArr.Length - 1;
+		int mid = 0;
+		while (low <= high)
 		{
-            num3 = num + (num2 - num >> 1);
-			if (this.m_dataArr[num3].Score > score)
+            mid = low + (high - low >> 1);
+			if (this.m_dataArr[mid].Score > score)
 			{
-				num2 = num3 - 1;
+				high = mid - 1;
 			}
 			else
 			{
-				if (this.m_dataArr[num3].Score >= score)
+				if (this.m_dataArr[mid].Score >= score)
 				{
-					return this.m_dataArr[num3];
+					return this.m_dataArr[mid];
 				}
-				num = num3 + 1;
+				low = mid + 1;
 			}
 		}
-		// When score is below every row, num2 ends at -1 and the first row is returned; an empty
+		// When score is below every row, high ends at -1 and the first row is returned; an empty
 		// sheet returns null.
-		if (num2 < 0)
+		if (high < 0)
 		{
 			return (this.m_dataArr.Length > 0) ? this.m_dataArr[0] : null;
 		}
-		if (this.m_dataArr[num2].Score > score)
+		if (this.m_dataArr[high].Score > score)
 		{
-			return this.m_dataArr[num2 - 1];
+			return this.m_dataArr[high - 1];
 		}
-		return this.m_dataArr[num2];
+		return this.m_dataArr[high];
 	}
 }

@@ -23,8 +23,8 @@ public class ConfigQuickInput : ConfigBase<ConfigQuickInputLine> {
     {
         List<ConfigQuickInputLine> list = new List<ConfigQuickInputLine>();
         int i = 0;
-        int num2 = this.m_dataArr.Length;
-        while (i < num2)
+        int count = this.m_dataArr.Length;
+        while (i < count)
         {
             if (this.m_dataArr[i].PanelType == panelType)
             {

@@ -178,9 +178,9 @@ public class ForwardJumpSkill : SkillBase
                 // of the rise time.
                 if (this.endpos.y < base.m_hero.position.y)
                 {
-                    float num = this.jumpSpeed / this.heroModelUnitMain.gravity.GetGravity();
-                    float num2 = Mathf.Sqrt(((this.talarmY + base.m_hero.position.y) - this.endpos.y) * 2f / this.heroModelUnitMain.gravity.GetGravity());
-                    float maxDistance = (num + num2) * this.jumpDistance;
+                    float riseTime = this.jumpSpeed / this.heroModelUnitMain.gravity.GetGravity();
+                    float fallTime = Mathf.Sqrt(((this.talarmY + base.m_hero.position.y) - this.endpos.y) * 2f / this.heroModelUnitMain.gravity.GetGravity());
+                    float maxDistance = (riseTime + fallTime) * this.jumpDistance;
                     this.ray.origin = base.m_hero.position + new Vector3(0f, this.heroModelUnitMain.ColliderStepOffset);
                     this.ray.direction = base.m_hero.face;
                     if (Physics.Raycast(this.ray, out hit, maxDistance, MapLayerMask.groundMask))

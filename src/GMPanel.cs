@@ -865,10 +865,10 @@ public class GMPanel : MonoBehaviour
 
 	private void ResizeGUI()
 	{
-		float num2 = Screen.dpi / 160f;
-		if (num2 >= 1.1f)
+		float scale = Screen.dpi / 160f;
+		if (scale >= 1.1f)
 		{
-			GUI.matrix = Matrix4x4.Scale(new Vector3(num2, num2, num2));
+			GUI.matrix = Matrix4x4.Scale(new Vector3(scale, scale, scale));
 		}
 	}
 }

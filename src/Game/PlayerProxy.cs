@@ -76,9 +76,9 @@ namespace Game
 				// The low 4 bits of the id hold the bit width minus one, and the server id sits in
 				// the bits just above them. For example, 0x123 has a low nibble of 3, so the width
 				// is 4, and (0x123 >> 4) & 0xF gives server 2.
-				int num = ((int)playerId & 15) + 1;
-				long num2 = (playerId >> 4) & ((1 << num) - 1);
-				return (int)num2;
+				int width = ((int)playerId & 15) + 1;
+				long serverId = (playerId >> 4) & ((1 << width) - 1);
+				return (int)serverId;
 			}
 		}
 
@@ -92,9 +92,9 @@ namespace Game
 		{
 			// Same decoding as CurrentServerId. It must stay in step with it, because
 			// IsCrossServerPlayer compares the results of both.
-			int num = ((int)uid & 15) + 1;
-			long num2 = (uid >> 4) & ((1 << num) - 1);
-			return (int)num2;
+			int width = ((int)uid & 15) + 1;
+			long serverId = (uid >> 4) & ((1 << width) - 1);
+			return (int)serverId;
 		}
 
 		/// <summary>
@@ -102,9 +102,9 @@ namespace Game
 		/// </summary>
 		internal static bool IsCrossServerPlayer(long player_id)
 		{
-			int num = GetServerId(player_id);
-			int num2 = GetServerId(playerId);
-			return num != num2;
+			int otherServerId = GetServerId(player_id);
+			int ownServerId = GetServerId(playerId);
+			return otherServerId != ownServerId;
 		}
 
 		/// <summary>
@@ -116,9 +116,9 @@ namespace Game
 		{
 			// Decodes the server id the same way as GetServerId, then looks it up in the server
 			// list.
-			int regionId = (int)uid & 15;
-			regionId += 1;
-			long num = (uid >> 4) & ((1 << regionId) - 1);
+			int width = (int)uid & 15;
+			width += 1;
+			long serverId = (uid >> 4) & ((1 << width) - 1);
 
 			string name = "";
 
@@ -127,7 +127,7 @@ namespace Game
 			{
 				// The first matching entry wins. If that entry has no short name, the numeric id
 				// is used instead. If no entry matches, the result is an empty string.
-				if (dicts[i].Int("id") == num)
+				if (dicts[i].Int("id") == serverId)
 				{
 					if (!string.IsNullOrEmpty(dicts[i].Str("shortName", "")))
 					{
@@ -136,7 +136,7 @@ namespace Game
 					}
 					else
 					{
-						name = num.ToString();
+						name = serverId.ToString();
 						break;
 					}
 				}
@@ -152,14 +152,14 @@ namespace Game
 		public static string GetServerName(long uid)
 		{
 			// Uses the same lookup as GetServerShortName, but reads the full "name" field.
-			int regionId = (int)uid & 15;
-			regionId += 1;
-			long num = (uid >> 4) & ((1 << regionId) - 1);
+			int width = (int)uid & 15;
+			width += 1;
+			long serverId = (uid >> 4) & ((1 << width) - 1);
 			string name = "";
 			CDict[] dicts = GlobalConfig.serverlist;
 			for (int i = 0; i < dicts.Length; i++)
 			{
-				if (dicts[i].Int("id") == num)
+				if (dicts[i].Int("id") == serverId)
 				{
 					if (!string.IsNullOrEmpty(dicts[i].Str("name", "")))
 					{
@@ -168,7 +168,7 @@ namespace Game
 					}
 					else
 					{
-						name = num.ToString();
+						name = serverId.ToString();
 						break;
 					}
 				}
@@ -467,8 +467,8 @@ namespace Game
 			// The threshold comes from config row "join_corps_limit_level" rather than being fixed
 			// like ReachedLevel15.
 			ConfigMiscLine line = ConfigManager.GetConfig<ConfigMisc>().GetLine("join_corps_limit_level");
-			int num = line.ValueInt;
-			return nowLevel >= num;
+			int minLevel = line.ValueInt;
+			return nowLevel >= minLevel;
 		}
 		/// <summary>
 		/// Req查询充值情况
@@ -1152,7 +1152,7 @@ namespace Game
 
 		private static void Toc_player_update_tag(toc_player_update_tag data)
 		{
-			bool flag = false;
+			bool found = false;
 			// Every entry with the tag id is updated. A new entry is appended only when none
 			// matched. This relies on the tag list having arrived first.
 			for (int i = 0; i < tagList.Count; i++)
@@ -1160,10 +1160,10 @@ namespace Game
 				if (tagList[i].tag_id == data.tag_id)
 				{
 					tagList[i].value = data.value;
-					flag = true;
+					found = true;
 				}
 			}
-			if (!flag)
+			if (!found)
 			{
 				tagList.Add(new toc_player_tag_list.p_tag { tag_id = data.tag_id, value = data.value });
 			}

@@ -478,9 +478,9 @@ public static class AudioManager
             {
                 m_LastPlayTimes.Add(cdNameKey, 0f);
             }
-            float num = m_CdTimes[cdNameKey];
-            float num2 = m_LastPlayTimes[cdNameKey];
-            if (UnityEngine.Time.time - num2 < num)
+            float cdTime = m_CdTimes[cdNameKey];
+            float lastPlayTime = m_LastPlayTimes[cdNameKey];
+            if (UnityEngine.Time.time - lastPlayTime < cdTime)
             {
                 return false;
             }

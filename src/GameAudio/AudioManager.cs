@@ -226,8 +226,7 @@ public static class AudioManager
                 return;
             }
         }
-        string text = "SoundFx/fps1/2D/" + clipName;
-        string clipPath = text;
+        string clipPath = "SoundFx/fps1/2D/" + clipName;
         ResourceManager.LoadAudio(clipPath, delegate (AudioClip clip)
         {
             if (clip != null)
@@ -406,8 +405,7 @@ public static class AudioManager
             return;
         }
 
-        string text = "SoundFx/fps1/2D/" + clipName;
-        string clipPath = text;
+        string clipPath = "SoundFx/fps1/2D/" + clipName;
         // An empty sourceKey shares the default fight source; any other key gets its own source,
         // created on first use.
         AudioSource audioSource = GetSource(string.IsNullOrEmpty(sourceKey) ? SOUND_FIGHT_2D : sourceKey);
@@ -434,8 +432,7 @@ public static class AudioManager
             return;
         }
 
-        string text = "fps1/" + clipName;
-        string clipPath = text;
+        string clipPath = "fps1/" + clipName;
 
         if (m_AudioClipDic.ContainsKey(clipPath))
         {

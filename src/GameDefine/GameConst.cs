@@ -67,17 +67,17 @@ namespace GameDefine
 
 
         //角色非法移动最大距离
-        public const float ROLE_MAX_ILLEGAL_MOVE = (float)6f;
+        public const float ROLE_MAX_ILLEGAL_MOVE = 6f;
         //角色数据上报距离
-        public const float ROLE_REPORT_DISTANCE = (float)10f;
+        public const float ROLE_REPORT_DISTANCE = 10f;
         //警车继续受击范围
-        public const float HIT_CONTINUE_RANGE = (float)1f;
+        public const float HIT_CONTINUE_RANGE = 1f;
         //角色跳跃
-        public const float ROLE_JUMP = (float)0.2f;
+        public const float ROLE_JUMP = 0.2f;
         //跳跃高度
-        public const float JUMP_HEIGHT = (float)0.4f;
+        public const float JUMP_HEIGHT = 0.4f;
         //角色攻击间隔误差
-        public const float ATTACK_INTERVAL_TOLERANCE = (float)1f;
+        public const float ATTACK_INTERVAL_TOLERANCE = 1f;
 
         //武器绑点
         public const byte WEAPON_BIND_POINT_1 = 1;

@@ -294,7 +294,7 @@ public class HeroMain : HeroBase
 
         // Turns at most 200 degrees per second, so the smooth look-at reaches the target over
         // several frames within the m_lookAtTime window.
-        float gap = (float)200 * Time.deltaTime;
+        float gap = 200f * Time.deltaTime;
 
         euler.y = rot.y;
         this.eulerAngles = Quaternion.RotateTowards(lastRot, Quaternion.Euler(euler), gap).eulerAngles;

@@ -84,10 +84,10 @@ public class HeroModelTv
         if(this.m_go != null && this.m_go.activeSelf) {
             // Must run before the position is overwritten, because it compares the new position
             // with the current one.
-            bool flag = this.CalcMoveDir(pos, this.m_transform.position);
+            bool isMove = this.CalcMoveDir(pos, this.m_transform.position);
             this.m_transform.position = pos;
             this.m_transform.eulerAngles = dir;
-            this.PlayMoveAni(flag);
+            this.PlayMoveAni(isMove);
             this.UpdateDir();
             this.SetPitchAngle(angle);
         }
@@ -116,29 +116,29 @@ public class HeroModelTv
         }
         // The yaw difference is wrapped into [-180, 180] so crossing 0/360 counts as a small turn.
         // Example: 350 - 10 = 340 becomes -20.
-        float num = this.transform.eulerAngles.y - this.m_lastHorizAngle;
-        if(num > 180f) {
-            num -= 360f;
-        } else if(num < -180f) {
-            num += 360f;
+        float angleDelta = this.transform.eulerAngles.y - this.m_lastHorizAngle;
+        if(angleDelta > 180f) {
+            angleDelta -= 360f;
+        } else if(angleDelta < -180f) {
+            angleDelta += 360f;
         }
         // Turning 90 degrees or more plays a full turn clip and resets the reference, so the blend
         // value restarts from the centre 0.5.
-        if(num >= 90f) {
+        if(angleDelta >= 90f) {
             this.m_aniCtrl.Play("turnRight", -1, 0f);
             this.m_lastHorizAngle = this.transform.eulerAngles.y;
             this.m_aniCtrl.SetFloat("horizAngle", 0.5f);
             return;
         }
-        if(num <= -90f) {
+        if(angleDelta <= -90f) {
             this.m_aniCtrl.Play("turnLeft", -1, 0f);
             this.m_lastHorizAngle = this.transform.eulerAngles.y;
             this.m_aniCtrl.SetFloat("horizAngle", 0.5f);
             return;
         }
-        // Maps -90..90 degrees onto 1..0 with 0.5 at rest. Example: num 45 gives 0.5 - 0.25 =
+        // Maps -90..90 degrees onto 1..0 with 0.5 at rest. Example: angleDelta 45 gives 0.5 - 0.25 =
         // 0.25.
-        float value = 0.5f - num / 90f * 0.5f;
+        float value = 0.5f - angleDelta / 90f * 0.5f;
         this.m_aniCtrl.SetFloat("horizAngle", value);
     }
 
@@ -366,17 +366,17 @@ public class HeroModelTv
                     ';'
                 });
                 int j = 0;
-                int num = array.Length;
-                while(j < num) {
-                    string text = array[j];
-                    if(!string.IsNullOrEmpty(text)) {
-                        string[] array2 = text.Split(new char[]
+                int entryCount = array.Length;
+                while(j < entryCount) {
+                    string entry = array[j];
+                    if(!string.IsNullOrEmpty(entry)) {
+                        string[] pair = entry.Split(new char[]
                         {
                             '|'
                         });
-                        if(array2.Length == 2 && array2[0] == "bulletId") {
+                        if(pair.Length == 2 && pair[0] == "bulletId") {
                             int result = 0;
-                            if(int.TryParse(array2[1], out result)) {
+                            if(int.TryParse(pair[1], out result)) {
                                 addSmrBulletRes(result);
                             }
                         }
@@ -413,11 +413,11 @@ public class HeroModelTv
                     this.m_slotCache[name] = child.transform;
                 }
             }
-            bool flag = name.StartsWith("skin_body");
-            foundBodySmr = (foundBodySmr || flag);
+            bool isBody = name.StartsWith("skin_body");
+            foundBodySmr = (foundBodySmr || isBody);
             // The first renderer found is always kept, as a fallback for models with no skin_body
             // mesh.
-            if(this.m_smr.Count == 0 || flag) {
+            if(this.m_smr.Count == 0 || isBody) {
                 SkinnedMeshRenderer component = child.GetComponent<SkinnedMeshRenderer>();
                 if(component != null) {
                     this.SetSkinnedMesh(component);
@@ -477,37 +477,37 @@ public class HeroModelTv
         Vector2 result = b2 - a2;
         Vector3 forward = this.transform.forward;
         Vector3 right = this.transform.right;
-        int num = 0;
-        float num2 = forward.x * result.x + forward.z * result.y;
-        if(num2 > 0.01f) {
-            num = 1;
-        } else if(num2 < -0.01f) {
-            num = -1;
+        int forwardBack = 0;
+        float forwardDot = forward.x * result.x + forward.z * result.y;
+        if(forwardDot > 0.01f) {
+            forwardBack = 1;
+        } else if(forwardDot < -0.01f) {
+            forwardBack = -1;
         }
-        int num3 = 0;
-        float num4 = right.x * result.x + right.z * result.y;
-        if(num4 > 0.01f) {
-            num3 = 1;
-        } else if(num4 < -0.01f) {
-            num3 = -1;
+        int leftRight = 0;
+        float rightDot = right.x * result.x + right.z * result.y;
+        if(rightDot > 0.01f) {
+            leftRight = 1;
+        } else if(rightDot < -0.01f) {
+            leftRight = -1;
         }
-        this.m_dirForwardBack = num;
-        this.m_dirLeftRight = num3;
-        return num != 0 || num3 != 0;
+        this.m_dirForwardBack = forwardBack;
+        this.m_dirLeftRight = leftRight;
+        return forwardBack != 0 || leftRight != 0;
     }
 
     private void UpdateDir()
     {
         if(this.m_tmpForwardBack != this.m_dirForwardBack || this.m_tmpLeftRight != this.m_dirLeftRight) {
             float t = SConstValue.RATE_LERP * Time.deltaTime;
-            float num = Mathf.Lerp(this.m_tmpForwardBack, this.m_dirForwardBack, t);
-            float num2 = Mathf.Lerp(this.m_tmpLeftRight, this.m_dirLeftRight, t);
+            float forwardBack = Mathf.Lerp(this.m_tmpForwardBack, this.m_dirForwardBack, t);
+            float leftRight = Mathf.Lerp(this.m_tmpLeftRight, this.m_dirLeftRight, t);
             // The Animator receives the target values, not the lerped ones; the lerped values only
             // decide when this block stops running.
             this.m_aniCtrl.SetFloat("dirForwardBack", this.m_dirForwardBack);
             this.m_aniCtrl.SetFloat("dirLeftRight", this.m_dirLeftRight);
-            this.m_tmpForwardBack = num;
-            this.m_tmpLeftRight = num2;
+            this.m_tmpForwardBack = forwardBack;
+            this.m_tmpLeftRight = leftRight;
         }
     }
 

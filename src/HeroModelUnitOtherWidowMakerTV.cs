@@ -11,57 +11,57 @@ public class HeroModelUnitOtherWidowMakerTV : HeroModelUnitOtherTV
         }
         // Wrap the yaw change into -180..180 so crossing 0/360 is not read as a near full turn,
         // e.g. 350 to 10 gives 20, not -340.
-        float num = base.transform.eulerAngles.y - m_lastHorizAngle;
-        if (num > 180f)
+        float angleDelta = base.transform.eulerAngles.y - m_lastHorizAngle;
+        if (angleDelta > 180f)
         {
-            num -= 360f;
+            angleDelta -= 360f;
         }
-        else if (num < -180f)
+        else if (angleDelta < -180f)
         {
-            num += 360f;
+            angleDelta += 360f;
         }
 
-        // flag means pistol stance, flag2 means aim stance; clip names take no suffix for pistol,
+        // isPistol and isAim give the stance; clip names take no suffix for pistol,
         // "3" for aim, "2" otherwise.
-        bool flag = false;
-        bool flag2 = false;
+        bool isPistol = false;
+        bool isAim = false;
         if (m_hero != null && m_hero.modelUnit != null)
         {
-            flag = m_hero.modelUnit.aniCtrl.졟("pistol");
-            flag2 = m_hero.modelUnit.aniCtrl.졟("aim");
+            isPistol = m_hero.modelUnit.aniCtrl.졟("pistol");
+            isAim = m_hero.modelUnit.aniCtrl.졟("aim");
         }
 
         // A turn of 90 degrees or more plays a step-turn clip and resets the reference yaw, so the
         // blend restarts from centre.
-        if (num >= 90f)
+        if (angleDelta >= 90f)
         {
-            aniCtrl.졶("turnRight" + (flag ? null : (flag2 ? "3" : "2")));
+            aniCtrl.졶("turnRight" + (isPistol ? null : (isAim ? "3" : "2")));
             m_lastHorizAngle = base.transform.eulerAngles.y;
             aniCtrl.졶("horizAngle", 0.5f);
             return;
         }
 
-        if (num <= -90f)
+        if (angleDelta <= -90f)
         {
-            aniCtrl.졶("turnLeft" + (flag ? null : (flag2 ? "3" : "2")));
+            aniCtrl.졶("turnLeft" + (isPistol ? null : (isAim ? "3" : "2")));
             m_lastHorizAngle = base.transform.eulerAngles.y;
             aniCtrl.졶("horizAngle", 0.5f);
             return;
         }
         // Maps -90..90 degrees onto the blend value 1..0 with 0.5 as centre, e.g. 45 degrees gives
         // 0.25.
-        aniCtrl.졶("horizAngle", 0.5f - num / 90f * 0.5f);
+        aniCtrl.졶("horizAngle", 0.5f - angleDelta / 90f * 0.5f);
     }
 
     public override void Jump()
     {
         status.jump = true;
-        bool flag = false;
-        bool flag2 = false;
+        bool isPistol = false;
+        bool isAim = false;
         if (m_hero != null && m_hero.modelUnit != null)
         {
-            flag = m_hero.modelUnit.aniCtrl.졟("pistol");
-            flag2 = m_hero.modelUnit.aniCtrl.졟("aim");
+            isPistol = m_hero.modelUnit.aniCtrl.졟("pistol");
+            isAim = m_hero.modelUnit.aniCtrl.졟("aim");
         }
 
         // A double jump always plays the same clip whatever the weapon stance.
@@ -72,7 +72,7 @@ public class HeroModelUnitOtherWidowMakerTV : HeroModelUnitOtherTV
         }
         else
         {
-            aniCtrl.졶("jumpStart" + (flag ? null : (flag2 ? "3" : "2")));
+            aniCtrl.졶("jumpStart" + (isPistol ? null : (isAim ? "3" : "2")));
         }
         heroCtrl.Jump();
         m_lastIsJump = true;
@@ -83,19 +83,19 @@ public class HeroModelUnitOtherWidowMakerTV : HeroModelUnitOtherTV
 
     public override void JumpFinished()
     {
-        bool flag = false;
-        bool flag2 = false;
+        bool isPistol = false;
+        bool isAim = false;
         if (m_hero != null && m_hero.modelUnit != null)
         {
-            flag = m_hero.modelUnit.aniCtrl.졟("pistol");
-            flag2 = m_hero.modelUnit.aniCtrl.졟("aim");
+            isPistol = m_hero.modelUnit.aniCtrl.졟("pistol");
+            isAim = m_hero.modelUnit.aniCtrl.졟("aim");
         }
 
         // The landing clip plays only if a jump was started, but the jump state below is cleared
         // either way.
         if (status.jump)
         {
-            aniCtrl.졶("jumpHuanchong" + (flag ? null : (flag2 ? "3" : "2")));
+            aniCtrl.졶("jumpHuanchong" + (isPistol ? null : (isAim ? "3" : "2")));
         }
 
         if (hero.heroCfg.HasWing)
@@ -111,18 +111,18 @@ public class HeroModelUnitOtherWidowMakerTV : HeroModelUnitOtherTV
 
     public override void JumpAtTopPoint()
     {
-        bool flag = false;
-        bool flag2 = false;
+        bool isPistol = false;
+        bool isAim = false;
         if (m_hero != null && m_hero.modelUnit != null)
         {
-            flag = m_hero.modelUnit.aniCtrl.졟("pistol");
-            flag2 = m_hero.modelUnit.aniCtrl.졟("aim");
+            isPistol = m_hero.modelUnit.aniCtrl.졟("pistol");
+            isAim = m_hero.modelUnit.aniCtrl.졟("aim");
         }
 
         // Winged heroes get no fall clip at the top of the jump.
         if (!m_hero.heroCfg.HasWing)
         {
-            aniCtrl.졶("jumpEnd" + (flag ? null : (flag2 ? "3" : "2")));
+            aniCtrl.졶("jumpEnd" + (isPistol ? null : (isAim ? "3" : "2")));
         }
     }
     public override void Behit(HeroBeHitParam param)
@@ -130,12 +130,12 @@ public class HeroModelUnitOtherWidowMakerTV : HeroModelUnitOtherTV
         
         if (gameObject != null)
         {
-            bool flag = false;
-            bool flag2 = false;
+            bool isPistol = false;
+            bool isAim = false;
             if (m_hero != null && m_hero.modelUnit != null)
             {
-                flag = m_hero.modelUnit.aniCtrl.졟("pistol");
-                flag2 = m_hero.modelUnit.aniCtrl.졟("aim");
+                isPistol = m_hero.modelUnit.aniCtrl.졟("pistol");
+                isAim = m_hero.modelUnit.aniCtrl.졟("aim");
             }
 
             // Hit reactions are throttled to one per HitPlayTime seconds of real time; the hit
@@ -149,7 +149,7 @@ public class HeroModelUnitOtherWidowMakerTV : HeroModelUnitOtherTV
                 }
                 else
                 {
-                    aniCtrl.졶("behit" + (flag ? null : (flag2 ? "3" : "2")));
+                    aniCtrl.졶("behit" + (isPistol ? null : (isAim ? "3" : "2")));
                 }
                 m_LastHitTime = Time.realtimeSinceStartup;
             }

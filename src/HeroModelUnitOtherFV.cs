@@ -584,23 +584,23 @@ public class HeroModelUnitOtherFV : HeroModelUnitOther
         int up_down = 0;
         // Dot products of the flat step with facing and right; steps under 0.1 along an axis count
         // as none, so small corrections give no walk animation.
-        float num1 = forwardV.x * rayDir.x + forwardV.z * rayDir.y;
-        if (num1 > 0.1f)
+        float forwardDot = forwardV.x * rayDir.x + forwardV.z * rayDir.y;
+        if (forwardDot > 0.1f)
         {
             up_down = 1;
         }
-        else if (num1 < -0.1f)
+        else if (forwardDot < -0.1f)
         {
             up_down = -1;
         }
 
         int left_right = 0;
-        float num2 = rightV.x * rayDir.x + rightV.z * rayDir.y;
-        if (num2 > 0.1f)
+        float rightDot = rightV.x * rayDir.x + rightV.z * rayDir.y;
+        if (rightDot > 0.1f)
         {
             left_right = 1;
         }
-        else if (num2 < -0.1f)
+        else if (rightDot < -0.1f)
         {
             left_right = -1;
         }

@@ -77,17 +77,17 @@ namespace Hotfix
 
             // Cast from screen centre up to maxDistance, which already trims half a unit off the
             // configured range; only colliders on the assist-select layer are hit.
-            int num = Physics.RaycastNonAlloc(this.aimRay, m_hitCache, this.maxDistance, SGameSetting.LAYER_MASK_AUTOTARGET);
+            int hitCount = Physics.RaycastNonAlloc(this.aimRay, m_hitCache, this.maxDistance, SGameSetting.LAYER_MASK_AUTOTARGET);
 
             // RaycastNonAlloc never returns more hits than the buffer holds, so extra hits beyond
             // 50 are dropped silently.
-            if (num > m_hitCache.Length)
+            if (hitCount > m_hitCache.Length)
             {
                 Logger.Error("缓存数组不足");
             }
 
             // With zero hits, control falls through to the end and the target is cleared.
-            if (num > 0)
+            if (hitCount > 0)
             {
                 int i;
                 // Clear the whole buffer each pass so GetCandidates never exposes heroes left over
@@ -97,10 +97,10 @@ namespace Hotfix
                     m_candidates[i] = null;
                 }
 
-                int num2 = 0;
+                int candidateCount = 0;
                 // Candidates are written without a bound check against the 20-slot buffer, so more
                 // than 20 valid hits would overflow it.
-                for (i = 0; i < num; i++)
+                for (i = 0; i < hitCount; i++)
                 {
                     HeroBase heroBase = global::졶.WorldManager.singleton.GetHeroByHash(m_hitCache[i].transform.root.gameObject.GetHashCode());
 
@@ -108,39 +108,39 @@ namespace Hotfix
                     // root. With minDistance 2, a hero 1.5 away gives 2.25 < 4 and is rejected.
                     if (!(Vector3.SqrMagnitude(heroBase.position - this.selfPosition) < this.minDistance * this.minDistance) && this.IsValidTarget(heroBase))
                     {
-                        m_candidates[num2] = heroBase;
-                        num2++;
+                        m_candidates[candidateCount] = heroBase;
+                        candidateCount++;
                     }
                 }
 
-                if (num2 == 0)
+                if (candidateCount == 0)
                 {
                     target = null;
                     return;
                 }
 
-                int num3 = -1;
+                int bestIndex = -1;
                 // Starting at float.MaxValue makes the first candidate always win the first
                 // comparison.
-                float num4 = float.MaxValue;
-                for (int j = 0; j < num2; j++)
+                float bestX = float.MaxValue;
+                for (int j = 0; j < candidateCount; j++)
                 {
-                    HeroBase HeroBase = m_candidates[j];
-                    Vector3 vector2 = ClientMain.singleton.camera.WorldToScreenPoint(HeroBase.centerPos);
+                    HeroBase candidate = m_candidates[j];
+                    Vector3 screenPos = ClientMain.singleton.camera.WorldToScreenPoint(candidate.centerPos);
 
                     // Pick the candidate whose screen x is closest to the horizontal centre;
                     // screen y and depth are ignored. On a 1920-wide screen, x = 1000 (offset 40)
                     // beats x = 900 (offset 60).
-                    if (Mathf.Abs(vector2.x - Screen.width * 0.5f) < Mathf.Abs(num4 - Screen.width * 0.5f))
+                    if (Mathf.Abs(screenPos.x - Screen.width * 0.5f) < Mathf.Abs(bestX - Screen.width * 0.5f))
                     {
-                        num3 = j;
-                        num4 = vector2.x;
+                        bestIndex = j;
+                        bestX = screenPos.x;
                     }
                 }
 
-                if (num3 >= 0)
+                if (bestIndex >= 0)
                 {
-                    target = m_candidates[num3];
+                    target = m_candidates[bestIndex];
                     return;
                 }
             }

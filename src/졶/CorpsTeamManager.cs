@@ -29,12 +29,12 @@ namespace 졶
 
 		public void ReqTeamLeaderName(long playerId)
 		{
-			tos_corps_team_leader_name obj = new tos_corps_team_leader_name();
-			obj.player_id = playerId;
+			tos_corps_team_leader_name msg = new tos_corps_team_leader_name();
+			msg.player_id = playerId;
 			// The id is remembered so that the leader-name reply can send the invite to this same
 			// player.
 			checkId = playerId;
-			NetClient.Send(obj);
+			NetClient.Send(msg);
 		}
 
 		public void ReqTeamReady(bool ready)
@@ -163,7 +163,7 @@ namespace 졶
 			{
 				return;
 			}
-			int num = 0;
+			int tipValue = 0;
 			if (CorpsDataManager.IsJoinCorps())
 			{
 				TDCorpsActivenessReward[] m_dataArr = ConfigManager.GetConfig<ConfigCorpsActivenessReward>().m_dataArr;
@@ -174,19 +174,19 @@ namespace 졶
 						TDCorpsActivenessReward tDCorpsActivenessReward = m_dataArr[i];
 						if (this.missionData.activeness >= tDCorpsActivenessReward.Activeness)
 						{
-							bool flag = false;
+							bool rewarded = false;
 							int[] rewarded_list = this.missionData.rewarded_list;
-							foreach (int num2 in rewarded_list)
+							foreach (int rewardedId in rewarded_list)
 							{
-								if (num2 == tDCorpsActivenessReward.ID)
+								if (rewardedId == tDCorpsActivenessReward.ID)
 								{
-									flag = true;
+									rewarded = true;
 									break;
 								}
 							}
-							if (!flag)
+							if (!rewarded)
 							{
-								num = 1;
+								tipValue = 1;
 								// One unclaimed tier is enough, so scanning stops here.
 								break;
 							}
@@ -194,9 +194,9 @@ namespace 졶
 					}
 				}
 			}
-			if (num != 젿.졶("CorpsTaskReward"))
+			if (tipValue != 젿.졶("CorpsTaskReward"))
 			{
-				젿.졶("CorpsTaskReward", num, true);
+				젿.졶("CorpsTaskReward", tipValue, true);
 			}
 		}
 
@@ -391,19 +391,19 @@ namespace 졶
 				// The list is copied so the reward id can be appended without adding duplicates.
 				// The array is then replaced as a whole.
 				List<int> list = new List<int>(Singleton<CorpsTeamManager>.Instance.missionData.rewarded_list);
-				bool flag = true;
+				bool isNew = true;
 				if (list.Count > 0)
 				{
 					foreach (int a in list)
 					{
 						if (a == data.reward_id)
 						{
-							flag = false;
+							isNew = false;
 							break;
 						}
 					}
 				}
-				if (flag)
+				if (isNew)
 				{
 					list.Add(data.reward_id);
 				}

@@ -50,8 +50,7 @@ namespace 졶
 			// This records whether the leave was a kick before the request is sent. The leave
 			// reply clears the flag again.
 			isLeaveByKick = isKick;
-			tos_corps_team_leave obj = new tos_corps_team_leave();
-			NetClient.Send(obj);
+			NetClient.Send(new tos_corps_team_leave());
 		}
 
 		public void ReqTeamKick(long playerId)

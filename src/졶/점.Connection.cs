@@ -44,15 +44,15 @@ namespace 졶 {
         }
 
         private static CDict ReadConnectResponse() {
-            int num;
-            if (!젲종.졶(out num))
+            int length;
+            if (!젲종.졶(out length))
             {
                 Log("Haven't received response package!", new object[]{});
                 젲젱 = ConnectErrorType.졺젞;
                 return null;
             }
-            string @string = System.Text.Encoding.UTF8.GetString(젲종.졟(), 0, num);
-            Log("Response package: {0} bytes", new object[]{num});
+            string @string = System.Text.Encoding.UTF8.GetString(젲종.졟(), 0, length);
+            Log("Response package: {0} bytes", new object[]{length});
             CDict cDict = CJsonHelper.Load(@string) as CDict;
             if (!cDict.Bool("ok", false))
             {
@@ -63,19 +63,19 @@ namespace 졶 {
         }
 
         private static bool SendConnectPack(CDict pack) {
-            string text = CJsonHelper.Save(pack);
-            Log("SendConnectPack:\t{0} chars", new object[]{text.Length});
-            byte[] array = System.Text.Encoding.UTF8.GetBytes(text);
+            string json = CJsonHelper.Save(pack);
+            Log("SendConnectPack:\t{0} chars", new object[]{json.Length});
+            byte[] array = System.Text.Encoding.UTF8.GetBytes(json);
             return 젲종.Send(array);
         }
 
         private static System.Net.Sockets.Socket CreateSocket(string host, int port, bool tcp) {
             if (젲좈)
             {
-                string text = GlobalConfig.addressMapping.Str(host + ":" + port, "");
-                if (!string.IsNullOrEmpty(text))
+                string mappedAddress = GlobalConfig.addressMapping.Str(host + ":" + port, "");
+                if (!string.IsNullOrEmpty(mappedAddress))
                 {
-                    string[] array = text.Split(':');
+                    string[] array = mappedAddress.Split(':');
                     host = array[0];
                     if (array.Length > 1)
                     {
@@ -414,8 +414,8 @@ namespace 졶 {
                     return false;
                 }
                 length = (int)(array[젲졥] + (array[젲졥 + 1] << 8)) - 4;
-                bool flag4 = length < 4 || 젲졥 + 6 + length > 젲좀;
-                if (flag4)
+                bool badLength = length < 4 || 젲졥 + 6 + length > 젲좀;
+                if (badLength)
                 {
                     Logger.Error(string.Format("udp part error len: {0} + {1} > {2}", 젲졥, length, 젲좀), null);
                     젲졥 = 젲좀;
@@ -431,16 +431,16 @@ namespace 졶 {
                 bool flag5 = 젲졥 >= 젲좀;
                 if (flag5)
                 {
-                    int num = 젲졣 + 1;
-                    bool flag6 = num >= 젲졬.Length;
+                    int next = 젲졣 + 1;
+                    bool flag6 = next >= 젲졬.Length;
                     if (flag6)
                     {
-                        num = 0;
+                        next = 0;
                     }
-                    젲졣 = num;
+                    젲졣 = next;
                     젲졥 = 0;
                 }
-                if (flag4)
+                if (badLength)
                 {
                     return false;
                 }
@@ -458,9 +458,9 @@ namespace 졶 {
                     return false;
                 }
             }
-            uint num2 = (uint)((int)젲져[0] + ((int)젲져[1] << 8) + ((int)젲져[2] << 16) + ((int)젲져[3] << 24));
-            uint num3 = Checksum(젲져, 4, length);
-            bool flag8 = num2 == num3;
+            uint receivedCrc = (uint)((int)젲져[0] + ((int)젲져[1] << 8) + ((int)젲져[2] << 16) + ((int)젲져[3] << 24));
+            uint computedCrc = Checksum(젲져, 4, length);
+            bool flag8 = receivedCrc == computedCrc;
             bool result;
             if (flag8)
             {
@@ -468,7 +468,7 @@ namespace 졶 {
             }
             else
             {
-                Logger.Warning(string.Format("recv crc error: {0:x}!={1:x}", num2, num3), null);
+                Logger.Warning(string.Format("recv crc error: {0:x}!={1:x}", receivedCrc, computedCrc), null);
                 result = false;
             }
             return result;
@@ -480,13 +480,13 @@ namespace 졶 {
             System.DateTime minValue = System.DateTime.MinValue;
             while (젲젨 == socket)
             {
-                int num = 젲젒 + 1;
-                bool flag = num >= 젲졬.Length;
+                int next = 젲젒 + 1;
+                bool flag = next >= 젲졬.Length;
                 if (flag)
                 {
-                    num = 0;
+                    next = 0;
                 }
-                bool flag2 = num == 젲졣;
+                bool flag2 = next == 젲졣;
                 if (flag2)
                 {
                     System.DateTime now = System.DateTime.Now;
@@ -501,10 +501,10 @@ namespace 졶 {
                 else
                 {
                     byte[] array = 젲졬[젲젒];
-                    int num2;
+                    int received;
                     try
                     {
-                        num2 = socket.Receive(array, 2, array.Length - 2, System.Net.Sockets.SocketFlags.None);
+                        received = socket.Receive(array, 2, array.Length - 2, System.Net.Sockets.SocketFlags.None);
                     }
                     catch (System.Exception ex)
                     {
@@ -522,62 +522,62 @@ namespace 졶 {
                         }
                         continue;
                     }
-                    bool flag6 = num2 < 12 || num2 > array.Length - 2;
+                    bool flag6 = received < 12 || received > array.Length - 2;
                     if (flag6)
                     {
-                        Logger.Error("udp recv len error: " + num2, null);
+                        Logger.Error("udp recv len error: " + received, null);
                     }
                     else
                     {
-                        array[0] = (byte)num2;
-                        array[1] = (byte)(num2 >> 8);
-                        젲젒 = num;
+                        array[0] = (byte)received;
+                        array[1] = (byte)(received >> 8);
+                        젲젒 = next;
                     }
                 }
             }
         }
 
         public static bool Update() {
-            int num;
-            while (TryReceive(out num))
+            int length;
+            while (TryReceive(out length))
             {
-                string text = string.Empty;
-                object obj = null;
-                bool flag = 졶(젲져, num, out text, out obj);
+                string name = string.Empty;
+                object proto = null;
+                bool flag = 졶(젲져, length, out name, out proto);
                 if (flag)
                 {
-                    CountProto(text, (long)num);
-                    bool flag2 = obj != null;
+                    CountProto(name, (long)length);
+                    bool flag2 = proto != null;
                     if (flag2)
                     {
                         if (BattleRecordManager.singleton.isRecording)
                         {
                             if (BattleRecordManager.singleton.recordWriter.isSkipProto)
                             {
-                                BattleRecordManager.singleton.recordWriter.DealSkipProto(젲져, num, text, obj);
+                                BattleRecordManager.singleton.recordWriter.DealSkipProto(젲져, length, name, proto);
                             }
                             else
                             {
-                                BattleRecordManager.singleton.recordWriter.AddProto(젲져, num, obj);
-                                졶(text, obj, false);
+                                BattleRecordManager.singleton.recordWriter.AddProto(젲져, length, proto);
+                                졶(name, proto, false);
                             }
                         }
                         else
                         {
-                            졶(text, obj, false);
+                            졶(name, proto, false);
                         }
                     }
                 }
             }
-            float num2 = UnityEngine.Time.realtimeSinceStartup;
-            bool flag3 = num2 < 0f || num2 > 2.592E+06f;
+            float now = UnityEngine.Time.realtimeSinceStartup;
+            bool flag3 = now < 0f || now > 2.592E+06f;
             if (flag3)
             {
-                Logger.Error("time error! " + num2, null);
+                Logger.Error("time error! " + now, null);
                 Close();
                 좂();
                 젲젱 = ConnectErrorType.졺졂;
-                Driver.SendLogServer(1308, "time error! " + num2, new object[0]);
+                Driver.SendLogServer(1308, "time error! " + now, new object[0]);
                 return false;
             }
             bool flag4 = 젲종 != null;
@@ -589,18 +589,18 @@ namespace 졶 {
                     bool flag6 = !젲젍;
                     if (flag6)
                     {
-                        bool flag7 = num2 >= 젲젺 + 2f;
+                        bool flag7 = now >= 젲젺 + 2f;
                         if (flag7)
                         {
                             CDict cDict = new CDict();
-                            cDict["fps"] = (float)((float)(Driver.TotalFrame - 젲젧) / (num2 - 젲젺));
+                            cDict["fps"] = (float)((float)(Driver.TotalFrame - 젲젧) / (now - 젲젺));
                             cDict["delay"] = Driver.MaxDelayTime;
                             cDict["tcp_ping"] = 젮();
                             cDict["server_ping"] = 졉();
                             cDict["out_ping"] = 졅();
-                            bool flag8 = UIManager.IsBattle();
-                            cDict["fight"] = flag8;
-                            if (flag8)
+                            bool isBattle = UIManager.IsBattle();
+                            cDict["fight"] = isBattle;
+                            if (isBattle)
                             {
                                 bool flag9 = Singleton<UDPping>.Instance != null;
                                 if (flag9)
@@ -622,19 +622,19 @@ namespace 졶 {
                             cDict["mem"] = UnityEngine.Profiler.GetTotalAllocatedMemory();
                             Send(new tos_login_ping
                             {
-                                client_time = num2,
+                                client_time = now,
                                 info = cDict
                             });
                             Driver.MaxDelayTime = 0f;
                             젲젧 = Driver.TotalFrame;
-                            젲졲 = num2;
+                            젲졲 = now;
                             젲젍 = true;
                             젲좄 = new UnityEngine.Ping("180.76.76.76");
                             젲젵 = new UnityEngine.Ping(젲젳);
                         }
                         return true;
                     }
-                    bool flag11 = num2 < 젲젺 + 젲좆;
+                    bool flag11 = now < 젲젺 + 젲좆;
                     if (flag11)
                     {
                         return true;
@@ -820,16 +820,16 @@ namespace 졶 {
         }
 
         private static void XorCipher(byte[] source, byte[] target, uint seed, int count, int sourceOffset = 0, int targetOffset = 0) {
-            uint num = seed * 2882356121u ^ 305419896u;
+            uint key = seed * 2882356121u ^ 305419896u;
             for (int i = 0; i < count; i++)
             {
-                target[i + targetOffset] = (byte)(source[i + sourceOffset] ^ (byte)(num >> 8 * (i & 3)));
+                target[i + targetOffset] = (byte)(source[i + sourceOffset] ^ (byte)(key >> 8 * (i & 3)));
             }
         }
 
         private static uint Checksum(byte[] data, int start = 0, int end = -1) {
-            uint num = 1u;
-            uint num2 = 0u;
+            uint s1 = 1u;
+            uint s2 = 0u;
             bool flag = end < 0;
             if (flag)
             {
@@ -837,10 +837,10 @@ namespace 졶 {
             }
             for (int i = start; i < end; i++)
             {
-                num = (num + data[i]) % 65521u;
-                num2 = (num2 + num) % 65521u;
+                s1 = (s1 + data[i]) % 65521u;
+                s2 = (s2 + s1) % 65521u;
             }
-            return (num2 << 16) + num;
+            return (s2 << 16) + s1;
         }
 
         private static void SendRaw(string name, object payload) {
@@ -970,15 +970,15 @@ namespace 졶 {
                             binaryWriter.Write(proto.Id);
                             proto.Save(binaryWriter);
                             binaryWriter.Flush();
-                            int num = (int)memoryStream.Length;
+                            int length = (int)memoryStream.Length;
                             byte[] buffer = memoryStream.GetBuffer();
-                            uint val = Checksum(buffer, 8, num);
+                            uint val = Checksum(buffer, 8, length);
                             memoryStream.Position = 4L;
                             binaryWriter.Write(val);
                             binaryWriter.Flush();
-                            CountProto(proto.Name, (long)num);
-                            XorCipher(buffer, buffer, proto.sid ^ (uint)num, num - 4, 4, 4);
-                            result = (젲젨.Send(buffer, num, System.Net.Sockets.SocketFlags.None) == num);
+                            CountProto(proto.Name, (long)length);
+                            XorCipher(buffer, buffer, proto.sid ^ (uint)length, length - 4, 4, 4);
+                            result = (젲젨.Send(buffer, length, System.Net.Sockets.SocketFlags.None) == length);
                         }
                     }
                 }
@@ -1039,42 +1039,42 @@ namespace 졶 {
                 bool flag = methodInfo.Name.StartsWith("Toc_");
                 if (flag)
                 {
-                    bool flag2 = false;
+                    bool isObsolete = false;
                     object[] customAttributes = methodInfo.GetCustomAttributes(typeof(System.ObsoleteAttribute), false);
-                    for (int num = 0; num < customAttributes.Length; num++)
+                    for (int j = 0; j < customAttributes.Length; j++)
                     {
-                        System.Attribute attribute = (System.Attribute)customAttributes[num];
+                        System.Attribute attribute = (System.Attribute)customAttributes[j];
                         bool flag3 = attribute is System.ObsoleteAttribute;
                         if (flag3)
                         {
-                            flag2 = true;
+                            isObsolete = true;
                             break;
                         }
                     }
-                    bool flag4 = !flag2;
+                    bool flag4 = !isObsolete;
                     if (flag4)
                     {
-                        string text = methodInfo.Name.ToLower();
-                        bool flag5 = !젲졖.ContainsKey(text);
+                        string key = methodInfo.Name.ToLower();
+                        bool flag5 = !젲졖.ContainsKey(key);
                         if (flag5)
                         {
-                            젲졖[text] = new System.Collections.Generic.List<MethodHandler>();
+                            젲졖[key] = new System.Collections.Generic.List<MethodHandler>();
                         }
-                        System.Collections.Generic.List<MethodHandler> list = 젲졖[text];
-                        bool flag6 = false;
-                        for (int num2 = 0; num2 < list.Count; num2++)
+                        System.Collections.Generic.List<MethodHandler> list = 젲졖[key];
+                        bool registered = false;
+                        for (int k = 0; k < list.Count; k++)
                         {
-                            bool flag7 = list[num2].졺졓 == target && list[num2].졺졄 == methodInfo;
+                            bool flag7 = list[k].졺졓 == target && list[k].졺졄 == methodInfo;
                             if (flag7)
                             {
-                                flag6 = true;
+                                registered = true;
                                 break;
                             }
                         }
-                        bool flag8 = !flag6;
+                        bool flag8 = !registered;
                         if (flag8)
                         {
-                            젲졖[text].Add(new MethodHandler
+                            젲졖[key].Add(new MethodHandler
                             {
                                 졺졓 = target,
                                 졺졄 = methodInfo
@@ -1124,16 +1124,16 @@ namespace 졶 {
             bool flag = 젲젪 != 0f && proto.server_time != 0f;
             if (flag)
             {
-                float num = realtimeSinceStartup - proto.client_time + 젲졽;
-                float num2 = realtimeSinceStartup - 젲젺 - (proto.server_time - 젲젪);
-                bool flag2 = num2 > num + 0.1f || num2 < -0.1f;
+                float tolerance = realtimeSinceStartup - proto.client_time + 젲졽;
+                float drift = realtimeSinceStartup - 젲젺 - (proto.server_time - 젲젪);
+                bool flag2 = drift > tolerance + 0.1f || drift < -0.1f;
                 if (flag2)
                 {
-                    Logger.Error("ping time error! " + num2, null);
+                    Logger.Error("ping time error! " + drift, null);
                     Close();
                     좂();
                     젲젱 = ConnectErrorType.졺졢;
-                    Driver.SendLogServer(1307, "ping time error! " + num2, new object[0]);
+                    Driver.SendLogServer(1307, "ping time error! " + drift, new object[0]);
                 }
             }
             젲젍 = false;

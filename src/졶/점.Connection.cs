@@ -382,20 +382,17 @@ namespace 졶 {
         }
 
         private static bool TryReceive(out int length) {
-            bool flag = !졀();
-            if (flag)
+            if (!졀())
             {
                 젲졣 = 젲젒;
                 젲졥 = 0;
                 length = 0;
                 return false;
             }
-            bool flag2 = 젲졣 != 젲젒;
-            if (flag2)
+            if (젲졣 != 젲젒)
             {
                 byte[] array = 젲졬[젲졣];
-                bool flag3 = 젲졥 <= 0;
-                if (flag3)
+                if (젲졥 <= 0)
                 {
                     젲좀 = (int)(array[0] + (array[1] << 8) + 2);
                     젲졥 = 2;
@@ -428,12 +425,10 @@ namespace 졶 {
                     XorCipher(array, 젲져, seed, length, 젲졥, 0);
                     젲졥 += length;
                 }
-                bool flag5 = 젲졥 >= 젲좀;
-                if (flag5)
+                if (젲졥 >= 젲좀)
                 {
                     int next = 젲졣 + 1;
-                    bool flag6 = next >= 젲졬.Length;
-                    if (flag6)
+                    if (next >= 젲졬.Length)
                     {
                         next = 0;
                     }
@@ -447,8 +442,7 @@ namespace 졶 {
             }
             else
             {
-                bool flag7 = 젲종 == null;
-                if (!flag7 && 젲종.졶(out length))
+                if (젲종 != null && 젲종.졶(out length))
                 {
                     XorCipher(젲종.졟(), 젲져, (uint)(젲젾 += 1), length, 0, 0);
                 }
@@ -460,9 +454,8 @@ namespace 졶 {
             }
             uint receivedCrc = (uint)((int)젲져[0] + ((int)젲져[1] << 8) + ((int)젲져[2] << 16) + ((int)젲져[3] << 24));
             uint computedCrc = Checksum(젲져, 4, length);
-            bool flag8 = receivedCrc == computedCrc;
             bool result;
-            if (flag8)
+            if (receivedCrc == computedCrc)
             {
                 result = true;
             }
@@ -481,17 +474,14 @@ namespace 졶 {
             while (젲젨 == socket)
             {
                 int next = 젲젒 + 1;
-                bool flag = next >= 젲졬.Length;
-                if (flag)
+                if (next >= 젲졬.Length)
                 {
                     next = 0;
                 }
-                bool flag2 = next == 젲졣;
-                if (flag2)
+                if (next == 젲졣)
                 {
                     System.DateTime now = System.DateTime.Now;
-                    bool flag3 = now > minValue;
-                    if (flag3)
+                    if (now > minValue)
                     {
                         Logger.Warning("udp overflow!", null);
                         minValue = now.AddSeconds(10.0);
@@ -508,22 +498,19 @@ namespace 졶 {
                     }
                     catch (System.Exception ex)
                     {
-                        bool flag4 = 젲젨 != socket;
-                        if (flag4)
+                        if (젲젨 != socket)
                         {
                             break;
                         }
                         Logger.Error(ex.Message, null);
-                        bool flag5 = !socket.Connected && global::졶.젗.졒졆.조();
-                        if (flag5)
+                        if (!socket.Connected && global::졶.젗.졒졆.조())
                         {
                             졃();
                             break;
                         }
                         continue;
                     }
-                    bool flag6 = received < 12 || received > array.Length - 2;
-                    if (flag6)
+                    if (received < 12 || received > array.Length - 2)
                     {
                         Logger.Error("udp recv len error: " + received, null);
                     }
@@ -543,12 +530,10 @@ namespace 졶 {
             {
                 string name = string.Empty;
                 object proto = null;
-                bool flag = 졶(젲져, length, out name, out proto);
-                if (flag)
+                if (졶(젲져, length, out name, out proto))
                 {
                     CountProto(name, (long)length);
-                    bool flag2 = proto != null;
-                    if (flag2)
+                    if (proto != null)
                     {
                         if (BattleRecordManager.singleton.isRecording)
                         {
@@ -570,8 +555,7 @@ namespace 졶 {
                 }
             }
             float now = UnityEngine.Time.realtimeSinceStartup;
-            bool flag3 = now < 0f || now > 2.592E+06f;
-            if (flag3)
+            if (now < 0f || now > 2.592E+06f)
             {
                 Logger.Error("time error! " + now, null);
                 Close();
@@ -580,17 +564,13 @@ namespace 졶 {
                 Driver.SendLogServer(1308, "time error! " + now, new object[0]);
                 return false;
             }
-            bool flag4 = 젲종 != null;
-            if (flag4)
+            if (젲종 != null)
             {
-                bool flag5 = 젲종.졶();
-                if (flag5)
+                if (젲종.졶())
                 {
-                    bool flag6 = !젲젍;
-                    if (flag6)
+                    if (!젲젍)
                     {
-                        bool flag7 = now >= 젲젺 + 2f;
-                        if (flag7)
+                        if (now >= 젲젺 + 2f)
                         {
                             CDict cDict = new CDict();
                             cDict["fps"] = (float)((float)(Driver.TotalFrame - 젲젧) / (now - 젲젺));
@@ -602,16 +582,14 @@ namespace 졶 {
                             cDict["fight"] = isBattle;
                             if (isBattle)
                             {
-                                bool flag9 = Singleton<UDPping>.Instance != null;
-                                if (flag9)
+                                if (Singleton<UDPping>.Instance != null)
                                 {
                                     cDict["udp_ping"] = Singleton<UDPping>.Instance.ping * 1000f;
                                 }
                                 BattleDataCenter battleDataCenter = BattleDataCenter.singleton;
                                 if (battleDataCenter != null)
                                 {
-                                    bool flag10 = battleDataCenter.playerDic != null;
-                                    if (flag10)
+                                    if (battleDataCenter.playerDic != null)
                                     {
                                         cDict["fight_actor"] = battleDataCenter.playerDic.Count;
                                     }
@@ -634,8 +612,7 @@ namespace 졶 {
                         }
                         return true;
                     }
-                    bool flag11 = now < 젲젺 + 젲좆;
-                    if (flag11)
+                    if (now < 젲젺 + 젲좆)
                     {
                         return true;
                     }
@@ -658,8 +635,7 @@ namespace 졶 {
         public static bool 졶(byte[] data, int length, out string name, out object proto) {
             name = string.Empty;
             proto = null;
-            bool flag = data[4] == 123 && data[5] == 34;
-            if (flag)
+            if (data[4] == 123 && data[5] == 34)
             {
                 string @string = System.Text.Encoding.UTF8.GetString(data, 4, length - 4);
                 object obj = CJsonHelper.Load(@string);
@@ -672,11 +648,9 @@ namespace 졶 {
                     "_",
                     cDict.Str("key", "")
                 });
-                bool flag2 = 젲졠;
-                if (flag2)
+                if (젲졠)
                 {
-                    bool flag3 = 점.졶(name);
-                    if (flag3)
+                    if (점.졶(name))
                     {
                         Log("\tRecv[{0}_{1}]:\t{2}\n", new object[]
                         {
@@ -697,16 +671,13 @@ namespace 졶 {
                     toc_base toc_base = 젲좃[key]();
                     name = toc_base.Name;
                     proto = toc_base;
-                    bool flag4 = UnityEngine.Application.isEditor;
-                    if (flag4)
+                    if (UnityEngine.Application.isEditor)
                     {
                         MsgFlowPanel.instance.AppendMsg(toc_base);
                     }
-                    bool flag5 = 젲졠;
-                    if (flag5)
+                    if (젲졠)
                     {
-                        bool flag6 = 점.졶(name);
-                        if (flag6)
+                        if (점.졶(name))
                         {
                             Log("\tRecv[{0}] len:{1}...\n", new object[]{name, length});
                         }
@@ -714,11 +685,9 @@ namespace 졶 {
                     try
                     {
                         toc_base.Load(binaryReader);
-                        bool flag7 = 젲졞;
-                        if (flag7)
+                        if (젲졞)
                         {
-                            bool flag8 = 점.졶(name);
-                            if (flag8)
+                            if (점.졶(name))
                             {
                                 Log(Util.InfoVO(2, proto), new object[0]);
                             }
@@ -729,8 +698,7 @@ namespace 졶 {
                         Logger.Error("Proto Error, " + name + " : " + ex.Message, null);
                         return false;
                     }
-                    bool flag9 = global::졶.졏.졶(HookType.Net_TcpRecv, 0, new object[]{toc_base});
-                    if (flag9)
+                    if (global::졶.졏.졶(HookType.Net_TcpRecv, 0, new object[]{toc_base}))
                     {
                         proto = null;
                     }
@@ -757,8 +725,7 @@ namespace 졶 {
             CDict cDict = new CDict();
             cDict["typ"] = typ;
             cDict["key"] = key;
-            bool flag = val != null;
-            if (flag)
+            if (val != null)
             {
                 cDict["val"] = val;
             }
@@ -773,15 +740,13 @@ namespace 졶 {
         public static void Send(tos_base proto, System.Action<toc_player_err_msg> uniqueCallBack) {
             proto.sid = (젲졚 += 1u);
             SendRaw(proto.Name, proto);
-            bool flag = uniqueCallBack != null;
-            if (flag)
+            if (uniqueCallBack != null)
             {
                 string name = proto.Name;
                 bool flag2 = false;
                 for (int i = 0; i < 젲젤.Count; i++)
                 {
-                    bool flag3 = 젲젤[i].졺젼 == name;
-                    if (flag3)
+                    if (젲젤[i].졺젼 == name)
                     {
                         젲젤[i].졺졿 = proto.sid;
                         젲젤[i].졺좁 = uniqueCallBack;
@@ -789,8 +754,7 @@ namespace 졶 {
                         break;
                     }
                 }
-                bool flag4 = !flag2;
-                if (flag4)
+                if (!flag2)
                 {
                     젲젤.Add(new ErrorCallback
                     {
@@ -805,13 +769,11 @@ namespace 졶 {
         public static void 졶(toc_player_err_msg msg) {
             for (int i = 0; i < 젲젤.Count; i++)
             {
-                bool flag = 젲젤[i].졺졿 == msg.sid;
-                if (flag)
+                if (젲젤[i].졺졿 == msg.sid)
                 {
                     System.Action<toc_player_err_msg> result_function = 젲젤[i].졺좁;
                     젲젤[i].졺좁 = null;
-                    bool flag2 = result_function != null;
-                    if (flag2)
+                    if (result_function != null)
                     {
                         result_function(msg);
                     }
@@ -830,8 +792,7 @@ namespace 졶 {
         private static uint Checksum(byte[] data, int start = 0, int end = -1) {
             uint s1 = 1u;
             uint s2 = 0u;
-            bool flag = end < 0;
-            if (flag)
+            if (end < 0)
             {
                 end = data.Length;
             }
@@ -844,14 +805,11 @@ namespace 졶 {
         }
 
         private static void SendRaw(string name, object payload) {
-            bool flag = global::졶.졏.졶(HookType.Net_TcpSend, 0, new object[]{payload});
-            if (!flag)
+            if (!global::졶.졏.졶(HookType.Net_TcpSend, 0, new object[]{payload}))
             {
-                bool flag2 = 젲졠;
-                if (flag2)
+                if (젲졠)
                 {
-                    bool flag3 = 점.졶(name);
-                    if (flag3)
+                    if (점.졶(name))
                     {
                         Log("Send[{0}]:\t{1}\n", new object[]{name, Util.InfoVO(1, payload)});
                     }
@@ -862,14 +820,12 @@ namespace 졶 {
                     using (System.IO.BinaryWriter binaryWriter = new System.IO.BinaryWriter(memoryStream))
                     {
                         binaryWriter.BaseStream.Position += 4L;
-                        bool flag4 = payload is tos_base;
-                        if (flag4)
+                        if (payload is tos_base)
                         {
                             tos_base tos_base = payload as tos_base;
                             binaryWriter.Write(tos_base.Id);
                             tos_base.Save(binaryWriter);
-                            bool flag5 = UnityEngine.Application.isEditor;
-                            if (flag5)
+                            if (UnityEngine.Application.isEditor)
                             {
                                 MsgFlowPanel.instance.AppendMsg(tos_base);
                             }
@@ -893,16 +849,13 @@ namespace 졶 {
                 {
                     젲젗.Dequeue();
                 }
-                bool flag6 = !졀();
-                if (flag6)
+                if (!졀())
                 {
-                    bool flag7 = 젲졹 <= 0;
-                    if (flag7)
+                    if (젲졹 <= 0)
                     {
                         젲졹 = 젲접;
                     }
-                    bool flag8 = 젲접 >= 젲졹 + 젲젥;
-                    if (flag8)
+                    if (젲접 >= 젲졹 + 젲젥)
                     {
                         좂();
                         Log("The connection has been discarded. Log in again.", new object[0]);
@@ -920,8 +873,7 @@ namespace 졶 {
                 }
                 else
                 {
-                    bool flag9 = !젲종.Send(array);
-                    if (flag9)
+                    if (!젲종.Send(array))
                     {
                         젲졹 = 젲접;
                         Close();
@@ -933,26 +885,22 @@ namespace 졶 {
         }
 
         public static bool 졶(uint first, uint second, tos_base proto) {
-            bool flag = 젲졠;
-            if (flag)
+            if (젲졠)
             {
-                bool flag2 = 점.졶(proto.Name);
-                if (flag2)
+                if (점.졶(proto.Name))
                 {
                     UnityEngine.Debug.LogWarning("## send udp " + proto);
                 }
             }
-            bool flag3 = 젲젨 == null;
             bool result;
-            if (flag3)
+            if (젲젨 == null)
             {
                 Logger.Error("SendUdp err, udp already closed.", null);
                 result = false;
             }
             else
             {
-                bool flag4 = !졀();
-                if (flag4)
+                if (!졀())
                 {
                     result = false;
                 }
@@ -988,9 +936,8 @@ namespace 졶 {
 
         public static bool 졶(string name, object proto, bool unused = false) {
             System.Collections.Generic.List<MethodHandler> list;
-            bool flag = !젲졖.TryGetValue(name, out list);
             bool result;
-            if (flag)
+            if (!젲졖.TryGetValue(name, out list))
             {
                 result = false;
             }
@@ -1036,27 +983,23 @@ namespace 졶 {
             for (int i = 0; i < methods.Length; i++)
             {
                 System.Reflection.MethodInfo methodInfo = methods[i];
-                bool flag = methodInfo.Name.StartsWith("Toc_");
-                if (flag)
+                if (methodInfo.Name.StartsWith("Toc_"))
                 {
                     bool isObsolete = false;
                     object[] customAttributes = methodInfo.GetCustomAttributes(typeof(System.ObsoleteAttribute), false);
                     for (int j = 0; j < customAttributes.Length; j++)
                     {
                         System.Attribute attribute = (System.Attribute)customAttributes[j];
-                        bool flag3 = attribute is System.ObsoleteAttribute;
-                        if (flag3)
+                        if (attribute is System.ObsoleteAttribute)
                         {
                             isObsolete = true;
                             break;
                         }
                     }
-                    bool flag4 = !isObsolete;
-                    if (flag4)
+                    if (!isObsolete)
                     {
                         string key = methodInfo.Name.ToLower();
-                        bool flag5 = !젲졖.ContainsKey(key);
-                        if (flag5)
+                        if (!젲졖.ContainsKey(key))
                         {
                             젲졖[key] = new System.Collections.Generic.List<MethodHandler>();
                         }
@@ -1064,15 +1007,13 @@ namespace 졶 {
                         bool registered = false;
                         for (int k = 0; k < list.Count; k++)
                         {
-                            bool flag7 = list[k].졺졓 == target && list[k].졺졄 == methodInfo;
-                            if (flag7)
+                            if (list[k].졺졓 == target && list[k].졺졄 == methodInfo)
                             {
                                 registered = true;
                                 break;
                             }
                         }
-                        bool flag8 = !registered;
-                        if (flag8)
+                        if (!registered)
                         {
                             젲졖[key].Add(new MethodHandler
                             {
@@ -1090,13 +1031,11 @@ namespace 졶 {
             foreach (System.Reflection.MethodInfo methodInfo in methods)
             {
                 string key = methodInfo.Name.ToLower();
-                bool flag = 젲졖.ContainsKey(key);
-                if (flag)
+                if (젲졖.ContainsKey(key))
                 {
                     for (int j = 젲졖[key].Count - 1; j >= 0; j--)
                     {
-                        bool flag2 = 젲졖[key][j].졺졓 == target;
-                        if (flag2)
+                        if (젲졖[key][j].졺졓 == target)
                         {
                             젲졖[key].RemoveAt(j);
                         }
@@ -1121,13 +1060,11 @@ namespace 졶 {
         private static void Toc_login_ping(toc_login_ping proto)
         {
             float realtimeSinceStartup = UnityEngine.Time.realtimeSinceStartup;
-            bool flag = 젲젪 != 0f && proto.server_time != 0f;
-            if (flag)
+            if (젲젪 != 0f && proto.server_time != 0f)
             {
                 float tolerance = realtimeSinceStartup - proto.client_time + 젲졽;
                 float drift = realtimeSinceStartup - 젲젺 - (proto.server_time - 젲젪);
-                bool flag2 = drift > tolerance + 0.1f || drift < -0.1f;
-                if (flag2)
+                if (drift > tolerance + 0.1f || drift < -0.1f)
                 {
                     Logger.Error("ping time error! " + drift, null);
                     Close();
@@ -1143,16 +1080,14 @@ namespace 졶 {
         }
 
         private static int GetPingTime(UnityEngine.Ping ping, ref int last) {
-            bool flag = ping == null;
             int result;
-            if (flag)
+            if (ping == null)
             {
                 result = last;
             }
             else
             {
-                bool isDone = ping.isDone;
-                if (isDone)
+                if (ping.isDone)
                 {
                     result = (last = ping.time);
                 }
@@ -1186,19 +1121,16 @@ namespace 졶 {
 
         [System.Runtime.CompilerServices.SpecialName]
         public static int 젮() {
-            bool flag = 젲종 != null && 젲종.졶();
             int result;
-            if (flag)
+            if (젲종 != null && 젲종.졶())
             {
-                bool flag2 = !젲젍;
-                if (flag2)
+                if (!젲젍)
                 {
                     result = (int)(젲졽 * 1000f);
                 }
                 else
                 {
-                    bool flag3 = (int)(UnityEngine.Mathf.Max(젲졽, UnityEngine.Time.realtimeSinceStartup - 젲졲) * 1000f) > 480;
-                    if (flag3)
+                    if ((int)(UnityEngine.Mathf.Max(젲졽, UnityEngine.Time.realtimeSinceStartup - 젲졲) * 1000f) > 480)
                     {
                         result = 480;
                     }
@@ -1217,12 +1149,10 @@ namespace 졶 {
 
         [System.Runtime.CompilerServices.SpecialName]
         public static int 졫() {
-            bool flag = 젲종 != null && 젲종.졶();
             int result;
-            if (flag)
+            if (젲종 != null && 젲종.졶())
             {
-                bool flag2 = !젲젍;
-                if (flag2)
+                if (!젲젍)
                 {
                     result = (int)(젲졽 * 1000f);
                 }
@@ -1255,8 +1185,7 @@ namespace 졶 {
 
         [System.Runtime.CompilerServices.SpecialName]
         public static void 졶(bool enabled) {
-            bool flag = string.IsNullOrEmpty("http://apm.example/api/apm/APP_ID_PLACEHOLDER");
-            if (!flag)
+            if (!string.IsNullOrEmpty("http://apm.example/api/apm/APP_ID_PLACEHOLDER"))
             {
                 젲좈 = enabled;
             }

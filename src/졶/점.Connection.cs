@@ -743,18 +743,18 @@ namespace 졶 {
             if (uniqueCallBack != null)
             {
                 string name = proto.Name;
-                bool flag2 = false;
+                bool found = false;
                 for (int i = 0; i < 젲젤.Count; i++)
                 {
                     if (젲젤[i].졺젼 == name)
                     {
                         젲젤[i].졺졿 = proto.sid;
                         젲젤[i].졺좁 = uniqueCallBack;
-                        flag2 = true;
+                        found = true;
                         break;
                     }
                 }
-                if (!flag2)
+                if (!found)
                 {
                     젲젤.Add(new ErrorCallback
                     {

@@ -394,7 +394,7 @@ namespace 졶 {
                 byte[] array = 젲졬[젲졣];
                 if (젲졥 <= 0)
                 {
-                    젲좀 = (int)(array[0] + (array[1] << 8) + 2);
+                    젲좀 = array[0] + (array[1] << 8) + 2;
                     젲졥 = 2;
                 }
                 if (젲졥 + 6 > 젲좀)
@@ -410,7 +410,7 @@ namespace 졶 {
                     length = 0;
                     return false;
                 }
-                length = (int)(array[젲졥] + (array[젲졥 + 1] << 8)) - 4;
+                length = (array[젲졥] + (array[젲졥 + 1] << 8)) - 4;
                 bool badLength = length < 4 || 젲졥 + 6 + length > 젲좀;
                 if (badLength)
                 {
@@ -573,7 +573,7 @@ namespace 졶 {
                         if (now >= 젲젺 + 2f)
                         {
                             CDict cDict = new CDict();
-                            cDict["fps"] = (float)((float)(Driver.TotalFrame - 젲젧) / (now - 젲젺));
+                            cDict["fps"] = (float)(Driver.TotalFrame - 젲젧) / (now - 젲젺);
                             cDict["delay"] = Driver.MaxDelayTime;
                             cDict["tcp_ping"] = 젮();
                             cDict["server_ping"] = 졉();

@@ -18,21 +18,21 @@ public class ConfigAchievement : ConfigBase<ConfigAchievementLine>
     {
         // Linear Contains keeps first-seen order; each tag's first row in the sheet becomes its
         // representative.
-        List<int> list = new System.Collections.Generic.List<int>();
-        List<ConfigAchievementLine> list2 = new System.Collections.Generic.List<ConfigAchievementLine>();
+        List<int> tags = new System.Collections.Generic.List<int>();
+        List<ConfigAchievementLine> titles = new System.Collections.Generic.List<ConfigAchievementLine>();
         for (int i = 0; i < this.m_dataArr.Length; i++)
         {
-            if (!list.Contains(this.m_dataArr[i].ModuleTag))
+            if (!tags.Contains(this.m_dataArr[i].ModuleTag))
             {
-                list.Add(this.m_dataArr[i].ModuleTag);
-                list2.Add(this.m_dataArr[i]);
+                tags.Add(this.m_dataArr[i].ModuleTag);
+                titles.Add(this.m_dataArr[i]);
             }
         }
         ConfigAchievementLine configAchievementLine = new ConfigAchievementLine();
         configAchievementLine.ModuleTag = 0;
         configAchievementLine.ModuleTagName = "All";
-        list2.Insert(0, configAchievementLine);
-        return list2.ToArray();
+        titles.Insert(0, configAchievementLine);
+        return titles.ToArray();
     }
 
     /// <summary>
@@ -41,17 +41,17 @@ public class ConfigAchievement : ConfigBase<ConfigAchievementLine>
     /// </summary>
     public ConfigAchievementLine[] GetSubTitle(int ModuleTag)
     {
-        List<int> list = new System.Collections.Generic.List<int>();
-        List<ConfigAchievementLine> list2 = new System.Collections.Generic.List<ConfigAchievementLine>();
+        List<int> tags = new System.Collections.Generic.List<int>();
+        List<ConfigAchievementLine> subTitles = new System.Collections.Generic.List<ConfigAchievementLine>();
         for (int i = 0; i < this.m_dataArr.Length; i++)
         {
-            if (!list.Contains(this.m_dataArr[i].SmallTeamTag) && this.m_dataArr[i].ModuleTag == ModuleTag)
+            if (!tags.Contains(this.m_dataArr[i].SmallTeamTag) && this.m_dataArr[i].ModuleTag == ModuleTag)
             {
-                list.Add(this.m_dataArr[i].SmallTeamTag);
-                list2.Add(this.m_dataArr[i]);
+                tags.Add(this.m_dataArr[i].SmallTeamTag);
+                subTitles.Add(this.m_dataArr[i]);
             }
         }
-        return list2.ToArray();
+        return subTitles.ToArray();
     }
 
     public List<ConfigAchievementLine> GetDataByType(int ModuleTag, int SmallTeamTag)

@@ -107,15 +107,15 @@ public class EventDispatcher
             int count = list.Count;
             // Builds a new list instead of removing in place. A Dispatch already looping over the
             // old list is unaffected and still calls the removed listener in that pass.
-            List<Delegate> list2 = new List<Delegate>();
+            List<Delegate> remaining = new List<Delegate>();
             for (int i = 0; i < count; i++)
             {
                 if (list[i] != listener)
                 {
-                    list2.Add(list[i]);
+                    remaining.Add(list[i]);
                 }
             }
-            this.mList[type] = list2;
+            this.mList[type] = remaining;
         }
     }
 

@@ -275,7 +275,7 @@ public class ForwardJumpSkill : SkillBase
         // Takes a missile index so the counter stays in step with other clients, which do the same
         // in OPUseBullet.
         int index = SBulletBase.GetMissleIndex();
-        Vector3 vector3 = endpos;
+        Vector3 targetPos = endpos;
         if (m_hero.isHeroMain)
         {
             // The attack goes to the server only from the main hero; the local explosion always
@@ -283,7 +283,7 @@ public class ForwardJumpSkill : SkillBase
             tos_fight_atk Send = new tos_fight_atk()
             {
                 firePose = this.Skillid,
-                fireDir = vector3,
+                fireDir = targetPos,
                 index = index,
                 bullet_id = this.bulletID,
                 action = 0,
@@ -294,7 +294,7 @@ public class ForwardJumpSkill : SkillBase
         }
         {
             SBulletBase bullet = this.bulletMgr.GetBullet(this.jumpBullet);
-            bullet.SkillExplode(vector3, Vector3.zero);
+            bullet.SkillExplode(targetPos, Vector3.zero);
             if (this.heroModelUnitCtrlMain.dragCtrl.IsDrag)
             {
                 base.heroModelUnitMain.gravity.SetGravity(0f);

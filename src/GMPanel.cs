@@ -363,8 +363,7 @@ public class GMPanel : MonoBehaviour
 	private void SetLodLightmap()
 	{
 		LODGroup[] array = UnityEngine.Object.FindObjectsOfType<LODGroup>();
-		LODGroup[] array2 = array;
-		foreach (LODGroup lODGroup in array2)
+		foreach (LODGroup lODGroup in array)
 		{
 			LOD[] lODs = lODGroup.GetLODs();
 			if (lODs.Length <= 1)
@@ -621,8 +620,7 @@ public class GMPanel : MonoBehaviour
 	{
 		depthTextureMode = ((depthTextureMode != DepthTextureMode.None) ? DepthTextureMode.None : DepthTextureMode.Depth);
 		Camera[] array = UnityEngine.Object.FindObjectsOfType<Camera>();
-		Camera[] array2 = array;
-		foreach (Camera camera in array2)
+		foreach (Camera camera in array)
 		{
 			camera.depthTextureMode = depthTextureMode;
 		}
@@ -699,8 +697,7 @@ public class GMPanel : MonoBehaviour
 	private void DestroyAllRenderers<T>() where T : Component
 	{
 		T[] array = UnityEngine.Object.FindObjectsOfType<T>();
-		T[] array2 = array;
-		foreach (T val in array2)
+		foreach (T val in array)
 		{
 			UnityEngine.Object.Destroy(val.gameObject);
 		}
@@ -709,8 +706,7 @@ public class GMPanel : MonoBehaviour
 	private void DestroyAllGameObjects()
 	{
 		Transform[] array = UnityEngine.Object.FindObjectsOfType<Transform>();
-		Transform[] array2 = array;
-		foreach (Transform transform in array2)
+		foreach (Transform transform in array)
 		{
 			GameObject gameObject = transform.gameObject;
 			if (!(gameObject.GetComponent<GMPanel>() != null) && !(gameObject.GetComponent<Camera>() != null) && !(gameObject.GetComponent<DebugMgr>() != null))
@@ -827,8 +823,7 @@ public class GMPanel : MonoBehaviour
 	private void SearchInAnyScene<T>(HashSet<T> set) where T : UnityEngine.Object
 	{
 		T[] array = UnityEngine.Object.FindObjectsOfType<T>();
-		T[] array2 = array;
-		foreach (T val in array2)
+		foreach (T val in array)
 		{
 			if ((bool)val && !set.Contains(val))
 			{

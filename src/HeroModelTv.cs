@@ -183,13 +183,13 @@ public class HeroModelTv
         // above.
         this.m_sceneCameraTarget = GameObjectHelper.CreateChildIfNotExisted(this.transform, "SceneCameraTarget").transform;
         this.HandleGOChild();
-        Transform transform = this.transform.FindChild("autoTarget");
-        if(transform != null) {
-            ExtendFuncHelper.TrySetActive(transform.gameObject, false);
+        Transform autoTarget = this.transform.FindChild("autoTarget");
+        if(autoTarget != null) {
+            ExtendFuncHelper.TrySetActive(autoTarget.gameObject, false);
         }
-        Transform transform2 = this.transform.FindChild("assistSelect");
-        if(transform2 != null) {
-            ExtendFuncHelper.TrySetActive(transform2.gameObject, false);
+        Transform assistSelect = this.transform.FindChild("assistSelect");
+        if(assistSelect != null) {
+            ExtendFuncHelper.TrySetActive(assistSelect.gameObject, false);
         }
         Animator animator = go.GetComponent<Animator>();
         this.m_aniCtrl.SetAnimator(animator);
@@ -347,16 +347,16 @@ public class HeroModelTv
                 addWeaponModelRes(this.m_hero.heroCfg.Weapons[i]);
             }
         }
-        List<int> list2 = new List<int>();
-        list2.Add(this.hero.heroCfg.Skill1);
-        list2.Add(this.hero.heroCfg.Skill2);
-        list2.Add(this.hero.heroCfg.Skill3);
-        list2.Add(this.hero.heroCfg.Skill4);
-        list2.Add(this.hero.heroCfg.Skill5);
-        list2.Add(this.hero.heroCfg.Skill6);
-        list2.Add(this.hero.heroCfg.SkillPassive);
-        for(int i = 0; i < list2.Count; i++) {
-            int skillId = list2[i];
+        List<int> skillIds = new List<int>();
+        skillIds.Add(this.hero.heroCfg.Skill1);
+        skillIds.Add(this.hero.heroCfg.Skill2);
+        skillIds.Add(this.hero.heroCfg.Skill3);
+        skillIds.Add(this.hero.heroCfg.Skill4);
+        skillIds.Add(this.hero.heroCfg.Skill5);
+        skillIds.Add(this.hero.heroCfg.Skill6);
+        skillIds.Add(this.hero.heroCfg.SkillPassive);
+        for(int i = 0; i < skillIds.Count; i++) {
+            int skillId = skillIds[i];
             TDSSKillInfo line2 = SGlobalConfig.skill.GetLine(skillId);
             // Skill parameters look like "key|value;key|value"; spaces are removed first, and only
             // well-formed bulletId entries with an integer value are used.

@@ -160,18 +160,18 @@ namespace Hotfix
             }
             Transform transform = a.transform;
             // Reuse an existing "assistSelect" child so repeated calls never stack extra objects.
-            Transform transform2 = transform.FindChild("assistSelect");
-            if (transform2 == null)
+            Transform assistSelect = transform.FindChild("assistSelect");
+            if (assistSelect == null)
             {
-                transform2 = new GameObject("assistSelect").transform;
+                assistSelect = new GameObject("assistSelect").transform;
             }
-            transform2.SetParent(transform.transform);
-            transform2.localPosition = Vector3.zero;
-            transform2.gameObject.layer = SGameSetting.LAYER_VALUE_AUTOTARGET;
-            CapsuleCollider capsuleCollider = transform2.gameObject.AddMissingComponent<CapsuleCollider>();
+            assistSelect.SetParent(transform.transform);
+            assistSelect.localPosition = Vector3.zero;
+            assistSelect.gameObject.layer = SGameSetting.LAYER_VALUE_AUTOTARGET;
+            CapsuleCollider capsuleCollider = assistSelect.gameObject.AddMissingComponent<CapsuleCollider>();
             capsuleCollider.isTrigger = true;
             (a as HeroModelUnitOther).AddCollider(capsuleCollider);
-            AssistSelectSpace assistSelectSpace = transform2.gameObject.AddMissingComponent<AssistSelectSpace>();
+            AssistSelectSpace assistSelectSpace = assistSelect.gameObject.AddMissingComponent<AssistSelectSpace>();
             assistSelectSpace.Init(a.hero);
         }
 

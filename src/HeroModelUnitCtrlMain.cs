@@ -449,17 +449,17 @@ public class HeroModelUnitCtrlMain : HeroModelUnitCtrl {
     public override void DealHook(HeroBase hero) {
         base.DealHook(hero);
 
-        Vector3 vector3 = hero.centerPos - m_hero.centerPos;
-        vector3.Normalize();
+        Vector3 toHooker = hero.centerPos - m_hero.centerPos;
+        toHooker.Normalize();
         var vec = hero.face;
         // Vector3.Angle has no sign; the y of the cross product sets it, so the turn is negative
         // when the hooker lies the other way round.
-        float angle = Vector3.Angle(m_hero.face, vector3);
-        Vector3 cross = Vector3.Cross(m_hero.face, vector3);
+        float angle = Vector3.Angle(m_hero.face, toHooker);
+        Vector3 cross = Vector3.Cross(m_hero.face, toHooker);
         if (cross.y < 0)
             angle = -angle;
         m_modelUnit.aniCtrl.SetBool("behook", true);
-        m_hookCtrl.HookTurnToFace(vector3.x, angle);
+        m_hookCtrl.HookTurnToFace(toHooker.x, angle);
 
         // The pull starts 0.5 s after the hook hits. Its speed is the distance divided by the
         // config back-swing time, so it arrives within that time.
@@ -473,15 +473,15 @@ public class HeroModelUnitCtrlMain : HeroModelUnitCtrl {
             // HookFaceDistance out. A wall hit on the way shortens the target to the hit point.
             m_hookCtrl.GetCenter = () => {
                 Vector3 dir;
-                float temp = Vector3.Dot(hero.face, vector3);
+                float temp = Vector3.Dot(hero.face, toHooker);
                 if (temp <= 0.0f) {
                     vec = hero.face;
                 } else {
-                    dir = new Vector3(vector3.z, vector3.y, -vector3.x);
+                    dir = new Vector3(toHooker.z, toHooker.y, -toHooker.x);
                     if (Vector3.Dot(hero.face, dir) > 0.0f) {
                         vec = dir;
                     } else {
-                        vec = new Vector3(-vector3.z, vector3.y, vector3.x);
+                        vec = new Vector3(-toHooker.z, toHooker.y, toHooker.x);
                     }
                 }
                 float scale = Mathf.Min(Vector3.Distance(m_hero.centerPos, hero.centerPos), HookSkill.HookFaceDistance);

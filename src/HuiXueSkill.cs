@@ -42,25 +42,25 @@ public class HuiXueSkill : SkillBase
 			});
 			for (int i = 0; i < array.Length; i++)
 			{
-				string text = array[i];
-				if (string.IsNullOrEmpty(text))
+				string parm = array[i];
+				if (string.IsNullOrEmpty(parm))
 				{
 					continue;
 				}
-				string[] array2 = text.Split('|');
-				if (array2.Length == 2)
+				string[] pair = parm.Split('|');
+				if (pair.Length == 2)
 				{
-					if (array2[0] == "maxEngery")
+					if (pair[0] == "maxEngery")
 					{
-						maxEngery = float.Parse(array2[1], System.Globalization.CultureInfo.InvariantCulture);
+						maxEngery = float.Parse(pair[1], System.Globalization.CultureInfo.InvariantCulture);
 					}
-					else if (array2[0] == "consumeUnit")
+					else if (pair[0] == "consumeUnit")
 					{
-						consumeUnit = float.Parse(array2[1], System.Globalization.CultureInfo.InvariantCulture);
+						consumeUnit = float.Parse(pair[1], System.Globalization.CultureInfo.InvariantCulture);
 					}
-					else if (array2[0] == "restoreUnit")
+					else if (pair[0] == "restoreUnit")
 					{
-						restoreUnit = float.Parse(array2[1], System.Globalization.CultureInfo.InvariantCulture);
+						restoreUnit = float.Parse(pair[1], System.Globalization.CultureInfo.InvariantCulture);
 					}
 				}
 			}

@@ -198,12 +198,12 @@ namespace UIEvents
         public static ClickListener Get(Component component)
         {
             var gameObject = component.gameObject;
-            var component2 = gameObject.GetComponent<ClickListener>();
-            if (component2 == null)
+            var listener = gameObject.GetComponent<ClickListener>();
+            if (listener == null)
             {
-                component2 = gameObject.AddComponent<ClickListener>();
+                listener = gameObject.AddComponent<ClickListener>();
             }
-            return component2;
+            return listener;
         }
 
         public static ClickListener Get(GameObject go)

@@ -71,12 +71,12 @@ namespace 졶
 				// re-projected through the main camera before aiming.
 				if (weapon.졪().isFV)
 				{
-					Vector3 vector2 = weapon.졪().fvCamera.WorldToScreenPoint(followTarget.position);
-					m_points[0] = global::졟.졟졟.singleton.ScreenToWorldPoint(vector2);
+					Vector3 screenPos = weapon.졪().fvCamera.WorldToScreenPoint(followTarget.position);
+					m_points[0] = global::졟.졟졟.singleton.ScreenToWorldPoint(screenPos);
 					Ray ray = GetRay();
 					// Aims at a point 16 units along the aim ray, then keeps only the direction.
-					Vector3 vector3 = ray.origin + ray.direction * 16f;
-					vector = vector3 - m_points[0];
+					Vector3 aimPoint = ray.origin + ray.direction * 16f;
+					vector = aimPoint - m_points[0];
 					vector.Normalize();
 				}
 				else

@@ -93,7 +93,7 @@ public class ADCarOccupy : MonoBehaviour
 			m_PointData = global::졶.SceneManager.singleton.m_pointDic [m_playModel.targetId];
 			// Fraction = distance already passed plus the current segment scaled by occupyRate;
 			// e.g. passed 200 of 1000, segment 300 at 50% gives 0.2 + 0.5 * 0.3 = 0.35.
-			m_TargetRate = (float)m_PointData.passedMails /global::졶.SceneManager.singleton.m_raceZonePathDis + (m_playModel.occupyRate / 100f) * (m_PointData.countDistance / global::졶.SceneManager.singleton.m_raceZonePathDis);
+			m_TargetRate = m_PointData.passedMails /global::졶.SceneManager.singleton.m_raceZonePathDis + (m_playModel.occupyRate / 100f) * (m_PointData.countDistance / global::졶.SceneManager.singleton.m_raceZonePathDis);
 			// Exact float comparison works because the clamps below land exactly on m_TargetRate.
 			if (m_Mask.fillAmount != m_TargetRate) 
 			{
@@ -274,7 +274,7 @@ public class ADCarOccupy : MonoBehaviour
 			// Non-car points fall back to x = 0, the bar centre, not its left edge.
 			return 0;
 		}
-		return Rate_real_left + ((float)Rate_Right* ((float)_pd.passedMails /global::졶.SceneManager.singleton.m_raceZonePathDis + (float)_pd.countDistance *pro / global::졶.SceneManager.singleton.m_raceZonePathDis)) ;
+		return Rate_real_left + (Rate_Right* (_pd.passedMails /global::졶.SceneManager.singleton.m_raceZonePathDis + _pd.countDistance *pro / global::졶.SceneManager.singleton.m_raceZonePathDis)) ;
 	}
 
 

@@ -316,7 +316,7 @@ public partial class AchieveManager
             {
                 PanelTipAchieve.DoShow(achieve.id); 
             }
-            m_dicAchievement[achieve.id].stat = (int)achieve.stat;
+            m_dicAchievement[achieve.id].stat = achieve.stat;
             m_dicAchievement[achieve.id].val = achieve.val;
         }
         else

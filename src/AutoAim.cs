@@ -51,7 +51,7 @@ public static class AutoAim
 
         autoTarget.SetParent(parent.transform);
         autoTarget.localPosition = Vector3.zero;
-        autoTarget.gameObject.layer = (int)SGameSetting.LAYER_VALUE_AUTOTARGET;
+        autoTarget.gameObject.layer = SGameSetting.LAYER_VALUE_AUTOTARGET;
         CapsuleCollider col = ExtendFuncHelper.AddMissingComponent<CapsuleCollider>(autoTarget.gameObject);
         col.isTrigger = true;
         (modelUnit as HeroModelUnitOther).AddCollider(col);

@@ -606,7 +606,7 @@ public partial class BattleDataCenter
             }
             else if (item.pid > 0)
             {
-                p_friend_data pro = ConvertToFrienData(item as p_fight_role);
+                p_friend_data pro = ConvertToFrienData(item);
                 if (!FriendModel.IsInRecentList(pro.player_id) && !FriendModel.IsFriend(pro.player_id))
                 {
                     // The recent list holds at most 20 players. When full, the oldest, at index 0,

@@ -406,9 +406,9 @@ public class CorpsDataManager
 
 			// The key always exists here because we are iterating m_MemList4's own values, so this
 			// branch does not run.
-			if (!m_MemList4.ContainsKey((long)tmpinfo.id))
+			if (!m_MemList4.ContainsKey(tmpinfo.id))
 			{
-				m_MemList4.Add((long)tmpinfo.id, tmpinfo);
+				m_MemList4.Add(tmpinfo.id, tmpinfo);
 			}
 			tempList.Add(tmpinfo);
 		}
@@ -599,7 +599,7 @@ public class CorpsDataManager
 	private static void Toc_corps_get_prepare_list(toc_corps_get_prepare_list proto)
 	{
 		// The page count is clamped to at least 1, so an empty result still reports one page.
-		m_iPageNum = (int)(Mathf.Max(proto.pages, 1));
+		m_iPageNum = Mathf.Max(proto.pages, 1);
 		m_iCurCorpsPage = proto.page;
 		
 		m_bGetCorpsList = true;
@@ -653,7 +653,7 @@ public class CorpsDataManager
 			UIManager.ShowTipPanel("Can't find the Corps' information");
 			return;
 		}
-		m_iPageNum = (int)(Mathf.Max(proto.pages, 1));
+		m_iPageNum = Mathf.Max(proto.pages, 1);
 		m_iCurCorpsPage = proto.page;
 		
 		m_bGetCorpsList = true;

@@ -161,7 +161,7 @@ public class DataGrid : MonoBehaviour
 
     private ItemRender CreateItem()
     {
-        GameObject go = (GameObject)UnityEngine.Object.Instantiate(m_itemRender);
+        GameObject go = UnityEngine.Object.Instantiate(m_itemRender);
         go.name = m_itemRender.name + m_items.Count;
         // A hidden grid takes its new row after the render is added, so the render's Awake finds its views before its data is set.
         bool hidden = !gameObject.activeInHierarchy;

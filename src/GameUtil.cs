@@ -130,11 +130,11 @@ public partial class GameUtil
         {
             if (dis < bullet.DamageMinDis)
             {
-                fAttenuationFactor = 1F - (1F - (float)bullet.DamageMin / bullet.DamageMax) * (dis - bullet.DamageMaxDis) / (bullet.DamageMinDis - bullet.DamageMaxDis);
+                fAttenuationFactor = 1F - (1F - bullet.DamageMin / bullet.DamageMax) * (dis - bullet.DamageMaxDis) / (bullet.DamageMinDis - bullet.DamageMaxDis);
             }
             else
             {
-                fAttenuationFactor = (float)bullet.DamageMin / bullet.DamageMax;
+                fAttenuationFactor = bullet.DamageMin / bullet.DamageMax;
             }
         }
 

@@ -25,7 +25,7 @@ public class HeroInfoMono : MonoBehaviour
 	void Start()
     {
         heroID = hero.id;
-        camp = (int) hero.heroData.camp;
+        camp = hero.heroData.camp;
 	}
 
 	void Update()

@@ -365,7 +365,7 @@ public class HeroModelUnitCtrlMain : HeroModelUnitCtrl {
 
         //较低倍数的速度
         if (dir.z < 0) {
-            speed = speed * (float)SGlobalConfig.gameSetting.MoveBackSpeedFactor;
+            speed = speed * SGlobalConfig.gameSetting.MoveBackSpeedFactor;
         }
 
         //hero cfg speed respective

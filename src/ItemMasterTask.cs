@@ -132,7 +132,7 @@ public class ItemMasterTask : ItemRender
                 {
                     if (now < headTime)
                     {
-                        int sceonds = (int)Mathf.Abs((int)(now - headTime).TotalSeconds);
+                        int sceonds = Mathf.Abs((int)(now - headTime).TotalSeconds);
 
                         if (sceonds < minTimeOfNextPeriod)
                         {

@@ -42,7 +42,7 @@ public class ItemRenderBadge : ItemRender
     {
         // Data is the mission id, used both for the dower config row and the mission state.
         int missionId = (int)data;
-        ConfigDowerAttrLine currDower = (ConfigDowerAttrLine)(ConfigManager.GetConfig<ConfigDowerAttr>().GetLine(missionId));
+        ConfigDowerAttrLine currDower = ConfigManager.GetConfig<ConfigDowerAttr>().GetLine(missionId);
         SyncMission  mission = 졶.PlayerMissionData.singleton.GetMission(missionId);
         mask.enabled = mission.m_status != SyncMission.MISSION_STATE.DONE;
         if (!string.IsNullOrEmpty(currDower.Icon))

@@ -84,7 +84,7 @@ public class ItemRenderShopWeapon : ItemRender
         if (txt_BuyName.text == "Buy")
         {
             HeroMallData gemData = new HeroMallData();
-            var mallItem = (ConfigMall)ConfigManager.GetConfig<ConfigMall>();
+            var mallItem = ConfigManager.GetConfig<ConfigMall>();
             var mallLine = mallItem.GetMallLine(heroDate.ID, GoodsType.WEAPONG_SKIN);
             gemData.malldata = mallLine;
             gemData.herodata = ConfigManager.GetConfig<ConfigHero>().GetLine(heroDate.HeroID);

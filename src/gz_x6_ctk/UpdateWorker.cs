@@ -1243,7 +1243,7 @@ namespace gz_x6_ctk
         {
             float p = www == null ? 1 : www.progress;
             int currentSize = this.currentSize + (int)(fileSize * p);
-            int percent = this.currentTotalSize + (showDownloadSize && totalDownloadSize > 0 ? (int)(88 * currentSize / totalDownloadSize) : 0);
+            int percent = this.currentTotalSize + (showDownloadSize && totalDownloadSize > 0 ? 88 * currentSize / totalDownloadSize : 0);
             if (txtCurrentDownloadSize != null)
             {
                 txtCurrentDownloadSize.text = string.Format("Downloading: {0}KB/{1}KB  ({2}/{3})", currentSize, totalDownloadSize, currentCnt, totalCnt);

@@ -141,11 +141,11 @@ public class EventDispatcher
         {
             List<Delegate> list = ((this.mList != null) ? this.mList[type] : null);
             // The count is taken once. Listeners added during this dispatch go on the end of the
-            // same list, past num, so they first run on the next dispatch.
-            int num = ((list != null) ? list.Count : 0);
-            if (num > 0)
+            // same list, past count, so they first run on the next dispatch.
+            int count = ((list != null) ? list.Count : 0);
+            if (count > 0)
             {
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < count; i++)
                 {
                     try
                     {
@@ -171,10 +171,10 @@ public class EventDispatcher
         if (this.mList != null && this.mList.ContainsKey(type))
         {
             List<Delegate> list = ((this.mList != null) ? this.mList[type] : null);
-            int num = ((list != null) ? list.Count : 0);
-            if (num > 0)
+            int count = ((list != null) ? list.Count : 0);
+            if (count > 0)
             {
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < count; i++)
                 {
                     try
                     {
@@ -199,10 +199,10 @@ public class EventDispatcher
         if (this.mList != null && this.mList.ContainsKey(type))
         {
             List<Delegate> list = ((this.mList != null) ? this.mList[type] : null);
-            int num = ((list != null) ? list.Count : 0);
-            if (num > 0)
+            int count = ((list != null) ? list.Count : 0);
+            if (count > 0)
             {
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < count; i++)
                 {
                     try
                     {
@@ -225,10 +225,10 @@ public class EventDispatcher
         if (this.mList != null && this.mList.ContainsKey(type))
         {
             List<Delegate> list = ((this.mList != null) ? this.mList[type] : null);
-            int num = ((list != null) ? list.Count : 0);
-            if (num > 0)
+            int count = ((list != null) ? list.Count : 0);
+            if (count > 0)
             {
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < count; i++)
                 {
                     try
                     {
@@ -251,10 +251,10 @@ public class EventDispatcher
         if (this.mList != null && this.mList.ContainsKey(type))
         {
             List<Delegate> list = ((this.mList != null) ? this.mList[type] : null);
-            int num = ((list != null) ? list.Count : 0);
-            if (num > 0)
+            int count = ((list != null) ? list.Count : 0);
+            if (count > 0)
             {
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < count; i++)
                 {
                     try
                     {
@@ -277,10 +277,10 @@ public class EventDispatcher
         if (this.mList != null && this.mList.ContainsKey(type))
         {
             List<Delegate> list = ((this.mList != null) ? this.mList[type] : null);
-            int num = ((list != null) ? list.Count : 0);
-            if (num > 0)
+            int count = ((list != null) ? list.Count : 0);
+            if (count > 0)
             {
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < count; i++)
                 {
                     try
                     {
@@ -303,10 +303,10 @@ public class EventDispatcher
         if (this.mList != null && this.mList.ContainsKey(type))
         {
             List<Delegate> list = ((this.mList != null) ? this.mList[type] : null);
-            int num = ((list != null) ? list.Count : 0);
-            if (num > 0)
+            int count = ((list != null) ? list.Count : 0);
+            if (count > 0)
             {
-                for (int i = 0; i < num; i++)
+                for (int i = 0; i < count; i++)
                 {
                     try
                     {

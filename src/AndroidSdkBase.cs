@@ -160,15 +160,15 @@ public class AndroidSdkBase : SdkBase
 
 	public void sendAndroidLogToServer(int fromType, int shareBtn, int shareType, string chooseType)
 	{
-		string text = string.Empty;
+		string platform = string.Empty;
 		// Pid 166 logs its platform as "yyb"; every other pid logs the android enum name.
 		if (SdkManager.m_pid == 166)
 		{
-			text = "yyb";
+			platform = "yyb";
 		}
 		else
 		{
-			text = EnumPlatform.android.ToString();
+			platform = EnumPlatform.android.ToString();
 		}
 		UnityEngine.Debug.Log(string.Format("sendAndroidLogToServer:fromType{0},shareBtn{1},shareType{2},chooseType{3}", new object[]
 		{
@@ -182,7 +182,7 @@ public class AndroidSdkBase : SdkBase
 			log_typ = fromType,
 			log_n1 = shareBtn,
 			log_n2 = shareType,
-			log_s1 = text,
+			log_s1 = platform,
 			log_s2 = chooseType
 		});
 	}
@@ -967,12 +967,12 @@ public class AndroidSdkBase : SdkBase
 	{
 		// 1 means no album permission and 2 means bad file data; any other number is treated as
 		// saved. A non-numeric message throws.
-		int num = int.Parse(msg);
-		if (num == 1)
+		int result = int.Parse(msg);
+		if (result == 1)
 		{
 			UIManager.ShowTipPanel("Failed. It requires the photo album's permission.", (string)null);
 		}
-		else if (num == 2)
+		else if (result == 2)
 		{
 			UIManager.ShowTipPanel("File data error", (string)null);
 		}

@@ -277,8 +277,8 @@ public class GMPanel : MonoBehaviour
 	{
 		string[] array = path.Split('/');
 		GMNode gMNode = mRootNode;
-		int num = array.Length - 1;
-		for (int i = 0; i < num; i++)
+		int parentCount = array.Length - 1;
+		for (int i = 0; i < parentCount; i++)
 		{
 			gMNode = gMNode.AddChildIfNeed(array[i]);
 		}
@@ -643,12 +643,12 @@ public class GMPanel : MonoBehaviour
 
 	private void ScaleResolution()
 	{
-		float num = Convert.ToSingle(mInputParams[1]);
+		float scale = Convert.ToSingle(mInputParams[1]);
 		int width = Screen.width;
 		int height = Screen.height;
-		int width2 = (int)((float)width * num);
-		int height2 = (int)((float)height * num);
-		Screen.SetResolution(width2, height2, fullscreen: true);
+		int newWidth = (int)((float)width * scale);
+		int newHeight = (int)((float)height * scale);
+		Screen.SetResolution(newWidth, newHeight, fullscreen: true);
 	}
 
 	private void SetResolution()
@@ -724,10 +724,10 @@ public class GMPanel : MonoBehaviour
 		{
 			if (methodInfo.GetParameters().Length <= 0 && methodInfo.Name.IndexOf("get_") != -1)
 			{
-				string text = methodInfo.Name.Replace("get_", "");
-				if (text.IndexOf("graphics") != -1)
+				string propertyName = methodInfo.Name.Replace("get_", "");
+				if (propertyName.IndexOf("graphics") != -1)
 				{
-					mAnswerStr += text + ": " + methodInfo.Invoke(null, null) + "\n";
+					mAnswerStr += propertyName + ": " + methodInfo.Invoke(null, null) + "\n";
 				}
 			}
 		}
@@ -744,8 +744,8 @@ public class GMPanel : MonoBehaviour
 		{
 			if (methodInfo.GetParameters().Length <= 0 && methodInfo.Name.IndexOf("get_") != -1)
 			{
-				string text = methodInfo.Name.Replace("get_", "");
-				info += name + "." + text + ": " + methodInfo.Invoke(null, null) + "\n";
+				string propertyName = methodInfo.Name.Replace("get_", "");
+				info += name + "." + propertyName + ": " + methodInfo.Invoke(null, null) + "\n";
 			}
 		}
 		Logger.Error(info, null);

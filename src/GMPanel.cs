@@ -719,8 +719,7 @@ public class GMPanel : MonoBehaviour
 	private void PrintGraphicsInfos()
 	{
 		MethodInfo[] methods = typeof(SystemInfo).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-		MethodInfo[] array = methods;
-		foreach (MethodInfo methodInfo in array)
+		foreach (MethodInfo methodInfo in methods)
 		{
 			if (methodInfo.GetParameters().Length <= 0 && methodInfo.Name.IndexOf("get_") != -1)
 			{
@@ -739,8 +738,7 @@ public class GMPanel : MonoBehaviour
 		string name = typeof(T).Name;
 		MethodInfo[] methods = typeof(T).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
 		string info = "";
-		MethodInfo[] array = methods;
-		foreach (MethodInfo methodInfo in array)
+		foreach (MethodInfo methodInfo in methods)
 		{
 			if (methodInfo.GetParameters().Length <= 0 && methodInfo.Name.IndexOf("get_") != -1)
 			{

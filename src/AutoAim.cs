@@ -183,11 +183,9 @@ public static class AutoAim
             }
             
             // -1 means no finger is assigned to that control.
-            bool flag = sBattle_Psl.m_iAimFingerId != -1
+            return sBattle_Psl.m_iAimFingerId != -1
                 || sBattle_Psl.m_iJoyFingerId != -1
                 || HeroMain.singleton.status.move;
-
-            return flag;
         }
     }
 

@@ -212,17 +212,17 @@ public class ChatView : MonoBehaviour
             return;
         }
 
-        int flag = -1;
+        int firstIndex = -1;
         for (int i = 0; i < itemList.Count; i++)
         {
             if (itemList[i].instanced == false) 
             {
-                if (flag == -1)
+                if (firstIndex == -1)
                 {
-                    flag = i;
+                    firstIndex = i;
                 }
 
-                if (i < flag + MAX_INSTANCE_ITEM_COUNT)
+                if (i < firstIndex + MAX_INSTANCE_ITEM_COUNT)
                 {
                     var itm = InstanceIndeed(itemList[i].renderData, 0, false);
                     itm.m_rect.anchoredPosition = new Vector2(itm.m_rect.anchoredPosition.x, -totalHeight);
@@ -234,7 +234,7 @@ public class ChatView : MonoBehaviour
             }
         }
 
-        if (flag != -1)
+        if (firstIndex != -1)
         {
             content.sizeDelta = new Vector2(content.sizeDelta.x, totalHeight);
         }

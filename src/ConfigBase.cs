@@ -442,12 +442,12 @@ public class ConfigBase<TConfigLine> : ScriptableObject, IConfig where TConfigLi
 		}
 		else if (type == TYPE_BOOL)
 		{
-			bool flag = false;
+			bool boolValue = false;
 			if (!string.IsNullOrEmpty(text))
 			{
-				success = bool.TryParse(text, out flag);
+				success = bool.TryParse(text, out boolValue);
 			}
-			value = flag;
+			value = boolValue;
 		}
 		else if (type.BaseType == TYPE_ENUM)
 		{

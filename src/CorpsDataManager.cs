@@ -1394,11 +1394,11 @@ public class CorpsDataManager
 		else if(type == CORPS_MEMBER_TYPE.TYPE_LEADER)
 			return false;
 
-		int num = 0;
+		int memberCount = 0;
         int maxCount = 0;
 		for (int i = 0; i < m_MemList1.Count; i++) {
 			if(m_MemList1[i].member_type == (int)type)
-				num++;
+				memberCount++;
 		}
 
 		if (type == CORPS_MEMBER_TYPE.TYPE_VICELEADER)
@@ -1406,7 +1406,7 @@ public class CorpsDataManager
 		else
 			maxCount = 1;
 
-		if (num >= maxCount)
+		if (memberCount >= maxCount)
 			return false;
 		return true;
 	}

@@ -229,24 +229,24 @@ public class DropItem
 		// The effect is picked by the index of this model path in ModePath, so Effect[i] belongs
 		// to ModePath[i]. For example, a path at index 1 needs at least 2 Effect entries, or no
 		// effect plays.
-		int num = -1;
+		int pathIndex = -1;
 		for (int i = 0; i < dropItemConfigLine.ModePath.Length; i++)
 		{
 			if (m_modePath == dropItemConfigLine.ModePath[i])
 			{
-				num = i;
+				pathIndex = i;
 				break;
 			}
 		}
-		if (num < 0 || dropItemConfigLine.Effect.Length < num + 1)
+		if (pathIndex < 0 || dropItemConfigLine.Effect.Length < pathIndex + 1)
 		{
 			return;
 		}
-		string text = dropItemConfigLine.Effect[num];
-		if (!ExtendFuncHelper.IsNullOrEmpty(text))
+		string effectName = dropItemConfigLine.Effect[pathIndex];
+		if (!ExtendFuncHelper.IsNullOrEmpty(effectName))
 		{
 			ReclaimEffect();
-			SEffect effect = SEffectManager.singleton.GetEffect<SEffect>(text);
+			SEffect effect = SEffectManager.singleton.GetEffect<SEffect>(effectName);
 			m_effect = effect;
 			effect.Init(m_transform, Vector3.zero, Space.Self, 0);
 			effect.Play();

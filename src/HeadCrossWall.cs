@@ -136,8 +136,8 @@ public class HeadCrossWall : CrossWallUIBase
         {
             // Below half life the marker shows, e.g. 49/100 gives 0.49. A MaxLife of zero makes
             // this a float division, so no exception is thrown.
-            float num = (float)m_hero.heroData.CurLife / (float)m_hero.heroData.MaxLife;
-            if (num < 0.5f)
+            float lifeRatio = (float)m_hero.heroData.CurLife / (float)m_hero.heroData.MaxLife;
+            if (lifeRatio < 0.5f)
             {
                 m_nearDeathGo.TrySetActive(true);
             }

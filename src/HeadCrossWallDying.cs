@@ -61,11 +61,11 @@ public class HeadCrossWallDying : CrossWallUIBase
 
 
             // Half life counts as dying, e.g. 50/100 gives 0.5, which passes the <= check.
-            float num = (float)m_hero.heroData.CurLife / (float)m_hero.heroData.MaxLife;
+            float lifeRatio = (float)m_hero.heroData.CurLife / (float)m_hero.heroData.MaxLife;
             if (HeroMain.singleton != null 
                 && HeroMain.singleton.heroCfg != null 
                 && HeroMain.singleton.heroCfg.ID == 1002 
-                && num <= 0.5f )
+                && lifeRatio <= 0.5f )
             {
                 ShowDying(true);
             }

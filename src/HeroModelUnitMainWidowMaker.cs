@@ -10,12 +10,12 @@ public class HeroModelUnitMainWidowMaker : HeroModelUnitMain
 			this.m_tvModel.JumpFinished();
 			return;
 		}
-		bool flag = false;
+		bool isPistol = false;
 		if (m_hero != null && m_hero.modelUnit != null)
 		{
-			flag = m_hero.modelUnit.aniCtrl.졟("pistol");
+			isPistol = m_hero.modelUnit.aniCtrl.졟("pistol");
 		}
 		// Plays "jumpHuanchong" when the pistol check passes and "jumpHuanchong2" when it fails.
-		aniCtrl.졶("jumpHuanchong" + ((!flag) ? "2" : ""), -1, 0f);
+		aniCtrl.졶("jumpHuanchong" + ((!isPistol) ? "2" : ""), -1, 0f);
 	}
 }

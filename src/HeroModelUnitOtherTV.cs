@@ -565,9 +565,9 @@ public class HeroModelUnitOtherTV : HeroModelUnitOther
     {
         if (m_matList != null)
         {
-            for (int num = 0, len = m_matList.Count; num < len; num++)
+            for (int i = 0, len = m_matList.Count; i < len; i++)
             {
-                m_matList[num].SetColor("_Color", color);
+                m_matList[i].SetColor("_Color", color);
             }
         }
     }
@@ -576,9 +576,9 @@ public class HeroModelUnitOtherTV : HeroModelUnitOther
     {
         if (m_matList != null)
         {
-            for (int num = 0, len = m_matList.Count; num < len; num++)
+            for (int i = 0, len = m_matList.Count; i < len; i++)
             {
-                m_matList[num].SetFloat("_Alpha", alpha);
+                m_matList[i].SetFloat("_Alpha", alpha);
             }
         }
     }

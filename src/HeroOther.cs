@@ -278,8 +278,8 @@ public class HeroOther : HeroServer
         }
 
         List<p_motion_info> motions = heroData.GetAllMotions();
-        int num = motions.Count;
-        for (int i = 0; i < num; i++)
+        int motionCount = motions.Count;
+        for (int i = 0; i < motionCount; i++)
         {
             DealMotion(motions[i], true);
         }

@@ -33,28 +33,28 @@ public class HuiXueSkillUI : SkillUIBase
 		{
 			return;
 		}
-		float num;
+		float fill;
 		if (m_progressBar.fillAmount < m_energyTo)
 		{
 			// Fills at 0.125 per second (eight seconds from empty) and drains at 1 per second,
 			// never passing the target.
-			num = m_progressBar.fillAmount + m_speedProgressUp * Time.deltaTime;
-			if (num > m_energyTo)
+			fill = m_progressBar.fillAmount + m_speedProgressUp * Time.deltaTime;
+			if (fill > m_energyTo)
 			{
-				num = m_energyTo;
+				fill = m_energyTo;
 			}
 		}
 		else
 		{
-			num = m_progressBar.fillAmount - m_speedProgressDown * Time.deltaTime;
-			if (num < m_energyTo)
+			fill = m_progressBar.fillAmount - m_speedProgressDown * Time.deltaTime;
+			if (fill < m_energyTo)
 			{
-				num = m_energyTo;
+				fill = m_energyTo;
 			}
 		}
-		m_progressBar.fillAmount = num;
+		m_progressBar.fillAmount = fill;
 		// A full bar hides itself.
-		if (num >= 1f)
+		if (fill >= 1f)
 		{
 			Show(val: false);
 		}

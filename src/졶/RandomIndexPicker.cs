@@ -27,15 +27,15 @@ namespace 졶
             }
             if (length > 3)
             {
-                int num, n,temp;
+                int slot, n,temp;
                 // Each of the first three slots is swapped with a random slot anywhere in the
                 // string, so the result holds three distinct positions. For a length of 5 it might
                 // give {0:4, 1:0, 2:2}.
-                for (num =0;num<3;++num)
+                for (slot =0;slot<3;++slot)
                 {                    
                     n = UnityEngine.Random.Range(0, length);
-                    temp = retIndex[num];
-                    retIndex[num] = retIndex[n];
+                    temp = retIndex[slot];
+                    retIndex[slot] = retIndex[n];
                     retIndex[n] = temp;
                 }
                 Dictionary<int, int> dic = new Dictionary<int, int>();

@@ -129,12 +129,12 @@ namespace 졶
 				{
 					// With no configured sound, names containing "close" or "back" choose a
 					// different sound; otherwise the field default is used.
-					string text = base.gameObject.name.ToLower();
-					if (text.Contains("close"))
+					string objectName = base.gameObject.name.ToLower();
+					if (objectName.Contains("close"))
 					{
 						m_sound = "WeakChoose";
 					}
-					else if (text.Contains("back"))
+					else if (objectName.Contains("back"))
 					{
 						m_sound = "fps1/2D/backBtnClick";
 					}

@@ -90,8 +90,8 @@ namespace 졶
 				m_points[1] = m_points[0] + vector * Vector3.Magnitude(m_points[1] - m_points[0]);
 				base.transform.position = m_points[0];
 				// Length is divided by 30 for the z scale; a 60-unit beam gets z = 2.
-				float num = Vector3.Magnitude(m_points[1] - m_points[0]) / 30f;
-				base.transform.localScale = new Vector3(base.transform.localScale.x, base.transform.localScale.y, num);
+				float zScale = Vector3.Magnitude(m_points[1] - m_points[0]) / 30f;
+				base.transform.localScale = new Vector3(base.transform.localScale.x, base.transform.localScale.y, zScale);
 				base.transform.LookAt(m_points[1]);
 				if (PositionUpdate != null)
 				{

@@ -116,16 +116,16 @@ public class CheckShader : MonoBehaviour
             List<HeroBase> bases = global::졶.젗.졒졆.졁();
             while (heroIndex < bases.Count)
             {
-                HeroBase @base = bases[heroIndex];
+                HeroBase hero = bases[heroIndex];
 
                 // The index moves on before the test, so the next call resumes at the following
                 // hero.
                 heroIndex++;
                 // Only heroes that pass every flag here and have at least one skinned renderer are
                 // tested.
-                if (@base != null && @base is HeroOther && !@base.isAI && @base.isEnemy && !@base.isFV && @base.modelUnit != null && !@base.modelUnit.canESP && @base.modelUnit.smr != null && @base.modelUnit.smr.Count > 0)
+                if (hero != null && hero is HeroOther && !hero.isAI && hero.isEnemy && !hero.isFV && hero.modelUnit != null && !hero.modelUnit.canESP && hero.modelUnit.smr != null && hero.modelUnit.smr.Count > 0)
                 {
-                    enemyMaterial = @base.modelUnit.smr[0].material;
+                    enemyMaterial = hero.modelUnit.smr[0].material;
                     if (enemyMaterial != null)
                     {
                         zWriteTestRenderer.material.shader = enemyMaterial.shader;

@@ -51,9 +51,9 @@ namespace 졶 {
                 젲젱 = ConnectErrorType.졺젞;
                 return null;
             }
-            string @string = System.Text.Encoding.UTF8.GetString(젲종.졟(), 0, length);
+            string json = System.Text.Encoding.UTF8.GetString(젲종.졟(), 0, length);
             Log("Response package: {0} bytes", new object[]{length});
-            CDict cDict = CJsonHelper.Load(@string) as CDict;
+            CDict cDict = CJsonHelper.Load(json) as CDict;
             if (!cDict.Bool("ok", false))
             {
                 Log("Response package error: {0}", new object[]{cDict.Str("msg", "")});
@@ -637,10 +637,10 @@ namespace 졶 {
             proto = null;
             if (data[4] == 123 && data[5] == 34)
             {
-                string @string = System.Text.Encoding.UTF8.GetString(data, 4, length - 4);
-                object obj = CJsonHelper.Load(@string);
-                proto = obj;
-                CDict cDict = obj as CDict;
+                string json = System.Text.Encoding.UTF8.GetString(data, 4, length - 4);
+                object parsed = CJsonHelper.Load(json);
+                proto = parsed;
+                CDict cDict = parsed as CDict;
                 name = string.Format("{0}{1}{2}{3}", new object[]
                 {
                     "toc_",
@@ -656,7 +656,7 @@ namespace 졶 {
                         {
                             cDict.Str("typ", ""),
                             cDict.Str("key", ""),
-                            @string
+                            json
                         });
                     }
                 }

@@ -1202,8 +1202,7 @@ namespace 졶 {
         }
 
         public static bool 졶(string name) {
-            bool result = true;
-            return result;
+            return true;
         }
     }
 }

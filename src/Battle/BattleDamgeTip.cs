@@ -145,8 +145,7 @@ namespace Battle
             {
                 m_index = 0;
             }
-            var result = m_damgeTips[m_index++];
-            return result;
+            return m_damgeTips[m_index++];
         }
 
         #endregion

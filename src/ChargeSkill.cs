@@ -337,9 +337,9 @@ public class ChargeSkill : SkillBase
         }
     }
 
-    private void ChargeControl(bool flag)
+    private void ChargeControl(bool forbid)
     {
-        if (flag)
+        if (forbid)
         {
             m_heroMain.AddForbidMove();
             m_heroMain.AddForbidJump();

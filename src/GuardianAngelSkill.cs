@@ -194,10 +194,10 @@ public class GuardianAngelSkill : SkillBase
         SEffectManager.PlayEffect(fxTuoWei, true);
         SEffectManager.PlayEffect(fxFeiXiang, false);
     }
-    private void DelfIsfvhide(bool flag)
+    private void DelfIsfvhide(bool hide)
     {
-        isfvhide = flag;
-        if (flag && m_hero.isFV)
+        isfvhide = hide;
+        if (hide && m_hero.isFV)
         {
             if (mFlyState != FlyState.None)
             {

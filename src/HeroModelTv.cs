@@ -470,22 +470,22 @@ public class HeroModelTv
     /// Returns whether the hero moved, and stores the movement direction relative to facing as -1,
     /// 0 or 1 per axis. Displacements within 0.01 count as no movement.
     /// </summary>
-    private bool CalcMoveDir(Vector3 a, Vector3 b)
+    private bool CalcMoveDir(Vector3 newPos, Vector3 oldPos)
     {
-        Vector2 a2 = new Vector2(b.x, b.z);
-        Vector2 b2 = new Vector2(a.x, a.z);
-        Vector2 result = b2 - a2;
+        Vector2 oldFlat = new Vector2(oldPos.x, oldPos.z);
+        Vector2 newFlat = new Vector2(newPos.x, newPos.z);
+        Vector2 step = newFlat - oldFlat;
         Vector3 forward = this.transform.forward;
         Vector3 right = this.transform.right;
         int forwardBack = 0;
-        float forwardDot = forward.x * result.x + forward.z * result.y;
+        float forwardDot = forward.x * step.x + forward.z * step.y;
         if(forwardDot > 0.01f) {
             forwardBack = 1;
         } else if(forwardDot < -0.01f) {
             forwardBack = -1;
         }
         int leftRight = 0;
-        float rightDot = right.x * result.x + right.z * result.y;
+        float rightDot = right.x * step.x + right.z * step.y;
         if(rightDot > 0.01f) {
             leftRight = 1;
         } else if(rightDot < -0.01f) {

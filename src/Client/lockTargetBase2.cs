@@ -8,20 +8,20 @@ namespace Client
         /// Enemy target: attackable, visible, hostile, and with no obstacle between our slot
         /// position and its centre.
         /// </summary>
-        protected override bool IsValidTarget(HeroBase a)
+        protected override bool IsValidTarget(HeroBase hero)
         {
-            Vector3 b = ClientMain.singleton.positionSlot;
-            return a != null && a.canBeAttacked && a.isVisible && a.isEnemy && !Physics.Linecast(b, a.centerPos, SGameSetting.LAYER_MASK_BUILDING);
+            Vector3 slotPos = ClientMain.singleton.positionSlot;
+            return hero != null && hero.canBeAttacked && hero.isVisible && hero.isEnemy && !Physics.Linecast(slotPos, hero.centerPos, SGameSetting.LAYER_MASK_BUILDING);
         }
     }
 
     class EnemyLockTargetExcludeBuff : EnemyLockTarget
     {
-        protected override bool IsValidTarget(HeroBase a)
+        protected override bool IsValidTarget(HeroBase hero)
         {
-            Vector3 b = ClientMain.singleton.positionSlot;
+            Vector3 slotPos = ClientMain.singleton.positionSlot;
             // Same as the base enemy check, but also rejects heroes carrying buff 10113.
-            return a != null && a.canBeAttacked && a.isVisible && a.isEnemy && !a.HasBuff(10113) && !Physics.Linecast(b, a.centerPos, SGameSetting.LAYER_MASK_BUILDING);
+            return hero != null && hero.canBeAttacked && hero.isVisible && hero.isEnemy && !hero.HasBuff(10113) && !Physics.Linecast(slotPos, hero.centerPos, SGameSetting.LAYER_MASK_BUILDING);
         }
     }
 
@@ -30,20 +30,20 @@ namespace Client
         /// <summary>
         /// Ally target: not released, alive, visible, friendly, and in line of sight.
         /// </summary>
-        protected override bool IsValidTarget(HeroBase a)
+        protected override bool IsValidTarget(HeroBase hero)
         {
-            Vector3 b = ClientMain.singleton.positionSlot;
-            return a != null && !a.released && a.heroData.alive && a.isVisible && !a.isEnemy && !Physics.Linecast(b, a.centerPos, SGameSetting.LAYER_MASK_BUILDING);
+            Vector3 slotPos = ClientMain.singleton.positionSlot;
+            return hero != null && !hero.released && hero.heroData.alive && hero.isVisible && !hero.isEnemy && !Physics.Linecast(slotPos, hero.centerPos, SGameSetting.LAYER_MASK_BUILDING);
         }
     }
 
     class FriendLockTargetExcludeBuff : FriendLockTarget
     {
-        protected override bool IsValidTarget(HeroBase a)
+        protected override bool IsValidTarget(HeroBase hero)
         {
-            Vector3 b = ClientMain.singleton.positionSlot;
+            Vector3 slotPos = ClientMain.singleton.positionSlot;
             // Same as the base ally check, but also rejects heroes carrying buff 10114.
-            return a != null && !a.released && a.heroData.alive && a.isVisible && !a.isEnemy && !a.HasBuff(10114) && !Physics.Linecast(b, a.centerPos, SGameSetting.LAYER_MASK_BUILDING);
+            return hero != null && !hero.released && hero.heroData.alive && hero.isVisible && !hero.isEnemy && !hero.HasBuff(10114) && !Physics.Linecast(slotPos, hero.centerPos, SGameSetting.LAYER_MASK_BUILDING);
         }
     }
 }

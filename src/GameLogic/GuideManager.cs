@@ -74,12 +74,12 @@ namespace GameLogic
             {
                 StopGuide(false);
             }
-            for (int b = 0; b < m_config.m_dataArr.Length; b++)
+            for (int i = 0; i < m_config.m_dataArr.Length; i++)
             {
-                ConfigGuideLine c = m_config.m_dataArr[b];
-                if (c.ChapterNameStart == chapterName)
+                ConfigGuideLine line = m_config.m_dataArr[i];
+                if (line.ChapterNameStart == chapterName)
                 {
-                    StartGuide(c.GuideId);
+                    StartGuide(line.GuideId);
                     break;
                 }
             }
@@ -187,19 +187,19 @@ namespace GameLogic
                 GlobalConfig.SaveClientValue("guideChapterName");
                 Logger.Log("保存指引进度：{0}", GlobalConfig.clientValue.guideChapterName);
             }
-            float a = m_line.Time;
-            int b = m_line.GuideId;
-            Remove(b);
-            m_finishedIds.Add(b);
+            float time = m_line.Time;
+            int guideId = m_line.GuideId;
+            Remove(guideId);
+            m_finishedIds.Add(guideId);
             // Audio steps with negative Time already advanced the guide when created, so
             // completing them must not advance it again.
-            if (this is 졟.GuideDialog && a < 0f)
+            if (this is 졟.GuideDialog && time < 0f)
             {
                 return;
             }
             // Completing an earlier, still-running step does not advance the guide; only the
             // current step does.
-            if (b == m_curId)
+            if (guideId == m_curId)
             {
                 DoNext();
             }

@@ -40,14 +40,14 @@ namespace 졶 {
         /// becomes 20.
         /// </summary>
         private float _calculateAngleBetweenToTargetEulerY(float targetEulerY) {
-            float a1 = targetEulerY - _transform.eulerAngles.y;
-            if (a1 > 180f) {
-                a1 -= 360f;
+            float delta = targetEulerY - _transform.eulerAngles.y;
+            if (delta > 180f) {
+                delta -= 360f;
             }
-            if (a1 < -180f) {
-                a1 += 360f;
+            if (delta < -180f) {
+                delta += 360f;
             }
-            return a1;
+            return delta;
         }
 
         public void ResetFinished() {

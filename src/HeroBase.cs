@@ -1021,8 +1021,7 @@ public partial class HeroBase : EventDispatcher
         {
             // A hero can be attacked only if it is not released, is alive, and does not have the
             // data-level god flag.
-            bool b1 = !released && heroData.alive && !heroData.god;
-            return b1;
+            return !released && heroData.alive && !heroData.god;
         }
     }
 

@@ -5,17 +5,17 @@ public class HeroModelUnitOtherWidowMakerFV : HeroModelUnitOtherFV
 {
     public override void JumpFinished()
     {
-        bool b = false;
+        bool isPistol = false;
         if (m_hero != null && m_hero.modelUnit != null)
         {
-            b = m_hero.modelUnit.aniCtrl.졟("pistol");
+            isPistol = m_hero.modelUnit.aniCtrl.졟("pistol");
         }
 
         if (status.jump)
         {
             // Pistol stance plays the plain landing clip, otherwise the "2" variant; the FV model
             // has no aim variant.
-            aniCtrl.졶("jumpHuanchong" + (b ? null : "2"));
+            aniCtrl.졶("jumpHuanchong" + (isPistol ? null : "2"));
         }
 
         if (hero.heroCfg.HasWing)

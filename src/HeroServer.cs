@@ -101,14 +101,14 @@ public class HeroServer : HeroBase
         if (m_actQueue.moveCount >= maxTweenPosNum)
         {
             Logger.Warning("队列中包太多瞬移到最后一个位置 MoveCnt = " + m_actQueue.moveCount + " MaxNum = " + maxTweenPosNum);
-            HeroTweenData a = m_actQueue.DequeueLastPos();
+            HeroTweenData lastData = m_actQueue.DequeueLastPos();
             m_preTweenPosData = m_curTweenPosData;
             if (m_curTweenPosData != null && m_curTweenPosData.type == 1)
             {
                 m_preMoveData = m_curTweenPosData;
             }
-            m_curTweenPosData = a;
-            SetPosNow(a, true);
+            m_curTweenPosData = lastData;
+            SetPosNow(lastData, true);
             return;
         }
 
@@ -129,19 +129,19 @@ public class HeroServer : HeroBase
             }
         }
 
-        HeroTweenData a1 = m_actQueue.Dequeue();
-        if (a1 != null)
+        HeroTweenData nextData = m_actQueue.Dequeue();
+        if (nextData != null)
         {
             // noTween items are applied at once and the next item is processed in the same call,
             // so a run of them drains without waiting a frame.
-            if (a1.noTween)
+            if (nextData.noTween)
             {
-                ToPos(a1, false);
+                ToPos(nextData, false);
                 TweenNext();
                 return;
             }
                 
-            ToPos(a1);
+            ToPos(nextData);
             return;
         }
 
@@ -154,7 +154,7 @@ public class HeroServer : HeroBase
             // unchanged.
             Logger.Warning("跳跃没包，手动加包 index = " + m_lastTweenIndex);
             Vector3 pos = global::졶.SceneManager.GetGround(position);
-            a1 = new HeroTweenData()
+            nextData = new HeroTweenData()
             {
                 type = 1,
                 pos = pos,
@@ -167,7 +167,7 @@ public class HeroServer : HeroBase
                 moveState = MoveActionState.Walk,
                 fakeJumpGroundData = true
             };
-            ToPos(a1);
+            ToPos(nextData);
             return;
         }
             

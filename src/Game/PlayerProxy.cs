@@ -84,8 +84,7 @@ namespace Game
 
 		public static string GetChannelServerName(string nickName, int id)
 		{
-			string name = "";
-			return name;
+			return "";
 		}
 
 		public static int GetServerId(long uid)

@@ -71,12 +71,12 @@ namespace 졶
 				// re-projected through the main camera before aiming.
 				if (weapon.졪().isFV)
 				{
-					Vector3 vector2 = weapon.졪().fvCamera.WorldToScreenPoint(followTarget.position);
-					m_points[0] = global::졟.졟졟.singleton.ScreenToWorldPoint(vector2);
+					Vector3 screenPos = weapon.졪().fvCamera.WorldToScreenPoint(followTarget.position);
+					m_points[0] = global::졟.졟졟.singleton.ScreenToWorldPoint(screenPos);
 					Ray ray = GetRay();
 					// Aims at a point 16 units along the aim ray, then keeps only the direction.
-					Vector3 vector3 = ray.origin + ray.direction * 16f;
-					vector = vector3 - m_points[0];
+					Vector3 aimPoint = ray.origin + ray.direction * 16f;
+					vector = aimPoint - m_points[0];
 					vector.Normalize();
 				}
 				else
@@ -90,8 +90,8 @@ namespace 졶
 				m_points[1] = m_points[0] + vector * Vector3.Magnitude(m_points[1] - m_points[0]);
 				base.transform.position = m_points[0];
 				// Length is divided by 30 for the z scale; a 60-unit beam gets z = 2.
-				float num = Vector3.Magnitude(m_points[1] - m_points[0]) / 30f;
-				base.transform.localScale = new Vector3(base.transform.localScale.x, base.transform.localScale.y, num);
+				float zScale = Vector3.Magnitude(m_points[1] - m_points[0]) / 30f;
+				base.transform.localScale = new Vector3(base.transform.localScale.x, base.transform.localScale.y, zScale);
 				base.transform.LookAt(m_points[1]);
 				if (PositionUpdate != null)
 				{

@@ -51,7 +51,7 @@ public static class AutoAim
 
         autoTarget.SetParent(parent.transform);
         autoTarget.localPosition = Vector3.zero;
-        autoTarget.gameObject.layer = (int)SGameSetting.LAYER_VALUE_AUTOTARGET;
+        autoTarget.gameObject.layer = SGameSetting.LAYER_VALUE_AUTOTARGET;
         CapsuleCollider col = ExtendFuncHelper.AddMissingComponent<CapsuleCollider>(autoTarget.gameObject);
         col.isTrigger = true;
         (modelUnit as HeroModelUnitOther).AddCollider(col);
@@ -183,11 +183,9 @@ public static class AutoAim
             }
             
             // -1 means no finger is assigned to that control.
-            bool flag = sBattle_Psl.m_iAimFingerId != -1
+            return sBattle_Psl.m_iAimFingerId != -1
                 || sBattle_Psl.m_iJoyFingerId != -1
                 || HeroMain.singleton.status.move;
-
-            return flag;
         }
     }
 

@@ -277,8 +277,8 @@ public class GMPanel : MonoBehaviour
 	{
 		string[] array = path.Split('/');
 		GMNode gMNode = mRootNode;
-		int num = array.Length - 1;
-		for (int i = 0; i < num; i++)
+		int parentCount = array.Length - 1;
+		for (int i = 0; i < parentCount; i++)
 		{
 			gMNode = gMNode.AddChildIfNeed(array[i]);
 		}
@@ -363,8 +363,7 @@ public class GMPanel : MonoBehaviour
 	private void SetLodLightmap()
 	{
 		LODGroup[] array = UnityEngine.Object.FindObjectsOfType<LODGroup>();
-		LODGroup[] array2 = array;
-		foreach (LODGroup lODGroup in array2)
+		foreach (LODGroup lODGroup in array)
 		{
 			LOD[] lODs = lODGroup.GetLODs();
 			if (lODs.Length <= 1)
@@ -621,8 +620,7 @@ public class GMPanel : MonoBehaviour
 	{
 		depthTextureMode = ((depthTextureMode != DepthTextureMode.None) ? DepthTextureMode.None : DepthTextureMode.Depth);
 		Camera[] array = UnityEngine.Object.FindObjectsOfType<Camera>();
-		Camera[] array2 = array;
-		foreach (Camera camera in array2)
+		foreach (Camera camera in array)
 		{
 			camera.depthTextureMode = depthTextureMode;
 		}
@@ -645,12 +643,12 @@ public class GMPanel : MonoBehaviour
 
 	private void ScaleResolution()
 	{
-		float num = Convert.ToSingle(mInputParams[1]);
+		float scale = Convert.ToSingle(mInputParams[1]);
 		int width = Screen.width;
 		int height = Screen.height;
-		int width2 = (int)((float)width * num);
-		int height2 = (int)((float)height * num);
-		Screen.SetResolution(width2, height2, fullscreen: true);
+		int newWidth = (int)((float)width * scale);
+		int newHeight = (int)((float)height * scale);
+		Screen.SetResolution(newWidth, newHeight, fullscreen: true);
 	}
 
 	private void SetResolution()
@@ -699,8 +697,7 @@ public class GMPanel : MonoBehaviour
 	private void DestroyAllRenderers<T>() where T : Component
 	{
 		T[] array = UnityEngine.Object.FindObjectsOfType<T>();
-		T[] array2 = array;
-		foreach (T val in array2)
+		foreach (T val in array)
 		{
 			UnityEngine.Object.Destroy(val.gameObject);
 		}
@@ -709,8 +706,7 @@ public class GMPanel : MonoBehaviour
 	private void DestroyAllGameObjects()
 	{
 		Transform[] array = UnityEngine.Object.FindObjectsOfType<Transform>();
-		Transform[] array2 = array;
-		foreach (Transform transform in array2)
+		foreach (Transform transform in array)
 		{
 			GameObject gameObject = transform.gameObject;
 			if (!(gameObject.GetComponent<GMPanel>() != null) && !(gameObject.GetComponent<Camera>() != null) && !(gameObject.GetComponent<DebugMgr>() != null))
@@ -723,15 +719,14 @@ public class GMPanel : MonoBehaviour
 	private void PrintGraphicsInfos()
 	{
 		MethodInfo[] methods = typeof(SystemInfo).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
-		MethodInfo[] array = methods;
-		foreach (MethodInfo methodInfo in array)
+		foreach (MethodInfo methodInfo in methods)
 		{
 			if (methodInfo.GetParameters().Length <= 0 && methodInfo.Name.IndexOf("get_") != -1)
 			{
-				string text = methodInfo.Name.Replace("get_", "");
-				if (text.IndexOf("graphics") != -1)
+				string propertyName = methodInfo.Name.Replace("get_", "");
+				if (propertyName.IndexOf("graphics") != -1)
 				{
-					mAnswerStr += text + ": " + methodInfo.Invoke(null, null) + "\n";
+					mAnswerStr += propertyName + ": " + methodInfo.Invoke(null, null) + "\n";
 				}
 			}
 		}
@@ -743,13 +738,12 @@ public class GMPanel : MonoBehaviour
 		string name = typeof(T).Name;
 		MethodInfo[] methods = typeof(T).GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
 		string info = "";
-		MethodInfo[] array = methods;
-		foreach (MethodInfo methodInfo in array)
+		foreach (MethodInfo methodInfo in methods)
 		{
 			if (methodInfo.GetParameters().Length <= 0 && methodInfo.Name.IndexOf("get_") != -1)
 			{
-				string text = methodInfo.Name.Replace("get_", "");
-				info += name + "." + text + ": " + methodInfo.Invoke(null, null) + "\n";
+				string propertyName = methodInfo.Name.Replace("get_", "");
+				info += name + "." + propertyName + ": " + methodInfo.Invoke(null, null) + "\n";
 			}
 		}
 		Logger.Error(info, null);
@@ -827,8 +821,7 @@ public class GMPanel : MonoBehaviour
 	private void SearchInAnyScene<T>(HashSet<T> set) where T : UnityEngine.Object
 	{
 		T[] array = UnityEngine.Object.FindObjectsOfType<T>();
-		T[] array2 = array;
-		foreach (T val in array2)
+		foreach (T val in array)
 		{
 			if ((bool)val && !set.Contains(val))
 			{
@@ -865,10 +858,10 @@ public class GMPanel : MonoBehaviour
 
 	private void ResizeGUI()
 	{
-		float num2 = Screen.dpi / 160f;
-		if (num2 >= 1.1f)
+		float scale = Screen.dpi / 160f;
+		if (scale >= 1.1f)
 		{
-			GUI.matrix = Matrix4x4.Scale(new Vector3(num2, num2, num2));
+			GUI.matrix = Matrix4x4.Scale(new Vector3(scale, scale, scale));
 		}
 	}
 }

@@ -985,8 +985,8 @@ public partial class PanelSBattle : BasePanel
 			if (m_goFps.activeSelf)
 			{
 				int lastFps = Driver.LastFps;
-				string text = (lastFps >= 25) ? "#FFFFFF" : "#FF0000";
-				m_txtFps.text = $"<color='{text}'>FPS:{lastFps}</color>  Ping:{_PingTxt(NetLayer.netWorkDelay)}/{_PingTxt(NetLayer.netWorkDelayBattle)}/{_PingTxt(NetLayer.netWorkDelayActorHandle)}";
+				string fpsColor = (lastFps >= 25) ? "#FFFFFF" : "#FF0000";
+				m_txtFps.text = $"<color='{fpsColor}'>FPS:{lastFps}</color>  Ping:{_PingTxt(NetLayer.netWorkDelay)}/{_PingTxt(NetLayer.netWorkDelayBattle)}/{_PingTxt(NetLayer.netWorkDelayActorHandle)}";
 				m_mem.text = "mem:" + UnityEngine.Profiler.GetTotalAllocatedMemory() / 1000000;
 				m_memuse.text = "menleft:" + Util.GetFreeMemory();
 			}
@@ -1021,8 +1021,8 @@ public partial class PanelSBattle : BasePanel
 	private string _PingTxt(int val)
 	{
 		// In the debug text, exactly 100 is green but 200 is red, unlike the ping bar.
-		string text = ((val > 100 && val < 200) ? "#FFA500" : ((val >= 200) ? "#FF0000" : "#00FF00"));
-		return $"<color='{text}'>{val}</color>";
+		string color = ((val > 100 && val < 200) ? "#FFA500" : ((val >= 200) ? "#FF0000" : "#00FF00"));
+		return $"<color='{color}'>{val}</color>";
 	}
 
 	private void OnChatEditEnd(string s)
@@ -1108,22 +1108,22 @@ public partial class PanelSBattle : BasePanel
 	{
 		QueueList<Message> messageListByType = ChatModel.singleton.GetMessageListByType(ChannelType.World);
 		List<BattleChat.BattleChatItemData> list = new List<BattleChat.BattleChatItemData>();
-		// Take at most the last three messages; with 2 messages num is 2 and the loop starts at
+		// Take at most the last three messages; with 2 messages shownCount is 2 and the loop starts at
 		// index 0.
-		int num = 3 > messageListByType.Count ? messageListByType.Count : 3;
+		int shownCount = 3 > messageListByType.Count ? messageListByType.Count : 3;
 		// When the channel has no messages the grid is not touched, so whatever it showed before
 		// stays on screen.
 		if (messageListByType.Count > 0)
 		{
-			for (int num2 = messageListByType.Count - num; num2 < messageListByType.Count; num2++)
+			for (int i = messageListByType.Count - shownCount; i < messageListByType.Count; i++)
 			{
-				float createTime = messageListByType[num2].createTime;
+				float createTime = messageListByType[i].createTime;
 				// Messages older than DELAY_REMOVE_CHAT_MSG (15 s) are left out. If every message
 				// is too old the grid is set to an empty array.
 				if (!(Time.realtimeSinceStartup - createTime > DELAY_REMOVE_CHAT_MSG))
 				{
 					BattleChat.BattleChatItemData panelChatItemData = new BattleChat.BattleChatItemData();
-					panelChatItemData.message = messageListByType[num2];
+					panelChatItemData.message = messageListByType[i];
 					list.Add(panelChatItemData);
 				}
 			}
@@ -1145,17 +1145,17 @@ public partial class PanelSBattle : BasePanel
 		{
 			return;
 		}
-		bool flag = false;
+		bool hasExpired = false;
 		for (int i = 0; i < m_dataGridChat.Data.Length; i++)
 		{
 			BattleChat.BattleChatItemData panelChatItemData = (BattleChat.BattleChatItemData)m_dataGridChat.Data[i];
-			if (panelChatItemData != null && Time.realtimeSinceStartup - (float)panelChatItemData.message.createTime > DELAY_REMOVE_CHAT_MSG)
+			if (panelChatItemData != null && Time.realtimeSinceStartup - panelChatItemData.message.createTime > DELAY_REMOVE_CHAT_MSG)
 			{
-				flag = true;
+				hasExpired = true;
 				break;
 			}
 		}
-		if (flag)
+		if (hasExpired)
 		{
 			refreshChat();
 		}
@@ -1370,11 +1370,11 @@ public partial class PanelSBattle : BasePanel
 		m_joystickMoveType = 0.2f;
 		RectTransform component = m_goJoyback.GetComponent<RectTransform>();
 		Vector2 sizeDelta = component.sizeDelta;
-		RectTransform component2 = m_goJoystick.GetComponent<RectTransform>();
+		RectTransform stickRect = m_goJoystick.GetComponent<RectTransform>();
 		m_fMaxJoyDis = sizeDelta.x * 0.5f;
 		m_fMaxJoyDisPow = Mathf.Pow(m_fMaxJoyDis, 2f);
 		m_fSlowJoyDisPow = Mathf.Pow(m_fMaxJoyDis * 0.7f, 2f);
-		m_kOrigStickPos = component2.anchoredPosition;
+		m_kOrigStickPos = stickRect.anchoredPosition;
 		m_goReload = m_tran.FindChild("ReloadBullet").gameObject;
 		m_goJump = m_tran.FindChild("Jump").gameObject;
 		m_goJumpLeft = m_tran.FindChild("JumpLeft").gameObject;
@@ -1504,7 +1504,7 @@ public partial class PanelSBattle : BasePanel
 		}
 		float battleParam = GlobalBattleParams.singleton.GetBattleParam("Sensity");
 		GlobalBattleParams.singleton.GetBattleParam("AimAccTimes");
-		bool flag = false;
+		bool heroReady = false;
 		if (global::졶.WorldManager.singleton.IsWatch())
 		{
 			if (WatchManager.singleton.watchInputCtrl == null)
@@ -1522,8 +1522,8 @@ public partial class PanelSBattle : BasePanel
 		}
 		else
 		{
-			flag = (HeroMain.singleton != null && HeroMain.singleton.heroCtrl != null && HeroMain.singleton.modelUnit.modelLoaded);
-			if (!flag)
+			heroReady = (HeroMain.singleton != null && HeroMain.singleton.heroCtrl != null && HeroMain.singleton.modelUnit.modelLoaded);
+			if (!heroReady)
 			{
 				return;
 			}
@@ -1534,7 +1534,7 @@ public partial class PanelSBattle : BasePanel
 			Logger.Error("allTouch");
 			return;
 		}
-		if (touchs.Count > 0 && flag)
+		if (touchs.Count > 0 && heroReady)
 		{
 			HeroMain.singleton.SetLastAction(ActionType.TOUCH);
 		}
@@ -1584,7 +1584,7 @@ public partial class PanelSBattle : BasePanel
 				{
 					// While looking around is forbidden, touches on the right half are ignored and
 					// no aim finger is assigned.
-					if (flag && HeroMain.singleton.ForbidLookAround)
+					if (heroReady && HeroMain.singleton.ForbidLookAround)
 					{
 						continue;
 					}
@@ -1594,9 +1594,9 @@ public partial class PanelSBattle : BasePanel
 					{
 						m_iAimFingerId = myTouch.fingerId;
 						m_touchRotationSmooth.TouchBegan(myTouch.position);
-						if (GlobalBattleParams.singleton.GetBattleParam("Fire") == 0f && (!flag || HeroMain.singleton != null) && obj == null && m_needMoveAimImage)
+						if (GlobalBattleParams.singleton.GetBattleParam("Fire") == 0f && (!heroReady || HeroMain.singleton != null) && obj == null && m_needMoveAimImage)
 						{
-							if (flag && HeroMain.singleton.ForbidLookLeftRight)
+							if (heroReady && HeroMain.singleton.ForbidLookLeftRight)
 							{
 								localPoint.x = 0f;
 							}
@@ -1622,10 +1622,10 @@ public partial class PanelSBattle : BasePanel
 					SetJoyPos(localPoint2);
 					GameDispatcher.Dispatch("input_move", true);
 				}
-				else if (myTouch.fingerId == m_iAimFingerId && (!flag || !HeroMain.singleton.ForbidLookAround))
+				else if (myTouch.fingerId == m_iAimFingerId && (!heroReady || !HeroMain.singleton.ForbidLookAround))
 				{
 					m_touchRotationSmooth.TouchMove(myTouch, battleParam);
-					if (flag)
+					if (heroReady)
 					{
 						HeroMain.singleton.heroCtrl.TouchLookRotate(m_touchRotationSmooth.PitchAdd, m_touchRotationSmooth.YawAdd);
 					}
@@ -1637,7 +1637,7 @@ public partial class PanelSBattle : BasePanel
 					// buttons or within 10 units of the edges.
 					if (!IsInJoyArea(vec) && IsInShootArea(localPoint) && GlobalBattleParams.singleton.GetBattleParam("Fire") == 0f)
 					{
-						if (flag && HeroMain.singleton.ForbidLookLeftRight)
+						if (heroReady && HeroMain.singleton.ForbidLookLeftRight)
 						{
 							localPoint.x = 0f;
 						}
@@ -1678,11 +1678,11 @@ public partial class PanelSBattle : BasePanel
 
 	private bool IsInShootArea(Vector2 pos)
 	{
-		float num = 10f;
+		float margin = 10f;
 		Rect rect = m_parentRectTransform.rect;
 		pos.x -= rect.xMin;
 		pos.y -= rect.yMin;
-		if (pos.x < num || pos.x > rect.width - num || pos.y < num || pos.y > rect.height - num)
+		if (pos.x < margin || pos.x > rect.width - margin || pos.y < margin || pos.y > rect.height - margin)
 		{
 			return false;
 		}
@@ -1698,9 +1698,9 @@ public partial class PanelSBattle : BasePanel
 					Rect rect2 = component.rect;
 					// Position of the child's lower-left corner measured from the parent's
 					// lower-left corner, using the same frame as pos.
-					float num2 = rect.width * component.anchorMin.x + component.anchoredPosition.x + rect2.xMin;
-					float num3 = rect.height * component.anchorMin.y + component.anchoredPosition.y + rect2.yMin;
-					if (pos.x > num2 - num && pos.x < num2 + rect2.width + num && pos.y > num3 - num && pos.y < num3 + rect2.height + num)
+					float childLeft = rect.width * component.anchorMin.x + component.anchoredPosition.x + rect2.xMin;
+					float childBottom = rect.height * component.anchorMin.y + component.anchoredPosition.y + rect2.yMin;
+					if (pos.x > childLeft - margin && pos.x < childLeft + rect2.width + margin && pos.y > childBottom - margin && pos.y < childBottom + rect2.height + margin)
 					{
 						return false;
 					}
@@ -1723,18 +1723,18 @@ public partial class PanelSBattle : BasePanel
 		float y = loaclPos.y;
 		// Squared distance from the stick's rest position; it is compared against squared limits
 		// so no square root is needed for the range checks.
-		float a = Mathf.Pow(x - m_kOrigStickPos.x, 2f) + Mathf.Pow(y - m_kOrigStickPos.y, 2f);
+		float distSqr = Mathf.Pow(x - m_kOrigStickPos.x, 2f) + Mathf.Pow(y - m_kOrigStickPos.y, 2f);
 		Vector2 vector;
 		// Inside the ring radius the stick follows the finger exactly. Example: a back image 200
 		// wide gives a radius of 100, so a finger 60 right and 80 up (squared distance 10000) sits
 		// right on the edge and is clamped.
-		if (a < m_fMaxJoyDisPow)
+		if (distSqr < m_fMaxJoyDisPow)
 		{
 			vector = new Vector2(m_kOrigStickPos.x + (x - m_kOrigStickPos.x), m_kOrigStickPos.y + (y - m_kOrigStickPos.y));
 			m_goJoystick.GetComponent<RectTransform>().anchoredPosition = vector;
 			// Within 70% of the radius the hero walks slowly; with radius 100 that is any offset
 			// under 70 units (squared 4900).
-			if (a < m_fSlowJoyDisPow)
+			if (distSqr < m_fSlowJoyDisPow)
 			{
 				GameDispatcher.Dispatch("input_move_slow", true);
 			}
@@ -1748,22 +1748,22 @@ public partial class PanelSBattle : BasePanel
 			GameDispatcher.Dispatch("input_move_slow", false);
 			// Outside the ring the stick is pinned to the rim along the finger's direction, so its
 			// offset length always equals the radius.
-			float num = Mathf.Atan2(y - m_kOrigStickPos.y, x - m_kOrigStickPos.x);
-			vector = new Vector3(m_kOrigStickPos.x + Mathf.Cos(num) * m_fMaxJoyDis, m_kOrigStickPos.y + Mathf.Sin(num) * m_fMaxJoyDis);
+			float angle = Mathf.Atan2(y - m_kOrigStickPos.y, x - m_kOrigStickPos.x);
+			vector = new Vector3(m_kOrigStickPos.x + Mathf.Cos(angle) * m_fMaxJoyDis, m_kOrigStickPos.y + Mathf.Sin(angle) * m_fMaxJoyDis);
 			m_goJoystick.GetComponent<RectTransform>().anchoredPosition = vector;
 		}
 		// Length of the shown offset. It is zero when the finger rests exactly on the rest
 		// position, and the direction is then zero.
-		float num2 = Mathf.Sqrt(Mathf.Pow(vector.x - m_kOrigStickPos.x, 2f) + Mathf.Pow(vector.y - m_kOrigStickPos.y, 2f));
-		if (num2 == 0f)
+		float length = Mathf.Sqrt(Mathf.Pow(vector.x - m_kOrigStickPos.x, 2f) + Mathf.Pow(vector.y - m_kOrigStickPos.y, 2f));
+		if (length == 0f)
 		{
 			m_moveDir = Vector3.zero;
 			return;
 		}
 		// Screen x maps to world x and screen y maps to world z, so the result is a flat move
 		// direction of unit length.
-		m_moveDir.x = (vector.x - m_kOrigStickPos.x) / num2;
-		m_moveDir.z = (vector.y - m_kOrigStickPos.y) / num2;
+		m_moveDir.x = (vector.x - m_kOrigStickPos.x) / length;
+		m_moveDir.z = (vector.y - m_kOrigStickPos.y) / length;
 	}
 
 	public Vector3 GetDir()
@@ -2016,18 +2016,18 @@ public partial class PanelSBattle : BasePanel
 		{
 			float x = UIManager.m_resolution.x;
 			float y = UIManager.m_resolution.y;
-			float num = x / y;
-			float num2 = (float)Screen.width / (float)Screen.height;
-			float num3 = 0f;
-			if (num < num2)
+			float designAspect = x / y;
+			float screenAspect = (float)Screen.width / (float)Screen.height;
+			float scale = 0f;
+			if (designAspect < screenAspect)
 			{
-				num3 = (float)Screen.width * y / (float)Screen.height / x;
-				m_pinsiEffectParent.transform.localScale = new Vector3(num3, 1f, 1f);
+				scale = (float)Screen.width * y / (float)Screen.height / x;
+				m_pinsiEffectParent.transform.localScale = new Vector3(scale, 1f, 1f);
 			}
 			else
 			{
-				num3 = (float)Screen.height * x / (float)Screen.width / y;
-				m_pinsiEffectParent.transform.localScale = new Vector3(1f, num3, 1f);
+				scale = (float)Screen.height * x / (float)Screen.width / y;
+				m_pinsiEffectParent.transform.localScale = new Vector3(1f, scale, 1f);
 			}
 		}
 	}
@@ -2070,7 +2070,7 @@ public partial class PanelSBattle : BasePanel
 		List<LifeInfo> lifeInfo = HeroMain.singleton.heroData.lifeInfo;
 		// The total assumes lifeInfo has exactly five entries; both HP lists were sized to five in
 		// InitRoleInfoUI.
-		float num = lifeInfo[0].life_max + lifeInfo[1].life_max + lifeInfo[2].life_max + lifeInfo[3].life_max + lifeInfo[4].life_max;
+		float maxHp = lifeInfo[0].life_max + lifeInfo[1].life_max + lifeInfo[2].life_max + lifeInfo[3].life_max + lifeInfo[4].life_max;
 		float totalHp = 0f;
 		for (int i = 0; i < 5; i++)
 		{
@@ -2078,11 +2078,11 @@ public partial class PanelSBattle : BasePanel
 			m_ChangeHpList[i] = lifeInfo[i].life;
 			totalHp += m_CurHpList[i];
 		}
-		SetHpInfo(num, m_CurHpList[0], m_CurHpList[1], m_CurHpList[2], m_CurHpList[3], m_CurHpList[4]);
-		SetBarProgress(m_CurHpList[0], m_CurHpList[1], m_CurHpList[2], m_CurHpList[3], m_CurHpList[4], num);
+		SetHpInfo(maxHp, m_CurHpList[0], m_CurHpList[1], m_CurHpList[2], m_CurHpList[3], m_CurHpList[4]);
+		SetBarProgress(m_CurHpList[0], m_CurHpList[1], m_CurHpList[2], m_CurHpList[3], m_CurHpList[4], maxHp);
 		// This runs after the six-argument SetHpInfo so that the text shows the actual sum rather
 		// than the value the overload computed.
-		SetHpInfo(totalHp, num);
+		SetHpInfo(totalHp, maxHp);
 	}
 
 	private void SetHpInfo(float totalHp, float whiteHp, float yellowHp, float addyellowHp, float blueHp, float unknownHp)
@@ -2148,15 +2148,15 @@ public partial class PanelSBattle : BasePanel
 	{
 		// Number of HpDelta-sized segments the bar showed before and will show now. Each lost
 		// segment plays a break effect, except when the new white value equals the maximum.
-		int num = Mathf.CeilToInt((float)m_HpBar.WhiteHp / (float)m_HpBar.HpDelta);
+		int oldSegments = Mathf.CeilToInt((float)m_HpBar.WhiteHp / (float)m_HpBar.HpDelta);
 		// Example: with HpDelta 25, going from 100 to 60 white gives 4 and 3 segments, so the
 		// break effect plays once for segment 4.
-		int num2 = Mathf.CeilToInt(whiteHp / m_HpBar.HpDelta);
-		if (num > num2 && whiteHp != maxHp)
+		int newSegments = Mathf.CeilToInt(whiteHp / m_HpBar.HpDelta);
+		if (oldSegments > newSegments && whiteHp != maxHp)
 		{
-			for (int num3 = num; num3 > num2; num3--)
+			for (int segment = oldSegments; segment > newSegments; segment--)
 			{
-				HeadHp.ShowReduceEff(num3, false, m_HpBar, 222f);
+				HeadHp.ShowReduceEff(segment, false, m_HpBar, 222f);
 			}
 		}
 		m_HpBar.WhiteHp = Mathf.CeilToInt(whiteHp);
@@ -2178,12 +2178,12 @@ public partial class PanelSBattle : BasePanel
 
 	private float GetChangeHp()
 	{
-		float num = 0f;
+		float change = 0f;
 		for (int i = 0; i < 5; i++)
 		{
-			num += Math.Abs(m_ChangeHpList[i] - m_CurHpList[i]);
+			change += Math.Abs(m_ChangeHpList[i] - m_CurHpList[i]);
 		}
-		return num;
+		return change;
 	}
 
 	private void OnUpdate()
@@ -2195,121 +2195,121 @@ public partial class PanelSBattle : BasePanel
 		m_HpChangeTime += Time.deltaTime;
 		// The step grows with elapsed time and reaches the full delta after 0.1 s. Example: a
 		// delta of -50 with 0.05 s elapsed moves 25 points this frame.
-		float num = Mathf.Abs(m_ChangeHpDelta) * Mathf.Min(m_HpChangeTime / 0.1f, 1f);
-		bool flag = false;
+		float step = Mathf.Abs(m_ChangeHpDelta) * Mathf.Min(m_HpChangeTime / 0.1f, 1f);
+		bool layerMoved = false;
 		// Healing fills layers in the order 0, 2, 1, 3, 4. Only one layer moves per frame, and any
 		// leftover from layer 0 is carried into the next layer.
 		if (m_ChangeHpDelta > 0f)
 		{
 			if (m_ChangeHpList[0] != m_CurHpList[0])
 			{
-				flag = true;
-				m_CurHpList[0] = m_CurHpList[0] + num;
+				layerMoved = true;
+				m_CurHpList[0] = m_CurHpList[0] + step;
 				if (m_CurHpList[0] > m_ChangeHpList[0])
 				{
-					flag = false;
-					num = m_CurHpList[0] - m_ChangeHpList[0];
+					layerMoved = false;
+					step = m_CurHpList[0] - m_ChangeHpList[0];
 					m_CurHpList[0] = m_ChangeHpList[0];
 				}
 			}
-			if (m_ChangeHpList[2] != m_CurHpList[2] && !flag)
+			if (m_ChangeHpList[2] != m_CurHpList[2] && !layerMoved)
 			{
-				flag = true;
-				m_CurHpList[2] = m_CurHpList[2] + num;
+				layerMoved = true;
+				m_CurHpList[2] = m_CurHpList[2] + step;
 				if (m_CurHpList[2] > m_ChangeHpList[2])
 				{
 					m_CurHpList[2] = m_ChangeHpList[2];
 				}
 			}
-			if (m_ChangeHpList[1] != m_CurHpList[1] && !flag)
+			if (m_ChangeHpList[1] != m_CurHpList[1] && !layerMoved)
 			{
-				flag = true;
-				m_CurHpList[1] = m_CurHpList[1] + num;
+				layerMoved = true;
+				m_CurHpList[1] = m_CurHpList[1] + step;
 				if (m_CurHpList[1] > m_ChangeHpList[1])
 				{
-					flag = false;
+					layerMoved = false;
 					m_CurHpList[1] = m_ChangeHpList[1];
 				}
 			}
-			if (m_ChangeHpList[3] != m_CurHpList[3] && !flag)
+			if (m_ChangeHpList[3] != m_CurHpList[3] && !layerMoved)
 			{
-				flag = true;
-				m_CurHpList[3] = m_CurHpList[3] + num;
+				layerMoved = true;
+				m_CurHpList[3] = m_CurHpList[3] + step;
 				if (m_CurHpList[3] > m_ChangeHpList[3])
 				{
-					flag = false;
+					layerMoved = false;
 					m_CurHpList[3] = m_ChangeHpList[3];
 				}
 			}
-			if (m_ChangeHpList[4] != m_CurHpList[4] && !flag)
+			if (m_ChangeHpList[4] != m_CurHpList[4] && !layerMoved)
 			{
-				flag = true;
-				m_CurHpList[4] = m_CurHpList[4] + num;
+				layerMoved = true;
+				m_CurHpList[4] = m_CurHpList[4] + step;
 				if (m_CurHpList[4] > m_ChangeHpList[4])
 				{
-					flag = false;
+					layerMoved = false;
 					m_CurHpList[4] = m_ChangeHpList[4];
 				}
 			}
 			// When no layer moved this frame, every layer has reached its target and the animation
 			// stops.
-			if (!flag)
+			if (!layerMoved)
 			{
 				m_ChangeHpDelta = 0f;
 			}
 		}
 		else if (m_ChangeHpDelta < 0f)
 		{
-			if (m_ChangeHpList[1] != m_CurHpList[1] && !flag)
+			if (m_ChangeHpList[1] != m_CurHpList[1] && !layerMoved)
 			{
-				flag = true;
-				m_CurHpList[1] = m_CurHpList[1] - num;
+				layerMoved = true;
+				m_CurHpList[1] = m_CurHpList[1] - step;
 				if (m_CurHpList[1] < m_ChangeHpList[1])
 				{
-					flag = false;
-					num = m_ChangeHpList[1] - m_CurHpList[1];
+					layerMoved = false;
+					step = m_ChangeHpList[1] - m_CurHpList[1];
 					m_CurHpList[1] = m_ChangeHpList[1];
 				}
 			}
-			if (m_ChangeHpList[2] != m_CurHpList[2] && !flag)
+			if (m_ChangeHpList[2] != m_CurHpList[2] && !layerMoved)
 			{
-				flag = true;
-				m_CurHpList[2] = m_CurHpList[2] - num;
+				layerMoved = true;
+				m_CurHpList[2] = m_CurHpList[2] - step;
 				if (m_CurHpList[2] < m_ChangeHpList[2])
 				{
-					flag = false;
-					num = m_ChangeHpList[2] - m_CurHpList[2];
+					layerMoved = false;
+					step = m_ChangeHpList[2] - m_CurHpList[2];
 					m_CurHpList[2] = m_ChangeHpList[2];
 				}
 			}
-			if (m_ChangeHpList[0] != m_CurHpList[0] && !flag)
+			if (m_ChangeHpList[0] != m_CurHpList[0] && !layerMoved)
 			{
-				flag = true;
-				m_CurHpList[0] = m_CurHpList[0] - num;
+				layerMoved = true;
+				m_CurHpList[0] = m_CurHpList[0] - step;
 				if (m_CurHpList[0] < m_ChangeHpList[0])
 				{
 					m_CurHpList[0] = m_ChangeHpList[0];
 				}
 			}
-			if (m_ChangeHpList[3] != m_CurHpList[3] && !flag)
+			if (m_ChangeHpList[3] != m_CurHpList[3] && !layerMoved)
 			{
-				flag = true;
-				m_CurHpList[3] = m_CurHpList[3] - num;
+				layerMoved = true;
+				m_CurHpList[3] = m_CurHpList[3] - step;
 				if (m_CurHpList[3] < m_ChangeHpList[3])
 				{
 					m_CurHpList[3] = m_ChangeHpList[3];
 				}
 			}
-			if (m_ChangeHpList[4] != m_CurHpList[4] && !flag)
+			if (m_ChangeHpList[4] != m_CurHpList[4] && !layerMoved)
 			{
-				flag = true;
-				m_CurHpList[4] = m_CurHpList[4] - num;
+				layerMoved = true;
+				m_CurHpList[4] = m_CurHpList[4] - step;
 				if (m_CurHpList[4] < m_ChangeHpList[4])
 				{
 					m_CurHpList[4] = m_ChangeHpList[4];
 				}
 			}
-			if (!flag)
+			if (!layerMoved)
 			{
 				m_ChangeHpDelta = 0f;
 			}
@@ -2489,7 +2489,7 @@ public partial class PanelSBattle : BasePanel
 		// The saved layout is URL-escaped. If it fails to parse, the key is deleted and the
 		// defaults are used, so a bad value does not fail again on the next start.
 		string @string = PlayerPrefs.GetString(SAVE_BATTLE_UI_POS_KEY, "");
-		bool flag = false;
+		bool loadFailed = false;
 		if (@string != "")
 		{
 			try
@@ -2498,11 +2498,11 @@ public partial class PanelSBattle : BasePanel
 			}
 			catch
 			{
-				flag = true;
+				loadFailed = true;
 				PlayerPrefs.DeleteKey(SAVE_BATTLE_UI_POS_KEY);
 			}
 		}
-		if (flag || @string == "")
+		if (loadFailed || @string == "")
 		{
 			scriptableObject.Load(m_defaultControlPosInfo);
 		}
@@ -2656,12 +2656,12 @@ public partial class PanelSBattle : BasePanel
 		}
 		HeroBase heroBase = heros[attackId];
 		Transform transform = HeroMain.singleton.modelUnit.transform;
-		Transform transform2 = heroBase.modelUnit.transform;
-		attackerPos = transform2.position;
+		Transform attackerTransform = heroBase.modelUnit.transform;
+		attackerPos = attackerTransform.position;
 		lastBeHitPos = transform.position;
 		lastMainDir = transform.forward;
 		Vector3 forward = transform.forward;
-		Vector3 normalized = (transform2.position - transform.position).normalized;
+		Vector3 normalized = (attackerTransform.position - transform.position).normalized;
 		// The angle is mapped so that 0 means the attacker is straight behind and ±180 means
 		// straight ahead; the sign of the cross product gives the side.
 		float degree = Vector3.Angle(forward, normalized) - 180f;
@@ -2969,10 +2969,10 @@ public partial class PanelSBattle : BasePanel
 
 	private void UpdateHitInfoState(bool isHead, int bulletId, float dis, float chargeTime)
 	{
-		int num = GameUtil.CaculateDamage(isHead, bulletId, dis, chargeTime);
-		if (num > 0)
+		int damage = GameUtil.CaculateDamage(isHead, bulletId, dis, chargeTime);
+		if (damage > 0)
 		{
-			ShowHitInfoState(isHead, bulletId, num);
+			ShowHitInfoState(isHead, bulletId, damage);
 		}
 	}
 
@@ -3060,8 +3060,7 @@ public partial class PanelSBattle : BasePanel
 				size = x;
 			}, 0f, 0.083f).OnComplete(delegate
 			{
-				Image[] array2 = hitImage;
-				foreach (Image image in array2)
+				foreach (Image image in hitImage)
 				{
 					ExtendFuncHelper.SetSprite(image, ResourceManager.LoadSprite("Battle2", imageSrc));
 					image.SetNativeSize();
@@ -3168,8 +3167,7 @@ public partial class PanelSBattle : BasePanel
 				size = x;
 			}, 0f, 0.083f).OnComplete(delegate
 			{
-				Image[] array2 = hitImage;
-				foreach (Image image in array2)
+				foreach (Image image in hitImage)
 				{
 					ExtendFuncHelper.SetSprite(image, ResourceManager.LoadSprite("Battle2", imageSrc));
 					image.SetNativeSize();
@@ -3273,12 +3271,12 @@ public partial class PanelSBattle : BasePanel
 		{
 			return;
 		}
-		string text = "";
-		string text2 = "";
+		string nameText = "";
+		string harmText = "";
 		int count = list.Count;
-		int num = 0;
-		int num2 = -1;
-		int num3 = 0;
+		int row = 0;
+		int killByMyself = -1;
+		int harm = 0;
 		for (int i = 0; i < list.Count; i++)
 		{
 			// Entries whose target is still a known hero are dropped; only the others are listed.
@@ -3298,21 +3296,21 @@ public partial class PanelSBattle : BasePanel
 			{
 				continue;
 			}
-			num2 = list[j].killByMyself;
+			killByMyself = list[j].killByMyself;
 			// A harm value without a pid that is above 100 has 100 subtracted; 130 becomes 30.
-			num3 = ((list[j].pid > 0) ? list[j].harm : ((list[j].harm <= 100) ? list[j].harm : (list[j].harm - 100)));
-			if (list[j].die && num2 == 1)
+			harm = ((list[j].pid > 0) ? list[j].harm : ((list[j].harm <= 100) ? list[j].harm : (list[j].harm - 100)));
+			if (list[j].die && killByMyself == 1)
 			{
-				text = "<color=#f19900>" + list[j].beActorName + "</color>\n";
-				text2 = "<color=#f19900>" + num3 + "</color>\n";
+				nameText = "<color=#f19900>" + list[j].beActorName + "</color>\n";
+				harmText = "<color=#f19900>" + harm + "</color>\n";
 			}
 			else
 			{
-				text = "<color=#b1b1b1>" + list[j].beActorName + "</color>\n";
-				text2 = "<color=#b1b1b1>" + num3 + "</color>\n";
+				nameText = "<color=#b1b1b1>" + list[j].beActorName + "</color>\n";
+				harmText = "<color=#b1b1b1>" + harm + "</color>\n";
 			}
-			SetHarmListInfo(num, text, text2, list[j].part, num2);
-			num++;
+			SetHarmListInfo(row, nameText, harmText, list[j].part, killByMyself);
+			row++;
 		}
 		list.Clear();
 	}
@@ -3425,12 +3423,12 @@ public partial class PanelSBattle : BasePanel
 		}
 		// Index 0 is never reclaimed here; it is finished by SetFinish and returned through the
 		// RecoveryKillInfo callback.
-		for (int num = m_showKillInfoList.Count - 1; num > 0; num--)
+		for (int i = m_showKillInfoList.Count - 1; i > 0; i--)
 		{
-			if (m_showKillInfoList[num].IsComplete)
+			if (m_showKillInfoList[i].IsComplete)
 			{
-				KillInfo item = m_showKillInfoList[num];
-				m_showKillInfoList.RemoveAt(num);
+				KillInfo item = m_showKillInfoList[i];
+				m_showKillInfoList.RemoveAt(i);
 				m_killInfoList.Add(item);
 			}
 		}
@@ -3572,12 +3570,12 @@ public partial class PanelSBattle : BasePanel
 					int nearestHarm = beAttckHarmList[i].nearestHarm;
 					// Share of the victim's maximum life taken by the nearest hit, capped at 100.
 					// Example: 180 harm on 200 max life gives 90.
-					int num = 100 * nearestHarm / heroBase.heroData.MaxLife;
-					if (num > 100)
+					int harmPercent = 100 * nearestHarm / heroBase.heroData.MaxLife;
+					if (harmPercent > 100)
 					{
-						num = 100;
+						harmPercent = 100;
 					}
-					string item = $"Killed <color=#f64440>{heroBase.heroData.mRoleData.name}</color> {num}";
+					string item = $"Killed <color=#f64440>{heroBase.heroData.mRoleData.name}</color> {harmPercent}";
 					contributeStringList.Add(item);
 					m_selfKillName.Add(heroBase.heroData.mRoleData.name);
 					if (Time.timeSinceLevelLoad - lastUpdateContributeInfoTime >= 1f)
@@ -4448,8 +4446,8 @@ public partial class PanelSBattle : BasePanel
 		}
 		// Markers are pooled. Extra markers are hidden, and new ones are cloned only when there
 		// are more targets than markers.
-		int num = Mathf.Max(posList.Count, m_canHitCatchGo.Count);
-		for (int i = 0; i < num; i++)
+		int count = Mathf.Max(posList.Count, m_canHitCatchGo.Count);
+		for (int i = 0; i < count; i++)
 		{
 			if (i > posList.Count - 1)
 			{
@@ -4472,16 +4470,16 @@ public partial class PanelSBattle : BasePanel
 				gameObject.GetComponent<Animator>().PlayInFixedTime("", -1);
 				continue;
 			}
-			GameObject gameObject2 = m_canHitCatchGo[i];
-			if (!gameObject2.activeSelf)
+			GameObject marker = m_canHitCatchGo[i];
+			if (!marker.activeSelf)
 			{
-				gameObject2.GetComponent<Animator>().PlayInFixedTime("", -1);
+				marker.GetComponent<Animator>().PlayInFixedTime("", -1);
 			}
-			gameObject2.TrySetActive(true);
-			Vector3 position2 = CameraManager.singleton.WorldToScreenPoint(posList[i]);
-			position2 = UIManager.m_uiCamera.ScreenToWorldPoint(position2);
-			position2.z = 0f;
-			gameObject2.transform.position = position2;
+			marker.TrySetActive(true);
+			Vector3 markerPos = CameraManager.singleton.WorldToScreenPoint(posList[i]);
+			markerPos = UIManager.m_uiCamera.ScreenToWorldPoint(markerPos);
+			markerPos.z = 0f;
+			marker.transform.position = markerPos;
 		}
 	}
 
@@ -4515,9 +4513,9 @@ public partial class PanelSBattle : BasePanel
 		else if (value == null)
 		{
 			Transform parent = (!string.IsNullOrEmpty(path)) ? m_tran.Find(path) : m_tran;
-			UIEffect value2 = UIEffect.ShowEffect(parent, effectName, false);
-			m_skillEffectDic.Add(skillBase, value2);
-			value2.Play();
+			UIEffect effect = UIEffect.ShowEffect(parent, effectName, false);
+			m_skillEffectDic.Add(skillBase, effect);
+			effect.Play();
 		}
 		else
 		{

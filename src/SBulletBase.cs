@@ -405,20 +405,20 @@ public abstract class SBulletBase
 		if (isHeroMain && (param.isTerrain || param.secondaryLayer == 1 || param.terrain != null))
 		{
 			List<p_hitg_info_toc> list = new List<p_hitg_info_toc>();
-			HeroBase heroBase2 = null;
-			int num = 0;
+			HeroBase directTarget = null;
+			int tipBodyPart = 0;
 			// A direct collision takes precedence over the terrain collider when both exist.
 			Collider collider = ((param.collision != null) ? param.collision.collider : param.terrain);
 			if (collider != null)
 			{
 				Collider collider2 = collider;
 				int instanceID2 = collider2.transform.root.gameObject.GetInstanceID();
-				heroBase2 = global::졶.WorldManager.singleton.GetHeroByHash(instanceID2);
-				if (heroBase2 != null)
+				directTarget = global::졶.WorldManager.singleton.GetHeroByHash(instanceID2);
+				if (directTarget != null)
 				{
-					int id = heroBase2.id;
-					int num2 = HeroBase.GetBodyPartID(collider2.name);
-					foreach (Servant value in heroBase2.servants.Values)
+					int id = directTarget.id;
+					int bodyPartId = HeroBase.GetBodyPartID(collider2.name);
+					foreach (Servant value in directTarget.servants.Values)
 					{
 						if (value is ServantZarya)
 						{
@@ -427,79 +427,79 @@ public abstract class SBulletBase
 								id = value.id,
 								pos = vector,
 								bodyPart = 2,
-								timeStamp = heroBase2.lastRecvUDPTime
+								timeStamp = directTarget.lastRecvUDPTime
 							};
 							list.Add(item);
 							// A Zarya servant on the target is reported as its own body-hit entry.
-							num2 = 2;
+							bodyPartId = 2;
 						}
 					}
-					// Body part 4 redirects the hit to servant 0 when there is one, and marks num
+					// Body part 4 redirects the hit to servant 0 when there is one, and marks tipBodyPart
 					// so the range search below is skipped.
-					if (num2 == 4)
+					if (bodyPartId == 4)
 					{
-						if (heroBase2.GetServant(0) != null)
+						if (directTarget.GetServant(0) != null)
 						{
-							id = heroBase2.GetServant(0).id;
+							id = directTarget.GetServant(0).id;
 						}
-						num = 4;
+						tipBodyPart = 4;
 					}
 					// The direct target is always reported as body part 2 in an explosion,
 					// whatever collider was hit.
-					num2 = 2;
+					bodyPartId = 2;
 					p_hitg_info_toc item2 = new p_hitg_info_toc
 					{
 						id = id,
 						pos = vector,
-						bodyPart = num2,
-						timeStamp = heroBase2.lastRecvUDPTime
+						bodyPart = bodyPartId,
+						timeStamp = directTarget.lastRecvUDPTime
 					};
 					list.Add(item2);
-					num2 = HeroBase.GetBodyPartID(collider2.name);
+					bodyPartId = HeroBase.GetBodyPartID(collider2.name);
 				}
 			}
-			if (num == 4)
+			if (tipBodyPart == 4)
 			{
-				num = 2;
+				tipBodyPart = 2;
 			}
 			else
 			{
-				List<HeroBase> enemiesInRange = global::졶.WorldManager.singleton.GetEnemiesInRange(vector, bulletCfg.DamageMinDis, bulletCfg.HurtSelf, bulletCfg.DamageTarget, heroBase2, bulletCfg.PenetrateWall != 0);
+				List<HeroBase> enemiesInRange = global::졶.WorldManager.singleton.GetEnemiesInRange(vector, bulletCfg.DamageMinDis, bulletCfg.HurtSelf, bulletCfg.DamageTarget, directTarget, bulletCfg.PenetrateWall != 0);
 				for (int j = 0; j < enemiesInRange.Count; j++)
 				{
-					HeroBase heroBase3 = enemiesInRange[j];
-					Vector3 vector2 = heroBase3.position;
+					HeroBase enemy = enemiesInRange[j];
+					Vector3 hitPos = enemy.position;
 					// Clamps the reported hit height into the target's vertical span. Example:
 					// with a blast at y=5 and a target at y=0 with height 2, y=2 is reported.
-					if (vector.y > heroBase3.position.y + heroBase3.modelUnit.height)
+					if (vector.y > enemy.position.y + enemy.modelUnit.height)
 					{
-						vector2.y = heroBase3.position.y + heroBase3.modelUnit.height;
+						hitPos.y = enemy.position.y + enemy.modelUnit.height;
 					}
-					else if (vector.y < heroBase3.position.y)
+					else if (vector.y < enemy.position.y)
 					{
-						vector2.y = heroBase3.position.y;
+						hitPos.y = enemy.position.y;
 					}
 					else
 					{
-						vector2.y = vector.y;
+						hitPos.y = vector.y;
 					}
 					p_hitg_info_toc item3 = new p_hitg_info_toc
 					{
-						id = heroBase3.id,
-						pos = vector2,
+						id = enemy.id,
+						pos = hitPos,
 						bodyPart = 2,
-						timeStamp = heroBase3.lastRecvUDPTime
+						timeStamp = enemy.lastRecvUDPTime
 					};
 					list.Add(item3);
-					num = 2;
+					tipBodyPart = 2;
 				}
 			}
 			// Hit tips are shown only when there was a direct target, using the distance from the
 			// bullet to that target.
-			if (list.Count > 0 && heroBase2 != null)
+			if (list.Count > 0 && directTarget != null)
 			{
-				float dist = Vector3.Distance(position, heroBase2.position);
-				GameUtil.ShowHitTipsAndSound(bulletMgr.hero, num, bulletCfg.ID, dist, 0f, heroBase2);
+				float dist = Vector3.Distance(position, directTarget.position);
+				GameUtil.ShowHitTipsAndSound(bulletMgr.hero, tipBodyPart, bulletCfg.ID, dist, 0f, directTarget);
 			}
 			NetManager.Send(new tos_fight_fireg
 			{
@@ -586,29 +586,29 @@ public abstract class SBulletBase
 				{
 					return;
 				}
-				int num = heroBase.id;
-				int num2 = HeroBase.GetBodyPartID(collider.name);
+				int targetId = heroBase.id;
+				int bodyPartId = HeroBase.GetBodyPartID(collider.name);
 				// A Zarya servant takes the hit in place of the hero; the last one found wins.
 				foreach (Servant value in heroBase.servants.Values)
 				{
 					if (value is ServantZarya)
 					{
-						num = value.id;
-						num2 = 2;
+						targetId = value.id;
+						bodyPartId = 2;
 					}
 				}
-				if (num2 == 4)
+				if (bodyPartId == 4)
 				{
 					if (heroBase.GetServant(0) != null)
 					{
-						num = heroBase.GetServant(0).id;
+						targetId = heroBase.GetServant(0).id;
 					}
-					num2 = 2;
+					bodyPartId = 2;
 				}
 				// ForbidHeadShot turns head hits (part 1) into body hits.
-				if (num2 == 1 && bulletCfg.ForbidHeadShot)
+				if (bodyPartId == 1 && bulletCfg.ForbidHeadShot)
 				{
-					num2 = 2;
+					bodyPartId = 2;
 				}
 				if (isHeroMain)
 				{
@@ -616,9 +616,9 @@ public abstract class SBulletBase
 					{
 						new p_hitg_info_toc
 						{
-							id = num,
+							id = targetId,
 							pos = vector,
-							bodyPart = num2,
+							bodyPart = bodyPartId,
 							timeStamp = heroBase.lastRecvUDPTime
 						}
 					};
@@ -651,7 +651,7 @@ public abstract class SBulletBase
 				}
 				float dist = 0f;
 				dist = Vector3.Distance(position, heroBase.position);
-				GameUtil.ShowHitTipsAndSound(bulletMgr.hero, num2, bulletCfg.ID, dist, 0f, heroBase);
+				GameUtil.ShowHitTipsAndSound(bulletMgr.hero, bodyPartId, bulletCfg.ID, dist, 0f, heroBase);
 				return;
 			}
 			p_hitg_info_toc[] hitList2 = new p_hitg_info_toc[0];

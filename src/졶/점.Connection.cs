@@ -44,16 +44,16 @@ namespace 졶 {
         }
 
         private static CDict ReadConnectResponse() {
-            int num;
-            if (!젲종.졶(out num))
+            int length;
+            if (!젲종.졶(out length))
             {
                 Log("Haven't received response package!", new object[]{});
                 젲젱 = ConnectErrorType.졺젞;
                 return null;
             }
-            string @string = System.Text.Encoding.UTF8.GetString(젲종.졟(), 0, num);
-            Log("Response package: {0} bytes", new object[]{num});
-            CDict cDict = CJsonHelper.Load(@string) as CDict;
+            string json = System.Text.Encoding.UTF8.GetString(젲종.졟(), 0, length);
+            Log("Response package: {0} bytes", new object[]{length});
+            CDict cDict = CJsonHelper.Load(json) as CDict;
             if (!cDict.Bool("ok", false))
             {
                 Log("Response package error: {0}", new object[]{cDict.Str("msg", "")});
@@ -63,19 +63,19 @@ namespace 졶 {
         }
 
         private static bool SendConnectPack(CDict pack) {
-            string text = CJsonHelper.Save(pack);
-            Log("SendConnectPack:\t{0} chars", new object[]{text.Length});
-            byte[] array = System.Text.Encoding.UTF8.GetBytes(text);
+            string json = CJsonHelper.Save(pack);
+            Log("SendConnectPack:\t{0} chars", new object[]{json.Length});
+            byte[] array = System.Text.Encoding.UTF8.GetBytes(json);
             return 젲종.Send(array);
         }
 
         private static System.Net.Sockets.Socket CreateSocket(string host, int port, bool tcp) {
             if (젲좈)
             {
-                string text = GlobalConfig.addressMapping.Str(host + ":" + port, "");
-                if (!string.IsNullOrEmpty(text))
+                string mappedAddress = GlobalConfig.addressMapping.Str(host + ":" + port, "");
+                if (!string.IsNullOrEmpty(mappedAddress))
                 {
-                    string[] array = text.Split(':');
+                    string[] array = mappedAddress.Split(':');
                     host = array[0];
                     if (array.Length > 1)
                     {
@@ -382,22 +382,19 @@ namespace 졶 {
         }
 
         private static bool TryReceive(out int length) {
-            bool flag = !졀();
-            if (flag)
+            if (!졀())
             {
                 젲졣 = 젲젒;
                 젲졥 = 0;
                 length = 0;
                 return false;
             }
-            bool flag2 = 젲졣 != 젲젒;
-            if (flag2)
+            if (젲졣 != 젲젒)
             {
                 byte[] array = 젲졬[젲졣];
-                bool flag3 = 젲졥 <= 0;
-                if (flag3)
+                if (젲졥 <= 0)
                 {
-                    젲좀 = (int)(array[0] + (array[1] << 8) + 2);
+                    젲좀 = array[0] + (array[1] << 8) + 2;
                     젲졥 = 2;
                 }
                 if (젲졥 + 6 > 젲좀)
@@ -413,9 +410,9 @@ namespace 졶 {
                     length = 0;
                     return false;
                 }
-                length = (int)(array[젲졥] + (array[젲졥 + 1] << 8)) - 4;
-                bool flag4 = length < 4 || 젲졥 + 6 + length > 젲좀;
-                if (flag4)
+                length = (array[젲졥] + (array[젲졥 + 1] << 8)) - 4;
+                bool badLength = length < 4 || 젲졥 + 6 + length > 젲좀;
+                if (badLength)
                 {
                     Logger.Error(string.Format("udp part error len: {0} + {1} > {2}", 젲졥, length, 젲좀), null);
                     젲졥 = 젲좀;
@@ -428,27 +425,24 @@ namespace 졶 {
                     XorCipher(array, 젲져, seed, length, 젲졥, 0);
                     젲졥 += length;
                 }
-                bool flag5 = 젲졥 >= 젲좀;
-                if (flag5)
+                if (젲졥 >= 젲좀)
                 {
-                    int num = 젲졣 + 1;
-                    bool flag6 = num >= 젲졬.Length;
-                    if (flag6)
+                    int next = 젲졣 + 1;
+                    if (next >= 젲졬.Length)
                     {
-                        num = 0;
+                        next = 0;
                     }
-                    젲졣 = num;
+                    젲졣 = next;
                     젲졥 = 0;
                 }
-                if (flag4)
+                if (badLength)
                 {
                     return false;
                 }
             }
             else
             {
-                bool flag7 = 젲종 == null;
-                if (!flag7 && 젲종.졶(out length))
+                if (젲종 != null && 젲종.졶(out length))
                 {
                     XorCipher(젲종.졟(), 젲져, (uint)(젲젾 += 1), length, 0, 0);
                 }
@@ -458,17 +452,16 @@ namespace 졶 {
                     return false;
                 }
             }
-            uint num2 = (uint)((int)젲져[0] + ((int)젲져[1] << 8) + ((int)젲져[2] << 16) + ((int)젲져[3] << 24));
-            uint num3 = Checksum(젲져, 4, length);
-            bool flag8 = num2 == num3;
+            uint receivedCrc = (uint)((int)젲져[0] + ((int)젲져[1] << 8) + ((int)젲져[2] << 16) + ((int)젲져[3] << 24));
+            uint computedCrc = Checksum(젲져, 4, length);
             bool result;
-            if (flag8)
+            if (receivedCrc == computedCrc)
             {
                 result = true;
             }
             else
             {
-                Logger.Warning(string.Format("recv crc error: {0:x}!={1:x}", num2, num3), null);
+                Logger.Warning(string.Format("recv crc error: {0:x}!={1:x}", receivedCrc, computedCrc), null);
                 result = false;
             }
             return result;
@@ -480,18 +473,15 @@ namespace 졶 {
             System.DateTime minValue = System.DateTime.MinValue;
             while (젲젨 == socket)
             {
-                int num = 젲젒 + 1;
-                bool flag = num >= 젲졬.Length;
-                if (flag)
+                int next = 젲젒 + 1;
+                if (next >= 젲졬.Length)
                 {
-                    num = 0;
+                    next = 0;
                 }
-                bool flag2 = num == 젲졣;
-                if (flag2)
+                if (next == 젲졣)
                 {
                     System.DateTime now = System.DateTime.Now;
-                    bool flag3 = now > minValue;
-                    if (flag3)
+                    if (now > minValue)
                     {
                         Logger.Warning("udp overflow!", null);
                         minValue = now.AddSeconds(10.0);
@@ -501,117 +491,105 @@ namespace 졶 {
                 else
                 {
                     byte[] array = 젲졬[젲젒];
-                    int num2;
+                    int received;
                     try
                     {
-                        num2 = socket.Receive(array, 2, array.Length - 2, System.Net.Sockets.SocketFlags.None);
+                        received = socket.Receive(array, 2, array.Length - 2, System.Net.Sockets.SocketFlags.None);
                     }
                     catch (System.Exception ex)
                     {
-                        bool flag4 = 젲젨 != socket;
-                        if (flag4)
+                        if (젲젨 != socket)
                         {
                             break;
                         }
                         Logger.Error(ex.Message, null);
-                        bool flag5 = !socket.Connected && global::졶.젗.졒졆.조();
-                        if (flag5)
+                        if (!socket.Connected && global::졶.젗.졒졆.조())
                         {
                             졃();
                             break;
                         }
                         continue;
                     }
-                    bool flag6 = num2 < 12 || num2 > array.Length - 2;
-                    if (flag6)
+                    if (received < 12 || received > array.Length - 2)
                     {
-                        Logger.Error("udp recv len error: " + num2, null);
+                        Logger.Error("udp recv len error: " + received, null);
                     }
                     else
                     {
-                        array[0] = (byte)num2;
-                        array[1] = (byte)(num2 >> 8);
-                        젲젒 = num;
+                        array[0] = (byte)received;
+                        array[1] = (byte)(received >> 8);
+                        젲젒 = next;
                     }
                 }
             }
         }
 
         public static bool Update() {
-            int num;
-            while (TryReceive(out num))
+            int length;
+            while (TryReceive(out length))
             {
-                string text = string.Empty;
-                object obj = null;
-                bool flag = 졶(젲져, num, out text, out obj);
-                if (flag)
+                string name = string.Empty;
+                object proto = null;
+                if (졶(젲져, length, out name, out proto))
                 {
-                    CountProto(text, (long)num);
-                    bool flag2 = obj != null;
-                    if (flag2)
+                    CountProto(name, (long)length);
+                    if (proto != null)
                     {
                         if (BattleRecordManager.singleton.isRecording)
                         {
                             if (BattleRecordManager.singleton.recordWriter.isSkipProto)
                             {
-                                BattleRecordManager.singleton.recordWriter.DealSkipProto(젲져, num, text, obj);
+                                BattleRecordManager.singleton.recordWriter.DealSkipProto(젲져, length, name, proto);
                             }
                             else
                             {
-                                BattleRecordManager.singleton.recordWriter.AddProto(젲져, num, obj);
-                                졶(text, obj, false);
+                                BattleRecordManager.singleton.recordWriter.AddProto(젲져, length, proto);
+                                졶(name, proto, false);
                             }
                         }
                         else
                         {
-                            졶(text, obj, false);
+                            졶(name, proto, false);
                         }
                     }
                 }
             }
-            float num2 = UnityEngine.Time.realtimeSinceStartup;
-            bool flag3 = num2 < 0f || num2 > 2.592E+06f;
-            if (flag3)
+            float now = UnityEngine.Time.realtimeSinceStartup;
+            if (now < 0f || now > 2.592E+06f)
             {
-                Logger.Error("time error! " + num2, null);
+                Logger.Error("time error! " + now, null);
                 Close();
                 좂();
                 젲젱 = ConnectErrorType.졺졂;
-                Driver.SendLogServer(1308, "time error! " + num2, new object[0]);
+                Driver.SendLogServer(1308, "time error! " + now, new object[0]);
                 return false;
             }
-            bool flag4 = 젲종 != null;
-            if (flag4)
+            if (젲종 != null)
             {
-                bool flag5 = 젲종.졶();
-                if (flag5)
+                if (젲종.졶())
                 {
-                    bool flag6 = !젲젍;
-                    if (flag6)
+                    if (!젲젍)
                     {
-                        bool flag7 = num2 >= 젲젺 + 2f;
-                        if (flag7)
+                        if (now >= 젲젺 + 2f)
                         {
                             CDict cDict = new CDict();
-                            cDict["fps"] = (float)((float)(Driver.TotalFrame - 젲젧) / (num2 - 젲젺));
+                            cDict["fps"] = (float)(Driver.TotalFrame - 젲젧) / (now - 젲젺);
                             cDict["delay"] = Driver.MaxDelayTime;
                             cDict["tcp_ping"] = 젮();
                             cDict["server_ping"] = 졉();
                             cDict["out_ping"] = 졅();
-                            bool flag8 = UIManager.IsBattle();
-                            cDict["fight"] = flag8;
-                            if (flag8)
+                            bool isBattle = UIManager.IsBattle();
+                            cDict["fight"] = isBattle;
+                            if (isBattle)
                             {
-                                bool flag9 = Singleton<UDPping>.Instance != null;
-                                if (flag9)
+                                if (Singleton<UDPping>.Instance != null)
                                 {
                                     cDict["udp_ping"] = Singleton<UDPping>.Instance.ping * 1000f;
                                 }
                                 BattleDataCenter battleDataCenter = BattleDataCenter.singleton;
                                 if (battleDataCenter != null)
                                 {
-                                    bool flag10 = battleDataCenter.playerDic != null;
-                                    if (flag10)
+                                    if (battleDataCenter.playerDic != null)
                                     {
                                         cDict["fight_actor"] = battleDataCenter.playerDic.Count;
                                     }
@@ -622,20 +600,19 @@ namespace 졶 {
                             cDict["mem"] = UnityEngine.Profiler.GetTotalAllocatedMemory();
                             Send(new tos_login_ping
                             {
-                                client_time = num2,
+                                client_time = now,
                                 info = cDict
                             });
                             Driver.MaxDelayTime = 0f;
                             젲젧 = Driver.TotalFrame;
-                            젲졲 = num2;
+                            젲졲 = now;
                             젲젍 = true;
                             젲좄 = new UnityEngine.Ping("180.76.76.76");
                             젲젵 = new UnityEngine.Ping(젲젳);
                         }
                         return true;
                     }
-                    bool flag11 = num2 < 젲젺 + 젲좆;
-                    if (flag11)
+                    if (now < 젲젺 + 젲좆)
                     {
                         return true;
                     }
@@ -658,13 +635,12 @@ namespace 졶 {
         public static bool 졶(byte[] data, int length, out string name, out object proto) {
             name = string.Empty;
             proto = null;
-            bool flag = data[4] == 123 && data[5] == 34;
-            if (flag)
+            if (data[4] == 123 && data[5] == 34)
             {
-                string @string = System.Text.Encoding.UTF8.GetString(data, 4, length - 4);
-                object obj = CJsonHelper.Load(@string);
-                proto = obj;
-                CDict cDict = obj as CDict;
+                string json = System.Text.Encoding.UTF8.GetString(data, 4, length - 4);
+                object parsed = CJsonHelper.Load(json);
+                proto = parsed;
+                CDict cDict = parsed as CDict;
                 name = string.Format("{0}{1}{2}{3}", new object[]
                 {
                     "toc_",
@@ -672,17 +648,15 @@ namespace 졶 {
                     "_",
                     cDict.Str("key", "")
                 });
-                bool flag2 = 젲졠;
-                if (flag2)
+                if (젲졠)
                 {
-                    bool flag3 = 점.졶(name);
-                    if (flag3)
+                    if (점.졶(name))
                     {
                         Log("\tRecv[{0}_{1}]:\t{2}\n", new object[]
                         {
                             cDict.Str("typ", ""),
                             cDict.Str("key", ""),
-                            @string
+                            json
                         });
                     }
                 }
@@ -697,16 +671,13 @@ namespace 졶 {
                     toc_base toc_base = 젲좃[key]();
                     name = toc_base.Name;
                     proto = toc_base;
-                    bool flag4 = UnityEngine.Application.isEditor;
-                    if (flag4)
+                    if (UnityEngine.Application.isEditor)
                     {
                         MsgFlowPanel.instance.AppendMsg(toc_base);
                     }
-                    bool flag5 = 젲졠;
-                    if (flag5)
+                    if (젲졠)
                     {
-                        bool flag6 = 점.졶(name);
-                        if (flag6)
+                        if (점.졶(name))
                         {
                             Log("\tRecv[{0}] len:{1}...\n", new object[]{name, length});
                         }
@@ -714,11 +685,9 @@ namespace 졶 {
                     try
                     {
                         toc_base.Load(binaryReader);
-                        bool flag7 = 젲졞;
-                        if (flag7)
+                        if (젲졞)
                         {
-                            bool flag8 = 점.졶(name);
-                            if (flag8)
+                            if (점.졶(name))
                             {
                                 Log(Util.InfoVO(2, proto), new object[0]);
                             }
@@ -729,8 +698,7 @@ namespace 졶 {
                         Logger.Error("Proto Error, " + name + " : " + ex.Message, null);
                         return false;
                     }
-                    bool flag9 = global::졶.졏.졶(HookType.Net_TcpRecv, 0, new object[]{toc_base});
-                    if (flag9)
+                    if (global::졶.졏.졶(HookType.Net_TcpRecv, 0, new object[]{toc_base}))
                     {
                         proto = null;
                     }
@@ -757,8 +725,7 @@ namespace 졶 {
             CDict cDict = new CDict();
             cDict["typ"] = typ;
             cDict["key"] = key;
-            bool flag = val != null;
-            if (flag)
+            if (val != null)
             {
                 cDict["val"] = val;
             }
@@ -773,24 +740,21 @@ namespace 졶 {
         public static void Send(tos_base proto, System.Action<toc_player_err_msg> uniqueCallBack) {
             proto.sid = (젲졚 += 1u);
             SendRaw(proto.Name, proto);
-            bool flag = uniqueCallBack != null;
-            if (flag)
+            if (uniqueCallBack != null)
             {
                 string name = proto.Name;
-                bool flag2 = false;
+                bool found = false;
                 for (int i = 0; i < 젲젤.Count; i++)
                 {
-                    bool flag3 = 젲젤[i].졺젼 == name;
-                    if (flag3)
+                    if (젲젤[i].졺젼 == name)
                     {
                         젲젤[i].졺졿 = proto.sid;
                         젲젤[i].졺좁 = uniqueCallBack;
-                        flag2 = true;
+                        found = true;
                         break;
                     }
                 }
-                bool flag4 = !flag2;
-                if (flag4)
+                if (!found)
                 {
                     젲젤.Add(new ErrorCallback
                     {
@@ -805,13 +769,11 @@ namespace 졶 {
         public static void 졶(toc_player_err_msg msg) {
             for (int i = 0; i < 젲젤.Count; i++)
             {
-                bool flag = 젲젤[i].졺졿 == msg.sid;
-                if (flag)
+                if (젲젤[i].졺졿 == msg.sid)
                 {
                     System.Action<toc_player_err_msg> result_function = 젲젤[i].졺좁;
                     젲젤[i].졺좁 = null;
-                    bool flag2 = result_function != null;
-                    if (flag2)
+                    if (result_function != null)
                     {
                         result_function(msg);
                     }
@@ -820,38 +782,34 @@ namespace 졶 {
         }
 
         private static void XorCipher(byte[] source, byte[] target, uint seed, int count, int sourceOffset = 0, int targetOffset = 0) {
-            uint num = seed * 2882356121u ^ 305419896u;
+            uint key = seed * 2882356121u ^ 305419896u;
             for (int i = 0; i < count; i++)
             {
-                target[i + targetOffset] = (byte)(source[i + sourceOffset] ^ (byte)(num >> 8 * (i & 3)));
+                target[i + targetOffset] = (byte)(source[i + sourceOffset] ^ (byte)(key >> 8 * (i & 3)));
             }
         }
 
         private static uint Checksum(byte[] data, int start = 0, int end = -1) {
-            uint num = 1u;
-            uint num2 = 0u;
-            bool flag = end < 0;
-            if (flag)
+            uint s1 = 1u;
+            uint s2 = 0u;
+            if (end < 0)
             {
                 end = data.Length;
             }
             for (int i = start; i < end; i++)
             {
-                num = (num + data[i]) % 65521u;
-                num2 = (num2 + num) % 65521u;
+                s1 = (s1 + data[i]) % 65521u;
+                s2 = (s2 + s1) % 65521u;
             }
-            return (num2 << 16) + num;
+            return (s2 << 16) + s1;
         }
 
         private static void SendRaw(string name, object payload) {
-            bool flag = global::졶.졏.졶(HookType.Net_TcpSend, 0, new object[]{payload});
-            if (!flag)
+            if (!global::졶.졏.졶(HookType.Net_TcpSend, 0, new object[]{payload}))
             {
-                bool flag2 = 젲졠;
-                if (flag2)
+                if (젲졠)
                 {
-                    bool flag3 = 점.졶(name);
-                    if (flag3)
+                    if (점.졶(name))
                     {
                         Log("Send[{0}]:\t{1}\n", new object[]{name, Util.InfoVO(1, payload)});
                     }
@@ -862,14 +820,12 @@ namespace 졶 {
                     using (System.IO.BinaryWriter binaryWriter = new System.IO.BinaryWriter(memoryStream))
                     {
                         binaryWriter.BaseStream.Position += 4L;
-                        bool flag4 = payload is tos_base;
-                        if (flag4)
+                        if (payload is tos_base)
                         {
                             tos_base tos_base = payload as tos_base;
                             binaryWriter.Write(tos_base.Id);
                             tos_base.Save(binaryWriter);
-                            bool flag5 = UnityEngine.Application.isEditor;
-                            if (flag5)
+                            if (UnityEngine.Application.isEditor)
                             {
                                 MsgFlowPanel.instance.AppendMsg(tos_base);
                             }
@@ -893,16 +849,13 @@ namespace 졶 {
                 {
                     젲젗.Dequeue();
                 }
-                bool flag6 = !졀();
-                if (flag6)
+                if (!졀())
                 {
-                    bool flag7 = 젲졹 <= 0;
-                    if (flag7)
+                    if (젲졹 <= 0)
                     {
                         젲졹 = 젲접;
                     }
-                    bool flag8 = 젲접 >= 젲졹 + 젲젥;
-                    if (flag8)
+                    if (젲접 >= 젲졹 + 젲젥)
                     {
                         좂();
                         Log("The connection has been discarded. Log in again.", new object[0]);
@@ -920,8 +873,7 @@ namespace 졶 {
                 }
                 else
                 {
-                    bool flag9 = !젲종.Send(array);
-                    if (flag9)
+                    if (!젲종.Send(array))
                     {
                         젲졹 = 젲접;
                         Close();
@@ -933,26 +885,22 @@ namespace 졶 {
         }
 
         public static bool 졶(uint first, uint second, tos_base proto) {
-            bool flag = 젲졠;
-            if (flag)
+            if (젲졠)
             {
-                bool flag2 = 점.졶(proto.Name);
-                if (flag2)
+                if (점.졶(proto.Name))
                 {
                     UnityEngine.Debug.LogWarning("## send udp " + proto);
                 }
             }
-            bool flag3 = 젲젨 == null;
             bool result;
-            if (flag3)
+            if (젲젨 == null)
             {
                 Logger.Error("SendUdp err, udp already closed.", null);
                 result = false;
             }
             else
             {
-                bool flag4 = !졀();
-                if (flag4)
+                if (!졀())
                 {
                     result = false;
                 }
@@ -970,15 +918,15 @@ namespace 졶 {
                             binaryWriter.Write(proto.Id);
                             proto.Save(binaryWriter);
                             binaryWriter.Flush();
-                            int num = (int)memoryStream.Length;
+                            int length = (int)memoryStream.Length;
                             byte[] buffer = memoryStream.GetBuffer();
-                            uint val = Checksum(buffer, 8, num);
+                            uint val = Checksum(buffer, 8, length);
                             memoryStream.Position = 4L;
                             binaryWriter.Write(val);
                             binaryWriter.Flush();
-                            CountProto(proto.Name, (long)num);
-                            XorCipher(buffer, buffer, proto.sid ^ (uint)num, num - 4, 4, 4);
-                            result = (젲젨.Send(buffer, num, System.Net.Sockets.SocketFlags.None) == num);
+                            CountProto(proto.Name, (long)length);
+                            XorCipher(buffer, buffer, proto.sid ^ (uint)length, length - 4, 4, 4);
+                            result = (젲젨.Send(buffer, length, System.Net.Sockets.SocketFlags.None) == length);
                         }
                     }
                 }
@@ -988,9 +936,8 @@ namespace 졶 {
 
         public static bool 졶(string name, object proto, bool unused = false) {
             System.Collections.Generic.List<MethodHandler> list;
-            bool flag = !젲졖.TryGetValue(name, out list);
             bool result;
-            if (flag)
+            if (!젲졖.TryGetValue(name, out list))
             {
                 result = false;
             }
@@ -1036,45 +983,39 @@ namespace 졶 {
             for (int i = 0; i < methods.Length; i++)
             {
                 System.Reflection.MethodInfo methodInfo = methods[i];
-                bool flag = methodInfo.Name.StartsWith("Toc_");
-                if (flag)
+                if (methodInfo.Name.StartsWith("Toc_"))
                 {
-                    bool flag2 = false;
+                    bool isObsolete = false;
                     object[] customAttributes = methodInfo.GetCustomAttributes(typeof(System.ObsoleteAttribute), false);
-                    for (int num = 0; num < customAttributes.Length; num++)
+                    for (int j = 0; j < customAttributes.Length; j++)
                     {
-                        System.Attribute attribute = (System.Attribute)customAttributes[num];
-                        bool flag3 = attribute is System.ObsoleteAttribute;
-                        if (flag3)
+                        System.Attribute attribute = (System.Attribute)customAttributes[j];
+                        if (attribute is System.ObsoleteAttribute)
                         {
-                            flag2 = true;
+                            isObsolete = true;
                             break;
                         }
                     }
-                    bool flag4 = !flag2;
-                    if (flag4)
+                    if (!isObsolete)
                     {
-                        string text = methodInfo.Name.ToLower();
-                        bool flag5 = !젲졖.ContainsKey(text);
-                        if (flag5)
+                        string key = methodInfo.Name.ToLower();
+                        if (!젲졖.ContainsKey(key))
                         {
-                            젲졖[text] = new System.Collections.Generic.List<MethodHandler>();
+                            젲졖[key] = new System.Collections.Generic.List<MethodHandler>();
                         }
-                        System.Collections.Generic.List<MethodHandler> list = 젲졖[text];
-                        bool flag6 = false;
-                        for (int num2 = 0; num2 < list.Count; num2++)
+                        System.Collections.Generic.List<MethodHandler> list = 젲졖[key];
+                        bool registered = false;
+                        for (int k = 0; k < list.Count; k++)
                         {
-                            bool flag7 = list[num2].졺졓 == target && list[num2].졺졄 == methodInfo;
-                            if (flag7)
+                            if (list[k].졺졓 == target && list[k].졺졄 == methodInfo)
                             {
-                                flag6 = true;
+                                registered = true;
                                 break;
                             }
                         }
-                        bool flag8 = !flag6;
-                        if (flag8)
+                        if (!registered)
                         {
-                            젲졖[text].Add(new MethodHandler
+                            젲졖[key].Add(new MethodHandler
                             {
                                 졺졓 = target,
                                 졺졄 = methodInfo
@@ -1090,13 +1031,11 @@ namespace 졶 {
             foreach (System.Reflection.MethodInfo methodInfo in methods)
             {
                 string key = methodInfo.Name.ToLower();
-                bool flag = 젲졖.ContainsKey(key);
-                if (flag)
+                if (젲졖.ContainsKey(key))
                 {
                     for (int j = 젲졖[key].Count - 1; j >= 0; j--)
                     {
-                        bool flag2 = 젲졖[key][j].졺졓 == target;
-                        if (flag2)
+                        if (젲졖[key][j].졺졓 == target)
                         {
                             젲졖[key].RemoveAt(j);
                         }
@@ -1121,19 +1060,17 @@ namespace 졶 {
         private static void Toc_login_ping(toc_login_ping proto)
         {
             float realtimeSinceStartup = UnityEngine.Time.realtimeSinceStartup;
-            bool flag = 젲젪 != 0f && proto.server_time != 0f;
-            if (flag)
+            if (젲젪 != 0f && proto.server_time != 0f)
             {
-                float num = realtimeSinceStartup - proto.client_time + 젲졽;
-                float num2 = realtimeSinceStartup - 젲젺 - (proto.server_time - 젲젪);
-                bool flag2 = num2 > num + 0.1f || num2 < -0.1f;
-                if (flag2)
+                float tolerance = realtimeSinceStartup - proto.client_time + 젲졽;
+                float drift = realtimeSinceStartup - 젲젺 - (proto.server_time - 젲젪);
+                if (drift > tolerance + 0.1f || drift < -0.1f)
                 {
-                    Logger.Error("ping time error! " + num2, null);
+                    Logger.Error("ping time error! " + drift, null);
                     Close();
                     좂();
                     젲젱 = ConnectErrorType.졺졢;
-                    Driver.SendLogServer(1307, "ping time error! " + num2, new object[0]);
+                    Driver.SendLogServer(1307, "ping time error! " + drift, new object[0]);
                 }
             }
             젲젍 = false;
@@ -1143,16 +1080,14 @@ namespace 졶 {
         }
 
         private static int GetPingTime(UnityEngine.Ping ping, ref int last) {
-            bool flag = ping == null;
             int result;
-            if (flag)
+            if (ping == null)
             {
                 result = last;
             }
             else
             {
-                bool isDone = ping.isDone;
-                if (isDone)
+                if (ping.isDone)
                 {
                     result = (last = ping.time);
                 }
@@ -1186,19 +1121,16 @@ namespace 졶 {
 
         [System.Runtime.CompilerServices.SpecialName]
         public static int 젮() {
-            bool flag = 젲종 != null && 젲종.졶();
             int result;
-            if (flag)
+            if (젲종 != null && 젲종.졶())
             {
-                bool flag2 = !젲젍;
-                if (flag2)
+                if (!젲젍)
                 {
                     result = (int)(젲졽 * 1000f);
                 }
                 else
                 {
-                    bool flag3 = (int)(UnityEngine.Mathf.Max(젲졽, UnityEngine.Time.realtimeSinceStartup - 젲졲) * 1000f) > 480;
-                    if (flag3)
+                    if ((int)(UnityEngine.Mathf.Max(젲졽, UnityEngine.Time.realtimeSinceStartup - 젲졲) * 1000f) > 480)
                     {
                         result = 480;
                     }
@@ -1217,12 +1149,10 @@ namespace 졶 {
 
         [System.Runtime.CompilerServices.SpecialName]
         public static int 졫() {
-            bool flag = 젲종 != null && 젲종.졶();
             int result;
-            if (flag)
+            if (젲종 != null && 젲종.졶())
             {
-                bool flag2 = !젲젍;
-                if (flag2)
+                if (!젲젍)
                 {
                     result = (int)(젲졽 * 1000f);
                 }
@@ -1255,8 +1185,7 @@ namespace 졶 {
 
         [System.Runtime.CompilerServices.SpecialName]
         public static void 졶(bool enabled) {
-            bool flag = string.IsNullOrEmpty("http://apm.example/api/apm/APP_ID_PLACEHOLDER");
-            if (!flag)
+            if (!string.IsNullOrEmpty("http://apm.example/api/apm/APP_ID_PLACEHOLDER"))
             {
                 젲좈 = enabled;
             }
@@ -1273,8 +1202,7 @@ namespace 졶 {
         }
 
         public static bool 졶(string name) {
-            bool result = true;
-            return result;
+            return true;
         }
     }
 }

@@ -107,8 +107,8 @@ public class MountsShotSkill : SkillBase
 
         Vector3 startPos = GetMissleFirePos();
         int missileCount = m_fireLineNum;
-        // The wide volley fires m_bulletLine while the narrow ones fire m_bulletLine2; remote
-        // replay always uses m_bulletLine.
+        // The narrow volleys fire m_bulletLine and the wide one m_bulletLine2; remote replay
+        // always uses m_bulletLine.
         if (isTow)
             missileCount = m_fireLineNum2;
         p_multi_atk_info[] infos = new p_multi_atk_info[missileCount];
@@ -120,11 +120,11 @@ public class MountsShotSkill : SkillBase
             SBulletBase bullet;
             if (isTow)
             {
-                bullet = m_bulletMgr.GetBullet(m_bulletLine);
+                bullet = m_bulletMgr.GetBullet(m_bulletLine2);
             }
             else
             {
-                bullet = m_bulletMgr.GetBullet(m_bulletLine2);
+                bullet = m_bulletMgr.GetBullet(m_bulletLine);
             }
             bullet.Fire(bParam);
         }

@@ -93,9 +93,6 @@ public class SWeaponBase : EventDispatcher
     public virtual bool ReloadAmmo()
     {
         Logger.Log("SB----ReloadAmmo********************************************************");
-        // The timer starts before the checks below, so a refused reload can still leave it
-        // running.
-        m_reloadTimer = 0;
         if (hero.isHeroMain)
         {
             Logger.Log("SB----ReloadAmmo heroMain.status.reloadWeapon = {0},data.isFull = {1}", hero.status.reloadWeapon, m_data.NeedReload);
@@ -117,6 +114,7 @@ public class SWeaponBase : EventDispatcher
         {
             return false;
         }
+        m_reloadTimer = 0;
         PlayReloadAni();
         return true;
     }

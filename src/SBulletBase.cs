@@ -241,6 +241,8 @@ public abstract class SBulletBase
 
 	protected virtual void ClearRes()
 	{
+		UnityEngine.Object.Destroy(m_goScene);
+		m_colliders.Clear();
 		m_goScene = null;
 		m_tran = null;
 		m_rigidbody = null;

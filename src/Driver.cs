@@ -427,9 +427,11 @@ public class Driver : MonoBehaviour
 
         if (m_trailEffect == null)
         {
-            if (m_trailEffect == null || m_trailEffect.m_goEffect == null)
-                return;
+            m_trailEffect = UIEffect.ShowEffect(UIManager.GetLayer(LayerType.Loading), "UI_shubiao01", new Vector3(1000, 0, 0));
         }
+
+        if (m_trailEffect == null || m_trailEffect.m_goEffect == null)
+            return;
 
         if (m_clickDownEffect == null)
         {

@@ -54,7 +54,8 @@ namespace Game.Tests
             Assert.True(WaitFor(back), m_session.Screen());
         }
 
-        // Quick match from the main hall searches, then enters a battle on the mode's map.
+        // Quick match from the main hall searches, then enters a battle on the mode's map; back in the hall, a
+        // mouse press plays the pointer's trail effect (UI_shubiao01) where the button went down.
         [Fact]
         public void QuickMatchEntersABattle()
         {
@@ -64,6 +65,10 @@ namespace Game.Tests
             Assert.DoesNotContain("PanelMatchingTips", screen);
             PickHero(hero);
             EndAndLeave();
+            Assert.True(Player.Host.Drag(new[] { "PanelMain2/PanelModelMain/dragArea", "0", "0", "1" }, m_session.Output), m_session.Output.ToString());
+            GameObject trail = Player.Host.Find("loadingLayer/UI_shubiao01(Clone)");
+            Assert.True(trail != null, m_session.Screen());
+            Assert.True(Vector3.Distance(UIManager.m_uiCamera.ScreenToWorldPoint(Input.mousePosition), trail.transform.position) < 0.01f);
         }
 
         // The picked hero is changed on the server and spawns alive at full life (the spawn's life comes after

@@ -208,7 +208,7 @@ public class GuardianAngelSkill : SkillBase
         }
         else
         {
-            if (mFlyState != FlyState.None)
+            if (mFlyState != FlyState.None && AngelSkillUI != null)
             {
                 AngelSkillUI.SetLerpRateBack(mRefreshSkillCD);
             }
@@ -245,7 +245,7 @@ public class GuardianAngelSkill : SkillBase
                 }
                 GameDispatcher.Dispatch<int, string>("ui_update_skill_icon", m_skillid, SkillInfo.SkillIcon);
                 GameDispatcher.Dispatch<int, bool>("ui_show_skill_cd", m_skillid, true);//技能CD
-                AngelSkillUI.Show(false);
+                if (AngelSkillUI != null) AngelSkillUI.Show(false);
                 // Ending the hover moves to back swing instead of clearing the action directly.
                 action.status =  EActionStatus.BackSwinging;
             }

@@ -300,7 +300,7 @@ public class HeroModelUnitOtherPharah : HeroModelUnitOtherTV
 		status.Reset();
 		// 死亡动画
 		// 死亡特效
-		bool isFly = aniCtrl.HasAni("fly");
+		bool isFly = aniCtrl.GetBool("fly");
 		// Airborne death is decided from the animator before the fly flag is cleared.
 		if (hero.heroCfg.HasWing)
 		{

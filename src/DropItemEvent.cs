@@ -15,11 +15,11 @@ public class DropItemEvent : MonoBehaviour
 
 	private void OnTriggerEnter(Collider other)
 	{
-		m_other = other.gameObject;
 		// Only a CharacterController on the player layer counts, so other colliders on a character
 		// raise no events.
-		if (m_other.layer == LayerMask.NameToLayer(SGameSetting.LAYER_NAME_MAIN_PLAYER) && other is CharacterController)
+		if (other.gameObject.layer == LayerMask.NameToLayer(SGameSetting.LAYER_NAME_MAIN_PLAYER) && other is CharacterController)
 		{
+			m_other = other.gameObject;
 			GameDispatcher.Dispatch("dropitem_gameobject_enter_pick_up_distance", m_other, m_dropItem);
 			m_inRange = true;
 		}
@@ -27,9 +27,9 @@ public class DropItemEvent : MonoBehaviour
 
 	private void OnTriggerExit(Collider other)
 	{
-		m_other = other.gameObject;
-		if (m_other.layer == LayerMask.NameToLayer(SGameSetting.LAYER_NAME_MAIN_PLAYER) && other is CharacterController)
+		if (other.gameObject.layer == LayerMask.NameToLayer(SGameSetting.LAYER_NAME_MAIN_PLAYER) && other is CharacterController)
 		{
+			m_other = other.gameObject;
 			GameDispatcher.Dispatch("dropitem_gameobject_leave_pick_up_distance", m_other, m_dropItem);
 			m_inRange = false;
 		}

@@ -64,7 +64,6 @@ namespace Battle
         public BattleDamgeTip()
         {
             m_IsInited = false;
-            GameDispatcher.AddEventListener<Vector3, string>("player_be_damage", OnDamge);
         }
 
         int maxTipCount = 1;
@@ -96,6 +95,7 @@ namespace Battle
             m_index = 0;
 
             m_IsInited = true;
+            GameDispatcher.AddEventListener<Vector3, string>("player_be_damage", OnDamge);
         }
 
         #region ui进度条初始化

@@ -128,6 +128,14 @@ public class PanelSettle : BasePanel
         {
             int actorId = players[i].actor_id;
             SettlePlayerInfo item = new SettlePlayerInfo();
+            item.actorId = actorId;
+            item.userId = players[i].player_id;
+            item.name = players[i].name;
+            item.level = players[i].level;
+            item.camp = players[i].camp;
+            item.icon = players[i].icon;
+            item.killNum = players[i].kill;
+            item.memberType = (MemberManager.MEMBER_TYPE)players[i].vip_level;
             list.Add(item);
         }
         // Sorted by score descending, then ranks assigned 1..n in that order; ties keep no defined

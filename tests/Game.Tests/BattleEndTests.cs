@@ -96,6 +96,8 @@ namespace Game.Tests
             Assert.Contains("lable \"Best Performance\"", m_session.Screen());
             Assert.True(m_battle.WaitFor("PanelRaise"), m_session.Screen());
             Assert.Matches("Time \"00:00:[0-9][1-9]\"", m_session.Screen());
+            // the game result's rows carry the players' data (PanelSettle's list)
+            Assert.Contains(PanelSettle.m_players, p => p.userId == me.id && p.name == me.data.name);
             Assert.True(me.data.exp > exp);
             Assert.Equal(me.data.exp, PlayerSystem.roleData.exp);
             m_battle.EndAndLeave();

@@ -520,12 +520,12 @@ public class OwPlayModel : BasePlayModel
 			GameDispatcher.Dispatch("occupy_targert_point_change");
 		}
 		// The remaining-time event fires only on a jump of more than one second, so normal ticking
-		// does not spam listeners; RemainTime counts down locally in between.
+		// does not spam listeners; each sample is stored and RemainTime counts down locally from it.
 		if(Math.Abs(remainTime - proto.remain_time) > 1)
 		{
-			remainTime = proto.remain_time;
 			GameDispatcher.Dispatch("occupy_point_remain_time_change", proto.remain_time);
 		}
+		remainTime = proto.remain_time;
 		targetId = proto.target_id;
 		if(BattleDataCenter.singleton != null)
 		{

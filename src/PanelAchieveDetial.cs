@@ -160,7 +160,7 @@ public class PanelAchieveDetial : BasePanel
         ConfigManager.GetConfig<ConfigAchievement>().GetSilverAchieve(current.ID);
         ConfigAchievement config = ConfigManager.GetConfig<ConfigAchievement>();
 
-        // Up to two predecessors are added oldest first so the grid reads grandparent, parent,
+        // Up to two predecessors are placed oldest first so the grid reads grandparent, parent,
         // current.
         if (current.PreAchieve != 0)
         {
@@ -168,7 +168,7 @@ public class PanelAchieveDetial : BasePanel
             chain.Add(previous);
             if (previous.PreAchieve != 0)
             {
-                chain.Add(config.GetLine(previous.PreAchieve));
+                chain.Insert(0, config.GetLine(previous.PreAchieve));
             }
         }
         chain.Add(current);

@@ -47,16 +47,16 @@ public class PanelMission : BasePanel
 
 	public override void OnShow()
 	{
-		// Starts hidden; the replayed SetMission below re-activates the anchor, but the final line
-		// hides it again.
+		// Starts hidden; the replayed SetMission below re-activates the anchor and shows the cached
+		// mission.
 		ExtendFuncHelper.TrySetActive (tog_MissionName.gameObject, false);
+		ExtendFuncHelper.TrySetActive (go_Anchor, false);
 		alpha = 0;
 		if (cacheMission != null) 
 		{
 			SetMission (cacheMission.title, cacheMission.context);
 			cacheMission = null;
 		}
-		ExtendFuncHelper.TrySetActive (go_Anchor, false);
 	}
 
 	public override void OnHide()

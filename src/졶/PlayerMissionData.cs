@@ -411,9 +411,10 @@ namespace 졶
 
         /// <summary>
         /// Full snapshot from the server. Only the newcomer list and the reward_num and
-        /// reward_newHandNum counters are cleared here. Missions already present in m_missionDic
-        /// are skipped (a newcomer one is only filed again in the cleared newcomer list), so their
-        /// status is not refreshed and they are not counted again. The daily,
+        /// reward_newHandNum counters are cleared here. Missions the server already sent into
+        /// m_missionDic are skipped (a newcomer one is only filed again in the cleared newcomer
+        /// list), so their status is not refreshed and they are not counted again; a CANNTDO entry
+        /// that GetMission made before any server data is taken as new. The daily,
         /// grow and train counters keep any earlier value and keep growing.
         /// </summary>
         private static void Toc_player_mission_data(toc_player_mission_data data)
@@ -425,7 +426,7 @@ namespace 졶
             for (int i = 0; i < missions.Length; i++)
             {
                 p_mission_data_toc missionData = missions[i];
-                if (!singleton.m_missionDic.ContainsKey(missionData.id))
+                if (!singleton.m_missionDic.ContainsKey(missionData.id) || singleton.m_missionDic[missionData.id].m_status == SyncMission.MISSION_STATE.CANNTDO)
                 {
                     singleton.ServerSyncMissiondata(missionData, "add");
                     if (isNewHandTask(missionData.id))

@@ -103,8 +103,8 @@ public class PanelHeroSkill : BasePanel {
         m_txtName.text = mallline.Name;
         m_txtItemDesc.text = item.Desc;
 
-        // The item image is hidden in both branches.
-        m_imgItem.enabled = false;
+        m_imgItem.SetSprite(ResourceManager.LoadIcon(item.Icon));
+        m_imgItem.enabled = true;
     }
 
     public override void OnShow() {

@@ -96,6 +96,15 @@ namespace Game.Tests
             m_session.Click("titles/skill");
             m_session.Frames(20);
             Assert.Matches("PanelHeroSkill\\s+group\\s+txtCount \"0/1\"[\\s\\S]*txtName \"Medic Dash Plus\"", m_session.Screen());
+            // a skill or an effect picked in its list shows its picture beside its name
+            foreach (string tab in new[] { "Skill" })
+            {
+                m_session.Click("titles/" + tab.ToLower());
+                m_session.Frames(20);
+                m_session.Click("PanelHero" + tab + "/group/ScrollDataGrid/content/item0");
+                m_session.Frames(5);
+                Assert.True(Player.Host.Find("PanelHero" + tab + "/groupItem/imgItem").GetComponent<UnityEngine.UI.Image>().enabled, tab);
+            }
             m_session.Click("PanelHero/btnBack");
             m_session.Frames(20);
             Assert.Contains("txtHeroName \"Medic\"", screen);

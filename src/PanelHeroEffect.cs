@@ -106,7 +106,8 @@ public class PanelHeroEffect : BasePanel
         m_txtTip.text = eiConfig.GetMethodDesc;
         m_txtName.text = itemConfig.Name;
         m_txtItemDesc.text = eiConfig.Desc;
-        m_imgItem.enabled = false;
+        ExtendFuncHelper.SetSprite(m_imgItem, ResourceManager.LoadIcon(eiConfig.Icon));
+        m_imgItem.enabled = true;
     }
 
     public override void OnShow()

@@ -97,7 +97,7 @@ namespace Game.Tests
             m_session.Frames(20);
             Assert.Matches("PanelHeroSkill\\s+group\\s+txtCount \"0/1\"[\\s\\S]*txtName \"Medic Dash Plus\"", m_session.Screen());
             // a skill or an effect picked in its list shows its picture beside its name
-            foreach (string tab in new[] { "Skill" })
+            foreach (string tab in new[] { "Skill", "Effect" })
             {
                 m_session.Click("titles/" + tab.ToLower());
                 m_session.Frames(20);

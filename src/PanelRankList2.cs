@@ -376,6 +376,7 @@ public class PanelRankList2 : BasePanel
         for (int i = 0; i < data.list.Length; i++)
         {
             myPlayerdata[i] = new ItemRankData();
+            myPlayerdata[i].id = data.list[i].id;
             myPlayerdata[i].name = data.list[i].name;
             myPlayerdata[i].corps_name = data.list[i].corps_name;
             myPlayerdata[i].val = data.list[i].val;

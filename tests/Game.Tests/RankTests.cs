@@ -81,6 +81,38 @@ namespace Game.Tests
             m_session.Frames(10);
         }
 
+        // A row's menu views the career of the player on that row, by his id: he renamed after the page came.
+        [Fact]
+        public void RowMenuViewsTheCareerOfTheRowsPlayer()
+        {
+            m_session.LogIn();
+            lock (m_session.Server.World)
+                if (m_session.Server.World.FindByName("T16Rich") == null)
+                    m_session.Server.World.Create("acct_T16Rich", "T16Rich");
+            using (RawPlayer other = new RawPlayer(m_session, "acct_T16Rich"))
+            {
+                other.Send("tos_player_gm", "cmd", "add_money COIN 100000000");
+                m_session.Click("PanelMain2/count/rightBarContent/btnRank");
+                m_session.Frames(20);
+                m_session.Click("PanelRankList2/RankLists/content/ItemRankList1");
+                m_session.Frames(20);
+                Assert.Contains("Text \"T16Rich\"", m_session.Screen());
+                other.Send("tos_player_rename", "name", "T16Renamed");
+                Assert.NotNull(other.WaitFor("toc_player_rename"));
+            }
+            m_session.Click("PanelRankList2/RankItems/content/ItemRankLine0");
+            m_session.Frames(10);
+            m_session.Click("PanelPopMenu/popMenu/content/lookCareer");
+            m_session.Frames(30);
+            string screen = m_session.Screen();
+            Assert.Contains("PanelCareerInfo", screen);
+            Assert.Contains("\"T16Renamed\"", screen);
+            m_session.Click("PanelCareerInfo/btnback");
+            m_session.Frames(10);
+            m_session.Click("PanelRankList2/btnBack");
+            m_session.Frames(10);
+        }
+
         // A finished season (ConfigRankSeason) brings its reward screen; the reward is taken and
         // the next season's screen follows. Its honor reset came with the login, whose check showed last season's rank.
         [Fact]

@@ -3,14 +3,14 @@ using System.Collections.Concurrent;
 using System.IO;
 
 /// <summary>
-/// Its fields are private, so nothing outside this class can set or read them.
+/// One entry of toc_corps_match_info's last_tops; its fields come on the wire in this order.
 /// </summary>
 public class p_corps_match_rank {
-     private int rank ; 
-     private string name ; 
-     private int panel ; 
-     private int icon ; 
-     private int color ; 
+     public int rank ; 
+     public string name ; 
+     public int panel ; 
+     public int icon ; 
+     public int color ; 
 }
 
 /// <summary>
@@ -57,6 +57,11 @@ class toc_corps_match_info : toc_base
         last_tops = new p_corps_match_rank[last_tops_n];
         for(int i_last_tops=0; i_last_tops<last_tops_n; i_last_tops++ ) {
             var item = new p_corps_match_rank();
+            item.rank = br.ReadInt32();
+            item.name = toc_base.LoadString(br);
+            item.panel = br.ReadInt32();
+            item.icon = br.ReadInt32();
+            item.color = br.ReadInt32();
             last_tops[i_last_tops] = item;
         }
         this.last_tops = last_tops;

@@ -9,18 +9,18 @@ public class SDropItemEvent : MonoBehaviour
     private SDropBase dropItem;
     void OnTriggerEnter(Collider other)
     {
-        debugClosest = other.gameObject;
-        if (debugClosest.layer == LayerMask.NameToLayer(SGameSetting.LAYER_NAME_MAIN_PLAYER) && other is CharacterController)
+        if (other.gameObject.layer == LayerMask.NameToLayer(SGameSetting.LAYER_NAME_MAIN_PLAYER) && other is CharacterController)
         {
+            debugClosest = other.gameObject;
             GameDispatcher.Dispatch("dropitem_gameobject_enter_pick_up_distance", debugClosest, dropItem); // player
             aroundinEnter = true;
         }
     }
     void OnTriggerExit(Collider other)
     {
-        debugClosest = other.gameObject;
-        if (debugClosest.layer == LayerMask.NameToLayer(SGameSetting.LAYER_NAME_MAIN_PLAYER) && other is CharacterController)
+        if (other.gameObject.layer == LayerMask.NameToLayer(SGameSetting.LAYER_NAME_MAIN_PLAYER) && other is CharacterController)
         {
+            debugClosest = other.gameObject;
             GameDispatcher.Dispatch("dropitem_gameobject_leave_pick_up_distance", debugClosest, dropItem);
             aroundinEnter = false;
         }

@@ -161,14 +161,14 @@ public class PanelAchieveDetial_2 : BasePanel
 		List<ConfigAchievementLine> datas = new List<ConfigAchievementLine>();
 		ConfigManager.GetConfig<ConfigAchievement>().GetSilverAchieve(line.ID);
 		ConfigAchievement config=ConfigManager.GetConfig<ConfigAchievement>();
-		// Up to two predecessors are added oldest first, so the list reads in chain order:
+		// Up to two predecessors are placed oldest first, so the list reads in chain order:
 		// grandparent, parent, current.
 		if (line.PreAchieve != 0){
 			ConfigAchievementLine line1=config.GetLine(line.PreAchieve);
 			datas.Add(line1);
 			if(line1.PreAchieve != 0){
 				ConfigAchievementLine line2=config.GetLine(line1.PreAchieve);
-				datas.Add(line2);
+				datas.Insert(0, line2);
 			}
 		}	
 			datas.Add(line);

@@ -81,7 +81,8 @@ public class PanelItem : BasePanel
         }
             m_txtName.text = line.Name;
             m_txtDesc.text = itemLine.Desc;
-            m_imgItem.enabled = false;
+            ExtendFuncHelper.SetSprite(m_imgItem, ResourceManager.LoadIcon(itemLine.Icon));
+            m_imgItem.enabled = true;
             p_item item = ItemDataManager.GetDepotItem(line.ItemId);
             ExtendFuncHelper.TrySetActive(m_btnUse.gameObject, ItemDataManager.CanUse(item, PanelHero.SelectedHeroId));
             ExtendFuncHelper.TrySetActive(m_btnBuy.gameObject, ItemDataManager.CanBuy(item, itemLine, line));

@@ -11,6 +11,7 @@ public class PropertyFloat
     protected string m_rule; //规则
 
     private EptFloat m_mergeValue;
+    private EptFloat m_valueBeforeSet;
     
 
     private FInvFloat m_method;
@@ -46,10 +47,12 @@ public class PropertyFloat
 
     public void SetValue(float v, bool isAdd)
     {
-        // Removing a contribution applies it negated: with "add" this undoes an earlier add, but
-        // with "set" it stores the negative value.
+        // Removing a contribution applies it negated under "add"; under "set" it restores the
+        // value held before the last set.
         if (!isAdd)
-            v *= -1;
+            v = m_rule == "set" ? (float)m_valueBeforeSet : -v;
+        else if (m_rule == "set")
+            m_valueBeforeSet = m_mergeValue;
         if (null != m_method)
         {
             m_method(ref m_mergeValue, v);

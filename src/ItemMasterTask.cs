@@ -24,6 +24,7 @@ public class ItemMasterTask : ItemRender
     public override void Awake()
     {
         var trans = transform;
+        m_prefab = gameObject;
         desc = trans.Find("missioindesc").GetComponent<Text>();
         m_rewardTrans = m_tran.Find("rewardname").GetComponent<RectTransform>();
         if (SdkManager.isEn)

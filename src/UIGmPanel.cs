@@ -183,13 +183,12 @@ public class UIGmPanel : MonoBehaviour
         GUILayout.EndVertical();
 
         GUILayout.BeginVertical();
-        // float.Parse throws on text that is not a number, including an empty field, so clearing a
-        // box to retype it throws during OnGUI.
-        GlobalConfig.gameSetting.TweenTime = float.Parse(GUILayout.TextField(GlobalConfig.gameSetting.TweenTime.ToString(), GUILayout.Height(20), GUILayout.Width(80)));
-        GlobalConfig.gameSetting.AITweenTime = float.Parse(GUILayout.TextField(GlobalConfig.gameSetting.AITweenTime.ToString(), GUILayout.Height(20), GUILayout.Width(80)));
-        GlobalConfig.gameSetting.PosQueueMaxNum = int.Parse(GUILayout.TextField(GlobalConfig.gameSetting.PosQueueMaxNum.ToString(), GUILayout.Height(20), GUILayout.Width(80)));
-        GlobalConfig.gameSetting.PosQueueNormalNum = int.Parse(GUILayout.TextField(GlobalConfig.gameSetting.PosQueueNormalNum.ToString(), GUILayout.Height(20), GUILayout.Width(80)));
-        GlobalConfig.gameSetting.TweenSpeedUpFactor = float.Parse(GUILayout.TextField(GlobalConfig.gameSetting.TweenSpeedUpFactor.ToString(), GUILayout.Height(20), GUILayout.Width(80)));
+        // Text that is not a number, such as an emptied box being retyped, keeps the old value.
+        GlobalConfig.gameSetting.TweenTime = float.TryParse(GUILayout.TextField(GlobalConfig.gameSetting.TweenTime.ToString(), GUILayout.Height(20), GUILayout.Width(80)), out var tweenTime) ? tweenTime : GlobalConfig.gameSetting.TweenTime;
+        GlobalConfig.gameSetting.AITweenTime = float.TryParse(GUILayout.TextField(GlobalConfig.gameSetting.AITweenTime.ToString(), GUILayout.Height(20), GUILayout.Width(80)), out var aiTweenTime) ? aiTweenTime : GlobalConfig.gameSetting.AITweenTime;
+        GlobalConfig.gameSetting.PosQueueMaxNum = int.TryParse(GUILayout.TextField(GlobalConfig.gameSetting.PosQueueMaxNum.ToString(), GUILayout.Height(20), GUILayout.Width(80)), out var posQueueMaxNum) ? posQueueMaxNum : GlobalConfig.gameSetting.PosQueueMaxNum;
+        GlobalConfig.gameSetting.PosQueueNormalNum = int.TryParse(GUILayout.TextField(GlobalConfig.gameSetting.PosQueueNormalNum.ToString(), GUILayout.Height(20), GUILayout.Width(80)), out var posQueueNormalNum) ? posQueueNormalNum : GlobalConfig.gameSetting.PosQueueNormalNum;
+        GlobalConfig.gameSetting.TweenSpeedUpFactor = float.TryParse(GUILayout.TextField(GlobalConfig.gameSetting.TweenSpeedUpFactor.ToString(), GUILayout.Height(20), GUILayout.Width(80)), out var tweenSpeedUpFactor) ? tweenSpeedUpFactor : GlobalConfig.gameSetting.TweenSpeedUpFactor;
         GUILayout.EndVertical();
         GUILayout.BeginVertical();
         DebugSetting.IsShowFireRateMsg = toggleBtn(DebugSetting.IsShowFireRateMsg, "fireRateMsg", GUILayout.Height(30));   
@@ -299,11 +298,11 @@ public class UIGmPanel : MonoBehaviour
         }
         GUILayout.BeginVertical();
         toggleBtn(true, "Rebound speed", GUILayout.Height(20));
-        DebugSetting.TransFlySpeed = float.Parse(GUILayout.TextField(DebugSetting.TransFlySpeed.ToString(), GUILayout.Height(20), GUILayout.Width(80)));
+        DebugSetting.TransFlySpeed = float.TryParse(GUILayout.TextField(DebugSetting.TransFlySpeed.ToString(), GUILayout.Height(20), GUILayout.Width(80)), out var transFlySpeed) ? transFlySpeed : DebugSetting.TransFlySpeed;
         GUILayout.EndVertical();
         GUILayout.BeginVertical();
         toggleBtn(true, "Rebound delay", GUILayout.Height(20));
-        DebugSetting.TransSleepTime = float.Parse(GUILayout.TextField(DebugSetting.TransSleepTime.ToString(), GUILayout.Height(20), GUILayout.Width(80)));
+        DebugSetting.TransSleepTime = float.TryParse(GUILayout.TextField(DebugSetting.TransSleepTime.ToString(), GUILayout.Height(20), GUILayout.Width(80)), out var transSleepTime) ? transSleepTime : DebugSetting.TransSleepTime;
         GUILayout.EndVertical();
         ShowHeroProperty = toggleBtn(ShowHeroProperty, "Show hero stats", GUILayout.Height(40));
         ShowCameraRunInfo = toggleBtn(ShowCameraRunInfo, "Display camera loading info", GUILayout.Height(40));
@@ -321,11 +320,11 @@ public class UIGmPanel : MonoBehaviour
         GUILayout.BeginHorizontal();// CameraTween ID:
         GUILayout.Label("CameraTween ID:", GUILayout.Height(20), GUILayout.Width(110));
         InputPlayCameraTweenLineCfgTarget = GUILayout.TextField(InputPlayCameraTweenLineCfgTarget, GUILayout.Height(20), GUILayout.Width(50));
-        if (GUILayout.Button("Apply", GUILayout.Height(20), GUILayout.Width(50)))
+        if (GUILayout.Button("Apply", GUILayout.Height(20), GUILayout.Width(50)) && int.TryParse(InputPlayCameraTweenLineCfgTarget, out var tweenLineId))
         {
-            // int.Parse throws on non-numeric input; the selected line is edited in place by the
+            // Non-numeric input applies nothing; the selected line is edited in place by the
             // fields below.
-            _selectedCameraTweenLineCfg = ConfigManager.GetConfig<ConfigCameraTween>().GetLine(int.Parse(InputPlayCameraTweenLineCfgTarget));
+            _selectedCameraTweenLineCfg = ConfigManager.GetConfig<ConfigCameraTween>().GetLine(tweenLineId);
         }
         GUILayout.EndHorizontal();
         GUILayout.BeginHorizontal();
@@ -366,7 +365,7 @@ public class UIGmPanel : MonoBehaviour
     }
     private float DrawTextFiled(float value)
     {
-        return float.Parse(GUILayout.TextField(value.ToString(), GUILayout.Height(20), GUILayout.Width(50)));
+        return float.TryParse(GUILayout.TextField(value.ToString(), GUILayout.Height(20), GUILayout.Width(50)), out var v) ? v : value;
     }
 
     private void DrawLabel(string str)

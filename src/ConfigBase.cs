@@ -829,11 +829,11 @@ public class ConfigBase<TConfigLine> : ScriptableObject, IConfig where TConfigLi
 		{
 			text = (string)value;
 		}
-		else if (type == TYPE_INT)
+		else if (type == TYPE_INT || type == TYPE_EPT_INT)
 		{
 			text = value.ToString();
 		}
-		else if (type == TYPE_FLOAT)
+		else if (type == TYPE_FLOAT || type == TYPE_EPT_FLOAT)
 		{
 			text = value.ToString();
 		}
@@ -911,6 +911,18 @@ public class ConfigBase<TConfigLine> : ScriptableObject, IConfig where TConfigLi
 				{
 					text = string.Format("{0}#{1}#{2}", item.ID, item.cnt, item.day);
 				}
+			}
+			else
+			{
+				text = null;
+			}
+		}
+		else if (type == TYPE_ATTR)
+		{
+			if (value != null)
+			{
+				AttrInfo attr = (AttrInfo)value;
+				text = string.Format("{0}#{1}", attr.id, attr.value);
 			}
 			else
 			{

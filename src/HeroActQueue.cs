@@ -202,9 +202,14 @@ public class HeroActQueue
     /// </summary>
     private HeroTweenData Alloc()
     {
-        // The pool is a fixed ring of 20. Once more than 20 are held, the oldest object is reused
-        // and its data overwritten.
+        // The pool is a ring that starts at 20. An object still queued is not reused: a new one is
+        // put into the ring in its place, so the ring grows when more than 20 are held.
         HeroTweenData ret = cacheQueue[cache];
+        if (m_ActQueue.Contains(ret))
+        {
+            ret = new HeroTweenData();
+            cacheQueue.Insert(cache, ret);
+        }
         ++cache;
         if (cache >= cacheQueue.Count)
         {

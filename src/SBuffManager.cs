@@ -539,11 +539,14 @@ public class SBuffManager
             if (!this.m_isMainPlayer)
             {
               Logger.Log("Buff Config 1111 = {0} is over!!", (object) buffData.effectName);
+              bool fromSelf = false;
               for (int index = 0; index < buffData.from_ids.Length; ++index)
               {
                 if (buffData.from_ids[index] == this.m_hero.id)
-                  return;
+                  fromSelf = true;
               }
+              if (fromSelf)
+                continue;
             }
             Transform transform3 = tran == null || !(tran is HeroModelTv) ? this.m_hero.modelUnit.GetSlot(data.OPEffectSlot.ToLower()) : (tran as HeroModelTv).GetSlot(data.OPEffectSlot.ToLower());
             buffData1.effectName = str;

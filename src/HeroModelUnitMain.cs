@@ -625,11 +625,12 @@ public class HeroModelUnitMain : HeroModelUnit
 
     /// <summary>
     /// Each call adjusts the nesting count by one and clears gravity speed, so the vertical
-    /// velocity does not carry over after a freeze or an unfreeze.
+    /// velocity does not carry over after a freeze or an unfreeze. The count stays at zero when an
+    /// unfreeze arrives after Die has reset it.
     /// </summary>
     private void OnFreezePos(bool freeze)
     {
-        m_freezeCount += freeze ? 1 : -1;
+        m_freezeCount = Mathf.Max(0, m_freezeCount + (freeze ? 1 : -1));
         m_gravity.ClearSpeed();
     }
 

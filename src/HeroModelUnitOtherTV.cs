@@ -205,9 +205,10 @@ public class HeroModelUnitOtherTV : HeroModelUnitOther
                 (m_shieldCollider as SphereCollider).radius = 1.2f;
             }
 
-            // Each call adds the shield to the collider list again. DelCollider removes only one
+            // The shield is added to the collider list only once, as DelCollider removes only one
             // entry per call.
-            AddCollider(m_shieldCollider);
+            if (!m_colliderList.Contains(m_shieldCollider))
+                AddCollider(m_shieldCollider);
             m_shieldCollider.enabled = true;
         }
         else

@@ -363,12 +363,13 @@ public class HeroModelUnitOtherTV : HeroModelUnitOther
                 if (m_orginShader != null)
                 {
                     //还原shader
+                    bool restoreOutLine = m_outLineColor != m_orginOutLineColor;
                     for (int i = 0; i < smr.Count; i++)
                     {
                         if (smr[i] != null)
                         {
                             ExtendFuncHelper.ReplaceShader<SkinnedMeshRenderer>(smr[i].gameObject, "", null, m_orginShader, smr[i].useLightProbes, true, false);
-                            if (m_outLineColor != m_orginOutLineColor)
+                            if (restoreOutLine)
                             {
                                 OnHeroOutColorChange(smr[i].gameObject, m_orginOutLineColor);
                             }
@@ -458,9 +459,8 @@ public class HeroModelUnitOtherTV : HeroModelUnitOther
 
     private void OnHeroOutColorChange(GameObject go,Vector4 color)
     {
-        // The colour is cached per unit, not per object. A second object passed with the same
-        // colour is left unchanged.
-        if (m_outLineColor == color) return; //设置过的就不设置了
+        // The colour is kept per unit, not per object, so each object's materials are checked
+        // instead: only those that already hold the colour are left unchanged.
         m_outLineColor = color;
         Renderer[] renderList = go.GetComponentsInChildren<Renderer>(true);
         for (int i = 0, len = renderList.Length; i < len; ++i)
@@ -468,7 +468,7 @@ public class HeroModelUnitOtherTV : HeroModelUnitOther
             Renderer render = renderList[i];
             foreach (var mat in render.materials)
             {
-                if (mat.HasProperty("_OutlineColor"))
+                if (mat.HasProperty("_OutlineColor") && mat.GetVector("_OutlineColor") != m_outLineColor) //设置过的就不设置了
                 {
                     mat.SetVector("_OutlineColor", m_outLineColor);
                 }

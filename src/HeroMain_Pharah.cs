@@ -476,8 +476,8 @@ public class HeroModelUnitOtherPharah : HeroModelUnitOtherTV
 	}
 	private void UpdateOutLine(GameObject obj, Vector4 color)
 	{
-		// Cached colour check: repeated calls with an unchanged colour skip the material walk.
-		if (m_outLineColor == color) return;
+		// Each renderer of the model is passed in turn, so only materials that already hold the
+		// colour are skipped.
 		m_outLineColor = color;
 		Renderer[] resList = obj.GetComponentsInChildren<Renderer>(true);
 		for (int k = 0, kMax = resList.Length; k < kMax; k++)

@@ -80,10 +80,10 @@ internal class SwordSkill : SkillBase
 		if (m_hero.isHeroMain)
 		{
 			EndSkill();
-			if (m_skillUI != null)
-			{
-				m_skillUI.Release();
-			}
+		}
+		if (m_skillUI != null)
+		{
+			m_skillUI.Release();
 		}
 		// Both handlers are registered under the same event name, so both are removed to cover the
 		// local and the remote hero.

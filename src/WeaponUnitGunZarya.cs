@@ -129,6 +129,11 @@ public class WeaponUnitGunZarya : WeaponUnitGun
             return;
         }
 
+        if (m_pEffect != null)
+        {
+            m_pEffect.Stop(false);
+            m_pEffect.Release();
+        }
         var effect = SEffectManager.singleton.GetEffect<SEffectTimeAndScale>(StringEx.ExGetCampEffect(effName, m_hero));
         m_pEffect = effect;
 

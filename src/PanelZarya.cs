@@ -56,6 +56,7 @@ public class PanelZarya : BasePanel
         this.AddEventListener<HeroBase>("watch_switch_to_hero", OnHeroChange);
         this.AddEventListener<bool>("ui_show_crosshairs", OnShowCrosshairs);
         this.AddEventListener<int>("mainplayer_attack", MainPlayerAttack);
+        this.AddEventListener<int>("hero_main_energy_change", EnergyChange);
         this.AddEventListener<GameState>("ow_gamestate_change", OnGameStateChange);
         OnHeroChange(null);
     }

@@ -331,6 +331,7 @@ public class OccupyPointCrossWallUI : CrossWallUIBase
             mGoShowIcons.gameObject.TrySetActive(false);
             mTxtDesc.gameObject.TrySetActive(false);
             mDir.gameObject.TrySetActive(false);
+            mDirAndDesc.TrySetActive(false);
             return;
         }
 

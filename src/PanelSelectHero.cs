@@ -924,6 +924,7 @@ public class PanelSelectHero : PanelPlayModelBase
         m_HpBar.DarkBlueHp = 0;
         object[] weaponArr = new object[curConfig.Weapons.Length];
         curConfig.Weapons.CopyTo(weaponArr, 0);
+        m_weaponGrid.Data = weaponArr;
 
         //更新过期时间
         UpdateHeroExperice();

@@ -71,12 +71,17 @@ namespace Game.Tests
             Assert.True(Vector3.Distance(UIManager.m_uiCamera.ScreenToWorldPoint(Input.mousePosition), trail.transform.position) < 0.01f);
         }
 
-        // The picked hero is changed on the server and spawns alive at full life (the spawn's life comes after
-        // the change) with its weapon loaded.
+        // The picked hero's weapons are listed in the pick panel; it is changed on the server and spawns alive at
+        // full life (the spawn's life comes after the change) with its weapon loaded.
         [Fact]
         public void PickedHeroSpawnsArmed()
         {
             ConfigMallLine hero = EnterBattle();
+            m_session.Click("PanelSelectHero/count/Heros/content/btnHero" + hero.HeroId);
+            m_session.Frames(10);
+            int weapons = ConfigManager.GetConfig<ConfigHero>().GetLine(hero.HeroId).Weapons.Length;
+            for (int i = 0; i < weapons; i++)
+                Assert.True(Player.Host.Find("PanelSelectHero/count/Weapons/item" + i) != null, m_session.Screen());
             PickHero(hero);
             Assert.NotNull(HeroMain.singleton);
             Assert.Equal(hero.HeroId, HeroMain.singleton.heroData.heroCfgID);

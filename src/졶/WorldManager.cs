@@ -418,7 +418,7 @@ public class WorldManager {
 
   private static void Toc_fight_join(toc_fight_join proto) {
     if (singleton.GetHeroDict().ContainsKey(proto.role.id)) {
-      singleton.RemoveHero(proto.role.id);
+      singleton.RemoveHero(proto.role.id).Release(true);
     }
 
     singleton.CreateHeroOther(proto.role);

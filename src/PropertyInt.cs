@@ -8,6 +8,7 @@ public class PropertyInt
     protected string m_rule; //规则
     
     private EptInt m_mergeValue;
+    private EptInt m_valueBeforeSet;
     
     private FInvInt m_method;
     private string m_perprotyName;
@@ -42,10 +43,12 @@ public class PropertyInt
 
     public void SetValue(int v, bool isAdd)
     {
-        // A removal negates the value; under "set" this stores -v instead of restoring the earlier
-        // value.
+        // Removing a contribution applies it negated under "add"; under "set" it restores the
+        // value held before the last set.
         if(!isAdd)
-            v *= -1;
+            v = m_rule == "set" ? (int)m_valueBeforeSet : -v;
+        else if (m_rule == "set")
+            m_valueBeforeSet = m_mergeValue;
         if (null != m_method)
         {
             m_method(ref m_mergeValue, v);

@@ -99,11 +99,14 @@ public class ItemAchieveDetialData : ItemRender
             return;
         }
 
-        // A missing time entry is only logged; the dictionary lookup that follows still runs with
-        // the same key.
+        // A missing time entry is logged and the stage shows its progress, as it has no date to
+        // show.
         if (!AchieveManager.m_TimeDic.ContainsKey(cfg.ID))
         {
             Logger.Error("ID={0} toc_player_achievement_data 成就已完成,toc_player_achievement_rewarded_time 时间未取到,请检查数据", null);
+            m_Time.text = String.Format("({0}/{1})", player[cfg.ID].val, cfg.Count);
+            ExtendFuncHelper.TrySetActive(m_GetImage, false);
+            return;
         }
         achievement_reward_time rewardTime = AchieveManager.m_TimeDic[cfg.ID];
         ConfigManager.GetConfig<ConfigAchievement>().GetLine(rewardTime.achievement_id);

@@ -83,15 +83,17 @@ public class ItemAchieveDetialData_2 : ItemRender {
         if (AchieveManager.m_dicAchievement.ContainsKey(line.ID))
         {
             m_Label.color = Color.white;
-            // State 2 or 3 shows the claim date; any other state shows val out of Count.
+            // State 2 or 3 shows the claim date once it has one; any other state shows val out of Count.
             if (AchieveManager.m_dicAchievement[line.ID].stat == 2 || AchieveManager.m_dicAchievement[line.ID].stat == 3)
             {//进入p系列或已领奖
-                // A missing time entry is only logged; the dictionary lookup that follows still
-                // runs with the same key.
+                // A missing time entry is logged and the stage shows its progress, as it has no
+                // date to show.
                 if (!AchieveManager.m_TimeDic.ContainsKey(line.ID))
                 {
                     Logger.Error("ID={0} toc_player_achievement_data 成就已完成,toc_player_achievement_rewarded_time 时间未取到,请检查数据", null);
-                    
+                    m_CurProgress.text = String.Format("({0}/{1})", AchieveManager.m_dicAchievement[line.ID].val, line.Count);
+                    ExtendFuncHelper.TrySetActive(m_RewardGetImage, false);
+                    return;
                 }
                 achievement_reward_time reward_Time = AchieveManager.m_TimeDic[line.ID];
                 ConfigManager.GetConfig<ConfigAchievement>().GetLine(reward_Time.achievement_id);

@@ -94,6 +94,10 @@ internal class PanelCorpsMatch : BasePanel
         };
         UGUIClickHandler.Get(this.leaveTeamBtn).onPointerClick     = this.LeaveTeamClick;
         UGUIClickHandler.Get(this.startMatchBtn).onPointerClick    = this.StartMatchClick;
+        UGUIClickHandler.Get(this.stopMatchBtn).onPointerClick     = delegate(GameObject param0, PointerEventData param1)
+        {
+            this.CancelReady();
+        };
         UGUIClickHandler.Get(this.readyBtn).onPointerClick         = this.ReadyClick;
         UGUIClickHandler.Get(this.cancleBtn).onPointerClick        = this.CancleClick;
         UGUIClickHandler.Get(this.toggleInvite.gameObject).onPointerClick = delegate(GameObject param0, PointerEventData param1)

@@ -161,5 +161,44 @@ namespace Game.Tests
             m_session.Frames(10);
             Assert.False(CorpsDataManager.IsJoinCorps());
         }
+
+        // The player captains the match team of another's corps; his start with a member not ready shows
+        // the stop button in its place, whose click withdraws his ready and shows the start button again.
+        [Fact]
+        public void CaptainStopsTheMatchHeStarted()
+        {
+            m_session.LogIn();
+            Srv.World world = m_session.Server.World;
+            Srv.Player me = MallTests.Me(m_session), member;
+            if (me.corpsId != 0)
+                NetClient.Send(new tos_corps_quit());
+            lock (world)
+                member = world.FindByName("T34Member") ?? world.Create("acct_T34Member", "T34Member");
+            using (RawPlayer other = new RawPlayer(m_session, member.account))
+            {
+                other.Send("tos_corps_create_corps", "corps_name", "T34Stop");
+                Assert.NotNull(other.WaitFor("toc_corps_create_corps"));
+                NetClient.Send(new tos_corps_apply_enter { corps_id = member.corpsId });
+                m_session.Frames(10);
+                other.Send("tos_corps_agree_apply", "apply_id", me.id);
+                Assert.NotNull(other.WaitFor("toc_corps_agree_apply"));
+                m_session.Frames(10);
+                m_session.Click("btnCorps");
+                m_session.Frames(20);
+                m_session.Click("PanelCorps/left/top_tab/grid/ToggleCorpsMatch");
+                m_session.Frames(20);
+                other.Send("tos_corps_team_create");
+                m_session.Frames(10);
+                m_session.Click("PanelCorpsMatch/startMatchBtn");
+                m_session.Frames(10);
+                m_session.Click("PanelCorpsMatch/stopMatchBtn");
+                m_session.Frames(10);
+                lock (world)
+                    Assert.False(world.corps[me.corpsId].team.Find(p => p.id == me.id).ready);
+                Assert.NotNull(UnityEngine.GameObject.Find("PanelCorpsMatch/startMatchBtn"));
+            }
+            NetClient.Send(new tos_corps_quit());
+            m_session.Frames(10);
+        }
     }
 }

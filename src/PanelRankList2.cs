@@ -235,6 +235,9 @@ public class PanelRankList2 : BasePanel
             m_heroSelLine.TrySetActive(true);
 
         }
+        // Only the hero button is toggled here. Setting Data on m_RankLists below reselects the
+        // first category, and that call fixes up both buttons for it.
+        m_rankHeroBtn.TrySetActive( !is_matchRank);
         if (is_matchRank)
         {
             m_RankLists.Data = m_config.GetConfigByModeByShow(1, 1);
@@ -244,9 +247,6 @@ public class PanelRankList2 : BasePanel
         {
             m_RankLists.Data = m_config.GetConfigByModeByShow(1, 2);
         }
-        // Only the hero button is toggled here. Setting Data on m_RankLists reselects the first
-        // category, and that call fixes up the mode button.
-        m_rankHeroBtn.TrySetActive( !is_matchRank);
     }
 
     private void ClickHeroFliter(GameObject target, PointerEventData evetData)

@@ -52,6 +52,31 @@ namespace Game.Tests
             m_session.Frames(10);
         }
 
+        // The hero tab's first board, the level board, needs no hero filter (ConfigRankListFliter), so the
+        // tab shows none and the board is the player's level board.
+        [Fact]
+        public void HeroTabShowsTheHeroFilterOnlyWhereItsBoardNeedsIt()
+        {
+            m_session.LogIn();
+            m_session.Click("PanelMain2/count/rightBarContent/btnRank");
+            m_session.Frames(20);
+            m_session.Click("PanelRankList2/TabGroup/HeroRank");
+            m_session.Frames(20);
+            try
+            {
+                string screen = m_session.Screen();
+                Assert.DoesNotContain("fliterHero", screen);
+                Assert.Contains("txtMyScore \"My level:" + PlayerSystem.roleData.level + "\"", screen);
+            }
+            finally
+            {
+                m_session.Click("PanelRankList2/TabGroup/MatchRank");
+                m_session.Frames(20);
+                m_session.Click("PanelRankList2/btnBack");
+                m_session.Frames(10);
+            }
+        }
+
         // The rank score board ranks the players by rank score, each row with its score's tier; another
         // player's ladder win (15) puts him above the player.
         [Fact]

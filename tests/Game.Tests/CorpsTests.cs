@@ -199,6 +199,8 @@ namespace Game.Tests
             }
             NetClient.Send(new tos_corps_quit());
             m_session.Frames(10);
+            m_session.Click("PanelCorpsList/btnback");
+            m_session.Frames(10);
         }
     }
 }

@@ -139,15 +139,7 @@ namespace Game.Tests
                 other.Send("tos_corps_create_corps", "corps_name", "T34Pack");
                 Assert.NotNull(other.WaitFor("toc_corps_create_corps"));
                 other.Send("tos_corps_team_create");
-                NetClient.Send(new tos_corps_apply_enter { corps_id = captain.corpsId });
-                m_session.Frames(10);
-                other.Send("tos_corps_agree_apply", "apply_id", me.id);
-                Assert.NotNull(other.WaitFor("toc_corps_agree_apply"));
-                m_session.Frames(10);
-                m_session.Click("btnCorps");
-                m_session.Frames(20);
-                m_session.Click("PanelCorps/left/top_tab/grid/ToggleCorpsMatch");
-                m_session.Frames(20);
+                JoinAndOpenMatchTab(other, captain, me);
                 m_session.Click("PanelCorpsMatch/readyBtn");
                 m_session.Frames(10);
                 lock (world)
@@ -178,15 +170,7 @@ namespace Game.Tests
             {
                 other.Send("tos_corps_create_corps", "corps_name", "T34Stop");
                 Assert.NotNull(other.WaitFor("toc_corps_create_corps"));
-                NetClient.Send(new tos_corps_apply_enter { corps_id = member.corpsId });
-                m_session.Frames(10);
-                other.Send("tos_corps_agree_apply", "apply_id", me.id);
-                Assert.NotNull(other.WaitFor("toc_corps_agree_apply"));
-                m_session.Frames(10);
-                m_session.Click("btnCorps");
-                m_session.Frames(20);
-                m_session.Click("PanelCorps/left/top_tab/grid/ToggleCorpsMatch");
-                m_session.Frames(20);
+                JoinAndOpenMatchTab(other, member, me);
                 other.Send("tos_corps_team_create");
                 m_session.Frames(10);
                 m_session.Click("PanelCorpsMatch/startMatchBtn");
@@ -201,6 +185,20 @@ namespace Game.Tests
             m_session.Frames(10);
             m_session.Click("PanelCorpsList/btnback");
             m_session.Frames(10);
+        }
+
+        // The player applies to the corps of owner (signed in as other), is let in and opens its match tab.
+        void JoinAndOpenMatchTab(RawPlayer other, Srv.Player owner, Srv.Player me)
+        {
+            NetClient.Send(new tos_corps_apply_enter { corps_id = owner.corpsId });
+            m_session.Frames(10);
+            other.Send("tos_corps_agree_apply", "apply_id", me.id);
+            Assert.NotNull(other.WaitFor("toc_corps_agree_apply"));
+            m_session.Frames(10);
+            m_session.Click("btnCorps");
+            m_session.Frames(20);
+            m_session.Click("PanelCorps/left/top_tab/grid/ToggleCorpsMatch");
+            m_session.Frames(20);
         }
     }
 }
